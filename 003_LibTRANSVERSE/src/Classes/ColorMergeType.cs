@@ -1,0 +1,8 @@
+namespace LibTRANSVERSE.Classes
+{
+    public enum ColorMergeType
+    {
+        Over,
+        Multiply
+    }
+}

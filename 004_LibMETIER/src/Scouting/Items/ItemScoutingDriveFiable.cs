@@ -1,0 +1,35 @@
+using System;
+using System.Data.SQLite;
+
+namespace LibMETIER.Scouting.Items
+{
+    /// <summary>
+    /// Type 25: ObjetAssocie holds a competition id used only to choose the localization key.
+    /// </summary>
+    public class ItemScoutingDriveFiable : ItemScouting
+    {
+        public ItemScoutingDriveFiable(Int32 idRapport, Byte valeur, int id_competition)
+            : base(idRapport, 25, valeur, id_competition)
+        { }
+        public ItemScoutingDriveFiable(SQLiteDataReader r)
+            : base(r)
+        { }
+
+        #region Accesseurs virtuels
+        public override int IdCompetitionAssociee { get { return ObjetAssocie; } }
+        public override int IdJoueurAssocie { get { return 0; } }
+        public override int IdCoachAssocie { get { return 0; } }
+        public override int IdEquipeAssociee { get { return 0; } }
+        public override string CleLoca {
+            get {
+                string cleLoca = "SCOUTING_DRIVE";
+                // A positive competition id gives SCOUTING_DRIVE_C1; 0 or negative gives
+                // SCOUTING_DRIVE.
+                if (IdCompetitionAssociee > 0)
+                    cleLoca += "_C1";
+                return cleLoca;
+            }
+        }
+        #endregion
+    }
+}

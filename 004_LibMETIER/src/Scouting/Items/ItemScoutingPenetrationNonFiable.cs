@@ -1,0 +1,53 @@
+namespace LibMETIER.Scouting.Items
+{
+    using System.Data.SQLite;
+
+    /// <summary>
+    /// Scout remark on drives, which can be tied to a competition.
+    /// </summary>
+    public class ItemScoutingPenetrationNonFiable : ItemScouting
+    {
+        #region Constructeurs
+
+        public ItemScoutingPenetrationNonFiable(int idRapport, byte valeur, int id_competition)
+            : base(idRapport, ItemScouting.IdType.PenetrationNonFiable, valeur, id_competition)
+        {
+        }
+
+        public ItemScoutingPenetrationNonFiable(SQLiteDataReader r)
+            : base(r)
+        {
+        }
+
+        #endregion Constructeurs
+
+        #region Implémentation de ItemScouting
+
+        /// <summary>
+        /// The stored object is read as a competition id; 0 or below means no competition.
+        /// </summary>
+        public override int IdCompetitionAssociee => this.ObjetAssocie;
+
+        public override int IdJoueurAssocie => 0;
+
+        public override int IdCoachAssocie => 0;
+
+        public override int IdEquipeAssociee => 0;
+
+        public override string CleLoca
+        {
+            get
+            {
+                // Any positive competition id picks the _C1 key; 0 picks the plain key.
+                if (this.IdCompetitionAssociee > 0)
+                {
+                    return "SCOUTING_DRIVE_WEAK_C1";
+                }
+
+                return "SCOUTING_DRIVE_WEAK";
+            }
+        }
+
+        #endregion Implémentation de ItemScouting
+    }
+}

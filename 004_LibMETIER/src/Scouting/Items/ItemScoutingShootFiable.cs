@@ -1,0 +1,53 @@
+namespace LibMETIER.Scouting.Items
+{
+    using System.Data.SQLite;
+
+    /// <summary>
+    /// Scout remark on shooting, which can be tied to a competition.
+    /// </summary>
+    public class ItemScoutingShootFiable : ItemScouting
+    {
+        #region Constructeurs
+
+        public ItemScoutingShootFiable(int idRapport, byte valeur, int id_competition)
+            : base(idRapport, ItemScouting.IdType.ShootFiable, valeur, id_competition)
+        {
+        }
+
+        public ItemScoutingShootFiable(SQLiteDataReader r)
+            : base(r)
+        {
+        }
+
+        #endregion Constructeurs
+
+        #region Implémentation de ItemScouting
+
+        /// <summary>
+        /// The stored object is read as a competition id; 0 or below means no competition.
+        /// </summary>
+        public override int IdCompetitionAssociee => this.ObjetAssocie;
+
+        public override int IdJoueurAssocie => 0;
+
+        public override int IdCoachAssocie => 0;
+
+        public override int IdEquipeAssociee => 0;
+
+        public override string CleLoca
+        {
+            get
+            {
+                // Any positive competition id picks the _C1 key; 0 picks the plain key.
+                if (this.IdCompetitionAssociee > 0)
+                {
+                    return "SCOUTING_SHOOT_C1";
+                }
+
+                return "SCOUTING_SHOOT";
+            }
+        }
+
+        #endregion Implémentation de ItemScouting
+    }
+}

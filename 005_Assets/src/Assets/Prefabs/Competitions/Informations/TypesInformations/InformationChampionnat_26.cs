@@ -1,0 +1,81 @@
+using LibMETIER.IHM;
+using LibMETIER.Joueurs;
+using LibSVC.Competitions;
+using LibSVC.Design;
+using LibSVC.Joueurs;
+using LibSVC.Messageries;
+using LibTRANSVERSE.Helper;
+using System;
+using System.Collections.Generic;
+using TMPro;
+using UnityEngine;
+
+namespace Assets.Prefabs.Competitions.Informations.TypesInformations
+{
+  /// <summary>
+  /// Renders a player milestone in the current league, identified by LigueId. A career summary
+  /// follows the milestone.
+  /// </summary>
+  public class InformationChampionnat_26 : HeritageInformationChampionnat, LibMETIER.Messagerie.IMessageTransfert
+  {
+    public const int Type = 26;
+
+    /// <summary>
+    /// The counters start at 999 and count down, keeping generated tags apart from the template's
+    /// #j1 and #c1.
+    /// </summary>
+    private int index_joueur = 999;
+    private int index_equipe = 999;
+    private int index_competitions = 999;
+    private int index_coachs = 999;
+    private int index_scores = 999;
+
+		public InformationChampionnat_26(LibMETIER.Competitions.InformationChampionnat mess) : base(mess) { }
+
+    public override GameObject GetContenuInformation(InformationsCompetitionController control)
+    {
+      string texte = string.Empty;
+      List<AffichageDesHyperlinks> liens = new List<AffichageDesHyperlinks>();
+      try
+      {
+        string sexe = string.Empty;
+        Joueur joueur = Joueurs_SVC.RechercherJoueurParId(Info1);
+        LibMETIER.Competitions.Competition competition = Competitions_SVC.RechercherCompetitionParId(LigueId);
+
+        sexe = Design_SVC.RechercherStringSexe(joueur.EtatCivil.Sexe);
+
+        // The #c tag here stands for a competition, not a coach. It is linked with
+        // AjouterUneCompetition.
+        texte = LibLOCA.Localisation.GetStringFromResources("MESSAGE_96_0" + sexe).Replace("#j1", "#j" + this.index_joueur)
+            .Replace("#c1", "#c" + this.index_competitions);
+        AffichageDesHyperlinks.AjouterUnJoueur("#j" + this.index_joueur, joueur, ref liens, false, false);
+        AffichageDesHyperlinks.AjouterUneCompetition("#c" + this.index_competitions, competition, ref liens, false, false);
+        this.index_joueur--;
+        this.index_competitions--;
+
+        short saison = (short)(this.Date.Month < 7 ? this.Date.Year - 1 : this.Date.Year);
+        List<Sentence> listSentences = Messagerie_SVC.RechercherDescriptionCarriereJoueur(joueur, this.Date);
+        // The counters continue by ref, so career sentences are numbered below #j999 and #c999.
+        Sentence.ReplaceIndexes(listSentences, ref this.index_equipe, ref this.index_competitions, ref this.index_scores, ref this.index_coachs, ref this.index_joueur);
+        // A null or empty career list adds nothing, not even the line breaks.
+        if (listSentences != null && listSentences.Count > 0)
+        {
+          texte = texte + "<BR><BR>";
+          texte = AffichageDesHyperlinks.AjouterLesPhrases(texte, ref liens, listSentences, true);
+        }
+
+        int[] source_images = { joueur.EtatCivil.IdJoueur, competition.Id };
+
+        // The image kinds are 0 for the player and 2 for the competition.
+        control.SetImages(source_images, new int[] { 0, 2 });
+      }
+      catch (System.Exception exception)
+      {
+        Monitoring.Exception(exception, GetType() + " > " + MethodInfoHelper.GetCurrentMethod("GetContenuInformation"));
+      }
+
+      return GetDefaultTextBlock(texte, liens);
+    }
+
+  }
+}

@@ -1,0 +1,36 @@
+using LibCONSTANTES;
+using LibCONSTANTES.IHM;
+using LibCONSTANTES.IHM.WidgetDesign;
+using LibMEMOIRE.Partie;
+using LibMETIER.Competitions;
+using LibMETIER.Joueurs;
+using LibMETIER.Team;
+using MetierGestion;
+using System.Security.Cryptography;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Assets.Scripts.Links
+{
+    public class HyperlinkActiveCompetitionConverter
+    {
+        public HyperlinkActiveCompetitionConverter() { }
+
+        /// <summary>
+        /// Clickable only for a competition with a non-zero id, and never while hyperlinks are
+        /// globally blocked.
+        /// </summary>
+        public static bool IsCompetitionCliquable(Competition competition)
+        {
+            if (competition == null || competition.Id == 0 || Partie_Memoire.BloquerLesHyperlinks)
+            {
+                return false;
+            }
+            else
+            {
+                return true;
+            }
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+using UnityEngine.UI.Extensions;
+
+namespace Assets.Scripts.UIElements.UnityEngine.UI.CoroutineTween
+{
+    internal interface ITweenValue
+    {
+        void TweenValue(float floatPercentage);
+        /// <summary>
+        /// Both properties are read-only, so only the implementer sets them.
+        /// </summary>
+        bool ignoreTimeScale { get; }
+        float duration { get; }
+        bool ValidTarget();
+    }
+}

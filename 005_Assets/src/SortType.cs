@@ -1,0 +1,9 @@
+public enum SortType
+{
+    /// <summary>
+    /// Ascending is zero, the value an unset sort field holds.
+    /// </summary>
+    Ascending,
+    Descending
+
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Sender-and-arguments handler shape; sender is untyped, so handlers must cast it.
+/// </summary>
+public delegate void TickDuTimerHandler(object sender, TimerPersoMatchArgs e);

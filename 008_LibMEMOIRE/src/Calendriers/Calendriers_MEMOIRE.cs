@@ -1,0 +1,9 @@
+namespace LibMEMOIRE.Calendriers
+{
+    /// <summary>
+    /// Holds no state.
+    /// </summary>
+    public class Calendriers_MEMOIRE
+    {
+    }
+}

@@ -1,0 +1,93 @@
+using LibCONSTANTES.Competitions;
+using LibMEMOIRE.Championnats;
+using LibMEMOIRE.Contrats;
+using LibMEMOIRE.Equipes;
+using LibMEMOIRE.Evenements;
+using LibMEMOIRE.IHM;
+using LibMEMOIRE.Partie;
+using LibMeteo.Metier;
+using LibMETIER.Calendrier;
+using LibMETIER.Coachs;
+using LibMETIER.Competitions;
+using LibMETIER.Competitions.Amicaux;
+using LibMETIER.Competitions.Clubs;
+using LibMETIER.Competitions.Championnats;
+using LibMETIER.Competitions.Nationales;
+using LibMETIER.Competitions.PlayOffs;
+using LibMETIER.Competitions.Trophee;
+using LibMETIER.CRM.Agent;
+using LibMETIER.Equipes;
+using LibMETIER.Equipes.Clubs;
+using LibMETIER.Equipes.Nationales;
+using LibMETIER.Equipes.Staffs;
+using LibMETIER.Joueurs;
+using LibMetier.Calendrier;
+using LibMETIER.Coupe;
+using LibMETIER.Evenements;
+using LibMETIER.Geographie;
+using LibMETIER.Options;
+using LibMETIER.Stades;
+using LibTRANSVERSE;
+using LibTRANSVERSE.Exceptions;
+using LibTRANSVERSE.Helper;
+using LibTRANSVERSE.Localisation;
+using LibTRANSVERSE.Translation;
+
+namespace LibMEMOIRE.Championnats
+{
+    /// <summary>
+    /// Permet de stocker des informations concernant une compétition qui doit voir ses récompenses traitées, et la juornée de fin de la compétition
+    /// </summary>
+    public class CompetitionJourneeARecompenser
+    {
+        /// <summary>
+        /// Journee
+        /// </summary>
+        private int _journee;
+        /// <summary>
+        /// Id de la phase
+        /// </summary>
+        private int _idPhase;
+
+        /// <summary>
+        /// Constructeur de la classe
+        /// </summary>
+        /// <param name="journee">Journee de fin de la phase</param>
+        /// <param name="id_phase">Id de la phase</param>
+        public CompetitionJourneeARecompenser(int journee, int id_phase)
+        {
+            _journee = journee;
+            _idPhase = id_phase;
+        }
+
+        /// <summary>
+        /// Journée de la phase à récompenser
+        /// </summary>
+        public int Journee
+        {
+            get
+            {
+                return _journee;
+            }
+            set
+            {
+                _journee = value;
+            }
+        }
+
+        /// <summary>
+        /// Id de la phase à récompenser
+        /// </summary>
+        public int IdPhase
+        {
+            get
+            {
+                return _idPhase;
+            }
+            set
+            {
+                _idPhase = value;
+            }
+        }
+    }
+}

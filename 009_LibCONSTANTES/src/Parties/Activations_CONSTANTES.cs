@@ -1,0 +1,20 @@
+namespace LibCONSTANTES.Parties
+{
+    public class Activations_CONSTANTES
+    {
+        /// <summary>
+        /// Edition the build runs as.
+        /// </summary>
+        public enum TYPE_VERSION
+        {
+            DEMO,
+            BETA,
+            CLASSIQUE,
+            US
+        }
+
+        public const string Registry_SN = "PBM2017_SN";
+
+        public const string Registry_SAFE_CODE = "PBM2017_SC";
+    }
+}

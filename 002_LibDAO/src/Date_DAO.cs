@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using LibBDD;
-using LibCONSTANTES.Date;
 using LibTRANSVERSE.Helper;
 using System.Data.SQLite;
 using LibMETIER;

@@ -4,7 +4,6 @@ using System.Data;
 using LibBDD;
 using LibTRANSVERSE.Helper;
 using System.Data.SQLite;
-using LibCONSTANTES.Messagerie;
 using LibMETIER.Messagerie;
 
 namespace LibDAO {

@@ -1,5 +1,4 @@
 using Assets.Scripts.Links;
-using LibInstall;
 using LibMEMOIRE.Options;
 using LibMEMOIRE.Partie;
 using LibMETIER.IHM;

@@ -1,10 +1,6 @@
-using com.ootii.Timing;
-using LibMETIER.Constantes;
 using LibMETIER.Equipes.Salle;
 using LibSVC;
-using LibTRANSVERSE.Constantes;
 using LibTRANSVERSE.Helper;
-using ManagerMarketing.Metier;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Assets.Prefabs.Games;
-using LibBDD.Equipes;
-using LibBDD.Saves;
-using LibCONSTANTES.Graphismes;
 using LibMEMOIRE.Options;
 using LibMEMOIRE.Partie;
 using LibMETIER.Calendrier;
@@ -17,12 +14,10 @@ using LibMETIER.Matchs.Joue;
 using LibMETIER.Matchs.Joue.Arbitres;
 using LibMETIER.Matchs.Joue.Coachs;
 using LibMETIER.Objectifs;
-using LibMETIER.Options.Reglement;
 using LibSVC.Calendriers;
 using LibSVC.Competitions;
 using LibSVC.Equipes;
 using LibSVC.Objectifs;
-using LibSVC.Saves;
 using LibTRANSVERSE.Helper;
 using UnityEngine;
 

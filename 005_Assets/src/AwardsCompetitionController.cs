@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using LibBDD.Donnees;
-using LibCONSTANTES.Recompenses;
 using LibLOCA;
 using LibMETIER.Competitions;
 using LibMEMOIRE.Partie;
@@ -11,7 +9,6 @@ using LibSVC;
 using LibSVC.Calendriers;
 using LibSVC.Recompenses;
 using LibTRANSVERSE.Helper;
-using LibTRANSVERSE.MessageLogger;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -5,7 +5,6 @@ using UnityEngine;
 using Assets.Prefabs.Games;
 using LibMEMOIRE.Options;
 using LibMETIER.Calendrier;
-using LibMETIER.Core;
 
 public class BasketController : MonoBehaviour
 {

@@ -4,7 +4,6 @@ using LibMETIER.IHM;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using UnityEngine.UI.Extensions;
 
 /// <summary>
 /// Cette classe est à attacher à un bloc UI lorsque l'on veut qu'il puisse être déplacé

@@ -1,6 +1,4 @@
-using LibBDD.Staff;
 using LibLOCA;
-using LibLOCA.HelperLanguage;
 using LibMEMOIRE.Partie;
 using LibMETIER;
 using LibMETIER.Contrats;

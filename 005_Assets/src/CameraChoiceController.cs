@@ -6,7 +6,6 @@ using LibMETIER.IHM;
 using LibMETIER.Matchs.Joue.Camera;
 using LibMEMOIRE.Options;
 using UnityEngine;
-using UnityEngine.UI.Extensions;
 
 
 public class CameraChoiceController : MonoBehaviour, IPageBPM

@@ -1,4 +1,3 @@
-using Assets.Scripts.Sports.SaisonJoueur.Section_Transfers.Helpers;
 using Assets.Scripts.UIElements;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,3 @@
-using Assets.Scripts.Planning.Vestiaire;
-using Assets.Scripts.Sports.Competitions;
-using Assets.Scripts.Sports.Competitions.Finales;
-using Assets.Scripts.Sports.SaisonJoueur.Section_Transfers.Helpers;
 using Assets.Scripts.UIElements;
 using LibMETIER.Matchs;
 using System;

@@ -1,4 +1,3 @@
-using Assets.Scripts.Common.Components.Menu;
 using UnityEngine;
 
 /// <summary>

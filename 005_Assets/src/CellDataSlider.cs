@@ -1,4 +1,3 @@
-using Assets.Scripts.Transverse.UIElements.SliderElements;
 using UnityEngine;
 using UnityEngine.Events;
 

@@ -1,5 +1,4 @@
 using Assets.Scripts.UIElements;
-using LibMETIER.Aidants;
 using LibMETIER.Matchs;
 using LibMETIER.Matchs.Joue;
 using UnityEngine;

@@ -1,6 +1,4 @@
 using Assets.Scripts.UIElements;
-using LibMETIER.Services;
-using LibMETIER.Sports;
 using LibSVC;
 using LibSVC.Competitions;
 using System.Collections.Generic;

@@ -4,7 +4,6 @@ using LibMETIER.Equipes;
 using LibMETIER.Geographie;
 using LibMETIER.Joueurs;
 using LibMETIER.Matchs;
-using LibMETIER.Services;
 using LibSVC;
 using UnityEngine;
 using UnityEngine.UI;

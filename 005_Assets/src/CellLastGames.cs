@@ -1,6 +1,4 @@
 using LibMETIER.Matchs;
-using LibMETIER.Services;
-using LibMETIER.Sports;
 using LibSVC;
 using UnityEngine;
 using UnityEngine.UI;

@@ -4,7 +4,6 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
-using AssemblyCSharp;
 using UnityEngine.SceneManagement;
 using UnityEngine.EventSystems;
 

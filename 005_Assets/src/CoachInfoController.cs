@@ -6,24 +6,13 @@ using LibMETIER.Joueurs;
 using System.IO;
 using LibTRANSVERSE.Helper;
 using LibSVC.Equipes;
-using LibSVC.Globals;
 using LibLOCA;
-using LibLOCA.TiersLOCALISATION;
-using LibLOCA.RepresentationLOCALISATION;
-using LibLOCA.ComposantesLOCALISATION;
-using LibLOCA.ReferentielLOCALISATION;
-using LibLOCA.TiersREFERENCE;
-using LibLOCA.RepresentationREFERENCE;
-using LibLOCA.ComposantesREFERENCE;
-using LibLOCA.ReferentielREFERENCE;
-using LibLOCA.StatutLOCALISATION;
 using LibSVC.Devises;
 using LibSVC.Coachs;
 using LibMETIER.IHM;
 using LibMETIER.Coachs;
 using LibMETIER.Contrats;
 using LibSVC.Contrats;
-using LibMETIER.Phases;
 
 
 /// <summary>

@@ -1,6 +1,4 @@
 using Assets.Scripts.UIElements;
-using LibBDD.Competitions;
-using LibBDD.Equipes;
 using LibLOCA;
 using LibMEMOIRE.Partie;
 using LibMETIER;

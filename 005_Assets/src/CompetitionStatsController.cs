@@ -12,7 +12,6 @@ using LibMETIER.Equipes;
 using LibMETIER.IHM;
 using LibMETIER.Joueurs;
 using LibMETIER.Matchs;
-using LibMETIER.PlanTable;
 using LibMETIER.Statistiques;
 using LibSVC.Calendriers;
 using LibSVC.Competitions;

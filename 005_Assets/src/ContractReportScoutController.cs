@@ -1,5 +1,4 @@
 using System;
-using Styles;
 using UnityEngine;
 using UnityEngine.UI;
 using LibSVC;

@@ -1,33 +1,19 @@
 using LibBDD;
-using LibCONSTANTES.Trad;
 using LibMEMOIRE;
-using LibMEMOIRE.Championnat;
 using LibMEMOIRE.IHM;
-using LibMEMOIRE.Joueur;
-using LibMEMOIRE.Menus.Competition;
 using LibMEMOIRE.Partie;
-using LibMETIER.Actions;
 using LibMETIER.Calendrier;
 using LibMETIER.Equipes;
 using LibMETIER.Matchs;
-using LibMETIER.Matchs.EnCours;
 using LibMETIER.Options;
-using LibMETIER.Saisons;
 using LibMETIER.Simulations;
-using LibMETIER.Stats;
-using LibMETIER.Staffs;
 using LibSVC;
 using LibSVC.Classements;
-using LibSVC.Gestion_des_Fichiers;
-using LibSVC.Importations;
-using LibSVC.Mails;
-using LibSVC.Sauvegarde;
 using LibTRANSVERSE.Helper;
 using System;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.VR;
 
 /// <summary>
 /// Cette classe traite les popups à afficher

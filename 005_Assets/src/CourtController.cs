@@ -1,7 +1,5 @@
 using LibMETIER.Matchs;
 using LibSVC.Equipes;
-using LibMEMOIRE.Stadium;
-using LibMEMOIRE.Themes;
 using UnityEngine;
 
 

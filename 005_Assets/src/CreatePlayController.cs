@@ -1,14 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using LibBDD.EldeLin.SYSTEME;
-using LibBDD.EldeLin.SYSTEMEPOSITION;
-using LibCONSTANTES.CombiJeu;
 using LibCONSTANTES.Systemes;
 using LibLOCA;
-using LibMETIER.Elements.Fonctionnels.Squats.SYSTEMES;
 using LibSVC;
-using LibTRANSVERSE.Att.Params;
 using LibTRANSVERSE.Helper;
 using UnityEngine;
 using UnityEngine.EventSystems;

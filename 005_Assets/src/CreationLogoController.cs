@@ -9,9 +9,7 @@ using LibMETIER.Images;
 using LibMETIER.Equipes;
 using LibSVC.Equipes;
 using LibSVC.Images;
-using LibMETIER.Compétitions;
 using LibMETIER.Joueurs;
-using LibSVC.Games;
 using LibTRANSVERSE.Classes;
 using LibTRANSVERSE.Helper;
 

@@ -1,6 +1,5 @@
 using LibMETIER;
 using LibMETIER.Matchs;
-using LibMETIER.Matchs.Representations;
 using LibMETIER.Partie;
 using LibMEMOIRE.Partie;
 using LibSVC;

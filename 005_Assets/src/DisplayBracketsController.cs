@@ -1,7 +1,5 @@
 using Assets.Scripts.UIElements;
 using LibCONSTANTES.Calendriers;
-using LibMEMOIRE.Competitions;
-using LibMETIER.Competitions.Elements;
 using LibMETIER.Competitions.Phases;
 using LibTRANSVERSE.Helper;
 using System;

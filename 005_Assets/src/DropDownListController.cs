@@ -1,5 +1,3 @@
-using Assets.Scripts.Common;
-using Assets.Scripts.Common.Utilities;
 using System.Xml.Serialization;
 using UnityEngine;
 using UnityEngine.EventSystems;

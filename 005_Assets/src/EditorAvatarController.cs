@@ -1,11 +1,8 @@
 using LibMETIER;
-using LibMETIER.Configuration;
 using LibMETIER.Humains;
 using LibMEMOIRE;
 using LibSVC;
 using LibSVC.Humains;
-using LibSVC.Mecaniques;
-using LibTRANSVERSE.Exceptions;
 using LibTRANSVERSE.Helper;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using LibCONSTANTES.TypesConstantes;
 using LibLOCA;
 using LibMETIER.Equipes;
 using LibMETIER.Geographie;

@@ -1,12 +1,9 @@
 using Assets.Prefabs.Games;
-using LibCONSTANTES.Cameras;
-using LibCONSTANTES.Commentaires;
 using LibCONSTANTES.Matchs;
 using LibCONSTANTES.Systemes;
 using LibMEMOIRE.Options;
 using LibMEMOIRE.Partie;
 using LibMETIER.Calendrier;
-using LibMETIER.Commentaires;
 using LibMETIER.Equipes;
 using LibMETIER.Equipes.Clubs;
 using LibMETIER.Matchs;

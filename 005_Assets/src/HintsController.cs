@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using LibMETIER.Personnes;
 using LibTRANSVERSE.Helper;
 
 public class HintsController : MonoBehaviour

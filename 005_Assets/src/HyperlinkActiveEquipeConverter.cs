@@ -1,11 +1,8 @@
-using Assets.Scripts.Polices;
 using LibCONSTANTES;
 using LibCONSTANTES.IHM;
-using LibCONSTANTES.IHM.Translations.LibInterConstantes;
 using LibMEMOIRE.Partie;
 using LibMETIER.Equipes;
 using LibMETIER.Matchs;
-using MetierGestion;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

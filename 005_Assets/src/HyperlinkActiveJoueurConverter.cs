@@ -3,7 +3,6 @@ using LibCONSTANTES.IHM;
 using LibMEMOIRE.Partie;
 using LibMETIER.Joueurs;
 using LibMETIER.Matchs;
-using MetierGestion;
 
 public class HyperlinkActiveJoueurConverter
 {

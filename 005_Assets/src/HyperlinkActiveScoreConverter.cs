@@ -1,7 +1,5 @@
-using Assets.Scripts.Polices;
 using LibCONSTANTES;
 using LibCONSTANTES.IHM;
-using LibCONSTANTES.IHM.Translations.LibInterConstantes;
 using LibMEMOIRE.Partie;
 using LibMETIER.Matchs;
 using TMPro;

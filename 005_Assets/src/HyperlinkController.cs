@@ -1,6 +1,4 @@
-using Assets.Scripts.UI;
 using LibCONSTANTES;
-using LibCONSTANTES.Data;
 using LibLOCA;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -1,7 +1,6 @@
 using LibTRANSVERSE.Helper;
 using LibMETIER.Entrainements;
 using LibMETIER.Joueurs;
-using LibMETIER.MatchsRencontres;
 using LibSVC.Joueurs;
 using LibLOCA;
 using System;

@@ -5,17 +5,13 @@ using System.Collections.Generic;
 
 using Assets.Scripts.UIElements;
 
-using LibMETIER.Actions.Competitions;
-using LibMETIER.BibliothequeClasse;
 using LibMETIER.Competitions;
 using LibMETIER.Competitions.Clubs;
-using LibMETIER.Competitions.Cups;
 using LibMETIER.Competitions.Nationales;
 
 using LibSVC.Calendriers;
 using LibSVC.Competitions;
 using LibSVC.Competitions.Clubs;
-using LibSVC.Competitions.Cups;
 using LibSVC.Equipes;
 
 using LibTRANSVERSE.Helper;

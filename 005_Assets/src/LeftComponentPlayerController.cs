@@ -28,7 +28,6 @@ using LibSVC.Equipes;
 using LibSVC.Geographie;
 using LibSVC.Humains;
 using LibSVC.Joueurs;
-using LibSVC.Joueurs.Blessures;
 using LibSVC.Joueurs.ManifestationInterets;
 using LibSVC.Recompenses;
 using LibSVC.Scouting;

@@ -1,6 +1,3 @@
-using Assets.Scripts.All_Enumerations;
-using Assets.Scripts.Communs;
-using Assets.Scripts.Common;
 using Assets.Scripts.UIElements;
 using LibLOCA;
 using LibMETIER.Equipes;

@@ -1,22 +1,14 @@
 using LibLOCA;
-using LibMEMOIRE.Filtres;
 using LibMEMOIRE.IHM;
 using LibMEMOIRE.Partie;
-using LibMEMOIRE.Ressources;
 using LibMETIER.Competitions;
 using LibMETIER.Coachs;
-using LibMETIER.Conteneurs;
 using LibMETIER.Equipes;
 using LibMETIER.Joueurs;
-using LibMETIER.Nations;
 using LibMETIER.Recompenses;
 using LibSVC.Competitions;
 using LibSVC.Equipes;
-using LibSVC.Filtres;
-using LibSVC.Membres;
 using LibSVC.Recompenses;
-using LibSVC.Stades;
-using LibSVC.Tournoi;
 using LibTRANSVERSE.Helper;
 using System;
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using LibBDD_SQLite.JeuB;
 using Assets.Scripts.UIElements;
 
 using LibMETIER.Coachs;
@@ -14,13 +13,11 @@ using LibSVC.Coachs;
 using LibSVC.Recompenses;
 
 
-using LibCONSTANTES.BDD_SQLITE;
 using LibLOCA;
 using LibTRANSVERSE.Helper;
 using System.Resources;
 using LibMETIER.Recompenses;
 using LibMETIER.Equipes;
-using LibMETIER.Phases;
 using LibMETIER.IHM;
 using LibMETIER.Competitions;
 

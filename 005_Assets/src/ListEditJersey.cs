@@ -6,7 +6,6 @@ using LibLOCA;
 
 using LibSVC;
 using LibSVC.Joueurs;
-using LibSVC.Staffs;
 using LibSVC.Design;
 using LibSVC.Geographie;
 

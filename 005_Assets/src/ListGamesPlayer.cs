@@ -1,22 +1,15 @@
 using System;
-using LibBDD.Calendriers;
-using LibBDD.Competitions;
-using LibBDD.Equipes;
-using LibBDD.Joueurs;
 using LibMEMOIRE.IHM;
 using LibMETIER.Calendrier;
 using LibMETIER.Competitions;
-using LibMETIER.Employes;
 using LibMETIER.Equipes;
 using LibMETIER.Joueurs;
 using LibMETIER.Matchs;
 using LibMETIER.Statistiques;
 using LibSVC.Calendriers;
 using LibSVC.Competitions;
-using LibSVC.Employes;
 using LibSVC.Equipes;
 using LibSVC.Joueurs;
-using LibSVC.Stats_Joueurs;
 using LibTRANSVERSE.Helper;
 
 /// <summary>

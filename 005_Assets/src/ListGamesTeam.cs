@@ -17,12 +17,10 @@ using LibSVC.Geographie;
 using LibSVC.Statistiques;
 
 using LibMETIER.Equipes;
-using LibMETIER.Equipes.Palmares;
 using LibMETIER.Equipes.Clubs;
 using LibMETIER.Competitions;
 using LibMETIER.Competitions.Phases;
 using LibMETIER.Matchs;
-using LibMETIER.Design;
 using LibMETIER.Calendrier;
 using LibMETIER.Classements;
 using LibMETIER.Statistiques;

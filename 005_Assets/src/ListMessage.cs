@@ -1,4 +1,3 @@
-using LibCONSTANTES.Messageries;
 using LibMETIER.Messagerie;
 using System;
 using System.ComponentModel;

@@ -1,4 +1,3 @@
-using LibMEMOIRE.Horaires;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -7,13 +6,11 @@ using UnityEngine;
 using LibMETIER.Joueurs;
 using LibMETIER.Entrainements;
 using LibCONSTANTES.Matchs;
-using LibCONSTANTES.Championnats;
 using LibCONSTANTES.Joueurs;
 using LibSVC;
 using LibSVC.Entrainements;
 using LibSVC.Joueurs;
 using LibLOCA;
-using LibLOCA.StockageLocalisation;
 using LibTRANSVERSE.Helper;
 using LibMETIER.Equipes;
 

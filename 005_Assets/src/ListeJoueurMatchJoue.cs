@@ -1,5 +1,4 @@
 using Assets.Scripts.UIElements;
-using LibCONSTANTES.IDB;
 using LibLOCA;
 using LibMETIER.Geographie;
 using LibMETIER.Joueurs;

@@ -1,14 +1,11 @@
 using LibLOCA;
-using LibMEMOIRE.Filtres;
 using LibMEMOIRE.IHM;
 using LibMEMOIRE.Partie;
 using LibMETIER.Equipes;
 using LibMETIER.Joueurs;
-using LibMETIER.Records;
 using LibSVC.Equipes;
 using LibSVC.Joueurs;
 using LibTRANSVERSE.Helper;
-using LibTRANSVERSE.Utile.Classes.Chaines.Files.Csv;
 using System;
 
 /// <summary>

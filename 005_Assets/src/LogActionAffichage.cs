@@ -1,9 +1,6 @@
-using LibMETIER.Competitions.Elements;
 using LibMETIER.Joueurs;
 using LibMETIER.Matchs;
-using LibMETIER.Matchs.Equipe;
 using LibMETIER.Matchs.Joue;
-using LibMETIER.Matchs.Joue.Joueurs;
 using LibMETIER.Matchs.Joue.Scores;
 using LibSVC.Joueurs;
 using LibTRANSVERSE.Helper;

@@ -1,8 +1,6 @@
-using LibMEMOIRE.Staff;
 using System.Collections.Generic;
 using System;
 using LibMETIER.Entrainements;
-using LibMETIER.Pages;
 using LibSVC;
 using LibSVC.Entrainements;
 using LibSVC.Equipes;

@@ -8,7 +8,6 @@ using LibMEMOIRE.Partie;
 using LibMETIER.Equipes.Clubs;
 using LibMETIER.Geographie;
 using LibMETIER.IHM;
-using LibMETIER.LOCA;
 using LibSVC.Geographie;
 using LibTRANSVERSE.Helper;
 using UnityEngine;

@@ -1,5 +1,3 @@
-using LibCONSTANTES.IHM.Translations.LibText;
-using MetierGestion;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

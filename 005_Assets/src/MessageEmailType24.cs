@@ -1,6 +1,5 @@
 using LibMETIER.Equipes;
 using LibMETIER.Equipes.Clubs;
-using LibMETIER.Equipes.Selections;
 using LibMETIER.Joueurs;
 using LibSVC;
 using LibSVC.Equipes;

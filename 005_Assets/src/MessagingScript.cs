@@ -1,10 +1,8 @@
 using Assets.Scripts.UIElements;
-using LibCONSTANTES.Messageries;
 using LibLOCA;
 using LibMETIER;
 using LibMETIER.IHM;
 using LibMETIER.Messagerie;
-using LibMETIER.Messagerie.Publisher;
 using LibMETIER.Tutoriels;
 using LibSVC;
 using LibSVC.Messageries;

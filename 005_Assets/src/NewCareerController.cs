@@ -17,7 +17,6 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
-using UnityEngine.Networking;
 using Assets.Scripts.UIElements;
 
 /// <summary>

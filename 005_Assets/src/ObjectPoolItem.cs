@@ -7,7 +7,6 @@ using System;
 
 using LibBDD;
 
-using MetierGestion;
 
 // instancie le nombre de prefab pour l'optimisation des coûts de memoire 
 [System.Serializable]

@@ -3,33 +3,25 @@ using System.Collections.Generic;
 using System.Linq;
 using LibMETIER.Joueurs;
 using UnityEngine;
-using UnityEngine.Networking;
-using Assets.Scripts.UIComposite.Renderers;
 using Assets.Scripts.UIElements;
 using LibTRANSVERSE.Helper;
 using UnityEngine.UI;
 using LibMETIER.Scouting;
 using LibSVC;
-using LibMETIER.EditerDesNoms;
 using LibMEMOIRE.Partie;
 using LibTRANSVERSE;
 using LibMETIER.IHM;
 using LibLOCA;
 using LibTRANSVERSE.Helper;
 
-using LibMETIER.Joueurs.Contrats;
 using LibMETIER.Equipes.Clubs;
 using LibMETIER.Dates;
 
-using LibLOCA.Rapports;
-using LibMETIER.Design;
 
 using UnityEngine.SceneManagement;
-using LibMETIER.Captations;
 
 using LibMETIER.Humains;
 
-using LibMETIER.Joueurs.Transfert;
 
 
 
@@ -37,16 +29,10 @@ using LibSVC.Joueurs;
 using LibMETIER.Equipes.Staffs;
 using LibMETIER.Geographie;
 using LibMETIER.Competitions;
-using LibMETIER.Competitions.Matchs;
 using LibMETIER.Competitions.Clubs;
-using LibMETIER.Competitions.Selections;
-using LibMETIER.Generic.SousTypes.Scripts;
 using LibMETIER.Equipes;
-using LibMETIER.Institutions;
 using LibSVC.Scouting;
 using LibSVC.Devises;
-using LibMEMOIRE.Preferences;
-using LibSVC.Utils;
 
 /// <summary>
 /// Scouting screen: the manager sends available club scouts to a country on the world map with

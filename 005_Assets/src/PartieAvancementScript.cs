@@ -1,11 +1,9 @@
 using System;
 using Assets.Prefabs.Design.InformationsSimulation;
-using LibCONSTANTES.Datas;
 using LibCONSTANTES.IHM;
 using LibCONSTANTES.Joueurs;
 using LibCONSTANTES.Options;
 using LibCONSTANTES.Parties;
-using LibCONSTANTES.Traces;
 using LibLOCA;
 using LibMEMOIRE.Options;
 using LibMEMOIRE.Partie;

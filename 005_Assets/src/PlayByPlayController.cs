@@ -1,14 +1,8 @@
 #define CODE_EN_COURS
 #if UNITY_STANDALONE_WIN || UNITY_ANDROID
 #if CODE_EN_COURS
-using LibMETIER.Competitions.Classifications.ObjetsClassificationVision;
-using LibMETIER.Competitions.Elements;
-using LibMETIER.Competitions.Init;
 using LibMETIER.Joueurs;
-using LibMETIER.Matchs.Equipe;
 using LibMETIER.Matchs.Joue;
-using LibMETIER.Matchs.Joue.Joueurs;
-using LibMETIER.Simulation;
 using LibSVC.Joueurs;
 using LibTRANSVERSE.Helper;
 using System;

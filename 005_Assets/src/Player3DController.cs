@@ -1,5 +1,4 @@
 using LibMETIER.Joueurs;
-using LibMETIER.Matchs.Joue.Joueurs;
 using UnityEngine;
 
 public class Player3DController : Human3DController

@@ -1,6 +1,5 @@
 using LibMETIER.Matchs.Joue;
 using LibMETIER.Matchs.Joue.Camera;
-using LibMETIER.Matchs.Joue.Joueurs;
 using LibTRANSVERSE.Helper;
 using System;
 using UnityEngine;

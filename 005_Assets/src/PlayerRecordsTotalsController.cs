@@ -1,4 +1,3 @@
-using Assets.Scripts.Constantes;
 using Assets.Scripts.UIElements;
 using LibLOCA;
 using LibMEMOIRE.Partie;

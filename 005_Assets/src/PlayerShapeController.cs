@@ -4,7 +4,6 @@ using LibLOCA;
 using LibMETIER.Joueurs;
 using LibSVC.Design;
 using LibSVC.Joueurs;
-using LibTRANSVERSE.Exceptions;
 using LibTRANSVERSE.Helper;
 using UnityEngine;
 

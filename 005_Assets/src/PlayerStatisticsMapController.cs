@@ -5,12 +5,10 @@ using LibLOCA;
 using LibMETIER.Dates;
 using LibMETIER.Geographie;
 using LibMETIER.IHM;
-using LibMEMOIRE.Compagnie;
 using LibMEMOIRE.Partie;
 using LibSVC.Equipes;
 using LibSVC.Joueurs;
 using LibSVC.Partie;
-using LibTRANSVERSE.Exceptions;
 using LibTRANSVERSE.Helper;
 using UnityEngine;
 

@@ -1,9 +1,4 @@
-using Assets.Scripts.Controllers.Widget;
-using Assets.Scripts.Menus;
-using Assets.Scripts.Styles;
 using Assets.Scripts.UIElements;
-using Assets.Scripts.Widget;
-using LibBDD.Connexion;
 using LibLOCA;
 using LibMEMOIRE;
 using LibMEMOIRE.Partie;

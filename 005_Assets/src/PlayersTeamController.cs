@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using LibBDD.Joueur;
 using LibCONSTANTES.IHM;
 using LibMEMOIRE.Partie;
 using LibMETIER.Equipes;
@@ -16,9 +15,7 @@ using LibSVC.Competitions;
 using LibMETIER.Competitions;
 using LibBDD;
 using LibSVC.Joueurs;
-using LibSVC.CarriereManageur;
 using Assets.Scripts.UIElements;
-using LibMETIER.Lite.Competitions;
 
 /// <summary>
 /// Page showing one team's squad in four tabs: details, statistics, contracts and kits. The

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Assets.Scripts;
 using Assets.Scripts.UIElements;
-using LibEnumerator;
 using LibTRANSVERSE.Helper;
 using TMPro;
 using UnityEngine;

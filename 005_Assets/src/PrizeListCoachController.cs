@@ -10,14 +10,10 @@ using LibMETIER.Contrats;
 using LibSVC.Coachs;
 using LibSVC.Joueurs;
 using LibSVC.Equipes;
-using LibSVC.Saisons;
-using LibSVC.Phases;
-using LibMETIER.Saisons;
 using LibMETIER.Equipes;
 using LibSVC.Contrats;
 using LibMETIER.Joueurs;
 using Assets.Scripts.UIElements;
-using LibMETIER.Phases;
 using LibSVC.Competitions;
 using LibMETIER.Competitions;
     

@@ -7,7 +7,6 @@ using LibSVC.Equipes;
 using LibTRANSVERSE.Helper;
 using System;
 using System.Collections.Generic;
-using Styles;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Linq;

@@ -21,7 +21,6 @@ using LibSVC.Humains;
 using LibSVC.Joueurs;
 using LibTRANSVERSE.Classes;
 using LibTRANSVERSE.Helper;
-using Outils;
 
 public partial class ProfilePlayerController : MonoBehaviour, IPageBPM {
 

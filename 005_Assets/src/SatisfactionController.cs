@@ -2,19 +2,14 @@ using LibMETIER.IHM;
 using System.Collections.Generic;
 using UnityEngine;
 using LibTRANSVERSE.Helper;
-using LibMETIER.Clubs;
 using LibMETIER.Competitions;
 using LibSVC.Competitions;
-using LibCONSTANTES.Competition;
 using LibBDD;
-using LibMETIER.Competitions.Etapes;
 using UnityEngine.UI;
 using LibSVC.Equipes;
 using LibSVC.Joueurs;
 using LibMETIER.Joueurs;
 using LibLOCA;
-using Styles;
-using LibMEMOIRE.Historique;
 using LibMEMOIRE.Partie;
 
 /// <summary>

@@ -9,14 +9,12 @@ using LibMETIER.Objectifs;
 using LibMETIER.IHM;
 using LibMETIER.Competitions;
 using LibMETIER.Competitions.Phases;
-using LibMETIER.Opposition;
 
 using LibLOCA;
 
 using LibSVC.Equipes;
 using LibSVC.Competitions;
 using LibSVC.Objectifs;
-using LibSVC.Opposition;
 
 using LibTRANSVERSE.Helper;
 

@@ -6,12 +6,10 @@ using System.Linq;
 using Assets.Scripts.UIElements;
 using TMPro;
 using LibMETIER.Calendrier;
-using LibBDD.Calendriers;
 using LibMEMOIRE.Options;
 using LibSVC.Equipes;
 using LibLOCA;
 using LibBDD;
-using SportsManager.Menus;
 using LibMEMOIRE;
 using LibMEMOIRE.Partie;
 using LibSVC.Competitions.Phases;
@@ -22,15 +20,9 @@ using LibMETIER.Competitions.Phases;
 using LibSVC.Calendriers;
 using LibMETIER.Competitions.Clubs;
 using LibSVC.Competitions.Clubs;
-using LibMETIER.Competitions.Inscriptions;
-using LibSVC.Competitions.Inscriptions;
-using LibSVC.Transferts.Offres;
-using LibMETIER.Transferts;
 using LibSVC;
 using LibMETIER.IHM;
 using System.IO;
-using SportsManager.UIElements;
-using LibTRANSVERSE.Inter;
 
 public class ScheduleCompetitionController : MonoBehaviour, IPageBPM
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Scripts.GameControllers;
 using Assets.Scripts.UIElements;
 using LibCONSTANTES.Constantes;
 using LibMETIER.Competitions;

@@ -1,5 +1,4 @@
 using LibMETIER.Matchs.Joue;
-using MovementEffects;
 using UnityEngine;
 
 public class ScoreObjectController : MonoBehaviour

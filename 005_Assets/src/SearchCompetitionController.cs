@@ -6,19 +6,13 @@ using LibMEMOIRE.Partie;
 using LibTRANSVERSE.Helper;
 
 using LibSVC.Joueurs;
-using LibMETIER.Country;
 using LibMETIER.Equipes;
 using LibMETIER.Joueurs;
-using LibMETIER.Team;
 using Assets.Scripts;
 using UnityEngine;
-using LibMETIER.Teams;
 using LibMETIER.Competitions;
-using LibTRANSVERSE.Constantes;
-using Assets.Scripts.Components;
 using UnityEngine.UI;
 using LibMETIER.Dates;
-using LibCONSTANTES.Dates;
 
 using LibMETIER.IHM;
 

@@ -3,27 +3,19 @@ using System.Collections.Generic;
 using LibLOCA;
 using LibMEMOIRE.Partie;
 using LibTRANSVERSE.Helper;
-using LibBDD.COMMON;
 using LibSVC.Joueurs;
 using LibSVC;
-using LibMETIER.Country;
 using LibSVC.Equipes;
 using LibMETIER.Equipes;
 using LibMETIER.Joueurs;
-using LibMETIER.Team;
 using Assets.Scripts;
 using UnityEngine;
-using LibMETIER.Teams;
 using LibMETIER.Competitions;
-using LibTRANSVERSE.Constantes;
-using Assets.Scripts.Components;
 using UnityEngine.UI;
 using LibMETIER.Dates;
-using LibCONSTANTES.Dates;
 
 using LibSVC.Coachs;
 using LibMETIER.IHM;
-using LibMETIER.IHM.Constantes;
 using LibSVC.Competitions;
 using LibSVC.Design;
 

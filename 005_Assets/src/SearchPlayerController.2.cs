@@ -14,7 +14,6 @@ using LibMETIER.Geographie;
 using LibMETIER.Equipes.Clubs;
 using LibMETIER.Equipes.Nationales;
 using LibTRANSVERSE.Helper;
-using LibMETIER.ManagerPool;
 using LibMETIER.Competitions;
 using LibMETIER.IHM;
 using LibSVC.Competitions;
@@ -22,10 +21,6 @@ using LibSVC.Design;
 using LibSVC.Equipes;
 using LibSVC.Geographie;
 using Assets.Scripts;
-using Assets.Scripts.Main;
-using Assets.Scripts.Saisons;
-using Assets.Scripts.Dates;
-using Assets.Scripts.Dates.Events.Specific;
 using Assets.Prefabs.Search;
 using static LibLOCA.Localisation;
 

@@ -1,8 +1,6 @@
 using LibMETIER.IHM;
-using LibMETIER.SERVEUR.Modele.LectureBase.FichierMareeBase;
 using LibTRANSVERSE;
 using LibTRANSVERSE.Helper;
-using LibTRANSVERSE.Maree.Maree;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -7,17 +7,14 @@ using LibMETIER.Joueurs;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using LibMEMOIRE.Partie;
-using LibTRANSVERSE.Serialisation;
 using LibTRANSVERSE;
 using LibSVC.Devises;
 using LibMETIER.Contrats;
 using LibSVC.Contrats;
 using LibSVC.Equipes;
-using LibMEMOIRE.Media;
 using LibSVC.Evenements;
 using LibMETIER.Equipes.Clubs;
 using LibMETIER.Equipes;
-using LibSVC.Coupes;
 
 /// <summary>
 /// Lets the manager enter a purchase bid, shows the budget left after it and schedules the player's

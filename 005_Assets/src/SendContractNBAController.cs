@@ -23,7 +23,6 @@ using LibSVC.Equipes;
 using LibSVC.Equipes.Clubs;
 using LibSVC.Joueurs;
 using LibTRANSVERSE.Helper;
-using UnityEngine.UI.Extensions;
 
 public class SendContractNBAController : MonoBehaviour
 {

@@ -1,6 +1,5 @@
 using Assets.Scripts.UIElements;
 
-using LibBDD.Joueurs;
 using LibLOCA;
 using LibMEMOIRE.IHM;
 using LibMEMOIRE.Partie;

@@ -2,7 +2,6 @@ using LibMETIER;
 using LibMETIER.Calendrier;
 using LibMETIER.Competitions;
 using LibMETIER.Equipes;
-using LibMETIER.Joueurs.Effectif;
 using LibSVC.Competitions;
 using LibSVC.Equipes;
 using LibTRANSVERSE.Helper;

@@ -1,7 +1,5 @@
 using Assets.Scripts.UIElements;
-using LibCONSTANTES.Equipe;
 using LibCONSTANTES.IHM;
-using LibCONSTANTES.Plages;
 using LibLOCA;
 using LibMEMOIRE.Partie;
 using LibMETIER.Calendrier;
@@ -12,7 +10,6 @@ using LibMETIER.Competitions.Nationales;
 using LibMETIER.Competitions.Phases;
 using LibMETIER.Competitions.Regles;
 using LibMETIER.Dates;
-using LibMETIER.Equipe;
 using LibMETIER.IHM;
 using LibSVC;
 using LibSVC.Competitions;
@@ -24,8 +21,6 @@ using LibTRANSVERSE.Helper;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using UI.Xml;
-using Styles;
 using UnityEngine;
 using UnityEngine.UI;
 

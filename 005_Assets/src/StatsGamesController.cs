@@ -4,23 +4,13 @@ using System.Collections.Generic;
 
 using Assets.Scripts.UIElements;
 
-using LibCommunFonctions;
-using LibMETIER.Teams.EntrainementAvenir;
-using LibMETIER.Teams;
 using LibMETIER.Matchs.Joue;
-using LibMETIER.Terrain;
-using LibTRANSVERSE.Logger;
-using LibLOCA.Teams;
 using LibLOCA;
 using LibMETIER.Joueurs;
-using LibMETIER.Joueurs.Postes;
-using LibMETIER.Teams.Ligues;
 using LibTRANSVERSE.Helper;
 using LibMETIER.Statistiques;
 using LibCONSTANTES;
-using LibMETIER.Tournois;
 using LibMETIER.Matchs;
-using LibMETIER.Saisons;
 using LibMETIER.IHM;
 using System.Runtime.CompilerServices;
 

@@ -1,7 +1,5 @@
 using Assets.Scripts;
-using LibMETIER.Metier;
 using LibTRANSVERSE.Helper;
-using LibTRANSVERSE.Langue;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Design.Serialization;

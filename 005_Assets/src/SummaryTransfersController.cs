@@ -7,15 +7,10 @@ using UnityEngine;
 using UnityEngine.UI;
 using LibMEMOIRE.Partie;
 using LibMETIER.IHM;
-using LibMETIER.Saisons;
 using LibMETIER.Joueurs;
 using LibMETIER.Equipes;
 using LibMETIER.Equipes.Clubs;
-using LibSVC.Ligues;
-using LibSVC.Inboxs;
 using LibSVC.Equipes;
-using LibSVC.Constantes;
-using LibSVC.Calendrier;
 using LibSVC.Joueurs;
 using LibSVC.Design;
 using LibSVC.Evenements;
@@ -31,8 +26,6 @@ using LibMETIER.Competitions;
 using LibMETIER.Competitions.NBA;
 using LibSVC.Competitions;
 
-using LibMEMOIRE.Ligues;
-using LibCONSTANTES.Scouting;
 
 using static Styles;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Xml.Serialization;
 using LibMETIER;
-using LibMEMOIRE.Securite;
 using LibTRANSVERSE.Helper;
 using UnityEngine;
 using UnityEngine.EventSystems;

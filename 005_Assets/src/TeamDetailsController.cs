@@ -1,8 +1,5 @@
-using LibMETIER.Actifs;
 using LibMETIER.Competitions;
-using LibMETIER.Staffs;
 using LibMEMOIRE.Options;
-using LibMEMOIRE.Properties;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,8 +10,6 @@ using Assets.Scripts.UIElements;
 using UnityEngine.UI;
 using System.IO;
 using LibSVC.Equipes;
-using LibSVC.Staffs;
-using LibSVC.Divers;
 using LibSVC.Geographie;
 using LibMETIER.Equipes.Clubs;
 using LibMETIER.Equipes.Nationales;

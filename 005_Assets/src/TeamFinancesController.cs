@@ -1,4 +1,3 @@
-using Assets.Scripts.Prefabs.Dialog;
 using Assets.Scripts.UIElements;
 using LibLOCA;
 using LibMEMOIRE.Partie;

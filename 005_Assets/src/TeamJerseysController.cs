@@ -3,7 +3,6 @@ using LibMETIER.IHM;
 using LibMETIER.Joueurs;
 using LibSVC.Design;
 using LibSVC.Joueurs;
-using LibTRANSVERSE.Enumerations;
 using LibTRANSVERSE.Helper;
 using System;
 using System.Collections.Generic;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Scripts.UIElements;
-using LibCONSTANTES.Tactiques;
 using LibLOCA;
 using LibMEMOIRE.Partie;
 using LibMETIER;

@@ -13,7 +13,6 @@ using LibMETIER.Equipes;
 using LibMETIER.Equipes.Clubs;
 using LibMETIER.Equipes.Nationales;
 using LibMETIER.Geographie;
-using Styles;
 using UnityEngine;
 using UnityEngine.UI;
 using Assets.Scripts.UIElements;

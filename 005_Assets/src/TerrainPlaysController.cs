@@ -4,7 +4,6 @@ using UnityEngine.EventSystems;
 using TMPro;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using UnityEngine.UI.Extensions;
 
 /// <summary>
 /// Clickable court element that forwards pointer clicks to the Click event and shows a hand cursor

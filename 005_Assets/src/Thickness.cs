@@ -1,5 +1,4 @@
 using Assets.Scripts.UIElements;
-using LibMEMOIRE.EcransStockage;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

@@ -9,28 +9,14 @@ using LibMETIER.Matchs;
 using LibMETIER.Matchs.Evenements;
 using LibCONSTANTES;
 using UnityEngine.UI;
-using LibMETIER.BDD;
-using LibMETIER.Matchs.IA;
 using LibMETIER.Matchs.Joue;
 using DIALOGS;
-using LibMETIER.Rencontres;
-using LibMETIER.Matchs.BallonAction;
-using ANIM_2D;
-using LibTRANSVERSE.Framework;
 using System.Xml.Serialization;
 using LibTRANSVERSE.Helper;
 
-using LibMETIER.Tactique;
 using LibSVC;
-using CommandeToSending;
-using LancementGame;
 using LibMETIER.IHM;
-using SVJY;
-using ConfigurationSteamVR;
 using LibMETIER.Equipes;
-using LibMETIER.Marches.Objets;
-using LibMETIER.Marches;
-using LibMETIER.BDD.Base.GestionConnexion.BDD;
 using static LibCONSTANTES.Rules_Match;
 
 public class TimerSimulationGame

@@ -1,4 +1,3 @@
-using LibBDD.Databases;
 using LibLOCA;
 using LibMEMOIRE.Partie;
 using LibMETIER.Competitions.Clubs;

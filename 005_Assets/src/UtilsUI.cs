@@ -6,12 +6,10 @@ using Assets.Scripts.UIElements;
 
 using LibCONSTANTES.IHM; 
 using LibMETIER.Competitions;
-using LibMETIER.Competitions.Classements;
 using LibMETIER.Competitions.Phases;
 
 using LibSVC;
 
-using RepresentationJSON.MapInfrastructure;
 using UnityEngine.EventSystems; 
 
 /// <summary>

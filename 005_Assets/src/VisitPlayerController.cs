@@ -6,36 +6,14 @@ using LibMEMOIRE.Partie;
 using LibMETIER.Joueurs;
 using LibMETIER.Scouting;
 using LibSVC.Contrats;
-using LibSVC.Contrats.Choix;
-using LibSVC.Contrats.Primes;
 using LibSVC.Design;
 using LibSVC.Equipes;
 using LibSVC.Joueurs;
 using LibSVC.Scouting;
 using LibTRANSVERSE.Helper;
-using LibMETIER.Equipes.NatureCompteEquipes.Commentaires;
-using LibSVC.Equipes.NatureCompteEquipes;
-using LibSVC.Journal;
-using LibMETIER.Databases;
 using LibSVC.Messageries;
-using LibMEMOIRE.Moteurs.Atours;
-using LibSVC.Saisons;
-using LibMEMOIRE.Moteurs.BonusMalus;
-using LibSVC.Clubs.Informations;
-using LibMENU;
-using LibSVC.Equipes.Bonus;
-using LibSVC.Equipes.Effectifs;
-using LibSVC.Moteurs.StatsPlayers;
-using LibSVC.Moteurs.StatsPlayers.Matchs;
-using LibSVC.Moteurs.StatsPlayers.Saisons;
-using LibSVC.Moteurs.Capo.Matchs;
-using LibBDD.Requetes.Requetes.Update.Infrastructures;
 using LibSVC.Devises;
-using LibSVC.Entrainements.Seances;
 using LibSVC.Matchs;
-using LibMEMOIRE.Moteurs.Coefficients;
-using LibMEMOIRE.Moteurs.Css;
-using LibMEMOIRE.Moteurs.FinancieresEquipePartie;
 
 /// <summary>
 /// Popup for a coach visit to a prospective player's home. Unlike the facilities invitation, the

@@ -7,7 +7,6 @@ using LibMETIER.Competitions;
 using LibMETIER.Equipes.Clubs;
 using DataEditor.SVC.Championnats;
 using DataEditor.SVC.Coachs;
-using LibBDD.PartieLoader;
 
 namespace DataEditor
 {

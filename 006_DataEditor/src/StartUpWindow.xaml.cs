@@ -1,6 +1,5 @@
 using System;
 using LibTRANSVERSE;
-using LibBDD.PartieLoader;
 using System.Windows;
 using LibBDD;
 using System.ComponentModel;

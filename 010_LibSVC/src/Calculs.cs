@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using UnityEngine;
 
 using LibMEMOIRE.Partie;
-using LibSVC.Clubs;
 
 namespace LibSVC
 {

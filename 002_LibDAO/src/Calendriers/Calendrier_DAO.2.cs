@@ -1,18 +1,14 @@
 using System;
 using System.Collections.Generic;
-using LibTRANSVERSE.Form;
 using LibCONSTANTES;
-using LibMETIER.Championnats;
 using System.Data.SQLite;
 using LibMETIER.Equipes;
 using LibMETIER.Joueurs;
 using LibMETIER.Calendrier;
 using LibMETIER.Dates;
-using LibTRANSVERSE.Exceptions;
 using LibTRANSVERSE.Helper;
 using LibBDD;
 using System.Data;
-using LibMETIER.Generic;
 using LibMETIER.Journal;
 
 namespace LibDAO.Calendriers
@@ -23,7 +19,7 @@ namespace LibDAO.Calendriers
     /// (null, an empty list, false, 0 or true) instead of throwing. Callers therefore cannot tell a
     /// failed query from an empty result.
     /// </summary>
-    public class Calendrier_DAO
+    public partial class Calendrier_DAO
     {
         /// <summary>
         /// Méthode qui va permettre de rechercher le dernier match joué par une équipe et ayant un résultat

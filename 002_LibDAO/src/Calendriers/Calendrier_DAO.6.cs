@@ -1,5 +1,4 @@
 using LibBDD;
-using LibCONSTANTES.GLOBALES;
 using LibMETIER.Classements;
 using LibMETIER.Competitions.Phases;
 using LibMETIER.Dates;

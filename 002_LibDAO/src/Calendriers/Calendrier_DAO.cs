@@ -14,7 +14,7 @@ using LibMETIER.Equipes;
 
 namespace LibDAO.Calendriers
 {
-    public class Calendrier_DAO
+    public partial class Calendrier_DAO
     {
         /// <summary>
         /// nom de la classe, pour les monitorings

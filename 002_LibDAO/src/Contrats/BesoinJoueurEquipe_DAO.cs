@@ -9,14 +9,8 @@ using LibMETIER.Competitions.NBA;
 using LibMETIER.Competitions.Regles;
 using LibMETIER.Contrats;
 using LibMETIER.Equipes.Clubs;
-using LibMETIER.Equipes.Internationaux;
 using LibMETIER.Joueurs;
 using LibTRANSVERSE.Helper;
-using LibCONSTANTES.Constantes.CompetitionCONST;
-using LibCONSTANTES.Constantes.CompetitionCONST.NBA;
-using LibCONSTANTES.Constantes.EquipeCONST;
-using LibCONSTANTES.Constantes.Metier;
-using LibCONSTANTES.Constantes.JoueurCONST;
 
 namespace LibDAO.Contrats
 {

@@ -1,6 +1,5 @@
 using LibBDD;
 using LibCONSTANTES.Competitions.Clubs;
-using LibCONSTANTES.Competitions.NBA;
 using LibMETIER.Competitions.Clubs;
 using LibMETIER.Competitions.NBA;
 using LibTRANSVERSE.Helper;

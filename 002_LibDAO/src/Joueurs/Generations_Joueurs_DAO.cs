@@ -2,7 +2,6 @@ using LibMETIER.Joueurs;
 using LibBDD;
 using System.Data.SQLite;
 using LibTRANSVERSE.Helper;
-using LibMETIER.Championnats;
 
 namespace LibDAO.Joueurs
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
-using LibMETIER.Parties;
 using LibCONSTANTES.Parties;
 using LibBDD;
 using LibTRANSVERSE.Helper;

@@ -1,6 +1,5 @@
 using System;
 using System.Data.SQLite;
-using LibMETIER.Parties;
 using LibBDD;
 using System.Data;
 using LibTRANSVERSE.Helper;

@@ -8,8 +8,6 @@ using System.Data;
 using System.Data.SQLite;
 
 using LibTRANSVERSE.Helper;
-using LibMETIER.Common;
-using LibMETIER.Meltelin;
 using LibMETIER.Joueurs;
 using LibMETIER.Recompenses;
 using LibMETIER.Equipes;

@@ -9,7 +9,6 @@ using LibTRANSVERSE.Helper;
 using LibDAO.Competitions.Clubs;
 using LibMETIER.Competitions;
 using LibMETIER.Competitions.Clubs;
-using LibMETIER.Equipes.Joueurs;
 using LibMETIER.Scouting.Items;
 using LibMETIER.Geographie;
 using LibMETIER.Equipes.Staffs;

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Data.SQLite;
 using LibBDD;
 using LibTRANSVERSE.Helper;
-using LibCONSTANTES.Diverses;
-using LibCONSTANTES.Classement;
 using LibMETIER.Statistiques;
 using LibMETIER.Calendrier;
 

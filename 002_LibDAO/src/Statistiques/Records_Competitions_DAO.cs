@@ -4,8 +4,6 @@ using System.Data.SQLite;
 using LibBDD;
 using LibTRANSVERSE.Helper;
 using System.Data;
-using LibCONSTANTES.Diverses;
-using LibCONSTANTES.Classement;
 using LibMETIER.Dates;
 using LibMETIER.Statistiques;
 

@@ -4,17 +4,10 @@ using System.Collections.Generic;
 
 using LibBDD;
 using LibMETIER.Dates;
-using LibMETIER.Effectifs;
-using LibMETIER.Entites;
-using LibMETIER.Links;
-using LibMETIER.Utilisateurs;
 using LibTRANSVERSE.Helper;
 
 using System.Data.SQLite;
 
-using BDDtoObject;
-using DAO;
-using METIER;
 using LibMETIER.Statistiques;
 using LibMETIER.Equipes;
 

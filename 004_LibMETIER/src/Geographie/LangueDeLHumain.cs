@@ -1,5 +1,4 @@
 using LibTRANSVERSE.Helper;
-using LibTRANSVERSE.Database;
 using System;
 
 namespace LibMETIER.Geographie

@@ -2,7 +2,6 @@ using LibTRANSVERSE.Helper;
 using LibLOCA;
 using System;
 using System.Data.SQLite;
-using LibTRANSVERSE.Database;
 
 namespace LibMETIER.Geographie
 {

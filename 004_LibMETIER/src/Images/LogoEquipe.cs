@@ -8,7 +8,6 @@ namespace LibMETIER.Images
     using LibTRANSVERSE.Helper;
     using UnityEngine;
     using UnityEngine.Events;
-    using UnityEngine.SocialPlatforms;
 
     /// <summary>
     /// A team logo made of four layered resources (shape, pattern, outline, symbol) tinted with two

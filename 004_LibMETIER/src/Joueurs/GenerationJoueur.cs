@@ -2,7 +2,6 @@ using LibCONSTANTES.Joueurs;
 using LibMETIER.Geographie;
 using LibMETIER.Humains;
 using LibTRANSVERSE.Helper;
-using LibTRANSVERSE.Helper.Events;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,5 @@
 using LibMETIER.Joueurs.Morals;
 using LibTRANSVERSE.Helper;
-using MVC.Presentation.Source.Vue_Modèle.Metiers.Joueurs;
 using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
@@ -8,7 +7,6 @@ using System.Linq;
 using LibMETIER.Humains.Affinites;
 using LibMETIER.Coachs;
 using LibMETIER.Humains;
-using MVC.Presentation.Source.Vue_Modèle.Metiers.Humains;
 
 namespace LibMETIER.Joueurs
 {

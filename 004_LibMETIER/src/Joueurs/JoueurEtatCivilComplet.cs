@@ -1,5 +1,4 @@
 using LibMETIER.Geographie;
-using LibMETIER.Referentiels.Comptetences;
 using LibTRANSVERSE.Helper;
 using System;
 using System.Collections.Generic;

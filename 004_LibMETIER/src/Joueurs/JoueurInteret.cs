@@ -4,12 +4,7 @@ using System;
 using LibMETIER;
 using LibMETIER.Dates;
 using LibBDD;
-using LibBDD.Metier;
 
-using LibTRANSVERSE.GameObjectInterfaces;
-using LibTRANSVERSE.SystemeONU;
-using LibTRANSVERSE.BDD;
-using LibTRANSVERSE.Notifications;
 using LibTRANSVERSE.Helper;
 
 using LibCONSTANTES;

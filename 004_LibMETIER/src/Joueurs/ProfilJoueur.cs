@@ -2,8 +2,6 @@ using System;
 using System.Data.SQLite;
 using System.Collections.Generic;
 
-using LibTRANSVERSE.DataCaches;
-using LibTRANSVERSE.BDD;
 using LibTRANSVERSE.Helper;
 
 

@@ -1,5 +1,4 @@
 using System;
-using LibTRANSVERSE.Utiles;
 using LibTRANSVERSE.Classes;
 using LibMETIER.Systemes.ElementsSystemes;
 

@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using LibTRANSVERSE.Helper;
-using LibBDD.Matchs;
-using LibBDD.Joueurs;
 using LibMETIER.Matchs;
 using LibMETIER.Statistiques;
 

@@ -1,6 +1,5 @@
 using System;
 using LibTRANSVERSE.Classes;
-using LibTRANSVERSE.Utiles;
 using LibTRANSVERSE.Helper;
 using LibMETIER.Systemes.ElementsSystemes;
 

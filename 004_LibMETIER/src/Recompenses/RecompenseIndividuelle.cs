@@ -1,5 +1,4 @@
 using LibMETIER.Dates;
-using LibMETIER.HORS_BDD;
 using System;
 using System.Data.SQLite;
 

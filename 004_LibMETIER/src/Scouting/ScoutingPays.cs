@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
-using LibTRANSVERSE.Helper.IO;
 using LibTRANSVERSE.Helper;
 using LibMETIER.Dates;
 

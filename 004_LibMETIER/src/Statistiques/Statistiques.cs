@@ -1,10 +1,6 @@
 using System;
-using LibCONSTANTES.types;
 using LibLOCA;
-using LibMETIER.Rencontres;
 using LibMETIER.Evenements;
-using LibMETIER.Joueur_Membre;
-using LibMETIER.Structure;
 using LibMETIER.Competitions;
 
 namespace LibMETIER.Statistiques

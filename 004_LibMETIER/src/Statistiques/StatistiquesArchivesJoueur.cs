@@ -1,8 +1,5 @@
 using LibBDD;
 
-using LibCONSTANTES.Exceptions;
-using LibCONSTANTES.fonction;
-using LibCONSTANTES.types;
 using LibLOCA;
 using LibMETIER.Dates;
 using LibTRANSVERSE.Helper;

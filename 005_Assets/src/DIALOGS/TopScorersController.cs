@@ -4,26 +4,17 @@ using LibMETIER;
 using LibMETIER.Matchs;
 using LibMETIER.Matchs.Joue;
 using LibMETIER.IHM;
-using LibMETIER.Controles;
 using LibMETIER.Statistiques;
 using LibMETIER.Joueurs;
 using UnityEngine;
-using DIALOGS.COMMUN;
 using UnityEngine.UI;
 using LibTRANSVERSE.Helper;
-using LibMETIER.Rencontres;
 using LibCONSTANTES;
 using LibSVC;
 using LibSVC.Design;
 using LibLOCA;
-using LibANIMES;
-using LibMETIER.BDD;
-using LibMETIER.Tactique;
 using LibMETIER.Matchs.Evenements;
-using ANIM_2D;
 using UnityEngine.Events;
-using SVJY;
-using ConfigurationSteamVR;
 
 namespace DIALOGS
 {

@@ -1,6 +1,5 @@
 using System;
 using LibMETIER.Competitions.Clubs;
-using DataEditor.SVC.Competitions.Championnat;
 using LibMETIER.Competitions;
 using DataEditor.SVC.PaysSVC;
 

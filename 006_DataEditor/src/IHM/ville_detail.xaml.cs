@@ -9,7 +9,6 @@ using System.Windows.Controls;
 using LibMETIER.Geographie;
 
 using System.Windows.Interop;
-using LibTRANSVERSE.Transverse.Scripts;
 
 using DataEditor.Classes;
 

@@ -6,7 +6,6 @@ using System.Data.SQLite;
 
 using LibBDD;
 using LibMETIER.Humains.Affinites;
-using LibMETIER.Humains.Reseaux;
 
 using DataEditor.SVC.Coachs;
 using DataEditor.SVC.Equipes; using DataEditor.SVC.Joueurs;

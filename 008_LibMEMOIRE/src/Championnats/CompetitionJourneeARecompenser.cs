@@ -5,33 +5,22 @@ using LibMEMOIRE.Equipes;
 using LibMEMOIRE.Evenements;
 using LibMEMOIRE.IHM;
 using LibMEMOIRE.Partie;
-using LibMeteo.Metier;
 using LibMETIER.Calendrier;
 using LibMETIER.Coachs;
 using LibMETIER.Competitions;
 using LibMETIER.Competitions.Amicaux;
 using LibMETIER.Competitions.Clubs;
-using LibMETIER.Competitions.Championnats;
 using LibMETIER.Competitions.Nationales;
-using LibMETIER.Competitions.PlayOffs;
-using LibMETIER.Competitions.Trophee;
-using LibMETIER.CRM.Agent;
 using LibMETIER.Equipes;
 using LibMETIER.Equipes.Clubs;
 using LibMETIER.Equipes.Nationales;
 using LibMETIER.Equipes.Staffs;
 using LibMETIER.Joueurs;
-using LibMetier.Calendrier;
-using LibMETIER.Coupe;
 using LibMETIER.Evenements;
 using LibMETIER.Geographie;
 using LibMETIER.Options;
-using LibMETIER.Stades;
 using LibTRANSVERSE;
-using LibTRANSVERSE.Exceptions;
 using LibTRANSVERSE.Helper;
-using LibTRANSVERSE.Localisation;
-using LibTRANSVERSE.Translation;
 
 namespace LibMEMOIRE.Championnats
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Windows.Documents;
 using LibMETIER.Competitions.Nationales;
 using LibMEMOIRE.Partie;
 

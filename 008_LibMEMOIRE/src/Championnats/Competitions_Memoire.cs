@@ -8,12 +8,9 @@ using LibMETIER.Equipes;
 using LibMETIER.Equipes.Clubs;
 using LibMETIER.Equipes.Staffs;
 using LibMETIER.Evenements;
-using LibMETIER.Coupe;
 using LibCONSTANTES.Competitions;
-using LibMetier.Calendrier;
 using LibTRANSVERSE.Helper;
 using LibMEMOIRE.Equipes;
-using LibMETIER.Stades;
 using System;
 using LibMEMOIRE.IHM;
 using LibMETIER.Competitions;
@@ -22,20 +19,10 @@ using LibMEMOIRE.Evenements;
 using LibMETIER.Options;
 using LibMETIER.Competitions.Clubs;
 using LibMEMOIRE.Partie;
-using LibMETIER.CRM.Agent;
-using LibTRANSVERSE.Localisation;
-using LibMeteo.Metier;
-using LibTRANSVERSE.Translation;
-using LibTRANSVERSE.Exceptions;
 using LibMETIER.Competitions.Amicaux;
-using LibTRANSVERSE.Securite;
-using LibMETIER.Competitions.Trophee;
 using LibMETIER.Coachs;
-using System.Windows.Documents;
 using LibMETIER.Equipes.Nationales;
-using LibMETIER.Competitions.Championnats;
 using System.Data;
-using LibMETIER.Competitions.PlayOffs;
 
 namespace LibMEMOIRE.Championnats
 {

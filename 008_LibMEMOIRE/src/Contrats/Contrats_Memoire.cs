@@ -8,9 +8,7 @@ using LibMEMOIRE.Partie;
 using LibCONSTANTES.Contrats;
 using LibMEMOIRE.Evenements;
 using LibMETIER.Evenements;
-using LibMETIER.Competitions.Amicaux.Evenements;
 using LibMETIER.Contrats;
-using LibMETIER.Contrats.Evenements;
 
 namespace LibMEMOIRE.Contrats
 {

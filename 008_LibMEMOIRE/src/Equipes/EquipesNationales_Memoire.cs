@@ -1,4 +1,3 @@
-using System.Windows.Documents;
 using LibMETIER.Competitions.Clubs;
 using LibMETIER.Equipes.Clubs;
 using LibMETIER.Equipes.Nationales;

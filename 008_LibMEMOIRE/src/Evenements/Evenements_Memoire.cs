@@ -1,7 +1,5 @@
-using System.Windows.Documents;
 using LibCONSTANTES.Competitions;
 using LibMETIER.Competitions.Nationales;
-using LibMETIER.Coupe;
 using LibMETIER.Equipes.Staffs;
 using LibMETIER.Joueurs;
 using LibMETIER.Matchs;
@@ -9,8 +7,6 @@ using System.Collections.Generic;
 
 using System.Windows;
 using LibMETIER.Competitions.Amicaux;
-using LibMetier.Calendrier;
-using LibMETIER.Competitions.Championnats;
 using LibMETIER.Evenements;
 
 namespace LibMEMOIRE.Evenements

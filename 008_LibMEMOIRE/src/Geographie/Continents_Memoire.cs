@@ -1,4 +1,3 @@
-using System.Windows.Documents;
 using LibMETIER.Equipes.Staffs;
 using LibMETIER.Geographie;
 using System.Collections.Generic;

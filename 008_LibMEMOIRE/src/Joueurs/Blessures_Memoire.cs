@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Windows.Documents;
 using LibMETIER.Equipes.Staffs;
 using LibMETIER.Joueurs;
 using LibMETIER.Joueurs.Blessures;

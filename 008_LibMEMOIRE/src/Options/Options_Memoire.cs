@@ -1,9 +1,6 @@
 using LibCONSTANTES.Parties;
-using LibCONSTANTES.Saisons;
 using LibMETIER.Entrainements;
 using LibMETIER.Options;
-using LibMETIER.Parametres;
-using LibMETIER.Saisons;
 using LibMETIER.Versions;
 using LibMEMOIRE.Partie;
 using System.Collections.Generic;

@@ -4,8 +4,6 @@ using System;
 using System.Linq;
 using LibMETIER.Tutoriels;
 using LibMETIER.IHM;
-using LibCONSTANTES.Saisons;
-using LibMETIER.Saisons;
 using LibCONSTANTES.Devises;
 using LibMETIER.Matchs.Joue.Camera;
 using LibMETIER.Options;

@@ -23,13 +23,11 @@ using LibMETIER.Competitions.Clubs;
 using LibSVC.Messageries;
 using LibSVC.Competitions;
 using LibSVC.Equipes;
-using LibSVC.Competitions.Tournois;
 using LibLOCA;
 using LibMETIER.Joueurs;
 using LibSVC.Joueurs;
 using LibSVC.Comparaisons;
 using LibTRANSVERSE.Helper;
-using LibMETIER.Introduction;
 using LibMETIER;
 
 namespace LibSVC.Calendriers

@@ -6,7 +6,6 @@ using LibCONSTANTES.Classements;
 using LibTRANSVERSE.Helper;
 using LibDAO.Classements;
 using LibCONSTANTES.Competitions;
-using LibCONSTANTES.generique;
 
 #endregion
 

@@ -15,7 +15,6 @@ namespace LibSVC.Contrats
     using LibMETIER.Equipes.Clubs;
     using LibMETIER.Joueurs;
     using LibSVC.Achievements;
-    using LibSVC.Businness;
     using LibSVC.Competitions;
     using LibSVC.Competitions.Clubs;
     using LibSVC.Contrats.ContratChoix;

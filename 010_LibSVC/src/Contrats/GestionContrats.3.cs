@@ -1,6 +1,5 @@
 using LibBDD;
 using LibDAO.Contrats;
-using LibDAO.Contrats.ContratsNBA;
 using LibDAO.Equipes;
 using LibDAO.Joueurs;
 using LibMEMOIRE.Partie;
@@ -19,7 +18,6 @@ using LibSVC.Equipes;
 using LibSVC.Joueurs;
 using LibTRANSVERSE;
 using LibTRANSVERSE.Helper;
-using LibTRANSVERSE.Utilitaires.Gestions;
 using System;
 using System.Collections.Generic;
 using System.Data.SQLite;

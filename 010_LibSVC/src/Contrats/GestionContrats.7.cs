@@ -17,7 +17,6 @@ using LibMETIER.Equipes.Clubs;
 using LibMETIER.Equipes.Nationales;
 using LibMETIER.Evenements;
 using LibMETIER.Humains;
-using LibMETIER.Messageries;
 using LibSVC.Competitions;
 using LibSVC.Competitions.Clubs;
 using LibSVC.Contrats.ContratChoix;

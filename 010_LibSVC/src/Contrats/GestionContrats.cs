@@ -23,19 +23,14 @@ using LibMETIER.Evenements;
 using LibSVC.Contrats.ContratChoix;
 using LibSVC.Messageries;
 using LibMETIER.Contrats.ContratsNBA;
-using LibBDD.Access;
-using LibMEMOIRE.Messageries;
-using LibCONSTANTES.Messageries;
-using LibSVC.MessageriesGroupes;
 using LibDAO.Contrats;
 using System.Web.Script.Serialization;
-using LibCONSTANTES.Etat;
 
 #endregion Using Directives
 
 
 namespace LibSVC.Contrats {
-    public class GestionContrats {
+    public partial class GestionContrats {
 
 
         #region Constantes

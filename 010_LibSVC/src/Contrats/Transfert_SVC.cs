@@ -8,13 +8,9 @@ using LibMETIER.Contrats;
 using LibDAO.Contrats;
 using LibSVC.Evenements;
 using LibMETIER.Evenements;
-using LibMETIER.Sauvegarde;
-using LibMEMOIRE.Saison;
 using LibMEMOIRE.Partie;
 using LibTRANSVERSE.Helper;
 using LibBDD;
-using LibBDD.Requetes;
-using LibTRANSVERSE.Logger;
 using LibLOCA;
 using LibSVC;
 

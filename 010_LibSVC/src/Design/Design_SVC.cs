@@ -1,6 +1,5 @@
 #region using
 
-using LibCONSTANTES.Ecrans;
 using LibMETIER.Equipes;
 using LibMETIER.Options;
 using LibTRANSVERSE.Classes;
@@ -10,7 +9,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using UnityEngine;
-using LibMETIER.Sauvegardes;
 using LibMEMOIRE.Options;
 using LibCONSTANTES.Parties;
 

@@ -3,7 +3,6 @@ using LibDAO.Calendriers;
 using LibDAO.Classements;
 using LibDAO.Equipes;
 using LibDAO.Equipes.Clubs;
-using LibDAO.TablesStatiques;
 using LibMEMOIRE.Partie;
 using LibMETIER.Calendrier;
 using LibMETIER.Competitions;

@@ -1,4 +1,3 @@
-using LibBDD.Fichiers;
 using LibMETIER.Evenements;
 using LibMEMOIRE.Partie;
 using LibSVC.Equipes;

@@ -2,7 +2,6 @@ using LibMETIER.Evenements;
 using LibMEMOIRE.Partie;
 using LibSVC.Contrats;
 using LibSVC.Joueurs;
-using LibBDD.Fichiers;
 using LibLOCA;
 
 namespace LibSVC.Evenements

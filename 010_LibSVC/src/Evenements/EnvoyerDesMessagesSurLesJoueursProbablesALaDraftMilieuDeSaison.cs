@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using LibMETIER.Evenements;
 using LibMETIER.Partie;
-using LibBDD.Fichiers;
 using LibSVC.Design;
 using LibSVC.Messageries;
 using LibLOCA;

@@ -1,5 +1,4 @@
 using LibSVC.Coachs;
-using LibBDD.Fichiers;
 using LibMETIER.Evenements;
 using LibMETIER.Partie;
 using LibSVC.Competitions;

@@ -1,5 +1,4 @@
 using LibSVC.Contrats;
-using LibBDD.Fichiers;
 using LibMETIER.Evenements;
 using LibMETIER.Partie;
 using System.Data.SqlClient;

@@ -2,7 +2,6 @@ using LibSVC.Equipes;
 using LibLOCA;
 using LibMETIER.Evenements;
 using LibMETIER.Partie;
-using LibBDD.Fichiers;
 using LibMEMOIRE.Partie;
 
 namespace LibSVC.Evenements

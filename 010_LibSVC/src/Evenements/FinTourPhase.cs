@@ -1,5 +1,4 @@
 using System;
-using LibBDD.Fichiers;
 using LibMETIER.Evenements;
 using LibMETIER.Partie;
 using LibMETIER.Competitions;

@@ -1,5 +1,4 @@
 using LibBDD;
-using LibCONSTANTES.Competitions.Calendriers;
 using LibMETIER.Evenements;
 using LibMEMOIRE.Partie;
 using LibSVC.Competitions;

@@ -1,4 +1,3 @@
-using LibBDD.Fichiers;
 using LibMETIER.Evenements;
 using LibLOCA;
 

@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using LibBDD.Fichiers;
 using LibSVC.Equipes;
 using LibMETIER.Evenements;
 using LibMETIER.Partie;
-using LibTRANSVERSE.BDD;
 using LibMETIER.Equipes;
 using LibMETIER.Competitions;
 using LibMETIER.Competitions.Clubs;

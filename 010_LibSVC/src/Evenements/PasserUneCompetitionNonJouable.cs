@@ -1,9 +1,7 @@
 using System;
-using LibBDD.Fichiers;
 using LibSVC.Equipes;
 using LibMETIER.Evenements;
 using LibMETIER.Partie;
-using LibTRANSVERSE.BDD;
 
 namespace LibSVC.Evenements
 {

@@ -1,7 +1,6 @@
 using LibSVC.Equipes;
 using LibMEMOIRE.Partie;
 using LibMETIER.Evenements;
-using LibBDD.Fichiers;
 
 namespace LibSVC.Evenements
 {

@@ -1,12 +1,7 @@
-using LibCONSTANTES.Affinites;
-using LibCONSTANTES.Humains.Coachs;
-using LibCONSTANTES.Humains.Joueurs;
 using LibLOCA;
 using LibMETIER.Coachs;
 using LibMETIER.Humains.Affinites;
 using LibMETIER.Joueurs;
-using LibMETIER.Saisons;
-using LibMETIER.Saisons.JourSimule;
 using LibSVC.Coachs;
 using LibSVC.Joueurs;
 using LibTRANSVERSE.Helper;

@@ -1,4 +1,3 @@
-using LibCONSTANTES.Humains.Joueurs;
 using LibMETIER.Humains;
 using System.Collections.Generic;
 

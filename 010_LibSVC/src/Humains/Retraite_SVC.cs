@@ -16,7 +16,6 @@ using LibDAO.Coachs;
 using LibSVC.Equipes;
 using LibMEMOIRE.Coachs;
 using LibSVC.Joueurs;
-using LibSVC.Personnes;
 using LibSVC.Contrats;
 using LibTRANSVERSE.Helper;
 using LibLOCA;

@@ -5,7 +5,6 @@ using LibMEMOIRE.Joueurs;
 using LibMEMOIRE.Partie;
 using LibMETIER.Equipes.Clubs;
 using LibMETIER.Images;
-using LibSVC.Competitions.Matchs;
 using LibSVC.Equipes.Clubs;
 using LibTRANSVERSE.Helper;
 using System;

@@ -1,4 +1,3 @@
-using LibDAO.Equipes.Logos;
 using LibDAO.Images;
 using LibMETIER.Images;
 using System.Collections.Generic;

@@ -7,7 +7,6 @@ using LibMETIER.Joueurs;
 using LibLOCA;
 using LibMETIER.Competitions;
 using LibMETIER.Competitions.Clubs;
-using LibTRANSVERSE.Projet;
 using LibSVC.Competitions;
 using LibSVC.Design;
 using LibMETIER.Equipes;

@@ -1,5 +1,4 @@
 using LibBDD;
-using LibCONSTANTES._systeme;
 using LibDAO.Calendriers;
 using LibDAO.Joueurs;
 using LibLOCA;
@@ -20,7 +19,6 @@ using LibMETIER.Joueurs.Blessures;
 using LibMETIER.Joueurs.Morals;
 using LibMETIER.Joueurs.Morals.Negatifs;
 using LibMETIER.Joueurs.Morals.Positifs;
-using LibMETIER.Messageries;
 using LibMETIER.Simulations;
 using LibMETIER.Statistiques;
 using LibSVC.Calendriers;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using LibBDD.Systeme;
 using LibCONSTANTES;
 using LibDAO.Joueurs;
 using LibMEMOIRE.Partie;
@@ -15,12 +14,10 @@ using LibMETIER.Equipes.Clubs;
 using LibMETIER.Joueurs;
 using LibSVC.Competitions;
 using LibSVC.Competitions.Clubs;
-using LibSVC.Competitions.Failles;
 using LibSVC.Contrats;
 using LibSVC.Entrainements;
 using LibSVC.Equipes;
 using LibTRANSVERSE.Helper;
-using LibTRANSVERSE.Personnel;
 
 namespace LibSVC.Joueurs
 {

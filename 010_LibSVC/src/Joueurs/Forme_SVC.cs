@@ -1,7 +1,5 @@
-using LibBDD.Joueur;
 using LibLOCA;
 using LibMEMOIRE;
-using LibMEMOIRE.Club;
 using LibMEMOIRE.Partie;
 using LibMETIER;
 using LibMETIER.Joueurs;

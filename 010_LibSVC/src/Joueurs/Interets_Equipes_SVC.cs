@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using LibMEMOIRE.Equipes.Clubs;
 using LibMEMOIRE.Joueurs;
 using LibMETIER.Equipes;
 using LibMETIER.Equipes.Clubs;
@@ -11,10 +10,8 @@ using LibSVC.Equipes.Clubs;
 using LibSVC.Joueurs.ManifestationInterets;
 using LibTRANSVERSE.Helper;
 using LibDAO.Joueurs;
-using LibTRANSVERSE.TypesCollections.Joueurs;
 using LibSVC.Contrats;
 using LibMEMOIRE.Partie;
-using LibTRANSVERSE.DesignPattern.Singletons;
 using LibCONSTANTES.Parties;
 using LibMETIER.Contrats;
 

@@ -2,7 +2,6 @@ using LibDAO.Joueurs;
 using LibSVC.Design;
 using LibMEMOIRE.Joueurs;
 using LibMETIER.Joueurs;
-using LibTRANSVERSE.DesignPattern.Singletons;
 using LibTRANSVERSE.Helper;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using LibDAO.Joueurs;
 using LibMEMOIRE.Joueurs;
 using LibMETIER.Joueurs;
-using LibTRANSVERSE.DesignPattern.Singletons;
 using LibTRANSVERSE.Helper;
 using System;
 using System.Collections.Generic;

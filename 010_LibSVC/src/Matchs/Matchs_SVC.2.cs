@@ -18,7 +18,6 @@ using LibMETIER.Joueurs;
 using LibMETIER.Joueurs.Blessures;
 using LibMETIER.Matchs;
 using LibMETIER.Matchs.Simule;
-using LibMETIER.Matchs.TableJoueurs;
 using LibMETIER.Simulations;
 using LibSVC.Competitions.Clubs;
 using LibSVC.Equipes.Clubs;

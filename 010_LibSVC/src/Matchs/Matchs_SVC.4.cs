@@ -6,23 +6,19 @@ using LibMETIER.Competitions;
 using LibMETIER.Equipes;
 using LibMETIER.Joueurs;
 using LibMETIER.Matchs;
-using LibMETIER.PHASE.Finale;
 using LibMETIER.Simulations;
 using LibMETIER.Statistiques;
 using LibMETIER.Statistiques.Totaux;
 using LibSVC.Competitions;
 using LibSVC.Joueurs;
 using LibSVC.Messageries;
-using LibSVC.Transferts;
 using LibTRANSVERSE.Helper;
 using LibCONSTANTES.IHM;
 using LibMEMOIRE.Partie;
 using LibLOCA;
-using LibDAO.Options;
 using LibSVC.Options;
 using LibSVC.Design;
 using LibSVC.Simulations;
-using LibTRANSVERSE.ManageIA;
 
 namespace LibSVC.Matchs
 {

@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using LibBDD.Matchs;
 using LibLOCA;
 using LibMEMOIRE.Partie;
 using LibMETIER.Calendrier;
-using LibMETIER.Commentaires;
 using LibMETIER.Competitions;
-using LibMETIER.Effectifs;
 using LibMETIER.Equipes;
 using LibMETIER.Joueurs;
 using LibMETIER.Matchs;
@@ -15,15 +12,10 @@ using LibMETIER.Simulations;
 using LibMETIER.Statistiques;
 using LibMETIER.Statistiques.Records;
 using LibSVC.Design;
-using LibSVC.Effectifs;
 using LibSVC.Equipes;
-using LibSVC.EvenementsNews;
 using LibSVC.Joueurs;
 using LibSVC.Messageries;
-using LibSVC.Phases;
-using LibSVC.Secretariat;
 using LibSVC.Simulations;
-using LibTRANSVERSE.Constantes;
 using LibTRANSVERSE.Helper;
 
 namespace LibSVC.Matchs

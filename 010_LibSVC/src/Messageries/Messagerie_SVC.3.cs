@@ -1,17 +1,12 @@
 using LibBDD;
 using LibCONSTANTES;
 using LibDAO;
-using LibDAO.Design;
-using LibDAO.Divers;
 using LibDAO.Equipes;
-using LibDAO.IHM;
-using LibDAO.LieuxAbstraits;
 using LibLOCA;
 using LibMEMOIRE;
 using LibMETIER.Competitions;
 using LibMETIER.Equipes;
 using LibMETIER.Joueurs;
-using LibMETIER.Lieux;
 using LibTRANSVERSE;
 using System;
 using System.Collections.Generic;
@@ -29,7 +24,7 @@ using LibSVC.Statistiques;
 
 namespace LibSVC.Messageries
 {
-    public class Messagerie_SVC
+    public partial class Messagerie_SVC
     {
         /// <summary>
         /// Builds the season summary as sentences whose "#j1", "#c1", "#t1" and "#cNNN"

@@ -1,14 +1,7 @@
-using LibDAO.BDD.HistoJournalier.SVC;
-using LibDAO.BDD.Personnes;
-using LibDAO.BDD.References;
-using LibDAO.BDD.References.Ensembles;
-using LibDAO.BDD.Statistiques.SVC;
 using LibMETIER.Competitions;
 using LibMETIER.Equipes.Clubs;
 using LibMETIER.IHM;
 using LibMETIER.Joueurs;
-using LibMETIER.Personnes;
-using LibMETIER.SVC;
 using LibMEMOIRE;
 using LibTRANSVERSE;
 using System;

@@ -7,7 +7,6 @@ using LibLOCA;
 using LibTRANSVERSE;
 using LibMETIER.Equipes;
 using LibMETIER.Joueurs;
-using LibMETIER.Staffs;
 
 namespace LibSVC.Messageries
 {

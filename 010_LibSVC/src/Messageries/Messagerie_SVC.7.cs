@@ -1,4 +1,3 @@
-using LibBDD.Joueurs;
 using LibMETIER.Competitions;
 using LibMETIER.Competitions.Clubs;
 using LibMETIER.Competitions.Regles;
@@ -6,7 +5,6 @@ using LibMETIER.Dates;
 using LibMETIER.Equipes;
 using LibMETIER.IHM;
 using LibMETIER.Joueurs;
-using LibMETIER.Personnels;
 using LibMETIER.Recompenses;
 using LibMETIER.Statistiques;
 using LibSVC.Competitions;

@@ -2,31 +2,15 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using LibLOCA;
-using LibSVC.Langue;
-using LibDAO.Competitions.PlayOffs;
-using LibSVC.Modes;
-using LibMEMOIRE.Tables;
 using LibSVC.Competitions;
-using LibSVC.Memoire;
 using LibSVC.Equipes;
 using LibSVC.Joueurs;
-using LibDAO.Competitions.Tournois;
-using LibMETIER.Dirigeants;
-using LibMETIER.Divers;
-using LibMETIER.Championnat;
 using LibMETIER.Joueurs;
-using LibMETIER.Media;
-using LibMETIER.Messageries;
-using LibSVC.Gestions;
 using LibMEMOIRE;
 using LibMEMOIRE.Partie;
-using LibSVC.Messageries.Ri1_Message;
-using LibSVC.Messageries.Ri2_Contrat;
-using LibSVC.Messageries.Ri3_Meeting;
 using LibSVC.Design;
 using LibMETIER.Equipes;
 using LibMETIER.Competitions.NBA;
-using LibDAO.Competitions.NBA;
 
 namespace LibSVC.Messageries
 {

@@ -1,7 +1,6 @@
 using LibDAO;
 using LibLOCA;
 using LibMETIER.Modding;
-using LibMETIER.SYSTEM;
 using LibMEMOIRE;
 using LibTRANSVERSE.Helper;
 using System;
@@ -13,8 +12,6 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Xml.Serialization;
 using System.Data.SQLite;
-using LibCONSTANTES.Systeme;
-using LibCONSTANTES.PartiesGlobales;
 using LibBDD;
 
 namespace LibSVC.Modding

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using LibCONSTANTES.Clubs;
 using LibCONSTANTES.Competitions;
-using LibCONSTANTES.Satisfaction;
 using LibDAO.Calendriers;
 using LibDAO.Classements;
 using LibDAO.Objectifs;
@@ -22,16 +20,13 @@ using LibMETIER.Equipes.Nationales;
 using LibMETIER.Evenements;
 using LibMETIER.Joueurs;
 using LibMETIER.Objectifs;
-using LibMETIER.Staff;
 using LibSVC.Calendriers;
 using LibSVC.Competitions;
 using LibSVC.Competitions.Clubs;
-using LibSVC.Competitions.Coupes;
 using LibSVC.Competitions.Nationales;
 using LibSVC.Competitions.Phases;
 using LibSVC.Equipes;
 using LibSVC.Equipes.Clubs;
-using LibSVC.Equipes.Nationales;
 using LibSVC.Evenements;
 using LibSVC.Joueurs;
 using LibSVC.Messageries;
@@ -40,7 +35,6 @@ using LibTRANSVERSE.Helper;
 using LibDAO.Equipes.Clubs;
 using LibDAO.Equipes.Nationales;
 using LibSVC.Coachs;
-using LibSVC.Staff;
 using LibMETIER.Coachs;
 
 namespace LibSVC.Objectifs

@@ -24,7 +24,6 @@ using LibSVC.Classements;
 using LibMETIER.Calendrier;
 using LibDAO.Recompenses;
 using LibMETIER.Recompenses;
-using LibSVC.Countdown;
 using System.Data.SQLite;
 
 namespace LibSVC.Objectifs

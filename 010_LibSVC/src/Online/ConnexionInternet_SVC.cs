@@ -1,5 +1,4 @@
 using LibLOCA;
-using LibMETIER.SYSTEM;
 using LibTRANSVERSE.Helper;
 using System.Net;
 

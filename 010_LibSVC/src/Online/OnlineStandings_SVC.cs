@@ -4,7 +4,6 @@ using LibMETIER.Matchs.Joue;
 using LibMETIER.Matchs.Simule;
 using LibMETIER.Online;
 using LibMETIER.Online.OffLineStorage;
-using LibSVC.ConnectionInternet;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

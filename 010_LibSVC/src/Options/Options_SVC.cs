@@ -1,16 +1,10 @@
 using LibCONSTANTES.Options;
-using LibDAO.Options;
 using LibMEMOIRE.IHM;
 using LibMEMOIRE.Options;
-using LibMETIER.Cartes;
 using LibMETIER.Calendrier;
 using LibMETIER.IHM;
 using LibMETIER.Options;
-using LibMETIER.Scripts;
-using LibMETIER.Tuples;
-using LibSVC.IHM;
 using LibSVC.Matchs;
-using LibTRANSVERSE.FactoryPatterns;
 using LibTRANSVERSE.Helper;
 using System;
 using System.Collections.Generic;

@@ -1,10 +1,7 @@
-using LibBDD.BDD;
 using LibDAO.Statistiques;
 using LibMETIER.Statistiques;
 using LibMETIER.Statistiques.Totaux;
-using LibTRANSVERSE.Enum;
 using LibTRANSVERSE.Helper;
-using LibTRANSVERSE.MESSAGES;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -3,7 +3,6 @@ using LibMEMOIRE.Systemes;
 using LibMETIER.Systemes;
 using LibMETIER.Systemes.ElementsSystemes.Defense;
 using LibMETIER.Systemes.ElementsSystemes.Defense.Zone;
-using LibCONSTANTES.Memoire;
 using LibCONSTANTES.Options;
 using LibCONSTANTES.Systemes;
 using LibTRANSVERSE;

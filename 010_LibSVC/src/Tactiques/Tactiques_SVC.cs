@@ -21,7 +21,6 @@ using LibSVC.Geographie;
 using LibSVC.Joueurs;
 using LibSVC.Messageries;
 using LibTRANSVERSE.Helper;
-using LibTRANSVERSE.RequestResponse;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -5,7 +5,6 @@ using System.Data.SQLite;
 using LibBDD;
 using LibCONSTANTES;
 using LibMETIER.Equipes.Clubs;
-using LibMETIER.Equipes.Joueurs;
 using LibTRANSVERSE.Helper;
 
 namespace LibDAO.Equipes.Clubs

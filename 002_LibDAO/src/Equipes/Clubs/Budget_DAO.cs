@@ -6,7 +6,6 @@ using LibBDD;
 using LibMETIER.Competitions.Clubs.Jeunes;
 using LibMETIER.Equipes.Clubs;
 using LibTRANSVERSE.Helper;
-using LibTRANSVERSE.Traductions;
 
 namespace LibDAO.Equipes.Clubs
 {

@@ -5,14 +5,7 @@ using LibBDD;
 using LibMETIER.Competitions;
 using LibMETIER.Contrats;
 using LibMETIER.Equipes.Clubs;
-using LibMETIER.Ligues;
-using LibMETIER.Matchs.Clubs;
-using LibMETIER.Saisons;
-using LibMETIER.Stats;
-using LibMETIER.Stats.Joueurs;
-using LibMETIER.Stats.Joueurs.DansMatch;
 using LibTRANSVERSE.Helper;
-using LibTRANSVERSE.Traductions;
 
 namespace LibDAO.Equipes.Clubs
 {

@@ -1,6 +1,5 @@
 using System;
 
-using LibBDD.Connexion.SQLITE;
 
 namespace LibMETIER.Competitions.Phases
 {

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data.SQLite;
 using LibTRANSVERSE;
-using LibMETIER.Controleur;
-using LibMETIER.Competitions.Template;
 
 
 namespace LibMETIER.Competitions.Phases

@@ -4,31 +4,17 @@ using System.Linq;
 using LibMETIER.Equipes;
 
 using System.Data.SQLite;
-using LibTRANSVERSE.Enumeration;
-using LibMETIER.Donnees.Metier;
-using LibMETIER.Gabarits;
 using LibLOCA;
 using LibMETIER.Dates;
 using LibTRANSVERSE.Helper;
 using System.Data.Common;
 using LibMETIER.Competitions.Regles.Phases;
 using LibMETIER.IHM;
-using LibMETIER.Taxes;
-using LibCONSTANTES.Evenements;
 using LibMETIER.Competitions.Regles;
-using LibMETIER.Equipes.Joueurs;
 using LibMETIER.Calendrier;
-using LibMETIER.Gabarits.Metas;
-using LibMETIER.Manager;
 using LibMETIER.Classements;
 using UnityEngine;
-using LibMETIER.Equipes.MatchAmical;
-using LibBDD.Competitions.AttenduRealise;
 using LibMETIER.Matchs;
-using LibMETIER.Dates.Pendaisons;
-using LibMETIER.Personnages;
-using LibMETIER.Tirages;
-using LibTRANSVERSE.Methodes;
 
 namespace LibMETIER.Competitions.Phases
 {

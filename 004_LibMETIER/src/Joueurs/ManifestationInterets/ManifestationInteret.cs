@@ -5,14 +5,9 @@ using LibBDD;
 using LibLOCA;
 using LibTRANSVERSE;
 using LibTRANSVERSE.Helper;
-using LibMETIER.Joueurs.Staffs;
-using LibMETIER.Staffs;
-using LibMETIER.Equipes.Joueurs;
 using LibMETIER.Dates;
 using LibCONSTANTES;
 using LibMETIER.Contrats;
-using LibMETIER.Equipes.Sponsors;
-using LibMETIER.Sponsors;
 using LibMETIER.Equipes.Clubs;
 
 namespace LibMETIER.Joueurs.ManifestationInterets

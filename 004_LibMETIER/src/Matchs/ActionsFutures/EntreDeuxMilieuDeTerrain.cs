@@ -10,7 +10,6 @@ using System.Collections.Generic;
 
 using LibCONSTANTES.Matchs;
 using LibTRANSVERSE.Helper;
-using LibMETIER.Matchs.Gains;
 using LibMETIER.Matchs.Joue;
 
 namespace LibMETIER.Matchs.ActionsFutures

@@ -1,5 +1,4 @@
 using LibCONSTANTES.Matchs;
-using LibLOCA.Matchs;
 using LibMETIER.Matchs.ActionsPrecedentes;
 using LibMETIER.Matchs.Evenements;
 using LibMETIER.Matchs.Joue;
@@ -9,11 +8,9 @@ using LibMETIER.Systemes.ElementsSystemes;
 using LibMETIER.Systemes.ElementsSystemes.Coach;
 using LibMETIER.Systemes.ElementsSystemes.Attaque;
 using LibCONSTANTES.Matchs;
-using LibLOCA.Matchs;
 using LibMETIER.Systemes.ElementsSystemes.Arbitres;
 using LibMETIER.Systemes.ElementsSystemes.Attaque;
 using LibMETIER.Systemes.ElementsSystemes.Coach;
-using LibMETIER.Systemes.ElementsSystemes.Reception;
 using LibMETIER.Systemes;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using System;
 
 using LibCONSTANTES.Matchs;
-using LibCONSTANTES.ParametresMatchSimule;
 
 using LibLOCA;
 

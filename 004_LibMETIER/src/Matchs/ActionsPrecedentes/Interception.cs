@@ -1,7 +1,6 @@
 using System;
 
 using LibCONSTANTES.Matchs;
-using LibCONSTANTES.ParametresMatchSimule;
 
 using LibLOCA;
 
@@ -11,7 +10,6 @@ using LibMETIER.Matchs.Joue;
 using LibMETIER.Systemes.ElementsSystemes;
 
 using LibTRANSVERSE.Classes;
-using LibTRANSVERSE.GestionTaches;
 using LibTRANSVERSE.Helper;
 
 namespace LibMETIER.Matchs.ActionsPrecedentes

@@ -3,7 +3,6 @@ namespace LibMETIER.Matchs.ActionsPrecedentes
     using LibTRANSVERSE.Helper;
     using LibMETIER.Matchs.ActionsFutures;
     using LibMETIER.Matchs.Joue.Arbitres;
-    using LibMETIER.Matchs.Joue.Bruitage;
     using LibTRANSVERSE.Classes;
     using LibMETIER.Matchs.Joue;
     using System.Collections.Generic;

@@ -1,6 +1,4 @@
 using LibCONSTANTES;
-using LibMETIER.Competences;
-using LibMETIER.Eleves;
 using LibMETIER.Equipes;
 using LibMETIER.Joueurs;
 using System;

@@ -1,4 +1,3 @@
-using LibBDD.Managers;
 using LibCONSTANTES;
 using LibMETIER.Equipes;
 using LibTRANSVERSE.Helper;

@@ -10,7 +10,6 @@ using LibMETIER.Systemes.ElementsSystemes.Coach;
 using LibMETIER.Matchs.ActionsFutures;
 using LibTRANSVERSE.Classes;
 using LibTRANSVERSE.Helper;
-using LibMETIER.Matchs.FAUTES;
 
 namespace LibMETIER.Matchs.Joue
 {

@@ -6,18 +6,13 @@ using System.Collections.Generic;
 
 using LibBDD;
 
-using LibCONSTANTES.Messagerie;
 
 using LibCONSTANTES.Systemes;
 using LibCONSTANTES.Matchs;
 
-using LibEVENTS.Events;
 
 using LibLOCA;
 
-using LibMETIER.DescriptifTactique;
-using LibMETIER.Equipement;
-using LibMETIER.Clubs;
 
 using LibMETIER.Matchs.Reqs;
 using LibMETIER.Matchs.ActionsPrecedentes;

@@ -1,8 +1,4 @@
-using LibMETIER.Divers;
-using LibMETIER.Formations;
-using LibMETIER.Items;
 using LibMETIER.Joueurs;
-using LibMETIER.MatchsGeneres;
 using LibMETIER.Matchs.ActionsFutures;
 using LibMETIER.Matchs.ActionsPrecedentes;
 using LibMETIER.Matchs.Joue.Arbitres;

@@ -1,6 +1,5 @@
 namespace LibMETIER.Matchs.Joue
 {
-    using LibMETIER.Bases;
     using LibMETIER.Equipes;
     using LibTRANSVERSE.Helper;
     using System;

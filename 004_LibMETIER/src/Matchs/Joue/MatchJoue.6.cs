@@ -1,10 +1,6 @@
 using LibCONSTANTES.Matchs;
-using LibMETIER.Arenes.Tribunes;
 using LibMETIER.Equipes;
-using LibMETIER.Equipes.Gestionnaires;
-using LibMETIER.Managers;
 using LibMETIER.Matchs.Joue.Arbitres;
-using LibMETIER.Matchs.Joue.PathFinder.PathFinderFast;
 using LibMETIER.Matchs.Joue.Scores;
 using LibMETIER.Systemes;
 using LibMETIER.Systemes.ElementsSystemes;

@@ -14,9 +14,6 @@ using LibMETIER.Matchs.Evenements;
 using LibMETIER.Matchs.Joue.Scores;
 using LibMETIER.Matchs.Joue.Arbitres;
 using System.Diagnostics;
-using LibMETIER.Ligues;
-using LibCONSTANTES.Metrics;
-using LibCONSTANTES.Settings;
 
 namespace LibMETIER.Matchs.Joue
 {

@@ -1,10 +1,3 @@
-using LibCONSTANTES.Sauvegarde;
-using LibCONSTANTES.Services_web;
-using LibTRANSVERSE.Serveur;
-using LibTRANSVERSE.Serveur.Interfaces;
-using LibTRANSVERSE.Serveur.Requetes.Reponses;
-using LibTRANSVERSE.Serveur.Requetes.Reponses.DBTransfert;
-using LibTRANSVERSE.Serveur.Requetes.Webservices;
 using static LibTRANSVERSE.CONSTANTES.SERVEUR.SERVEUR_CONSTANTES;
 
 namespace LibMETIER.Matchs.Joue

@@ -1,5 +1,4 @@
 using LibMETIER.Matchs.Joue;
-using LibMETIER.Parties.Systemes;
 
 namespace LibMETIER.Matchs.Reqs
 {

@@ -1,8 +1,5 @@
-using LibMETIER.Competitions.Acteurs;
 using LibMETIER.Matchs.Joue;
-using LibMETIER.Parties.Systemes;
 using LibMETIER.Systemes;
-using LibMETIER.Universe;
 
 namespace LibMETIER.Matchs.Reqs
 {

@@ -5,9 +5,7 @@ using LibMETIER.Equipes;
 using LibMETIER.Coachs;
 using LibTRANSVERSE.Helper;
 using LibTRANSVERSE.Classes;
-using LibLOCA.Calendrier;
 using LibMETIER.Calendrier;
-using LibBDD.Calendrier.Specific;
 
 
 namespace LibMETIER.Matchs.Simule

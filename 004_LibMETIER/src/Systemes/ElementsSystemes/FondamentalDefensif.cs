@@ -12,23 +12,17 @@ using LibCONSTANTES.Matchs;
 using LibMETIER.Matchs;
 using LibMETIER.Matchs.Joue;
 using LibMETIER.Matchs.Joue.Arbitres;
-using LibMETIER.Matchs.Joue.Bruitage;
 using LibMETIER.Matchs.Reqs;
 using LibMETIER.Matchs.ActionsPrecedentes;
 
 
 using LibMETIER.Statistiques;
-using LibCONSTANTES.Matchs.CommentairesMatch;
-using LibMETIER.Matchs.CommentairesMatch;
 using LibCONSTANTES.Systemes;
-using LibCONSTANTES.Matchs.Representations;
 using LibMETIER.Matchs.Evenements;
 
 using LibMETIER.Systemes.ElementsSystemes.Arbitres;
-using LibMETIER.Systemes.ElementsSystemes.Poss;
 using LibMETIER.Systemes.ElementsSystemes.Defense;
 
-using LibMETIER.Coaching;
 
 namespace LibMETIER.Systemes.ElementsSystemes
 {

@@ -2,17 +2,9 @@ using System;
 
 using LibCONSTANTES.Systemes;
 
-using LibTRANSVERSE.Param.Locas_;
 using LibTRANSVERSE.Classes;
-using LibTRANSVERSE.Controles;
-using LibTRANSVERSE.Param.Dynamics_;
-using LibTRANSVERSE.Two;
-using LibTRANSVERSE.Enums;
 using LibTRANSVERSE.Helper;
-using LibTRANSVERSE.Bdd;
-using LibTRANSVERSE._2_BPMPlayer;
 
-using LibLOCA.Parametres;
 
 using LibMETIER.Matchs.Joue;
 using LibMETIER.Matchs.Joue.Arbitres;

@@ -6,15 +6,10 @@ using LibCONSTANTES.Systemes;
 using LibCONSTANTES.Matchs;
 using LibMETIER.Matchs;
 using LibTRANSVERSE.Classes;
-using LibMETIER.Matchs.Joue.PathFinder.PathFinderFast;
 using System.Collections.Generic;
 using LibMETIER.Matchs.Reqs;
 using LibMETIER.Matchs.Joue.Reqs;
 using LibMETIER.Matchs.Joue;
-using LibMETIER.Matchs.Joue.ObjectifJoueurs;
-using LibMETIER.Matchs.Joue.ObjectifArbitres;
-using LibMETIER.Matchs.Joue.Defense;
-using LibMETIER.Matchs.Joue.ObjectifCoaches;
 using LibMETIER.Systemes.ElementsSystemes.Attaque;
 
 namespace LibMETIER.Systemes.ElementsSystemes

@@ -5,7 +5,6 @@ using System.Windows;
 using LibBDD;
 using LibDAO.Coachs;
 using LibDAO.Contrats;
-using LibDAO.Virements;
 using LibTRANSVERSE.Helper;
 using LibMETIER.Coachs;
 using System.Data.SQLite;
@@ -13,7 +12,6 @@ using DataEditor.SVC.Equipes;
 using LibMETIER.Equipes;
 using LibMETIER.Contrats;
 using LibDAO.Equipes;
-using LibMETIER.Virements;
 using LibDAO.Geographie;
 using LibMETIER.Geographie;
 

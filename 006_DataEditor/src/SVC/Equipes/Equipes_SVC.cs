@@ -11,15 +11,8 @@ using LibDAO.Equipes.Nationales;
 using LibMETIER.Equipes.Clubs;
 using LibMETIER.Equipes.Nationales;
 using LibMETIER.Equipes;
-using LibMETIER.Compétitions.Clubs;
-using LibMETIER.Compétitions.Nationales;
-using DataEditor.SVC.Competitions_Clubs;
-using LibSVC.Compétitions.Clubs;
 using LibSVC.Equipes;
 using LibCONSTANTES.Competitions.Clubs;
-using LibMETIER.Pays;
-using LibCONSTANTES.Pays;
-using LibDAO.Pays;
 
 namespace DataEditor.SVC.Equipes
 {

@@ -7,7 +7,6 @@ using System;
 using System.Collections.Generic;
 using Constantes = LibCONSTANTES.Contrats.Contrats_CONSTANTES;
 using DAO= LibDAO.Competitions.Clubs.CompetitionNiveauMoyen_DAO;
-using LibSVC.Divers;
 
 namespace LibSVC.Competitions.Clubs
 {

@@ -9,7 +9,6 @@ using LibCONSTANTES.Contrats;
 using LibMETIER.Competitions.Clubs;
 using LibMETIER.Competitions.Nationales;
 using LibMETIER.Joueurs;
-using LibSVC.Effectif.Clubs;
 using LibSVC.Equipes;
 using LibMETIER.Competitions;
 using LibSVC.Geographie;
@@ -23,7 +22,6 @@ using LibSVC.Equipes.Clubs;
 using LibMETIER.Equipes.Clubs;
 using LibSVC.Design;
 using LibMEMOIRE.Partie;
-using LibMETIER.Structures;
 
 namespace LibSVC.Competitions.Clubs
 {

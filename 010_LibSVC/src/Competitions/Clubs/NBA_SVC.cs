@@ -6,9 +6,7 @@ using LibMETIER.Calendrier;
 using LibMETIER.Classements;
 using LibBDD;
 using System.Data.SQLite;
-using LibTRANSVERSE.Constantes.Bdd;
 using LibMETIER.Humains;
-using LibMETIER.Humains.Joueurs;
 using LibSVC.Joueurs;
 
 namespace LibSVC.Competitions.Clubs

@@ -8,7 +8,6 @@ using LibMETIER.Calendrier;
 using LibMETIER.Classements;
 using LibBDD;
 using System.Data.SQLite;
-using LibTRANSVERSE.Constantes.Bdd;
 using LibMETIER.Dates;
 
 namespace LibSVC.Competitions.Clubs

@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using LibDAO.Championnats;
 using LibDAO.Competitions.Nationales;
 using LibSVC.Equipes;
 using LibSVC.Geographie;
 using LibSVC.Joueurs;
-using LibMETIER.Championnats;
 using LibMETIER.Competitions.Nationales;
 using LibMETIER.Equipes;
 using LibMETIER.Equipes.Nationales;

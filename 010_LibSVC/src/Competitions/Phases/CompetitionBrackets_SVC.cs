@@ -1,12 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using LibDAO.Calendriers.Phases;
 using LibMETIER.Competitions.Phases;
 using LibTRANSVERSE.Helper;
-using LibLOCA.Tableaux;
 using LibCONSTANTES.Calendriers;
-using LibCONSTANTES.Collectivites;
 using LibCONSTANTES;
 
 namespace LibSVC.Competitions.Phases

@@ -8,7 +8,6 @@ namespace LibSVC.Competitions.Regles
     using LibMETIER.Competitions.Regles;
     using LibMETIER.Equipes;
     using LibMETIER.Equipes.Clubs;
-    using LibMETIER.Equipes.Sélections;
     using LibMETIER.Geographie;
     using LibMETIER.Joueurs;
     using LibMETIER.Objectifs;

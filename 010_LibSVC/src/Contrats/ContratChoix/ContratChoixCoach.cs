@@ -4,7 +4,6 @@ using LibSVC.Coachs;
 using LibMETIER.Equipes;
 using LibSVC.Contrats;
 using LibMEMOIRE.Partie;
-using LibBDD.Requetes;
 using LibBDD;
 using LibSVC.Equipes;
 namespace LibSVC.Contrats.ContratChoix

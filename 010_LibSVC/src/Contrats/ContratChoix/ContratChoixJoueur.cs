@@ -8,7 +8,6 @@ using LibSVC.Joueurs;
 using LibSVC.Equipes;
 using LibTRANSVERSE.Helper;
 using LibMETIER.Competitions;
-using LibBDD.Requetes;
 using LibBDD;
 using LibDAO.Contrats;
 namespace LibSVC.Contrats.ContratChoix

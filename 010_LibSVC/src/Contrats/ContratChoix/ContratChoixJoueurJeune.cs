@@ -3,7 +3,6 @@ using LibMETIER.Equipes;
 using LibMETIER.Equipes.Clubs;
 using LibMETIER.Humains.Affinites;
 using LibMETIER.Joueurs;
-using LibMETIER.Sequences;
 using LibSVC.Competitions;
 using LibSVC.Competitions.Clubs;
 using LibSVC.Contrats;

@@ -10,14 +10,12 @@ namespace LibSVC.Contrats.ContratChoix
     using LibMETIER.Equipes.Clubs;
     using LibMETIER.Humains.Affinites;
     using LibMETIER.Joueurs;
-    using LibMETIER.RenduSimulation.StatsJoueur;
     using LibSVC.Classements;
     using LibSVC.Competitions.Clubs;
     using LibSVC.Equipes;
     using LibSVC.Equipes.Clubs;
     using LibSVC.Joueurs;
     using LibTRANSVERSE.Helper;
-    using LibTRANSVERSE.Helper.Storage;
     using System;
     using System.Linq;
 

@@ -5,7 +5,6 @@ using LibDAO.Equipes.Staffs;
 using LibDAO.Humains;
 using LibMEMOIRE.Partie;
 using LibLOCA;
-using LibMETIER.Competitions.Equipes.Phases.Matchs;
 using LibMETIER.Equipes;
 using LibMETIER.Equipes.Clubs;
 using LibMETIER.Equipes.Nationales;

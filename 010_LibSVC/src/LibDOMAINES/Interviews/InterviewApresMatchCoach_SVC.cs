@@ -2,19 +2,15 @@ using System;
 
 using LibLOCA;
 using LibTRANSVERSE.Helper;
-using LibMETIER.Club;
 using LibMETIER.Calendrier;
 using LibMETIER.Coachs;
 using LibMETIER.Journal;
 using LibMETIER.Matchs;
 using LibSVC;
 using LibSVC.Coachs;
-using LibSVC.Clubs;
 using LibSVC.Calendriers;
 using LibSVC.Journals;
 using LibMEMOIRE.Partie;
-using LibMEMOIRE.Journal;
-using LibMEMOIRE.Edito;
 using LibCONSTANTES;
 namespace LibDOMAINES.Interviews
 {

@@ -1,13 +1,8 @@
 using LibMETIER.Joueurs;
 using System.Collections.Generic;
 using LibMETIER.Tactiques;
-using LibMETIER.Tactiques.Joueurs;
-using LibMETIER.Coachings;
 using LibMETIER.Calendrier;
 using System;
-using LibMETIER.Competitions.Joueurs;
-using LibMETIER.Calendrier.Matchs;
-using LibMETIER.ModesDeJeux;
 using LibMETIER.Competitions;
 using LibMETIER.Classements;
 

@@ -2,7 +2,6 @@ using LibMETIER.Competitions;
 using LibMETIER.Equipes;
 using LibMETIER.Humains;
 using LibMETIER.Humains.Affinites;
-using LibMETIER.OrganisationClub;
 using LibTRANSVERSE;
 using LibTRANSVERSE.Helper;
 using System;

@@ -1,5 +1,4 @@
 using LibLOCA;
-using LibMETIER.Actions;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -6,9 +6,7 @@ using LibMETIER.Systemes.ElementsSystemes.Coach;
 using LibCONSTANTES.Systemes;
 using LibTRANSVERSE.Helper;
 using LibCONSTANTES.Joueurs;
-using LibMETIER.Game;
 using LibMETIER.Geographie;
-using LibTRANSVERSE.Helper.Events;
 
 namespace LibMETIER.Matchs.Joue.Coachs
 {

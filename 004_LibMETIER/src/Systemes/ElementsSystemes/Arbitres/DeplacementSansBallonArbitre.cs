@@ -9,7 +9,6 @@ using LibCONSTANTES.Matchs;
 using LibMETIER.Matchs;
 using LibMETIER.Matchs.Reqs;
 using LibMETIER.Matchs.Joue;
-using LibCONSTANTES.Actions.Attaque;
 
 namespace LibMETIER.Systemes.ElementsSystemes.Arbitres
 {

@@ -1,18 +1,14 @@
 using System;
 using System.Windows;
 using System.Xml.Serialization;
-using LibCONSTANTES.Actions;
 using LibTRANSVERSE.Classes;
 using LibTRANSVERSE.Helper;
 using LibCONSTANTES.Systemes;
-using LibCONSTANTES.Actions.Attaque;
 using LibLOCA;
 using LibMETIER.Matchs;
 using LibMETIER.Matchs.Reqs;
 using LibCONSTANTES.Matchs;
-using LibCONSTANTES.Matchs.Actions;
 using LibMETIER.Matchs.Joue;
-using LibMETIER.Matchs.Joue.MatchJoueReseau;
 
 namespace LibMETIER.Systemes.ElementsSystemes.Arbitres
 {

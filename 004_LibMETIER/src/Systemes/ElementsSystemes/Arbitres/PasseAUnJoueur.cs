@@ -10,7 +10,6 @@ using LibMETIER.Matchs;
 using LibMETIER.Matchs.Reqs;
 using LibLOCA;
 using LibMETIER.Matchs.Joue;
-using LibCONSTANTES.Actions.Attaque;
 
 namespace LibMETIER.Systemes.ElementsSystemes.Arbitres
 {

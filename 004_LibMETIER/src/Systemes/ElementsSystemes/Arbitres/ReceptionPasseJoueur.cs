@@ -9,7 +9,6 @@ using LibCONSTANTES.Systemes;
 using LibCONSTANTES.Matchs;
 using LibTRANSVERSE.Helper;
 using LibTRANSVERSE.Classes;
-using LibCONSTANTES.Interfaces;
 
 namespace LibMETIER.Systemes.ElementsSystemes.Arbitres
 {

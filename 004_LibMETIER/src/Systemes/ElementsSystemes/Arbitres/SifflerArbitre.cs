@@ -7,7 +7,6 @@ using LibMETIER.Matchs.Joue;
 using LibMETIER.Matchs.Reqs;
 using LibCONSTANTES.Systemes;
 using LibTRANSVERSE.Helper;
-using LibCONSTANTES.Interfaces;
 using LibTRANSVERSE.Classes;
 
 namespace LibMETIER.Systemes.ElementsSystemes.Arbitres

@@ -4,7 +4,6 @@ using System.Xml.Serialization;
 using LibCONSTANTES.Matchs;
 using LibTRANSVERSE.Helper;
 using LibCONSTANTES.Systemes;
-using LibCONSTANTES.Interfaces;
 using LibTRANSVERSE.Classes;
 using LibMETIER.Matchs.Reqs;
 using LibMETIER.Matchs;

@@ -7,7 +7,6 @@ using LibMETIER.Matchs.Reqs;
 using LibCONSTANTES.Systemes;
 using LibMETIER.Matchs.Joue;
 using LibTRANSVERSE.Classes;
-using LibMETIER.Univers;
 using LibTRANSVERSE.Helper;
 using LibLOCA;
 using LibCONSTANTES.Matchs;

@@ -12,7 +12,6 @@ using LibMETIER.Statistiques;
 using LibMETIER.Systemes.ElementsSystemes.Players;
 using LibTRANSVERSE.Classes;
 using LibTRANSVERSE.Helper;
-using JetBrains.Annotations;
 using UnityEngine;
 
 

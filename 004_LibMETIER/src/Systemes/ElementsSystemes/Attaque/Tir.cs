@@ -1,7 +1,6 @@
 using LibCONSTANTES.Matchs;
 using LibCONSTANTES.Systemes;
 using LibLOCA;
-using LibMETIER.Divers;
 using LibMETIER.Matchs;
 using LibMETIER.Matchs.ActionsPrecedentes;
 using LibMETIER.Matchs.Joue;

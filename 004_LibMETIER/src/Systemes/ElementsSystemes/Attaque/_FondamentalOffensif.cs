@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using LibCONSTANTES.Matchs;
 using LibCONSTANTES.Systemes;
-using LibCONSTANTES.Systemes.Helpers;
 using LibLOCA;
 using LibMETIER.Matchs;
 using LibMETIER.Matchs.Joue;

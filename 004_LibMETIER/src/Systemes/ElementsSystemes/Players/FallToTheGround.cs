@@ -3,7 +3,6 @@ using LibCONSTANTES.Systemes;
 using LibMETIER.Matchs;
 using LibMETIER.Matchs.Joue;
 using LibMETIER.Matchs.Reqs;
-using LibMETIER.Matchs.Services;
 using LibTRANSVERSE.Classes;
 using LibTRANSVERSE.Helper;
 using System;

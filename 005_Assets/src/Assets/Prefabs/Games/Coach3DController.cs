@@ -1,15 +1,9 @@
 using UnityEngine;
 using Assets.Scripts.UIElements;
-using DG.Tweening;
 using LibMETIER.Matchs.Joue;
 using LibMETIER.Humains;
 using LibMETIER.Matchs;
 using LibMETIER.Matchs.Joue.Coachs;
-using LibMETIER.Matchs.Joue.Commentaries;
-using LibMETIER.Matchs.Joue.Equipe;
-using LibMETIER.Matchs.Joue.Monitoring;
-using LibMETIER.Matchs.Joue.Reel;
-using LibTRANSVERSE.Monitoring;
 using Path = LibMETIER.Matchs.Joue.Path;
 
 

@@ -1,7 +1,6 @@
 using LibMETIER.Matchs;
 using LibMETIER.Systemes.ElementsSystemes;
 using LibMETIER.Systemes.ElementsSystemes.Attaque;
-using LibMETIER.Systemes.ElementsSystemes.Benevoles;
 using LibMETIER.Systemes;
 using LibTRANSVERSE.Classes;
 using LibTRANSVERSE.Helper;

@@ -7,8 +7,6 @@ using LibSVC.Geographie;
 using LibMETIER.Joueurs;
 using LibLOCA;
 using LibSVC.Equipes;
-using LibLOCA.Local;
-using LibLOCA.Help;
 using LibSVC.Joueurs;
 using LibMETIER.Scouting;
 using LibMETIER.IHM;

@@ -5,18 +5,15 @@ using LibTRANSVERSE.Helper;
 
 using LibMEMOIRE.Partie;
 
-using LibSVC.Clubs;
 using LibSVC.Devises;
 using LibSVC.Equipes;
 using LibSVC.Competitions;
 using LibSVC.Joueurs;
-using LibSVC.Implantations;
 
 using LibLOCA;
 
 using LibMETIER.Equipes;
 using LibMETIER.Equipes.Clubs;
-using LibMETIER.Equipes.Sponsors;
 
 namespace Assets.Prefabs.Teams
 {

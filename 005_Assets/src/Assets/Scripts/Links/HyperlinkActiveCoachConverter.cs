@@ -1,12 +1,9 @@
-using Assets.Scripts.Polices;
 using LibCONSTANTES;
 using LibCONSTANTES.IHM;
-using LibCONSTANTES.IHM.Translations.LibInterConstantes;
 using LibMEMOIRE.Partie;
 using LibMETIER.Coachs;
 using LibMETIER.Joueurs;
 using LibMETIER.Matchs;
-using MetierGestion;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

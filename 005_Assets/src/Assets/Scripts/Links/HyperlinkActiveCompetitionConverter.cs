@@ -1,11 +1,8 @@
 using LibCONSTANTES;
 using LibCONSTANTES.IHM;
-using LibCONSTANTES.IHM.WidgetDesign;
 using LibMEMOIRE.Partie;
 using LibMETIER.Competitions;
 using LibMETIER.Joueurs;
-using LibMETIER.Team;
-using MetierGestion;
 using System.Security.Cryptography;
 using TMPro;
 using UnityEngine;

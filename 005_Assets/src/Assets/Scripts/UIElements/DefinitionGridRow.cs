@@ -1,5 +1,4 @@
 using System;
-using Assets.Scripts.UIElements.Utilities;
 using UnityEngine;
 
 namespace Assets.Scripts.UIElements

@@ -1,4 +1,3 @@
-using Assets.Scripts.UIElements.Utilities;
 using System.Collections.Generic;
 using UnityEngine.Events;
 

@@ -11,7 +11,6 @@ namespace LibSVC.Competitions.Phases.PhasesClassements
     using LibMETIER.Equipes;
     using LibMETIER.Equipes.Clubs;
     using LibMETIER.IHM;
-    using LibMETIER.Toulouse.Competitions;
     using LibMEMOIRE.Partie;
     using LibSVC.Calendriers;
     using LibSVC.Classements;

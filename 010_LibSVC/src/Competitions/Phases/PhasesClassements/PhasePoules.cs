@@ -13,7 +13,6 @@ using LibDAO.Classements;
 using LibSVC.Geographie;
 using LibMETIER.Geographie;
 using LibMETIER.Evenements;
-using LibTRANSVERSE.Systeme;
 using LibSVC.Evenements;
 using LibDAO.Calendriers;
 using LibMETIER.Classements;
@@ -22,8 +21,6 @@ using LibMETIER.Equipes;
 using Pays = LibMETIER.Utils.Pays;
 using LibLOCA;
 using LibMETIER.IHM;
-using LibSVC.Systeme;
-using LibSVC.Organisations.Notifications;
 using System.Data.SQLite;
 
 namespace LibSVC.Competitions.Phases.PhasesClassements

@@ -3,7 +3,6 @@ using LibLOCA;
 using LibMEMOIRE.Partie;
 using LibMETIER.Competitions;
 using LibMETIER.Competitions.Clubs;
-using LibMETIER.Competitions.Joueurs;
 using LibMETIER.Competitions.Phases;
 using LibMETIER.Equipes.Clubs;
 using LibMETIER.Geographie;

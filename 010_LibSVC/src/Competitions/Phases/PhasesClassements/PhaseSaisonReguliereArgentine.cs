@@ -6,11 +6,8 @@ using LibMETIER.Competitions.Clubs;
 using LibMETIER.Equipes.Clubs;
 using LibMETIER.Evenements;
 using LibMETIER.Geographie;
-using LibMETIER.Menus;
 using LibMETIER.Options;
-using LibSVC.Competitions.Calendriers;
 using LibSVC.Evenements;
-using LibSVC.Menus.Initialisation;
 using System;
 using System.Collections.Generic;
 

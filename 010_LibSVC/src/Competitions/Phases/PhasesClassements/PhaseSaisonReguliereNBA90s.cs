@@ -1,13 +1,8 @@
 using System;
-using LibCONSTANTES.Rencontres;
 using LibMETIER.Evenements;
-using LibMETIER.Rencontres;
 using LibMETIER.Joueurs;
-using LibMETIER.Roles;
 using LibMETIER.Competitions.Clubs;
 using LibMEMOIRE.Partie;
-using LibMEMOIRE.Rencontre;
-using LibMETIER.Competitions.Joueurs;
 using LibMETIER.Competitions;
 using LibMETIER.Competitions.Phases;
 using LibSVC.Evenements;
@@ -17,14 +12,9 @@ using LibMETIER.Equipes.Clubs;
 using LibSVC.Classements;
 using LibSVC.Equipes;
 using LibMETIER.Classements;
-using LibSVC.Menus.Initialisation;
-using LibMETIER.Menus;
 using LibMETIER.Options;
-using LibSVC.Carrieres;
 using LibCONSTANTES.Competitions;
-using LibSVC.Roles;
 using LibSVC.Calendriers;
-using LibSVC.Competitions.Calendriers;
 
 namespace LibSVC.Competitions.Phases.PhasesClassements
 {

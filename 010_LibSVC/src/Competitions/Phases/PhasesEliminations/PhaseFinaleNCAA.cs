@@ -11,7 +11,6 @@ using LibMETIER.Classements;
 using LibMETIER.Competitions;
 using LibMETIER.Competitions.Clubs;
 using LibMETIER.Competitions.Phases;
-using LibMETIER.Divers;
 using LibMETIER.Equipes;
 using LibMETIER.Equipes.Clubs;
 using LibMETIER.Evenements;

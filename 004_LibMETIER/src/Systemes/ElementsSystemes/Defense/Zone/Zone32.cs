@@ -5,7 +5,6 @@ using LibMETIER.Matchs.Joue;
 using LibMETIER.Matchs.Reqs;
 using LibMETIER.Systemes.ElementsSystemes.Attaque;
 using LibTRANSVERSE.Classes;
-using LibTRANSVERSE.Element.Animations;
 using LibTRANSVERSE.Helper;
 
 namespace LibMETIER.Systemes.ElementsSystemes.Defense.Zone

@@ -6,8 +6,6 @@ using LibTRANSVERSE.Classes;
 using LibCONSTANTES;
 using LibMETIER.Matchs;
 using LibCONSTANTES.Matchs;
-using LibTRANSVERSE.Enums;
-using LibCONSTANTES.Sorties;
 using LibCONSTANTES.Systemes;
 using LibTRANSVERSE.Helper;
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using LibTRANSVERSE.Helper;
-using Assets.Prefabs.Lignes;
 using TMPro;
 
 namespace Assets.Prefabs.Competitions.Informations

@@ -11,7 +11,6 @@ using LibSVC.Equipes;
 using LibSVC.Joueurs;
 using LibSVC.Messageries;
 using LibTRANSVERSE.Helper;
-using LibTRANSVERSE.Managers.Preferences;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,5 @@
 using LibMETIER;
 using LibMETIER.Competitions;
-using LibMETIER.Design;
 using LibMETIER.Equipes;
 using LibMETIER.IHM;
 using LibMETIER.Joueurs;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using LibCONSTANTES.IHM;
 using LibLOCA;
-using LibMEMOIRE.MEMOIRE;
 using LibMETIER.Equipes;
 using LibMETIER.IHM;
 using LibMETIER.Joueurs;

@@ -9,7 +9,6 @@ using LibTRANSVERSE.Helper;
 using LibSVC.Joueurs;
 using LibSVC.Messageries;
 using LibMETIER.IHM;
-using LibSVC.Stats;
 using LibSVC.Entrainements;
 using LibMETIER.Entrainements;
 using UnityEngine;

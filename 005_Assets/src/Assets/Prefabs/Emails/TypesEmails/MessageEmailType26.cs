@@ -1,5 +1,4 @@
 using LibMETIER.Equipes;
-using LibMETIER.Equipes.Selections;
 using LibMEMOIRE.Partie;
 using LibSVC;
 using LibSVC.Devises;

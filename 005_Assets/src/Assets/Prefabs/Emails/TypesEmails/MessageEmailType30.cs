@@ -1,4 +1,3 @@
-using LibMETIER.Equipes.Selections;
 using LibMEMOIRE.Partie;
 using LibSVC;
 using LibSVC.Devises;

@@ -1,6 +1,5 @@
 using LibMETIER.Competitions;
 using LibMETIER.Equipes;
-using LibMETIER.IHM.Monetises;
 using LibMETIER.Joueurs;
 using LibMETIER.Messagerie;
 using LibSVC;
@@ -8,7 +7,6 @@ using LibSVC.Competitions;
 using LibSVC.Design;
 using LibSVC.Equipes;
 using LibSVC.Joueurs;
-using LibSVC.Reseau;
 using LibTRANSVERSE;
 using LibTRANSVERSE.Helper;
 using System;

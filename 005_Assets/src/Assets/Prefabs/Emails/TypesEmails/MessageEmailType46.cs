@@ -1,6 +1,5 @@
 using LibMETIER.Competitions;
 using LibMETIER.Contrats.RaisonsRefus;
-using LibMETIER.IHM.Monetises;
 using LibMETIER.Humains;
 using LibMETIER.Joueurs;
 using LibMETIER.Messagerie;
@@ -9,7 +8,6 @@ using LibSVC.Competitions;
 using LibSVC.Design;
 using LibSVC.Evenements;
 using LibSVC.Joueurs;
-using LibSVC.Reseau;
 using LibMEMOIRE.Partie;
 using LibSVC.Coachs;
 using LibTRANSVERSE;

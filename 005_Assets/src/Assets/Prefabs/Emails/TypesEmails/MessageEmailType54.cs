@@ -1,7 +1,6 @@
 using LibMETIER.Competitions;
 using LibMETIER.Equipes;
 using LibMETIER.IHM;
-using LibMETIER.IHM.Monetises;
 using LibMETIER.Joueurs;
 using LibMETIER.Messagerie;
 using LibMETIER.Recompenses;

@@ -1,7 +1,6 @@
 using LibMETIER.Competitions;
 using LibMETIER.Equipes;
 using LibMETIER.IHM;
-using LibMETIER.IHM.Monetises;
 using LibMETIER.Joueurs;
 using LibMETIER.Messagerie;
 using LibMETIER.Recompenses;
@@ -17,7 +16,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.UI.Extensions;
 
 namespace Assets.Prefabs.Emails.TypesEmails
 {

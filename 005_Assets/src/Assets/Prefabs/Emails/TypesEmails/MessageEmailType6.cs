@@ -6,8 +6,6 @@ using LibTRANSVERSE.Helper;
 using TMPro;
 using LibLOCA;
 using LibSVC.Competitions;
-using LibMETIER.Scores;
-using LibSVC.Scores;
 using LibMETIER.IHM;
 using LibSVC.Messageries;
 using UnityEngine;

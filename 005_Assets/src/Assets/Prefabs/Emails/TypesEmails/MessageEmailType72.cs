@@ -13,7 +13,6 @@ using TMPro;
 using LibMETIER.Competitions;
 using LibSVC.Competitions;
 using LibMETIER.Messagerie;
-using LibMEMOIRE.Constantes;
 using LibMETIER.Recompenses;
 using LibSVC.Recompenses;
 using LibMETIER.IHM;

@@ -15,7 +15,6 @@ using LibMETIER.Competitions;
 using LibSVC.Competitions;
 using LibMETIER.Messagerie;
 using LibSVC.Recompenses;
-using LibMEMOIRE.Constantes;
 using LibMETIER.Recompenses;
 using LibMETIER.IHM;
 using LibSVC.Messageries;

@@ -15,7 +15,6 @@ using LibMEMOIRE.Options;
 using TMPro;
 using LibMETIER.Competitions;
 using LibSVC.Competitions;
-using LibSVC.Competitions.Classements;
 using LibMETIER.Messagerie;
 using LibMETIER.Calendrier;
 using LibMETIER.Matchs;

@@ -7,16 +7,13 @@ using LibMETIER;
 
 using LibMETIER.Coachs;
 using LibMETIER.Competitions;
-using LibMETIER.Divers;
 using LibMETIER.Equipes;
 using LibMETIER.Equipes.Clubs;
 using LibMETIER.Equipes.Nationales;
 using LibMETIER.Evenements;
 using LibMETIER.Joueurs;
 using LibMETIER.Joueurs.Blessures;
-using LibMETIER.Joueurs.Speciaux.Pigistes;
 using LibMETIER.Messagerie;
-using LibMETIER.Mondiale;
 using LibSVC;
 using LibSVC.Competitions;
 using LibSVC.Design;

@@ -7,7 +7,6 @@ using LibMETIER.Competitions;
 using LibMETIER.Contrats;
 using LibMETIER.Equipes;
 using LibMETIER.Equipes.Nationales;
-using LibMETIER.Financier;
 using LibMETIER.Joueurs;
 using LibMETIER.Messagerie;
 using LibSVC;

@@ -2,7 +2,6 @@ using LibMETIER.Competitions;
 using LibMETIER.Equipes;
 using LibMETIER.Messagerie;
 using LibMETIER.Objectifs;
-using LibMETIER.Reunions;
 using LibSVC;
 using LibSVC.Competitions;
 using LibSVC.Objectifs;

@@ -1,4 +1,3 @@
-using LibCONSTANTES.CONSTANTES.JOUEUR;
 using LibLOCA;
 using LibMETIER.Equipes;
 using LibMETIER.IHM;

@@ -1,4 +1,3 @@
-using LibCONSTANTES.CONSTANTES.JOUEUR;
 using LibLOCA;
 using LibMETIER.Contrats;
 using LibMETIER.Equipes;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using LibBDD.Equipes;
 using LibLOCA;
 using LibMEMOIRE.Partie;
 using LibMETIER.Calendrier;

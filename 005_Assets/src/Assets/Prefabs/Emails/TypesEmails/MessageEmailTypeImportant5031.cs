@@ -10,7 +10,6 @@ using LibSVC.Competitions.Regles;
 using LibSVC.Contrats;
 using LibSVC.Design;
 using LibSVC.Joueurs;
-using LibTRANSVERSE.Erreurs;
 using LibTRANSVERSE.Helper;
 using TMPro;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using LibBDD.Contrats.RaisonsRefus;
 using LibLOCA;
 using LibMETIER.Contrats.RaisonsRefus;
 using LibMETIER.Joueurs;
@@ -9,7 +8,6 @@ using LibMETIER.Messagerie;
 using LibSVC.Contrats;
 using LibSVC.Design;
 using LibSVC.Joueurs;
-using LibTRANSVERSE.Erreurs;
 using LibTRANSVERSE.Helper;
 using TMPro;
 using UnityEngine;

@@ -15,9 +15,6 @@ using LibMETIER.Competitions.Clubs;
 using LibMETIER.Recompenses;
 using LibMETIER.Equipes;
 using LibMETIER.Messagerie;
-using LibMETIER.General.Elements;
-using LibMETIER.General;
-using LibMETIER.Competitions.Calendrier;
 
 namespace Assets.Prefabs.Competitions.Informations.TypesInformations
 {

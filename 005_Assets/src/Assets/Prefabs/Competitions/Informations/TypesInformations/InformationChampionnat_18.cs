@@ -8,7 +8,6 @@ using LibLOCA;
 using LibMETIER.Messagerie;
 using LibMETIER.Recompenses;
 using LibSVC.Competitions;
-using LibSVC.Nations;
 using LibSVC.Recompenses;
 using LibTRANSVERSE.Helper;
 using UnityEngine;

@@ -12,7 +12,6 @@ using LibTRANSVERSE.Helper;
 using LibMETIER.Competitions;
 using LibMETIER.Competitions.Clubs;
 using LibMETIER.Classements;
-using LibMETIER.Noms;
 using LibSVC.Contrats;
 using LibSVC.Equipes;
 using LibSVC.Competitions.Clubs;

@@ -16,7 +16,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using Donnees;
 
 namespace Assets.Prefabs.Competitions.Informations.TypesInformations
 {

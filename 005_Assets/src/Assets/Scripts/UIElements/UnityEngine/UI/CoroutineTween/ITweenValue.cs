@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI.Extensions;
 
 namespace Assets.Scripts.UIElements.UnityEngine.UI.CoroutineTween
 {

@@ -183,7 +183,7 @@ namespace LibDAO {
         /// Envoi d'un email dans la boîte du joueur
         /// </summary>
         public void envoyerEmail(DateTime date, string auteur, string sujet, short type, string info_comple 
-            , int info2, int info3, int info4, int info5, int info6, int info7, int info8, int info9) {
+            , int info2, int info3, int info4 = 0, int info5 = 0, int info6 = 0, int info7 = 0, int info8 = 0, int info9 = 0) {
             try {
                 //ouvrir la connexion et récupération du connection pool
                 DatabaseInfos bddInfos = Connexion_Bdd.getCurrentSQLiteConnection();

@@ -1220,12 +1220,12 @@ namespace DataEditor
                 if (index == 0)
                 {
                     Thread.CurrentThread.CurrentUICulture = FrenchCulture;
-                    LibLOCA.Localisation.InitialLoading(LibLOCA.GameLanguage.FRE);
+                    LibLOCA.Localisation.InitialLoading(LibLOCA.GameLanguage.French);
                 }
                 else if (index == 1)
                 {
                     Thread.CurrentThread.CurrentUICulture = EnglishCulture;
-                    LibLOCA.Localisation.InitialLoading(LibLOCA.GameLanguage.ENG);
+                    LibLOCA.Localisation.InitialLoading(LibLOCA.GameLanguage.English);
                 }
 
                 // RM is assigned only after the culture is set, so resource lookups through it use

@@ -9,6 +9,8 @@ namespace LibBDD
     {
         public SQLiteConnection Item1 { get; set; }
         public bool Item2 { get; set; }
+        public SQLiteConnection connexion => Item1;
+        public bool createdInMethod => Item2;
 
         public DatabaseInfos(SQLiteConnection connection, bool hasJustBeenOpened)
         {

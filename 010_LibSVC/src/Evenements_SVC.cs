@@ -72,7 +72,7 @@ namespace LibSVC
 			Evenements_Memoire.ListeEvenements.Remove(evenement);
 		}
 
-		public static void AjouterEvenement(int _id, int _date_jour, int _date_mois, int _date_annee, FonctionEvenement _fonction, int _arg_id, int _arg_id2, int _arg_id3, int _arg_id4, int _arg_id5, int _arg_id6, int _arg_id7, int _arg_id8, int _arg_id9, string _arg_id10)
+		public static void AjouterEvenement(int _id, int _date_jour, int _date_mois, int _date_annee, FonctionEvenement _fonction, int _arg_id, int _arg_id2 = 0, int _arg_id3 = 0, int _arg_id4 = 0, int _arg_id5 = 0, int _arg_id6 = 0, int _arg_id7 = 0, int _arg_id8 = 0, int _arg_id9 = 0, string _arg_id10 = "")
 		{
 			try
 			{
@@ -89,7 +89,7 @@ namespace LibSVC
 			}
 		}
 
-		public static void AjouterEvenement(int _id, DateTime date, FonctionEvenement _fonction, int _arg_id, int _arg_id2, int _arg_id3, int _arg_id4, int _arg_id5, int _arg_id6, int _arg_id7, int _arg_id8, int _arg_id9, string _arg_id10)
+		public static void AjouterEvenement(int _id, DateTime date, FonctionEvenement _fonction, int _arg_id, int _arg_id2 = 0, int _arg_id3 = 0, int _arg_id4 = 0, int _arg_id5 = 0, int _arg_id6 = 0, int _arg_id7 = 0, int _arg_id8 = 0, int _arg_id9 = 0, string _arg_id10 = "")
 		{
 			try
 			{

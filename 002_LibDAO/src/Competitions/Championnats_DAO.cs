@@ -185,9 +185,9 @@ namespace LibDAO.Competitions
 
             try
             {
-                // This uses its own connection on the "BM_Database" base, not the current game
+                // This uses its own connection on the "BM_database" base, not the current game
                 // connection, and disposes it at the end of the using block.
-                using (SQLiteConnection connexion = Connexion_Bdd.Provisoire("BM_Database"))
+                using (SQLiteConnection connexion = Connexion_Bdd.Provisoire("BM_database"))
                 {
                     bool databaseIsCrupted = Connexion_Bdd.IsDatabaseCrypted(connexion);
 

@@ -170,9 +170,9 @@ namespace LibDAO.Competitions
                           " VALUES(" + id_competition + ", " + type_info + ", @titre, @date, " + info1 + ", " + info2 + ", " + info3 + ", " + info4 + ", " + info5 + ", " + info6 + ", " + info7 + ", " + info8 + ", " + info9 + ", @info10)", dbInfos.Item1))
                 {
                     cmd.Prepare();
-                    cmd.Parameters.Add(new SQLiteParameter("@titre", DbType.String)).Value = sujet;
-                    cmd.Parameters.Add(new SQLiteParameter("@date", DbType.DateTime)).Value = date;
-                    cmd.Parameters.Add(new SQLiteParameter("@info10", DbType.String)).Value = info10;
+                    cmd.Parameters.Add(new SQLiteParameter("@titre", DbType.String) { Value = sujet });
+                    cmd.Parameters.Add(new SQLiteParameter("@date", DbType.DateTime) { Value = date });
+                    cmd.Parameters.Add(new SQLiteParameter("@info10", DbType.String) { Value = info10 });
 
 
                     cmd.ExecuteNonQuery();
@@ -202,7 +202,7 @@ namespace LibDAO.Competitions
                 using (SQLiteCommand cmd = new SQLiteCommand("DELETE FROM DYN_info_ligue WHERE date < @date", dbInfos.Item1))
                 {
                     cmd.Prepare();
-                    cmd.Parameters.Add(new SQLiteParameter("@date", DbType.DateTime)).Value = dateTime;
+                    cmd.Parameters.Add(new SQLiteParameter("@date", DbType.DateTime) { Value = dateTime });
 
                     cmd.ExecuteNonQuery();
                 }

@@ -1,3 +1,4 @@
+using LibMETIER.Joueurs;
 using LibBDD;
 using LibMETIER.Contrats;
 using LibMETIER.Contrats.ContratsNBA;

@@ -866,7 +866,7 @@ namespace LibDAO.Joueurs
         /// once as dictionaries keyed by player id and attached in memory. The constructor gets a
         /// null connection and false flags, so it does not query per player.
         /// </summary>
-        public static List<Joueur> RechercherTousLesJoueurs(DateTime date_actuelle, bool retraites, bool charger_listes = true)
+        public static List<Joueur> RechercherTousLesJoueurs(DateTime date_actuelle, bool retraites = true, bool charger_listes = true)
         {
             List<Joueur> joueurs = new List<Joueur>();
             string methodName = nomClasse + " > " + MethodInfoHelper.GetCurrentMethod();

@@ -1,3 +1,4 @@
+using LibMETIER.Competitions.Phases;
 using LibBDD;
 using LibCONSTANTES;
 using LibMETIER;

@@ -172,14 +172,14 @@ namespace LibMETIER.Equipes
             if (vict)
             {
                 if (_statsComplementaires[index].Serie >= 0)
-                    _statsComplementaires[index].Serie = _statsComplementaires[index].Serie + 1;
+                    _statsComplementaires[index].Serie = (short)(_statsComplementaires[index].Serie + 1);
                 else
                     _statsComplementaires[index].Serie = 1;
             }
             else
             {
                 if (_statsComplementaires[index].Serie <= 0)
-                    _statsComplementaires[index].Serie = _statsComplementaires[index].Serie - 1;
+                    _statsComplementaires[index].Serie = (short)(_statsComplementaires[index].Serie - 1);
                 else
                     _statsComplementaires[index].Serie = -1;
             }

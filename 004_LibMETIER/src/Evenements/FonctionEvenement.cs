@@ -6,9 +6,9 @@ namespace LibMETIER.Evenements
     /// </summary>
     public abstract class FonctionEvenement
     {
-        public abstract RepEvenement Init(ReqEvenement req);
+        public virtual RepEvenement Init(ReqEvenement req) { return new RepEvenement(); }
         public abstract RepEvenement Start(ReqEvenement req);
-        public abstract RepEvenement Stop(ReqEvenement req);
+        public virtual RepEvenement Stop(ReqEvenement req) { return new RepEvenement(); }
 
 
         public string Nom { get; set; }

@@ -107,7 +107,7 @@ namespace LibMETIER.Geographie
             string cityName = string.Empty;
             switch (Localisation.CurrentLanguage)
             {
-                case GameLanguage.GB:
+                case GameLanguage.English:
                     cityName = this._nomVilleEn;
                     break;
                 default:

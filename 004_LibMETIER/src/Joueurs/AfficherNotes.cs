@@ -2,6 +2,7 @@ using LibTRANSVERSE;
 using System;
 using LibTRANSVERSE.Helper;
 using System.Data.SQLite;
+using Helper = LibTRANSVERSE.Helper;
 
 namespace LibMETIER.Joueurs
 {

@@ -30,9 +30,9 @@ namespace LibMETIER.Matchs
         {
             return _positionJoueur;
         }
-        public void AjouterPosition(Position position,double largeur_balle,byte etat,bool isGameplayBallVisible,Object representation3DQuiALaBalle)
+        public void AjouterPosition(Position position,double largeur_balle = 0.7,byte etat = 0,bool isGameplayBallVisible = true,Object representation = null)
         {
-            _ListeDesEtats.Add(new EtatBalle(position, etat, largeur_balle, isGameplayBallVisible, representation3DQuiALaBalle));
+            _ListeDesEtats.Add(new EtatBalle(position, etat, largeur_balle, isGameplayBallVisible, representation));
             
 
         }

@@ -104,7 +104,7 @@ namespace LibMETIER.Matchs
         /// <summary>
         /// A null position repeats the last known one, so a state is still added for this tick.
         /// </summary>
-        public virtual void AjouterPosition(Position positionActuelle, Position _positionQueJeRegarde, IElementAction actionAssociee)
+        public virtual void AjouterPosition(Position positionActuelle, Position _positionQueJeRegarde, IElementAction actionAssociee = null)
         {
             if ((object)positionActuelle == null) positionActuelle = new Position(GetLastPosition());
             _listeDesEtatDeLaPersonne.Add(new EtatHumain(positionActuelle, actionAssociee, _positionQueJeRegarde));

@@ -115,7 +115,7 @@ namespace LibMETIER.Matchs
         /// Point reflection through the court centre: x becomes width - x and y becomes height - y.
         /// plus is 0 in both branches, so balle gives the same result.
         /// </summary>
-        public static Position InverserCoordonnees(Position _position, bool balle)
+        public static Position InverserCoordonnees(Position _position, bool balle = false)
         {
           int decalage = -1;
           double plus = 0;
@@ -146,7 +146,7 @@ namespace LibMETIER.Matchs
         /// Mirrors only along the length: x becomes width - x and y is kept. Width is rounded to an
         /// int first, so a fractional width changes the result.
         /// </summary>
-        public static Position InverserCoordonneesX(Position _position, bool balle)
+        public static Position InverserCoordonneesX(Position _position, bool balle = false)
         {
             int decalage = -1;
             double plus = 0.55;

@@ -20,7 +20,7 @@ namespace LibMETIER.Statistiques
 		#endregion
 
 		#region Constructeurs
-		public StatistiquesJoueur(int id_joueur)
+		public StatistiquesJoueur(int id_joueur = 0)
 		{
 			_idJoueur = id_joueur;
 			_cinqMajeur = 0;

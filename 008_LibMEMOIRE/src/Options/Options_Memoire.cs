@@ -24,6 +24,8 @@ namespace LibMEMOIRE.Options
 
         public static VersionDuJeu AutorisationsVersionsDuJeu;
 
+        public enum TypeAffichageMatch : byte { Normal = 0, InverseEquipes = 1 }
+
         /// <summary>
         /// Sets the version type and its permissions together, so the two always agree after this
         /// call.

@@ -17,6 +17,8 @@ public class Devises_CONSTANTES
     public const int DEVISE_LIVRE = 5;
     public const int DEVISE_YUAN = 6;
 
+    public enum DevisesReference { EUROS = DEVISE_EURO }
+
     /// <summary>
     /// Units of the foreign currency per euro. An amount in euros is the foreign amount divided by
     /// this rate.

@@ -71,5 +71,15 @@ namespace LibCONSTANTES.Equipes
         public const Byte TYPE_TRANSAC_PRIME_RESULTAT = 32;
         public const Byte TYPE_TRANSAC_FRAIS_VOITURE_JOUEUR = 33;
         public const Byte TYPE_TRANSAC_FRAIS_APPARTEMENT_JOUEUR = 34;
+
+        public enum TypeTransactions
+        {
+            PaiementStaffPreparateurPhysique = TYPE_TRANSAC_SALAIRE_PREPARATEUR_PHYSIQUE,
+            PaiementStaffEntraineur = TYPE_TRANSAC_SALAIRE_ENTRAINEUR_ADJOINT,
+            PaiementStaffKine = TYPE_TRANSAC_SALAIRE_KINE,
+            PaiementStaffScout1 = TYPE_TRANSAC_SALAIRE_SCOUT1,
+            PaiementStaffScout2 = TYPE_TRANSAC_SALAIRE_SCOUT2,
+            PaiementStaffScout3 = TYPE_TRANSAC_SALAIRE_SCOUT3
+        }
     }
 }

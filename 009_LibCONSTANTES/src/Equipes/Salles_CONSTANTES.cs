@@ -7,6 +7,17 @@ namespace LibCONSTANTES.Equipes
     /// </summary>
     public class Salles_CONSTANTES
         {
+        //gammes comme les lit getPrix...(gamme) : -1 aucun, 0 basique, 1 moyen, 2 top
+        public enum Assortiment { AUCUN = -1, BASIQUE, MOYEN, TOP }
+        public enum Cheerleaders { AUCUN = -1, BASIQUE }
+        public enum Mascotte { AUCUN = -1, BASIQUE }
+        public enum Speaker { AUCUN = -1, BASIQUE, MOYEN }
+        public enum Panneaux { AUCUN = -1, MOYEN = 1, TOP }
+        //nombres d'écrans, de buvettes et de boutiques
+        public enum Ecran { AUCUN, MOYEN, TOP }
+        public enum NbBuvette { NBBUVETTES = 1, MOYEN, TOP }
+        public enum NbBoutique { NBBOUTIQUES = 1, MOYEN, TOP }
+
 		#region Valeurs des objets en vente dans la boutique
         /// <summary>
         /// Building prices for the snack bar and the shop, followed by the default unit price of

@@ -10,6 +10,12 @@ namespace LibCONSTANTES.Matchs
     /// </summary>
     public class Representations_CONSTANTES
     {
+        //état du ballon passé à Ballon.AjouterPosition (0 tenu, 1 en passe, 2 en tir, 8 tenu par l'arbitre)
+        public static class ANIMATION_BALLE
+        {
+            public const byte TIR = 2;
+        }
+
         /// <summary>
         /// Types de pénétration
         /// </summary>

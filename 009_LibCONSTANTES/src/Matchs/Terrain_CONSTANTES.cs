@@ -58,6 +58,8 @@ namespace LibCONSTANTES.Matchs
             }
         }
 
+        public static double DimensionTerrainGrandeur => DimensionTerrainHauteur;
+
         /// <summary>
         /// Méthode pour mettre a jour les positions car on ne peut pas mettre
         /// de constantes qui dependent d'autres constantes !!!!

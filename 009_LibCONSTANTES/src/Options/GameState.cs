@@ -3,5 +3,5 @@ namespace LibCONSTANTES.Options
     /// <summary>
     /// Top-level state of the game session.
     /// </summary>
-    public enum GameState { Home, InCareer, InGame }
+    public enum GameState { Home, InCareer, InGame, MainMenu = Home, PauseMenu }
 }

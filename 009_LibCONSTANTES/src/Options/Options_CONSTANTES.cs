@@ -36,7 +36,7 @@ namespace LibCONSTANTES.Options
 			try
 			{
 				var folderId = new Guid("A520A1A4-1780-4FF6-BD18-167343C5AF16");
-				string pathMesDoc = GetKnownFolderPath(folderId);
+				string pathMesDoc = Environment.OSVersion.Platform == PlatformID.Win32NT ? GetKnownFolderPath(folderId) : Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
 
 				// Forward slash appended to a Windows path. Callers receive this mixed-separator
 				// string as is.

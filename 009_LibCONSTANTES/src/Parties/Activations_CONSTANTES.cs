@@ -10,7 +10,9 @@ namespace LibCONSTANTES.Parties
             DEMO,
             BETA,
             CLASSIQUE,
-            US
+            US,
+            JOUEUR,
+            UNITY3D
         }
 
         public const string Registry_SN = "PBM2017_SN";

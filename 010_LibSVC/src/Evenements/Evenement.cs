@@ -59,7 +59,7 @@ namespace LibSVC.Evenements
         #endregion
         
 
-        public Evenement(int _id, byte _date_jour, byte _date_mois, short _date_annee, FonctionEvenement _fonction, int _arg_id, int _arg_id2, int _arg_id3, int _arg_id4, int _arg_id5, int _arg_id6, int _arg_id7, int _arg_id8, int _arg_id9, string _arg_id10)
+        public Evenement(int _id, byte _date_jour, byte _date_mois, short _date_annee, FonctionEvenement _fonction, int _arg_id, int _arg_id2 = 0, int _arg_id3 = 0, int _arg_id4 = 0, int _arg_id5 = 0, int _arg_id6 = 0, int _arg_id7 = 0, int _arg_id8 = 0, int _arg_id9 = 0, string _arg_id10 = "")
             : base(_id, _date_jour, _date_mois, _date_annee, _fonction, _arg_id, _arg_id2, _arg_id3, _arg_id4, _arg_id5, _arg_id6, _arg_id7, _arg_id8, _arg_id9, _arg_id10)
         {
         }

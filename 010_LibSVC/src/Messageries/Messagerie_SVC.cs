@@ -91,7 +91,7 @@ namespace LibSVC.Messageries
             IHM_Memoire.ListeDesMessagesToleres.RemoveAll(u => u.Id == me2.Id);
         }
 
-        public static void envoyerEmail(DateTime date, string auteur, string sujet, int type, int info_complet, int info2, int info3, int info4, int info5, int info6, int info7, int info8, int info9)
+        public static void envoyerEmail(DateTime date, string auteur, string sujet, int type, int info_complet, int info2, int info3 = 0, int info4 = 0, int info5 = 0, int info6 = 0, int info7 = 0, int info8 = 0, int info9 = 0)
         {
             // The object is built only for the in-game announcement, with id 0, unread and no
             // interaction done. The stored row is written separately through the data access
@@ -108,7 +108,7 @@ namespace LibSVC.Messageries
             AvertirLUtilisateurDansLaSimulation(email);
         }
 
-        public static void envoyerEmail(DateTime date, string auteur, string sujet, int type, string info_complet, int info2, int info3, int info4, int info5, int info6, int info7, int info8, int info9)
+        public static void envoyerEmail(DateTime date, string auteur, string sujet, int type, string info_complet, int info2, int info3 = 0, int info4 = 0, int info5 = 0, int info6 = 0, int info7 = 0, int info8 = 0, int info9 = 0)
         {
             MessageEmail email = new MessageEmail(0, sujet, auteur, type, date, 0, info_complet, info2, info3, info4, info5, info6, info7, info8, info9, false);
 

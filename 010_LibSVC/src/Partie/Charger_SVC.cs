@@ -206,20 +206,20 @@ namespace LibSVC.Partie
         /// <summary>
         /// Initialiser une partie de jeu
         /// </summary>
-        /// <param name="Object param">Paramètre de l'objet</param>
-        /// <param name="BackgroundWorker worker">Background worker (si existe)</param>
-        /// <param name="double minPercentage">Pourcentage min du loading</param>
-        /// <param name="double maxPercentage">Pourcentage max du loading</param>
+        /// <param name="Object chargementInterface">Paramètre de l'objet</param>
+        /// <param name="BackgroundWorker thread">Background worker (si existe)</param>
+        /// <param name="double progressDebut">Pourcentage min du loading</param>
+        /// <param name="double progressFin">Pourcentage max du loading</param>
         /// <returns>void</returns>
-        public static void InitialiserLaPartie(Object param, BackgroundWorker worker, double minPercentage, double maxPercentage)
+        public static void InitialiserLaPartie(Object chargementInterface, BackgroundWorker thread, double progressDebut, double progressFin)
         {
             try
             {
                 Stopwatch sw = new Stopwatch();
                 sw.Start();
-                // The unboxing cast throws if param is not a bool; the outer catch then logs it
+                // The unboxing cast throws if chargementInterface is not a bool; the outer catch then logs it
                 // and loading stops before any thread starts.
-                bool prolonger_ancienne_partie = (bool)param;
+                bool prolonger_ancienne_partie = (bool)chargementInterface;
 
                 // date
                 Partie_Memoire.DateActuelle = Date_SVC.RecupererLaDate();
@@ -257,9 +257,9 @@ namespace LibSVC.Partie
                 thread_chargement_systemes.Join();
 
                 // Progress is reported as a share of the caller's range, so 50 maps to the
-                // midpoint between minPercentage and maxPercentage.
-                if (worker != null)
-                    worker.ReportProgress(Utils.ConvertPercentageForLoading(50, minPercentage, maxPercentage));
+                // midpoint between progressDebut and progressFin.
+                if (thread != null)
+                    thread.ReportProgress(Utils.ConvertPercentageForLoading(50, progressDebut, progressFin));
 
                 // Extending an old save generates a new end-of-game calendar, advances one day and
                 // saves, all before the match correction runs.
@@ -279,8 +279,8 @@ namespace LibSVC.Partie
                     Connexion_Bdd.SauvegarderPartie();
                 }
 
-                if (worker != null)
-                    worker.ReportProgress(Utils.ConvertPercentageForLoading(90, minPercentage, maxPercentage));
+                if (thread != null)
+                    thread.ReportProgress(Utils.ConvertPercentageForLoading(90, progressDebut, progressFin));
 
                 // Corrections des matchs de la base pour coller avec la date actuelle
                 simulation.CorrigerMatchsAvant();
@@ -291,8 +291,8 @@ namespace LibSVC.Partie
                 // Only clears the static references; the threads have already ended after the
                 // joins above.
                 DisposeThreads();
-                if (worker != null)
-                    worker.ReportProgress(Utils.ConvertPercentageForLoading(100, minPercentage, maxPercentage));
+                if (thread != null)
+                    thread.ReportProgress(Utils.ConvertPercentageForLoading(100, progressDebut, progressFin));
 
                 sw.Stop();
                 Console.WriteLine("Loading time : " + sw.Elapsed.TotalMilliseconds);

@@ -76,7 +76,7 @@ namespace LibDAO.Competitions.Regles
                 using (SQLiteCommand cmd = new SQLiteCommand("DELETE FROM DYN_competition_en_attente WHERE id=@id", dbInfos.Item1))
                 {
                     cmd.Prepare();
-                    cmd.Parameters.Add(new SQLiteParameter("@id", DbType.Int32)).Value = competition.Id;
+                    cmd.Parameters.Add(new SQLiteParameter("@id", DbType.Int32) { Value = competition.Id });
 
                     cmd.ExecuteNonQuery();
                 }
@@ -107,9 +107,9 @@ namespace LibDAO.Competitions.Regles
                 {
                     cmd.Prepare();
 
-                    cmd.Parameters.Add(new SQLiteParameter("@id_competition", DbType.Int32)).Value = competition.IdCompetition;
-                    cmd.Parameters.Add(new SQLiteParameter("@id_phase", DbType.Int32)).Value = competition.IdPhase;
-                    cmd.Parameters.Add(new SQLiteParameter("@id_attente", DbType.Int32)).Value = competition.IdAttente;
+                    cmd.Parameters.Add(new SQLiteParameter("@id_competition", DbType.Int32) { Value = competition.IdCompetition });
+                    cmd.Parameters.Add(new SQLiteParameter("@id_phase", DbType.Int32) { Value = competition.IdPhase });
+                    cmd.Parameters.Add(new SQLiteParameter("@id_attente", DbType.Int32) { Value = competition.IdAttente });
 
                     cmd.ExecuteNonQuery();
                 }

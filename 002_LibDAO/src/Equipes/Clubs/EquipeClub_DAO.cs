@@ -1,3 +1,4 @@
+using LibMETIER.Equipes;
 using LibMETIER.Equipes.Clubs;
 using LibTRANSVERSE.Helper;
 using LibBDD;

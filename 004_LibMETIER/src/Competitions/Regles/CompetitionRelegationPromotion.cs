@@ -95,7 +95,7 @@ namespace LibMETIER.Competitions.Regles
         /// <param name="nombre_equipe">le nombre d'équipes dans la conférence</param>
         /// <param name="decalage">le decalage</param>
         /// <returns></returns>
-        public Int16 RechercherPosition(int nombre_equipe, int decalage)
+        public Int16 RechercherPosition(int nombre_equipe, int decalage = 0)
         {
             // The initial value is always replaced, because the default branch covers every other
             // type.

@@ -9,6 +9,11 @@ namespace LibMETIER.Humains.Affinites
     /// </summary>
     public abstract class Affinite
     {
+        /// <summary>
+        /// type_entite_qui_aime / type_entite_aimee de DYN_affinite.
+        /// </summary>
+        public enum TypePersonne : byte { Joueur = 1, Coach = 2, Ville = 3, Equipe = 4 }
+
         private const string nomClasse = "Affinite";
 
         public Affinite(byte type_affinite, byte valeur_affinite, byte type_personne_qui_aime, byte type_personne_aimee, int id_personne_qui_aime, int id_personne_aimee)

@@ -494,9 +494,9 @@ namespace LibMETIER.Matchs.ActionsFutures
                     encoursMax=this.DeplacerLesArbitres(encoursMax);
                     this.EgaliserLesEncours(encoursMax);
 
-                    // The path finder is refreshed with every position before the shots, and this
-                    // call waits for it to finish.
-                    this.Parent.RafraichirToutesLesPositionsDuPathFinder(false,shouldWait: true);
+                    // The path finder is refreshed with every position, referees included, before
+                    // the shots.
+                    this.Parent.RafraichirToutesLesPositionsDuPathFinder(false, arbitres: true);
 
                     this.Parent.VerifierEncours();
                 }

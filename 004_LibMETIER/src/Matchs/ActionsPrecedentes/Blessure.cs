@@ -35,9 +35,9 @@ namespace LibMETIER.Matchs.ActionsPrecedentes
         /// <summary>
         /// Fait les actions de fin d'une action
         /// </summary>
-        public override Actions.ActionsFutures.ActionFuture FaireFinAction()
+        public override ActionsFutures.ActionFuture FaireFinAction()
         {
-            Actions.ActionsFutures.ActionFuture ActionSuivante = null;
+            ActionsFutures.ActionFuture ActionSuivante = null;
 
             try
             {
@@ -127,9 +127,9 @@ namespace LibMETIER.Matchs.ActionsPrecedentes
         /// Gère les positions des joueurs dans la salle et sur le terrain après une blessure
         /// </summary>
         /// <returns>Action suivante (RemiseEnJeu Côté)</returns>
-        private Actions.ActionsFutures.ActionFuture GererPositions()
+        private ActionsFutures.ActionFuture GererPositions()
         {
-            Actions.ActionsFutures.ActionFuture ActionSuivante = null;
+            ActionsFutures.ActionFuture ActionSuivante = null;
 
             try
             {

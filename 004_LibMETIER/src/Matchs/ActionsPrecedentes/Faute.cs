@@ -27,7 +27,7 @@ namespace LibMETIER.Matchs.ActionsPrecedentes
         public bool _fauteApresTirRate;
         private byte _nbLancersAFaire;
 
-        public Faute(bool isTermine, MatchJoue _parent, bool fauteApresTirReussi, bool fauteApresTirRate, byte nb_lancers_a_faire = 0)
+        public Faute(bool isTermine, MatchJoue _parent, bool fauteApresTirReussi, bool fauteApresTirRate = false, byte nb_lancers_a_faire = 0)
             : base(isTermine, _parent)
         {
 

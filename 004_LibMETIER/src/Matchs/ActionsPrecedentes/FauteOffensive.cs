@@ -33,9 +33,9 @@ namespace LibMETIER.Matchs.ActionsPrecedentes
         /// <summary>
         /// Fais les actions de fin d'action
         /// </summary>
-        public override Actions.ActionsFutures.ActionFuture FaireFinAction()
+        public override ActionsFutures.ActionFuture FaireFinAction()
         {
-            Actions.ActionsFutures.ActionFuture ActionSuivante = null;
+            ActionsFutures.ActionFuture ActionSuivante = null;
 
             try
             {
@@ -69,9 +69,9 @@ namespace LibMETIER.Matchs.ActionsPrecedentes
         /// Gestion des positions des joueurs après une faute offensive
         /// </summary>
         /// <returns></returns>
-        private Actions.ActionsFutures.ActionFuture GererPositions()
+        private ActionsFutures.ActionFuture GererPositions()
         {
-            Actions.ActionsFutures.ActionFuture ActionSuivante = null;
+            ActionsFutures.ActionFuture ActionSuivante = null;
             try
             {
                 // on remet les joueurs sur le terrain en CJ sans bouger

@@ -16,9 +16,9 @@ namespace LibMETIER.Matchs.ActionsPrecedentes
         /// <summary>
         /// Fait les actions de fin d'une action
         /// </summary>
-        public override Actions.ActionsFutures.ActionFuture FaireFinAction()
+        public override ActionsFutures.ActionFuture FaireFinAction()
         {
-            Actions.ActionsFutures.ActionFuture ActionSuivante = null;
+            ActionsFutures.ActionFuture ActionSuivante = null;
 
             try
             {

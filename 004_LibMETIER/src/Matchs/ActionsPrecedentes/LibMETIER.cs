@@ -1,3 +1,5 @@
+using static LibMETIER.Matchs.Joue.Bruitage;
+
 namespace LibMETIER.Matchs.ActionsPrecedentes
 {
     using LibTRANSVERSE.Helper;
@@ -23,7 +25,7 @@ namespace LibMETIER.Matchs.ActionsPrecedentes
         private int _enCoursFaute = 0;
         private int _enCoursBallePanier = 0;
 
-        public TirRate(bool isTermine, MatchJoue _parent)
+        public TirRate(bool isTermine = false, MatchJoue _parent = null)
             : base(isTermine, _parent)
         { }
 

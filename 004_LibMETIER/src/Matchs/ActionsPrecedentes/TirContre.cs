@@ -23,7 +23,7 @@ namespace LibMETIER.Matchs.ActionsPrecedentes
         private byte _rangEquipeDuJoueurQuiAttrappeLeContre;
         public int JoueurQuiFaitLeContre { get; set; }
         public int RangEquipeDuJoueurQuiFaitLeContre { get; set; }
-        public TirContre(bool isTermine, MatchJoue _parent)
+        public TirContre(bool isTermine = false, MatchJoue _parent = null)
             : base(isTermine, _parent)
         {
         }

@@ -10,6 +10,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using static LibCONSTANTES.Matchs.Physique_Constantes;
+using LibMETIER.Matchs.Joue.Scores;
 
 namespace LibMETIER.Matchs.ActionsPrecedentes
 {

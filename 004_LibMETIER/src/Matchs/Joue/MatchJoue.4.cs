@@ -1,3 +1,5 @@
+using Helper = LibTRANSVERSE.Helper;
+
 namespace LibMETIER.Matchs.Joue
 {
     using LibMETIER.Equipes;
@@ -286,7 +288,7 @@ namespace LibMETIER.Matchs.Joue
         /// <summary>
         /// Utilisé par les défenseurs
         /// </summary>
-        public void MettreEnPlaceLesDefenseurs(Systeme _systemeAMettreEnPlace)
+        public void MettreEnPlaceLesDefenseurs(Systeme _systemeAMettreEnPlace = null)
         {
             try
             {

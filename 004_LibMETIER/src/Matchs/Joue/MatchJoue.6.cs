@@ -10,6 +10,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
+using static LibMETIER.Matchs.Joue.PathFinder.PathFinderFast;
 
 namespace LibMETIER.Matchs.Joue
 {
@@ -349,8 +350,8 @@ namespace LibMETIER.Matchs.Joue
                     {
                         byte nb_temps_mort = 0;
                         if (index_equipe == 0)
-                            nb_temps_mort = Score.TempsmortHome;
-                        else nb_temps_mort = Score.TempsmortAway;
+                            nb_temps_mort = (byte)Score.TempsmortHome;
+                        else nb_temps_mort = (byte)Score.TempsmortAway;
 
                         if (nb_temps_mort > 0)
                         {

@@ -336,8 +336,8 @@ namespace LibMETIER.Matchs.Joue
         public void SetTailleTerrain()
         {
 
-            _positionCibleGauche = LibMETIER.Cible.GetPositionCible(false);
-            _positionCibleDroite = LibMETIER.Cible.GetPositionCible(true);
+            _positionCibleGauche = LibMETIER.Matchs.Cible.GetPositionCible(false);
+            _positionCibleDroite = LibMETIER.Matchs.Cible.GetPositionCible(true);
 
             // Shot distances are in metres.
             _distanceTirs3pts = 6.25;

@@ -126,7 +126,7 @@ namespace LibMETIER.Matchs.Simule
           {
               this._joueurs[i].JoueurObjetMatch.CalculerEvaluation();
           
-              this.Stats.Evaluation = this.Stats.Evaluation + this.Joueurs[i].JoueurObjetMatch.Stats.Evaluation;
+              this.Stats.Evaluation = (short)(this.Stats.Evaluation + this.Joueurs[i].JoueurObjetMatch.Stats.Evaluation);
               if (victoire)
                    this._joueurs[i].JoueurObjetMatch.Stats.valeurHommeDuMatch *= 1.75;
           }

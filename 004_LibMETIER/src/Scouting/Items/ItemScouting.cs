@@ -9,6 +9,19 @@ namespace LibMETIER.Scouting.Items
     /// </summary>
     public abstract class ItemScouting
     {
+        /// <summary>
+        /// type_item codes, as read back by GetItemScoutingFromType.
+        /// </summary>
+        public static class IdType
+        {
+            public const byte PeutJouerPlusieursPostes = 1, TresGrosPotentiel = 4, Ville = 7, Regulier = 8, NiveauStar = 9, NiveauBon = 10,
+                PeuDeBlessures = 14, TresEndurant = 15, ShootFiable = 21, Shoot3PtsFiable = 22, ShootMiDistanceFiable = 23, TirInterieurFiable = 24,
+                VilleProche = 26, Sociable = 28, Travailleur = 29, UnSeulPoste = 75, PasInteresseParNotreEquipe = 79, RegressionAVenir = 80,
+                NiveauBoutDuBanc = 82, NiveauMauvais = 83, NonCollectif = 84, Petit = 88, PeuEndurant = 89, TirInterieurNonFiable = 90,
+                PenetrationNonFiable = 91, TirA3PtsNonFiable = 92, TirMiDistanceNonFiable = 93, TirNonFiable = 94, NeJoueraPasEnC1 = 95,
+                PeuDeChancesDeJouerEnC1 = 98, NonPatient = 99, NotSociable = 100;
+        }
+
         private Int32 _id;
         private Int32 _idRapport;
         private Byte _typeItem;

@@ -22,6 +22,7 @@ using LibMETIER.Matchs.Evenements;
 
 using LibMETIER.Systemes.ElementsSystemes.Arbitres;
 using LibMETIER.Systemes.ElementsSystemes.Defense;
+using static LibMETIER.Matchs.Joue.Bruitage;
 
 
 namespace LibMETIER.Systemes.ElementsSystemes
@@ -608,7 +609,7 @@ namespace LibMETIER.Systemes.ElementsSystemes
 
         }
 
-        protected void MettreAJourLAnimationChoisie(AnimationDetails _anim, Position OrientationDuJoueur, double _vitesseAnimation)
+        protected void MettreAJourLAnimationChoisie(AnimationDetails _anim, Position OrientationDuJoueur, double _vitesseAnimation = 1)
         {
             // The animation changes on the first call, or once more than 10 iterations have passed
             // since the last change, so a new animation lasts at least 11 iterations. If it was

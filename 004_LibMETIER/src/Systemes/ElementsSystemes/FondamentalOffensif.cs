@@ -1,4 +1,5 @@
 using System;
+using Action = LibMETIER.Joueurs.Action;
 
 using LibCONSTANTES.Systemes;
 
@@ -369,7 +370,7 @@ namespace LibMETIER.Systemes.ElementsSystemes
 
                 rep.ActionPrecedente = bl;
 
-                req.Parent.CoefficientsPourBorner.AjouterUneAction(req.RangEquipeDuJoueurConcerne, req.Parent.Score.TempsEcoule, Joue.CoefficientLastActionType.BLESSURE);
+                req.Parent.CoefficientsPourBorner.AjouterUneAction(req.RangEquipeDuJoueurConcerne, req.Parent.Score.TempsEcoule, CoefficientLastActionType.BLESSURE);
 
                 if (req.Parent.IsEquipeIA(rang_equipe_qui_a_la_balle))
                 {
@@ -430,7 +431,7 @@ namespace LibMETIER.Systemes.ElementsSystemes
                 AnnoncerMarcherArbitre anm = new AnnoncerMarcherArbitre(req.JoueurConcerne, rang_equipe_qui_a_la_balle);
                 req.Parent.AjouterAnnonceArbitre(arbitre_pour_annoncer, anm);
 
-                req.Parent.CoefficientsPourBorner.AjouterUneAction(req.RangEquipeDuJoueurConcerne, req.Parent.Score.TempsEcoule, Joue.CoefficientLastActionType.BALLE_PERDUE);
+                req.Parent.CoefficientsPourBorner.AjouterUneAction(req.RangEquipeDuJoueurConcerne, req.Parent.Score.TempsEcoule, CoefficientLastActionType.BALLE_PERDUE);
 
                 if (req.Parent.IsEquipeIA(rang_equipe_qui_a_la_balle))
                 {
@@ -499,7 +500,7 @@ namespace LibMETIER.Systemes.ElementsSystemes
                 req.JoueurConcerne.AjouterDerniereAction(-1, (int)req.Parent.Score.TempsEcoule);
                 req.Parent.Equipes[(int)rang_equipe_defense].Joueurs[(JoueurSurLequelJeFaisFaute-1)].AjouterDerniereAction(1, (int)req.Parent.Score.TempsEcoule);
 
-                req.Parent.CoefficientsPourBorner.AjouterUneAction(req.RangEquipeDuJoueurConcerne, req.Parent.Score.TempsEcoule, Joue.CoefficientLastActionType.FAUTE);
+                req.Parent.CoefficientsPourBorner.AjouterUneAction(req.RangEquipeDuJoueurConcerne, req.Parent.Score.TempsEcoule, CoefficientLastActionType.FAUTE);
 
                 if (req.Parent.IsEquipeIA(rang_equipe_qui_a_la_balle))
                 {

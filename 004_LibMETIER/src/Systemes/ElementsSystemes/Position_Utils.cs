@@ -11,6 +11,7 @@ using LibMETIER.Matchs.Reqs;
 using LibMETIER.Matchs.Joue.Reqs;
 using LibMETIER.Matchs.Joue;
 using LibMETIER.Systemes.ElementsSystemes.Attaque;
+using static LibMETIER.Matchs.Joue.PathFinder.PathFinderFast;
 
 namespace LibMETIER.Systemes.ElementsSystemes
 {
@@ -297,7 +298,7 @@ namespace LibMETIER.Systemes.ElementsSystemes
             return retour;
         }
 
-        public static Position GetPositionDeplacement(ReqFaitTonBoulotJoueur req, Position _positionAAtteindre, Byte vitesse, Boolean defenseur, Boolean PuisJeAllerDehors)
+        public static Position GetPositionDeplacement(ReqFaitTonBoulotJoueur req, Position _positionAAtteindre, Byte vitesse, Boolean defenseur, Boolean PuisJeAllerDehors = false)
         {
             return GetPositionDeplacement(req, _positionAAtteindre, Systemes_CONSTANTES.GetVitesseMs(vitesse), defenseur, PuisJeAllerDehors);
         }
@@ -509,7 +510,7 @@ namespace LibMETIER.Systemes.ElementsSystemes
             }
         }
 
-        public static Position GetPositionDeplacement(ReqFaitTonBoulotJoueur req, Position _positionAAtteindre, double vitesse, Boolean defenseur, Boolean PuisJeAllerDehors)
+        public static Position GetPositionDeplacement(ReqFaitTonBoulotJoueur req, Position _positionAAtteindre, double vitesse, Boolean defenseur = true, Boolean PuisJeAllerDehors = false)
         {
             Position retour = req.JoueurConcerne.GetLastPosition();
 

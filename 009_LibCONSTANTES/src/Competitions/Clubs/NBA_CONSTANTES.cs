@@ -133,6 +133,28 @@ namespace LibCONSTANTES.Competitions.Clubs
         public const byte CONTRAT_ROOKIE = 35;
         public const byte CONTRAT_10_JOURS = 36;
 
+        public enum TYPES_EXCEPTIONS : byte
+        {
+            NO_EXCEPTION = EXCEPTION_NULL,
+            MID_LEVEL = EXCEPTION_MID_LEVEL
+        }
+
+        //SUPERSTAR est le designated player, SUPERSTAR_NBA le contrat superstar
+        public enum TYPES_CONTRATS : byte
+        {
+            EXCEPTION_NON_BIRD = NBA_CONSTANTES.EXCEPTION_NON_BIRD,
+            EXCEPTION_MID = EXCEPTION_MID_LEVEL,
+            EXCEPTION_MINI = EXCEPTION_MINI_MID_LEVEL,
+            EXCEPTION_MINIMUM = NBA_CONSTANTES.EXCEPTION_MINIMUM,
+            EXCEPTION_ROOM = EXCEPTION_ROOM_LEVEL,
+            ANCIEN_JOUEUR = CONTRAT_NORMAL_ANCIEN,
+            NOUVEAU_JOUEUR = CONTRAT_NORMAL_NOUVEAU,
+            SUPERSTAR_NBA = CONTRAT_SUPERSTAR,
+            ROSE_RULE = CONTRAT_ROSE_RULE,
+            SUPERSTAR = CONTRAT_DESIGNATED_PLAYER_ROOKIE,
+            ROOKIE_SCALE = CONTRAT_ROOKIE
+        }
+
         public static DateTime TRADE_LIMITE = new DateTime(2013, 2, 23);
 
         /// <summary>

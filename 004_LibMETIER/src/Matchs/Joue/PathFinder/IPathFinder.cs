@@ -42,7 +42,7 @@ namespace LibMETIER.Matchs.Joue.PathFinder
 
         void FindPathStop();
         /// <summary>
-        /// Returns the node list from start to end; FindPathStop can interrupt a running search,
+        /// Returns the node list from end back to start (null if none); FindPathStop can interrupt a running search,
         /// reported through Stopped.
         /// </summary>
         List<PathFinderNode> FindPath(Point start, Point end);

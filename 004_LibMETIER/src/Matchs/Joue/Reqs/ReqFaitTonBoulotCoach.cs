@@ -23,7 +23,7 @@ namespace LibMETIER.Matchs.Joue.Reqs
         /// Retourne le coach concerné par la request.
         /// </summary>
         /// <returns>The coach.</returns>
-        public override Matchs.Joue.HumainMatch retournerPersonneConcernee()
+        public override Matchs.HumainMatch retournerPersonneConcernee()
         {
             // The coach is handed to the base request as its HumainMatch. This is null until
             // CoachConcerne is set.

@@ -9,6 +9,11 @@ namespace LibMETIER.Matchs.Joue.Scores
     public class LogAction
     {
         /// <summary>
+        /// Type d'action d'un lancer franc raté (8 = réussi).
+        /// </summary>
+        public const byte LogAction_TiraLF = 9;
+
+        /// <summary>
         /// Id du joueur.
         /// </summary>
         private int _idJoueur;

@@ -1,3 +1,4 @@
+using JetBrains.Annotations;
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
@@ -22,6 +23,7 @@ namespace LibMETIER.Systemes.ElementsSystemes.Attaque
     public class Penetration : FondamentalOffensif
     {
         private const byte TYPE_DEPLACEMENT_PENETRATION = 3;
+        public const byte VITESSE_DE_DEPLACEMENT = TYPE_DEPLACEMENT_PENETRATION;
 
         [XmlIgnore] public byte _typeLayup;
         
@@ -772,7 +774,7 @@ namespace LibMETIER.Systemes.ElementsSystemes.Attaque
             {
                 // Uses its own time-seeded random, not the match one, so the estimate is not
                 // reproducible.
-                var r = new Random((int)DateTime.Now.Ticks);
+                var r = new System.Random((int)DateTime.Now.Ticks);
 
                 //Recupération de la position
                 var aToucher = Cible.GetPositionCible(false);

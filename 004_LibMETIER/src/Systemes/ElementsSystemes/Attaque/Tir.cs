@@ -571,7 +571,7 @@ namespace LibMETIER.Systemes.ElementsSystemes.Attaque
                     }
                     // Example: a made shot from beyond the line gives 2 + 1 = 3 points.
                     stats.Points = Convert.ToInt16(2 + pts);
-                    MoralUp(req.Parent, req.JoueurConcerne, (pts == 1 ? ActionMoralMatch.Tir3PtsReussi : ActionMoralMatch.TirDeuxPtsReussi), req.RangEquipeDuJoueurConcerne);
+                    MoralUp(req.Parent, req.JoueurConcerne, (pts == 1 ? ActionMoralMatch.Tir3PtsReussi : ActionMoralMatch.Tir2PtsReussi), req.RangEquipeDuJoueurConcerne);
                     // On l'indique dans les actions
                     reponse.ActionPrecedente = new TirReussi(false, req.Parent);
                     reponse.ActionPrecedente.AjouterStatPending(new StatistiquesPendings()

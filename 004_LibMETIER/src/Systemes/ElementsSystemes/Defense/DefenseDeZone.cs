@@ -706,7 +706,7 @@ namespace LibMETIER.Systemes.ElementsSystemes.Defense
                         // Je recalcul pour pas perdre le ballon
                         // Je fais un objectif faire faute
                         // Forcer le candidat à faire faute
-                        LibMETIER.Systemes.Rencontre.Fautes.FaireUneFaute faire_faute_1 = new LibMETIER.Systemes.Rencontre.Fautes.FaireUneFaute(req.Parent.Equipes[rangEquipeAdverse].RechercherIdJoueurAPartirDuRang(rangPorteurBalle), rangEquipeAdverse);
+                        LibMETIER.Systemes.ElementsSystemes.Defense.FaireUneFaute faire_faute_1 = new LibMETIER.Systemes.ElementsSystemes.Defense.FaireUneFaute(req.Parent.Equipes[rangEquipeAdverse].RechercherIdJoueurAPartirDuRang(rangPorteurBalle), rangEquipeAdverse);
                         ObjectifARealiser objectif_rs = new ObjectifARealiser();
                         objectif_rs.ElementDESystemeAAccomplir = faire_faute_1;
                         // Inserted at index 0 so that this objective runs before the current one.

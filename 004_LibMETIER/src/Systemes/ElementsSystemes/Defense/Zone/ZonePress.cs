@@ -34,6 +34,7 @@ namespace LibMETIER.Systemes.ElementsSystemes.Defense.Zone
     public class ZonePress : DefenseDeZone
     {       
         #region Attributs        		        
+        private const byte VITESSE_DE_DEPLACEMENT = 3;
 
         #region Limites de Zones
         /// <summary>

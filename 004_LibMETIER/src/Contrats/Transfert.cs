@@ -1,0 +1,42 @@
+using System;
+using System.Data.SQLite;
+
+namespace LibMETIER.Contrats
+{
+    /// <summary> Offre de transfert (ligne de DYN_transfert) de l'équipe émettrice à l'équipe du joueur </summary>
+    public class Transfert
+    {
+        public int Id { get; set; }
+        public int Id_Joueur { get; set; }
+        public int Idt_Emission { get; set; }
+        public int Idt_Reception { get; set; }
+        public int Montant { get; set; }
+        public byte Accepte { get; set; }
+        /// <summary> Non sauvegardé : 0 acceptée, 1 trop basse, 2 refusée autrement </summary>
+        public byte raison_refus;
+
+        public Transfert(SQLiteDataReader r)
+        {
+            Id = Convert.ToInt32(r["id"]);
+            Id_Joueur = Convert.ToInt32(r["idj"]);
+            Idt_Emission = Convert.ToInt32(r["idt_emet"]);
+            Idt_Reception = Convert.ToInt32(r["idt_recep"]);
+            Montant = Convert.ToInt32(r["montant"]);
+            Accepte = Convert.ToByte(r["accepte"]);
+        }
+
+        public Transfert(int montant, int idt_reception, int id_joueur, int idt_emission, byte accepte)
+        {
+            Montant = montant;
+            Idt_Reception = idt_reception;
+            Id_Joueur = id_joueur;
+            Idt_Emission = idt_emission;
+            Accepte = accepte;
+        }
+
+        public static int TrierTransfertsParMontantDesc(Transfert a, Transfert b)
+        {
+            return b.Montant.CompareTo(a.Montant);
+        }
+    }
+}

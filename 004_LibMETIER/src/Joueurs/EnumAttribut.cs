@@ -1,0 +1,12 @@
+namespace LibMETIER.Joueurs
+{
+    /// <summary>
+    /// Index des attributs lus par AfficherNotes.GetVisibiliteAttribut (voir Joueur).
+    /// </summary>
+    public enum EnumAttribut
+    {
+        PLACEMENT, DEFENSE_INT, DEFENSE_EXT, INTERCEPTION, REBOND_OFF, REBOND_DEF, ATTAQUE_3_PTS, ATTAQUE_2_PTS,
+        ATTAQUE_LANCER_FRANC, DRIBBLE, PASSE, PENETRATION, TIR_PEINTURE, CONTRE, SANG_FROID, REGULARITE, COLLECTIF,
+        VITESSE, ENDURANCE, DETENTE, PUISSANCE, ACCELERATION, EXPLOSIVITE, INFLUENCE, CORE_EXPERIENCE, CREATION_SHOOT
+    }
+}

@@ -1,0 +1,7 @@
+namespace LibMETIER.Options
+{
+    /// <summary>
+    /// Échelle des notes (Parameters.TYPE_ECHELLE_NOTES) : sur 20 ou sur 100.
+    /// </summary>
+    public enum ECHELLE_NOTES_OPTION : byte { EN_20, EN_100 }
+}

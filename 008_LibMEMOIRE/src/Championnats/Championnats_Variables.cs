@@ -1,0 +1,15 @@
+namespace LibMEMOIRE.Championnats
+{
+    /// <summary>
+    /// Types de classement d'une phase (0 classique, 1 poules, 2 conférences) ; 255 marque la fin de la compétition.
+    /// </summary>
+    public static class Championnats_Variables
+    {
+        public const byte C_TYPE_CLASSEMENT_CLASSIQUE = 0;
+        public const byte C_TYPE_CLASSEMENT_POULES = 1;
+        public const byte C_TYPE_CLASSEMENT_CONFERENCES = 2;
+        public const byte C_ORDRE_PHASE_FIN_COMPETITION = 255;
+        public const byte AVANCEMENT_FIN_COMPETITION = 255;
+        public const byte C_ORDRE_PHASE_GENERER_RECOMPENSES_ANNUELLES_FIN_COMPETITION = 255;
+    }
+}

@@ -1,0 +1,6 @@
+namespace LibCONSTANTES.Equipes
+{
+    public static class IA_CONSTANTES
+    {
+    }
+}

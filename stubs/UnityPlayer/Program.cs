@@ -1,0 +1,131 @@
+// Stand-in for the Unity player: boots the game's GameController, runs the player loop, and takes the user's input
+// as typed commands on standard input (see Help below).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using System.Threading;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+static class Program
+{
+    const string Help = "commands: list | click <name> | type <name> <text> | send <name> <method> [arg] | frames <N> | quit";
+    static readonly List<GameObject> hovered = new List<GameObject>();
+
+    static int Main()
+    {
+        System.Type boot = null;
+        try { boot = Assembly.Load("Assets").GetType("GameController"); } catch (System.IO.FileNotFoundException) { }
+        if (boot == null) { Console.Error.WriteLine("GameController is missing: the Assets assembly defines no such class."); return 2; }
+        PlayerLoop.Boot(boot);
+        PlayerLoop.Frame();
+        Console.WriteLine(Help);
+        for (string line; !Application.QuitRequested && (line = Console.ReadLine()) != null;)
+        {
+            List<string> a = Regex.Matches(line, "\"([^\"]*)\"|(\\S+)").Cast<Match>().Select(m => m.Groups[1].Success ? m.Groups[1].Value : m.Value).ToList();
+            if (a.Count == 0) continue;
+            string rest = a.Count > 2 ? line.Substring(line.IndexOf(a[1], line.IndexOf(a[0]) + a[0].Length) + a[1].Length).Trim().Trim('"') : "";
+            switch (a[0])
+            {
+                case "list": foreach (GameObject g in PlayerLoop.Roots) List(g.transform); break;
+                case "click" when a.Count > 1: Click(string.Join(" ", a.Skip(1))); break;
+                case "type" when a.Count > 1: Type(a[1], rest); break;
+                case "send" when a.Count > 2: Send(a[1], a[2], a.Count > 3 ? string.Join(" ", a.Skip(3)) : null); break;
+                case "frames" when a.Count > 1 && int.TryParse(a[1], out int n): for (int i = 0; i < n && !Application.QuitRequested; i++) { PlayerLoop.Frame(); Thread.Sleep(10); } break;
+                case "quit": return 0;
+                default: Console.WriteLine(Help); break;
+            }
+            PlayerLoop.Frame();
+        }
+        return 0;
+    }
+
+    static IEnumerable<GameObject> Active(Transform t) =>
+        t.gameObject.activeInHierarchy ? new[] { t.gameObject }.Concat(PlayerLoop.Children(t).SelectMany(Active)) : Enumerable.Empty<GameObject>();
+
+    static string Label(GameObject g)
+    {
+        var text = g.GetComponents<Component>().Select(c => c is Text x ? x.text : c is TMP_Text y ? y.text : c is InputField f ? f.text
+            : c is ZenFulcrum.EmbeddedBrowser.Browser b ? b.Url : c is Toggle o ? (o.isOn ? "[x]" : "[ ]") : c is Slider s ? s.value.ToString() : null).Where(s => !string.IsNullOrEmpty(s));
+        return string.Join(" ", text.Select(s => "\"" + Regex.Replace(s, "<[^>]*>", "").Replace("\n", " ") + "\""));
+    }
+
+    // Active objects that show a text or take clicks (marked *), by path.
+    static void List(Transform t)
+    {
+        if (!t.gameObject.activeInHierarchy) return;
+        string label = Label(t.gameObject);
+        bool clickable = t.GetComponents<IPointerClickHandler>().Length + t.GetComponents<InputField>().Length > 0;
+        if (label.Length > 0 || clickable) Console.WriteLine(Path(t.gameObject) + (clickable ? " *" : "") + (label.Length > 0 ? " " + label : ""));
+        foreach (Transform c in PlayerLoop.Children(t)) List(c);
+    }
+
+    // By name, by path ending, or by the text it shows; objects that take clicks first.
+    static GameObject Find(string name)
+    {
+        var all = PlayerLoop.Roots.SelectMany(r => Active(r.transform)).ToList();
+        var found = all.Where(g => g.name == name || ("/" + Path(g)).EndsWith("/" + name)).ToList();
+        if (found.Count == 0) found = all.Where(g => Regex.Replace(Label(g), "<[^>]*>|\"", "").Trim() == name).ToList();
+        return found.OrderBy(g => Up<IPointerClickHandler>(g) == null).FirstOrDefault();
+    }
+
+    static string Path(GameObject g) => g.transform.parent == null ? g.name : Path(g.transform.parent.gameObject) + "/" + g.name;
+
+    static T Up<T>(GameObject g) where T : class { for (Transform t = g.transform; t != null; t = t.parent) if (t.GetComponents<T>().FirstOrDefault() is T h) return h; return null; }
+
+    static void Click(string name)
+    {
+        GameObject g = Find(name);
+        Vector3 point;
+        if (g != null) point = g.transform.TransformPoint(((RectTransform)g.transform).rect.center());
+        else
+        {
+            var hit = PlayerLoop.Roots.SelectMany(r => Active(r.transform)).SelectMany(o => o.GetComponents<TMP_Text>())
+                .SelectMany(x => x.textInfo.linkInfo.Where(l => l.linkTextLength > 0 && l.GetLinkText().Trim() == name).Select(l => new { x, l })).FirstOrDefault();
+            if (hit == null) { Console.WriteLine("no active object, text or link named " + name); return; }
+            g = hit.x.gameObject;
+            TMP_CharacterInfo c = hit.x.textInfo.characterInfo[hit.l.linkTextfirstCharacterIndex];
+            point = g.transform.TransformPoint((c.bottomLeft + c.topRight) / 2);
+        }
+        Input.mousePosition = point;
+        var e = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, position = point, pressPosition = point, pointerEnter = g };
+        foreach (GameObject old in hovered.Where(o => o != null && !o.transform.IsChildOf(g.transform)).ToList())
+            foreach (var h in old.GetComponents<IPointerExitHandler>()) h.OnPointerExit(e);
+        hovered.Clear();
+        for (Transform t = g.transform; t != null; t = t.parent) { hovered.Add(t.gameObject); foreach (var h in t.GetComponents<IPointerEnterHandler>()) h.OnPointerEnter(e); }
+        Up<IPointerDownHandler>(g)?.OnPointerDown(e);
+        Up<IPointerUpHandler>(g)?.OnPointerUp(e);
+        Up<IPointerClickHandler>(g)?.OnPointerClick(e);
+    }
+
+    static void Type(string name, string text)
+    {
+        GameObject g = Find(name);
+        InputField f = g?.GetComponentsInChildren<InputField>().FirstOrDefault();
+        if (f == null) { Console.WriteLine("no active input field named " + name); return; }
+        EventSystem.current?.SetSelectedGameObject(f.gameObject);
+        f.ActivateInputField();
+        f.text = text;
+        f.DeactivateInputField();
+    }
+
+    // As a button wired in the Inspector: a public method of one of the object's components, called by name.
+    static void Send(string name, string method, string arg)
+    {
+        GameObject g = Find(name);
+        var target = g?.GetComponents<MonoBehaviour>().SelectMany(c => c.GetType().GetMethods().Where(m => m.Name == method && m.GetParameters().Length == (arg == null ? 0 : 1)).Select(m => new { c, m })).FirstOrDefault();
+        if (target == null) { Console.WriteLine("no public method " + method + " on an active object named " + name); return; }
+        try
+        {
+            object[] args = arg == null ? null : new[] { Convert.ChangeType(arg, target.m.GetParameters()[0].ParameterType) };
+            target.m.Invoke(target.c, args);
+        }
+        catch (Exception e) { Console.Error.WriteLine("exception in " + target.c.GetType().Name + "." + method + ": " + (e.InnerException ?? e)); }
+    }
+
+    static Vector2 center(this Rect r) => new Vector2(r.x + r.width / 2, r.y + r.height / 2);
+}

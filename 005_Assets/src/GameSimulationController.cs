@@ -35,6 +35,7 @@ using LibMETIER.IHM;
 using LibTRANSVERSE.Classes;
 using LibTRANSVERSE.Helper;
 using LibLOCA;
+using DIALOGS;
 
 public class GameSimulationController : MonoBehaviour
 {

@@ -356,11 +356,11 @@ public class LiveResultsController : MonoBehaviour, IPageMatch, IPageBPM, IDispo
                     // reads as the 2nd overtime.
                     if (_dernierQTAffiche > _match.Score.ReglesDuMatch.NbQuartTemps)
                     {
-                        locaContext = IHM_CONSTANTES.ReplaceOrdinalNumber(LibLOCA.Localisation.GetStringFromResources("LIVE_RESULTS_END_OT_X"), _dernierQTAffiche - _match.Score.ReglesDuMatch.NbQuartTemps);
+                        locaContext = IHM_CONSTANTES.ReplaceOrdinalNumber(LibLOCA.Localisation.GetStringFromResources("LIVE_RESULTS_END_OT_X"), _dernierQTAffiche - _match.Score.ReglesDuMatch.NbQuartTemps, LibLOCA.Localisation.CurrentCulture);
                     }
                     else
                     {
-                        locaContext = IHM_CONSTANTES.ReplaceOrdinalNumber(LibLOCA.Localisation.GetStringFromResources("LIVE_RESULTS_END_QT_X"), _dernierQTAffiche);
+                        locaContext = IHM_CONSTANTES.ReplaceOrdinalNumber(LibLOCA.Localisation.GetStringFromResources("LIVE_RESULTS_END_QT_X"), _dernierQTAffiche, LibLOCA.Localisation.CurrentCulture);
                     }
                 }
                 //texte contexte

@@ -103,10 +103,10 @@ public class MatchTooltipController
                 // are chosen.
                 this._competition = Competitions_SVC.RechercherCompetitionDepuisLesParametres(this._game.IdCompetition, this._game.Type_competition, this._game.Pays_id, this.equipe_gauche.Sexe);
 
-                this.image_equipe_gauche.SetDefaultSizeLogo(Assets.Scripts.UIElements.Styles.LogoSize.Normal);
+                this.image_equipe_gauche.SetDefaultSizeLogo(Styles.LogoSize.Normal);
                 this.image_equipe_gauche.SetupTeam(this.equipe_gauche, true, false);
 
-                this.image_equipe_droite.SetDefaultSizeLogo(Assets.Scripts.UIElements.Styles.LogoSize.Normal);
+                this.image_equipe_droite.SetDefaultSizeLogo(Styles.LogoSize.Normal);
                 this.image_equipe_droite.SetupTeam(this.equipe_droite, true, false);
 
                 this.textBlock_equipe_gauche.Text = this.equipe_gauche.NomCourtEquipe;
@@ -166,7 +166,7 @@ public class MatchTooltipController
 
                 try
                 {
-                    this.image_competition.SetDefaultSizeLogo(Assets.Scripts.UIElements.Styles.LogoSize.Normal);
+                    this.image_competition.SetDefaultSizeLogo(Styles.LogoSize.Normal);
                     this.image_competition.SetupCompetition(this._competition, true, false);
                 }
                 catch

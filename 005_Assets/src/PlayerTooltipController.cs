@@ -122,7 +122,7 @@ public class PlayerTooltipController
                     this.label_equipe.Text = Equipes_SVC.RechercherNomCourtEquipe(this._joueur.EtatCivil.IdEquipe);
                     // The team logo is set up but left inactive in both branches.
                     this.logoTeam.gameObject.SetActive(false);
-                    this.logoTeam.SetDefaultSizeLogo(Assets.Scripts.UIElements.Styles.LogoSize.Normal);
+                    this.logoTeam.SetDefaultSizeLogo(Styles.LogoSize.Normal);
                     this.logoTeam.SetupTeam(Equipes_SVC.RechercherEquipeParId(this._joueur.EtatCivil.IdEquipe), true, false);
                 }
                 else

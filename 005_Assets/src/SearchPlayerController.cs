@@ -16,8 +16,7 @@ using LibBDD;
 using LibMETIER;
 using LibCONSTANTES;
 using LibSVC;
-using static Assets.Prefabs.Search.SearchController;
-using static ChargementJouees;
+using static SearchController;
 
 public partial class SearchPlayerController : MonoBehaviour, LibMETIER.IHM.IPageBPM, IDisposable
 {

@@ -1,5 +1,7 @@
 using UnityEngine;
 using System;
+using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>
 /// This mirrors Tab's enabled and visible handling. Header is a plain field here, so changing it
@@ -76,4 +78,85 @@ public class TabAriane
 public class TabSelectEvent : UnityEngine.Events.UnityEvent<int>
 {
 
+}
+
+// Onglets : un bouton d'en-tête par onglet, seul le contenu de l'onglet choisi est affiché.
+public class TabControl : MonoBehaviour
+{
+    public Tab[] TabObjects = new Tab[0];
+    public ExtendedButton headerTemplate;
+    public GameObject headers;
+    public TabSelectEvent OnSelectionChanged = new TabSelectEvent();
+
+    private int _selectedIndex;
+
+    void Awake()
+    {
+        headerTemplate.gameObject.SetActive(false);
+    }
+
+    public int SelectedIndex
+    {
+        get { return _selectedIndex; }
+        set
+        {
+            _selectedIndex = value;
+            for (int i = 0; i < TabObjects.Length; i++)
+            {
+                if (TabObjects[i] == null) continue;
+                TabObjects[i].TabObject?.SetActive(i == value);
+                if (TabObjects[i].Button != null)
+                    TabObjects[i].Button.IsSelected = i == value;
+            }
+            OnSelectionChanged.Invoke(value);
+        }
+    }
+
+    public Tab SelectedTab
+    {
+        get { return _selectedIndex >= 0 && _selectedIndex < TabObjects.Length ? TabObjects[_selectedIndex] : null; }
+    }
+
+    public void SelectTab(int index)
+    {
+        SelectedIndex = index;
+    }
+
+    public Tab GetTabFromTabObject(GameObject tabObject)
+    {
+        return TabObjects.FirstOrDefault(u => u != null && u.TabObject == tabObject);
+    }
+
+    public void SetHeaders(List<string> titres, List<string> tooltips = null)
+    {
+        foreach (Tab tab in TabObjects.Where(u => u != null && u.Button != null))
+            Destroy(tab.Button.gameObject);
+
+        for (int i = 0; i < TabObjects.Length && i < titres.Count; i++)
+        {
+            if (TabObjects[i] == null) continue;
+            ExtendedButton bouton = Instantiate(headerTemplate, headers.transform);
+            bouton.Tag = i;
+            bouton.LeftClick = (r, c, tag) => SelectTab((int)tag);
+            bouton.gameObject.SetActive(true);
+            TabObjects[i].Button = bouton;
+            TabObjects[i].Header = titres[i];
+            TabObjects[i].Tooltip = tooltips != null && i < tooltips.Count ? tooltips[i] : null;
+            bouton.Tooltip = TabObjects[i].Tooltip;
+            TabObjects[i].IsVisible = TabObjects[i].IsVisible;
+            TabObjects[i].IsEnabled = TabObjects[i].IsEnabled;
+        }
+        SelectedIndex = _selectedIndex;
+    }
+
+    public void ClearTabitems()
+    {
+        foreach (Tab tab in TabObjects.Where(u => u != null))
+        {
+            if (tab.Button != null) Destroy(tab.Button.gameObject);
+            if (tab.TabObject != null) Destroy(tab.TabObject);
+        }
+        TabObjects = new Tab[0];
+        _selectedIndex = 0;
+    }
 }

@@ -450,7 +450,7 @@ public class TeamRosterController : MonoBehaviour, LibMETIER.IHM.IPageBPM, IDisp
             _rowNouveauJoueur.AddCellCombobox(row.RolesPossiblesString, row.RoleIndex, null, OnRoleChanged,
                 ControlWidth.Custom, 100, true, true, 150);
             _rowNouveauJoueur.AddCellHyperlink(row.ObjetJoueur, true, 0, false);
-            _rowNouveauJoueur.AddCellImageFlag(row.PaysObjet, Assets.Scripts.UIElements.Styles.LogoSize.Normal, true);
+            _rowNouveauJoueur.AddCellImageFlag(row.PaysObjet, Styles.LogoSize.Normal, true);
             _rowNouveauJoueur.AddCellText(row.PosteString, false, row.ObjetJoueur.Aptitudes.AptitudePrincipale);
             _rowNouveauJoueur.AddCellText(row.Taille, false, ((JoueurEtatCivil)row.ObjetJoueur.EtatCivil).Taille);
             _rowNouveauJoueur.AddCellStars(row.Level, row.ShowLevel, row.TooltipLevel, row.TextErrorLevel);
@@ -465,10 +465,10 @@ public class TeamRosterController : MonoBehaviour, LibMETIER.IHM.IPageBPM, IDisp
             _rowNouveauJoueur.AddCellStatePlayer(row.ObjetJoueur);
             if (row.InformationsSupplementairesAvertissement.Length > 0)
                 _rowNouveauJoueur.AddCellButtonWarning(row.InformationsSupplementairesAvertissement,
-                    Assets.Scripts.UIElements.Styles.LogoSize.Normal);
+                    Styles.LogoSize.Normal);
             else if (row.InformationsSupplementaires.Length > 0)
                 _rowNouveauJoueur.AddCellButtonHelp(row.InformationsSupplementaires,
-                    Assets.Scripts.UIElements.Styles.LogoSize.Normal);
+                    Styles.LogoSize.Normal);
             else
                 _rowNouveauJoueur.AddCellText(string.Empty, false);
 

@@ -77,9 +77,3 @@ public class TextController : MonoBehaviour, IUIComponent
 
     public ComponentPriority Priority { get { return ComponentPriority.Low; } }
 }
-
-public enum TextType
-{
-    Default,
-    Title
-}

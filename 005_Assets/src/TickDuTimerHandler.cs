@@ -1,4 +1,5 @@
 using UnityEngine;
+using DIALOGS;
 
 /// <summary>
 /// Sender-and-arguments handler shape; sender is untyped, so handlers must cast it.

@@ -4,7 +4,7 @@ using System.Windows.Controls;
 
 namespace DataEditor
 {
-    public class calculs
+    public static class calculs
     {
         /// <summary>
         /// Age in whole years at today's date. An invalid day, month or year makes the DateTime
@@ -131,7 +131,7 @@ namespace DataEditor
         /// Enregistre la requete sql dans le journal local lorsque l'application est en mode developpement
         /// </summary>
         /// <param name="command">Requete a enregistrer</param>
-        public static void EnvoyerInfosLog(System.Data.SQLite.SQLiteCommand command)
+        public static void EnvoyerInfosLog(this System.Data.SQLite.SQLiteCommand command)
         {
             try
             {

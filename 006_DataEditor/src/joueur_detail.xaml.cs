@@ -28,6 +28,7 @@ using LibMETIER.Contrats.ContratsNBA;
 using DataEditor.classes.Texts;
 using DataEditor.IHM;
 using Image = System.Windows.Controls.Image;
+using CChampionnats = LibMETIER.Competitions.Competition.EnumCompetition;
 
 namespace DataEditor
 {

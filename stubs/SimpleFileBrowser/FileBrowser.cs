@@ -1,4 +1,4 @@
-// Stand-in for the file picker dialog: it keeps the request; the player answers it with "send <object> Submit <path>" or "send <object> Cancel".
+// Stand-in for the file picker dialog: it keeps the request, and the player answers it with "send <object> Submit <path>" or "send <object> Cancel".
 using UnityEngine;
 
 namespace SimpleFileBrowser
@@ -8,12 +8,10 @@ namespace SimpleFileBrowser
         public delegate void OnSuccess(string path);
         public delegate void OnCancel();
         OnSuccess success; OnCancel cancel;
-        public string Title { get; private set; } = "";
-        public string InitialPath { get; private set; } = "";
 
         public static bool ShowLoadDialog(FileBrowser instance, OnSuccess onSuccess, OnCancel onCancel, bool folderMode, string initialPath, string[] filters, string title, string loadButtonText)
         {
-            instance.success = onSuccess; instance.cancel = onCancel; instance.Title = title; instance.InitialPath = initialPath ?? "";
+            instance.success = onSuccess; instance.cancel = onCancel;
             instance.gameObject.SetActive(true);
             return true;
         }

@@ -19,7 +19,7 @@ namespace Steamworks
     }
     public static class Packsize { public static bool Test() => true; }
     public static class DllCheck { public static bool Test() => true; }
-    public static class Constants { public const int k_cchPublishedDocumentDescriptionMax = 8000, k_cchPublishedDocumentTitleMax = 129; }
+    public static class Constants { public const int k_cchPublishedDocumentDescriptionMax = 8000; }
 
     public static class SteamClient { public static void SetWarningMessageHook(SteamAPIWarningMessageHook_t pFunction) => NotRunning.Fail<bool>(); }
     public static class SteamApps
@@ -32,7 +32,6 @@ namespace Steamworks
     {
         public static string GetPersonaName() => NotRunning.Fail<string>();
         public static void ActivateGameOverlay(string pchDialog) => NotRunning.Fail<bool>();
-        public static void ActivateGameOverlayToWebPage(string pchURL) => NotRunning.Fail<bool>();
     }
     public static class SteamUser { public static CSteamID GetSteamID() => NotRunning.Fail<CSteamID>(); }
     public static class SteamRemoteStorage { public static SteamAPICall_t EnumerateUserSubscribedFiles(uint unStartIndex) => NotRunning.Fail<SteamAPICall_t>(); }
@@ -63,16 +62,14 @@ namespace Steamworks
         APIDispatchDelegate func;
         public static CallResult<T> Create(APIDispatchDelegate func = null) => new CallResult<T> { func = func };
         public void Set(SteamAPICall_t hAPICall, APIDispatchDelegate func = null) { if (func != null) this.func = func; }
-        public bool IsActive() => false;
-        public void Cancel() { }
         public void Dispose() { }
     }
 
-    public struct AppId_t { public uint m_AppId; public AppId_t(uint value) { m_AppId = value; } }
+    public struct AppId_t { public AppId_t(uint value) { } }
     public struct PublishedFileId_t { public ulong m_PublishedFileId; public PublishedFileId_t(ulong value) { m_PublishedFileId = value; } }
-    public struct SteamAPICall_t { public ulong m_SteamAPICall; }
-    public struct UGCQueryHandle_t { public ulong m_UGCQueryHandle; }
-    public struct CSteamID { public ulong m_SteamID; public override string ToString() => m_SteamID.ToString(); }
+    public struct SteamAPICall_t { }
+    public struct UGCQueryHandle_t { }
+    public struct CSteamID { }
     public struct UGCUpdateHandle_t : IEquatable<UGCUpdateHandle_t>
     {
         public static readonly UGCUpdateHandle_t Invalid = new UGCUpdateHandle_t { m_UGCUpdateHandle = 0xffffffffffffffff };
@@ -84,20 +81,19 @@ namespace Steamworks
         public override int GetHashCode() => m_UGCUpdateHandle.GetHashCode();
     }
 
-    public enum EResult { k_EResultOK = 1, k_EResultFail = 2, k_EResultFileNotFound = 9, k_EResultInsufficientPrivilege = 15, k_EResultTimeout = 16, k_EResultNotLoggedOn = 21 }
+    public enum EResult { k_EResultOK = 1, k_EResultFileNotFound = 9, k_EResultInsufficientPrivilege = 15, k_EResultTimeout = 16, k_EResultNotLoggedOn = 21 }
     public enum EItemUpdateStatus { k_EItemUpdateStatusInvalid, k_EItemUpdateStatusPreparingConfig, k_EItemUpdateStatusPreparingContent, k_EItemUpdateStatusUploadingContent, k_EItemUpdateStatusUploadingPreviewFile, k_EItemUpdateStatusCommittingChanges }
     public enum ERemoteStoragePublishedFileVisibility { k_ERemoteStoragePublishedFileVisibilityPublic, k_ERemoteStoragePublishedFileVisibilityFriendsOnly, k_ERemoteStoragePublishedFileVisibilityPrivate }
     public enum EWorkshopFileType { k_EWorkshopFileTypeCommunity = 0 }
 
     public struct CreateItemResult_t { public EResult m_eResult; public PublishedFileId_t m_nPublishedFileId; public bool m_bUserNeedsToAcceptWorkshopLegalAgreement; }
-    public struct SubmitItemUpdateResult_t { public EResult m_eResult; public bool m_bUserNeedsToAcceptWorkshopLegalAgreement; }
+    public struct SubmitItemUpdateResult_t { public EResult m_eResult; }
     public struct SteamUGCQueryCompleted_t { public UGCQueryHandle_t m_handle; public EResult m_eResult; public uint m_unNumResultsReturned, m_unTotalMatchingResults; }
-    public struct SteamUGCRequestUGCDetailsResult_t { public SteamUGCDetails_t m_details; }
+    public struct SteamUGCRequestUGCDetailsResult_t { }
     public struct RemoteStorageEnumerateUserSubscribedFilesResult_t { public EResult m_eResult; public int m_nResultsReturned, m_nTotalResultCount; public PublishedFileId_t[] m_rgPublishedFileId; }
     public struct SteamUGCDetails_t
     {
         public PublishedFileId_t m_nPublishedFileId;
-        public EResult m_eResult;
         public string m_rgchTitle, m_rgchDescription, m_rgchTags;
         public ERemoteStoragePublishedFileVisibility m_eVisibility;
     }

@@ -20,6 +20,7 @@ namespace UnityEngine
         static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
         static readonly HashSet<string> reported = new HashSet<string>();
         static readonly List<Component> filling = new List<Component>();
+        internal static readonly Dictionary<Type, Component> singletons = new Dictionary<Type, Component>();
         static List<Component> pending;
         static int batch;
 
@@ -33,11 +34,11 @@ namespace UnityEngine
         static void Wake(Component c)
         {
             if (!(c is Behaviour b) || b.destroyed || !b.go.activeInHierarchy) return;
-            if (!b.awoken) { b.awoken = true; Call(b, "Awake", null, false); }
+            if (!b.awoken) { b.awoken = true; Call(b, "Awake", null); }
             Enable(b);
         }
-        internal static void Enable(Behaviour b) { if (!b.enableCalled && b.enabled && b.go.activeInHierarchy) { b.enableCalled = true; Call(b, "OnEnable", null, false); } }
-        internal static void Disable(Behaviour b) { if (b.enableCalled) { b.enableCalled = false; Call(b, "OnDisable", null, false); } }
+        internal static void Enable(Behaviour b) { if (!b.enableCalled && b.enabled && b.go.activeInHierarchy) { b.enableCalled = true; Call(b, "OnEnable", null); } }
+        internal static void Disable(Behaviour b) { if (b.enableCalled) { b.enableCalled = false; Call(b, "OnDisable", null); } }
 
         internal static Component AddComponent(GameObject go, Type t, bool fill)
         {
@@ -75,20 +76,36 @@ namespace UnityEngine
         }
 
         // The engine would have deserialised these fields from scene or prefab data, which is not written: blank objects instead.
+        // A field refers back to an enclosing object of its type if there is one; the boot object and the components of its
+        // own fields are the boot scene's, one of each type, and every later field of such a type refers to that one.
         internal static void Fill(Component c)
         {
             if (filling.Count >= 12) return;
             filling.Add(c);
+            var made = new List<Component>();
+            bool scene = singletons.ContainsValue(c) && filling.Count == 1;
+            var once = Serialized(c.GetType()).GroupBy(f => f.FieldType).Where(g => g.Count() == 1).Select(g => g.Key).ToList();
             try
             {
                 foreach (FieldInfo f in Serialized(c.GetType()))
                 {
                     Type t = f.FieldType;
                     if (f.GetValue(c) != null) continue;
-                    if (typeof(Object).IsAssignableFrom(t)) f.SetValue(c, Blank(t, f.Name, c));
+                    if (typeof(Component).IsAssignableFrom(t) && !typeof(Transform).IsAssignableFrom(t))
+                    {
+                        Component v = singletons.TryGetValue(t, out Component one) ? one : filling.LastOrDefault(a => t.IsInstanceOfType(a));
+                        if (v == null && !t.IsAbstract)
+                        {
+                            made.Add(v = AddComponent(NewPlaceholder(f.Name, c.transform), t, false));
+                            if (scene && once.Contains(t)) singletons[t] = v;
+                        }
+                        f.SetValue(c, v);
+                    }
+                    else if (typeof(Object).IsAssignableFrom(t)) f.SetValue(c, Blank(t, f.Name, c));
                     else if (t.IsArray && typeof(Object).IsAssignableFrom(t.GetElementType())) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
                     else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) && typeof(Object).IsAssignableFrom(t.GetGenericArguments()[0])) f.SetValue(c, Activator.CreateInstance(t));
                 }
+                foreach (Component m in made) Fill(m);
             }
             finally { filling.RemoveAt(filling.Count - 1); }
         }
@@ -97,9 +114,21 @@ namespace UnityEngine
         {
             if (t == typeof(GameObject)) return NewPlaceholder(name, owner.transform);
             if (typeof(Transform).IsAssignableFrom(t)) return NewPlaceholder(name, owner.transform).transform;
-            if (typeof(Component).IsAssignableFrom(t))
-                return filling.LastOrDefault(a => t.IsInstanceOfType(a)) ?? (t.IsAbstract ? null : AddComponent(NewPlaceholder(name, owner.transform), t, true));
             try { var o = (Object)Activator.CreateInstance(t, true); o.name = name; return o; } catch (MissingMethodException) { return null; }
+        }
+
+        internal static Component Boot(Type type)
+        {
+            singletons.Clear();
+            Begin();
+            try
+            {
+                Component c = AddComponent(new GameObject(type.Name) { placeholder = true }, type, false);
+                singletons[type] = c;
+                Fill(c);
+                return c;
+            }
+            finally { End(); }
         }
 
         internal static void SetActive(GameObject go, bool value)
@@ -139,14 +168,14 @@ namespace UnityEngine
             return m;
         }
 
-        internal static bool Call(Component c, string name, object arg, bool message)
+        internal static bool Call(Component c, string name, object arg)
         {
             MethodInfo m = Method(c.GetType(), name);
             if (m == null) return false;
             try
             {
                 object r = m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { arg });
-                if (r is IEnumerator e && c is MonoBehaviour mb) StartCoroutine(mb, e, name);
+                if (r is IEnumerator e && c is MonoBehaviour mb) StartCoroutine(mb, e);
             }
             catch (TargetInvocationException e) { Report(c, name, e.InnerException); }
             catch (ArgumentException e) { Report(c, name, e); }
@@ -159,11 +188,11 @@ namespace UnityEngine
                 Console.Error.WriteLine("exception in " + c.GetType().Name + "." + where + " (" + c.name + "): " + e);
         }
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null) return null;
             if (!owner.go.activeInHierarchy) { Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!"); return null; }
-            var c = new Coroutine { routine = routine, owner = owner, method = method };
+            var c = new Coroutine { routine = routine, owner = owner };
             coroutines.Add(c);
             Step(c);
             return c;
@@ -173,12 +202,12 @@ namespace UnityEngine
         {
             bool more;
             c.frame = Time.frameCount;
-            try { more = c.routine.MoveNext(); } catch (Exception e) { Report(c.owner, "coroutine " + c.method, e); more = false; }
+            try { more = c.routine.MoveNext(); } catch (Exception e) { Report(c.owner, "coroutine", e); more = false; }
             if (!more) { c.done = true; coroutines.Remove(c); return; }
             object y = c.routine.Current;
             c.wait = null; c.endOfFrame = y is WaitForEndOfFrame; c.until = y is WaitForSeconds w ? Time.time + w.seconds : 0;
             if (y is Coroutine sub) c.wait = sub;
-            else if (y is IEnumerator e) c.wait = StartCoroutine(c.owner, e, null);
+            else if (y is IEnumerator e) c.wait = StartCoroutine(c.owner, e);
         }
 
         internal static void StopCoroutines(Func<Coroutine, bool> which)
@@ -211,7 +240,7 @@ namespace UnityEngine
                 if (c is Behaviour b)
                 {
                     Disable(b); StopCoroutines(k => k.owner == b);
-                    if (b.awoken) Call(b, "OnDestroy", null, false);
+                    if (b.awoken) Call(b, "OnDestroy", null);
                 }
                 c.destroyed = true;
                 if (!(c is Transform)) c.go.components.Remove(c);
@@ -244,7 +273,7 @@ namespace UnityEngine
 
         static GameObject CopyTree(GameObject src, Dictionary<object, object> map)
         {
-            var g = new GameObject(src.name) { active = src.active, placeholder = src.placeholder, tag = src.tag, layer = src.layer };
+            var g = new GameObject(src.name) { active = src.active, placeholder = src.placeholder, tag = src.tag };
             map[src] = g; map[src.transform] = g.transform;
             foreach (Component c in src.components.Skip(1))
             {
@@ -273,11 +302,7 @@ namespace UnityEngine
             }
         }
 
-        internal static Object[] FindObjectsOfType(Type t) =>
-            objects.Where(g => !g.destroyed && g.activeInHierarchy).SelectMany(g => g.components).Where(c => t.IsInstanceOfType(c)).Cast<Object>()
-                .Concat(objects.Where(g => !g.destroyed && g.activeInHierarchy && t.IsInstanceOfType(g))).ToArray();
-
-        internal static string Path(GameObject g) => g.transform.parent == null ? g.name : Path(g.transform.parent.gameObject) + "/" + g.name;
+        internal static IEnumerable<T> Live<T>() => objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<T>());
 
         internal static readonly MainThreadContext context = new MainThreadContext();
 
@@ -286,11 +311,11 @@ namespace UnityEngine
             context.Run();
             Behaviour[] live = behaviours.Where(b => !b.destroyed).ToArray();
             foreach (Behaviour b in live)
-                if (!b.started && b.awoken && b.enabled && !b.destroyed && b.go.activeInHierarchy) { b.started = true; Call(b, "Start", null, false); }
+                if (!b.started && b.awoken && b.enabled && !b.destroyed && b.go.activeInHierarchy) { b.started = true; Call(b, "Start", null); }
             foreach (string message in new[] { "FixedUpdate", "Update", "LateUpdate" })
             {
                 foreach (Behaviour b in live)
-                    if (b.started && b.enabled && !b.destroyed && b.go.activeInHierarchy) Call(b, message, null, false);
+                    if (b.started && b.enabled && !b.destroyed && b.go.activeInHierarchy) Call(b, message, null);
                 if (message == "Update") RunCoroutines(false);
             }
             RunCoroutines(true);
@@ -328,8 +353,8 @@ namespace UnityEngine
     // What the player program (stubs/UnityPlayer) drives: the boot object, the frames, the live objects.
     public static class PlayerLoop
     {
-        public static Type BootType { get; private set; }
-        public static void Reload()
+        static Type BootType;
+        internal static void Reload()
         {
             foreach (GameObject g in Roots) if (!g.kept) EngineCore.DestroyNow(g);
             if (BootType != null) Boot(BootType);
@@ -339,8 +364,7 @@ namespace UnityEngine
             BootType = type;
             EngineCore.context.main = Thread.CurrentThread;
             SynchronizationContext.SetSynchronizationContext(EngineCore.context);
-            var g = new GameObject(type.Name) { placeholder = true };
-            return EngineCore.AddComponent(g, type, true);
+            return EngineCore.Boot(type);
         }
         public static void Frame() => EngineCore.Frame();
         public static IEnumerable<GameObject> Roots => EngineCore.objects.Where(g => !g.destroyed && g.transform.parent == null).ToArray();

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Object: name, Instantiate, Destroy and the "destroyed equals null" rule.
+// Stand-in for UnityEngine.Object: name, Instantiate, Destroy and the "destroyed equals null" rule; the Inspector attributes.
 using System;
 
 namespace UnityEngine
@@ -14,7 +14,6 @@ namespace UnityEngine
         public override int GetHashCode() => base.GetHashCode();
         public override string ToString() => name;
         public int GetInstanceID() => base.GetHashCode();
-        public HideFlags hideFlags { get; set; }
         internal virtual Object Copy() => (Object)MemberwiseClone();
 
         public static T Instantiate<T>(T original) where T : Object => (T)EngineCore.Clone(original, null, false);
@@ -30,32 +29,21 @@ namespace UnityEngine
         }
         public static void Destroy(Object o) => Destroy(o, 0f);
         public static void Destroy(Object o, float t) { if (!ReferenceEquals(o, null)) EngineCore.Destroy(o, t); }
-        public static void DestroyImmediate(Object o) => DestroyImmediate(o, false);
-        public static void DestroyImmediate(Object o, bool allowDestroyingAssets) { if (!ReferenceEquals(o, null)) EngineCore.DestroyNow(o); }
+        public static void DestroyImmediate(Object o) { if (!ReferenceEquals(o, null)) EngineCore.DestroyNow(o); }
         public static void DontDestroyOnLoad(Object o) { GameObject g = o as GameObject ?? (o as Component)?.gameObject; if (g != null) g.kept = true; }
-        public static T FindObjectOfType<T>() where T : Object => EngineCore.FindObjectsOfType(typeof(T)) is Object[] a && a.Length > 0 ? (T)a[0] : null;
-        public static T[] FindObjectsOfType<T>() where T : Object => Array.ConvertAll(EngineCore.FindObjectsOfType(typeof(T)), o => (T)o);
     }
 
-    [Flags] public enum HideFlags { None = 0, HideInHierarchy = 1, DontSave = 52, HideAndDontSave = 61 }
-
     [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)] public class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
-    public abstract class PropertyAttribute : Attribute { }
-    public class HeaderAttribute : PropertyAttribute { public HeaderAttribute(string header) { } }
-    public class SpaceAttribute : PropertyAttribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
-    public class RangeAttribute : PropertyAttribute { public RangeAttribute(float min, float max) { } }
-    public class TooltipAttribute : PropertyAttribute { public TooltipAttribute(string tooltip) { } }
-    public class TextAreaAttribute : PropertyAttribute { public TextAreaAttribute() { } public TextAreaAttribute(int minLines, int maxLines) { } }
-    public class MultilineAttribute : PropertyAttribute { public MultilineAttribute() { } }
+    public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
+    public class SpaceAttribute : Attribute { public SpaceAttribute(float height = 8) { } }
+    public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1;
-        public RequireComponent(Type type) { m_Type0 = type; }
-        public RequireComponent(Type type, Type type1) { m_Type0 = type; m_Type1 = type1; }
+        internal Type m_Type0, m_Type1;
+        public RequireComponent(Type type, Type type1 = null) { m_Type0 = type; m_Type1 = type1; }
     }
     public class ExecuteInEditMode : Attribute { }
     public class DisallowMultipleComponent : Attribute { }
-    public class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } public AddComponentMenu(string menuName, int order) { } }
+    public class AddComponentMenu : Attribute { public AddComponentMenu(string menuName, int order = 0) { } }
 }

@@ -29,16 +29,20 @@ static class Program
             List<string> a = Regex.Matches(line, "\"([^\"]*)\"|(\\S+)").Cast<Match>().Select(m => m.Groups[1].Success ? m.Groups[1].Value : m.Value).ToList();
             if (a.Count == 0) continue;
             string rest = a.Count > 2 ? line.Substring(line.IndexOf(a[1], line.IndexOf(a[0]) + a[0].Length) + a[1].Length).Trim().Trim('"') : "";
-            switch (a[0])
+            try
             {
-                case "list": foreach (GameObject g in PlayerLoop.Roots) List(g.transform); break;
-                case "click" when a.Count > 1: Click(string.Join(" ", a.Skip(1))); break;
-                case "type" when a.Count > 1: Type(a[1], rest); break;
-                case "send" when a.Count > 2: Send(a[1], a[2], a.Count > 3 ? string.Join(" ", a.Skip(3)) : null); break;
-                case "frames" when a.Count > 1 && int.TryParse(a[1], out int n): for (int i = 0; i < n && !Application.QuitRequested; i++) { PlayerLoop.Frame(); Thread.Sleep(10); } break;
-                case "quit": return 0;
-                default: Console.WriteLine(Help); break;
+                switch (a[0])
+                {
+                    case "list": foreach (GameObject g in PlayerLoop.Roots) List(g.transform); break;
+                    case "click" when a.Count > 1: Click(string.Join(" ", a.Skip(1))); break;
+                    case "type" when a.Count > 1: Type(a[1], rest); break;
+                    case "send" when a.Count > 2: Send(a[1], a[2], a.Count > 3 ? string.Join(" ", a.Skip(3)) : null); break;
+                    case "frames" when a.Count > 1 && int.TryParse(a[1], out int n): for (int i = 0; i < n && !Application.QuitRequested; i++) { PlayerLoop.Frame(); Thread.Sleep(10); } break;
+                    case "quit": return 0;
+                    default: Console.WriteLine(Help); break;
+                }
             }
+            catch (Exception e) { Console.Error.WriteLine("exception: " + (e is TargetInvocationException ? e.InnerException : e)); }
             PlayerLoop.Frame();
         }
         return 0;
@@ -81,7 +85,7 @@ static class Program
     {
         GameObject g = Find(name);
         Vector3 point;
-        if (g != null) point = g.transform.TransformPoint(((RectTransform)g.transform).rect.center());
+        if (g != null) point = g.transform.TransformPoint(((RectTransform)g.transform).rect.center);
         else
         {
             var hit = PlayerLoop.Roots.SelectMany(r => Active(r.transform)).SelectMany(o => o.GetComponents<TMP_Text>())
@@ -92,7 +96,7 @@ static class Program
             point = g.transform.TransformPoint((c.bottomLeft + c.topRight) / 2);
         }
         Input.mousePosition = point;
-        var e = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, position = point, pressPosition = point, pointerEnter = g };
+        var e = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, position = point, pressPosition = point };
         foreach (GameObject old in hovered.Where(o => o != null && !o.transform.IsChildOf(g.transform)).ToList())
             foreach (var h in old.GetComponents<IPointerExitHandler>()) h.OnPointerExit(e);
         hovered.Clear();
@@ -108,9 +112,7 @@ static class Program
         InputField f = g?.GetComponentsInChildren<InputField>().FirstOrDefault();
         if (f == null) { Console.WriteLine("no active input field named " + name); return; }
         EventSystem.current?.SetSelectedGameObject(f.gameObject);
-        f.ActivateInputField();
         f.text = text;
-        f.DeactivateInputField();
     }
 
     // As a button wired in the Inspector: a public method of one of the object's components, called by name.
@@ -119,13 +121,6 @@ static class Program
         GameObject g = Find(name);
         var target = g?.GetComponents<MonoBehaviour>().SelectMany(c => c.GetType().GetMethods().Where(m => m.Name == method && m.GetParameters().Length == (arg == null ? 0 : 1)).Select(m => new { c, m })).FirstOrDefault();
         if (target == null) { Console.WriteLine("no public method " + method + " on an active object named " + name); return; }
-        try
-        {
-            object[] args = arg == null ? null : new[] { Convert.ChangeType(arg, target.m.GetParameters()[0].ParameterType) };
-            target.m.Invoke(target.c, args);
-        }
-        catch (Exception e) { Console.Error.WriteLine("exception in " + target.c.GetType().Name + "." + method + ": " + (e.InnerException ?? e)); }
+        target.m.Invoke(target.c, arg == null ? null : new[] { Convert.ChangeType(arg, target.m.GetParameters()[0].ParameterType) });
     }
-
-    static Vector2 center(this Rect r) => new Vector2(r.x + r.width / 2, r.y + r.height / 2);
 }

@@ -1,3 +1,4 @@
+using LibCONSTANTES.Constantes;
 using System;
 using System.Data;
 using System.Collections.Generic;

@@ -1,3 +1,4 @@
+using LibCONSTANTES.Constantes;
 using LibMETIER.Competitions.Phases;
 using LibBDD;
 using LibCONSTANTES;

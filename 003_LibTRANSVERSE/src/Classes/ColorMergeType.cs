@@ -3,6 +3,10 @@ namespace LibTRANSVERSE.Classes
     public enum ColorMergeType
     {
         Over,
-        Multiply
+        Multiply,
+        Alpha = Over,
+        MULTIPLY = Multiply,
+        TintColor,
+        Overlay
     }
 }

@@ -4,7 +4,7 @@ namespace LibTRANSVERSE.Classes
 {
     public class ImageToMerge
     {
-        public ImageToMerge(Texture2D texture, Color color, ColorMergeType mergeType)
+        public ImageToMerge(Texture2D texture, Color color, ColorMergeType mergeType = ColorMergeType.Alpha)
         {
             Texture = texture;
             Color = color;

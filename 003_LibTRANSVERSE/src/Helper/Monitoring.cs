@@ -26,7 +26,7 @@ namespace LibTRANSVERSE.Helper
             }
         }
 
-        public static void Exception(Exception exception, string contexte)
+        public static void Exception(this Exception exception, string contexte)
         {
             Trace.TraceError(DateTime.Now + " " + contexte + Environment.NewLine + exception);
         }

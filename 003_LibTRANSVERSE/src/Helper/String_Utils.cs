@@ -9,7 +9,7 @@ using System.Text.RegularExpressions;
 
 namespace LibTRANSVERSE.Helper
 {
-    public class String_Utils
+    public static class String_Utils
     {
         const string nomClasse = "String_Utils";
 
@@ -83,7 +83,7 @@ namespace LibTRANSVERSE.Helper
         /// </summary>
         /// <param name="name">le string crypté extrait de la base de données ou de fichier</param>
         /// <returns>le string décrypté</returns>
-        public static string DecrypterStringFromDatabase(string name)
+        public static string DecrypterStringFromDatabase(this string name)
         {
             return DecompressString(name);
         }
@@ -153,7 +153,7 @@ namespace LibTRANSVERSE.Helper
         /// </summary>
         /// <param name="o">Object serializable</param>
         /// <returns>String contenant l'objet</returns>
-        public static string SerializeObject(Object o)
+        public static string SerializeObject(this Object o)
         {
             try
             {
@@ -179,7 +179,7 @@ namespace LibTRANSVERSE.Helper
         /// </summary>
         /// <param name="str">The string to deserialize</param>
         /// <returns>Object deserialized if str is serialize or null</returns>
-        public static object DeserializeObject(string str)
+        public static object DeserializeObject(this string str)
         {
             if (str.Length > 0 && IsBase64String(str))
             {

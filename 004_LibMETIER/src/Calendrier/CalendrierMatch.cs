@@ -28,7 +28,7 @@ namespace LibMETIER.Calendrier
         private float _coteAway;
 
         public CalendrierMatch(int competition_id, int equipe_home, int equipe_away, int id_salle, DateTime date, int pays_id, int attente_home, int attente_away, byte type_competition,
-            int journe, int archives, int phase, byte groupe)
+            int journe, int archives, int phase, byte groupe = 0)
         {
             _idPhase = phase;
             // Convert.ToByte throws when archives is outside 0 to 255, and ToInt16 does the same

@@ -16,6 +16,8 @@ namespace LibMETIER.Coachs
   [Serializable]
   public class Coach : Humains.Personne
   {
+    public enum RetraiteEnum : byte { PasALaRetraite = LibCONSTANTES.Humains.Retraites_CONSTANTES.NON_RETRAITE }
+
     #region ATTRIBUTS 
 
     /// <summary>

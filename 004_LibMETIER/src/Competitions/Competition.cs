@@ -10,6 +10,10 @@ namespace LibMETIER.Competitions
     /// </summary>
     public class Competition
     {
+        public const int LIGUE_NBA_ID = LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NBA;
+        public enum EnumCompetition { NBA = LIGUE_NBA_ID }
+        public enum TypeOfCompetition : byte { Coupe = (byte)TypeDeCompetition.COUPE, MatchsAmicaux = LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE }
+
         #region Constantes
 
         #region Attributs de base

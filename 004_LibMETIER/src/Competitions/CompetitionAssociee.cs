@@ -10,6 +10,8 @@ namespace LibMETIER.Competitions
   /// </summary>
   public class CompetitionAssociee
   {
+    public enum TypeAssociationEnum : byte { ESPOIRS = LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_ASSOCIATION_EST_ESPOIR_ASSOCIE }
+
     /// <summary>
     /// 
     /// </summary>

@@ -12,6 +12,11 @@ namespace LibMETIER.Equipes
     /// </summary>
     public class EquipeAssociee
     {
+        /// <summary>
+        /// TypeAssociation : 1 équipe de jeunes (AgeMax), 2 équipe réserve.
+        /// </summary>
+        public enum TypeEquipeAssociee : byte { AGE = 1, R1 = 2 }
+
         private int _idEquipe;
         private int _idEquipeParente;
         private byte _typeAssociation;

@@ -44,7 +44,7 @@ namespace LibMETIER.Geographie
         /// Any failure after the lists are created is logged and swallowed, leaving a partly filled
         /// object with the fields read so far.
         /// </summary>
-        public Pays(SQLiteDataReader p, SQLiteConnection connev, bool chargerLangues)
+        public Pays(SQLiteDataReader p, SQLiteConnection connev, bool chargerLangues = true)
         {
             try
             {

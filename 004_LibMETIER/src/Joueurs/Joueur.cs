@@ -11,6 +11,9 @@ namespace LibMETIER.Joueurs
     /// </summary>
     public class Joueur
     {
+        public enum STATUT_JOUEUR : byte { PRO = 0, ESPOIR = 1 }
+        public enum eJoueurRetraite : byte { EN_ACTIVITE = LibCONSTANTES.Humains.Retraites_CONSTANTES.NON_RETRAITE }
+
         protected JoueurEtatCivilComplet _etatCivil;
         protected JoueurAptitudes _aptitudes;
         protected JoueurAttributs _attributs;

@@ -14,6 +14,11 @@ namespace LibMETIER.Matchs
     /// </summary>
     public class JoueurMatch : HumainMatch
     {
+        /// <summary>
+        /// CompositionEquipe.Role (0 = aucun).
+        /// </summary>
+        public enum Role_Joueur : byte { aucun, leader, shooteur, role_faible }
+
         private Joueur _joueur;
         private bool _isExpulse;
         private int _formeJoueur;

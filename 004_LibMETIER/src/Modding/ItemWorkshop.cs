@@ -37,7 +37,8 @@ namespace LibMETIER.Modding
             {
                 Public = 0,
                 FriendsOnly = 1,
-                Private = 2
+                Private = 2,
+                eVI_Public = Public, eVI_FriendsOnly = FriendsOnly, eVI_Private = Private, PUBLIC = Public
             }
         }
 

@@ -14,6 +14,8 @@ namespace LibMETIER.Simulations
     /// </summary>
     public class SimulationInformation
     {
+        public enum TYPE_EVENEMENT : byte { EVENEMENT__FIN_DE_MATCH = 1 }
+
         private byte _typeInformation;
 
         private byte _secondInformation;

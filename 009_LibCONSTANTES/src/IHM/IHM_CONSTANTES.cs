@@ -8,7 +8,7 @@ namespace LibCONSTANTES.IHM
     /// Shared constants and layout helpers for the interface; every member is static or const, so
     /// the class is never instantiated for its values.
     /// </summary>
-    public class IHM_CONSTANTES
+    public static class IHM_CONSTANTES
     {
         public const string AfficherLaDraft = "AfficherLaDraft";
         public const string JouerUnMatch = "JouerUnMatch";
@@ -398,7 +398,7 @@ namespace LibCONSTANTES.IHM
         /// digits between the prefix and those two are the token index. The default 255
         /// (Byte.MaxValue) replaces every token whatever its index.
         /// </summary>
-        public static string ReplaceOrdinalNumber (String text, Int32 number, CultureInfo localization, Int32 indexToReplace = 255)
+        public static string ReplaceOrdinalNumber (this String text, Int32 number, CultureInfo localization, Int32 indexToReplace = 255)
         {
             String temp = text;
             // A token ends at any of these characters, so it may be followed by punctuation in the

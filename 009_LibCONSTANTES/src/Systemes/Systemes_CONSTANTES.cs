@@ -45,7 +45,7 @@ namespace LibCONSTANTES.Systemes
 
         public static double GetVitesseMs(byte vitesse)
         {
-            return VITESSES_MS[Math.Min((int)vitesse, VITESSES_MS.Length - 1)];
+            return VITESSES_MS[vitesse];
         }
 
         public static double GetMetresParTicks(double vitesseMs)
@@ -57,6 +57,11 @@ namespace LibCONSTANTES.Systemes
         public static double GetNormeDeplacement(byte vitesse)
         {
             return GetMetresParTicks(GetVitesseMs(vitesse));
+        }
+
+        public static double GetNormeDeplacement(double vitesseMs)
+        {
+            return GetMetresParTicks(vitesseMs);
         }
 
         //vitesse du ballon en m/s, plus rapide pour un tir lointain

@@ -225,7 +225,8 @@ namespace LibSVC.Contrats
                 int depart = (int)(rang * jeunes.Count / 2);
                 foreach (BesoinJoueurEquipe bje in besoins)
                 {
-                    Joueur joueur = jeunes.Skip(depart).FirstOrDefault(u => u.Aptitudes.GetAptitudePrincipale() == bje.Poste && (bje.MoyenneMax == 0 || u.EtatCivil.Moyenne <= bje.MoyenneMax))
+                    // Un jeune déjà présélectionné reste démarché tant qu'il est libre
+                    Joueur joueur = jeunes.FirstOrDefault(u => bje.Joueurs.Contains(u.EtatCivil.IdJoueur)) ?? jeunes.Skip(depart).FirstOrDefault(u => u.Aptitudes.GetAptitudePrincipale() == bje.Poste && (bje.MoyenneMax == 0 || u.EtatCivil.Moyenne <= bje.MoyenneMax))
                                     ?? jeunes.Skip(depart).FirstOrDefault();
                     if (joueur == null) continue;
                     Interets_Equipes_SVC.ManifesterDeLInteretPourUnJoueurDeLaPartDeLIA(equipe, joueur, bje);

@@ -284,6 +284,7 @@ namespace LibSVC.Contrats
                 contrat.Id_equipe = tj.IdtRecep;
                 Contrats_SVC.AccepterContratJoueurLibreContrat(joueur, contrat);
             }
+            Messageries.Messagerie_SVC.EnvoyerMessageTradeAccepte(trade);
             ContratsNBA_DAO.SupprimerTrade(trade);
         }
 

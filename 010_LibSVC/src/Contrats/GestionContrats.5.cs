@@ -320,7 +320,7 @@ namespace LibSVC.Contrats
 
 
 
-    ContratChoixJoueur choix = (ContratChoixJoueur) ContratChoix.RetournerUneInstanceDeContratChoix(c);
+    ContratChoixJoueur choix = (ContratChoixJoueur) ContratChoix.ContratChoix.RetournerUneInstanceDeContratChoix(c);
 
 
 

@@ -25,10 +25,10 @@ using LibSVC.Joueurs;
 using LibSVC.Messageries;
 using LibTRANSVERSE.Helper;
 
-using Partie = LibMEMOIRE.Partie.Partie_Memoire;
-
 namespace LibSVC.Recompenses
 {
+    using Partie = LibMEMOIRE.Partie.Partie_Memoire;
+
     public class RecompensesJoueur_SVC
     {
         private const string nomClasse = "RecompensesJoueur";

@@ -11,6 +11,19 @@ namespace LibMETIER.Competitions.Clubs
     /// </summary>
     public class CompetitionClub:Competition
     {
+        public static class eCompetitionClubSexe
+        {
+            public const byte MALE = LibCONSTANTES.Humains.Humains_CONSTANTES.SEXE_MASCULIN, FEMALE = LibCONSTANTES.Humains.Humains_CONSTANTES.SEXE_FEMININ;
+        }
+
+        /// <summary>
+        /// Catégorie d'âge : équipes seniors ou sélections de jeunes.
+        /// </summary>
+        public static class eCompetitionClubType
+        {
+            public const byte CLUBS = LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_CATEGORIE_AGE_SENIOR, SELECTION = LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_CATEGORIE_AGE_JEUNES;
+        }
+
         bool _peutElleEtreJouable;
         string _president;
         byte _joue;

@@ -23,6 +23,11 @@ namespace LibMETIER.Competitions.Phases
     /// </summary>
     public abstract class PhaseCompetition
     {
+        /// <summary>
+        /// id_phase meaning every phase of the competition.
+        /// </summary>
+        public const byte Tous = 255;
+
         #region Membres de données
         /// <summary>
         /// Id de la phase

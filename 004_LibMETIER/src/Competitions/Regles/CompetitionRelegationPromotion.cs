@@ -10,6 +10,19 @@ namespace LibMETIER.Competitions.Regles
     /// </summary>
     public class CompetitionRelegationPromotion
     {
+        /// <summary>
+        /// OrdrePhase of a rule that applies to the final standings.
+        /// </summary>
+        public const byte NO_PHASE = 255;
+
+        /// <summary>
+        /// Type: 1 promotion, 0 relegation (see ReglesCompetition.RechercherPromotions).
+        /// </summary>
+        public static class eTypeRelegationPromotion
+        {
+            public const byte EN_CAS_DE_RELEGATION = 0, EN_CAS_DE_PROMOTION = 1;
+        }
+
         private int _id;
         private int _idCompetition;
         private Byte _type;

@@ -1,5 +1,3 @@
-using static LibTRANSVERSE.CONSTANTES.SERVEUR.SERVEUR_CONSTANTES;
-
 namespace LibMETIER.Matchs.Joue
 {
     /// <summary>

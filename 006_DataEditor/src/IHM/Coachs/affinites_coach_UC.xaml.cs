@@ -91,7 +91,7 @@ namespace DataEditor.IHM.Coachs
 			{
 				ICollectionView cv = CollectionViewSource.GetDefaultView(dataGrid1.ItemsSource);
 				cv.MoveCurrentToPosition(dataGrid1.SelectedIndex);
-				AffinitesJoueur element = (AffinitesJoueur)cv.CurrentItem;
+				AffinitesCoach element = (AffinitesCoach)cv.CurrentItem;
 
 				SVC.Humains_SVC.SupprimerAffinite(element.AffiniteObjet, _coach);
 

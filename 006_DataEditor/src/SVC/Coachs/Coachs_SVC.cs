@@ -23,6 +23,7 @@ namespace DataEditor.SVC.Coachs
         /// Repère de la classe pour la transversalité
         /// </summary>
         public const string nomClasse = "Coachs_SVC";
+        public const byte ID_TYPE_AFFINITE_COACH = (byte)Type_Humain_Enum.COACH;
 
         public static int RechercherSalaireCoach(int id_coach, SQLiteConnection connev)
         {

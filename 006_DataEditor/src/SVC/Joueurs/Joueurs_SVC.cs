@@ -24,6 +24,7 @@ namespace DataEditor.SVC.Joueurs
     public class Joueurs_SVC
     {
         private const string nomClasse = "Joueurs_SVC";
+        public const byte ID_TYPE_AFFINITE_JOUEUR = (byte)Type_Humain_Enum.JOUEUR;
 
         /// <summary>
         /// Gives a player an AffichageNotes bound to its ids if it has none, and always resyncs its

@@ -78,7 +78,7 @@ namespace LibSVC.Competitions.Phases
 
         private static void LireLesLignes(SQLiteConnection connexion, string table, int id_phase, Action<SQLiteDataReader> ajouter)
         {
-            using (SQLiteCommand command = new SQLiteCommand("SELECT * FROM " + table + " WHERE id_phase=@id_phase ORDER BY id", connexion))
+            using (SQLiteCommand command = new SQLiteCommand("SELECT * FROM " + table + " WHERE id_phase=@id_phase ORDER BY rowid", connexion))
             {
                 command.Parameters.Add(new SQLiteParameter("@id_phase", DbType.Int32) { Value = id_phase });
                 using (SQLiteDataReader r = command.ExecuteReader())

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using LibCONSTANTES.Equipes;
 using LibDAO.Equipes.Clubs;
 using LibMEMOIRE.Partie;
 using LibMETIER.Calendrier;
@@ -21,8 +22,6 @@ namespace LibSVC.Equipes.Clubs
         private const string nomClasse = "Salle_SVC";
         private static readonly string[] DIRECTIONS = { "nord", "sud", "est", "ouest", "sudEst", "sudOuest", "nordEst", "nordOuest" };
 
-        // Types de transaction bancaire d'un match (Banque_SVC.RechercherLeNomDuType), complément = id du match
-        private const byte BANQUE_PLACES = 13, BANQUE_ENTRETIEN_SALLE = 25, BANQUE_BOUTIQUES = 26, BANQUE_BUVETTES = 27, BANQUE_ANIMATIONS = 28, BANQUE_ENTRETIEN_BUVETTES = 29, BANQUE_ENTRETIEN_BOUTIQUES = 30;
 
         public static SalleXML RechercherSalleParId(int id_salle) { return Salle_DAO.RechercherSalleParId(id_salle); }
         public static Salle_Affluence getDetailsAffluence(int id_match) { return Salle_DAO.getAffluenceDetailleeMatch(id_match); }
@@ -108,13 +107,13 @@ namespace LibSVC.Equipes.Clubs
 
                 if (home is EquipeClub)
                 {
-                    Banque_SVC.addTransaction(id_equipe_home, BANQUE_PLACES, date, (int)detail.Affluence.Recettes, true, id_match);
-                    Banque_SVC.addTransaction(id_equipe_home, BANQUE_BOUTIQUES, date, (int)detail.Boutique.BoutiquesRecettes, true, id_match);
-                    Banque_SVC.addTransaction(id_equipe_home, BANQUE_BUVETTES, date, (int)detail.Boutique.BuvettesRecettes, true, id_match);
-                    Banque_SVC.addTransaction(id_equipe_home, BANQUE_ANIMATIONS, date, (int)detail.Animation.Depenses, true, id_match);
-                    Banque_SVC.addTransaction(id_equipe_home, BANQUE_ENTRETIEN_SALLE, date, (int)detail.Entretien.Salle, true, id_match);
-                    Banque_SVC.addTransaction(id_equipe_home, BANQUE_ENTRETIEN_BOUTIQUES, date, (int)detail.Entretien.Boutiques, true, id_match);
-                    Banque_SVC.addTransaction(id_equipe_home, BANQUE_ENTRETIEN_BUVETTES, date, (int)detail.Entretien.Buvettes, true, id_match);
+                    Banque_SVC.addTransaction(id_equipe_home, Banque_CONSTANTES.TYPE_TRANSAC_AFFLUENCE_SALLE, date, (int)detail.Affluence.Recettes, true, id_match);
+                    Banque_SVC.addTransaction(id_equipe_home, Banque_CONSTANTES.TYPE_TRANSAC_VENTES_BOUTIQUES, date, (int)detail.Boutique.BoutiquesRecettes, true, id_match);
+                    Banque_SVC.addTransaction(id_equipe_home, Banque_CONSTANTES.TYPE_TRANSAC_VENTES_BUVETTES, date, (int)detail.Boutique.BuvettesRecettes, true, id_match);
+                    Banque_SVC.addTransaction(id_equipe_home, Banque_CONSTANTES.TYPE_TRANSAC_COUT_ANIMATION, date, (int)detail.Animation.Depenses, true, id_match);
+                    Banque_SVC.addTransaction(id_equipe_home, Banque_CONSTANTES.TYPE_TRANSAC_ENTRETIEN_SALLE, date, (int)detail.Entretien.Salle, true, id_match);
+                    Banque_SVC.addTransaction(id_equipe_home, Banque_CONSTANTES.TYPE_TRANSAC_COUT_BOUTIQUES, date, (int)detail.Entretien.Boutiques, true, id_match);
+                    Banque_SVC.addTransaction(id_equipe_home, Banque_CONSTANTES.TYPE_TRANSAC_COUT_BUVETTES, date, (int)detail.Entretien.Buvettes, true, id_match);
                     Budgets_SVC.MiseAJourBudgetActuelEquipe(id_equipe_home, (int)detail.total_recettes);
                 }
             }
@@ -199,6 +198,7 @@ namespace LibSVC.Equipes.Clubs
                 EquipeClub equipe = EquipesClubs_SVC.RechercherEquipeParId(id_equipe);
                 SalleXML salle = equipe.Salle;
                 Budgets_SVC.MiseAJourBudgetActuelEquipe(equipe, -cout);
+                Banque_SVC.addTransaction(id_equipe, Banque_CONSTANTES.TYPE_TRANSAC_TRAVAUX_SALLE, Partie_Memoire.DateActuelle, -cout, true);
                 salle.setEtatTravauxTribune(couronne, direction, true);
                 salle.setTempsTravauxTribune(couronne, direction, temps);
                 salle.setDateDebutTravauxTribune(couronne, direction, Partie_Memoire.DateActuelle);

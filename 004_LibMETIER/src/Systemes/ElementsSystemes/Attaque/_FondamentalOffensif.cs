@@ -837,7 +837,7 @@ namespace LibMETIER.Systemes.ElementsSystemes.Attaque
         /// </summary>
         public override int DureeElementEnTicks(Position _positionInitiale)
         {
-            return Convert.ToInt32(System.Math.Ceiling(DureeAttenteEnMs / Systemes_CONSTANTES.INTERVAL_TICK));
+            return Convert.ToInt32(System.Math.Ceiling((double)DureeAttenteEnMs / Systemes_CONSTANTES.INTERVAL_TICK));
         }
 
 

@@ -12,8 +12,6 @@ using UnityEngine.EventSystems;
 using UnityEngine;
 using UnityEngine.Events;
 
-namespace TeamManager.Scripts.UI
-{
     public partial class SearchPlayerController : MonoBehaviour, IPageBPM, IDisposable
     {
         /// <summary>
@@ -626,4 +624,3 @@ namespace TeamManager.Scripts.UI
             return mj;
         }
     }
-}

@@ -18,7 +18,7 @@ using LibDAO.Calendriers;
 using LibMETIER.Classements;
 using LibSVC.Classements;
 using LibMETIER.Equipes;
-using Pays = LibMETIER.Utils.Pays;
+using Pays = LibMETIER.Geographie.Pays;
 using LibLOCA;
 using LibMETIER.IHM;
 using System.Data.SQLite;

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace Assets.Scripts.UIElements.UnityEngine.UI.CoroutineTween
+namespace UnityEngine.UI.CoroutineTween
 {
     internal interface ITweenValue
     {

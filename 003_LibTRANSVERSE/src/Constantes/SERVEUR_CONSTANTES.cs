@@ -1,0 +1,6 @@
+namespace LibTRANSVERSE.CONSTANTES.SERVEUR
+{
+    public static class SERVEUR_CONSTANTES
+    {
+    }
+}

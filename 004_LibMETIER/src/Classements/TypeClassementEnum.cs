@@ -1,0 +1,14 @@
+using LibCONSTANTES.Competitions;
+
+namespace LibMETIER.Classements
+{
+    /// <summary>
+    /// PhaseCompetition.TypeClassement.
+    /// </summary>
+    public enum TypeClassementEnum : byte
+    {
+        Championnat = CompetitionConstantes.PHASE_COMPETITION_TYPE_CLASSEMENT_CLASSIQUE,
+        Poules = CompetitionConstantes.PHASE_COMPETITION_TYPE_CLASSEMENT_POULES,
+        Conferences = CompetitionConstantes.PHASE_COMPETITION_TYPE_CLASSEMENT_CONFERENCES
+    }
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+
+// Une barre d'un BarChartController : sa valeur (ValueY), sa catégorie (ValueX) et sa série.
+public class DataBarChart
+{
+    public float ValueY { get; set; }
+    public object ValueX { get; set; }
+    public Color ColorFill { get; set; }
+    public Color ColorBorder { get; set; }
+    public object Tooltip { get; set; }
+    public int Serie { get; set; }
+    public float CoefficientScale { get; set; } = 1;
+
+    public DataBarChart(float valueY, object valueX, Color colorFill, Color colorBorder, object tooltip = null, int serie = 0)
+    {
+        ValueY = valueY;
+        ValueX = valueX;
+        ColorFill = colorFill;
+        ColorBorder = colorBorder;
+        Tooltip = tooltip;
+        Serie = serie;
+    }
+}

@@ -1,0 +1,5 @@
+public enum DisplayMatch
+{
+    HomeFirst,
+    AwayFirst
+}

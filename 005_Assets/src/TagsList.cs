@@ -1,0 +1,5 @@
+// Tags des GameObjects (PrefabCreationController.tagPooledObject).
+public enum TagsList
+{
+    Pooled
+}

@@ -1,0 +1,6 @@
+namespace LibCONSTANTES.Matchs
+{
+    public static class Match_CONSTANTES
+    {
+    }
+}

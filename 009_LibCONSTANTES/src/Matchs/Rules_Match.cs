@@ -1,0 +1,6 @@
+namespace LibCONSTANTES
+{
+    public static class Rules_Match
+    {
+    }
+}

@@ -1,3 +1,4 @@
+using Helper = LibTRANSVERSE.Helper;
 using LibLOCA;
 using LibMETIER.Entrainements;
 using LibMETIER.Equipes;

@@ -1,3 +1,4 @@
+using LibSVC;
 using LibLOCA;
 using LibMEMOIRE.Options;
 using LibMETIER.Classements;

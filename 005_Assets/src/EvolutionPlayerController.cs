@@ -1,3 +1,4 @@
+using Helper = LibTRANSVERSE.Helper;
 using LibCONSTANTES.Joueurs;
 using LibLOCA;
 using LibMETIER.Entrainements;

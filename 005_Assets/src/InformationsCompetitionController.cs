@@ -1,3 +1,4 @@
+using Assets.Prefabs.Competitions.Informations;
 using UnityEngine;
 using UnityEngine.UI;
 

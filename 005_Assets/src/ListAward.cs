@@ -1,3 +1,5 @@
+using Assets.Models;
+using LibDAO;
 using LibLOCA;
 using LibMEMOIRE.IHM;
 using LibMEMOIRE.Partie;

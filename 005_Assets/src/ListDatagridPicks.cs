@@ -1,3 +1,4 @@
+using LibMETIER.IHM;
 using LibMETIER.Competitions.Clubs;
 using LibMETIER.Equipes;
 using LibMETIER.Geographie;

@@ -1,3 +1,4 @@
+using LibCONSTANTES.Messageries;
 using LibMETIER.Messagerie;
 using System;
 using System.ComponentModel;

@@ -1,3 +1,4 @@
+using LibCONSTANTES.Messageries;
 using Assets.Scripts.UIElements;
 using LibLOCA;
 using LibMETIER;

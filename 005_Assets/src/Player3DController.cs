@@ -1,3 +1,4 @@
+using LibMETIER.Matchs.Joue;
 using LibMETIER.Joueurs;
 using UnityEngine;
 

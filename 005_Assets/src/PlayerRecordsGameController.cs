@@ -1,3 +1,4 @@
+using Helper = LibTRANSVERSE.Helper;
 using LibLOCA;
 using LibMEMOIRE.Options;
 using LibMEMOIRE.Partie;

@@ -1,3 +1,5 @@
+using LibMEMOIRE.Options;
+using Helper = LibTRANSVERSE.Helper;
 using System;
 using System.Collections.Generic;
 using System.IO;

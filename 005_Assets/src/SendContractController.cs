@@ -1,3 +1,4 @@
+using LibSVC;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

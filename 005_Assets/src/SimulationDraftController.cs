@@ -1,3 +1,4 @@
+using LibSVC.Competitions;
 using Assets.Scripts.UIElements;
 
 using LibLOCA;

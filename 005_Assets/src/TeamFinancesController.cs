@@ -1,3 +1,4 @@
+using Helper = LibTRANSVERSE.Helper;
 using Assets.Scripts.UIElements;
 using LibLOCA;
 using LibMEMOIRE.Partie;

@@ -11,6 +11,7 @@ using LibSVC.Design;
 using LibSVC.Joueurs;
 using LibTRANSVERSE.Helper;
 using UnityEngine;
+using Random = System.Random;
 
 public class TimeoutController : MonoBehaviour
 {

@@ -29,6 +29,7 @@ namespace LibSVC
 
     internal enum TYPEETENDUE : byte { TOUTES = 100 }
     internal enum CATEGORIEEQUIPE : byte { CADET = 3 }
+    internal enum CategorieAgeCalendrier : byte { Professionnels_Espoirs = Competitions_CONSTANTES.TYPE_CATEGORIE_AGE_SENIOR }
     internal enum CategorieAge : byte { CatSeniorElite = Competitions_CONSTANTES.TYPE_CATEGORIE_AGE_SENIOR, CatÉquipeNationale = 2 }
 
     // Types d'informations de ligue (InformationChampionnat_N)
@@ -51,8 +52,16 @@ namespace LibSVC
     internal enum TypeChampionnat { NBA = Competitions_CONSTANTES.ID_NBA }
     internal enum ETypeCompetition { INTERNATIONAL_PRO = Competitions_CONSTANTES.ID_NBA }
     internal enum Competition_TYPE : byte { NATIONAL = 1 }
+    internal static class TypeCompetition { public const byte FORMATION = (byte)Competitions_CONSTANTES.TYPE_CHAMPIONNAT_ESPOIR; }
     internal enum TYPE_COMPETITION : byte { COUPE_CLUB = Competitions_CONSTANTES.TYPE_COMPETITION_CLUB_COUPE }
     internal enum TypeAssociationEquipe : byte { EQUIPE_SECONDAIRE = Competitions_CONSTANTES.TYPE_ASSOCIATION_EST_COMPETITION_SECONDAIRE }
+    internal enum TypesPostes { MENEUR = 1, ARRIERE, AILIER, INTERIEUR, PIVOT }
+    internal enum TypeStatutContrat : byte
+    {
+        STAR = Contrats_CONSTANTES.STATUS_STAR, TITULAIRE = Contrats_CONSTANTES.STATUS_TITULAIRE_INDISCUTABLE, TITULAIRE_V2 = Contrats_CONSTANTES.STATUS_TITULAIRE,
+        SIXIEME_HOMME = Contrats_CONSTANTES.STATUS_6_HOMME, REMPLACANT = Contrats_CONSTANTES.STATUS_REMPLACANT, ROTATION = Contrats_CONSTANTES.STATUS_DERNIERE_ROTATION,
+        NON_PRO = Contrats_CONSTANTES.STATUS_JEUNE_ESPOIR, AUCUN = Contrats_CONSTANTES.STATUS_AUCUN
+    }
     internal enum eEquipeType : byte { SOUS_LEQUIPE_PRINCIPALE = 1 }
 
     internal static class CohesionTypeAffection { public const byte STATIQUE = Cohesion_CONSTANTES.TYPE_AFFECTION_COHESION_NEGATIVE, DYNAMIQUE = Cohesion_CONSTANTES.TYPE_AFFECTION_COHESION_POSITIVE; }
@@ -215,6 +224,8 @@ namespace LibSVC
     internal class GroupLIBREFORM<K, V> { public GroupLIBREFORM(K cle, V liste) { IdCompetition = cle; Liste = liste; } public K IdCompetition { get; } public V Liste { get; } }
     internal class GroupeParCompetition<K, V> : GroupLIBREFORM<K, V> { public GroupeParCompetition(K cle, V liste) : base(cle, liste) { } }
     internal class GroupeParCle<K, V> : GroupLIBREFORM<K, V> { public GroupeParCle(K cle, V liste) : base(cle, liste) { } }
+    internal class aa<K, V> : GroupLIBREFORM<K, V> { public aa(K cle, V liste) : base(cle, liste) { } }
+    internal class CompetitionEquipes<K, V> : GroupLIBREFORM<K, V> { public CompetitionEquipes(K cle, V liste) : base(cle, liste) { } public V ListeEquipes { get { return Liste; } } }
     internal class bn<V> { public bn(V liste) { Liste = liste; } public V Liste { get; } }
     internal class bb<T, N> { public bb(T pays, N nombre) { PaysObjet = pays; NombreEquipes = nombre; } public T PaysObjet { get; } public N NombreEquipes { get; } }
     internal class ClassForMonitoring<T, B> { public ClassForMonitoring(T equipe, B forcer) { EquipeObjet = equipe; ForcerRecrutement = forcer; } public T EquipeObjet { get; } public B ForcerRecrutement { get; } }
@@ -234,6 +245,12 @@ namespace LibSVC
         public TeamStatistiquesMoyennes(int id_equipe, List<LibMETIER.Statistiques.StatistiquesMoyennes> liste) : base(liste) { IdEquipe = id_equipe; }
         public int IdEquipe { get; }
     }
+}
+
+namespace LibSVC.Equipes.Clubs
+{
+    // Types des équipes associées d'un club (EquipeAssociee.TypeAssociation) : âge = 1, réserve = 2, centre de formation = 3
+    internal enum TypeAssociationEnum : byte { CentreFormation = 3 }
 }
 
 namespace LibSVC.Statistiques

@@ -143,7 +143,7 @@ namespace LibSVC
 			}
 		}
 
-		public static void creer_calendrier(object param)
+		public static void creer_calendrier(object param = null)
 		{
 			try
 			{
@@ -687,8 +687,8 @@ namespace LibSVC
 				SQLiteTransaction tr = Connexion_Bdd.CommencerTransaction();
 				try
 				{
-					Generations_Joueurs_SVC.GenererTousLesJoueursJeunesEnDebutDeSaison(generationessai: false, equipesForcees);
-					GestionContrats.FaireLAffectationDesEquipesDeJeunes(true, isNewTeamOnly: true, equipesForcees);
+					Generations_Joueurs_SVC.GenererTousLesJoueursJeunesEnDebutDeSaison(false, equipesForcees);
+					GestionContrats.FaireLAffectationDesEquipesDeJeunes(true, true, equipesForcees);
 					List<Equipe> list = equipesForcees;
 					for (int i = 0; i < list.Count; i++)
 					{

@@ -44,7 +44,7 @@ namespace LibTRANSVERSE.Helper
             _tableau = couleurs;
         }
 
-        public static Color RechercherCouleurDepuisPourcentage(double pourcentage)
+        public static Color RechercherCouleurDepuisPourcentage(this double pourcentage)
         {
             float p = (float)Math.Max(0, Math.Min(1, pourcentage));
             if (_tableau.Count > 0)

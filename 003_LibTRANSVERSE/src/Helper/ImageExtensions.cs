@@ -9,7 +9,7 @@ namespace LibTRANSVERSE.Helper
     public static class ImageExtensions
     {
         //un fichier absent donne une image vide
-        public static Texture2D LoadImage(string chemin)
+        public static Texture2D LoadImage(this string chemin)
         {
             Texture2D image = new Texture2D(2, 2);
             if (File.Exists(chemin))

@@ -14,13 +14,13 @@ namespace LibTRANSVERSE.Helper
         const string nomClasse = "String_Utils";
 
         /// <see cref="https://stackoverflow.com/a/249126"/>
-        public static string RemoveDiacritics(string text)
+        public static string RemoveDiacritics(this string text)
         {
             return new string(text.Normalize(NormalizationForm.FormD).Where(ch => CharUnicodeInfo.GetUnicodeCategory(ch) !=
                     UnicodeCategory.NonSpacingMark).ToArray()).Normalize(NormalizationForm.FormC);
         }
 
-        public static string[] RemoveDiacritics(string[] texts)
+        public static string[] RemoveDiacritics(this string[] texts)
         {
             for (int i = 0; i < texts.Length; i++)
             {

@@ -1,5 +1,6 @@
 using LibCONSTANTES.Competitions.Clubs;
 using LibCONSTANTES.Contrats;
+using LibCONSTANTES.Equipes;
 using LibCONSTANTES.Humains;
 
 namespace DataEditor
@@ -65,6 +66,9 @@ namespace DataEditor
     public enum BooleenBDD : byte { Faux = 0 }
 
     public enum CContrats : byte { None = Contrats_CONSTANTES.STATUS_AUCUN }
+
+    /// <summary>Type de recrutement d'une équipe : seuls ces deux types font signer un contrat</summary>
+    public enum recrut : byte { normal = Recrutements_CONSTANTES.TYPE_RECRUTEMENT_PRO, onlyAdmin = Recrutements_CONSTANTES.TYPE_RECRUTEMENT_NBA }
 
     public enum StatutJoueurEnum : byte { Espoir = (byte)LibMETIER.Joueurs.Joueur.STATUT_JOUEUR.ESPOIR }
 }

@@ -2,9 +2,15 @@ using LibCONSTANTES.Competitions;
 
 namespace LibCONSTANTES.Constantes
 {
-    public enum TypeCompetition : byte
+    //valeurs de type_competition (Competitions_CONSTANTES.TYPE_COMPETITION_*) : les amicaux et challenges sont écartés des statistiques
+    public static class TypeCompetition
     {
-        COMPETITION_JOURNEE = Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE
+        public const byte ChampionnatCoupeEst = Competitions_CONSTANTES.TYPE_COMPETITION_NORMALE;
+        public const byte Amical = Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE;
+        public const byte COMPETITION_JOURNEE = Amical;
+        public const byte Challenge = Amical;
+        public const byte Association = Amical;
+        public const byte FORMATION = 4;
     }
 
     //TypeDeSimulation d'une compétition : 0 non jouée (CPU), 1 jouée en direct, 2 simulée automatiquement

@@ -20,7 +20,7 @@ namespace LibCONSTANTES.Matchs
         public static Position POSITION_MENEUR_REMISE_EN_JEU_COTE_AVANT_DEMI_TERRAIN = new Position(21.0, 13.0);
 
         public static Position POSITION_ENTREE_EN_JEU_JOUEUR = new Position(12.0, 1.0);
-        public static Position PositionHeadCoach = new Position(6.0, -1.5);
+        public static Position PositionHeadCoach = new Position(5.0, -1.5);
 
         //les remplaçants (rangs 5 et plus) s'assoient en ligne depuis la table de marque
         public static Position GetPositionRemplacantFromRang(int rang)

@@ -5,6 +5,7 @@ using LibMETIER.Competitions;
 using LibMETIER.Calendrier;
 using LibMETIER.Equipes;
 using LibMETIER.Equipes.Nationales;
+using LibMETIER.Competitions.Nationales;
 using LibDAO.Calendriers;
 using LibMETIER.Dates;
 using LibMEMOIRE.Options;

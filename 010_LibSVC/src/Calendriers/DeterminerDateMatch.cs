@@ -28,7 +28,7 @@ namespace LibSVC.Calendriers
 
         #region Constructeur
 
-        public DeterminerDateMatch(List<int> equipes, int delai_max_avant, int delai_max_apres, bool peutOnJouer2JoursDeSuite)
+        public DeterminerDateMatch(List<int> equipes, int delai_max_avant, int delai_max_apres, bool peutOnJouer2JoursDeSuite = false)
         {
             try
             {

@@ -22,7 +22,7 @@ namespace LibSVC.Competitions
 			return InformationsChampionnat_DAO.RechercherLeNombreDInformationsDeLaCompetition(id_competition);
 		}
 
-        public static void envoyerInformationLigue(DateTime date, int ligue_id, String sujet, Int32 type, Int32 info1, Int32 info2, Int32 info3, Int32 info4, Int32 info5, Int32 info6, Int32 info7, Int32 info8, Int32 info9, String info10="")
+        public static void envoyerInformationLigue(DateTime date, int ligue_id, String sujet, Int32 type = 5, Int32 info1 = 0, Int32 info2 = 0, Int32 info3 = 0, Int32 info4 = 0, Int32 info5 = 0, Int32 info6 = 0, Int32 info7 = 0, Int32 info8 = 0, Int32 info9 = 0, String info10="")
         {
             InformationsChampionnat_DAO.envoyerInformationLigue(date, ligue_id, sujet, type, info1, info2, info3, info4, info5, info6, info7, info8, info9,info10);
         }

@@ -19,6 +19,7 @@ using LibSVC.Coachs;
 using LibSVC.Competitions;
 using LibSVC.Competitions.Clubs;
 using LibSVC.Equipes;
+using LibSVC.Equipes.Clubs;
 using LibSVC.Joueurs;
 using LibTRANSVERSE.Helper;
 

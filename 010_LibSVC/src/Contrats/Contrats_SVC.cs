@@ -39,6 +39,8 @@ namespace LibSVC.Contrats
 {
     public class Contrats_SVC
     {
+        public enum TypeDeRecrutement : byte { EquipePro = LibCONSTANTES.Equipes.Recrutements_CONSTANTES.TYPE_RECRUTEMENT_PRO, EquipeNBA = LibCONSTANTES.Equipes.Recrutements_CONSTANTES.TYPE_RECRUTEMENT_NBA }
+
         #region variables
 
         private const string nomClasse = "Contrats_SVC";

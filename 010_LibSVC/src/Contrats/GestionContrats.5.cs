@@ -175,9 +175,9 @@ namespace LibSVC.Contrats
     int duree = r.Next(4, exception.Duree_max + 1);
     if (duree == 0) duree = 1;
     c.DateFinContrat = new DateTime(Partie_Memoire.DateActuelle.AddYears(duree).Year, 7, 1);
-    c.Statut = (ContratJoueur.EnumStatutJ) r.Next((int) LibCONSTANTES.Contrats.ContratJoueur.Statut.Joueur_protege, (int) LibCONSTANTES.Contrats.ContratJoueur.Statut.Joueur_inconditionnel + 1);
-    c.Responsabilite = (ContratJoueur.EnumResponsabilite) r.Next((int) LibCONSTANTES.Contrats.ContratJoueur.Responsabilite.Numero_9, (int) LibCONSTANTES.Contrats.ContratJoueur.Responsabilite.Numero_9);
-    c.Promesse = ContratJoueur.EnumPromesse.Equipe_reguliere;
+    c.Statut = (byte)((ContratJoueur.EnumStatutJ) r.Next((int) LibCONSTANTES.Contrats.ContratJoueur.Statut.Joueur_protege, (int) LibCONSTANTES.Contrats.ContratJoueur.Statut.Joueur_inconditionnel + 1));
+    c.Responsabilite = (byte)((ContratJoueur.EnumResponsabilite) r.Next((int) LibCONSTANTES.Contrats.ContratJoueur.Responsabilite.Numero_9, (int) LibCONSTANTES.Contrats.ContratJoueur.Responsabilite.Numero_9));
+    c.Promesse = (byte)(ContratJoueur.EnumPromesse.Equipe_reguliere);
     c.Augmentation_annuelle = r.Next((int) (exception.Augmentation_min * 100), (int) (exception.Augmentation_max * 100)) / 100f;
     c.Prime = r.Next(0, 20) * 10000;
     c.Victoire_championnat = r.Next(0, 10) * 50000;
@@ -281,31 +281,31 @@ namespace LibSVC.Contrats
 
     if (exception is Minimum_Exception)
     {
-     c.Statut = ContratJoueur.EnumStatutJ.Defensif;
-     c.Responsabilite = ContratJoueur.EnumResponsabilite.Numero_18;
-     c.Promesse = ContratJoueur.EnumPromesse.Bon_de_developpement;
+     c.Statut = (byte)(ContratJoueur.EnumStatutJ.Defensif);
+     c.Responsabilite = (byte)(ContratJoueur.EnumResponsabilite.Numero_18);
+     c.Promesse = (byte)(ContratJoueur.EnumPromesse.Bon_de_developpement);
     }
     else
     {
      if (niveau.Min_star <= joueur.EtatCivil.Moyenne)
      {
-      c.Statut = ContratJoueur.EnumStatutJ.Joueur_protege;
-      c.Responsabilite = ContratJoueur.EnumResponsabilite.Numero_9;
-      c.Promesse = (ContratJoueur.EnumPromesse) r.Next((int) ContratJoueur.EnumPromesse.Contribution_limitee, (int) ContratJoueur.EnumPromesse.Role_d_importance + 1);
+      c.Statut = (byte)(ContratJoueur.EnumStatutJ.Joueur_protege);
+      c.Responsabilite = (byte)(ContratJoueur.EnumResponsabilite.Numero_9);
+      c.Promesse = (byte)((ContratJoueur.EnumPromesse) r.Next((int) ContratJoueur.EnumPromesse.Contribution_limitee, (int) ContratJoueur.EnumPromesse.Role_d_importance + 1));
      }
 
      else if (niveau.Min_bon <= joueur.EtatCivil.Moyenne)
      {
-      c.Statut = ContratJoueur.EnumStatutJ.Spectre_offensif;
-      c.Responsabilite = ContratJoueur.EnumResponsabilite.Numero_18;
-      c.Promesse = (ContratJoueur.EnumPromesse) r.Next((int) ContratJoueur.EnumPromesse.Bon_de_developpement, (int) ContratJoueur.EnumPromesse.Role_d_importance + 1);
+      c.Statut = (byte)(ContratJoueur.EnumStatutJ.Spectre_offensif);
+      c.Responsabilite = (byte)(ContratJoueur.EnumResponsabilite.Numero_18);
+      c.Promesse = (byte)((ContratJoueur.EnumPromesse) r.Next((int) ContratJoueur.EnumPromesse.Bon_de_developpement, (int) ContratJoueur.EnumPromesse.Role_d_importance + 1));
      }
 
      else
      {
-      c.Statut = (ContratJoueur.EnumStatutJ) r.Next((int) LibCONSTANTES.Contrats.ContratJoueur.Statut.Excellent_defenseur, (int) LibCONSTANTES.Contrats.ContratJoueur.Statut.Spectre_offensif + 1);
-      c.Responsabilite = (ContratJoueur.EnumResponsabilite) r.Next((int) LibCONSTANTES.Contrats.ContratJoueur.Responsabilite.Numero_18, (int) LibCONSTANTES.Contrats.ContratJoueur.Responsabilite.Numero_88 + 1);
-      c.Promesse = (ContratJoueur.EnumPromesse) r.Next((int) ContratJoueur.EnumPromesse.Bon_de_developpement, (int) ContratJoueur.EnumPromesse.Contribution_limitee + 1);
+      c.Statut = (byte)((ContratJoueur.EnumStatutJ) r.Next((int) LibCONSTANTES.Contrats.ContratJoueur.Statut.Excellent_defenseur, (int) LibCONSTANTES.Contrats.ContratJoueur.Statut.Spectre_offensif + 1));
+      c.Responsabilite = (byte)((ContratJoueur.EnumResponsabilite) r.Next((int) LibCONSTANTES.Contrats.ContratJoueur.Responsabilite.Numero_18, (int) LibCONSTANTES.Contrats.ContratJoueur.Responsabilite.Numero_88 + 1));
+      c.Promesse = (byte)((ContratJoueur.EnumPromesse) r.Next((int) ContratJoueur.EnumPromesse.Bon_de_developpement, (int) ContratJoueur.EnumPromesse.Contribution_limitee + 1));
      }
     }
 
@@ -442,9 +442,9 @@ namespace LibSVC.Contrats
     DecalerLesDatesSiIlYAUneException(exception, c, periode, sommeSalaire);
 
 
-    c.Statut = (ContratJoueur.EnumStatutJ) r.Next((int) LibCONSTANTES.Contrats.ContratJoueur.Statut.Joueur_protege, (int) LibCONSTANTES.Contrats.ContratJoueur.Statut.Joueur_inconditionnel + 1);
-    c.Responsabilite = (ContratJoueur.EnumResponsabilite) r.Next((int) LibCONSTANTES.Contrats.ContratJoueur.Responsabilite.Numero_9, (int) LibCONSTANTES.Contrats.ContratJoueur.Responsabilite.Numero_9);
-    c.Promesse = ContratJoueur.EnumPromesse.Equipe_reguliere;
+    c.Statut = (byte)((ContratJoueur.EnumStatutJ) r.Next((int) LibCONSTANTES.Contrats.ContratJoueur.Statut.Joueur_protege, (int) LibCONSTANTES.Contrats.ContratJoueur.Statut.Joueur_inconditionnel + 1));
+    c.Responsabilite = (byte)((ContratJoueur.EnumResponsabilite) r.Next((int) LibCONSTANTES.Contrats.ContratJoueur.Responsabilite.Numero_9, (int) LibCONSTANTES.Contrats.ContratJoueur.Responsabilite.Numero_9));
+    c.Promesse = (byte)(ContratJoueur.EnumPromesse.Equipe_reguliere);
     c.Augmentation_annuelle = r.Next((int) (exception.Augmentation_min * 100), (int) (exception.Augmentation_max * 100)) / 100f;
     c.Prime = r.Next(0, 20) * 10000;
     c.Victoire_championnat = r.Next(0, 10) * 50000;
@@ -519,9 +519,9 @@ namespace LibSVC.Contrats
 
     DecalerLesDatesSiIlYAUneException(exception, c, periode, sommeSalaire);
 
-    c.Statut = (ContratJoueur.EnumStatutJ) r.Next((int) LibCONSTANTES.Contrats.ContratJoueur.Statut.Joueur_protege, (int) LibCONSTANTES.Contrats.ContratJoueur.Statut.Joueur_inconditionnel + 1);
-    c.Responsabilite = (ContratJoueur.EnumResponsabilite) r.Next((int) LibCONSTANTES.Contrats.ContratJoueur.Responsabilite.Numero_9, (int) LibCONSTANTES.Contrats.ContratJoueur.Responsabilite.Numero_9);
-    c.Promesse = ContratJoueur.EnumPromesse.Equipe_reguliere;
+    c.Statut = (byte)((ContratJoueur.EnumStatutJ) r.Next((int) LibCONSTANTES.Contrats.ContratJoueur.Statut.Joueur_protege, (int) LibCONSTANTES.Contrats.ContratJoueur.Statut.Joueur_inconditionnel + 1));
+    c.Responsabilite = (byte)((ContratJoueur.EnumResponsabilite) r.Next((int) LibCONSTANTES.Contrats.ContratJoueur.Responsabilite.Numero_9, (int) LibCONSTANTES.Contrats.ContratJoueur.Responsabilite.Numero_9));
+    c.Promesse = (byte)(ContratJoueur.EnumPromesse.Equipe_reguliere);
     c.Augmentation_annuelle = r.Next((int) (exception.Augmentation_min * 100), (int) (exception.Augmentation_max * 100)) / 100f;
     c.Prime = r.Next(0, 20) * 10000;
     c.Victoire_championnat = r.Next(0, 10) * 50000;

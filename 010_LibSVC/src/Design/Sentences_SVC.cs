@@ -48,7 +48,7 @@ namespace LibSVC.Design
                 case LibMETIER.IHM.SentenceLinkType.CompetitionPhases:
                     // Here the associated object holds two entries: the competition id at index 0
                     // and the phase id at index 1.
-                    object[] objetLink = link.ObjetAssocie;
+                    object[] objetLink = (object[])link.ObjetAssocie;
                     Competition competition = Competitions_SVC.RechercherCompetitionParId(Convert.ToInt32(objetLink[0]));
                     // Returns the competition together with the phase found in its rules, in that
                     // order.

@@ -332,7 +332,7 @@ namespace LibSVC.Equipes
         /// <param name="isActive"></param>
         /// <param name="jouable"></param>
         /// <returns></returns>
-        public static List<EquipeClub> RechercherToutesLesEquipes(byte sexe, bool isActive, bool jouable)
+        public static List<EquipeClub> RechercherToutesLesEquipes(byte sexe = 100, bool isActive = false, bool jouable = false)
         {
             List<EquipeClub> goodList = new List<EquipeClub>();
             int i = 0;
@@ -357,7 +357,7 @@ namespace LibSVC.Equipes
         /// <param name="isActive"></param>
         /// <param name="type_recrutement"></param>
         /// <returns></returns>
-        public static List<EquipeClub> RechercherToutesLesEquipesSelonTypeRecrutement(byte sexe, bool isActive, bool inclure_jouables, bool inclure_non_jouables, byte type_recrutement, bool inclure_notre_equipe = false)
+        public static List<EquipeClub> RechercherToutesLesEquipesSelonTypeRecrutement(byte sexe = 100, bool isActive = true, bool inclure_jouables = true, bool inclure_non_jouables = true, byte type_recrutement = LibCONSTANTES.Equipes.Recrutements_CONSTANTES.TYPE_RECRUTEMENT_JEUNES, bool inclure_notre_equipe = false)
         {
             // Convenience overload that wraps a single recruitment type in a list.
             return EquipesClubs_SVC.RechercherToutesLesEquipesSelonTypeRecrutement(sexe, isActive, inclure_jouables, inclure_non_jouables, new List<byte>() { type_recrutement }, inclure_notre_equipe);
@@ -788,7 +788,7 @@ namespace LibSVC.Equipes
         /// </summary>
         /// <param name="equipe"></param>
         /// <returns></returns>
-        public static List<Joueur> RechercherLesJoueursQuiQuittentLEquipeEnFinDeSaison(EquipeClub equipe, Competition competition, int decalage_annee)
+        public static List<Joueur> RechercherLesJoueursQuiQuittentLEquipeEnFinDeSaison(EquipeClub equipe, Competition competition, int decalage_annee = 0)
         {
             // Competitions with a curriculum use its end as the leaving rule. All others use the
             // last youth year, shifted by decalage_annee.

@@ -83,7 +83,7 @@ namespace LibSVC.Equipes
             return equipeNationale;
         }
 
-        public static List<EquipeNationale> RechercherToutesLesEquipesNationales(byte sexe, bool isActive)
+        public static List<EquipeNationale> RechercherToutesLesEquipesNationales(byte sexe, bool isActive = true)
         {
             List<EquipeNationale> retour = new List<EquipeNationale>();
 

@@ -17,7 +17,7 @@ namespace LibSVC.Evenements
         public override RepEvenement Start(ReqEvenement req)
         {
             RepEvenement _rep = new RepEvenement();
-            LibSVC.Evenements.Evenements_SVC.AjouterLesClassementsNonJouables();
+            LibSVC.Evenements_SVC.AjouterLesClassementsNonJouables();
             return _rep;
         }
     }

@@ -18,7 +18,7 @@ namespace LibSVC.Evenements
         public override RepEvenement Start(ReqEvenement req)
         {
             RepEvenement _rep = new RepEvenement();
-            LibSVC.Evenements.Evenements_SVC.ChoisirPret(req.Evenement.Arg_id, req.Evenement.Arg_id2);            
+            LibSVC.Evenements_SVC.ChoisirPret(req.Evenement.Arg_id, req.Evenement.Arg_id2);            
             return _rep;
         }
     }

@@ -21,7 +21,7 @@ namespace LibSVC.Evenements
             // then league news, and the events themselves last.
             Messagerie_SVC.supprimerMails(Partie_Memoire.DateActuelle);
             InformationsChampionnat_SVC.SupprimerInfosLigue(Partie_Memoire.DateActuelle);
-            LibSVC.Evenements.Evenements_SVC.SupprimerEvenements(Partie_Memoire.DateActuelle);
+            LibSVC.Evenements_SVC.SupprimerEvenements(Partie_Memoire.DateActuelle);
 
             return rep;
         }

@@ -18,6 +18,7 @@ using LibSVC.Contrats;
 using LibSVC.Entrainements;
 using LibSVC.Equipes;
 using LibTRANSVERSE.Helper;
+using Helper = LibTRANSVERSE.Helper;
 
 namespace LibSVC.Joueurs
 {

@@ -507,7 +507,7 @@ namespace LibSVC.Matchs
         /// <summary>
         /// Insérer le résultat du match.
         /// </summary>
-        public static void InsererResultat(CalendrierMatch game, Int16 ScoreHome, Int16 ScoreAway, int homme_du_match, Int16 avance_max_home, Int16 avance_max_away, List<ScoreQT> scoreQT)
+        public static void InsererResultat(CalendrierMatch game, Int16 ScoreHome, Int16 ScoreAway, int homme_du_match, Int16 avance_max_home, Int16 avance_max_away, List<ScoreQT> scoreQT = null)
         {
             //--créer l'objet RésultatMatch
             ResultatMatch rm = new ResultatMatch(game.IdMatch, ScoreHome, ScoreAway, homme_du_match, avance_max_home, avance_max_away, scoreQT);

@@ -395,12 +395,12 @@ namespace LibSVC.Messageries
                                     //--> Construction de la chaîne de caractère des pé  riodes
                                     List<StatistiquesArchivesJoueur> list_a = Statistiques.StatistiquesArchivesJoueurs_SVC.RechercherLesStatsArchiveesDuJoueur(joueur_id)
                                         .Where(u => u.IdCompetition > 0 && u.TypeCompetition != TypeCompetition.FORMATION && u.DateFinPeriode <= date_max).OrderByDescending(u => u.DateDebutPeriode).ToList();
-                                    List<System.DateTime[]> periodes = GetPeriodesFromStats(equipe.IdEquipe, list_a, date_max);
-                                    int nombre_saisons_distinctes = list_a.Where(u => u.IdEquipe == equipe.IdEquipe)
+                                    List<System.DateTime[]> periodes_club = GetPeriodesFromStats(equipe.IdEquipe, list_a, date_max);
+                                    int nombre_saisons_club = list_a.Where(u => u.IdEquipe == equipe.IdEquipe)
                                         .Select(u => new { AnneeDebut = u.DateDebutPeriode.Month < 7 ? u.DateDebutPeriode.Year - 1 : u.DateDebutPeriode.Year, u })
                                         .GroupBy(u => u.AnneeDebut).ToList().Count;
 
-                                    if (list_a.Count == 0 || periodes.Count == 0 || nombre_saisons_distinctes <= 1) // palier zéro ou un peu "bof" au niveau lisibilité
+                                    if (list_a.Count == 0 || periodes_club.Count == 0 || nombre_saisons_club <= 1) // palier zéro ou un peu "bof" au niveau lisibilité
                                     {
                                         // The holder's "#j1"/"#t1" become "#j500"/"#t500" to stay
                                         // apart from the "#t1" link already in this sentence.
@@ -409,9 +409,9 @@ namespace LibSVC.Messageries
                                         sentence_instant_magique_club.Links.Add(new LinkSentence("#j500", record_joueur.EtatCivil.NomCourt, record_joueur));
                                         sentence_instant_magique_club.Links.Add(new LinkSentence("#t500", equipe.NomCourtEquipe, equipe));
                                     }
-                                    else if (periodes.Count == 1) //Un palier plus agréable à la lecture
+                                    else if (periodes_club.Count == 1) //Un palier plus agréable à la lecture
                                     {
-                                        sentence_instant_magique_club.Text += " " + Localisation.GetStringFromResources("MESSAGE_PLAYER_CAREER_TEAM_DESCRIPTION_27_2" + suffixe).Replace("#year2", periodes[0][1].Year.ToString()).Replace("#year", periodes[0][0].Year.ToString())
+                                        sentence_instant_magique_club.Text += " " + Localisation.GetStringFromResources("MESSAGE_PLAYER_CAREER_TEAM_DESCRIPTION_27_2" + suffixe).Replace("#year2", periodes_club[0][1].Year.ToString()).Replace("#year", periodes_club[0][0].Year.ToString())
                                             .Replace("#j1", "#j500").Replace("#t1", "#t500").Replace("#nb", nb_points_maximum.ToString());
                                         sentence_instant_magique_club.Links.Add(new LinkSentence("#j500", record_joueur.EtatCivil.NomCourt, record_joueur));
                                         sentence_instant_magique_club.Links.Add(new LinkSentence("#t500", equipe.NomCourtEquipe, equipe));
@@ -419,22 +419,22 @@ namespace LibSVC.Messageries
                                     else //Le cas le plus agréable à la lecture
                                     {
                                         string liste_periodes = string.Empty;
-                                        for (int i = periodes.Count - 1; i >= 0; i--)
+                                        for (int i = periodes_club.Count - 1; i >= 0; i--)
                                         {
-                                            if (i < periodes.Count - 1 && i > 0)
+                                            if (i < periodes_club.Count - 1 && i > 0)
                                                 liste_periodes += ", ";
                                             else if (i == 0)
                                                 liste_periodes += " " + Localisation.GetStringFromResources("LIST_AND") + " ";
 
-                                            if (periodes[i][0].Year == periodes[i][1].Year)
-                                                liste_periodes += periodes[i][0].Year;
+                                            if (periodes_club[i][0].Year == periodes_club[i][1].Year)
+                                                liste_periodes += periodes_club[i][0].Year;
                                             else
-                                                liste_periodes += periodes[i][0].Year + "-" + periodes[i][1].Year;
+                                                liste_periodes += periodes_club[i][0].Year + "-" + periodes_club[i][1].Year;
                                         }
 
                                         sentence_instant_magique_club.Text += " " + Localisation.GetStringFromResources("MESSAGE_PLAYER_CAREER_TEAM_DESCRIPTION_27_3" + suffixe)
                                             .Replace("#list", liste_periodes).Replace("#j1", "#j500").Replace("#t1", "#t500")
-                                            .Replace("#nb2", nombre_saisons_distinctes.ToString()).Replace("#nb", nb_points_maximum.ToString());
+                                            .Replace("#nb2", nombre_saisons_club.ToString()).Replace("#nb", nb_points_maximum.ToString());
                                         sentence_instant_magique_club.Links.Add(new LinkSentence("#j500", record_joueur.EtatCivil.NomCourt, record_joueur));
                                         sentence_instant_magique_club.Links.Add(new LinkSentence("#t500", equipe.NomCourtEquipe, equipe));
                                     }
@@ -477,21 +477,21 @@ namespace LibSVC.Messageries
                                     //--> Construction de la chaîne de caractère des pé  riodes
                                     List<StatistiquesArchivesJoueur> list_a = Statistiques.StatistiquesArchivesJoueurs_SVC.RechercherLesStatsArchiveesDuJoueur(joueur_id)
                                         .Where(u => u.IdCompetition > 0 && u.TypeCompetition != TypeCompetition.FORMATION && u.DateFinPeriode <= date_max).OrderByDescending(u => u.DateDebutPeriode).ToList();
-                                    List<System.DateTime[]> periodes = GetPeriodesFromStats(equipe.IdEquipe, list_a, date_max);
-                                    int nombre_saisons_distinctes = list_a.Where(u => u.IdEquipe == equipe.IdEquipe)
+                                    List<System.DateTime[]> periodes_club = GetPeriodesFromStats(equipe.IdEquipe, list_a, date_max);
+                                    int nombre_saisons_club = list_a.Where(u => u.IdEquipe == equipe.IdEquipe)
                                         .Select(u => new { AnneeDebut = u.DateDebutPeriode.Month < 7 ? u.DateDebutPeriode.Year - 1 : u.DateDebutPeriode.Year, u })
                                         .GroupBy(u => u.AnneeDebut).ToList().Count;
 
-                                    if (list_a.Count == 0 || periodes.Count == 0 || nombre_saisons_distinctes <= 1) // palier zéro ou un peu "bof" au niveau lisibilité
+                                    if (list_a.Count == 0 || periodes_club.Count == 0 || nombre_saisons_club <= 1) // palier zéro ou un peu "bof" au niveau lisibilité
                                     {
                                         sentence_instant_magique_club.Text += " " + Localisation.GetStringFromResources("MESSAGE_PLAYER_CAREER_TEAM_DESCRIPTION_23_4" + suffixe)
                                             .Replace("#j1", "#j500").Replace("#t1", "#t500").Replace("#nb", nb_points_maximum.ToString());
                                         sentence_instant_magique_club.Links.Add(new LinkSentence("#j500", record_joueur.EtatCivil.NomCourt, record_joueur));
                                         sentence_instant_magique_club.Links.Add(new LinkSentence("#t500", equipe.NomCourtEquipe, equipe));
                                     }
-                                    else if (periodes.Count == 1) //Un palier plus agréable à la lecture
+                                    else if (periodes_club.Count == 1) //Un palier plus agréable à la lecture
                                     {
-                                        sentence_instant_magique_club.Text += " " + Localisation.GetStringFromResources("MESSAGE_PLAYER_CAREER_TEAM_DESCRIPTION_23_2" + suffixe).Replace("#year2", periodes[0][1].Year.ToString()).Replace("#year", periodes[0][0].Year.ToString())
+                                        sentence_instant_magique_club.Text += " " + Localisation.GetStringFromResources("MESSAGE_PLAYER_CAREER_TEAM_DESCRIPTION_23_2" + suffixe).Replace("#year2", periodes_club[0][1].Year.ToString()).Replace("#year", periodes_club[0][0].Year.ToString())
                                             .Replace("#j1", "#j500").Replace("#t1", "#t500").Replace("#nb", nb_points_maximum.ToString());
                                         sentence_instant_magique_club.Links.Add(new LinkSentence("#j500", record_joueur.EtatCivil.NomCourt, record_joueur));
                                         sentence_instant_magique_club.Links.Add(new LinkSentence("#t500", equipe.NomCourtEquipe, equipe));
@@ -499,22 +499,22 @@ namespace LibSVC.Messageries
                                     else //Le cas le plus agréable à la lecture
                                     {
                                         string liste_periodes = string.Empty;
-                                        for (int i = periodes.Count - 1; i >= 0; i--)
+                                        for (int i = periodes_club.Count - 1; i >= 0; i--)
                                         {
-                                            if (i < periodes.Count - 1 && i > 0)
+                                            if (i < periodes_club.Count - 1 && i > 0)
                                                 liste_periodes += ", ";
                                             else if (i == 0)
                                                 liste_periodes += " " + Localisation.GetStringFromResources("LIST_AND") + " ";
 
-                                            if (periodes[i][0].Year == periodes[i][1].Year)
-                                                liste_periodes += periodes[i][0].Year;
+                                            if (periodes_club[i][0].Year == periodes_club[i][1].Year)
+                                                liste_periodes += periodes_club[i][0].Year;
                                             else
-                                                liste_periodes += periodes[i][0].Year + "-" + periodes[i][1].Year;
+                                                liste_periodes += periodes_club[i][0].Year + "-" + periodes_club[i][1].Year;
                                         }
 
                                         sentence_instant_magique_club.Text += " " + Localisation.GetStringFromResources("MESSAGE_PLAYER_CAREER_TEAM_DESCRIPTION_23_3" + suffixe)
                                             .Replace("#list", liste_periodes).Replace("#j1", "#j500").Replace("#t1", "#t500")
-                                            .Replace("#nb2", nombre_saisons_distinctes.ToString()).Replace("#nb", nb_points_maximum.ToString());
+                                            .Replace("#nb2", nombre_saisons_club.ToString()).Replace("#nb", nb_points_maximum.ToString());
                                         sentence_instant_magique_club.Links.Add(new LinkSentence("#j500", record_joueur.EtatCivil.NomCourt, record_joueur));
                                         sentence_instant_magique_club.Links.Add(new LinkSentence("#t500", equipe.NomCourtEquipe, equipe));
                                     }
@@ -556,21 +556,21 @@ namespace LibSVC.Messageries
                                     //--> Construction de la chaîne de caractère des pé  riodes
                                     List<StatistiquesArchivesJoueur> list_a = Statistiques.StatistiquesArchivesJoueurs_SVC.RechercherLesStatsArchiveesDuJoueur(joueur_id)
                                         .Where(u => u.IdCompetition > 0 && u.TypeCompetition != TypeCompetition.FORMATION && u.DateFinPeriode <= date_max).OrderByDescending(u => u.DateDebutPeriode).ToList();
-                                    List<System.DateTime[]> periodes = GetPeriodesFromStats(equipe.IdEquipe, list_a, date_max);
-                                    int nombre_saisons_distinctes = list_a.Where(u => u.IdEquipe == equipe.IdEquipe)
+                                    List<System.DateTime[]> periodes_club = GetPeriodesFromStats(equipe.IdEquipe, list_a, date_max);
+                                    int nombre_saisons_club = list_a.Where(u => u.IdEquipe == equipe.IdEquipe)
                                         .Select(u => new { AnneeDebut = u.DateDebutPeriode.Month < 7 ? u.DateDebutPeriode.Year - 1 : u.DateDebutPeriode.Year, u })
                                         .GroupBy(u => u.AnneeDebut).ToList().Count;
 
-                                    if (list_a.Count == 0 || periodes.Count == 0 || nombre_saisons_distinctes <= 1) // palier zéro ou un peu "bof" au niveau lisibilité
+                                    if (list_a.Count == 0 || periodes_club.Count == 0 || nombre_saisons_club <= 1) // palier zéro ou un peu "bof" au niveau lisibilité
                                     {
                                         sentence_instant_magique_club.Text += " " + Localisation.GetStringFromResources("MESSAGE_PLAYER_CAREER_TEAM_DESCRIPTION_25_4" + suffixe)
                                             .Replace("#j1", "#j500").Replace("#t1", "#t500").Replace("#nb", nb_points_maximum.ToString());
                                         sentence_instant_magique_club.Links.Add(new LinkSentence("#j500", record_joueur.EtatCivil.NomCourt, record_joueur));
                                         sentence_instant_magique_club.Links.Add(new LinkSentence("#t500", equipe.NomCourtEquipe, equipe));
                                     }
-                                    else if (periodes.Count == 1) //Un palier plus agréable à la lecture
+                                    else if (periodes_club.Count == 1) //Un palier plus agréable à la lecture
                                     {
-                                        sentence_instant_magique_club.Text += " " + Localisation.GetStringFromResources("MESSAGE_PLAYER_CAREER_TEAM_DESCRIPTION_25_2" + suffixe).Replace("#year2", periodes[0][1].Year.ToString()).Replace("#year", periodes[0][0].Year.ToString())
+                                        sentence_instant_magique_club.Text += " " + Localisation.GetStringFromResources("MESSAGE_PLAYER_CAREER_TEAM_DESCRIPTION_25_2" + suffixe).Replace("#year2", periodes_club[0][1].Year.ToString()).Replace("#year", periodes_club[0][0].Year.ToString())
                                             .Replace("#j1", "#j500").Replace("#t1", "#t500").Replace("#nb", nb_points_maximum.ToString());
                                         sentence_instant_magique_club.Links.Add(new LinkSentence("#j500", record_joueur.EtatCivil.NomCourt, record_joueur));
                                         sentence_instant_magique_club.Links.Add(new LinkSentence("#t500", equipe.NomCourtEquipe, equipe));
@@ -578,17 +578,17 @@ namespace LibSVC.Messageries
                                     else //Le cas le plus agréable à la lecture
                                     {
                                         string liste_periodes = string.Empty;
-                                        for (int i = periodes.Count - 1; i >= 0; i--)
+                                        for (int i = periodes_club.Count - 1; i >= 0; i--)
                                         {
-                                            if (i < periodes.Count - 1 && i > 0)
+                                            if (i < periodes_club.Count - 1 && i > 0)
                                                 liste_periodes += ", ";
                                             else if (i == 0)
                                                 liste_periodes += " " + Localisation.GetStringFromResources("LIST_AND") + " ";
 
-                                            if (periodes[i][0].Year == periodes[i][1].Year)
-                                                liste_periodes += periodes[i][0].Year;
+                                            if (periodes_club[i][0].Year == periodes_club[i][1].Year)
+                                                liste_periodes += periodes_club[i][0].Year;
                                             else
-                                                liste_periodes += periodes[i][0].Year + "-" + periodes[i][1].Year;
+                                                liste_periodes += periodes_club[i][0].Year + "-" + periodes_club[i][1].Year;
                                         }
 
                                         sentence_instant_magique_club.Text += " " + Localisation.GetStringFromResources("MESSAGE_PLAYER_CAREER_TEAM_DESCRIPTION_25_3" + suffixe)

@@ -21,6 +21,7 @@ using LibMETIER.Evenements;
 using LibMETIER.Joueurs;
 using LibMETIER.Objectifs;
 using LibSVC.Calendriers;
+using LibSVC.Classements;
 using LibSVC.Competitions;
 using LibSVC.Competitions.Clubs;
 using LibSVC.Competitions.Nationales;

@@ -200,7 +200,7 @@ namespace LibSVC.Recompenses
                     (phase = competition.Regles.RechercherPhaseDepuisId(id_phase, true)) != null && !phase.RecompensesDeLaJourneeAnnulees)
                 {
                     // année de début
-                    short annee = LibBDD.Calculs.GetAnneeDebut();
+                    short annee = Calculs.GetAnneeDebut();
 
                     List<CalendrierMatch> listMatch = Calendriers.Calendrier_SVC.RechercherMatchParChampionnat(competition.Id, journee, id_phase);
 
@@ -293,7 +293,7 @@ namespace LibSVC.Recompenses
                         if (listMatch.Count > 0)
                         {
                             GererRecompensesJoueurs_SVC recompenseJoueurManager = new GererRecompensesJoueurs_SVC(listMatch);
-                            list = recompenseJoueurManager.CreerRecompenses(competition.Regles.InformationsRecompenses, competition, 1, week, year, LibBDD.Calculs.GetAnneeDebut());
+                            list = recompenseJoueurManager.CreerRecompenses(competition.Regles.InformationsRecompenses, competition, 1, week, year, Calculs.GetAnneeDebut());
                         }
 
                         //Insertion des récompenses individuelles
@@ -396,7 +396,7 @@ namespace LibSVC.Recompenses
                     GererRecompensesJoueurs_SVC recompenseJoueurManager = new GererRecompensesJoueurs_SVC(listMatch);
                     // Season awards are computed over the whole match list given by the caller,
                     // with phase 255 because they are not tied to any phase.
-                    list = recompenseJoueurManager.CreerRecompenses(competition.Regles.InformationsRecompenses, competition, 3, 0, 255, LibBDD.Calculs.GetAnneeDebut());
+                    list = recompenseJoueurManager.CreerRecompenses(competition.Regles.InformationsRecompenses, competition, 3, 0, 255, Calculs.GetAnneeDebut());
                 }
 
                 //Insertion des récompenses individuelles
@@ -442,7 +442,7 @@ namespace LibSVC.Recompenses
                 if (listMatch.Count > 0)
                 {
                     GererRecompensesJoueurs_SVC recompenseJoueurManager = new GererRecompensesJoueurs_SVC(listMatch);
-                    list = recompenseJoueurManager.CreerRecompenses(competition.Regles.InformationsRecompenses, competition, 4, 255, phase.Id, LibBDD.Calculs.GetAnneeDebut());
+                    list = recompenseJoueurManager.CreerRecompenses(competition.Regles.InformationsRecompenses, competition, 4, 255, phase.Id, Calculs.GetAnneeDebut());
                 }
 
                 //Insertion des récompenses individuelles
@@ -831,7 +831,7 @@ namespace LibSVC.Recompenses
             int id_sujet = 0;
             try
             {
-                short annee = LibBDD.Calculs.GetAnneeDebut();
+                short annee = Calculs.GetAnneeDebut();
                 int mois = Partie.DateActuelle.Month;
 
                 string contenu = string.Empty;

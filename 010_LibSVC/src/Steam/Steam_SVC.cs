@@ -6,6 +6,7 @@ using LibMEMOIRE.Partie;
 using LibMEMOIRE.Steam;
 using LibTRANSVERSE;
 using LibTRANSVERSE.Helper;
+using Helper = LibTRANSVERSE.Helper;
 using LibMETIER.Modding;
 using LibSVC.Modding;
 

@@ -7,6 +7,7 @@ using LibCONSTANTES.Options;
 using LibCONSTANTES.Systemes;
 using LibTRANSVERSE;
 using LibTRANSVERSE.Helper;
+using Helper = LibTRANSVERSE.Helper;
 using System;
 using System.Collections.Generic;
 using System.IO;

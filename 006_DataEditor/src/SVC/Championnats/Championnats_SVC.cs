@@ -368,11 +368,11 @@ namespace DataEditor.SVC.Championnats
                     //Si on a un Id de compétition, on la trouve dans la liste en mémoire.
                     retour = RechercherChampionnatParId(id_competition);
                 }
-                else if (type_competition == (byte)LibMETIER.Competitions.TypeCompetition.AMICAL)
+                else if (type_competition == LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
                 {
                     retour = new LibMETIER.Competitions.Amicaux.CompetitionAmicale();
                 }
-                else if (type_competition == (byte)LibMETIER.Competitions.TypeCompetition.COUPE_PAYS)
+                else if (type_competition == LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_CLUB_COUPE)
                 {
                     retour = new LibMETIER.Competitions.Coupes.CompetitionCoupe(pays_id, 0);
                 }

@@ -293,7 +293,7 @@ namespace LibSVC.Competitions.Nationales
         /// <param name="id_competition"></param>
         /// <param name="annee"></param>
         /// <param name="_equipes"></param>
-        public static void QualifierLesEquipesPourUneCompetition(int id_competition, short annee, List<int> _equipes, byte type_qualification)
+        public static void QualifierLesEquipesPourUneCompetition(int id_competition, short annee, List<int> _equipes, byte type_qualification = 0)
         {
             try
             {

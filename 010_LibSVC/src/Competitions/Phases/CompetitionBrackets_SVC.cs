@@ -21,7 +21,7 @@ namespace LibSVC.Competitions.Phases
         /// previous phase and provenance 2 or 3 uses teams qualified elsewhere. Every other
         /// combination returns an empty list.
         /// </summary>
-        public static List<CompetitionBracket> GenererDesBracketsPremierTourParDefaut(int id_competition, byte tour,PhaseCompetition phase_future, PhaseCompetition phase_precedente, int nombre_equipe, int id_conference, byte id_groupe)
+        public static List<CompetitionBracket> GenererDesBracketsPremierTourParDefaut(int id_competition, byte tour,PhaseCompetition phase_future, PhaseCompetition phase_precedente, int nombre_equipe, int id_conference = 0, byte id_groupe = 0)
         {
             List<CompetitionBracket> brackets = new List<CompetitionBracket>(); // equipes par conférence
             try
@@ -185,7 +185,7 @@ namespace LibSVC.Competitions.Phases
         /// <param name="nombre_equipe"></param>
         /// <param name="id_conference"></param>
         /// <param name="id_groupe"></param>
-        private static List<CompetitionBracket> GenererBracketsPremierTourPourElimination(int id_competition, byte tour, PhaseElimination phase_future, PhaseClassement phase_precedente, int nombre_equipe, int id_conference, byte id_groupe)
+        private static List<CompetitionBracket> GenererBracketsPremierTourPourElimination(int id_competition, byte tour, PhaseElimination phase_future, PhaseClassement phase_precedente, int nombre_equipe, int id_conference = 0, byte id_groupe = 0)
         {
             List<CompetitionBracket> brackets = new List<CompetitionBracket>();
             try
@@ -240,7 +240,7 @@ namespace LibSVC.Competitions.Phases
         /// <param name="id_conference"></param>
         /// <param name="id_groupe"></param>
         /// <returns></returns>
-        public static List<CompetitionBracket> GenererBracketsPremierTourSansProvenance(int id_competition, byte tour, PhaseElimination phase_future, int nombre_equipe, int id_conference, byte id_groupe)
+        public static List<CompetitionBracket> GenererBracketsPremierTourSansProvenance(int id_competition, byte tour, PhaseElimination phase_future, int nombre_equipe, int id_conference = 0, byte id_groupe = 0)
         {
             List<CompetitionBracket> brackets = new List<CompetitionBracket>();
             try
@@ -299,7 +299,7 @@ namespace LibSVC.Competitions.Phases
         /// tour_precedent. With NbSeries = 4, match 3 takes brackets 6 and 7. NbSeries is the
         /// number of matches in the new round, half the previous count.
         /// </summary>
-        public static List<CompetitionBracket> GenererDesBracketsTourSuivantParDefaut(int id_competition, byte tour_futur, PhaseCompetition phase_future, PhaseCompetition phase_precedente, int NbSeries, byte tour_precedent, int id_conference, byte id_groupe)
+        public static List<CompetitionBracket> GenererDesBracketsTourSuivantParDefaut(int id_competition, byte tour_futur, PhaseCompetition phase_future, PhaseCompetition phase_precedente, int NbSeries, byte tour_precedent, int id_conference = 0, byte id_groupe = 0)
         {
             List<CompetitionBracket> brackets = new List<CompetitionBracket>();
             try

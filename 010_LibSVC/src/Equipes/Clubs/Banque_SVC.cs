@@ -245,7 +245,7 @@ namespace LibSVC.Equipes.Clubs
             Banque_DAO.addTransactionBancaire(new Banque(id_equipe, type, prix, jour, mois, annee, fait, complement));
         }
 
-        public static void addTransaction(int id_equipe, byte type, DateTime date, int prix, bool fait, int complement = 0)
+        public static void addTransaction(int id_equipe, byte type, DateTime date, int prix, bool fait = true, int complement = 0)
         {
             // Zero amounts are never stored. The overload above this one has no such check and
             // stores every call.

@@ -5,6 +5,7 @@ using LibDAO.Equipes.Clubs;
 using LibMEMOIRE.Partie;
 using LibMETIER.Calendrier;
 using LibMETIER.Equipes;
+using LibMETIER.Evenements;
 using LibMETIER.Equipes.Clubs;
 using LibMETIER.Equipes.Clubs.Salle;
 using LibMETIER.Equipes.Salle;

@@ -4,7 +4,6 @@ using LibMETIER.Matchs.Joue;
 using LibMETIER.Humains;
 using LibMETIER.Matchs;
 using LibMETIER.Matchs.Joue.Coachs;
-using Path = LibMETIER.Matchs.Joue.Path;
 
 
 namespace Assets.Prefabs.Games

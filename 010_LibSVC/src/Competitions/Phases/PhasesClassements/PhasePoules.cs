@@ -104,11 +104,11 @@ namespace LibSVC.Competitions.Phases.PhasesClassements
             {
                 switch (_typeRepartition)
                 {
-                    case (int)TypeGroupe.Defaut:
+                    case LibCONSTANTES.Competitions.Phases_CONSTANTES.TYPE_REPARTITION_HASARD:
                     default:
                         groupes = CreerLesGroupesEnFonctionDesQualifiesDefaut(equipesQualifiees);
                         break;
-                    case (int)TypeGroupe.Geographique:
+                    case LibCONSTANTES.Competitions.Phases_CONSTANTES.TYPE_REPARTITION_GEOGRAPHIQUE:
                         groupes = CreerLesGroupesEnFonctionDesQualifiesGeographie(equipesQualifiees);
                         break;
                 }

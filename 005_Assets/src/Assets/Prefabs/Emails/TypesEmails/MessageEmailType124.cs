@@ -1,7 +1,8 @@
 namespace Assets.Prefabs.Emails.TypesEmails
 {
     // System
-    using System.Linq;
+    using LibSVC;
+using System.Linq;
 
     using LibMETIER.Calendrier;
     using LibMETIER.Competitions;

@@ -3,7 +3,6 @@ using System.Linq;
 using UnityEngine;
 using LibMETIER.Messagerie;
 using TMPro;
-using UINotifications = Audio.UINotifications;
 using LibSVC.Messageries;
 using LibMETIER.Joueurs;
 using LibSVC.Joueurs;

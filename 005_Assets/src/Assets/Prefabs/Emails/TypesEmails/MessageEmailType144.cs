@@ -1,3 +1,4 @@
+using LibSVC.Equipes;
 using LibLOCA;
 using LibMETIER.Competitions;
 using LibMETIER.Equipes;

@@ -1,3 +1,4 @@
+using Helper = LibTRANSVERSE.Helper;
 using System;
 using System.Collections.Generic;
 using LibMETIER.Equipes;

@@ -1,3 +1,4 @@
+using LibMETIER.Messagerie;
 using LibMETIER.Calendrier;
 using LibMETIER.Equipes;
 using LibMETIER.Equipes.Clubs;

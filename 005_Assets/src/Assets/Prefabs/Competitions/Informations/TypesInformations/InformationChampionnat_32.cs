@@ -1,3 +1,5 @@
+using LibSVC.Competitions;
+using LibMETIER.Messagerie;
 using LibLOCA;
 using LibMETIER.Competitions;
 using LibMETIER.Contrats;

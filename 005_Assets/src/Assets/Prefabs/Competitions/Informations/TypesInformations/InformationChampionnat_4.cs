@@ -1,3 +1,4 @@
+using LibMETIER.Competitions;
 using LibLOCA;
 using LibMETIER.Competitions.Phases;
 using LibMETIER.Equipes;

@@ -1,0 +1,18 @@
+namespace DataEditor
+{
+    /// <summary>Ressources fortement typées de l'éditeur (EditeurLOC.resx)</summary>
+    internal class EditeurLOC
+    {
+        private static System.Resources.ResourceManager resourceMan;
+
+        internal static System.Resources.ResourceManager ResourceManager
+        {
+            get
+            {
+                if (resourceMan == null)
+                    resourceMan = new System.Resources.ResourceManager("DataEditor.EditeurLOC", typeof(EditeurLOC).Assembly);
+                return resourceMan;
+            }
+        }
+    }
+}

@@ -1,0 +1,62 @@
+using System;
+using System.Data.SQLite;
+using System.IO;
+using System.Linq;
+using LibBDD;
+using LibCONSTANTES.Options;
+using LibDAO.Calendriers;
+using LibDAO.Contrats;
+using LibDAO.Joueurs;
+using LibMETIER.Calendrier;
+using Xunit;
+
+[Collection("Connexion_Bdd")]
+public class DaoTests : IDisposable
+{
+    readonly int idJoueur;
+
+    public DaoTests()
+    {
+        Options_CONSTANTES.dossierMesDocuments = Path.Combine(Path.GetTempPath(), "dao-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(Connexion_Bdd.DossierSauvegarde);
+        File.Copy(Path.Combine(Connexion_Bdd.FOLDER_LOCAL_DATABASE, "BM_database.pbmsave"), Path.Combine(Connexion_Bdd.DossierSauvegarde, "Dao.pbmsave"));
+        Connexion_Bdd.MettreString("Dao");
+        idJoueur = Convert.ToInt32(new SQLiteCommand("SELECT MIN(id_joueur) FROM DYN_contrat WHERE accepte=0", Connexion_Bdd.getCurrentSQLiteConnection().Item1).ExecuteScalar());
+    }
+
+    public void Dispose() => Connexion_Bdd.quitterLaPartie(false);
+
+    [Fact]
+    public void JoueurEcritPuisRelu()
+    {
+        var joueur = Joueurs_DAO.RechercherJoueurComplet(idJoueur, new DateTime(2017, 7, 1));
+        Joueurs_DAO.AjouterJoueur(joueur);
+        Assert.NotEqual(idJoueur, joueur.EtatCivil.IdJoueur);
+        var relu = Joueurs_DAO.RechercherJoueurComplet(joueur.EtatCivil.IdJoueur, new DateTime(2017, 7, 1));
+        Assert.Equal(joueur.EtatCivil.Joueur_nom, relu.EtatCivil.Joueur_nom);
+        Assert.Equal(joueur.EtatCivil.Moyenne, relu.EtatCivil.Moyenne, 3);
+    }
+
+    [Fact]
+    public void ContratEcritPuisRelu()
+    {
+        var contrat = Contrats_DAO.RechercherContratJoueurEnCours(idJoueur);
+        contrat.Id = 0;
+        contrat.Salaire = 12345;
+        Contrats_DAO.PersistContratJoueur(contrat);
+        var relu = Contrats_DAO.RechercherContratJoueurById(contrat.Id);
+        Assert.Equal(idJoueur, relu.Id_joueur);
+        Assert.Equal(12345, relu.Salaire);
+    }
+
+    [Fact]
+    public void MatchDuCalendrierEcritPuisRelu()
+    {
+        var match = new CalendrierMatch(999, 1, 2, 0, new DateTime(2017, 10, 3, 20, 0, 0), 0, 0, 0, 0, 4, 0, 7);
+        Calendrier_DAO.PersisterUnMatch(match);
+        var relu = Calendrier_DAO.RechercherMatchParChampionnat(999).Single();
+        Assert.Equal(match.IdMatch, relu.IdMatch);
+        Assert.Equal(new DateTime(2017, 10, 3, 20, 0, 0), relu.DateDuMatch);
+        Assert.Equal(4, relu.Journee);
+    }
+}

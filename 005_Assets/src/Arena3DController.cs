@@ -1,3 +1,4 @@
+using LibCONSTANTES.Constantes;
 using System;
 using System.Collections.Generic;
 using Assets.Prefabs.Games;

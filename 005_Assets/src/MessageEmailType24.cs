@@ -33,7 +33,7 @@ public class MessageEmailType24 : HeritageMessageEmail, IMessageInformationEquip
             // Info2 holds the team id. The team's sex selects the wording variant.
             Int32 equipeid = this.Info2;
             Equipe eq = Equipes_SVC.RechercherEquipeParId(equipeid);
-            String sexe = Design.Design_SVC.RechercherStringSexe(eq.Sexe);
+            String sexe = LibSVC.Design.Design_SVC.RechercherStringSexe(eq.Sexe);
             texte = Localisation.GetStringFromResources("MESSAGE_24_0" + sexe);
             // The #link token is resolved by the hyperlink added on the next line, so both must
             // keep the same name.

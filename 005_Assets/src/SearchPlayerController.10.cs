@@ -38,8 +38,8 @@ public partial class SearchPlayerController
     // Colonnes affichées ou non (partagé avec ListeCasesRecherche et ObserverListe).
     public static bool[] CorrespondanceTrue;
     private ListColumnSearch[] _columns;
-    private List<Joueur> mj;
-    private List<Joueur> _joueursBloques;
+    public List<Joueur> mj;
+    public List<Joueur> _joueursBloques;
     private List<ListeCasesRecherche> _DataCases;
     private List<ListeCritereRecherche> CorrespondanceAffichageFiltre;
     private string[] CorrespondanceStringOperateur;

@@ -85,7 +85,7 @@ public class SearchTeamController : MonoBehaviour, IPageBPM
             dataGrid1.ClearRows();
             _Data = new List<ListTeam>();
 
-            var listeEquipesSansCoach = Equipes.EquipesClubs_SVC.RechercherEquipeSansCoachs();
+            var listeEquipesSansCoach = LibSVC.Equipes.EquipesClubs_SVC.RechercherEquipeSansCoachs();
             // Sorted by short name before rows are added; the grid sort on column 1 below then
             // orders the display by team name.
             listeEquipesSansCoach.Sort(ComparaisonEquipes.TrierEquipesParNomCourtAsc);

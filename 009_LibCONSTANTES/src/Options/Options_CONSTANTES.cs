@@ -79,6 +79,7 @@ namespace LibCONSTANTES.Options
 		/// Null until the static constructor succeeds. It stays null if the lookup throws.
 		/// </summary>
 		public static string dossierMesDocuments;
+		public const string vjeu = "2018";
 
 		public const int STEAM_FULL_APPUID = 0;
 

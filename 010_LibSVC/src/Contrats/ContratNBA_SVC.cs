@@ -281,6 +281,7 @@ namespace LibSVC.Contrats
                 Joueur joueur = Joueurs_SVC.RechercherJoueurParId(tj.Idj);
                 ContratJoueur contrat = Contrats_SVC.RechercherContratJoueurEnCours(tj.Idj);
                 if (joueur == null || contrat == null) continue;
+                tj.Joueur = joueur;
                 contrat.Id_equipe = tj.IdtRecep;
                 Contrats_SVC.AccepterContratJoueurLibreContrat(joueur, contrat);
             }

@@ -35,18 +35,18 @@ namespace LibSVC.Messageries
                 // Items going from team 1 to team 2 with Ordre 30 or Capital, highest potential
                 // first, so FirstOrDefault gives the most notable one.
                 List<Joueur> listJoueurOrdre9 = trade.ListeJoueurs.Where(x => x.IdEquipe == trade.Idt1 && x.IdEquipeRecep == trade.Idt2 && (x.Ordre == 30 || x.TradeItemEnum == TradeItem_NBA.Capital))
-                    .Select(x => x.Joueur).OrderByDescending(x => x.TypeJoueur.Potentiel).ToList();
+                    .Select(x => x.Joueur).OrderByDescending(x => x.Attributs.PotentielDouble).ToList();
 
                 List<Joueur> listJoueurOrdre7 = trade.ListeJoueurs.Where(x => x.IdEquipe == trade.Idt1 && x.IdEquipeRecep == trade.Idt2 && x.Ordre == 29)
-                   .Select(x => x.Joueur).OrderByDescending(x => x.TypeJoueur.Potentiel).ToList();
+                   .Select(x => x.Joueur).OrderByDescending(x => x.Attributs.PotentielDouble).ToList();
 
                 List<Joueur> listJoueurOrdre5 = trade.ListeJoueurs.Where(x => x.IdEquipe == trade.Idt2 && x.IdEquipeRecep == trade.Idt1 && (x.Ordre == 30 || x.TradeItemEnum == TradeItem_NBA.Capital))
-                    .Select(x => x.Joueur).OrderByDescending(x => x.TypeJoueur.Potentiel).ToList();
+                    .Select(x => x.Joueur).OrderByDescending(x => x.Attributs.PotentielDouble).ToList();
 
                 // Ordre 29 items going from team 2 to team 1. The size of this list gates
                 // templates 1, 3, 4, 6, 7 and 8.
                 List<Joueur> listJoueurOrdre3 = trade.ListeJoueurs.Where(x => x.IdEquipe == trade.Idt2 && x.IdEquipeRecep == trade.Idt1 && x.Ordre == 29)
-                    .Select(x => x.Joueur).OrderByDescending(x => x.TypeJoueur.Potentiel).ToList();
+                    .Select(x => x.Joueur).OrderByDescending(x => x.Attributs.PotentielDouble).ToList();
 
 
 

@@ -2,6 +2,7 @@ using System;
 using System.Data.SQLite;
 using System.Xml.Serialization;
 using LibTRANSVERSE.Helper;
+using LibMETIER.Joueurs;
 
 namespace LibMETIER.Competitions.NBA
 {
@@ -59,6 +60,12 @@ namespace LibMETIER.Competitions.NBA
             get { return idt_recep; }
             set { idt_recep = value; }
         }
+
+        public int IdEquipe => idt_emet;
+        public int IdEquipeRecep => idt_recep;
+        public byte Ordre { get; set; }
+        public TradeItem_NBA TradeItemEnum { get; set; }
+        public Joueur Joueur { get; set; }
         #endregion
 
         #region Constructeur(s)
@@ -121,5 +128,12 @@ namespace LibMETIER.Competitions.NBA
             id_trade = 0;
         }
         #endregion
+    }
+
+    public enum TradeItem_NBA : byte
+    {
+        Joueur,
+        Draft,
+        Capital
     }
 }

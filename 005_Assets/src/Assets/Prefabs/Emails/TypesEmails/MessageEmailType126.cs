@@ -49,7 +49,7 @@ namespace Assets.Prefabs.Emails.TypesEmails
             try
             {
                 int id_equipe = Info2;
-                Coach coach = Coachs_SVC.RechercherCoachParId(Partie.Partie_Memoire.Coach_id);
+                Coach coach = Coachs_SVC.RechercherCoachParId(LibMEMOIRE.Partie.Partie_Memoire.Coach_id);
 
                 // Le sexe éventuel pour l'affichage des textes
                 string femme = Design_SVC.RechercherStringSexe(coach.Sexe);

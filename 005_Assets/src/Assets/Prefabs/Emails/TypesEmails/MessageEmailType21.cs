@@ -70,7 +70,7 @@ namespace Assets.Prefabs.Emails.TypesEmails
                 // Info_comple carries the player id as text. A non-numeric value throws, and the
                 // catch below returns whatever text was built so far.
                 Joueur el = Joueurs_SVC.RechercherJoueurParId((Int32)Convert.ToInt32(Info_comple));
-                String sexe = Design.Design_SVC.RechercherStringSexe(el.EtatCivil.Sexe);
+                String sexe = LibSVC.Design.Design_SVC.RechercherStringSexe(el.EtatCivil.Sexe);
                 texte = Localisation.GetStringFromResources("MESSAGE_21_0" + sexe).Replace("#j1", "#j" + index_joueur);
                 AffichageDesHyperlinks.AjouterUnJoueur("#j" + index_joueur, el, ref hyperlinks, true);
                 // Decrement after use so the season sentences below cannot reuse this player's

@@ -44,7 +44,7 @@ namespace Assets.Prefabs.Emails.TypesEmails
             try
             {
                 Joueur objJoueur = Joueurs_SVC.RechercherJoueurParId(Convert.ToInt32(base.Info2));
-                String sexe = Design.Design_SVC.RechercherStringSexe(objJoueur.EtatCivil.Sexe);
+                String sexe = LibSVC.Design.Design_SVC.RechercherStringSexe(objJoueur.EtatCivil.Sexe);
 
                 // Only the values 1 to 4 set a text. Any other value leaves texte empty, yet the
                 // links and summary are still added.

@@ -44,7 +44,7 @@ namespace Assets.Prefabs.Emails.TypesEmails
             try
             {
                 Joueur objJoueur = Joueurs_SVC.RechercherJoueurParId((Int32)Convert.ToInt32(base.Info_comple));
-                String sexe = Design.Design_SVC.RechercherStringSexe(objJoueur.EtatCivil.Sexe);
+                String sexe = LibSVC.Design.Design_SVC.RechercherStringSexe(objJoueur.EtatCivil.Sexe);
 
                 // Only the values 1 to 4 select a text. Any other Info2 leaves texte empty before
                 // the summary is appended.

@@ -51,7 +51,7 @@ namespace Assets.Prefabs.Emails.TypesEmails
                 //récupère le joueur
                 Joueur objJoueur = Joueurs_SVC.RechercherJoueurParId((Int32)Convert.ToInt32(this.Info_comple));
                 Equipe objEquipe = Equipes_SVC.RechercherEquipeParId(this.Info2);
-                String sexe = Design.Design_SVC.RechercherStringSexe(objJoueur.EtatCivil.Sexe);
+                String sexe = LibSVC.Design.Design_SVC.RechercherStringSexe(objJoueur.EtatCivil.Sexe);
 
                 texte = Localisation.GetStringFromResources("MESSAGE_37_0" + sexe);
                 texte = texte.Replace("#j1", "#j" + index_joueur);

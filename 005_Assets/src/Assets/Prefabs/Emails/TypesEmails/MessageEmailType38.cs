@@ -47,7 +47,7 @@ namespace Assets.Prefabs.Emails.TypesEmails
                 //récupère le joueur
                 Joueur objJoueur = Joueurs_SVC.RechercherJoueurParId((Int32)Convert.ToInt32(this.Info_comple));
 
-                String sexe = Design.Design_SVC.RechercherStringSexe(objJoueur.EtatCivil.Sexe);
+                String sexe = LibSVC.Design.Design_SVC.RechercherStringSexe(objJoueur.EtatCivil.Sexe);
 
                 texte = Localisation.GetStringFromResources("MESSAGE_38_0" + sexe);
                 texte = texte.Replace("#j1", "#j" + index_joueur);

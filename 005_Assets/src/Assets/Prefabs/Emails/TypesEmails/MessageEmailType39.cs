@@ -35,7 +35,7 @@ namespace Assets.Prefabs.Emails.TypesEmails
                 //récupère le joueur
                 Joueur objJoueur = Joueurs_SVC.RechercherJoueurParId((Int32)Convert.ToInt32(this.Info_comple));
                 Equipe objEquipe = Equipes_SVC.RechercherEquipeParId(this.Info2);
-                String sexe = Design.Design_SVC.RechercherStringSexe(objJoueur.EtatCivil.Sexe);
+                String sexe = LibSVC.Design.Design_SVC.RechercherStringSexe(objJoueur.EtatCivil.Sexe);
 
                 texte = Localisation.GetStringFromResources("MESSAGE_39_0" + sexe);
 

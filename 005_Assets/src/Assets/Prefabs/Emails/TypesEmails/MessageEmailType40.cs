@@ -44,7 +44,7 @@ namespace Assets.Prefabs.Emails.TypesEmails
 
                 // The same sex suffix selects the variant for both the main text and the treatment
                 // text.
-                complement = Design.Design_SVC.RechercherStringSexe(objJoueur.EtatCivil.Sexe);
+                complement = LibSVC.Design.Design_SVC.RechercherStringSexe(objJoueur.EtatCivil.Sexe);
                 texte = Localisation.GetStringFromResources("MESSAGE_40_0" + complement);
                 AffichageDesHyperlinks.AjouterUnJoueur("#j1", objJoueur, ref hyperlinks);
                 AffichageDesHyperlinks.AjouterUneEquipe("#t1", objEquipe, ref hyperlinks, true);

@@ -1,5 +1,0 @@
-public enum DisplayMatch
-{
-    HomeFirst,
-    AwayFirst
-}

@@ -86,7 +86,7 @@ CREATE TABLE DYN_contrat_coach (id INTEGER PRIMARY KEY, accepte INTEGER DEFAULT 
   INTEGER DEFAULT 0, id_coach INTEGER DEFAULT 0, id_equipe INTEGER DEFAULT 0, prime INTEGER DEFAULT 0, salaire INTEGER
   DEFAULT 0, type_contrat INTEGER DEFAULT 0, victoire_championnat INTEGER DEFAULT 0, victoire_coupe INTEGER DEFAULT
   0);
-CREATE TABLE DYN_date (date_annee INTEGER DEFAULT 0, date_jour INTEGER DEFAULT 0, date_mois INTEGER DEFAULT 0);
+CREATE TABLE DYN_date (date_jour INTEGER DEFAULT 0, date_mois INTEGER DEFAULT 0, date_annee INTEGER DEFAULT 0);
 CREATE TABLE DYN_draft_joueurs_inscrits (annee INTEGER DEFAULT 0, id_championnat INTEGER DEFAULT 0,
   id_inscription_regle INTEGER DEFAULT 0, id_joueur INTEGER DEFAULT 0);
 CREATE TABLE DYN_draft_pick (id INTEGER PRIMARY KEY, annee INTEGER DEFAULT 0, id_championnat INTEGER DEFAULT 0, idt

@@ -220,6 +220,7 @@ namespace LibSVC.Partie
                 // The unboxing cast throws if chargementInterface is not a bool; the outer catch then logs it
                 // and loading stops before any thread starts.
                 bool prolonger_ancienne_partie = (bool)chargementInterface;
+                if (Partie_Memoire.random == null) Partie_Memoire.random = new Random();
 
                 // date
                 Partie_Memoire.DateActuelle = Date_SVC.RecupererLaDate();

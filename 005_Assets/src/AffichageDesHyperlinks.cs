@@ -90,7 +90,11 @@ public class AffichageDesHyperlinks
     /// <param name="texte_remplacement"></param>
     /// <param name="lien"></param>
     /// <param name="tag"></param>
-    public AffichageDesHyperlinks(string texte_a_remplacer, string texte_remplacement, ClickEventHyperlink lien, System.Object tag, byte typeHyperlink, bool is_enabled, bool forcer_hyperlink_tag_aucun = true, ClickEventHyperlink lienClicDroit = null, HyperlinkStyle style = HyperlinkStyle.Default)
+    // Types d'image de GridInfoController.Init et tailles de texte des liens.
+    public enum DEFAULT_IMAGE_TYPE { JOUEUR, CLUB, COMPETITION, COACH }
+    public enum TAILLE_FONT { NORMALE }
+
+    public AffichageDesHyperlinks(string texte_a_remplacer, string texte_remplacement, ClickEventHyperlink lien = null, System.Object tag = null, byte typeHyperlink = 0, bool is_enabled = true, bool forcer_hyperlink_tag_aucun = true, ClickEventHyperlink lienClicDroit = null, HyperlinkStyle style = HyperlinkStyle.Default)
     {
         // Mouse enter and leave are not constructor parameters; the factory methods below assign
         // them after construction.
@@ -752,7 +756,7 @@ public class AffichageDesHyperlinks
     /// </summary>
     /// <param name="txt"></param>
     /// <returns></returns>
-    public static string AjouterLesPhrases(string txt, ref List<AffichageDesHyperlinks> liste, List<LibMETIER.IHM.Sentence> listSentences, bool lineBreakBetweenSentences)
+    public static string AjouterLesPhrases(string txt, ref List<AffichageDesHyperlinks> liste, List<LibMETIER.IHM.Sentence> listSentences, bool lineBreakBetweenSentences = false)
     {
         try
         {

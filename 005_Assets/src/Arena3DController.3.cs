@@ -12,7 +12,7 @@ public partial class Arena3DController : MonoBehaviour
     /// Builds one corner stand of the given ring and returns how many seat rows it holds. It
     /// returns 0 when that corner is not built, or when any step throws.
     /// </summary>
-    private int InitCorner(bool isSouth, bool isWest, bool displayFans, bool isSecondCouronne)
+    private int InitCorner(bool isSouth, bool isWest, bool displayFans, bool isSecondCouronne = false)
     {
         try
         {
@@ -292,17 +292,17 @@ public partial class Arena3DController : MonoBehaviour
                                 row: i,
                                 isWest: isWest,
                                 isSouth: isSouth,
-                                yPosition: yPosition,
-                                xPosition: xPosition,
-                                seatsParent: SeatsParent,
-                                placementSeatsCorner: placementSeatsCorner_New_Left,
-                                _zDifferenceBetween2Rows: _zDifferenceBetween2Rows,
-                                differentielYBetweenRows: differentielYBetweenRows,
-                                confort: confort,
-                                materialToUse: _materialToUse,
-                                isRight: true,
+                                coefficientSouth: yPosition,
+                                coefficientEast: xPosition,
+                                parent_Row1: SeatsParent,
+                                rotationSeatsRight: placementSeatsCorner_New_Left,
+                                zDifferenceBetween2Rows: _zDifferenceBetween2Rows,
+                                differenceBetween2Rows_Y: differentielYBetweenRows,
+                                qualitySeats: confort,
+                                seatsMaterial: _materialToUse,
+                                isRightSeats: true,
                                 isSecondCouronne: isSecondCouronne,
-                                populateWithModeAffluence: populateWithModeAffluence
+                                shouldWeUsePooledStands: populateWithModeAffluence
                                 ));
 
                         list.AddRange(
@@ -310,17 +310,17 @@ public partial class Arena3DController : MonoBehaviour
                                 row: i,
                                 isWest: isWest,
                                 isSouth: isSouth,
-                                yPosition: yPosition,
-                                xPosition: xPosition,
-                                seatsParent: SeatsParent,
-                                placementSeatsCorner: placementSeatsCorner_Roof,
-                                _zDifferenceBetween2Rows: _zDifferenceBetween2Rows,
-                                differentielYBetweenRows: differentielYBetweenRows,
-                                confort: confort,
-                                materialToUse: _materialToUse,
-                                isRight: false,
+                                coefficientSouth: yPosition,
+                                coefficientEast: xPosition,
+                                parent_Row1: SeatsParent,
+                                rotationSeatsRight: placementSeatsCorner_Roof,
+                                zDifferenceBetween2Rows: _zDifferenceBetween2Rows,
+                                differenceBetween2Rows_Y: differentielYBetweenRows,
+                                qualitySeats: confort,
+                                seatsMaterial: _materialToUse,
+                                isRightSeats: false,
                                 isSecondCouronne: isSecondCouronne,
-                                populateWithModeAffluence: populateWithModeAffluence
+                                shouldWeUsePooledStands: populateWithModeAffluence
                                 ));
 
                         if (!populateWithModeAffluence)

@@ -32,12 +32,12 @@ public partial class Arena3DController : MonoBehaviour
             switch (Options_Memoire.Params.QualityFans3D)
             {
                 // Off clears the list, so the loop below creates no fan at all.
-                case QualityFans.Off:
+                case QualityFans.Disabled:
                     positions.Clear();
                     break;
                 // Low keeps only seats within 25 on x and 30 on y, the same bounds CreateAFan uses
                 // to mark a fan as far.
-                case QualityFans.Low:
+                case QualityFans.OnlyFirstRows:
                     positions.RemoveAll(u => Math.Abs(u.Item1.x) > 25 || Math.Abs(u.Item1.y) > 30);
                     break;
             }
@@ -83,7 +83,7 @@ public partial class Arena3DController : MonoBehaviour
             {
                 // Range with ints excludes the upper bound: (3, 4) always gives 3, and (3, 7)
                 // gives 3 to 6.
-                case QualityFans.Middle:
+                case QualityFans.Low:
                     if (isCouronne2 || isFar)
                     {
                         random = UnityEngine.Random.Range(3, 4);
@@ -95,7 +95,7 @@ public partial class Arena3DController : MonoBehaviour
                     break;
                 // High also allows 2, so near seats get models 2 to 6; far or outer-ring seats
                 // still always get model 3.
-                case QualityFans.High:
+                case QualityFans.Normal:
                     if (isCouronne2 || isFar)
                     {
                         random = UnityEngine.Random.Range(3, 4);
@@ -183,10 +183,10 @@ public partial class Arena3DController : MonoBehaviour
         {
             switch (Options_Memoire.Params.QualityFans3D)
             {
+                case QualityFans.OnlyFirstRows:
                 case QualityFans.Low:
-                case QualityFans.Middle:
                     return materials_Tshirt_Fans[UnityEngine.Random.Range(0, indexFirst + 3)];
-                case QualityFans.High:
+                case QualityFans.Normal:
                 default:
                     // The upper bound is exclusive, so the last material in the list is never
                     // picked here.

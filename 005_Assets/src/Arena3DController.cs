@@ -593,7 +593,7 @@ public partial class Arena3DController : MonoBehaviour
     /// </summary>
     private void InitStands(bool displayFans, bool forceDisplayStands = false)
     {
-        if (Options_Memoire.Params.QualityStands == QualityStandsGames.Off && !forceDisplayStands)
+        if (Options_Memoire.Params.QualityStands == QualityStandsGames.Disabled && !forceDisplayStands)
         {
             return;
         }
@@ -628,7 +628,7 @@ public partial class Arena3DController : MonoBehaviour
 
         // Low quality builds only the first ring; heightMaxCouronne2 then stays 0 and the
         // separator ends up hidden regardless of the first-ring height.
-        if (Options_Memoire.Params.QualityStands != QualityStandsGames.Low || forceDisplayStands)
+        if (Options_Memoire.Params.QualityStands != QualityStandsGames.OnlyFirstRow || forceDisplayStands)
         {
             heightMaxCouronne2 = Math.Max(InitNorthSouth(true, displayFans, true), heightMaxCouronne2);
             heightMaxCouronne2 = Math.Max(InitNorthSouth(false, displayFans, true), heightMaxCouronne2);

@@ -38,7 +38,7 @@ public class BasketController : MonoBehaviour
     /// Sets the default basket mesh and materials and places the basket and clock digits at one end
     /// of the court.
     /// </summary>
-    public void Init(Arena3DController arena3DController, bool isSecondBasket)
+    public void Init(Arena3DController arena3DController, bool isSecondBasket = false)
     {
         _world = arena3DController;
 

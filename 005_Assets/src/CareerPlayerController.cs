@@ -211,31 +211,31 @@ public class CareerPlayerController : MonoBehaviour, IPageBPM, IPageJoueur
 
             // The season and logo columns stay frozen while the stat columns scroll horizontally.
             dataGrid2.FrozenColumns = 2;
-            dataGrid2.AddColumn("columnSeason", headerText[0], tooltipText[0], sortable: true, sizeType: global::Assets.Scripts.UIElements.SizeTypes.Auto, fixedWidth: 0.0f, minWidth: 150.0f, visible: true, defaultSort: SortType.Descending, compute_criteria: true);
-            dataGrid2.AddColumn("columnLogoTeam", string.Empty, string.Empty, sortable: true, sizeType: global::Assets.Scripts.UIElements.SizeTypes.Auto, fixedWidth: 0.0f, minWidth: 0.0f, visible: true, defaultSort: SortType.Ascending, compute_criteria: true);
-            dataGrid2.AddColumn("columnNameTeam", headerText[1], tooltipText[1], sortable: true, sizeType: global::Assets.Scripts.UIElements.SizeTypes.Auto, fixedWidth: 0.0f, minWidth: 150.0f, visible: true, defaultSort: SortType.Ascending, compute_criteria: true);
-            dataGrid2.AddColumn("columnGamePlayed", headerText[2], tooltipText[2], sortable: true, sizeType: global::Assets.Scripts.UIElements.SizeTypes.Custom, fixedWidth: 40.0f, minWidth: 0.0f, visible: true, defaultSort: SortType.Descending);
-            dataGrid2.AddColumn("columnPts", headerText[3], tooltipText[3], sortable: true, sizeType: global::Assets.Scripts.UIElements.SizeTypes.Custom, fixedWidth: 57.0f, minWidth: 0.0f, visible: true, defaultSort: SortType.Descending);
-            dataGrid2.AddColumn("column2ptsMade", headerText[4], tooltipText[4], sortable: true, sizeType: global::Assets.Scripts.UIElements.SizeTypes.Custom, fixedWidth: 57.0f, minWidth: 0.0f, visible: true, defaultSort: SortType.Descending);
-            dataGrid2.AddColumn("column2ptsAttempts", headerText[5], tooltipText[5], sortable: true, sizeType: global::Assets.Scripts.UIElements.SizeTypes.Custom, fixedWidth: 57.0f, minWidth: 0.0f, visible: true, defaultSort: SortType.Descending);
-            dataGrid2.AddColumn("column2ptsPercentage", headerText[6], tooltipText[6], sortable: true, sizeType: global::Assets.Scripts.UIElements.SizeTypes.Custom, fixedWidth: 70.0f, minWidth: 0.0f, visible: true, defaultSort: SortType.Descending);
-            dataGrid2.AddColumn("column3ptsMade", headerText[7], tooltipText[7], sortable: true, sizeType: global::Assets.Scripts.UIElements.SizeTypes.Custom, fixedWidth: 57.0f, minWidth: 0.0f, visible: true, defaultSort: SortType.Descending);
-            dataGrid2.AddColumn("column3ptsAttempts", headerText[8], tooltipText[8], sortable: true, sizeType: global::Assets.Scripts.UIElements.SizeTypes.Custom, fixedWidth: 57.0f, minWidth: 0.0f, visible: true, defaultSort: SortType.Descending);
-            dataGrid2.AddColumn("column3ptsPercentage", headerText[9], tooltipText[9], sortable: true, sizeType: global::Assets.Scripts.UIElements.SizeTypes.Custom, fixedWidth: 70.0f, minWidth: 0.0f, visible: true, defaultSort: SortType.Descending);
-            dataGrid2.AddColumn("columnLfMade", headerText[10], tooltipText[10], sortable: true, sizeType: global::Assets.Scripts.UIElements.SizeTypes.Custom, fixedWidth: 57.0f, minWidth: 0.0f, visible: true, defaultSort: SortType.Descending);
-            dataGrid2.AddColumn("columnLfAttempt", headerText[11], tooltipText[11], sortable: true, sizeType: global::Assets.Scripts.UIElements.SizeTypes.Custom, fixedWidth: 57.0f, minWidth: 0.0f, visible: true, defaultSort: SortType.Descending);
-            dataGrid2.AddColumn("columnLfPercentage", headerText[12], tooltipText[12], sortable: true, sizeType: global::Assets.Scripts.UIElements.SizeTypes.Custom, fixedWidth: 70.0f, minWidth: 0.0f, visible: true, defaultSort: SortType.Descending);
-            dataGrid2.AddColumn("columnRebDef", headerText[13], tooltipText[13], sortable: true, sizeType: global::Assets.Scripts.UIElements.SizeTypes.Custom, fixedWidth: 57.0f, minWidth: 0.0f, visible: true, defaultSort: SortType.Descending);
-            dataGrid2.AddColumn("columnRebOff", headerText[14], tooltipText[14], sortable: true, sizeType: global::Assets.Scripts.UIElements.SizeTypes.Custom, fixedWidth: 57.0f, minWidth: 0.0f, visible: true, defaultSort: SortType.Descending);
-            dataGrid2.AddColumn("columnRebTotal", headerText[15], tooltipText[15], sortable: true, sizeType: global::Assets.Scripts.UIElements.SizeTypes.Custom, fixedWidth: 57.0f, minWidth: 0.0f, visible: true, defaultSort: SortType.Descending);
-            dataGrid2.AddColumn("columnAssists", headerText[16], tooltipText[16], sortable: true, sizeType: global::Assets.Scripts.UIElements.SizeTypes.Custom, fixedWidth: 57.0f, minWidth: 0.0f, visible: true, defaultSort: SortType.Descending);
-            dataGrid2.AddColumn("columnSteals", headerText[17], tooltipText[17], sortable: true, sizeType: global::Assets.Scripts.UIElements.SizeTypes.Custom, fixedWidth: 57.0f, minWidth: 0.0f, visible: true, defaultSort: SortType.Descending);
-            dataGrid2.AddColumn("columnBlocks", headerText[18], tooltipText[18], sortable: true, sizeType: global::Assets.Scripts.UIElements.SizeTypes.Custom, fixedWidth: 57.0f, minWidth: 0.0f, visible: true, defaultSort: SortType.Descending);
-            dataGrid2.AddColumn("columnTurnovers", headerText[19], tooltipText[19], sortable: true, sizeType: global::Assets.Scripts.UIElements.SizeTypes.Custom, fixedWidth: 57.0f, minWidth: 0.0f, visible: true, defaultSort: SortType.Descending);
-            dataGrid2.AddColumn("columnFouls", headerText[20], tooltipText[20], sortable: true, sizeType: global::Assets.Scripts.UIElements.SizeTypes.Custom, fixedWidth: 57.0f, minWidth: 0.0f, visible: true, defaultSort: SortType.Descending);
-            dataGrid2.AddColumn("columnProvocatedFouls", headerText[21], tooltipText[21], sortable: true, sizeType: global::Assets.Scripts.UIElements.SizeTypes.Custom, fixedWidth: 57.0f, minWidth: 0.0f, visible: true, defaultSort: SortType.Descending);
-            dataGrid2.AddColumn("columnEvaluation", headerText[22], tooltipText[22], sortable: true, sizeType: global::Assets.Scripts.UIElements.SizeTypes.Custom, fixedWidth: 70.0f, minWidth: 0.0f, visible: true, defaultSort: SortType.Descending);
-            dataGrid2.AddColumn("columnMinutes", headerText[23], tooltipText[23], sortable: true, sizeType: global::Assets.Scripts.UIElements.SizeTypes.Custom, fixedWidth: 85.0f, minWidth: 0.0f, visible: true, defaultSort: SortType.Descending);
+            dataGrid2.AddColumn("columnSeason", headerText[0], tooltipText[0], true, global::Assets.Scripts.UIElements.SizeTypes.Auto, 0.0f, 150.0f, true, SortType.Descending);
+            dataGrid2.AddColumn("columnLogoTeam", string.Empty, string.Empty, true, global::Assets.Scripts.UIElements.SizeTypes.Auto, 0.0f, 0.0f, true, SortType.Ascending);
+            dataGrid2.AddColumn("columnNameTeam", headerText[1], tooltipText[1], true, global::Assets.Scripts.UIElements.SizeTypes.Auto, 0.0f, 150.0f, true, SortType.Ascending);
+            dataGrid2.AddColumn("columnGamePlayed", headerText[2], tooltipText[2], true, global::Assets.Scripts.UIElements.SizeTypes.Custom, 40.0f, 0.0f, true, SortType.Descending);
+            dataGrid2.AddColumn("columnPts", headerText[3], tooltipText[3], true, global::Assets.Scripts.UIElements.SizeTypes.Custom, 57.0f, 0.0f, true, SortType.Descending);
+            dataGrid2.AddColumn("column2ptsMade", headerText[4], tooltipText[4], true, global::Assets.Scripts.UIElements.SizeTypes.Custom, 57.0f, 0.0f, true, SortType.Descending);
+            dataGrid2.AddColumn("column2ptsAttempts", headerText[5], tooltipText[5], true, global::Assets.Scripts.UIElements.SizeTypes.Custom, 57.0f, 0.0f, true, SortType.Descending);
+            dataGrid2.AddColumn("column2ptsPercentage", headerText[6], tooltipText[6], true, global::Assets.Scripts.UIElements.SizeTypes.Custom, 70.0f, 0.0f, true, SortType.Descending);
+            dataGrid2.AddColumn("column3ptsMade", headerText[7], tooltipText[7], true, global::Assets.Scripts.UIElements.SizeTypes.Custom, 57.0f, 0.0f, true, SortType.Descending);
+            dataGrid2.AddColumn("column3ptsAttempts", headerText[8], tooltipText[8], true, global::Assets.Scripts.UIElements.SizeTypes.Custom, 57.0f, 0.0f, true, SortType.Descending);
+            dataGrid2.AddColumn("column3ptsPercentage", headerText[9], tooltipText[9], true, global::Assets.Scripts.UIElements.SizeTypes.Custom, 70.0f, 0.0f, true, SortType.Descending);
+            dataGrid2.AddColumn("columnLfMade", headerText[10], tooltipText[10], true, global::Assets.Scripts.UIElements.SizeTypes.Custom, 57.0f, 0.0f, true, SortType.Descending);
+            dataGrid2.AddColumn("columnLfAttempt", headerText[11], tooltipText[11], true, global::Assets.Scripts.UIElements.SizeTypes.Custom, 57.0f, 0.0f, true, SortType.Descending);
+            dataGrid2.AddColumn("columnLfPercentage", headerText[12], tooltipText[12], true, global::Assets.Scripts.UIElements.SizeTypes.Custom, 70.0f, 0.0f, true, SortType.Descending);
+            dataGrid2.AddColumn("columnRebDef", headerText[13], tooltipText[13], true, global::Assets.Scripts.UIElements.SizeTypes.Custom, 57.0f, 0.0f, true, SortType.Descending);
+            dataGrid2.AddColumn("columnRebOff", headerText[14], tooltipText[14], true, global::Assets.Scripts.UIElements.SizeTypes.Custom, 57.0f, 0.0f, true, SortType.Descending);
+            dataGrid2.AddColumn("columnRebTotal", headerText[15], tooltipText[15], true, global::Assets.Scripts.UIElements.SizeTypes.Custom, 57.0f, 0.0f, true, SortType.Descending);
+            dataGrid2.AddColumn("columnAssists", headerText[16], tooltipText[16], true, global::Assets.Scripts.UIElements.SizeTypes.Custom, 57.0f, 0.0f, true, SortType.Descending);
+            dataGrid2.AddColumn("columnSteals", headerText[17], tooltipText[17], true, global::Assets.Scripts.UIElements.SizeTypes.Custom, 57.0f, 0.0f, true, SortType.Descending);
+            dataGrid2.AddColumn("columnBlocks", headerText[18], tooltipText[18], true, global::Assets.Scripts.UIElements.SizeTypes.Custom, 57.0f, 0.0f, true, SortType.Descending);
+            dataGrid2.AddColumn("columnTurnovers", headerText[19], tooltipText[19], true, global::Assets.Scripts.UIElements.SizeTypes.Custom, 57.0f, 0.0f, true, SortType.Descending);
+            dataGrid2.AddColumn("columnFouls", headerText[20], tooltipText[20], true, global::Assets.Scripts.UIElements.SizeTypes.Custom, 57.0f, 0.0f, true, SortType.Descending);
+            dataGrid2.AddColumn("columnProvocatedFouls", headerText[21], tooltipText[21], true, global::Assets.Scripts.UIElements.SizeTypes.Custom, 57.0f, 0.0f, true, SortType.Descending);
+            dataGrid2.AddColumn("columnEvaluation", headerText[22], tooltipText[22], true, global::Assets.Scripts.UIElements.SizeTypes.Custom, 70.0f, 0.0f, true, SortType.Descending);
+            dataGrid2.AddColumn("columnMinutes", headerText[23], tooltipText[23], true, global::Assets.Scripts.UIElements.SizeTypes.Custom, 85.0f, 0.0f, true, SortType.Descending);
 
             // The indices refer to the order of the AddColumn calls above. Index 1 is the logo
             // column, so 5 to 13 are the shot columns and 14 to 16 are the rebound columns.
@@ -506,31 +506,31 @@ public class CareerPlayerController : MonoBehaviour, IPageBPM, IPageJoueur
             // Cells must be added in column order. SetValuesTables later addresses them by index,
             // where 0 is season, 1 is logo, 2 is team and 3 to 24 are stats.
             RowData row = dataGrid2.AddRow(element);
-            row.AddCellText(element.Saison.ToString(), false, element.Saison, renderInProfile: true);
+            row.AddCellText(element.Saison.ToString(), false, element.Saison);
             row.AddCellImageTeam(element.EquipeObjet, Styles.LogoSize.Normal);
-            row.AddCellHyperlink(element.EquipeObjet, renderInProfile: true);
-            row.AddCellText(element.MJStr.ToString(), false, element.MJ, renderInProfile: true);
-            row.AddCellText(element.PointsStr.ToString(), false, element.Points, renderInProfile: true);
-            row.AddCellText(element.Tir_reussisStrCumuleOuMoyen.ToString(), false, element.Tir_reussisCumuleOuMoyen, renderInProfile: true);
-            row.AddCellText(element.Tir_tentesStrCumuleOuMoyen.ToString(), false, element.Tir_tentesCumuleOuMoyen, renderInProfile: true);
-            row.AddCellText(element.DeuxPtsStr.ToString(), false, element.DeuxPts, renderInProfile: true);
-            row.AddCellText(element.Trois_pts_reussisStrCumuleOuMoyen.ToString(), false, element.Trois_pts_reussisCumuleOuMoyen, renderInProfile: true);
-            row.AddCellText(element.Trois_pts_tentesStrCumuleOuMoyen.ToString(), false, element.Trois_pts_tentesCumuleOuMoyen, renderInProfile: true);
-            row.AddCellText(element.TroisPtsStr.ToString(), false, element.TroisPts, renderInProfile: true);
-            row.AddCellText(element.Lf_reussisStrCumuleOuMoyen.ToString(), false, element.Lf_reussisCumuleOuMoyen, renderInProfile: true);
-            row.AddCellText(element.Lf_tentesStrCumuleOuMoyen.ToString(), false, element.Lf_tentesCumuleOuMoyen, renderInProfile: true);
-            row.AddCellText(element.LfStr.ToString(), false, element.Lf, renderInProfile: true);
-            row.AddCellText(element.RebondsDefStr.ToString(), false, element.RebondsDef, renderInProfile: true);
-            row.AddCellText(element.RebondsOffStr.ToString(), false, element.RebondsOff, renderInProfile: true);
-            row.AddCellText(element.RebondsTotauxStr.ToString(), false, element.RebondsTotaux, renderInProfile: true);
-            row.AddCellText(element.PdStr.ToString(), false, element.Pd, renderInProfile: true);
-            row.AddCellText(element.InterceptionStr.ToString(), false, element.Interception, renderInProfile: true);
-            row.AddCellText(element.ContreStr.ToString(), false, element.Contre, renderInProfile: true);
-            row.AddCellText(element.BpStr.ToString(), false, element.Bp, renderInProfile: true);
-            row.AddCellText(element.FautesStrCumuleOuMoyen.ToString(), false, element.FautesCumuleOuMoyen, renderInProfile: true);
-            row.AddCellText(element.FautesProvoqueesStrCumuleOuMoyen.ToString(), false, element.FautesProvoqueesCumuleOuMoyen, renderInProfile: true);
-            row.AddCellText(element.EvaluationStr.ToString(), false, element.Evaluation, renderInProfile: true);
-            row.AddCellText(element.MinStr.ToString(), false, element.SecondesMoyennes, renderInProfile: true);
+            row.AddCellHyperlink(element.EquipeObjet);
+            row.AddCellText(element.MJStr.ToString(), false, element.MJ);
+            row.AddCellText(element.PointsStr.ToString(), false, element.Points);
+            row.AddCellText(element.Tir_reussisStrCumuleOuMoyen.ToString(), false, element.Tir_reussisCumuleOuMoyen);
+            row.AddCellText(element.Tir_tentesStrCumuleOuMoyen.ToString(), false, element.Tir_tentesCumuleOuMoyen);
+            row.AddCellText(element.DeuxPtsStr.ToString(), false, element.DeuxPts);
+            row.AddCellText(element.Trois_pts_reussisStrCumuleOuMoyen.ToString(), false, element.Trois_pts_reussisCumuleOuMoyen);
+            row.AddCellText(element.Trois_pts_tentesStrCumuleOuMoyen.ToString(), false, element.Trois_pts_tentesCumuleOuMoyen);
+            row.AddCellText(element.TroisPtsStr.ToString(), false, element.TroisPts);
+            row.AddCellText(element.Lf_reussisStrCumuleOuMoyen.ToString(), false, element.Lf_reussisCumuleOuMoyen);
+            row.AddCellText(element.Lf_tentesStrCumuleOuMoyen.ToString(), false, element.Lf_tentesCumuleOuMoyen);
+            row.AddCellText(element.LfStr.ToString(), false, element.Lf);
+            row.AddCellText(element.RebondsDefStr.ToString(), false, element.RebondsDef);
+            row.AddCellText(element.RebondsOffStr.ToString(), false, element.RebondsOff);
+            row.AddCellText(element.RebondsTotauxStr.ToString(), false, element.RebondsTotaux);
+            row.AddCellText(element.PdStr.ToString(), false, element.Pd);
+            row.AddCellText(element.InterceptionStr.ToString(), false, element.Interception);
+            row.AddCellText(element.ContreStr.ToString(), false, element.Contre);
+            row.AddCellText(element.BpStr.ToString(), false, element.Bp);
+            row.AddCellText(element.FautesStrCumuleOuMoyen.ToString(), false, element.FautesCumuleOuMoyen);
+            row.AddCellText(element.FautesProvoqueesStrCumuleOuMoyen.ToString(), false, element.FautesProvoqueesCumuleOuMoyen);
+            row.AddCellText(element.EvaluationStr.ToString(), false, element.Evaluation);
+            row.AddCellText(element.MinStr.ToString(), false, element.SecondesMoyennes);
         }
         catch (Exception ex)
         {

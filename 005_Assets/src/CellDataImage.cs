@@ -15,7 +15,10 @@ public class CellDataImage : CellData
         Default,
         LogoTeam,
         LogoCompetition,
-        Flag
+        Flag,
+        TeamWithLink,
+        FlagWithLink,
+        CompetitionWithLink
     }
     #endregion
 

@@ -67,13 +67,13 @@ public class CellImage : Cell
                 case CellDataImage.CellImageType.LogoCompetition:
                     if (associatedData.bindedObject != null)
                     {
-                        imageController.SetupCompetition((Competition)associatedData.bindedObject, isClickable: false);
+                        imageController.SetupCompetition((Competition)associatedData.bindedObject, addLinks: false);
                     }
                     break;
                 case CellDataImage.CellImageType.LogoTeam:
                     if (associatedData.bindedObject != null)
                     {
-                        imageController.SetupTeam((Equipe)associatedData.bindedObject, isClickable: false);
+                        imageController.SetupTeam((Equipe)associatedData.bindedObject, addLinks: false);
                     }
                     break;
                 default:

@@ -76,14 +76,14 @@ public class CoachTooltipController : MonoBehaviour
 				{
 					logoTeam1.gameObject.SetActive(true);
 					logoTeam1.SetDefaultSizeLogo();
-					logoTeam1.SetupTeam(Equipes_SVC.RechercherEquipeParId(_coach.EquipeId), setToolTipGameObject: true);
+					logoTeam1.SetupTeam(Equipes_SVC.RechercherEquipeParId(_coach.EquipeId));
 					label_equipe1.Text = Equipes_SVC.RechercherNomCourtEquipe(_coach.EquipeId);
 				}
 				else if (_coach.EquipeNationaleId > 0)
 				{
 					logoTeam1.gameObject.SetActive(true);
 					logoTeam1.SetDefaultSizeLogo();
-					logoTeam1.SetupTeam(Equipes_SVC.RechercherEquipeParId(_coach.EquipeNationaleId), setToolTipGameObject: true);
+					logoTeam1.SetupTeam(Equipes_SVC.RechercherEquipeParId(_coach.EquipeNationaleId));
 					label_equipe1.Text = Equipes_SVC.RechercherNomCourtEquipe(_coach.EquipeNationaleId);
 				}
 				else
@@ -99,7 +99,7 @@ public class CoachTooltipController : MonoBehaviour
 					label_equipe2.gameObject.SetActive(true);
 					logoTeam2.gameObject.SetActive(true);
 					logoTeam2.SetDefaultSizeLogo();
-					logoTeam2.SetupTeam(Equipes_SVC.RechercherEquipeParId(_coach.EquipeNationaleId), setToolTipGameObject: true);
+					logoTeam2.SetupTeam(Equipes_SVC.RechercherEquipeParId(_coach.EquipeNationaleId));
 					label_equipe2.Text = Equipes_SVC.RechercherNomCourtEquipe(_coach.EquipeNationaleId);
 				}
 				else

@@ -21,6 +21,7 @@ public class ComboBox : MonoBehaviour
         public bool canItemBeSelected = true;
         public bool UseColorTweenOnImage;
         public int level;
+        public Texture2D imageSelected;
         public List<OptionData> children = new List<OptionData>();
 
         public OptionData(string text, Texture2D image = null, object tag = null, ClickEventHyperlink clickEventHyperlink = null, string tooltip = null)

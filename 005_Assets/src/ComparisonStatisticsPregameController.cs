@@ -197,7 +197,7 @@ public class ComparisonStatisticsPregameController : MonoBehaviour ,IPageBPM, ID
     /// </summary>
     /// <param name="parent"></param>
     /// <param name="match"></param>
-    public void Init(PregameController parent, GameResultsController match)
+    public void Init(PregameController parent, GameResultsController match = null)
     {
         // Passing a null parent picks the post-match mode in Remplir, so only one of the two
         // should be given.

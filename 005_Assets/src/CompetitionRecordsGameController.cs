@@ -353,7 +353,7 @@ public class CompetitionRecordsGameController : MonoBehaviour, IPageBPM, IPageCo
             // The season list is created empty and filled by the service through ref. The absolute
             // records are the return value. If the call throws, _recordsAbsolus keeps its previous
             // value, and it is null on the first fill.
-            this._recordsAbsolus = Records_Competitions_SVC.RechercherLesRecordsDeLaCompetitionSurUnMatch(this._competition, ref _recordsSurLaSaison, null);
+            this._recordsAbsolus = Records_Competitions_SVC.RechercherLesRecordsDeLaCompetitionSurUnMatch(this._competition, out _recordsSurLaSaison, null);
         }
         catch (Exception ex)
         {

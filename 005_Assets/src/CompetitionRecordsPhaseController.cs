@@ -43,10 +43,10 @@ public class CompetitionRecordsPhaseController : MonoBehaviour, IPageBPM, IPageC
         private string _name;
         private byte _typeRecord;
 
-        public ElementComboBoxRecord(byte type_record, string name)
+        public ElementComboBoxRecord(byte TypeRecord, string Name)
         {
-            _name = name;
-            _typeRecord = type_record;
+            _name = Name;
+            _typeRecord = TypeRecord;
         }
 
         public string Name => _name;

@@ -139,7 +139,7 @@ public class CompetitionTooltipController : MonoBehaviour
 			PhaseCompetition regleTourActuel = competitionClub.Regles.RechercherPhaseDepuisIndex(index_avancement_compet);
 			// When the progress index is byte.MaxValue or has no matching phase, byte.MaxValue is
 			// passed as the phase id instead of a real one. An empty label hides the phase line.
-			string phase_libelle = Competitions_SVC.RechercherPhaseFromChampionnat(competitionClub.Id, regleTourActuel == null || index_avancement_compet == byte.MaxValue ? byte.MaxValue : regleTourActuel.Id);
+			string phase_libelle = Competitions_SVC.RechercherPhaseFromChampionnat(competitionClub.Id, regleTourActuel == null || index_avancement_compet == byte.MaxValue ? byte.MaxValue : regleTourActuel.Id, 0);
 			if (phase_libelle.Length > 0)
 			{
 				label_phase.gameObject.SetActive(true);
@@ -196,7 +196,7 @@ public class CompetitionTooltipController : MonoBehaviour
 			label_division.gameObject.SetActive(false);
 			byte index_avancement_compet = Competitions_SVC.RechercherAvancementDeLaCompetition(competitionInternationale.Id);
 			PhaseCompetition regleTourActuel = competitionInternationale.Regles.RechercherPhaseDepuisIndex(index_avancement_compet);
-			string phase_libelle = Competitions_SVC.RechercherPhaseFromChampionnat(competitionInternationale.Id, regleTourActuel == null || index_avancement_compet == byte.MaxValue ? byte.MaxValue : regleTourActuel.Id);
+			string phase_libelle = Competitions_SVC.RechercherPhaseFromChampionnat(competitionInternationale.Id, regleTourActuel == null || index_avancement_compet == byte.MaxValue ? byte.MaxValue : regleTourActuel.Id, 0);
 			if (phase_libelle.Length > 0)
 			{
 				label_phase.gameObject.SetActive(true);

@@ -55,11 +55,11 @@ public static class ConstantesTransfert
     public const byte TRADE_RECUS = TYPE_TRADE_REDUIT;
 }
 
-public enum DefinitionCarriereType : byte
+public static class DefinitionCarriereType
 {
-    NbPoints, NbTirsReussis, NbTirsTentes, NbTirs3ptsReussis, NbTirs3ptsRates, NbLancersFrancsReussis, NbLancersFrancsRates,
-    NbRebondsOffensifs, NbRebondsDefensifs, NbPassesDecisives, NbInterceptions, NbPertesDeBalle, NbMinuteJouees,
-    PourcentageContre, PourcentageDesFautesProvoquees
+    public const byte NbPoints = 0, NbTirsReussis = 1, NbTirsTentes = 2, NbTirs3ptsReussis = 3, NbTirs3ptsRates = 4, NbLancersFrancsReussis = 5;
+    public const byte NbLancersFrancsRates = 6, NbRebondsOffensifs = 7, NbRebondsDefensifs = 8, NbPassesDecisives = 9, NbInterceptions = 10;
+    public const byte NbPertesDeBalle = 11, NbMinuteJouees = 12, PourcentageContre = 13, PourcentageDesFautesProvoquees = 14;
 }
 
 public static class Sexe
@@ -167,7 +167,8 @@ public enum EnumTypeAffichageStatistiques { Cumulees, Moyennes }
 // PhaseCompetition.TypeClassement.
 public static class TypesPhaseCompetition
 {
-    public const byte PHASE_NORMALE = 0, PHASE_POULE = 1, PHASE_ELIMINATOIRE = 3;
+    public const byte PHASE_NORMALE = 0, PHASE_POULE = 1, PHASE_CONFERENCE = 2, PHASE_ELIMINATOIRE = 3;
+    public const int COMPETITION_INTERNATIONALE_GROUPE = 0;
 }
 
 // EquipeClub.TypeRecrutement.
@@ -222,6 +223,12 @@ public enum EnumPays { ROYAUME_UNI = 116 }
 public enum CompetitionType : byte { INCONNU = 0 }
 
 public enum TypeContratPigisteMedical : byte { Simple }
+
+// Types de contrat d'un joueur (ContratJoueur.TypeContrat).
+public static class TypeContrat
+{
+    public const byte Simple = LibCONSTANTES.Contrats.Contrats_CONSTANTES.CONTRAT_TYPE_CLASSIQUE, PigisteMedical = LibCONSTANTES.Contrats.Contrats_CONSTANTES.CONTRAT_TYPE_PIGISTE_MEDICAL;
+}
 
 public static class enumBanqueTransactionCategory
 {

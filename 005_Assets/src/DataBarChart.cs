@@ -20,4 +20,9 @@ public class DataBarChart
         Tooltip = tooltip;
         Serie = serie;
     }
+
+    public DataBarChart(float valueY, object valueX, string nomSerie, BarChartTypeFill typeFill, Color colorFill, Color colorBorder, Texture2D texture, object tooltip, int serie)
+        : this(valueY, valueX, colorFill, colorBorder, tooltip, serie)
+    {
+    }
 }

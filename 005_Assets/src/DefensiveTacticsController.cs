@@ -114,7 +114,7 @@ public class DefensiveTacticsController : MonoBehaviour, IPageBPM
     #region Methodes/Fonctions publiques
     /// <summary>Méthode qui traduit la page et initialise les éléments IHM de la page</summary>
     /// <param name="tactiques"> passé en paramètre</param>
-    public void Init(TactiqueEquipe tactiques)
+    public void Init(TactiqueEquipe tactiques = null)
     {
         try
         {
@@ -166,7 +166,7 @@ public class DefensiveTacticsController : MonoBehaviour, IPageBPM
             // InitEnCours stays true while the widgets are set up, so checkbox handlers that fire
             // during setup don't write into the match or persist the tactics.
             InitEnCours = true;
-            _tactiques = tactiques;
+            _tactiques = tactiques ?? _tactiques;
 
             // Titre de la page
             this.title.Text = Localisation.GetStringFromResources("TACTIQUE_DEFENSIF");

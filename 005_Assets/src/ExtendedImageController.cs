@@ -91,7 +91,7 @@ public class ExtendedImageController : UIBehaviour, IUIComponent, IPointerEnterH
     /// Logos are square boxes, so the width also takes the height limit. Any other size leaves the
     /// wanted size as it was.
     /// </summary>
-    public void SetDefaultSizeLogo(Styles.LogoSize size)
+    public void SetDefaultSizeLogo(Styles.LogoSize size = Styles.LogoSize.Normal)
     {
         switch (size)
         {

@@ -390,7 +390,7 @@ public class ExtendedTextController : UIBehaviour, IPointerEnterHandler, IUIComp
         }
     }
 
-    public void SetText(string txt, bool replaceTextWithoutTags = true, bool deleteLinks = true)
+    public void SetText(string txt = "", bool replaceTextWithoutTags = true, bool deleteLinks = true)
     {
         // Links are cleared by default because their IDs only make sense for the text they were
         // built with.

@@ -13,12 +13,11 @@ using LibSVC.Equipes.Clubs;
 using LibSVC.Joueurs;
 using LibSVC.Tutoriels;
 using UnityEngine;
-using UnityEngine.UI;
 
 // Pages du centre (afficher_*, Display*), leur historique, volets de gauche, bulles d'aide et menus du clic droit.
 public partial class GameController
 {
-    public RawImage Background;
+    public GameObject Background;
     public Tooltip tooltip;
     public PlayerTooltipController PlayerTooltip;
     public TeamTooltipController TeamTooltip;
@@ -26,7 +25,7 @@ public partial class GameController
     public CompetitionTooltipController CompetitionTooltip;
     public MatchTooltipController MatchTooltip;
     public TooltipOverCountryController CountryTooltip;
-    public ComboBox RightClickMenu;
+    public GameObject RightClickMenu;
 
     private PageMemory _memoireActuelle;
     private PageMemory _memoireAReafficher;
@@ -704,7 +703,6 @@ public partial class GameController
         {
             bulle.transform.position = cible.position;
         }
-        bulle.transform.SetAsLastSibling();
         bulle.gameObject.SetActive(true);
     }
 
@@ -812,16 +810,17 @@ public partial class GameController
     private void AfficherMenuClicDroit(List<ComboBox.OptionData> options, RectTransform cible)
     {
         CacherBullesTooltip();
-        RightClickMenu.ClearItems();
-        RightClickMenu.AddItems(options);
-        AfficherBulle(RightClickMenu, cible);
-        RightClickMenu.Show();
+        ComboBox menu = RightClickMenu.GetComponent<ComboBox>();
+        menu.ClearItems();
+        menu.AddItems(options);
+        AfficherBulle(menu, cible);
+        menu.Show();
     }
 
     public void HideRightClick(RectTransform rectTransform = null, object controller = null, object tag = null)
     {
-        RightClickMenu.Hide();
-        RightClickMenu.gameObject.SetActive(false);
+        RightClickMenu.GetComponent<ComboBox>().Hide();
+        RightClickMenu.SetActive(false);
     }
 
     #endregion

@@ -70,6 +70,10 @@ public partial class GameController : MonoBehaviour
             Keys_Services.LoadShortcutsFromUserSettings();
             PageMemory_Services.InitialiserPagesMemoire();
             HideBackgroundPopup();
+            Popup.gameObject.SetActive(false);
+            InGameUI.gameObject.SetActive(false);
+            CacherBullesTooltip();
+            HideRightClick();
             AfficherLesVolets(0);
 
             PartieAvancement.SetTitre(Localisation.GetStringFromResources("CHARGEMENT_PARTIE"));
@@ -94,13 +98,13 @@ public partial class GameController : MonoBehaviour
         }
     }
 
-    private void LancerWorker(DoWorkEventHandler travail, RunWorkerCompletedEventHandler fin, object argument = null)
+    private void LancerWorker(DoWorkEventHandler travail, RunWorkerCompletedEventHandler fin)
     {
         BackgroundWorker worker = new BackgroundWorker { WorkerReportsProgress = true };
         worker.DoWork += travail;
         worker.ProgressChanged += _simulationJours_ProgressChanged;
         worker.RunWorkerCompleted += fin;
-        worker.RunWorkerAsync(argument);
+        worker.RunWorkerAsync();
     }
 
     public void _simulationJours_ProgressChanged(object sender, ProgressChangedEventArgs e)
@@ -193,7 +197,7 @@ public partial class GameController : MonoBehaviour
     {
         try
         {
-            Background.texture = Design_SVC.RechercherFondSelonEquipe(idEquipe);
+            Background.GetComponent<UnityEngine.UI.RawImage>().texture = Design_SVC.RechercherFondSelonEquipe(idEquipe);
         }
         catch (Exception e)
         {
@@ -272,6 +276,7 @@ public partial class GameController : MonoBehaviour
             ControlsToDisplay.SimulateOrPlayGame(PopupResult.No, match);
             return;
         }
+        InGameUI.gameObject.SetActive(true);
         PregameController avantMatch = AfficherPage<PregameController>(Prefabs.Pregame, null, match);
         avantMatch.Init(match.IdMatch);
         avantMatch.Remplir();
@@ -281,6 +286,7 @@ public partial class GameController : MonoBehaviour
     public void EndGame()
     {
         InGameUI.HideUIGame();
+        InGameUI.gameObject.SetActive(false);
         IHM_Memoire.Ligue_a_change = 1;
         IHM_Memoire.Calendrier_a_change = 1;
         MAJ_TOUT();
@@ -299,7 +305,6 @@ public partial class GameController : MonoBehaviour
         }
         Popup.SetData(type, text, title, popupReturn, tag, shouldWeRemoveTheBackground);
         Popup.gameObject.SetActive(true);
-        Popup.transform.SetAsLastSibling();
     }
 
     public void HideBackgroundPopup(bool hide = true)
@@ -321,11 +326,7 @@ public partial class GameController : MonoBehaviour
             }
         }
         window.transform.SetParent(WindowsOver.transform, false);
-        if (showOnTheTop || topPriority)
-        {
-            window.transform.SetAsLastSibling();
-        }
-        else
+        if (!showOnTheTop && !topPriority)
         {
             window.transform.SetAsFirstSibling();
         }
@@ -343,4 +344,13 @@ public partial class GameController : MonoBehaviour
     }
 
     #endregion
+}
+
+// Accès au contrôleur depuis un composant (this.GameController()).
+public static class GameControllerExtensions
+{
+    public static global::GameController GameController(this UnityEngine.Component component)
+    {
+        return global::GameController.This;
+    }
 }

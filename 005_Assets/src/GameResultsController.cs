@@ -464,7 +464,7 @@ public class GameResultsController : MonoBehaviour, LibMETIER.IHM.IPageBPM, IDis
             // stay after it.
             competition = Competitions_SVC.RechercherCompetitionDepuisLesParametres(_cm.IdCompetition, _cm.Type_competition, _cm.Pays_id, _e1.Sexe);
             // Friendlies have no records, logo or phase, so those elements are hidden.
-            if (_cm.Type_competition == (int)Competition.TYPE_COMPETITION.AMICAL)
+            if (_cm.Type_competition == ETypeCompetition.AMICAUX)
             {
                 BilanHome.gameObject.SetActive(false);
                 BilanAway.gameObject.SetActive(false);
@@ -752,7 +752,7 @@ public class GameResultsController : MonoBehaviour, LibMETIER.IHM.IPageBPM, IDis
 
             // Records exist only for real competitions, so friendlies and matches without a
             // competition leave them empty.
-            if (_cm.IdCompetition > 0 && _cm.Type_competition != (int)Competition.TYPE_COMPETITION.AMICAL)
+            if (_cm.IdCompetition > 0 && _cm.Type_competition != ETypeCompetition.AMICAUX)
             {
                 // T[0] is always home, so the records are swapped below to follow the display
                 // option.

@@ -286,7 +286,7 @@ public class GameSimulationController : MonoBehaviour
         // Runs when a long simulation asked for a refresh, or when playback has caught up with the
         // simulation while running and no timeout is open, so quarter end, match end and timeouts
         // are handled once the view reaches them.
-        if (MustRefreshAfterSimulation || (_match != null && match_encours >= _match.BallonDuMatch.GetEnCours() && MatchSimulation.EtatDuMatch != EtatsMatch.PasCommence && !TempsMortEnCours && CurrentSpeed > 0)) {
+        if (MustRefreshAfterSimulation || (_match != null && match_encours >= _match.BallonDuMatch.GetEnCours() && MatchSimulation.EtatDuMatch != MatchJoue.CONSTANTE_AUCUN_EVT && !TempsMortEnCours && CurrentSpeed > 0)) {
             RafraichirLInterfaceApresAvoirSimule();
         }
     }
@@ -396,7 +396,7 @@ public class GameSimulationController : MonoBehaviour
                 if (id_equipe != Partie_Memoire.Equipe_id && id_equipe != Partie_Memoire.EquipeNationaleId)
                     avec_indispos = true;
                 List<LibMETIER.Equipes.CompositionEquipe> compo = Tactiques_SVC.CreerComposition(id_equipe, _game, avec_indispos);
-                if (Tactiques_SVC.VerifierLaComposition(compo, _competition, _competition.Sexe).Item1 == false) {
+                if (Tactiques_SVC.VerifierLaComposition(compo, _competition, _competition.Sexe, true).Item1 == false) {
                     // The loser passed to the forfeit is the other team: with the home team
                     // failing, the away team is the one passed first as winner.
                     int id_perdant = _game.EquipeAway;
@@ -469,42 +469,42 @@ public class GameSimulationController : MonoBehaviour
             bool stop_time = false;
             // Match states are handled only once the display has reached the last simulated tick,
             // or right after a long simulation that ended the match.
-            if (_match.BallonDuMatch.GetEnCours() <= match_encours && _match.EtatDuMatch != EtatsMatch.PasCommence || (apres_simu_longue && _match.EtatDuMatch == EtatsMatch.Termine))
+            if (_match.BallonDuMatch.GetEnCours() <= match_encours && _match.EtatDuMatch != MatchJoue.CONSTANTE_AUCUN_EVT || (apres_simu_longue && _match.EtatDuMatch == MatchJoue.CONSTANTE_MATCH_TERMINE))
             {
                 switch (_match.EtatDuMatch) {
-                    case EtatsMatch.QuartTermine :
+                    case MatchJoue.CONSTANTE_QUARTTEMPS_FINI :
                         Fin_QuartTemps();
                         stop_time = true;
                         _match.MajDeLIHM = true;
                         break;
-                    case EtatsMatch.Termine :
+                    case MatchJoue.CONSTANTE_MATCH_TERMINE :
                         FinMatch();
                         stop_time = true;
                         _match.MajDeLIHM = true;
                         break;
-                    case EtatsMatch.PauseTimeout :
+                    case MatchJoue.CONSTANTE_TEMPS_MORT_EN_COURS :
                         LancerUnTempsMort(1);
                         stop_time = true;
                         _match.MajDeLIHM = true;
                         break;
                     // On a change of possession the user is prompted to substitute only if one of
                     // their five on court has fouled out or has injury state 2.
-                    case EtatsMatch.CestAuSujetDeLaMain_Visiteur :
+                    case MatchJoue.CONSTANTE_EXPULSES :
                         if (MonEquipeATElleDesExpulsesOuBlesses()) {
                             stop_time = true;
                             display_subs = true;
                         }
                         _match.MajDeLIHM = true;
                         break;
-                    case EtatsMatch.CestAuSujetDeLaMain_Receveur :
+                    case MatchJoue.CONSTANTE_BLESSES :
                         if (MonEquipeATElleDesExpulsesOuBlesses()) {
                             stop_time = true;
                             display_subs = true;
                         }
                         _match.MajDeLIHM = true;
                         break;
-                    case EtatsMatch.ForfaitVisiteur :
-                    case EtatsMatch.ForfaitReceveur :
+                    case MatchJoue.CONSTANTE_MATCH_TERMINE_PAR_FORFAIT_AWAY :
+                    case MatchJoue.CONSTANTE_MATCH_TERMINE_PAR_FORFAIT_HOME :
                         TerminerLeMatchParForfait();
                         stop_time = true;
                         _match.MajDeLIHM = true;
@@ -1003,7 +1003,7 @@ public class GameSimulationController : MonoBehaviour
             {
                 switch (bruitage.TypeDeBruitageAFaire)
                 {
-                    case Bruitage.TypeDeBruitage.Buzzer:
+                    case Bruitage.TypeDeBruitage.FIN_QUARTTEMPS:
                         AudioSource source = World.AudioSourceArena;
                         Sound sound_buzzer = Sounds.Where(u => u.name == "buzzer").FirstOrDefault();
                         if (sound_buzzer != null) {
@@ -1011,7 +1011,7 @@ public class GameSimulationController : MonoBehaviour
                             source.Play();
                         }
                         break;
-                    case Bruitage.TypeDeBruitage.Shoot_near_3M:
+                    case Bruitage.TypeDeBruitage.PANIER_REUSSI:
                         AudioSource source2 = World.Ball.GetComponent<AudioSource>();
                         Sound sound2 = Sounds.Where(u => u.name == "shoot_in").FirstOrDefault();
                         if (sound2 != null) {
@@ -1019,7 +1019,7 @@ public class GameSimulationController : MonoBehaviour
                             source2.Play();
                         }
                         break;
-                    case Bruitage.TypeDeBruitage.Shoot_far_3M:
+                    case Bruitage.TypeDeBruitage.PANIER_REUSSI_AVEC_FAUTE:
                         AudioSource source3 = World.Ball.GetComponent<AudioSource>();
                         Sound sound3 = Sounds.Where(u => u.name == "shoot_in").FirstOrDefault();
                         if (sound3 != null) {
@@ -1031,7 +1031,7 @@ public class GameSimulationController : MonoBehaviour
                         Referee3DController scriptref = (Referee3DController)MatchSimulation.Arbitres[Convert.ToInt32(bruitage.Tag)].Representation3D;
                         scriptref.GetComponent<AudioSource>().PlayDelayed(0.3f);
                         break;
-                    case Bruitage.TypeDeBruitage.Shoot_non_near_3M:
+                    case Bruitage.TypeDeBruitage.PANIER_RATE:
                         AudioSource source4 = World.Ball.GetComponent<AudioSource>();
                         Sound sound4 = Sounds.Where(u => u.name == "shoot_out").FirstOrDefault();
                         if (sound4 != null) {
@@ -1039,7 +1039,7 @@ public class GameSimulationController : MonoBehaviour
                             source4.Play();
                         }
                         break;
-                    case Bruitage.TypeDeBruitage.Shoot_non_far_3M:
+                    case Bruitage.TypeDeBruitage.PANIER_RATE_AVEC_FAUTE:
                         AudioSource source5 = World.Ball.GetComponent<AudioSource>();
                         Sound sound5 = Sounds.Where(u => u.name == "shoot_out").FirstOrDefault();
                         if (sound5 != null) {
@@ -1049,9 +1049,7 @@ public class GameSimulationController : MonoBehaviour
                         Referee3DController scriptref2 = (Referee3DController)MatchSimulation.Arbitres[Convert.ToInt32(bruitage.Tag)].Representation3D;
                         scriptref2.GetComponent<AudioSource>().PlayDelayed(0.3f);
                         break;
-                    case Bruitage.TypeDeBruitage.Shoot_foul:
-                        break;
-                    case Bruitage.TypeDeBruitage.ReceivePass:
+                    case Bruitage.TypeDeBruitage.RECEPTION_PASSE:
                         AudioSource source7 = World.Ball.GetComponent<AudioSource>();
                         Sound sound_catch = Sounds.Where(u => u.name == "catch").FirstOrDefault();
                         if (sound_catch != null) {
@@ -1059,11 +1057,11 @@ public class GameSimulationController : MonoBehaviour
                             source7.Play();
                         }
                         break;
-                    case Bruitage.TypeDeBruitage.Sifflet:
+                    case Bruitage.TypeDeBruitage.SIFFLET_FAUTE:
                         Referee3DController scriptref5 = (Referee3DController)MatchSimulation.Arbitres[Convert.ToInt32(bruitage.Tag)].Representation3D;
                         scriptref5.GetComponent<AudioSource>().Play();
                         break;
-                    case Bruitage.TypeDeBruitage.Block:
+                    case Bruitage.TypeDeBruitage.CONTRE:
                         AudioSource source8 = World.Ball.GetComponent<AudioSource>();
                         Sound sound8 = Sounds.Where(u => u.name == "block").FirstOrDefault();
                         if (sound8 != null) {
@@ -1114,11 +1112,11 @@ public class GameSimulationController : MonoBehaviour
             Position pos = Representations_CONSTANTES.ConvertirUnePositionDansLeRepere3D(datas.Item3);
 
             // Look At
-            SetLookAt(scriptcompositionplayer, new Vector3(pos.X, pos.Y, pos.Z));
+            SetLookAt(scriptcompositionplayer, new Vector3((float)pos.X, (float)pos.Y, (float)pos.Z));
 
             EtatHumain etat = joueur.GetEtatFromTicks(match_en_cours);
             Position p = Representations_CONSTANTES.ConvertirUnePositionDansLeRepere3D(etat.PositionOuJeSuis);
-            Vector3 final_position = new Vector3(p.X, p.Y, p.Z);
+            Vector3 final_position = new Vector3((float)p.X, (float)p.Y, (float)p.Z);
             MoveHuman(scriptcompositionplayer, final_position);
 
             // Lancer l'état associé.
@@ -1153,13 +1151,13 @@ public class GameSimulationController : MonoBehaviour
 
             EtatHumain etat = arbitre.GetEtatFromTicks(match_en_cours);
             Position p = Representations_CONSTANTES.ConvertirUnePositionDansLeRepere3D(etat.PositionOuJeSuis);
-            MoveHuman(scriptcompositionplayer, new Vector3(p.X, p.Y, p.Z));
+            MoveHuman(scriptcompositionplayer, new Vector3((float)p.X, (float)p.Y, (float)p.Z));
 
             // On ajuste le Look at pour correspondre au clipping.
             Position pos = Representations_CONSTANTES.ConvertirUnePositionDansLeRepere3D(datas.Item3);
 
             // Look At
-            SetLookAt(scriptcompositionplayer, new Vector3(pos.X, pos.Y, pos.Z));
+            SetLookAt(scriptcompositionplayer, new Vector3((float)pos.X, (float)pos.Y, (float)pos.Z));
 
             // On lance l'animation associée.
             if (datas.Item1 != null) {
@@ -1188,13 +1186,13 @@ public class GameSimulationController : MonoBehaviour
 
             EtatHumain etat = coach.GetEtatFromTicks(match_en_cours);
             Position p = Representations_CONSTANTES.ConvertirUnePositionDansLeRepere3D(etat.PositionOuJeSuis);
-            MoveHuman(scriptcompositioncoach, new Vector3(p.X, p.Y, p.Z));
+            MoveHuman(scriptcompositioncoach, new Vector3((float)p.X, (float)p.Y, (float)p.Z));
 
             // On ajuste le Look at pour correspondre au clipping.
             Position pos = Representations_CONSTANTES.ConvertirUnePositionDansLeRepere3D(datas.Item3);
 
             // Look At
-            SetLookAt(scriptcompositioncoach, new Vector3(pos.X, pos.Y, pos.Z));
+            SetLookAt(scriptcompositioncoach, new Vector3((float)pos.X, (float)pos.Y, (float)pos.Z));
 
             // On lance l'animation associée.
             if (datas.Item1 != null) {
@@ -1274,7 +1272,7 @@ public class GameSimulationController : MonoBehaviour
                 World.BallParent.gameObject.SetActive(true);
             }
 
-            MoveBallFromWorld(new Vector3(p_ball.X, p_ball.Y, p_ball.Z), deja_parent);
+            MoveBallFromWorld(new Vector3((float)p_ball.X, (float)p_ball.Y, (float)p_ball.Z), deja_parent);
             playerName1.gameObject.SetActive(false);
         }
         catch (Exception exc) {
@@ -1327,13 +1325,13 @@ public class GameSimulationController : MonoBehaviour
                 if (etat.IsGameplayBallVisible) {
                     bool deja_parent = World.Ball.transform.parent.gameObject == World.BallParent.gameObject;
                     if (deja_parent) {
-                        MoveBallFromWorld(new Vector3(p_ball.X, p_ball.Y, p_ball.Z), true);
+                        MoveBallFromWorld(new Vector3((float)p_ball.X, (float)p_ball.Y, (float)p_ball.Z), true);
                     }
                     else {
                         World.Ball.transform.parent.gameObject.SetActive(false);
                         World.Ball.transform.SetParent(World.BallParent.transform, false);
                         World.BallParent.gameObject.SetActive(true);
-                        MoveBallFromWorld(new Vector3(p_ball.X, p_ball.Y, p_ball.Z), false);
+                        MoveBallFromWorld(new Vector3((float)p_ball.X, (float)p_ball.Y, (float)p_ball.Z), false);
                     }
                     playerName1.gameObject.SetActive(false);
                 }
@@ -1489,10 +1487,10 @@ public class GameSimulationController : MonoBehaviour
             // The six speed entries are built once; their tags 0, 1, 2, 4 match CurrentSpeed, and
             // 10 and 11 are the simulate actions.
             if (ButtonSpeed.options == null || ButtonSpeed.options.Count != 6) {
-                string shortcut1 = Keys_Services.GetStringShortcut(Keys_Services.GetShortcutKey(ShortcutType.MATCH_PAUSE));
-                string shortcut2 = Keys_Services.GetStringShortcut(Keys_Services.GetShortcutKey(ShortcutType.MATCH_SPEED_1));
-                string shortcut3 = Keys_Services.GetStringShortcut(Keys_Services.GetShortcutKey(ShortcutType.MATCH_SPEED_2));
-                string shortcut4 = Keys_Services.GetStringShortcut(Keys_Services.GetShortcutKey(ShortcutType.MATCH_SPEED_4));
+                string shortcut1 = Keys_Services.GetStringShortcut(Keys_Services.GetShortcutKey(ShortcutType.PauseGame));
+                string shortcut2 = Keys_Services.GetStringShortcut(Keys_Services.GetShortcutKey(ShortcutType.GameSpeed1));
+                string shortcut3 = Keys_Services.GetStringShortcut(Keys_Services.GetShortcutKey(ShortcutType.GameSpeed2));
+                string shortcut4 = Keys_Services.GetStringShortcut(Keys_Services.GetShortcutKey(ShortcutType.GameSpeed4));
                 List<ComboBox.OptionData> vitesses = new List<ComboBox.OptionData> {
                     new ComboBox.OptionData(Localisation.GetStringFromResources("NEWSYS_PAUSE") + (shortcut1 != null ? " (" + shortcut1 + ")" : string.Empty), GameController.This.Sprites.Game_ButtonSpeed_pause.texture, 0, PauseGame, string.Empty) { isSelected = true, UseColorTweenOnImage = true},
                     new ComboBox.OptionData("X1" + (shortcut2 != null ? " (" + shortcut2 + ")" : string.Empty), GameController.This.Sprites.Game_ButtonSpeed_x1.texture, 1, Speed1, string.Empty) { UseColorTweenOnImage = true },
@@ -1634,7 +1632,7 @@ public class GameSimulationController : MonoBehaviour
             // Setting this consumes nothing; the flag is read once by IsTimeoutFinished.
             IsTimeoutFinished = true;
 
-            _match = new MatchJoue(_game);
+            _match = new MatchJoue(_game, false);
             int id_equipe = 0;
             if (_game.EquipeHome == Partie_Memoire.Equipe_id || _game.EquipeAway == Partie_Memoire.Equipe_id)
                 id_equipe = Partie_Memoire.Equipe_id;
@@ -1643,7 +1641,7 @@ public class GameSimulationController : MonoBehaviour
 
             // With no lineup from the pregame screen, a default one is built for the user's team.
             if (compos_choisies == null || compos_choisies.Count == 0)
-                compos_choisies = Tactiques_SVC.CreerComposition(id_equipe, _game);
+                compos_choisies = Tactiques_SVC.CreerComposition(id_equipe, _game, false);
 
             // on passe le match en revue rapide pour obtenir les informations de départ notamment.
             Matchs_SVC.CreateMatchJoue(_match, _game, id_equipe, compos_choisies);
@@ -1824,12 +1822,12 @@ public class GameSimulationController : MonoBehaviour
                 float calculated_x = pos_x_init;
                 float calculated_y = pos_y_init;
                 float margin = GameController.This.StylesResources.ValeurMargin;
-                List<el<BlocGameController, RectTransform>> children_data = PagesUI.GetComponentsInChildren<BlocGameController>().Select(u => new el<BlocGameController, RectTransform>(u, u.transform as RectTransform)).ToList();
+                var children_data = PagesUI.GetComponentsInChildren<BlocGameController>().Select(u => new { u, t = u.transform as RectTransform }).ToList();
                 bool ok = false;
                 // Tries to place the new page below then to the right of each open page, keeping
                 // the first spot that fits on screen and overlaps no page.
                 for (int _nb_children = 0; _nb_children < children_data.Count && !ok; _nb_children++) {
-                    el<BlocGameController, RectTransform> child = children_data[_nb_children];
+                    var child = children_data[_nb_children];
                     for (int rang_coordonnees = 0; rang_coordonnees < 2 && !ok; rang_coordonnees++) {
                         switch (rang_coordonnees) {
                             case 0:
@@ -1895,7 +1893,7 @@ public class GameSimulationController : MonoBehaviour
     /// <summary>
     /// Mettre le jeu en pause !
     /// </summary>
-    public void PauseGame(RectTransform rectTransform, object controller, object tag)
+    public void PauseGame(RectTransform rectTransform = null, object controller = null, object tag = null)
     {
         if (MatchSimulation == null)
             return;
@@ -1969,7 +1967,7 @@ public class GameSimulationController : MonoBehaviour
     {
         try {
             ComboBox.OptionData o = ButtonSpeed.options.Where(u => Convert.ToInt32(u.Tag) == Convert.ToInt32(CurrentSpeed)).FirstOrDefault();
-            ButtonSpeed.SelectedItem = o;
+            ButtonSpeed.SelectedIndex = ButtonSpeed.options.IndexOf(o);
         } catch (Exception exc) {
             Monitoring.Exception(exc, this.GetType() + " > " + MethodInfoHelper.GetCurrentMethod());
         }
@@ -2044,7 +2042,7 @@ public class GameSimulationController : MonoBehaviour
             int i = 0;
             // The first pass always runs, so starting at a quarter end still simulates the next
             // quarter.
-            while ((_match.EtatDuMatch != EtatsMatch.QuartTermine || i == 0) && _match.EtatDuMatch != EtatsMatch.Termine && _match.EtatDuMatch != EtatsMatch.ForfaitVisiteur && _match.EtatDuMatch != EtatsMatch.ForfaitReceveur) {
+            while ((_match.EtatDuMatch != MatchJoue.CONSTANTE_QUARTTEMPS_FINI || i == 0) && _match.EtatDuMatch != MatchJoue.CONSTANTE_MATCH_TERMINE && _match.EtatDuMatch != MatchJoue.CONSTANTE_MATCH_TERMINE_PAR_FORFAIT_AWAY && _match.EtatDuMatch != MatchJoue.CONSTANTE_MATCH_TERMINE_PAR_FORFAIT_HOME) {
                 _match.SimulerUnTick(1000, true);
                 NettoyageMatch();
                 i++;
@@ -2127,7 +2125,7 @@ public class GameSimulationController : MonoBehaviour
     private void RoutineSimulerMatch()
     {
         try {
-            while (_match.EtatDuMatch != EtatsMatch.Termine && _match.EtatDuMatch != EtatsMatch.ForfaitVisiteur && _match.EtatDuMatch != EtatsMatch.ForfaitReceveur) {
+            while (_match.EtatDuMatch != MatchJoue.CONSTANTE_MATCH_TERMINE && _match.EtatDuMatch != MatchJoue.CONSTANTE_MATCH_TERMINE_PAR_FORFAIT_AWAY && _match.EtatDuMatch != MatchJoue.CONSTANTE_MATCH_TERMINE_PAR_FORFAIT_HOME) {
                 _match.SimulerUnTick(1000, true);
                 NettoyageMatch();
             }

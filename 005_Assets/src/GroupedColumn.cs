@@ -132,7 +132,7 @@ public class GroupedColumn : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
         this.rectTransform.offsetMax = new Vector2(this.rectTransform.offsetMax.x, 0);       //Top
 
         // Fits the text rect to ActualWidth, so ActualWidth must be set before this runs.
-        this.textController.TextMeshPro.rectTransform.ApplyMarginToRectTransform(MarginTypes.MarginCellDatagrid, 0f, this.ActualWidth, 0f, this.textController.TextMeshPro.rectTransform.rect.y, this.ActualWidth, this.textController.TextMeshPro.rectTransform.rect.y);
+        Thickness.ApplyMarginToRectTransform(this.textController.TextMeshPro.rectTransform, MarginTypes.MarginCellDatagrid, 0f, this.ActualWidth, 0f, this.textController.TextMeshPro.rectTransform.rect.y, this.ActualWidth, this.textController.TextMeshPro.rectTransform.rect.y);
     }
 
 

@@ -162,7 +162,7 @@ public class HireStaffController : MonoBehaviour
 
             // Index 4 is the renown column added last in Awake; reordering columns there must move
             // this index.
-            dataGrid1.SetSorting(4);
+            dataGrid1.SetSorting(4, SortType.Descending);
         }
         catch (System.Exception e)
         {

@@ -10,5 +10,6 @@ public enum HyperlinkStyle
     Button,
     Green,
     Red,
-    Team
+    Team,
+    Bold
 }

@@ -146,13 +146,13 @@ public class IndividualTrainingsController : MonoBehaviour, LibMETIER.IHM.IPageB
                 row.AddCellCheckbox(string.Empty, listeEntrainrementIndividuelJoueur.EstEnRepos, null, null, listeEntrainrementIndividuelJoueur, ReposChanged);
 
                 //intensité
-                row.AddCellCombobox(listeEntrainrementIndividuelJoueur.ListeIntensite(), priority: ControlWidth.Custom, sizeDelta: 110f, isEnabled: listeEntrainrementIndividuelJoueur.AUnEntrainementIndividuel, action: IntensiteChanged);
+                row.AddCellCombobox(listeEntrainrementIndividuelJoueur.ListeIntensite(), sizeTypeWidth: ControlWidth.Custom, wantedWidth: 110f, isEnabled: listeEntrainrementIndividuelJoueur.AUnEntrainementIndividuel, onValueChanged: IntensiteChanged);
 
                 //priorité
-                row.AddCellCombobox(listeEntrainrementIndividuelJoueur.InitialiserContextMenuPriority(ListeProfils), priority: ControlWidth.Custom, sizeDelta: 110f, isEnabled: listeEntrainrementIndividuelJoueur.AUnEntrainementIndividuel);
+                row.AddCellCombobox(listeEntrainrementIndividuelJoueur.InitialiserContextMenuPriority(ListeProfils), sizeTypeWidth: ControlWidth.Custom, wantedWidth: 110f, isEnabled: listeEntrainrementIndividuelJoueur.AUnEntrainementIndividuel);
 
                 //second poste
-                row.AddCellCombobox(listeEntrainrementIndividuelJoueur.ListeSecondPostes(), priority: ControlWidth.Custom, sizeDelta: 110f, isEnabled: listeEntrainrementIndividuelJoueur.AUnEntrainementIndividuel, action: SecondPosteChanged);
+                row.AddCellCombobox(listeEntrainrementIndividuelJoueur.ListeSecondPostes(), sizeTypeWidth: ControlWidth.Custom, wantedWidth: 110f, isEnabled: listeEntrainrementIndividuelJoueur.AUnEntrainementIndividuel, onValueChanged: SecondPosteChanged);
 
                 //module d'explications
                 row.AddCellButtonHelp(observer_MouseEnter, observer_MouseLeave, Styles.LogoSize.Normal);

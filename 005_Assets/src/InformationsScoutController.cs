@@ -101,7 +101,7 @@ public class InformationsScoutController : MonoBehaviour, IPageBPM
 
             // Yearly pay is the monthly salary × 12, converted to the current currency. For
             // example, 2,000 a month gives 24,000 a year before conversion.
-            this.textBlockSalaire.Text = Convert.ToInt64(Devises_SVC.ConvertirSommeDansMonnaieCourante(this.scout.SalaireMensuel * 12, 0)).Pointf() + " " + Devises_SVC.GetAbreviationDevise() + Localisation.GetStringFromResources("STAFF_PAR_AN");
+            this.textBlockSalaire.Text = LibTRANSVERSE.Helper.Utils.Pointf(Convert.ToInt64(Devises_SVC.ConvertirSommeDansMonnaieCourante(this.scout.SalaireMensuel * 12, 0))) + " " + Devises_SVC.GetAbreviationDevise() + Localisation.GetStringFromResources("STAFF_PAR_AN");
 
             // changement de la disponibilité du scout
             this.ChangerDisponibiliteScout();

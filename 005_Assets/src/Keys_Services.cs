@@ -67,13 +67,13 @@ public class Keys_Services
     {
         shortcuts = new List<Shortcut>();
 
-        shortcuts.Add(new Shortcut(ShortcutType.GoBack, FindShortCurt(ShortcutType.GoBack, KeyCode.Mouse3), new ClickEventHyperlink(GameController.This.header.Page_retour)));
-        shortcuts.Add(new Shortcut(ShortcutType.GoForward, FindShortCurt(ShortcutType.GoForward, KeyCode.Mouse4), new ClickEventHyperlink(GameController.This.header.Page_suivant)));
+        shortcuts.Add(new Shortcut(ShortcutType.PreviousPage, FindShortCurt(ShortcutType.PreviousPage, KeyCode.Mouse3), new ClickEventHyperlink(GameController.This.header.Page_retour)));
+        shortcuts.Add(new Shortcut(ShortcutType.NextPage, FindShortCurt(ShortcutType.NextPage, KeyCode.Mouse4), new ClickEventHyperlink(GameController.This.header.Page_suivant)));
         shortcuts.Add(new Shortcut(ShortcutType.StopSimulation, FindShortCurt(ShortcutType.StopSimulation, KeyCode.Space), stopSimulationWanted));
         shortcuts.Add(new Shortcut(ShortcutType.PauseGame, FindShortCurt(ShortcutType.PauseGame, KeyCode.P), new ClickEventHyperlink(GameController.This.InGameUI.PauseGame)));
-        shortcuts.Add(new Shortcut(ShortcutType.Speed1, FindShortCurt(ShortcutType.Speed1, KeyCode.Alpha1), new ClickEventHyperlink(GameController.This.InGameUI.Speed1)));
-        shortcuts.Add(new Shortcut(ShortcutType.Speed2, FindShortCurt(ShortcutType.Speed2, KeyCode.Alpha2), new ClickEventHyperlink(GameController.This.InGameUI.Speed2)));
-        shortcuts.Add(new Shortcut(ShortcutType.Speed4, FindShortCurt(ShortcutType.Speed4, KeyCode.Alpha4), new ClickEventHyperlink(GameController.This.InGameUI.Speed4)));
+        shortcuts.Add(new Shortcut(ShortcutType.GameSpeed1, FindShortCurt(ShortcutType.GameSpeed1, KeyCode.Alpha1), new ClickEventHyperlink(GameController.This.InGameUI.Speed1)));
+        shortcuts.Add(new Shortcut(ShortcutType.GameSpeed2, FindShortCurt(ShortcutType.GameSpeed2, KeyCode.Alpha2), new ClickEventHyperlink(GameController.This.InGameUI.Speed2)));
+        shortcuts.Add(new Shortcut(ShortcutType.GameSpeed4, FindShortCurt(ShortcutType.GameSpeed4, KeyCode.Alpha4), new ClickEventHyperlink(GameController.This.InGameUI.Speed4)));
     }
 
     // Customisation des raccourcis 

@@ -503,7 +503,7 @@ public class LeftComponentCompetitionController : MonoBehaviour {
 				LibMETIER.Competitions.Phases.PhaseCompetition phaseEnCours = competition.Regles.RechercherPhaseDepuisIndex(avancementDeLaCompetition);
                 // 255 is passed when no phase matches the progress index or when the progress
                 // itself is 255.
-                string phaseAAfficher = LibSVC.Competitions.Competitions_SVC.RechercherPhaseFromChampionnat(competition.Id, phaseEnCours == null || avancementDeLaCompetition == 255 ? 255 : phaseEnCours.Id);
+                string phaseAAfficher = LibSVC.Competitions.Competitions_SVC.RechercherPhaseFromChampionnat(competition.Id, phaseEnCours == null || avancementDeLaCompetition == 255 ? 255 : phaseEnCours.Id, 0);
 
 				// An empty phase text hides the row and its separator.
 				if (phaseAAfficher.Length > 0) {

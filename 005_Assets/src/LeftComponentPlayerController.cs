@@ -303,7 +303,7 @@ public class LeftComponentPlayerController : MonoBehaviour
             img_sexe.SetPath(Joueurs_SVC.RechercherLienSexe(player.EtatCivil.Sexe));
 
             textblock_poste_taille.Text = Joueurs_SVC.GetPosteTextuelString(player.Aptitudes, player.EtatCivil.Sexe);
-            textblock_poste_taille.Text += " - " + Joueurs_SVC.GetTailleString((int)player.EtatCivil.Taille);
+            textblock_poste_taille.Text += " - " + Joueurs_SVC.GetTailleString((int)player.EtatCivil.Taille, false);
             textblock_poste_taille.Text += " - " + Joueurs_SVC.RechercherLePoidsDuJoueurStr(player.EtatCivil.Poids);
 
             DateTime tmpDate = player.EtatCivil.DateNaissance;
@@ -750,7 +750,7 @@ public class LeftComponentPlayerController : MonoBehaviour
             var sexeFromPlayer = Design_SVC.RechercherStringSexe(Joueurs_SVC.RechercherSexeJoueur(_idJoueur));
 
             GameController.This.Afficher_pop_up(PopupType.YesNo
-             , Localisation.GetStringFromResources("LICENCIER_0" + sexeFromPlayer) + " " + System.Convert.ToInt64(Devises_SVC.ConvertirSommeDansMonnaieCourante(indemnite_rupture, 0)).Pointf() + " " + Devises_SVC.GetAbreviationDevise() + ". " + Localisation.GetStringFromResources("LICENCIER_1" + sexeFromPlayer)
+             , Localisation.GetStringFromResources("LICENCIER_0" + sexeFromPlayer) + " " + LibTRANSVERSE.Helper.Utils.Pointf(System.Convert.ToInt64(Devises_SVC.ConvertirSommeDansMonnaieCourante(indemnite_rupture, 0))) + " " + Devises_SVC.GetAbreviationDevise() + ". " + Localisation.GetStringFromResources("LICENCIER_1" + sexeFromPlayer)
              , Localisation.GetStringFromResources("LICENCIER")
              , FireConfirmation
              , new int[] { equipe_id, _idJoueur, indemnite_rupture });
@@ -1134,7 +1134,7 @@ public class LeftComponentPlayerController : MonoBehaviour
             // Every running report on the player is closed, not just the first one.
             for (int i = 0; i < rapports.Count; i++)
             {
-                Scouting_SVC.TerminerUnRapportSurUnJoueur(rapports[i]);
+                Scouting_SVC.TerminerUnRapportSurUnJoueur(rapports[i], true);
             }
 
             Joueur joueur = Joueurs_SVC.RechercherJoueurParId(_idJoueur);
@@ -1572,7 +1572,7 @@ public class LeftComponentPlayerController : MonoBehaviour
                     if (selection.EstCeQueLEffectifEstModifiable)
                     {
                         //test s'il est selectionné ou non
-                        List<int> joueursSelection = EquipesNationales_SVC.RechercherLesJoueursSelectionnes(selection.IdEquipe);
+                        List<int> joueursSelection = EquipesNationales_SVC.RechercherLesJoueursSelectionnes(selection.IdEquipe, false);
                         // The player counts as called up only when the id appears exactly once in
                         // the selected list.
                         if (joueursSelection.Where(u => u == joueur.EtatCivil.IdJoueur).Count() == 1)

@@ -448,25 +448,25 @@ public class LeftComponentTeamController : MonoBehaviour
             string femme = Design_SVC.RechercherStringSexe(equipe.Sexe);
             links.Add(new ComboBox.OptionData(Localisation.GetStringFromResources("EQUIPE_FICHE"),
             tag: equipe.IdEquipe,
-            clickEvent: GameController.This.afficher_equipe_detail_Hyperlink));
+            clickEventHyperlink: GameController.This.afficher_equipe_detail_Hyperlink));
             links.Add(new ComboBox.OptionData(Localisation.GetStringFromResources("EQUIPE_DETAIL_JOUEUR" + femme),
             tag: equipe.IdEquipe,
-            clickEvent: GameController.This.afficher_joueurs_equipe));
+            clickEventHyperlink: GameController.This.afficher_joueurs_equipe));
             links.Add(new ComboBox.OptionData(Localisation.GetStringFromResources("STATISTIQUES_DERNIERS_MATCHS"),
             tag: equipe.IdEquipe,
-            clickEvent: GameController.This.afficher_derniers_matchs_equipe));
+            clickEventHyperlink: GameController.This.afficher_derniers_matchs_equipe));
             links.Add(new ComboBox.OptionData(Localisation.GetStringFromResources("SOUS_MENU_CALENDRIER"),
             tag: equipe.IdEquipe,
-            clickEvent: GameController.This.afficher_calendrier));
+            clickEventHyperlink: GameController.This.afficher_calendrier));
             links.Add(new ComboBox.OptionData(Localisation.GetStringFromResources("EQUIPE_CLASSEMENTS"),
             tag: equipe.IdEquipe,
-            clickEvent: GameController.This.afficher_classements_equipe));
+            clickEventHyperlink: GameController.This.afficher_classements_equipe));
             links.Add(new ComboBox.OptionData(Localisation.GetStringFromResources("EQUIPE_DETAIL_PALMARES"),
             tag: equipe.IdEquipe,
-            clickEvent: GameController.This.afficher_palmares_equipe));
+            clickEventHyperlink: GameController.This.afficher_palmares_equipe));
             links.Add(new ComboBox.OptionData(Localisation.GetStringFromResources("COMPETITION_HIGHS"),
                         tag: equipe.IdEquipe,
-                        clickEvent: GameController.This.afficher_records_equipe));
+                        clickEventHyperlink: GameController.This.afficher_records_equipe));
 
         }
         catch (Exception e)

@@ -19,7 +19,7 @@ using LibLOCA;
 public class ListPlayerTeam : IDisposable
 {
     #region Constructor
-    public ListPlayerTeam(int id_joueur, double fatigue, double forme, bool espoir, bool load_photo, int id_competition_reference_niveau = 0)
+    public ListPlayerTeam(int id_joueur, double fatigue = 0, double forme = 0, bool espoir = false, bool load_photo = true, int id_competition_reference_niveau = 0)
     {
         _id = id_joueur;
         // There is no try/catch here, unlike the other rows. A player id that cannot be found

@@ -644,12 +644,12 @@ public class ObserverController : MonoBehaviour, IPageBPM
     {
         try
         {
-            List<Pays> tousLesPays = LibSVC.Geographie.Pays_SVC.RechercherTousLesPays().Where(u => u.EstCeUnPaysCompose == false || u.Id == (int)EnumPays.ROYAUME_UNI).ToList();
+            List<Pays> tousLesPays = LibSVC.Geographie.Pays_SVC.RechercherTousLesPays(false).Where(u => u.EstCeUnPaysCompose == false || u.Id == (int)EnumPays.ROYAUME_UNI).ToList();
             List<int> listCarteAAnimer = new List<int>();
 
             //Dictionnary days compétitions par pays je veux récupérer la liste des pays
 
-            var dictionarycompetitionparpays = LibSVC.Competitions.Clubs.CompetitionsClubs_SVC.RechercherToutesLesCompetitions().Where(u => u.ChampionnatPays > 0).GroupBy(u => u.ChampionnatPays).Select(u => new { paysobjet = LibSVC.Geographie.Pays_SVC.RechercherPaysParId(u.Key) }).ToList();
+            var dictionarycompetitionparpays = LibSVC.Competitions.Clubs.CompetitionsClubs_SVC.RechercherToutesLesCompetitions(false).Where(u => u.ChampionnatPays > 0).GroupBy(u => u.ChampionnatPays).Select(u => new { paysobjet = LibSVC.Geographie.Pays_SVC.RechercherPaysParId(u.Key) }).ToList();
 
 
             for (int paysID = 0; paysID < dictionarycompetitionparpays.Count; ++paysID)

@@ -53,11 +53,11 @@ public class OffensiveTacticsController : MonoBehaviour, IPageBPM
     /// Fills labels, grid columns and the formation list, then the data. The gender suffix must be
     /// known first, because several resource keys are built by appending it.
     /// </summary>
-    public void Init(TactiqueEquipe tactiques)
+    public void Init(TactiqueEquipe tactiques = null)
     {
         try
         {
-            _tactiques = tactiques;
+            _tactiques = tactiques ?? _tactiques;
 
             // During a match the suffix comes from team 0 of the simulation. Outside a match it
             // comes from the team that owns the tactics.

@@ -181,9 +181,9 @@ public class OptionsController : MonoBehaviour, IPageBPM
             InitButtonShortcut(button_shortcut_previousPage, Keys_Services.GetShortcutKey(ShortcutType.PreviousPage));
             InitButtonShortcut(button_shortcut_stopSimulation, Keys_Services.GetShortcutKey(ShortcutType.StopSimulation));
             InitButtonShortcut(button_shortcut_pauseGame, Keys_Services.GetShortcutKey(ShortcutType.PauseGame));
-            InitButtonShortcut(button_shortcut_speed1, Keys_Services.GetShortcutKey(ShortcutType.PlaySpeed1));
-            InitButtonShortcut(button_shortcut_speed2, Keys_Services.GetShortcutKey(ShortcutType.PlaySpeed2));
-            InitButtonShortcut(button_shortcut_speed4, Keys_Services.GetShortcutKey(ShortcutType.PlaySpeed4));
+            InitButtonShortcut(button_shortcut_speed1, Keys_Services.GetShortcutKey(ShortcutType.GameSpeed1));
+            InitButtonShortcut(button_shortcut_speed2, Keys_Services.GetShortcutKey(ShortcutType.GameSpeed2));
+            InitButtonShortcut(button_shortcut_speed4, Keys_Services.GetShortcutKey(ShortcutType.GameSpeed4));
 
 
             help_fps.Tooltip = Localisation.GetStringFromResources("OPTIONS_FPS_HELP");
@@ -254,14 +254,14 @@ public class OptionsController : MonoBehaviour, IPageBPM
 
             comboBox_resolution.ClearItems();
             options = new List<ComboBox.OptionData>();
-            options.Add(new ComboBox.OptionData("1024 x 768", null, ResolutionTypes.R1024_768) { isSelected = ResolutionTypes.R1024_768 == Options_Memoire.Params.Resolution });
-            options.Add(new ComboBox.OptionData("1280 x 960", null, ResolutionTypes.R1280_960) { isSelected = ResolutionTypes.R1280_960 == Options_Memoire.Params.Resolution });
-            options.Add(new ComboBox.OptionData("1366 x 768", null, ResolutionTypes.R1366_768) { isSelected = ResolutionTypes.R1366_768 == Options_Memoire.Params.Resolution });
-            options.Add(new ComboBox.OptionData("1400 x 1050", null, ResolutionTypes.R1400_1050) { isSelected = ResolutionTypes.R1400_1050 == Options_Memoire.Params.Resolution });
-            options.Add(new ComboBox.OptionData("1440 x 1080", null, ResolutionTypes.R1440_1080) { isSelected = ResolutionTypes.R1440_1080 == Options_Memoire.Params.Resolution });
-            options.Add(new ComboBox.OptionData("1600 x 1200", null, ResolutionTypes.R1600_1200) { isSelected = ResolutionTypes.R1600_1200 == Options_Memoire.Params.Resolution });
-            options.Add(new ComboBox.OptionData("1600 x 900", null, ResolutionTypes.R1600_900) { isSelected = ResolutionTypes.R1600_900 == Options_Memoire.Params.Resolution });
-            options.Add(new ComboBox.OptionData("1920 x 1080", null, ResolutionTypes.R1920_1080) { isSelected = ResolutionTypes.R1920_1080 == Options_Memoire.Params.Resolution });
+            options.Add(new ComboBox.OptionData("1024 x 768", null, ResolutionTypes._1024_768) { isSelected = ResolutionTypes._1024_768 == Options_Memoire.Params.Resolution });
+            options.Add(new ComboBox.OptionData("1280 x 960", null, ResolutionTypes._1280_960) { isSelected = ResolutionTypes._1280_960 == Options_Memoire.Params.Resolution });
+            options.Add(new ComboBox.OptionData("1366 x 768", null, ResolutionTypes._1366_768) { isSelected = ResolutionTypes._1366_768 == Options_Memoire.Params.Resolution });
+            options.Add(new ComboBox.OptionData("1400 x 1050", null, ResolutionTypes._1400_1050) { isSelected = ResolutionTypes._1400_1050 == Options_Memoire.Params.Resolution });
+            options.Add(new ComboBox.OptionData("1440 x 1080", null, ResolutionTypes._1440_1080) { isSelected = ResolutionTypes._1440_1080 == Options_Memoire.Params.Resolution });
+            options.Add(new ComboBox.OptionData("1600 x 1200", null, ResolutionTypes._1600_1200) { isSelected = ResolutionTypes._1600_1200 == Options_Memoire.Params.Resolution });
+            options.Add(new ComboBox.OptionData("1600 x 900", null, ResolutionTypes._1600_900) { isSelected = ResolutionTypes._1600_900 == Options_Memoire.Params.Resolution });
+            options.Add(new ComboBox.OptionData("1920 x 1080", null, ResolutionTypes._1920_1080) { isSelected = ResolutionTypes._1920_1080 == Options_Memoire.Params.Resolution });
             comboBox_resolution.AddItems(options);
             // The resolution list only applies in windowed mode, so it is shown only when Windowed
             // is set. WindowedChanged keeps it in step with the checkbox.
@@ -270,7 +270,7 @@ public class OptionsController : MonoBehaviour, IPageBPM
             combobox_fans.ClearItems();
             options = new List<ComboBox.OptionData>();
             options.Add(new ComboBox.OptionData(Localisation.GetStringFromResources("OPTIONS_QUALITY_FANS_DISABLED"),null,QualityFans.Disabled) { isSelected = QualityFans.Disabled == Options_Memoire.Params.QualityFans3D });
-            options.Add(new ComboBox.OptionData(Localisation.GetStringFromResources("OPTIONS_QUALITY_FANS_ONLY_FIRST_ROW"),null, QualityFans.OnlyFirstRow) { isSelected = QualityFans.OnlyFirstRow == Options_Memoire.Params.QualityFans3D });
+            options.Add(new ComboBox.OptionData(Localisation.GetStringFromResources("OPTIONS_QUALITY_FANS_ONLY_FIRST_ROW"),null, QualityFans.OnlyFirstRows) { isSelected = QualityFans.OnlyFirstRows == Options_Memoire.Params.QualityFans3D });
             options.Add(new ComboBox.OptionData(Localisation.GetStringFromResources("OPTIONS_QUALITY_FANS_LOW"),null, QualityFans.Low) { isSelected = QualityFans.Low == Options_Memoire.Params.QualityFans3D });
             options.Add(new ComboBox.OptionData(Localisation.GetStringFromResources("OPTIONS_QUALITY_FANS_NORMAL"),null, QualityFans.Normal) { isSelected = QualityFans.Normal == Options_Memoire.Params.QualityFans3D });
             combobox_fans.AddItems(options);
@@ -279,7 +279,7 @@ public class OptionsController : MonoBehaviour, IPageBPM
             options = new List<ComboBox.OptionData>();
             options.Add(new ComboBox.OptionData(Localisation.GetStringFromResources("OPTIONS_QUALITY_STANDS_DISABLED"), null, QualityStandsGames.Disabled) { isSelected = QualityStandsGames.Disabled == Options_Memoire.Params.QualityStands });
             options.Add(new ComboBox.OptionData(Localisation.GetStringFromResources("OPTIONS_QUALITY_STANDS_FIRSTROW"), null, QualityStandsGames.OnlyFirstRow) { isSelected = QualityStandsGames.OnlyFirstRow == Options_Memoire.Params.QualityStands });
-            options.Add(new ComboBox.OptionData(Localisation.GetStringFromResources("OPTIONS_QUALITY_STANDS_NORMAL"), null, QualityStandsGames.Normal) { isSelected = QualityStandsGames.Normal == Options_Memoire.Params.QualityStands });
+            options.Add(new ComboBox.OptionData(Localisation.GetStringFromResources("OPTIONS_QUALITY_STANDS_NORMAL"), null, QualityStandsGames.Ultra) { isSelected = QualityStandsGames.Ultra == Options_Memoire.Params.QualityStands });
             combobox_quality_stands.AddItems(options);
 
             liste_unites_tailles = new List<byte>() { 0, 1 };
@@ -552,15 +552,15 @@ public class OptionsController : MonoBehaviour, IPageBPM
         }
         if (button_shortcut_speed1.Tag != null)
         {
-            Options_Memoire.Params.CustomShorcuts.Add(new Tuple<ShortcutType, HashSet<KeyCode>>(ShortcutType.PlaySpeed1, (HashSet<KeyCode>)button_shortcut_speed1.Tag));
+            Options_Memoire.Params.CustomShorcuts.Add(new Tuple<ShortcutType, HashSet<KeyCode>>(ShortcutType.GameSpeed1, (HashSet<KeyCode>)button_shortcut_speed1.Tag));
         }
         if (button_shortcut_speed2.Tag != null)
         {
-            Options_Memoire.Params.CustomShorcuts.Add(new Tuple<ShortcutType, HashSet<KeyCode>>(ShortcutType.PlaySpeed2, (HashSet<KeyCode>)button_shortcut_speed2.Tag));
+            Options_Memoire.Params.CustomShorcuts.Add(new Tuple<ShortcutType, HashSet<KeyCode>>(ShortcutType.GameSpeed2, (HashSet<KeyCode>)button_shortcut_speed2.Tag));
         }
         if (button_shortcut_speed4.Tag != null)
         {
-            Options_Memoire.Params.CustomShorcuts.Add(new Tuple<ShortcutType, HashSet<KeyCode>>(ShortcutType.PlaySpeed4, (HashSet<KeyCode>)button_shortcut_speed4.Tag));
+            Options_Memoire.Params.CustomShorcuts.Add(new Tuple<ShortcutType, HashSet<KeyCode>>(ShortcutType.GameSpeed4, (HashSet<KeyCode>)button_shortcut_speed4.Tag));
         }
     }
 
@@ -627,7 +627,7 @@ public class OptionsController : MonoBehaviour, IPageBPM
 
             Options_Memoire.Params.QualityFans3D = qualityFans;
 
-            QualityStandsGames qualityStands = QualityStandsGames.Normal;
+            QualityStandsGames qualityStands = QualityStandsGames.Ultra;
             if (combobox_quality_stands.SelectedIndex > -1)
             {
                 qualityStands = (QualityStandsGames)combobox_quality_stands.SelectedItem.Tag;
@@ -635,7 +635,7 @@ public class OptionsController : MonoBehaviour, IPageBPM
 
             Options_Memoire.Params.QualityStands = qualityStands;
 
-            ResolutionTypes resolutionSelected = ResolutionTypes.R1600_900;
+            ResolutionTypes resolutionSelected = ResolutionTypes._1600_900;
             if (comboBox_resolution.SelectedIndex > -1)
             {
                 resolutionSelected = (ResolutionTypes)comboBox_resolution.SelectedItem.Tag;

@@ -109,7 +109,7 @@ public class PartieAvancementScript : MonoBehaviour
     /// </summary>
     public void AfficherAvancement(bool espace, bool display_informations, int min = 0, int max = 100, bool displayHints = true, bool displayLoadingAnimation = false, bool clearInformations = true)
     {
-        TextblockSpace.SetText(Localisation.GetStringFromResources("SIMULATION_STOP_SHORTCUT").Replace("#shortcut", Keys_Services.GetStringShortcut(Keys_Services.GetShortcutKey(ShortcutType.STOP_SIMULATION))));
+        TextblockSpace.SetText(Localisation.GetStringFromResources("SIMULATION_STOP_SHORTCUT").Replace("#shortcut", Keys_Services.GetStringShortcut(Keys_Services.GetShortcutKey(ShortcutType.StopSimulation))));
         GameController.This.HideBackgroundPopup(false);
 
         transform.parent.gameObject.SetActive(true);

@@ -239,7 +239,7 @@ public class PlayerRecordsTotalsController : MonoBehaviour, IPageBPM, IPageJoueu
             _equipes.Add(new Tuple<int, ExtendedCheckbox>(0, RB_Equipe_Tous));
 
             // récupérer une fois pour toute tous les totaux du joueur
-            _totauxDuJoueur = Records_Joueurs_SVC.RechercherLesTotauxDuJoueur(_joueur, exclure_total_toutes_competitions: true);
+            _totauxDuJoueur = Records_Joueurs_SVC.RechercherLesTotauxDuJoueur(_joueur);
 
             // A restored competition that no longer appears in the player's totals is dropped,
             // together with its phase, so that "all competitions" gets checked instead.

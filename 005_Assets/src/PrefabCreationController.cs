@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using Assets.Scripts;
 using Assets.Scripts.UIElements;
 using LibTRANSVERSE.Helper;
@@ -267,7 +268,7 @@ public class PrefabCreationController : MonoBehaviour
 
     #region Elements graphiques
 
-    public GameObject GetRectangleBack(int i, int columnSpan)
+    public GameObject GetRectangleBack(int i, int columnSpan = 1)
     {
         GameObject resultGO = GetPooledObject(ObjectPoolItem.PoolObjectType.RectangleBack);
         resultGO.name = "Rectangle back " + i;
@@ -441,7 +442,7 @@ public class PrefabCreationController : MonoBehaviour
                     break;
                 case "PooledCellHyperlink":
                     CellHyperlink ch = objectToDestroy.GetComponent<CellHyperlink>();
-                    ch._text.SetText(null);
+                    ch.textcomponent.SetText(null);
                     break;
                 case "PooledExtendedText":
                     ExtendedTextController ext = objectToDestroy.GetComponent<ExtendedTextController>();
@@ -541,7 +542,7 @@ public class PrefabCreationController : MonoBehaviour
 
     public void FindAndDestroyPooledObjects(GameObject go)
     {
-        List<GameObject> objectsToDestroy = go.FindObjectWhereTagStartsWith(tagPooledObject);
+        List<GameObject> objectsToDestroy = go.GetComponentsInChildren<Transform>(true).Select(t => t.gameObject).Where(IsPooledObject).ToList();
         GameController.This.Prefabs.DestroyPooledObjects(objectsToDestroy);
     }
 

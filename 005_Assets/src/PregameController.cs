@@ -286,7 +286,7 @@ public class PregameController : MonoBehaviour, IPageBPM, IDisposable
 					on_remplit_la_comp = true;
 				}
 				List<CompositionEquipe> compositions = Tactiques_SVC.CreerComposition(id_equipe_check, _cm, on_remplit_la_comp);
-				if (!Tactiques_SVC.VerifierLaComposition(compositions, _competition, _competition.Sexe).Item1)
+				if (!Tactiques_SVC.VerifierLaComposition(compositions, _competition, _competition.Sexe, true).Item1)
 				{
 					// The opponent is whichever side is not the failing one. For example, with
 					// home 12 and away 40 and team 40 failing, the opponent is 12.
@@ -435,7 +435,7 @@ public class PregameController : MonoBehaviour, IPageBPM, IDisposable
 
 	private bool VerifierCompositionJoueur()
 	{
-		return Tactiques_SVC.VerifierLaComposition(tactiques._compositions, _competition, _competition.Sexe).Item1;
+		return Tactiques_SVC.VerifierLaComposition(tactiques._compositions, _competition, _competition.Sexe, true).Item1;
 	}
 
 	private void AfficherLesJoueursASuivre()

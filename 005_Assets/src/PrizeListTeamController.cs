@@ -77,7 +77,7 @@ public class PrizeListTeamController : MonoBehaviour, IPageBPM, IPageEquipe
                     // label.
                     rowData.AddCellText(data.Position.ToString(), false, data.Position, true);
 
-                    rowData.AddCellImageCompetition(data.CompetitionObjet, LogoSize.Normal, true);
+                    rowData.AddCellImageCompetition(data.CompetitionObjet, Styles.LogoSize.Normal, true);
                     rowData.AddCellHyperlink(data.CompetitionObjet, true);
 
                     rowData.AddCellText(data.Saison, false, data.SaisonDebut, true);

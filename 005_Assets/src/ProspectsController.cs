@@ -221,7 +221,7 @@ public class ProspectsController : MonoBehaviour, IPageBPM
 
                 // GroupBy keeps first-appearance order, so "first" here means the nationality of
                 // the earliest matching player in _joueurs, not an alphabetical first.
-                List<hw<int, List<Joueur>>> liste_pays = _joueurs.Where(u => u.EtatCivil.Sexe == _sexeChoisi).GroupBy(u => u.EtatCivil.Nationalite).Select(u => new hw<int, List<Joueur>>(u.Key, u.ToList())).ToList();
+                var liste_pays = _joueurs.Where(u => u.EtatCivil.Sexe == _sexeChoisi).GroupBy(u => u.EtatCivil.Nationalite).Select(u => new { IdPays = u.Key, Liste = u.ToList() }).ToList();
 
                 _nationaliteChoisie = liste_pays.FirstOrDefault().IdPays;
                 // The sex is read back from that group's first player. Since the group was
@@ -247,11 +247,11 @@ public class ProspectsController : MonoBehaviour, IPageBPM
 			// order inside each group, so countries stay alphabetical under each continent, and
 			// continents are then sorted by name. Only players of the current sex are counted, so
 			// switching sex changes which countries appear.
-			List<ia<Continent, List<hz<Pays, List<Joueur>>>>> menu = _joueurs
+			var menu = _joueurs
                     .Where(u => u.EtatCivil.Sexe == _sexeChoisi)
-                    .GroupBy(u => u.EtatCivil.Nationalite).Select(u => new hz<Pays, List<Joueur>>(Pays_SVC.RechercherPaysParId(u.Key), u.ToList())).OrderBy(u => u.PaysObjet.NomPays)
+                    .GroupBy(u => u.EtatCivil.Nationalite).Select(u => new { PaysObjet = Pays_SVC.RechercherPaysParId(u.Key), Joueurs = u.ToList() }).OrderBy(u => u.PaysObjet.NomPays)
                     .GroupBy(u => u.PaysObjet.IdContinentParent)
-					.Select(u => new ia<Continent, List<hz<Pays, List<Joueur>>>>(Continents_SVC.RechercherContinentParId(u.Key), u.ToList()))
+					.Select(u => new { ContinentObjet = Continents_SVC.RechercherContinentParId(u.Key), ListePays = u.ToList() })
                     .OrderBy(u => u.ContinentObjet.Nom).ToList();
 
             for (int i = 0; i < menu.Count; i++)
@@ -261,7 +261,7 @@ public class ProspectsController : MonoBehaviour, IPageBPM
 
                 for (int j = 0; j < menu[i].ListePays.Count; j++)
                 {
-                    ComboBox.OptionData pays = new ComboBox.OptionData(menu[i].ListePays[j].PaysObjet.NomPays, menu[i].ListePays[j].PaysObjet.GetDrapeauLink().LoadImage(), menu[i].ListePays[j].PaysObjet, new ClickEventHyperlink(menuItem_Click), menu[i].ListePays[j].PaysObjet.Abrev);
+                    ComboBox.OptionData pays = new ComboBox.OptionData(menu[i].ListePays[j].PaysObjet.NomPays, LibTRANSVERSE.Helper.ImageExtensions.LoadImage(Pays_SVC.GetDrapeauLink(menu[i].ListePays[j].PaysObjet.Id)), menu[i].ListePays[j].PaysObjet, new ClickEventHyperlink(menuItem_Click), menu[i].ListePays[j].PaysObjet.Abrev);
 
                     // Marks the entry for the current nationality as selected and remembers it, so
                     // the combo opens on it.
@@ -367,8 +367,8 @@ public class ProspectsController : MonoBehaviour, IPageBPM
                     List<ProfilJoueur> lesProfilDesJoueurs = ProfilsJoueur_SVC.RechercherTousLesProfilsDeJoueur();
                     // Sorted by rating, highest first, so the first entry holds the maximum and
                     // the last the minimum.
-                    List<ib<Joueur, double>> players = joueursDatagrid
-                        .Select(u => new ib<Joueur, double>(u, u.CalculerCoteDuJoueur()))
+                    var players = joueursDatagrid
+                        .Select(u => new { JoueurObjet = u, Cote = Joueurs_SVC.CalculerCoteDuJoueur(u) })
                         .OrderByDescending(u => u.Cote).ToList();
 
                     // min is the lowest rating and max the spread between highest and lowest. Each

@@ -192,7 +192,7 @@ public class RowData
         Cells.Add(item);
     }
 
-    public void AddCellImage(Texture texture, object sortValue, Styles.LogoSize size)
+    public void AddCellImage(Texture texture, object sortValue = null, Styles.LogoSize size = Styles.LogoSize.Normal)
     {
         CellDataImage item = new CellDataImage(texture, true, sortValue, Color.white, CellDataImage.CellImageType.Default, MarginTypes.Default);
         InitCellImage(item, size);
@@ -200,7 +200,7 @@ public class RowData
         Cells.Add(item);
     }
 
-    public void AddCellImageTeam(LibMETIER.Equipes.Equipe equipe, Styles.LogoSize size, bool addLinks = true)
+    public void AddCellImageTeam(LibMETIER.Equipes.Equipe equipe, Styles.LogoSize size = Styles.LogoSize.Normal, bool addLinks = true)
     {
         CellDataImage item;
         // Teams with no id above zero get an invisible empty cell, so the column count stays
@@ -249,7 +249,7 @@ public class RowData
         Cells.Add(item);
     }
 
-    public void AddCellImageFlag(LibMETIER.Geographie.Pays country, Styles.LogoSize size, bool addLinks = true)
+    public void AddCellImageFlag(LibMETIER.Geographie.Pays country, Styles.LogoSize size = Styles.LogoSize.Normal, bool addLinks = true)
     {
         CellDataImage item;
         if (country != null)
@@ -269,7 +269,7 @@ public class RowData
     /// <summary>
     /// No null check applies: every byte value is passed to the service to find an image link.
     /// </summary>
-    public void AddCellImageSex(byte sexe, Styles.LogoSize size)
+    public void AddCellImageSex(byte sexe, Styles.LogoSize size = Styles.LogoSize.Normal)
     {
         CellDataImage item;
         item = new CellDataImage(LibSVC.Joueurs.Joueurs_SVC.RechercherLienSexe(sexe), true, null, CellDataImage.CellImageType.Default, MarginTypes.MarginEcartControlsSmall);
@@ -286,7 +286,7 @@ public class RowData
         Cells.Add(item);
     }
 
-    public void AddCellImageCompetition(LibMETIER.Competitions.Competition competition, Styles.LogoSize size, bool addLinks = true)
+    public void AddCellImageCompetition(LibMETIER.Competitions.Competition competition, Styles.LogoSize size = Styles.LogoSize.Normal, bool addLinks = true)
     {
         CellDataImage item;
         if (competition != null)
@@ -456,14 +456,14 @@ public class RowData
         Cells.Add(item);
     }
 
-    public void AddCellCheckbox(string content, bool isChecked, object sortValue, object tooltip, object tag, UnityAction<ExtendedCheckbox, bool> checkedChanged, float wantedWidth, bool isEnabled = true, bool isVisible = true)
+    public void AddCellCheckbox(string content, bool isChecked, object sortValue, object tooltip, object tag, UnityAction<ExtendedCheckbox, bool> checkedChanged, float wantedWidth = 0, bool isEnabled = true, bool isVisible = true)
     {
         CellDataCheckbox item = new CellDataCheckbox(content, isChecked, isVisible, sortValue, checkedChanged, tooltip, tag, wantedWidth, 0f, isEnabled, MarginTypes.MarginEcartControlsSmall);
         item.parentRow = this;
         Cells.Add(item);
     }
 
-    public void AddCellStars(double percentage, bool areStarsVisible, object tooltipOnStars, string textIfStarsNotDisplayed)
+    public void AddCellStars(double percentage, bool areStarsVisible = true, object tooltipOnStars = null, string textIfStarsNotDisplayed = null)
     {
         // The percentage is both the displayed value and the sort value.
         CellDataImageStars item = new CellDataImageStars(percentage, areStarsVisible, percentage, textIfStarsNotDisplayed, tooltipOnStars, MarginTypes.MarginEcartControlsSmall);
@@ -471,7 +471,7 @@ public class RowData
         Cells.Add(item);
     }
 
-    public void AddCellCombobox(List<ComboBox.OptionData> items, object sortValue, object tooltip, UnityAction<ComboBox, ComboBox.OptionData> onValueChanged, ControlWidth sizeTypeWidth, float wantedWidth, bool isVisible = true, bool isEnabled = true, int customWidthDropdown = 0)
+    public void AddCellCombobox(List<ComboBox.OptionData> items, object sortValue = null, object tooltip = null, UnityAction<ComboBox, ComboBox.OptionData> onValueChanged = null, ControlWidth sizeTypeWidth = ControlWidth.Auto, float wantedWidth = 0, bool isVisible = true, bool isEnabled = true, int customWidthDropdown = 0)
     {
         CellDataCombobox item = new CellDataCombobox(isVisible, sortValue, items, onValueChanged, tooltip, wantedWidth, sizeTypeWidth, isEnabled, MarginTypes.MarginEcartControlsSmall);
         item.CustomWidthDropdown = customWidthDropdown;
@@ -486,7 +486,7 @@ public class RowData
         Cells.Add(item);
     }
 
-    public void AddCellPercentageChart(float percentage, Color color, object sortValue, float customWidth = 0f, float customHeight = 0f)
+    public void AddCellPercentageChart(float percentage, Color color, object sortValue = null, float customWidth = 0f, float customHeight = 0f)
     {
 
         // Zero means "not given" and falls back to the normal logo height; an explicit 0 size

@@ -77,8 +77,8 @@ public partial class SearchPlayerController : MonoBehaviour, LibMETIER.IHM.IPage
                 // Cas d'un club associé, on récupère les équipes s'il y en a
                 if (equipePremiere is EquipeClub)
                 {
-                    List<ie<EquipeClub, string>> equipesClub = EquipesClubs_SVC.RechercherToutesLesEquipesAssociees(equipePremiere)
-                        .Select(u => new ie<EquipeClub, string>(u, EquipesClubs_SVC.RechercherLeTypeDeLEquipePourLAffichage((EquipeClub)equipePremiere, u))).OrderBy(u => u.NomEquipe).ToList();
+                    var equipesClub = EquipesClubs_SVC.RechercherToutesLesEquipesAssociees(equipePremiere)
+                        .Select(u => new { Equipe = u, NomEquipe = EquipesClubs_SVC.RechercherLeTypeDeLEquipePourLAffichage((EquipeClub)equipePremiere, u) }).OrderBy(u => u.NomEquipe).ToList();
 
                     // Associated teams are sorted by name and placed from row 1 down, under the
                     // first team in row 0.
@@ -396,7 +396,7 @@ public partial class SearchPlayerController : MonoBehaviour, LibMETIER.IHM.IPage
     #endregion
     
     #region Datagrid
-    private void RemplirDataGrid(bool remplirBack, StateDatagridUC state)
+    private void RemplirDataGrid(bool remplirBack, StateDatagridUC state = null)
     {
         try
         {

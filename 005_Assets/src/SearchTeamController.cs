@@ -99,9 +99,9 @@ public class SearchTeamController : MonoBehaviour, IPageBPM
 
                     RowData rowCele = dataGrid1.AddRow(ev);
                     rowCele.AddCellImageTeam(ev.EquipeObjet, Styles.LogoSize.Normal);
-                    rowCele.AddCellHyperlink(ev.EquipeObjet, sortField: true, bold: false);
+                    rowCele.AddCellHyperlink(ev.EquipeObjet);
                     rowCele.AddCellImageFlag(ev.PaysObjet, Styles.LogoSize.Normal);
-                    rowCele.AddCellHyperlink(ev.CompetitionObjet, sortField: true, bold: false);
+                    rowCele.AddCellHyperlink(ev.CompetitionObjet);
 
                     _Data.Add(ev);
                 }

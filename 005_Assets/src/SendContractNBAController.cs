@@ -207,7 +207,7 @@ public class SendContractNBAController : MonoBehaviour
             
             // RechercherSalaireParEquipe returns a monthly figure, and every cap calculation here
             // works on yearly sums. Example: 5 000 000 per month gives 60 000 000 per year.
-            _sommeSalairesEquipe = Budgets_SVC.RechercherSalaireParEquipe(Partie_Memoire.Equipe_id) * 12;
+            _sommeSalairesEquipe = Budgets_SVC.RechercherSalaireParEquipe(Partie_Memoire.Equipe_id, false) * 12;
             textblock_ms_actuelle_valeur.Text = Utils.Pointf(Devises_SVC.ConvertirSommeDansMonnaieCourante(_sommeSalairesEquipe, 0)) + " " + Devises_SVC.GetAbreviationDevise();
 
             // A player already on this team is being renewed, so his current pay is taken out to
@@ -405,7 +405,7 @@ public class SendContractNBAController : MonoBehaviour
             var types = ContratNBA_SVC.RechercheTypeContratPossibleParJoueur(Idj, _joueur.EtatCivil.IdEquipe, Partie_Memoire.Equipe_id, true, Contrats_SVC.RechercherToutesLesAnciensContratsJoueur(_joueur.EtatCivil.IdJoueur, 50), Contrats_SVC.RechercherContratJoueurEnCours(_joueur.EtatCivil.IdJoueur));
             _typesContrats = new List<Tuple<byte, string>>();
             for (var i = 0; i < types.Count; i++)
-                _typesContrats.Add(new Tuple<byte, string>(types[i], Contrats_SVC.RechercherLeNomDuTypeDeContrat(ContratJoueur.CreerUneInstanceDeContrat(types[i]))));
+                _typesContrats.Add(new Tuple<byte, string>(types[i], Contrats_SVC.RechercherLeNomDuTypeDeContrat(types[i])));
             _typesContrats = _typesContrats.OrderBy(u => u.Item2).ToList();
 
             comboBox_type_contrat.ClearItems();
@@ -441,7 +441,7 @@ public class SendContractNBAController : MonoBehaviour
                     if (leContrat.TypeNegociation == 2)
                         leContrat.TypeNegociation = 1; // nego amorcée côté user
 
-                    Contrats_SVC.EnvoyerUnContratAuJoueur(leContrat);
+                    Contrats_SVC.EnvoyerUnContratAuJoueur(leContrat, 0);
 
                     GameController.This.afficher_page_transfert(transform as RectTransform, this, (byte)0);
                 }
@@ -603,7 +603,7 @@ public class SendContractNBAController : MonoBehaviour
                     // answered; image_valider_MouseDown then turns TypeNegociation 2 into 1 before
                     // sending.
                     leContrat = ContratJoueurNBA.RetournerUneInstanceDeContrat((int)Idj, Partie_Memoire.Equipe_id, 0, laDateDebutContrat, laDateFinContrat
-                        , Partie_Memoire.DateActuelle, leSalaire, (byte)leStatut, (byte)laResp, (byte)laPromesse, (byte)2, leraise, leTypeContrat, leTypeException, 0);
+                        , Partie_Memoire.DateActuelle, leSalaire, (byte)leStatut, (byte)laResp, (byte)laPromesse, (byte)2, leraise, leTypeContrat, leTypeException, 0, 0);
                 }
                 else
                 {

@@ -159,17 +159,17 @@ public class StandingsTeamsController : MonoBehaviour, IPageBPM
                 switch (phase.TypeClassement)
                 {
                     #region TABLEAU CLASSIQUE
-                    case PhaseClassement.PhaseClassementTypes.CLASSIQUE:
+                    case TypesPhaseCompetition.PHASE_NORMALE:
                         RemplirClassique();
                         break;
                     #endregion
                     #region POULES
-                    case PhaseClassement.PhaseClassementTypes.POULES:
+                    case TypesPhaseCompetition.PHASE_POULE:
                         RemplirPoules();
                         break;
                     #endregion
                     #region CONFERENCES - DIVISIONS
-                    case PhaseClassement.PhaseClassementTypes.CONFERENCE:
+                    case TypesPhaseCompetition.PHASE_CONFERENCE:
                         RemplirConferences();
                         break;
                     #endregion
@@ -298,7 +298,7 @@ public class StandingsTeamsController : MonoBehaviour, IPageBPM
             }
             else
             {
-                if (_phase.TypeClassement == PhaseClassement.PhaseClassementTypes.CONFERENCE)
+                if (_phase.TypeClassement == TypesPhaseCompetition.PHASE_CONFERENCE)
                 {
                     dataGrid1.GetColumnByName("colonne_conference").IsVisible = true;
                 }
@@ -747,7 +747,7 @@ public class StandingsTeamsController : MonoBehaviour, IPageBPM
                 // For international competitions past the group type, the number of groups and the
                 // teams per group come from the stored standings instead of the phase rules, and
                 // these values are written back onto the phase object.
-                if (_championnat is CompetitionInternationale && ((CompetitionInternationale)_championnat).Type > CompetitionInternationale.CompetitionTypes.GROUPE)
+                if (_championnat is CompetitionInternationale && ((CompetitionInternationale)_championnat).Type > TypesPhaseCompetition.COMPETITION_INTERNATIONALE_GROUPE)
                 {
                     phase_classement.NombreGroupes = LibSVC.Classements.Classements_SVC.RechercherLeNombreDeGroupesDeLaCompetition(_championnat.Id, _phase.Id, saison);
                     phase_classement.NombreEquipesParGroupe = (byte)LibSVC.Classements.Classements_SVC.RechercherLesClassementsPoules(phase_classement.IdCompetition, saison, phase_classement.NumeroDepartGroupes, _phase.Id).Count;

@@ -205,7 +205,7 @@ public class StatePlayerController : MonoBehaviour
     /// <summary>
     /// The refresh argument is not used; RefreshSize is always called.
     /// </summary>
-    public void SetwantedSize(float wantedWidth, float wantedHeight, bool refresh)
+    public void SetwantedSize(float wantedWidth, float wantedHeight, bool refresh = true)
     {
         if (this.image_blessure != null)
         {

@@ -78,16 +78,16 @@ public class SubstitutionsController : MonoBehaviour, IPageBPM, IPageMatch, IDis
         femme = Design_SVC.RechercherStringSexe(_mj.Equipes[0].ObjetEquipe.Sexe);
         datagrid.gameController = GameController.This;
         datagrid.ClearColumns();
-        datagrid.AddColumn("columnPosition", Localisation.GetStringFromResources("LIST_MATCH_1"), Localisation.GetStringFromResources("JOUEUR_DETAIL_POSTE_JOUEUR" + femme), false, Assets.Scripts.UIElements.SizeTypes.Custom, 90, 0, true, Datagrid.SortType.Ascending, true);
-        datagrid.AddColumn("columnJersey", Localisation.GetStringFromResources("SHIRTS_COLUMN"), Localisation.GetStringFromResources("SHIRTS_COLUMN"), false, Assets.Scripts.UIElements.SizeTypes.Auto, 0, 40, true, Datagrid.SortType.Ascending, true);
-        datagrid.AddColumn("columnName", Localisation.GetStringFromResources("COMPOSITION_NOM"), Localisation.GetStringFromResources("COMPOSITION_NOM"), false, Assets.Scripts.UIElements.SizeTypes.Star, 0, 160, true, Datagrid.SortType.Ascending, true);
-        datagrid.AddColumn("columnState", String.Empty, String.Empty, false, Assets.Scripts.UIElements.SizeTypes.Custom, 40, 0, true, Datagrid.SortType.Ascending, true);
-        datagrid.AddColumn("columnPositionPlayer", Localisation.GetStringFromResources("LIST_MATCH_1"), Localisation.GetStringFromResources("JOUEUR_DETAIL_POSTE_JOUEUR" + femme), false, Assets.Scripts.UIElements.SizeTypes.Auto, 0, 85, true, Datagrid.SortType.Ascending, true);
-        datagrid.AddColumn("columnPoints", Localisation.GetStringFromResources("CARRIERE_3"), Localisation.GetStringFromResources("CARRIERE_T_3"), false, Assets.Scripts.UIElements.SizeTypes.Auto, 0, 40, true, Datagrid.SortType.Ascending, true);
-        datagrid.AddColumn("columnFouls", Localisation.GetStringFromResources("STATS_FAUTES"), Localisation.GetStringFromResources("STATS_FAUTES"), false, Assets.Scripts.UIElements.SizeTypes.Auto, 0, 0, true, Datagrid.SortType.Ascending, true);
-        datagrid.AddColumn("columnShape", Localisation.GetStringFromResources("JOUEUR_FRAICHEUR"), Localisation.GetStringFromResources("FATIGUE_JOUEUR" + femme), false, Assets.Scripts.UIElements.SizeTypes.Auto, 0, 40, true, Datagrid.SortType.Ascending, true);
-        datagrid.AddColumn("columnHotCold", String.Empty, String.Empty, false, Assets.Scripts.UIElements.SizeTypes.Auto, 0, 30, true, Datagrid.SortType.Ascending, true);
-        datagrid.AddColumn("columnComments", Localisation.GetStringFromResources("GAME_COMMENT_PLAYER"), Localisation.GetStringFromResources("GAME_COMMENT_PLAYER_TOOLTIP" + femme), false, Assets.Scripts.UIElements.SizeTypes.Auto, 0, 120, true, Datagrid.SortType.Ascending, true);
+        datagrid.AddColumn("columnPosition", Localisation.GetStringFromResources("LIST_MATCH_1"), Localisation.GetStringFromResources("JOUEUR_DETAIL_POSTE_JOUEUR" + femme), false, Assets.Scripts.UIElements.SizeTypes.Custom, 90, 0, true, SortType.Ascending, true);
+        datagrid.AddColumn("columnJersey", Localisation.GetStringFromResources("SHIRTS_COLUMN"), Localisation.GetStringFromResources("SHIRTS_COLUMN"), false, Assets.Scripts.UIElements.SizeTypes.Auto, 0, 40, true, SortType.Ascending, true);
+        datagrid.AddColumn("columnName", Localisation.GetStringFromResources("COMPOSITION_NOM"), Localisation.GetStringFromResources("COMPOSITION_NOM"), false, Assets.Scripts.UIElements.SizeTypes.Star, 0, 160, true, SortType.Ascending, true);
+        datagrid.AddColumn("columnState", String.Empty, String.Empty, false, Assets.Scripts.UIElements.SizeTypes.Custom, 40, 0, true, SortType.Ascending, true);
+        datagrid.AddColumn("columnPositionPlayer", Localisation.GetStringFromResources("LIST_MATCH_1"), Localisation.GetStringFromResources("JOUEUR_DETAIL_POSTE_JOUEUR" + femme), false, Assets.Scripts.UIElements.SizeTypes.Auto, 0, 85, true, SortType.Ascending, true);
+        datagrid.AddColumn("columnPoints", Localisation.GetStringFromResources("CARRIERE_3"), Localisation.GetStringFromResources("CARRIERE_T_3"), false, Assets.Scripts.UIElements.SizeTypes.Auto, 0, 40, true, SortType.Ascending, true);
+        datagrid.AddColumn("columnFouls", Localisation.GetStringFromResources("STATS_FAUTES"), Localisation.GetStringFromResources("STATS_FAUTES"), false, Assets.Scripts.UIElements.SizeTypes.Auto, 0, 0, true, SortType.Ascending, true);
+        datagrid.AddColumn("columnShape", Localisation.GetStringFromResources("JOUEUR_FRAICHEUR"), Localisation.GetStringFromResources("FATIGUE_JOUEUR" + femme), false, Assets.Scripts.UIElements.SizeTypes.Auto, 0, 40, true, SortType.Ascending, true);
+        datagrid.AddColumn("columnHotCold", String.Empty, String.Empty, false, Assets.Scripts.UIElements.SizeTypes.Auto, 0, 30, true, SortType.Ascending, true);
+        datagrid.AddColumn("columnComments", Localisation.GetStringFromResources("GAME_COMMENT_PLAYER"), Localisation.GetStringFromResources("GAME_COMMENT_PLAYER_TOOLTIP" + femme), false, Assets.Scripts.UIElements.SizeTypes.Auto, 0, 120, true, SortType.Ascending, true);
         Remplir();
     }
 
@@ -548,7 +548,7 @@ public class SubstitutionsController : MonoBehaviour, IPageBPM, IPageMatch, IDis
 
             // Re-sorting keeps grid row order equal to rank order, which RefreshTextWarning relies
             // on.
-            datagrid.Sort(0, Datagrid.SortType.Ascending);
+            datagrid.Sort(0, SortType.Ascending);
 
             // Records the pending changes immediately after each edit when the lineup is complete.
             button_valider_Click(false);

@@ -517,7 +517,7 @@ public class SummaryTransfersController : MonoBehaviour, IPageBPM {
             rowData1.AddCellImageTeam(lpa.Equipe3, LogoSize.Normal);
             rowData1.AddCellHyperlink(lpa.InlinesEquipe3, true, TextAlignment.Left, false);
             // The status text is also the sort key for this column.
-            rowData1.AddCellText(lpa.Statut, uniqueCell: true, customData: lpa.Statut);
+            rowData1.AddCellText(lpa.Statut, sortedValue: lpa.Statut);
 
             // Les actions
             rowData1.AddCellMultipleButtons(new List<CellDataMultipleButtons.ButtonInformations>()
@@ -628,16 +628,16 @@ public class SummaryTransfersController : MonoBehaviour, IPageBPM {
             rowData1.AddCellButtonShortlist(lpa.Joueur.EtatCivil.IdJoueur, lpa.TooltipAjouterSelection, lpa.TooltipEnleverSelection, lpa.IsSuivi, LogoSize.Normal);
             rowData1.AddCellStatePlayer(lpa.Joueur);
             rowData1.AddCellHyperlink(lpa.Joueur, true, TextAlignment.Left, false);
-            rowData1.AddCellText(lpa.Joueur.EtatCivil.Age.ToString(), customData: lpa.Joueur.EtatCivil.Age);
+            rowData1.AddCellText(lpa.Joueur.EtatCivil.Age.ToString(), sortedValue: lpa.Joueur.EtatCivil.Age);
             rowData1.AddCellImageFlag(lpa.PaysObject, LogoSize.Normal);
-            rowData1.AddCellText(lpa.Poste, customData: lpa.Joueur.Aptitudes.AptitudePrincipale);
-            rowData1.AddCellText(lpa.Taille, customData: lpa.Joueur.EtatCivil.Taille);
+            rowData1.AddCellText(lpa.Poste, sortedValue: lpa.Joueur.Aptitudes.AptitudePrincipale);
+            rowData1.AddCellText(lpa.Taille, sortedValue: lpa.Joueur.EtatCivil.Taille);
             rowData1.AddCellImageTeam(lpa.EquipeObjet, LogoSize.Normal);
             rowData1.AddCellHyperlink(lpa.EquipeObjet, true, TextAlignment.Left, false);
-            rowData1.AddCellText(lpa.ValeurStr, customData: lpa.Joueur.ValeurAffichage);
-            rowData1.AddCellText(lpa.SalairePropose, customData: lpa.SalaireProposeDouble);
-            rowData1.AddCellText(lpa.MontantTransfert, customData: lpa.MontantTransfertDouble);
-            rowData1.AddCellText(lpa.Statut, uniqueCell: true, customData: lpa.Statut);
+            rowData1.AddCellText(lpa.ValeurStr, sortedValue: lpa.Joueur.ValeurAffichage);
+            rowData1.AddCellText(lpa.SalairePropose, sortedValue: lpa.SalaireProposeDouble);
+            rowData1.AddCellText(lpa.MontantTransfert, sortedValue: lpa.MontantTransfertDouble);
+            rowData1.AddCellText(lpa.Statut, sortedValue: lpa.Statut);
 
             // Les actions
             rowData1.AddCellMultipleButtons(new List<CellDataMultipleButtons.ButtonInformations>()

@@ -392,10 +392,10 @@ public class TeamDetailsController : MonoBehaviour, IPageBPM, IPageEquipe
                 label_equipes_associees_titre.Text = Localisation.GetStringFromResources("EQUIPE_DETAILS_ASSOCIEES") + Localisation.GetColon();
 
                 //On va récupérer les équipes associées que l'on ordonne par nom...
-                List<ie<LibMETIER.Equipes.Clubs.EquipeClub, string>> equipes_associees_ordonnes =
+                var equipes_associees_ordonnes =
                     EquipesClubs_SVC.RechercherToutesLesEquipesAssociees(_equipe).Select(u =>
-                        new ie<LibMETIER.Equipes.Clubs.EquipeClub, string>(u, 
-                        EquipesClubs_SVC.RechercherLeTypeDeLEquipePourLAffichage((LibMETIER.Equipes.Clubs.EquipeClub)_equipe, u))).OrderBy(u => u.NomEquipe).ToList();
+                        new { Equipe = u, NomEquipe = 
+                        EquipesClubs_SVC.RechercherLeTypeDeLEquipePourLAffichage((LibMETIER.Equipes.Clubs.EquipeClub)_equipe, u) }).OrderBy(u => u.NomEquipe).ToList();
 
                 //On fabrique un tag unique pour chaque lien...
                 int j = 999;

@@ -247,7 +247,7 @@ public class TeamJerseysController : UnityEngine.MonoBehaviour, IPageBPM, IDispo
                         }
                         if (cc.gameObjectAssociated != null)
                         {
-                            cc.gameObjectAssociated.RefreshCombobox();
+                            ((CellCombobox)cc.gameObjectAssociated).RefreshCombobox();
                         }
                     }
                 }
@@ -260,7 +260,7 @@ public class TeamJerseysController : UnityEngine.MonoBehaviour, IPageBPM, IDispo
                     cc.SortValue = nouveau_maillot;
                     if (cc.gameObjectAssociated != null)
                     {
-                        cc.gameObjectAssociated.RefreshCombobox();
+                        ((CellCombobox)cc.gameObjectAssociated).RefreshCombobox();
                     }
                 }
             }

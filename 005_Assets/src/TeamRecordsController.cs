@@ -6,12 +6,9 @@ using UnityEngine.UI;
 
 
 using LibEQUIPE = LibMETIER.Equipes;
-using LibSVC = LibSVC.Equipes.Equipes_SVC;
 
-using LibMEMOIRE = LibMEMOIRE.Partie;
 using LibDATE = LibMETIER.Dates;
 
-using LibLOCA = LibLOCA;
 
 using LibMETIER.IHM;
 
@@ -70,7 +67,7 @@ public class TeamRecordsController : MonoBehaviour, IPageBPM, IPageEquipe
             _isInit = true;
 
             this._idEquipe = id_equipe;
-            this._equipe = LibSVC.RechercherEquipeParId(id_equipe);
+            this._equipe = LibSVC.Equipes.Equipes_SVC.RechercherEquipeParId(id_equipe);
 
             // The header order decides the tab indexes that Remplir, RemplirBack and
             // SelectionChanged check: 0, 1 and 2.
@@ -127,7 +124,7 @@ public class TeamRecordsController : MonoBehaviour, IPageBPM, IPageEquipe
         {
             // Copies the current game date rather than keeping a reference, so the stamp stays
             // fixed when the game date moves on.
-            this._dateRafraichissement = LibDATE.DateMetier.CreerCopieDate(LibMEMOIRE.Partie_Memoire.DateActuelle);
+            this._dateRafraichissement = LibDATE.DateMetier.CreerCopieDate(LibMEMOIRE.Partie.Partie_Memoire.DateActuelle);
 
             #region Records sur un match
             // Only the child for the selected tab is filled. Index 0 is single game, 1 is season
@@ -156,7 +153,7 @@ public class TeamRecordsController : MonoBehaviour, IPageBPM, IPageEquipe
     {
         try
         {
-            this._dateRafraichissement = LibDATE.DateMetier.CreerCopieDate(LibMEMOIRE.Partie_Memoire.DateActuelle);
+            this._dateRafraichissement = LibDATE.DateMetier.CreerCopieDate(LibMEMOIRE.Partie.Partie_Memoire.DateActuelle);
 
             #region Records de la saison
             // Restore order: a saved child state wins. Without one, a child is filled if it was

@@ -828,7 +828,7 @@ public class TeamRosterController : MonoBehaviour, LibMETIER.IHM.IPageBPM, IDisp
                 // A role may hold only RechercherLeNombreDeRole(nouveau_role) players besides the
                 // one changing. While the others already fill that quota, one of them takes over
                 // the changing player's old role, so the quota holds after the swap.
-                while (_Data.Where(u => u.CompositionObjet.Role == nouveau_role && u.CompositionObjet.IdJoueur != joueur_qui_a_change_de_role.CompositionObjet.IdJoueur).Count() > Tactiques_CONSTANTES.RechercherLeNombreDeRole(nouveau_role) - 1)
+                while (_Data.Where(u => u.CompositionObjet.Role == nouveau_role && u.CompositionObjet.IdJoueur != joueur_qui_a_change_de_role.CompositionObjet.IdJoueur).Count() > LibCONSTANTES.Tactiques.Tactiques_CONSTANTES.RechercherLeNombreDeRole(nouveau_role) - 1)
                 {
                     ListeJoueursRoster compoEchange = _Data.Where(u => u.CompositionObjet.Role == nouveau_role && u.CompositionObjet.IdJoueur != joueur_qui_a_change_de_role.CompositionObjet.IdJoueur).FirstOrDefault();
 

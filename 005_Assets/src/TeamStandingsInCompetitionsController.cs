@@ -100,7 +100,7 @@ public class TeamStandingsInCompetitionsController : MonoBehaviour, IPageBPM, IP
             for (int i = 0; i < comps_engagees.Count; i++)
             {
                 // Cups are skipped because a cup has no standing to chart.
-                if (comps_engagees[i].TypeCompetition != LibMETIER.Competitions.TypeCompetition.Coupe)
+                if (comps_engagees[i].TypeCompetition != ETypeCompetition.COUPE)
                 {
                     LibMETIER.Competitions.Phases.TupleSituationTeamInCompetition situation_equipe = LibSVC.Equipes.Equipes_SVC.RechercherLaSituationDUneEquipeDansLaCompetition(_equipe, comps_engagees[i], true);
                     // A competition where the team has no resolved situation gets no row and no

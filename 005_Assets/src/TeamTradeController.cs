@@ -246,7 +246,7 @@ public class TeamTradeController : MonoBehaviour
     {
         if (this._me != null)
         {
-            long ms_initiale = Convert.ToInt32(NBA_CONSTANTES.SALARY_CAP) - Budgets_SVC.RechercherSalaireParEquipe(_me.IdEquipe) * 12;
+            long ms_initiale = Convert.ToInt32(NBA_CONSTANTES.SALARY_CAP) - Budgets_SVC.RechercherSalaireParEquipe(_me.IdEquipe, false) * 12;
             long ms = ms_initiale;
             int nb_joueurs = _me.ListeJoueurs.Count;
             //remove

@@ -119,7 +119,7 @@ public class TeamsCompetitionController : MonoBehaviour, LibMETIER.IHM.IPageBPM,
                 if (compClub.ListEquipes.Count == 0) compClub.ListEquipes = Competitions_SVC.RechercherLesEquipesDeLaCompetitionDepuisLeCalendrier(_competition);
                 // Teams are ordered by short name before the rows are added, and the grid is then
                 // sorted on column 1, the name column.
-                List<de<EquipeClub>> lstEquipesDeLaCompetition = compClub.ListEquipes.Select(u => new de<EquipeClub>(EquipesClubs_SVC.RechercherEquipeParId(u))).OrderBy(u => u.EquipeObjet.NomCourtEquipe).ToList();
+                var lstEquipesDeLaCompetition = compClub.ListEquipes.Select(u => new { EquipeObjet = EquipesClubs_SVC.RechercherEquipeParId(u) }).OrderBy(u => u.EquipeObjet.NomCourtEquipe).ToList();
                 for (int i = 0; i < lstEquipesDeLaCompetition.Count; i++)
                 {
                     ListTeam lel = new ListTeam(lstEquipesDeLaCompetition[i].EquipeObjet);
@@ -142,7 +142,7 @@ public class TeamsCompetitionController : MonoBehaviour, LibMETIER.IHM.IPageBPM,
 
                 CompetitionInternationale compInt = (CompetitionInternationale)_competition;
                 List<int> equipesDeLaCompetition = Competitions_SVC.RechercherLesEquipesDeLaCompetitionDepuisLeCalendrier(_competition);
-                List<de<EquipeNationale>> lstEquipesDeLaCompetition = equipesDeLaCompetition.Select(u => new de<EquipeNationale>(EquipesNationales_SVC.RechercherEquipeNationaleParId(u))).OrderBy(u => u.EquipeObjet.NomCourtEquipe).ToList();
+                var lstEquipesDeLaCompetition = equipesDeLaCompetition.Select(u => new { EquipeObjet = EquipesNationales_SVC.RechercherEquipeNationaleParId(u) }).OrderBy(u => u.EquipeObjet.NomCourtEquipe).ToList();
                 for (int i = 0; i < lstEquipesDeLaCompetition.Count; i++)
                 {
                     ListTeam lel = new ListTeam(lstEquipesDeLaCompetition[i].EquipeObjet);
@@ -175,9 +175,9 @@ public class TeamsCompetitionController : MonoBehaviour, LibMETIER.IHM.IPageBPM,
             // Cells must be added in the same order and number as the columns declared in Update,
             // or values land under the wrong headers.
             RowData rd = dataGrid1.AddRow(lel);
-            rd.AddCellImageTeam(lel.EquipeObjet, LogoSize.Normal, true);
+            rd.AddCellImageTeam(lel.EquipeObjet, Styles.LogoSize.Normal, true);
             rd.AddCellHyperlink(lel.EquipeObjet, true);
-            rd.AddCellImageFlag(lel.PaysObjet, LogoSize.Normal, true);
+            rd.AddCellImageFlag(lel.PaysObjet, Styles.LogoSize.Normal, true);
             rd.AddCellHyperlink(lel.CoachObjet, true);
             rd.AddCellText(lel.NomVille, false, lel.NomVille);
         }
@@ -247,7 +247,7 @@ public class TeamsCompetitionController : MonoBehaviour, LibMETIER.IHM.IPageBPM,
             if (!radio_carte.IsChecked) gridCarte.gameObject.SetActive(false);
 
             //Pays présents dans la liste des équipes
-            List<df<Pays>> lstPaysTeams = _Data.GroupBy(u => u.EquipeObjet.PaysId).Select(u => new df<Pays>(u.Key == 5 || u.Key == 157 || u.Key == 158 ? Pays_SVC.RechercherPaysParId(116) : Pays_SVC.RechercherPaysParId(u.Key))).ToList();
+            var lstPaysTeams = _Data.GroupBy(u => u.EquipeObjet.PaysId).Select(u => new { paysObjet = u.Key == 5 || u.Key == 157 || u.Key == 158 ? Pays_SVC.RechercherPaysParId(116) : Pays_SVC.RechercherPaysParId(u.Key) }).ToList();
 
             //Ajouter les pays des pays composants
             List<Pays> lstPaysFinal = new List<Pays>();

@@ -259,14 +259,14 @@ public class TimeoutController : MonoBehaviour
 			{
 				ListTimeout elementL = new ListTimeout(_Parent.MatchSimulation.Equipes[i].Joueurs[j]);
 				RowData row = datagridIndividual.AddRow(elementL);
-				row.AddCellText(((JoueurEtatCivil)((JoueurMatch)elementL.Player).ObjetJoueur.EtatCivil).NomComplet);
-				row.AddCellStatePlayer((JoueurMatch)elementL.Player,0,0);
-				row.AddCellText(Joueurs_SVC.GetPosteString(((JoueurMatch)elementL.Player).ObjetJoueur.Aptitudes));
-				row.AddCellText(((LibMETIER.Statistiques.Statistiques)((JoueurMatch)elementL.Player).Stats).Points.ToString(), false, null, false);
-				row.AddCellImage(SubstitutionsController.GetTextureFouls((JoueurMatch)elementL.Player,_Parent.MatchSimulation), ((LibMETIER.Statistiques.Statistiques)((JoueurMatch)elementL.Player).Stats).Fautes, SizeTypes.Custom, SizeTypes.Custom, 20, heightDataRow * 1.5f);
+				row.AddCellText(((JoueurEtatCivil)(elementL.Player).ObjetJoueur.EtatCivil).NomComplet);
+				row.AddCellStatePlayer(elementL.Player.ObjetJoueur,0,0);
+				row.AddCellText(Joueurs_SVC.GetPosteString((elementL.Player).ObjetJoueur.Aptitudes));
+				row.AddCellText(((LibMETIER.Statistiques.Statistiques)(elementL.Player).Stats).Points.ToString(), false, null, false);
+				row.AddCellImage(SubstitutionsController.GetTextureFouls(elementL.Player,_Parent.MatchSimulation), ((LibMETIER.Statistiques.Statistiques)(elementL.Player).Stats).Fautes, SizeTypes.Custom, SizeTypes.Custom, 20, heightDataRow * 1.5f);
 				row.AddCellText(Math.Round(elementL.Player.Fatigue, 0).ToString() + "%", false, null, true, elementL.Player.Brush_Fatigue);
-				row.AddCellImage(SubstitutionsController.GetTextureHotCold((JoueurMatch)elementL.Player,_Parent.MatchSimulation), null, SizeTypes.Custom, SizeTypes.Custom, 25, 25);
-				row.AddCellText(SubstitutionsController.GetCommentsPlayer((JoueurMatch)elementL.Player, _Parent.MatchSimulation,femme));
+				row.AddCellImage(SubstitutionsController.GetTextureHotCold(elementL.Player,_Parent.MatchSimulation), null, SizeTypes.Custom, SizeTypes.Custom, 25, 25);
+				row.AddCellText(SubstitutionsController.GetCommentsPlayer(elementL.Player, _Parent.MatchSimulation,femme));
 
 				var listCombobox = new List<ComboBox.OptionData>();
 				// Each option carries the row's ListTimeout as its tag, which is how Congratulate
@@ -301,7 +301,7 @@ public class TimeoutController : MonoBehaviour
 			element.AreComboBoxesEnabled = false;
 			// CoachCongratulatesPlayer takes the player's rank in the team, found from the Id.
 			// CalmPlayerDownCoach takes the Id directly.
-			var rank = _Parent.MatchSimulation.Equipes[_Parent.MatchSimulation.UserId].RechercherRangJoueurAPartirDeLId(((JoueurEtatCivil)((JoueurMatch)element.Player).ObjetJoueur.EtatCivil).IdJoueur);
+			var rank = _Parent.MatchSimulation.Equipes[_Parent.MatchSimulation.UserId].RechercherRangJoueurAPartirDeLId(((JoueurEtatCivil)(element.Player).ObjetJoueur.EtatCivil).IdJoueur);
 			_Parent.MatchSimulation.CoachCongratulatesPlayer(_Parent.MatchSimulation.UserId,rank);
 			RefreshRow(element);
 		}
@@ -322,7 +322,7 @@ public class TimeoutController : MonoBehaviour
 			ComboBox.OptionData data = (ComboBox.OptionData)tag;
 			ListTimeout element = (ListTimeout)data.Tag;
 			element.AreComboBoxesEnabled = false;
-			_Parent.MatchSimulation.CalmPlayerDownCoach(_Parent.MatchSimulation.UserId, ((JoueurEtatCivil)((JoueurMatch)element.Player).ObjetJoueur.EtatCivil).IdJoueur);
+			_Parent.MatchSimulation.CalmPlayerDownCoach(_Parent.MatchSimulation.UserId, ((JoueurEtatCivil)(element.Player).ObjetJoueur.EtatCivil).IdJoueur);
 			RefreshRow(element);
 		}
 		catch (Exception ex)
@@ -358,7 +358,7 @@ public class TimeoutController : MonoBehaviour
 			// image. The indices follow the order of the Add* calls in RemplirDatagrid. Inserting
 			// or reordering a cell there shifts them.
 			var row = datagridIndividual.Rows[index];
-			((CellDataText)row.Cells[7]).SetValues(SubstitutionsController.GetCommentsPlayer((JoueurMatch)element.Player, _Parent.MatchSimulation,femme), false);
+			((CellDataText)row.Cells[7]).SetValues(SubstitutionsController.GetCommentsPlayer(element.Player, _Parent.MatchSimulation,femme), false, null);
 			((CellDataCombobox)row.Cells[8]).IsEnabled = element.AreComboBoxesEnabled;
 			((CellDataCombobox)row.Cells[8]).RefreshButton();
 			var progression = element.GetTextureProgression();

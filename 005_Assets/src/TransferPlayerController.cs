@@ -53,7 +53,7 @@ public class TransferPlayerController : MonoBehaviour, IPageBPM
             // player detail page opens instead.
             if (LibMEMOIRE.Partie.Partie_Memoire.Equipe_id > 0)
             {
-                if (((JoueurEtatCivil)this._j.EtatCivil).Retraite == 1)
+                if (((JoueurEtatCivilComplet)this._j.EtatCivil).Retraite == 1)
                 {
                     flag = false;
                     text = LibLOCA.Localisation.GetStringFromResources("TRANSFERT_RETRAITE" + stringSexe);

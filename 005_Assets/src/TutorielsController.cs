@@ -299,7 +299,7 @@ public class TutorielsController : MonoBehaviour
                     // "&-&" markers are removed from every line before display.
                     lignes[j] = lignes[j].Replace("&-&", string.Empty);
                     {
-                        this.texte_tutoriel.GetXamlHyperlink(lignes[j] + System.Environment.NewLine, fichier: @"C:\LanlaVia\trunk\dev\BPM\PBM2018\PBM2018\Assets\Prefabs\Widgets\TutorielsController.cs");
+                        this.texte_tutoriel.GetXamlHyperlink(lignes[j] + System.Environment.NewLine);
                     }
                 }
             }

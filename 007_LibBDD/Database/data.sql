@@ -23,7 +23,7 @@ INSERT INTO DYN_ville (id, id_pays, latitude, longitude, nom_ville_fr, nom_ville
   8);
 
 -- Catalogues.
-INSERT INTO STA_blessure (id, duree_max, duree_min) VALUES (1, 7, 2), (2, 21, 8), (3, 60, 25), (4, 180, 90);
+INSERT INTO STA_blessure (id, duree_max, duree_min) VALUES (1, 7, 1), (2, 24, 8), (3, 89, 25), (4, 200, 90);
 INSERT INTO STA_coiffures (sexe, type_coiffure) VALUES (0, 0), (0, 1), (0, 2), (1, 0), (1, 3);
 INSERT INTO STA_coiffures_couleur_peau (couleur_peau, type_coiffure) VALUES (0, 0), (1, 0), (0, 1), (1, 1), (0, 2),
   (1, 2), (0, 3), (1, 3);
@@ -31,17 +31,17 @@ INSERT INTO STA_couleurs_coiffures (type_coiffure, type_couleur) VALUES (0, 0), 
 INSERT INTO STA_entrainement (id, nom_entrainement, is_enabled, cohesion_attaque, cohesion_defense_individuelle,
   cohesion_defense_zone) VALUES (1, 'ENTRAINEMENT_TYPE_EQUILIBRE', 1, 1, 1, 1), (2,
   'ENTRAINEMENT_TYPE_EQUILIBRE_INTERIEURS', 1, 1, 1, 1), (3, 'ENTRAINEMENT_TYPE_EQUILIBRE_EXTERIEURS', 1, 1, 1, 1);
-UPDATE STA_entrainement SET attribut_2_points = 1, attribut_3_points = 1, attribut_acc = 1, attribut_collectif = 1,
-  attribut_contre = 1, attribut_creation_shoot = 1, attribut_defense_ext = 1, attribut_defense_int = 1,
-  attribut_detente = 1, attribut_dribble = 1, attribut_endurance = 1, attribut_experience = 0, attribut_explosivite =
-  1, attribut_influence = 1, attribut_interception = 1, attribut_lancer_franc = 1, attribut_passe = 1,
-  attribut_penetration = 1, attribut_placement = 1, attribut_puissance = 1, attribut_rebond_def = 1,
-  attribut_rebond_off = 1, attribut_regularite = 1, attribut_sang_froid = 1, attribut_tir_interieur = 1,
-  attribut_vitesse = 1;
-UPDATE STA_entrainement SET attribut_3_points = 0.5, attribut_dribble = 0.5, attribut_rebond_def = 1.5,
-  attribut_rebond_off = 1.5, attribut_tir_interieur = 1.5 WHERE id = 2;
-UPDATE STA_entrainement SET attribut_3_points = 1.5, attribut_dribble = 1.5, attribut_rebond_def = 0.5,
-  attribut_rebond_off = 0.5, attribut_tir_interieur = 0.5 WHERE id = 3;
+UPDATE STA_entrainement SET coefficient_attaque_2_pts = 1, coefficient_attaque_3_pts = 1, coefficient_acceleration = 1, coefficient_collectif = 1,
+  coefficient_contre = 1, coefficient_creation_shoot = 1, coefficient_defense_ext = 1, coefficient_defense_int = 1,
+  coefficient_detente = 1, coefficient_dribble = 1, coefficient_endurance = 1, coefficient_core_experience = 0, coefficient_explosivite =
+  1, coefficient_influence = 1, coefficient_interception = 1, coefficient_attaque_lancer_franc = 1, coefficient_passe = 1,
+  coefficient_penetration = 1, coefficient_placement = 1, coefficient_puissance = 1, coefficient_rebond_def = 1,
+  coefficient_rebond_off = 1, coefficient_regularite = 1, coefficient_sang_froid = 1, coefficient_tir_peinture = 1,
+  coefficient_vitesse = 1;
+UPDATE STA_entrainement SET coefficient_attaque_3_pts = 0.5, coefficient_dribble = 0.5, coefficient_rebond_def = 1.5,
+  coefficient_rebond_off = 1.5, coefficient_tir_peinture = 1.5 WHERE id = 2;
+UPDATE STA_entrainement SET coefficient_attaque_3_pts = 1.5, coefficient_dribble = 1.5, coefficient_rebond_def = 0.5,
+  coefficient_rebond_off = 0.5, coefficient_tir_peinture = 0.5 WHERE id = 3;
 INSERT INTO STA_type_information_cohesion (coefficient_affection, id_information, type_affectation, type_cohesion)
   VALUES (1.0, 1, 1, 1), (1.0, 1, 1, 2), (1.0, 1, 1, 3), (0.5, 2, 0, 0);
 INSERT INTO STA_tactiques (id, meneur_x, meneur_y, arriere_x, arriere_y, ailier_x, ailier_y, interieur_x, interieur_y)
@@ -68,8 +68,8 @@ INSERT INTO STA_championnat_espoir_niveau_moyen (age, reputation, sexe, nb_joueu
   salaire_remplacant, salaire_merde) SELECT 21, i * 20, 0, 10, 194, 6 + i, 8 + i, 5 + i, 7 + i, 4 + i, 6 + i, 2 + i, 4
   + i, 4000 * i, 3000 * i, 2000 * i, 1000 * i FROM n WHERE i <= 5;
 INSERT INTO STA_nba_min_salaire (annee, salaire) SELECT i - 1, 800000 + (i - 1) * 100000 FROM n WHERE i <= 21;
-INSERT INTO STA_nba_max_salaire (annee, salaire_pr_salary_cap) SELECT i - 1, CASE WHEN i <= 7 THEN 0.25 WHEN i <= 10
-  THEN 0.30 ELSE 0.35 END FROM n WHERE i <= 21;
+INSERT INTO STA_nba_max_salaire (annee, salaire_pr_salary_cap) SELECT i - 1, CASE WHEN i <= 7 THEN 25 WHEN i <= 10
+  THEN 30 ELSE 35 END FROM n WHERE i <= 21;
 INSERT INTO STA_nba_salaire_rookie (choix_draft, annee_1, annee_2, annee_3, annee_4, qualify_offer) SELECT i, 5000000
   - i * 250000, 5200000 - i * 260000, 5400000 - i * 270000, 5600000.0 - i * 280000, 1.3 FROM n WHERE i <= 16;
 
@@ -87,8 +87,8 @@ INSERT INTO STA_competition_regles (ligue_id, quart_temps_duree, nb_quart_temps,
   duree_montee_balle, faute_max, fautes_collectives_1_lancer, fautes_collectives_2_lancers, usa_max, etranger_max,
   nb_joueurs_autorises, debut_championnat, type_classement, type_salary_cap, ligne_trois_points,
   nombre_points_victoire, nombre_points_defaite, nombre_arbitres, matchs_amicaux_presaison,
-  nationalite_joueurs_nationaux) VALUES (1, 10, 4, 5, 24, 8, 5, 4, 4, 2, 4, 12, '2018-10-06 00:00:00', 0, 0, 6.75, 2,
-  1, 3, 1, 1), (44, 12, 4, 5, 24, 8, 6, 5, 5, 15, 15, 15, '2018-10-20 00:00:00', 0, 1, 7.24, 1, 0, 3, 1, 2), (10009,
+  nationalite_joueurs_nationaux) VALUES (1, 10, 4, 5, 24, 8, 5, 4, 4, 2, 4, 12, '2018-08-04 00:00:00', 0, 0, 6.75, 2,
+  1, 3, 1, 1), (44, 12, 4, 5, 24, 8, 6, 5, 5, 15, 15, 15, '2018-08-18 00:00:00', 0, 1, 7.24, 1, 0, 3, 1, 2), (10009,
   10, 4, 5, 24, 8, 5, 4, 4, 12, 12, 12, '2019-08-31 00:00:00', 0, 0, 6.75, 2, 1, 3, 0, 0);
 -- Phases: a regular season (type 0) for each league, international pools (type 4) for the cup.
 INSERT INTO STA_competition_phase (id, id_competition, ordre, type_phase, nom_phase, nombre_equipe_total,
@@ -180,7 +180,7 @@ INSERT INTO DYN_joueur_langue (id_joueur, id_langue, apprentissage) SELECT id, n
 INSERT INTO DYN_contrat (id_joueur, id_equipe, accepte, type_contrat, statut, debut_jour, debut_mois, debut_annee,
   fin_jour, fin_mois, fin_annee, emission_jour, emission_mois, emission_annee, salaire) SELECT id, team, 0, 0, CASE
   WHEN k <= 2 THEN 0 WHEN k <= 5 THEN 2 WHEN k <= 8 THEN 4 ELSE 5 END, 1, 7, 2017, 30, 6, 2019 + id % 3, 1, 7, 2017,
-  CASE WHEN team > 100 THEN 9000000 - k * 600000 ELSE (renom * 2000) - k * 4000 END FROM jr WHERE team > 0;
+  CASE WHEN team > 100 THEN 1000000 - k * 70000 ELSE renom * 200 - k * 400 END FROM jr WHERE team > 0;
 
 -- Coaches: one a club, one a national team; ids 1 on.
 INSERT INTO DYN_coach (id_coach, nom, prenom, jour_naissance, mois_naissance, annee_naissance, age, nationalite_id,

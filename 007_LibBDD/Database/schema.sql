@@ -77,7 +77,7 @@ CREATE TABLE DYN_contrat (id INTEGER PRIMARY KEY, accepte INTEGER DEFAULT 0, aug
   0, id_besoin_associe INTEGER DEFAULT 0, id_equipe INTEGER DEFAULT 0, id_joueur INTEGER DEFAULT 0,
   liberation_non_qualification_europe BOOLEAN DEFAULT 0, liberation_relegation BOOLEAN DEFAULT 0, logement INTEGER
   DEFAULT 0, prime INTEGER DEFAULT 0, promesse INTEGER DEFAULT 0, responsabilite INTEGER DEFAULT 0, salaire INTEGER
-  DEFAULT 0, statut INTEGER DEFAULT 0, team_id INTEGER DEFAULT 0, type_contrat INTEGER DEFAULT 0, type_negociation
+  DEFAULT 0, statut INTEGER DEFAULT 0, type_contrat INTEGER DEFAULT 0, type_negociation
   INTEGER DEFAULT 0, victoire_championnat INTEGER DEFAULT 0, victoire_coupe INTEGER DEFAULT 0, voiture INTEGER DEFAULT
   0);
 CREATE TABLE DYN_contrat_coach (id INTEGER PRIMARY KEY, accepte INTEGER DEFAULT 0, debut_annee INTEGER DEFAULT 0,
@@ -103,11 +103,11 @@ CREATE TABLE DYN_equipe (id_equipe INTEGER PRIMARY KEY, abrev_logo TEXT DEFAULT 
   renomee REAL DEFAULT 0, renomee_mondiale REAL DEFAULT 0, sexe INTEGER DEFAULT 0, supporter INTEGER DEFAULT 0, type
   INTEGER DEFAULT 0, type_association INTEGER DEFAULT 0, type_jeu INTEGER DEFAULT 0, type_recrutement INTEGER DEFAULT
   0);
-CREATE TABLE DYN_equipe_cohesion (cohesion_attaque REAL DEFAULT 0, cohesion_defense_individuelle REAL DEFAULT 0,
-  cohesion_defense_zone REAL DEFAULT 0, id_equipe INTEGER DEFAULT 0);
-CREATE TABLE DYN_equipe_entrainement (entrainement_vacances INTEGER DEFAULT 0, id_entrainement INTEGER DEFAULT 0,
-  id_equipe INTEGER DEFAULT 0, intensite INTEGER DEFAULT 0, nombre_heure_individuel INTEGER DEFAULT 0,
-  nombre_heure_total INTEGER DEFAULT 0, repos_apres_match INTEGER DEFAULT 0, repos_avant_match INTEGER DEFAULT 0);
+CREATE TABLE DYN_equipe_cohesion (id_equipe INTEGER DEFAULT 0, cohesion_attaque REAL DEFAULT 0,
+  cohesion_defense_individuelle REAL DEFAULT 0, cohesion_defense_zone REAL DEFAULT 0);
+CREATE TABLE DYN_equipe_entrainement (id_equipe INTEGER DEFAULT 0, repos_avant_match INTEGER DEFAULT 0,
+  repos_apres_match INTEGER DEFAULT 0, entrainement_vacances INTEGER DEFAULT 0, nombre_heure_total INTEGER DEFAULT 0,
+  nombre_heure_individuel INTEGER DEFAULT 0, intensite INTEGER DEFAULT 0, id_entrainement INTEGER DEFAULT 0);
 CREATE TABLE DYN_equipe_logos (id INTEGER PRIMARY KEY, couleur_1 INTEGER DEFAULT 0, couleur_2 INTEGER DEFAULT 0,
   date_modification REAL DEFAULT 0, id_equipe INTEGER DEFAULT 0, id_forme INTEGER DEFAULT 0, id_motif INTEGER DEFAULT
   0, id_symbole INTEGER DEFAULT 0);
@@ -180,9 +180,9 @@ CREATE TABLE DYN_joueur_affichage_notes (attribut_2_ponts BOOLEAN DEFAULT 0, att
   idj INTEGER DEFAULT 0);
 CREATE TABLE DYN_joueur_cursus (annees_effectuees INTEGER DEFAULT 0, id_competition INTEGER DEFAULT 0, id_joueur
   INTEGER DEFAULT 0);
-CREATE TABLE DYN_joueur_entrainement (en_repos INTEGER DEFAULT 0, id_equipe INTEGER DEFAULT 0, id_joueur INTEGER
-  DEFAULT 0, id_profil INTEGER DEFAULT 0, intensite INTEGER DEFAULT 0, poste_secondaire_travaille INTEGER DEFAULT 0,
-  type_entrainement_specifique INTEGER DEFAULT 0);
+CREATE TABLE DYN_joueur_entrainement (id_joueur INTEGER DEFAULT 0, id_equipe INTEGER DEFAULT 0, en_repos INTEGER
+  DEFAULT 0, intensite INTEGER DEFAULT 0, type_entrainement_specifique INTEGER DEFAULT 0, id_profil INTEGER DEFAULT 0,
+  poste_secondaire_travaille INTEGER DEFAULT 0);
 CREATE TABLE DYN_joueur_equipe_interet (id INTEGER PRIMARY KEY, date_fin REAL DEFAULT 0, id_equipe INTEGER DEFAULT 0,
   id_joueur INTEGER DEFAULT 0, nb_approches_equipe INTEGER DEFAULT 0, nb_offres_contrat INTEGER DEFAULT 0,
   refus_negociations INTEGER DEFAULT 0, sens_interet INTEGER DEFAULT 0, valeur INTEGER DEFAULT 0);
@@ -478,15 +478,15 @@ CREATE TABLE STA_draft_inscriptions_regles (id INTEGER PRIMARY KEY, age INTEGER 
 CREATE TABLE STA_draft_tirage_au_sort (id INTEGER PRIMARY KEY, chance REAL DEFAULT 0, id_competition INTEGER DEFAULT
   0, id_draft INTEGER DEFAULT 0, position_classement INTEGER DEFAULT 0, position_pick INTEGER DEFAULT 0, tour_pick
   INTEGER DEFAULT 0, type_tirage_au_sort INTEGER DEFAULT 0);
-CREATE TABLE STA_entrainement (id INTEGER PRIMARY KEY, attribut_2_points REAL DEFAULT 0, attribut_3_points REAL
-  DEFAULT 0, attribut_acc REAL DEFAULT 0, attribut_collectif REAL DEFAULT 0, attribut_contre REAL DEFAULT 0,
-  attribut_creation_shoot REAL DEFAULT 0, attribut_defense_ext REAL DEFAULT 0, attribut_defense_int REAL DEFAULT 0,
-  attribut_detente REAL DEFAULT 0, attribut_dribble REAL DEFAULT 0, attribut_endurance REAL DEFAULT 0,
-  attribut_experience REAL DEFAULT 0, attribut_explosivite REAL DEFAULT 0, attribut_influence REAL DEFAULT 0,
-  attribut_interception REAL DEFAULT 0, attribut_lancer_franc REAL DEFAULT 0, attribut_passe REAL DEFAULT 0,
-  attribut_penetration REAL DEFAULT 0, attribut_placement REAL DEFAULT 0, attribut_puissance REAL DEFAULT 0,
-  attribut_rebond_def REAL DEFAULT 0, attribut_rebond_off REAL DEFAULT 0, attribut_regularite REAL DEFAULT 0,
-  attribut_sang_froid REAL DEFAULT 0, attribut_tir_interieur REAL DEFAULT 0, attribut_vitesse REAL DEFAULT 0,
+CREATE TABLE STA_entrainement (id INTEGER PRIMARY KEY, coefficient_attaque_2_pts REAL DEFAULT 0, coefficient_attaque_3_pts REAL
+  DEFAULT 0, coefficient_acceleration REAL DEFAULT 0, coefficient_collectif REAL DEFAULT 0, coefficient_contre REAL DEFAULT 0,
+  coefficient_creation_shoot REAL DEFAULT 0, coefficient_defense_ext REAL DEFAULT 0, coefficient_defense_int REAL DEFAULT 0,
+  coefficient_detente REAL DEFAULT 0, coefficient_dribble REAL DEFAULT 0, coefficient_endurance REAL DEFAULT 0,
+  coefficient_core_experience REAL DEFAULT 0, coefficient_explosivite REAL DEFAULT 0, coefficient_influence REAL DEFAULT 0,
+  coefficient_interception REAL DEFAULT 0, coefficient_attaque_lancer_franc REAL DEFAULT 0, coefficient_passe REAL DEFAULT 0,
+  coefficient_penetration REAL DEFAULT 0, coefficient_placement REAL DEFAULT 0, coefficient_puissance REAL DEFAULT 0,
+  coefficient_rebond_def REAL DEFAULT 0, coefficient_rebond_off REAL DEFAULT 0, coefficient_regularite REAL DEFAULT 0,
+  coefficient_sang_froid REAL DEFAULT 0, coefficient_tir_peinture REAL DEFAULT 0, coefficient_vitesse REAL DEFAULT 0,
   cohesion_attaque REAL DEFAULT 0, cohesion_defense_individuelle REAL DEFAULT 0, cohesion_defense_zone REAL DEFAULT 0,
   is_enabled BOOLEAN DEFAULT 0, nom_entrainement TEXT DEFAULT '');
 CREATE TABLE STA_entrainement_profil (id_profil INTEGER DEFAULT 0, nom_entrainement TEXT DEFAULT '');

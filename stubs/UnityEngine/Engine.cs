@@ -96,7 +96,7 @@ namespace UnityEngine
                         Component v = singletons.TryGetValue(t, out Component one) ? one : filling.LastOrDefault(a => t.IsInstanceOfType(a));
                         if (v == null && !t.IsAbstract)
                         {
-                            made.Add(v = AddComponent(NewPlaceholder(f.Name, c.transform), t, false));
+                            made.Add(v = AddComponent(NewPlaceholder(f.Name, NewPlaceholder(f.Name + " panel", c.transform).transform), t, false));
                             if (scene && once.Contains(t)) singletons[t] = v;
                         }
                         f.SetValue(c, v);
@@ -243,7 +243,7 @@ namespace UnityEngine
                     if (b.awoken) Call(b, "OnDestroy", null);
                 }
                 c.destroyed = true;
-                if (!(c is Transform)) c.go.components.Remove(c);
+                if (!(c is Transform)) c.go.components.RemoveAll(k => ReferenceEquals(k, c));
             }
             else o.destroyed = true;
         }

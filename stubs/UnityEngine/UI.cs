@@ -155,6 +155,7 @@ namespace UnityEngine.UI
         [SerializeField] string m_Text = "";
         public OnChangeEvent onValueChanged = new OnChangeEvent();
         public Text textComponent { get => m_TextComponent; set => m_TextComponent = value; }
+        public Graphic placeholder;
         public Color caretColor { get; set; } = Color.black;
         public int characterLimit { get; set; }
         public virtual string text

@@ -23,6 +23,8 @@ namespace Assets.Models
         /// <summary>
         /// Competition phase shortname
         /// </summary>
-        CompetitionPhase
+        CompetitionPhase,
+
+        JOUEUR_ET_COACH_PAS_CHANGE_EQUIPE
     }
 }

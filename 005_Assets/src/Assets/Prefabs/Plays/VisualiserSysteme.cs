@@ -365,16 +365,16 @@ namespace Assets.Prefabs.Plays
                         Position pD = null;
                         switch(_systeme.TypeDeDefense)
                         { 
-                            case (int)Systeme.TYPE_DEFENSE_ZONE.ZONE_1_3_1:
+                            case Systeme.CONSTANTE_SYSTEME_HTY:
                                 pD = Systemes_SVC.Zone_1_3_1(j, X_B, Y_B);
                                 break;
-                            case (int)Systeme.TYPE_DEFENSE_ZONE.ZONE_3_2:
+                            case Systeme.CONSTANTE_SYSTEME_FIFTY_ONE:
                                 pD = Systemes_SVC.Zone_3_2(j, X_B, Y_B);
                                 break;
-                            case (int)Systeme.TYPE_DEFENSE_ZONE.ZONE_2_3:
+                            case Systeme.CONSTANTE_SYSTEME_CHALLENGE:
                                 pD = Systemes_SVC.Zone_2_3(j, X_B, Y_B);
                                 break;
-                            case (int)Systeme.TYPE_DEFENSE_ZONE.ZONE_PRESSION:
+                            case Systeme.CONSTANTE_SYSTEME_BLITZ:
                                 pD = Systemes_SVC.ZonePress(j, X_B, Y_B);
                                 break;
                         }

@@ -35,7 +35,7 @@ namespace Assets.Scripts.UIElements
         /// Min, custom and max default to zero, so new DefinitionGridRow(SizeTypes.Auto) gives a
         /// row with no size limits and no custom height.
         /// </summary>
-        public DefinitionGridRow(SizeTypes size, float minHeight = 0f, float customHeight = 0f, float maxHeight = 0f)
+        public DefinitionGridRow(SizeTypes size = SizeTypes.Auto, float minHeight = 0f, float customHeight = 0f, float maxHeight = 0f)
         {
             m_rowHeight = size;
             m_rowMinHeight = minHeight;

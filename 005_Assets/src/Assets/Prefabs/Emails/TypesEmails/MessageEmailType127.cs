@@ -77,7 +77,7 @@ namespace Assets.Prefabs.Emails.TypesEmails
                 short annee_reference = (short)((Date.Month < 07) ? Date.Year - 1 : Date.Year);
 
                 // Phrase concernant le joueur
-                List<Sentence> phraseJoueur = Messagerie_SVC.RechercherDescriptionSaisonJoueur(j_notre_joueur, annee_reference, Date);
+                List<Sentence> phraseJoueur = Messagerie_SVC.RechercherDescriptionSaisonJoueur(j_notre_joueur, annee_reference, Date, false);
                 // The counters are passed by reference so that the codes inside the sentences
                 // continue the sequence. The player counter has already been moved past #j999 by
                 // this point.

@@ -81,7 +81,7 @@ namespace Assets.Prefabs.Emails.TypesEmails
                 short annee_reference = (short)((Date.Month < 07) ? Date.Year - 1 : Date.Year);
 
                 // Phrase concernant le joueur
-                List<Sentence> phraseJoueur = Messagerie_SVC.RechercherDescriptionSaisonJoueur(j_notre_joueur, annee_reference, Date);
+                List<Sentence> phraseJoueur = Messagerie_SVC.RechercherDescriptionSaisonJoueur(j_notre_joueur, annee_reference, Date, false);
                 // The sentence codes have to carry on from the current counter values. Resetting
                 // the counters would give a sentence link the same code as the header's player
                 // link.

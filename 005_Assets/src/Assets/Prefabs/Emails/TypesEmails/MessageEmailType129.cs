@@ -81,7 +81,7 @@ namespace Assets.Prefabs.Emails.TypesEmails
                 short annee_reference = (short)((Date.Month < 07) ? Date.Year - 1 : Date.Year);
 
                 // Phrase concernant le joueur
-                List<Sentence> phraseJoueur = Messagerie_SVC.RechercherDescriptionSaisonJoueur(j_notre_joueur, annee_reference, Date);
+                List<Sentence> phraseJoueur = Messagerie_SVC.RechercherDescriptionSaisonJoueur(j_notre_joueur, annee_reference, Date, false);
                 // The counters are passed by reference so that the numbering continues after #j999
                 // and every link code in the text stays unique.
                 Sentence.ReplaceIndexes(phraseJoueur, ref index_equipe, ref index_competitions, ref index_scores, ref index_coachs, ref index_joueur);

@@ -197,8 +197,8 @@ namespace Assets.Prefabs.Emails.TypesEmails
                 {
                     // Both stay false when the player has no base team. The message then falls
                     // through to the arrival wording with the arrival team linked.
-                    depart_base_team = equipe_base.Id == equipe_id_depart;
-                    arrivee_base_team = equipe_base.Id == equipe_id_arrivee;
+                    depart_base_team = equipe_base.IdEquipe == equipe_id_depart;
+                    arrivee_base_team = equipe_base.IdEquipe == equipe_id_arrivee;
                 }
 
                 // A departure from the base team uses the "_1" wording and links the departing

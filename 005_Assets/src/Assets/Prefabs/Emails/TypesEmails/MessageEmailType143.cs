@@ -65,14 +65,14 @@ namespace Assets.Prefabs.Emails.TypesEmails
                 // each message gets the matching grammatical agreement.
                 String accord = Design_SVC.RechercherStringSexe(joueur.EtatCivil.Sexe);
 
-                List<Object> statRecords = new List<Object>();
+                List<object> statRecords = new List<object>();
 
                 if (this.Info_comple.Length > 0)
                 {
-                    Object o = String_Utils.DeserializeObject(this.Info_comple);
-                    if (o != null && o is List<Object>)
+                    object o = String_Utils.DeserializeObject(this.Info_comple);
+                    if (o != null && o is List<object>)
                     {
-                        statRecords = (List<Object>)o;
+                        statRecords = (List<object>)o;
                     }
                 }
 
@@ -215,7 +215,7 @@ namespace Assets.Prefabs.Emails.TypesEmails
                     // July. A message dated March 2021 belongs to season 2020, and one dated
                     // August 2021 belongs to season 2021.
                     Int16 annee = (Int16)(this.Date.Month < 7 ? this.Date.Year - 1 : this.Date.Year);
-                    List<Sentence> lstSentences = Messagerie_SVC.RechercherDescriptionSaisonJoueur(joueur, annee, this.Date);
+                    List<Sentence> lstSentences = Messagerie_SVC.RechercherDescriptionSaisonJoueur(joueur, annee, this.Date, false);
 
                     // Renumbers the season-summary placeholders so they carry on from the counters
                     // already used above. This keeps them from clashing with the record's own

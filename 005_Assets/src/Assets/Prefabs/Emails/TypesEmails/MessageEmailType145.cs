@@ -512,7 +512,7 @@ namespace Assets.Prefabs.Emails.TypesEmails
                     }
                     #endregion
 
-                    var phrases = Messagerie_SVC.RechercherDescriptionCarriereJoueurDansCompetition(pJoueur, pCompetition.Id, Date);
+                    var phrases = Messagerie_SVC.RechercherDescriptionCarriereJoueurDansCompetition(pJoueur, pCompetition.Id, Date, 0);
                     // The career sentences use their own placeholder numbers. ReplaceIndexes
                     // renumbers them from the current counters so they don't collide with tokens
                     // already used above. It has to run after the switch and before

@@ -62,7 +62,7 @@ namespace Assets.Prefabs.Emails.TypesEmails
                 nb_joueurs_a_selectionner = competition.Regles.NombreDeJoueursAutorises;
                 // Also stored in a field, because ValiderSelectionHyperlink compares the current
                 // selection against this count and only sees the value set by the last render.
-                List<int> listeJoueurs = EquipesNationales_SVC.RechercherLesJoueursSelectionnes(equipe_nationale.IdEquipe);
+                List<int> listeJoueurs = EquipesNationales_SVC.RechercherLesJoueursSelectionnes(equipe_nationale.IdEquipe, false);
                 // Before confirmation the message offers the validate link; after it, only the
                 // selected players are listed.
                 if (!this.InteractionEffectuee)
@@ -145,7 +145,7 @@ namespace Assets.Prefabs.Emails.TypesEmails
         {
             EquipeNationale equipe_nationale = EquipesNationales_SVC.RechercherEquipeNationaleParId(this.Info2);
             string fe = Design_SVC.RechercherStringSexe(equipe_nationale.Sexe);
-            List<int> listeJoueurs = EquipesNationales_SVC.RechercherLesJoueursSelectionnes(equipe_nationale.IdEquipe);
+            List<int> listeJoueurs = EquipesNationales_SVC.RechercherLesJoueursSelectionnes(equipe_nationale.IdEquipe, false);
             if(listeJoueurs.Count == nb_joueurs_a_selectionner)
             {
                 // The flag is set locally and persisted, and the squad is locked, so a later

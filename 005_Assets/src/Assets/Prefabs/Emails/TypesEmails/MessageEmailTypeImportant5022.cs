@@ -57,7 +57,7 @@ namespace Assets.Prefabs.Emails.TypesEmails
                 // players.
                 index_joueur--;
                 // Sentences may be null or empty; then only the header line is shown.
-                List<Sentence> lst_sentences = Messagerie_SVC.RechercherDescriptionCarriereJoueurLorsSignature(joueur, equipe, Date);
+                List<Sentence> lst_sentences = Messagerie_SVC.RechercherDescriptionCarriereJoueurLorsSignature(joueur, equipe as LibMETIER.Equipes.Clubs.EquipeClub, Date);
                 Sentence.ReplaceIndexes(lst_sentences, ref index_equipe, ref index_competitions, ref index_scores, ref index_coachs, ref index_joueur);
                 if (lst_sentences != null && lst_sentences.Count > 0)
                 {

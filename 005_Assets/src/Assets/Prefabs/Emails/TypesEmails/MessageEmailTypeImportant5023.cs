@@ -96,7 +96,7 @@ namespace Assets.Prefabs.Emails.TypesEmails
                         // space before it.
                         contenu_traduit = contenu_traduit + "<BR><BR> " + LibLOCA.Localisation.GetStringFromResources("MESSAGE_9_0" + sexe);
                         // The signing summary is built against the left team, not the joining one.
-                        List<Sentence> lst_sentences = Messagerie_SVC.RechercherDescriptionCarriereJoueurLorsSignature(joueur, equipe_quittee, Date);
+                        List<Sentence> lst_sentences = Messagerie_SVC.RechercherDescriptionCarriereJoueurLorsSignature(joueur, equipe_quittee as LibMETIER.Equipes.Clubs.EquipeClub, Date);
                         Sentence.ReplaceIndexes(lst_sentences, ref index_equipe, ref index_competitions, ref index_scores, ref index_coachs, ref index_joueur);
                         if (lst_sentences != null && lst_sentences.Count > 0)
                         {

@@ -61,7 +61,7 @@ namespace Assets.Prefabs.Emails.TypesEmails
                     int[] img = new int[] { id_joueur, id_equipe };
                     // The counters are not lowered here, unlike the sibling messages, so the
                     // sentence tags start from 999 as well.
-                    List<Sentence> lst_sentences = Messagerie_SVC.RechercherDescriptionCarriereJoueurLorsSignature(joueur, equipe, Date);
+                    List<Sentence> lst_sentences = Messagerie_SVC.RechercherDescriptionCarriereJoueurLorsSignature(joueur, equipe as LibMETIER.Equipes.Clubs.EquipeClub, Date);
                     Sentence.ReplaceIndexes(lst_sentences, ref index_equipe, ref index_competitions, ref index_scores, ref index_coachs, ref index_joueur);
                     if (lst_sentences != null && lst_sentences.Count > 0)
                     {

@@ -65,6 +65,7 @@ public partial class GameController : MonoBehaviour
     {
         try
         {
+            LibMEMOIRE.Options.Options_Memoire.SetVersionDuJeu(LibMEMOIRE.Options.Options_Memoire.VERSION_ACTUELLE_DU_JEU);
             Options_SVC.ChargerLesParametres();
             Options_SVC.ChargerLesOptions();
             Keys_Services.LoadShortcutsFromUserSettings();
@@ -81,6 +82,10 @@ public partial class GameController : MonoBehaviour
             LancerWorker(Charger_SVC.VerifierQueLesFichiersSontPresentsDansMesDocuments, (s, e) =>
             {
                 PartieAvancement.CacherAvancement();
+                MapWorld.Init(LibSVC.Geographie.Pays_SVC.RechercherTousLesPaysDansLaBDDInitiale(false, true), null, true, 0);
+                MapWorld.Remplir();
+                MapWorld.RemplirCarte();
+                MapWorld.gameObject.SetActive(false);
                 AfficherLeMenuPrincipal();
             });
         }

@@ -71,9 +71,9 @@ INSERT INTO STA_nba_min_salaire (annee, salaire) SELECT i - 1, 800000 + (i - 1) 
 INSERT INTO STA_nba_max_salaire (annee, salaire_pr_salary_cap) SELECT i - 1, CASE WHEN i <= 7 THEN 25 WHEN i <= 10
   THEN 30 ELSE 35 END FROM n WHERE i <= 21;
 INSERT INTO STA_nba_salaire_rookie (choix_draft, annee_1, annee_2, annee_3, annee_4, qualify_offer) SELECT i, 5000000
-  - i * 250000, 5200000 - i * 260000, 5400000 - i * 270000, 5600000.0 - i * 280000, 1.3 FROM n WHERE i <= 16;
+  - i * 120000, 5200000 - i * 125000, 5400000 - i * 130000, 5600000.0 - i * 135000, 1.3 FROM n WHERE i <= 30;
 
--- Competitions: the club league 1 (France), the NBA 44 (USA), the world cup 10009 (national teams).
+-- Competitions: the club league 1 (France), the NBA 44 (USA, 30 teams as the draft's 60 picks need), the world cup 10009.
 INSERT INTO DYN_championnat (id, nom_championnat, nom_ligue, abreviation_championnat, abreviation_logo,
   championnat_pays, id_continent, division, sexe, type, type_competition, categorie_age_competition, type_association,
   competition_associee, reputation, is_active, peut_il_etre_joue, creation, president) VALUES (1, 'Ligue Alpha',
@@ -93,17 +93,17 @@ INSERT INTO STA_competition_regles (ligue_id, quart_temps_duree, nb_quart_temps,
 -- Phases: a regular season (type 0) for each league, international pools (type 4) for the cup.
 INSERT INTO STA_competition_phase (id, id_competition, ordre, type_phase, nom_phase, nombre_equipe_total,
   nombre_matchs, nombre_groupes, nombre_equipe_par_groupe, ecart_matchs, isActive) VALUES (1, 1, 0, 0, 'REGULIERE', 8,
-  2, 1, 8, 7, 1), (2, 44, 0, 0, 'REGULIERE', 8, 4, 1, 8, 3, 1), (3, 10009, 0, 4, 'POULES', 2, 1, 1, 2, 1, 1);
+  2, 1, 8, 7, 1), (2, 44, 0, 0, 'REGULIERE', 30, 2, 1, 30, 3, 1), (3, 10009, 0, 4, 'POULES', 2, 1, 1, 2, 1, 1);
 UPDATE STA_competition_phase SET type_date_debut = 1, date_debut = 3, provenance_equipes = 2 WHERE id = 3;
 INSERT INTO STA_competition_phase_jours_match (id, id_phase, jour_semaine, nombre_rencontres) VALUES (1, 1, 6, 4), (2,
-  2, 3, 4), (3, 2, 6, 4), (4, 3, 6, 1);
+  2, 3, 15), (3, 2, 6, 15), (4, 3, 6, 1);
 INSERT INTO STA_competition_phase_noms_tours (id, id_phase, tour, cle_loca) VALUES (1, 1, 0, 'REGULIERE'), (2, 2, 0,
   'REGULIERE'), (3, 3, 0, 'POULES');
 INSERT INTO STA_competition_phase_equipes_qualifiees (id, id_phase, id_equipe_origine, type_qualification) VALUES (1,
   3, 50001, 2), (2, 3, 50002, 2);
 INSERT INTO STA_competition_objectifs (id_competition, id_competition_objectif, phase_objectif,
   position_budget_renomee, type_objectif) SELECT c.i, c.i, 0, n.i, CASE WHEN n.i <= 2 THEN 0 ELSE 1 END FROM n,
-  (SELECT 1 AS i UNION ALL SELECT 44) c WHERE n.i <= 8;
+  (SELECT 1 AS i UNION ALL SELECT 44) c WHERE n.i <= CASE c.i WHEN 1 THEN 8 ELSE 30 END;
 INSERT INTO STA_competition_recompenses_informations (id_competition, age_maximum_jeune, nombre_5_a_generer_annee,
   cle_loca_mvp_annee, cle_loca_jeune_annee, cle_loca_coach_annee, cle_loca_defenseur_annee,
   cle_loca_6_eme_homme_annee) VALUES (1, 22, 1, 'MVP', 'JEUNE', 'COACH', 'DEFENSEUR', '6EME_HOMME'), (44, 22, 1,
@@ -117,14 +117,15 @@ INSERT INTO STA_draft_informations (id, id_competition, date_jour, date_mois, nb
   ordre_phase_classement, type_tri_classement) VALUES (1, 44, 25, 6, 4, 2, 0, 0);
 INSERT INTO STA_draft_tirage_au_sort (id, chance, id_competition, id_draft, position_classement, position_pick,
   tour_pick, type_tirage_au_sort) SELECT i, 0.25, 44, 1, i, i, 1, 0 FROM n WHERE i <= 4;
+-- Entrants: league 1 players aged 21 or 22, each rule open while fewer than type_choix have entered; chances in percent.
 INSERT INTO STA_draft_inscriptions (id, id_competition, id_draft, nb_joueurs_qui_se_presentent, plus_minus,
-  type_association) VALUES (1, 1, 1, 6, 2, 0);
+  type_association) VALUES (1, 1, 1, 10, 2, 0);
 INSERT INTO STA_draft_inscriptions_regles (id, id_inscription, age, chance_de_se_presenter, nb_annee_cursus,
-  type_choix, type_regle) VALUES (1, 1, 22, 0.5, 0, 0, 0);
+  type_choix, type_regle) VALUES (1, 1, 21, 80, 0, 60, 0), (2, 1, 22, 80, 0, 60, 0);
 
--- Teams: 8 clubs (1-8) in league 1, 8 NBA teams (101-108), national teams 50001 (France) and 50002 (USA).
+-- Teams: 8 clubs (1-8) in league 1, 30 NBA teams (326-355, NBA_CONSTANTES.IDT_EQUIPES), national teams 50001 and 50002.
 CREATE TEMP TABLE eq AS SELECT i AS id, 1 AS champ, 1 AS pays, i AS ville, 0 AS rec, 40 + i * 5 AS renom FROM n WHERE
-  i <= 8 UNION ALL SELECT 100 + i, 44, 2, 100 + i, 1, 70 + i * 3 FROM n WHERE i <= 8;
+  i <= 8 UNION ALL SELECT 325 + i, 44, 2, 101 + (i - 1) % 8, 1, 70 + i FROM n WHERE i <= 30;
 CREATE TEMP TABLE nm AS SELECT column1 AS k, column2 AS nom, column3 AS prenom FROM (VALUES (0, 'Aubrel', 'Paul'), (1,
   'Bellanger', 'Marc'), (2, 'Corvin', 'Leo'), (3, 'Dalmasse', 'Hugo'), (4, 'Esnard', 'Theo'), (5, 'Ferrol', 'Jules'),
   (6, 'Garnel', 'Noah'), (7, 'Holbrook', 'Adam'), (8, 'Iverly', 'Sam'), (9, 'Jourdel', 'Tom'), (10, 'Kelston', 'Ben'),
@@ -133,8 +134,8 @@ CREATE TEMP TABLE nm AS SELECT column1 AS k, column2 AS nom, column3 AS prenom F
 INSERT INTO DYN_equipe (id_equipe, championnat_id, nom_equipe, nom_court_equipe, abrev_nom, abrev_logo, pays_id,
   id_ville, championnat_pays, id_salle, sexe, type_recrutement, isActive, joue, budget, masse_salariale, renomee,
   renomee_mondiale, couleur_home, couleur_away, supporter, creation, president) SELECT id, champ, CASE champ WHEN 1
-  THEN 'Ville ' || id || ' Basket' ELSE 'Town ' || (id - 100) || ' Comets' END, CASE champ WHEN 1 THEN 'Ville ' || id
-  ELSE 'Town ' || (id - 100) END, CASE champ WHEN 1 THEN 'V' ELSE 'T' END || printf('%02d', id % 100), 'T' || id,
+  THEN 'Ville ' || id || ' Basket' ELSE 'Town ' || (id - 325) || ' Comets' END, CASE champ WHEN 1 THEN 'Ville ' || id
+  ELSE 'Town ' || (id - 325) END, CASE champ WHEN 1 THEN 'V' ELSE 'T' END || printf('%02d', id % 100), 'T' || id,
   pays, ville, pays, id, 0, rec, 1, 1, CASE champ WHEN 1 THEN 1500000 * renom / 50 ELSE 90000000 END, CASE champ WHEN
   1 THEN 900000 * renom / 50 ELSE 70000000 END, renom, renom / 2, id % 6, (id + 3) % 6, 1000 + renom * 20, 1950 + id %
   40, (SELECT prenom FROM nm WHERE k = id % 18) || ' ' || (SELECT nom FROM nm WHERE k = (id * 7) % 18) FROM eq;
@@ -145,9 +146,9 @@ INSERT INTO DYN_equipe_nationale (id_equipe, pays_id, nom_equipe, nom_court_equi
   80, 1, 0, 1, 1), (50002, 2, 'USA', 'USA', 'USA', 0, 1, 100, 2, 0, 5, 1);
 
 -- Players: 12 a team (posts 1-5 in turn), 10 free agents (team 0); ids 1001 on.
-CREATE TEMP TABLE jr AS SELECT 1000 + (CASE WHEN e.id > 100 THEN e.id - 92 ELSE e.id END - 1) * 12 + k.i AS id, e.id
+CREATE TEMP TABLE jr AS SELECT 1000 + (CASE WHEN e.id > 100 THEN e.id - 317 ELSE e.id END - 1) * 12 + k.i AS id, e.id
   AS team, e.renom AS renom, k.i AS k, CASE WHEN e.pays = 1 AND k.i > 10 THEN 2 WHEN e.pays = 2 AND k.i = 12 THEN 1
-  ELSE e.pays END AS nat FROM eq e, (SELECT i FROM n WHERE i <= 12) k UNION ALL SELECT 1192 + i, 0, 40, i, 1 + i % 2
+  ELSE e.pays END AS nat FROM eq e, (SELECT i FROM n WHERE i <= 12) k UNION ALL SELECT 1456 + i, 0, 40, i, 1 + i % 2
   FROM n WHERE i <= 10;
 INSERT INTO DYN_joueur (joueur_id, team_id, joueur_nom, joueur_prenom, jour_naissance, mois_naissance,
   annee_naissance, age, nationalite, id_selection_choisie, sexe, taille, poids, statut, numero_actuel, numero_favori,
@@ -188,7 +189,7 @@ INSERT INTO DYN_coach (id_coach, nom, prenom, jour_naissance, mois_naissance, an
   attribut_tactique, attribut_entrainement, attribut_sang_froid, attribut_sincerite, attribut_gestion_arbitre,
   attribut_patience) SELECT r, (SELECT nom FROM nm WHERE k = (r * 5) % 18), (SELECT prenom FROM nm WHERE k = (r * 11)
   % 18), 1 + r % 28, 1 + r % 12, 1965 + r % 15, 53 - r % 15, pays, id, 0, 0, renom, 12, 12, 12, 12, 12, 12, 12, 12, 12
-  FROM (SELECT ROW_NUMBER() OVER (ORDER BY id) AS r, * FROM eq) UNION ALL SELECT 16 + i, (SELECT nom FROM nm WHERE k =
+  FROM (SELECT ROW_NUMBER() OVER (ORDER BY id) AS r, * FROM eq) UNION ALL SELECT 38 + i, (SELECT nom FROM nm WHERE k =
   i + 3), (SELECT prenom FROM nm WHERE k = i + 9), 5, 5, 1960, 58, i, 0, 50000 + i, 0, 80, 14, 14, 14, 14, 14, 14, 14,
   14, 14 FROM n WHERE i <= 2;
 INSERT INTO DYN_coach_langue (id_coach, id_langue, apprentissage) SELECT id_coach, nationalite_id, 100 FROM DYN_coach;

@@ -75,7 +75,8 @@ namespace UnityEngine
                     if (!f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), false))) yield return f;
         }
 
-        // The engine would have deserialised these fields from scene or prefab data, which is not written: blank objects instead.
+        // The engine would have deserialised these fields from scene or prefab data, which is not written: blank objects instead
+        // (and, as the engine leaves them, "" for a string and empty arrays and lists).
         // A field refers back to an enclosing object of its type if there is one; the boot object and the components of its
         // own fields are the boot scene's, one of each type, and every later field of such a type refers to that one.
         internal static void Fill(Component c)
@@ -102,8 +103,9 @@ namespace UnityEngine
                         f.SetValue(c, v);
                     }
                     else if (typeof(Object).IsAssignableFrom(t)) f.SetValue(c, Blank(t, f.Name, c));
-                    else if (t.IsArray && typeof(Object).IsAssignableFrom(t.GetElementType())) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
-                    else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) && typeof(Object).IsAssignableFrom(t.GetGenericArguments()[0])) f.SetValue(c, Activator.CreateInstance(t));
+                    else if (t == typeof(string)) f.SetValue(c, "");
+                    else if (t.IsArray) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
+                    else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(t));
                 }
                 foreach (Component m in made) Fill(m);
             }

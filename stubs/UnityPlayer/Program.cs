@@ -13,7 +13,7 @@ using UnityEngine.UI;
 
 static class Program
 {
-    const string Help = "commands: list | click <name> | type <name> <text> | send <name> <method> [arg] | frames <N> | quit";
+    const string Help = "commands: list | click <name> | type <name> <text> | send <name> <method> [arg] | wire <name> <event> <name> <method> | frames <N> | quit";
     static readonly List<GameObject> hovered = new List<GameObject>();
 
     static int Main()
@@ -37,6 +37,7 @@ static class Program
                     case "click" when a.Count > 1: Click(string.Join(" ", a.Skip(1))); break;
                     case "type" when a.Count > 1: Type(a[1], rest); break;
                     case "send" when a.Count > 2: Send(a[1], a[2], a.Count > 3 ? string.Join(" ", a.Skip(3)) : null); break;
+                    case "wire" when a.Count > 4: Wire(a[1], a[2], a[3], a[4]); break;
                     case "frames" when a.Count > 1 && int.TryParse(a[1], out int n): for (int i = 0; i < n && !Application.QuitRequested; i++) { PlayerLoop.Frame(); Thread.Sleep(10); } break;
                     case "quit": return 0;
                     default: Console.WriteLine(Help); break;
@@ -113,6 +114,16 @@ static class Program
         if (f == null) { Console.WriteLine("no active input field named " + name); return; }
         EventSystem.current?.SetSelectedGameObject(f.gameObject);
         f.text = text;
+    }
+
+    // As an event wired in the Inspector: the event field of one object's component gets a public method of another's as listener.
+    static void Wire(string source, string field, string name, string method)
+    {
+        var ev = Find(source)?.GetComponents<MonoBehaviour>().Select(c => c.GetType().GetField(field)?.GetValue(c)).FirstOrDefault(v => v != null);
+        MethodInfo add = ev?.GetType().GetMethod("AddListener");
+        var target = Find(name)?.GetComponents<MonoBehaviour>().Select(c => new { c, m = c.GetType().GetMethod(method) }).FirstOrDefault(t => t.m != null);
+        if (add == null || target == null) { Console.WriteLine("no event " + field + " on " + source + " or no method " + method + " on " + name); return; }
+        add.Invoke(ev, new object[] { Delegate.CreateDelegate(add.GetParameters()[0].ParameterType, target.c, target.m) });
     }
 
     // As a button wired in the Inspector: a public method of one of the object's components, called by name.

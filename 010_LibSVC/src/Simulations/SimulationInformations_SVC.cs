@@ -53,7 +53,7 @@ namespace LibSVC.Simulations
 				// here, so an item queued with priority 0 is never served by this method.
 				for (int i = 10; i > 0; i--)
 				{
-					if (IHM_Memoire.InformationsSimulees[i].Count > 0)
+					if (IHM_Memoire.InformationsSimulees[i] != null && IHM_Memoire.InformationsSimulees[i].Count > 0)
 					{
 						// Picks an item at random among those of the same priority, so items of
 						// equal priority do not come out in arrival order.
@@ -96,6 +96,9 @@ namespace LibSVC.Simulations
 			{
 				// The priority is used directly as the array index, so it must lie within the
 				// array bounds. Only slots 1 to 10 are served by the search method.
+				// Avant le premier écran de simulation (création de carrière), les listes ne sont pas encore créées
+				if (IHM_Memoire.InformationsSimulees[info.Priorite] == null)
+					IHM_Memoire.InformationsSimulees[info.Priorite] = new List<SimulationInformation>();
 				IHM_Memoire.InformationsSimulees[info.Priorite].Add(info);
 			}
 		}

@@ -22,7 +22,7 @@ namespace LibBDD
 
         private static string cheminPartie;
         private static string cheminTravail;
-        [ThreadStatic] private static SQLiteConnection connexion;
+        private static SQLiteConnection connexion;
         private static SQLiteConnection connexionAchievement;
         private static bool? baseOuverteCryptee;
 

@@ -42,7 +42,7 @@ namespace LibDAO.Competitions
                         " VALUES (" + id_equipe + ", " + pays_id + ", " + id_championnat + ", @saisonDebut, @saisonFin, @position, " + id_coach + ")", dbInfos.Item1))
                 {
                     cmd.Prepare();
-                    cmd.Parameters.Add(new SQLiteParameter("@SaisonDebut", DbType.Int16) { Value = saison_debut });
+                    cmd.Parameters.Add(new SQLiteParameter("@saisonDebut", DbType.Int16) { Value = saison_debut });
                     cmd.Parameters.Add(new SQLiteParameter("@saisonFin", DbType.Int16) { Value = saison_fin });
                     // The position is sent as a Byte, which matches the byte parameter type.
                     cmd.Parameters.Add(new SQLiteParameter("@position", DbType.Byte) { Value = position });
@@ -184,7 +184,7 @@ namespace LibDAO.Competitions
                 using (SQLiteCommand cmd = new SQLiteCommand("SELECT * FROM DYN_trophe WHERE id_championnat=" + id_championnat + " AND position = @position AND saison_debut = @saisonDebut", dbInfos.Item1))
                 {
                     cmd.Prepare();
-                    cmd.Parameters.Add(new SQLiteParameter("@SaisonDebut", DbType.Int16) { Value = saison_debut });
+                    cmd.Parameters.Add(new SQLiteParameter("@saisonDebut", DbType.Int16) { Value = saison_debut });
                     cmd.Parameters.Add(new SQLiteParameter("@position", DbType.Byte) { Value = position });
                     using (SQLiteDataReader reader = cmd.ExecuteReader())
                     {

@@ -1,0 +1,87 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using LibBDD;
+using LibCONSTANTES.Options;
+using LibMEMOIRE.Partie;
+using LibMETIER.Competitions;
+using LibMETIER.Competitions.Phases;
+using LibSVC.Competitions;
+using LibSVC.Competitions.Phases;
+using LibSVC.Competitions.Phases.PhasesClassements;
+using LibSVC.Partie;
+using LibMEMOIRE.Options;
+using Xunit;
+
+// Une carrière créée sur une copie de la base modèle, partagée par les tests de la classe
+public class CarriereSvc : IDisposable
+{
+    public CarriereSvc()
+    {
+        Options_CONSTANTES.dossierMesDocuments = Path.Combine(Path.GetTempPath(), "svc-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(Connexion_Bdd.DossierSauvegarde);
+        Directory.CreateDirectory(Path.Combine(Options_CONSTANTES.dossierMesDocuments, Options_CONSTANTES.nameFolderParameters));
+        Options_Memoire.SetVersionDuJeu(Options_Memoire.VERSION_ACTUELLE_DU_JEU);
+        File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Database", "BM_database.pbmsave"), Path.Combine(Connexion_Bdd.DossierSauvegarde, "Carriere.pbmsave"));
+        NouvellePartie_SVC.ValiderLaCreationDeLaPartie(0, "Carriere", 0, false, null, 0, 30);
+        Charger_SVC.InitialiserLaPartie(false, null, 30, 60);
+        NouvellePartie_SVC.routineThreadCorrectionBDD(0, null, 60, 100);
+        Debut = Partie_Memoire.DateActuelle;
+
+        Equipe = LibSVC.Equipes.EquipesClubs_SVC.RechercherEquipeParChampionnat(1)[0].IdEquipe;
+        var jouables = new List<Tuple<int, byte>> { Tuple.Create(1, (byte)1) };
+        NouvellePartie_SVC.ValiderLeChoixDeLEquipe(null, "Testeur", "Paul", 1, 1, 1980, 0, Equipe, 0, NouvellePartie_SVC.RechercherDateDebutPartie(), 1, jouables, 0, 0, 0, 0);
+        Charger_SVC.InitialiserLaPartie(true, null, 0, 100);
+    }
+
+    public int Equipe { get; }
+    public DateTime Debut { get; }
+
+    public void Dispose() { Connexion_Bdd.quitterLaPartie(false); }
+}
+
+[Collection("Connexion_Bdd")]
+public class SvcTests : IClassFixture<CarriereSvc>
+{
+    private readonly CarriereSvc _carriere;
+
+    public SvcTests(CarriereSvc carriere) { _carriere = carriere; }
+
+    [Fact]
+    public void NouvelleCarriereEtUnJourSimule()
+    {
+        Assert.Equal(_carriere.Equipe, Partie_Memoire.Equipe_id);
+        DateTime hier = Partie_Memoire.DateActuelle;
+        Assert.Equal(_carriere.Debut.AddDays(1), hier);
+        Assert.Single(Competitions_SVC.RechercherCompetitionParId(1).Regles.ListePhases);
+
+        Partie_SVC.SimulerUnJourWorker(null, null);
+
+        Assert.Equal(hier.AddDays(1), Partie_Memoire.DateActuelle);
+    }
+
+    [Fact]
+    public void UnePhaseAttendLaFinDeLaPhaseDUneAutreCompetition()
+    {
+        var phase = new PhaseSaisonReguliereClassique(900, 1, 1, 0, 7, 0, 0, 0, 0, 2, 8, 0, 8, 1, 0, 0, 0);
+        phase.AjouterCompetitionAAttendre(new CompetitionAAttendre(1, 900, 44, LibCONSTANTES.Competitions.Phases_CONSTANTES.TYPE_ATTENTE_PHASE, 0, 0, 0));
+
+        Competitions_SVC.UpdateAvancementChampionnat(44, 0);
+        Assert.True(Phases_SVC.EstCeQueLaPhaseDoitAttendre(phase));
+        Competitions_SVC.UpdateAvancementChampionnat(44, 1);
+        Assert.False(Phases_SVC.EstCeQueLaPhaseDoitAttendre(phase));
+    }
+
+    [Fact]
+    public void LaFinDeLaDernierePhaseTermineLaCompetitionUneSeuleFois()
+    {
+        Competition competition = Competitions_SVC.RechercherCompetitionParId(1);
+        PhaseCompetition derniere = competition.Regles.ListePhases[0];
+        Competitions_SVC.UpdateAvancementChampionnat(1, derniere.Ordre);
+
+        Phases_SVC.TerminerUnePhase(1, derniere.Id);
+        Assert.Equal(255, Competitions_SVC.RechercherAvancementDeLaCompetition(1));
+        Phases_SVC.TerminerUnePhase(1, derniere.Id);
+        Assert.Equal(255, Competitions_SVC.RechercherAvancementDeLaCompetition(1));
+    }
+}

@@ -6,6 +6,7 @@ using LibCONSTANTES.Options;
 using LibLOCA;
 using LibBDD;
 using LibMEMOIRE.Equipes;
+using LibMEMOIRE.Partie;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
@@ -49,16 +50,43 @@ public class AssetsTests
     }
 
     [Fact]
-    public void CreeUneCarriereJusquAuChoixDeLEquipe()
+    public void CreeUneCarriereJoueUnJourLaSauvegardeEtLaRecharge()
     {
         var jeu = Demarrer();
         Clic(jeu.header.Buttons.GetComponentsInChildren<ExtendedButton>().Single(b => b.name == "Menu " + Localisation.GetStringFromResources("NEW_PARTIE_TITRE")));
         PlayerLoop.Frame();
         jeu.grid_centre.GetComponentInChildren<NewCareerController>().image_valider_MouseDown();
         Frames(() => jeu.grid_centre.GetComponentsInChildren<ChooseTeamController>().Length > 0);
-
-        Assert.Single(jeu.grid_centre.GetComponentsInChildren<ChooseTeamController>());
         Assert.True(File.Exists(Path.Combine(Connexion_Bdd.DossierSauvegarde, "Career_001.pbmsave")));
         Assert.NotEmpty(EquipesClubs_Memoire.ListeEquipe);
+
+        // The events the Inspector wires, then the user's clicks: a country, a club, the coach's names, the competitions tab.
+        var choix = jeu.grid_centre.GetComponentInChildren<ChooseTeamController>();
+        var clic = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left };
+        choix.selection_uc.bouton_choix_competition_club.onValueChanged.AddListener(choix.selection_uc.choix_competition_club);
+        choix.tabControl1.OnSelectionChanged.AddListener(choix.tabControl1_SelectionChanged);
+        jeu.MapWorld.ListCountriesMap.First(c => c.PaysObjet.Id == 1).OnPointerClick(clic);
+        choix.selection_uc.grid_equipes_club.GetComponentInChildren<ExtendedCheckbox>().OnPointerClick(clic);
+        choix.selection_uc.button_valider_Click();
+        choix.textBox_nom.SetText("Martin");
+        choix.textBox_prenom.SetText("Paul");
+        choix.button2_Click();
+        Clic(PlayerLoop.Roots.SelectMany(r => r.GetComponentsInChildren<PlayableCompetitionsController>()).Single().image_valider);
+        Frames(() => jeu.grid_centre.GetComponentsInChildren<MessagingScript>().Length > 0);
+        Assert.Single(jeu.grid_centre.GetComponentsInChildren<MessagingScript>());
+
+        DateTime jour = Partie_Memoire.DateActuelle;
+        jeu.header.ButtonNextDayClick();
+        Frames(() => Partie_Memoire.DateActuelle > jour && !jeu.PartieAvancement.transform.parent.gameObject.activeSelf);
+        Assert.Equal(jour.AddDays(1), Partie_Memoire.DateActuelle);
+
+        jeu.SaveCareer();
+        jeu.BackMainMenu();
+        Assert.Single(jeu.grid_centre.GetComponentsInChildren<HomeController>());
+        jeu.DisplayLoadCareer(null, null, null);
+        jeu.grid_centre.GetComponentInChildren<LoadCareerScript>().button2_Click(null, null, null);
+        Frames(() => jeu.grid_centre.GetComponentsInChildren<MessagingScript>().Length > 0);
+        Assert.Single(jeu.grid_centre.GetComponentsInChildren<MessagingScript>());
+        Assert.Equal(jour.AddDays(1), Partie_Memoire.DateActuelle);
     }
 }

@@ -64,8 +64,8 @@ public static class DefinitionCarriereType
 
 public static class Sexe
 {
-    public const byte Masculin = 0, MASCULIN = Masculin, H = Masculin;
-    public const byte Feminin = 1, FEMININ = Feminin;
+    public const byte Masculin = LibCONSTANTES.Humains.Humains_CONSTANTES.SEXE_MASCULIN, MASCULIN = Masculin, H = Masculin;
+    public const byte Feminin = LibCONSTANTES.Humains.Humains_CONSTANTES.SEXE_FEMININ, FEMININ = Feminin;
 }
 
 public static class EnumSexeNames
@@ -91,10 +91,11 @@ public static class TypeFinSysteme
     public const int DRIVE = TypeFinDuSysteme.PENETRATION, INTERIEUR = TypeFinDuSysteme.TIRINTERIEUR;
 }
 
+// Postes du staff (Tag des boutons de SummaryStaffController) : 1 à 3, puis les scouts 10 à 12.
 public static class ConstantesCategorieStaff
 {
-    public const byte IDENTIFIANT_ENTRAINEUR_ADJOINT = 1, IDENTIFIANT_PREPARATEUR_PHYSIQUE = 2, IDENTIFIANT_KINE = 3;
-    public const byte IDENTIFIANT_SCOUT_STAFF = 4, IDENTIFIANT_SCOUT_TEAM = 5, IDENTIFIANT_SCOUT_CENTER = 6;
+    public const byte IDENTIFIANT_ENTRAINEUR_ADJOINT = Staff_CONSTANTES.TYPE_STAFF_ENTRAINEUR_ADJOINT, IDENTIFIANT_PREPARATEUR_PHYSIQUE = Staff_CONSTANTES.TYPE_STAFF_PREPARATEUR_PHYSIQUE, IDENTIFIANT_KINE = Staff_CONSTANTES.TYPE_STAFF_KINE;
+    public const byte IDENTIFIANT_SCOUT_STAFF = Staff_CONSTANTES.TYPE_STAFF_SCOUT_1, IDENTIFIANT_SCOUT_TEAM = Staff_CONSTANTES.TYPE_STAFF_SCOUT_2, IDENTIFIANT_SCOUT_CENTER = Staff_CONSTANTES.TYPE_STAFF_SCOUT_3;
 }
 
 // SimulationInformation.TypeInformation (voir SimulationInformations_SVC).
@@ -153,7 +154,7 @@ public enum ChoixJeuneRecompenseCompetition { PrendTout, PrendPasTout, PrendTous
 
 public enum JoueurEtatAutres : byte { BlessureMineure = 1, BlessureGrave = 2 }
 
-public enum JoueurEtatRetraite : byte { Retraite = 1 }
+public enum JoueurEtatRetraite : byte { Retraite = LibCONSTANTES.Humains.Retraites_CONSTANTES.EN_RETRAITE }
 
 public static class Enumerations
 {
@@ -167,18 +168,20 @@ public enum EnumTypeAffichageStatistiques { Cumulees, Moyennes }
 // PhaseCompetition.TypeClassement.
 public static class TypesPhaseCompetition
 {
-    public const byte PHASE_NORMALE = 0, PHASE_POULE = 1, PHASE_CONFERENCE = 2, PHASE_ELIMINATOIRE = 3;
+    public const byte PHASE_NORMALE = CompetitionConstantes.PHASE_COMPETITION_TYPE_CLASSEMENT_CLASSIQUE, PHASE_POULE = CompetitionConstantes.PHASE_COMPETITION_TYPE_CLASSEMENT_POULES;
+    public const byte PHASE_CONFERENCE = CompetitionConstantes.PHASE_COMPETITION_TYPE_CLASSEMENT_CONFERENCES, PHASE_ELIMINATOIRE = 3;
     public const int COMPETITION_INTERNATIONALE_GROUPE = 0;
 }
 
 // EquipeClub.TypeRecrutement.
 public static class TypeRecrutementEquipeClub
 {
-    public const byte PRINCIPAL_UNIQUEMENT = 0, PRINCIPAL_PUIS_AGENTS_LIBRES = 1, AGENTS_LIBRES_UNIQUEMENT = 2;
+    public const byte PRINCIPAL_UNIQUEMENT = Recrutements_CONSTANTES.TYPE_RECRUTEMENT_PRO, PRINCIPAL_PUIS_AGENTS_LIBRES = Recrutements_CONSTANTES.TYPE_RECRUTEMENT_NBA;
+    public const byte AGENTS_LIBRES_UNIQUEMENT = Recrutements_CONSTANTES.TYPE_RECRUTEMENT_JEUNES;
 }
 
 // Coach.RechercherContratFromType : 0 club, 1 sélection.
-public enum TypeSaison : byte { CLUB, NATIONALE }
+public enum TypeSaison : byte { CLUB = LibCONSTANTES.Contrats.Contrats_CONSTANTES.TYPE_CONTRAT_COACH_CLUB, NATIONALE = LibCONSTANTES.Contrats.Contrats_CONSTANTES.TYPE_CONTRAT_COACH_INTERNATIONAL }
 
 public static class TypeNegociation
 {

@@ -1027,7 +1027,7 @@ namespace DataEditor
             try
             {
                 // je récupere les statistiques archivées du joueur
-                List<StatistiquesArchivesJoueur> stats = DataEditor.SVC.Stats.Stats_SVC.RechercherLesStatsArchiveesDuJoueur(_mj.EtatCivil.IdJoueur);
+                List<StatistiquesArchivesJoueur> stats = LibSVC.Statistiques.StatistiquesArchivesJoueurs_SVC.RechercherLesStatsArchiveesDuJoueur(_mj.EtatCivil.IdJoueur);
                 RemplirStatsCarriere(stats);
             }
             catch (Exception e)

@@ -193,3 +193,5 @@ INSERT INTO DYN_coach (id_coach, nom, prenom, jour_naissance, mois_naissance, an
   i + 3), (SELECT prenom FROM nm WHERE k = i + 9), 5, 5, 1960, 58, i, 0, 50000 + i, 0, 80, 14, 14, 14, 14, 14, 14, 14,
   14, 14 FROM n WHERE i <= 2;
 INSERT INTO DYN_coach_langue (id_coach, id_langue, apprentissage) SELECT id_coach, nationalite_id, 100 FROM DYN_coach;
+INSERT INTO STA_pays_frontiere (id_pays,index_ligne,latitude,longitude,ordre_point) VALUES (1,0,51,-5,0),(1,0,51,8,1),(1,0,42,8,2),(1,0,42,-5,3),(2,0,49,-125,0),(2,0,49,-67,1),(2,0,25,-67,2),(2,0,25,-125,3);
+INSERT INTO STA_pays_ile (id_pays,index_ligne,scale_image) VALUES (1,0,1),(2,0,1);

@@ -4,6 +4,7 @@ using LibCONSTANTES.Competitions;
 using LibCONSTANTES.Contrats;
 using LibCONSTANTES.Equipes;
 using LibCONSTANTES.Humains;
+using LibCONSTANTES.Messageries;
 using LibMEMOIRE.Championnats;
 
 // Codes que seuls les services nomment : valeurs des colonnes et des types de messages qu'ils écrivent et relisent.
@@ -23,9 +24,9 @@ namespace LibSVC
             TYPE_AFFINITE_PERSONNE_JOUEUR = Affinites_CONSTANTES.TYPE_PERSONNE_JOUEUR, TYPE_AFFINITE_PERSONNE_COACH = Affinites_CONSTANTES.TYPE_PERSONNE_COACH;
     }
 
-    internal static class Joueur_CONSTANTES { public const byte SEXE_MASCULIN = 0, SEXE_FEMININ = 1; }
+    internal static class Joueur_CONSTANTES { public const byte SEXE_MASCULIN = Humains_CONSTANTES.SEXE_MASCULIN, SEXE_FEMININ = Humains_CONSTANTES.SEXE_FEMININ; }
 
-    internal static class BDD_Option_PartiePreference { public enum TypeAffichageMatchsEnum : byte { HOME__AWAY, AWAY__HOME } }
+    internal static class BDD_Option_PartiePreference { public enum TypeAffichageMatchsEnum : byte { HOME__AWAY = LibCONSTANTES.Options.Options_CONSTANTES.TYPE_AFFICHAGE_MATCHS_DOMICILE_EXTERIEUR, AWAY__HOME = LibCONSTANTES.Options.Options_CONSTANTES.TYPE_AFFICHAGE_MATCHS_EXTERIEUR_DOMICILE } }
 
     internal enum TYPEETENDUE : byte { TOUTES = 100 }
     internal enum CATEGORIEEQUIPE : byte { CADET = 3 }
@@ -40,9 +41,10 @@ namespace LibSVC
     // Types de messages (MessageEmailTypeN)
     internal static class EmailCode
     {
-        public const int CODE_FIN_OFFRE_TRANSFERT = 43, CODE_INFORMATION_REFUS_CONTRAT_CLUB_AIDE_CRE = 45, CODE_REFUS_CONTRAT = 46, CODE_CONTRAT_ACCEPTE = 47, CODE_REFUS_CONTRAT_JOUEUR_SUIVI = 46;
+        public const int CODE_FIN_OFFRE_TRANSFERT = Messagerie_CONSTANTES.TYPE_MESSAGE_43, CODE_INFORMATION_REFUS_CONTRAT_CLUB_AIDE_CRE = Messagerie_CONSTANTES.TYPE_MESSAGE_45,
+            CODE_REFUS_CONTRAT = Messagerie_CONSTANTES.TYPE_MESSAGE_46, CODE_CONTRAT_ACCEPTE = Messagerie_CONSTANTES.TYPE_MESSAGE_47, CODE_REFUS_CONTRAT_JOUEUR_SUIVI = Messagerie_CONSTANTES.TYPE_MESSAGE_46;
     }
-    internal enum TypeMessagerie : byte { instructionsADT = 94, BILAN_FINANCIER_MENSUEL = 95 }
+    internal enum TypeMessagerie : byte { instructionsADT = 94, BILAN_FINANCIER_MENSUEL = Messagerie_CONSTANTES.TYPE_MESSAGE_95 }
 
     internal static class CONTRAT_TYPE_NEGOCIATION { public static class TYPE_CONTRAT_NEGOCIATION { public const byte OFFRE = 0, DEMANDE_CONTRAT = 1; } }
     internal enum ContratEtat : byte { NON_REPONDU = 0, PROLONGE = Contrats_CONSTANTES.TYPE_CONTRAT_ACCEPTE }
@@ -112,7 +114,7 @@ namespace LibSVC
 
     internal static class ListesTypesGlobal
     {
-        public enum BESOINEQUIPE_ETAPE : byte { PRESELECTION_2_CHOISI = Contrats.BesoinJoueurEquipe_SVC.PhaseBesoin.DoitRepondreOffre }
+        public enum BESOINEQUIPE_ETAPE : byte { PRESELECTION_2_CHOISI = LibDAO.EnumPhaseBesoinJoueurEquipe.DoitRepondreOffre }
         public enum BANQUE_TYPE : byte { DEPENSE_APPEL_JOUEUR = Banque_CONSTANTES.TYPE_TRANSAC_VISITE_JOUEUR, DEPENSE_INVIT_VISITE = Banque_CONSTANTES.TYPE_TRANSAC_INVITATION_VISITE_INFRASTRUCTURES_JOUEUR }
         public static class MANIFESTATION_INTERET_JOUEUR { public const byte APPEL_JOUEUR = 0, INVITATION_VISITE_INFRASTRUCTURES = 1; }
         public static class LONGUEUR_LIBELLES { public const byte COURT = 0; }
@@ -123,7 +125,7 @@ namespace LibSVC
     internal enum PRIORITE_EVENEMENT : byte { PRIORITE_EVENEMENT__MEDIUM = 5 }
     internal static class EnumTypeRecompense { public const byte GRANDE_JOURNEE_TYPE = 0; }
     internal enum TypeRessourceImage { FORME = 1, SYMBOLE = 2 }
-    internal static class GenericConstantes { public enum ID_LANGUE { ID_ANGLAIS = 2 } }
+    internal static class GenericConstantes { public enum ID_LANGUE { ID_ANGLAIS = LibCONSTANTES.Geographie.Langues_CONSTANTES.LANGUE_ANGLAIS } }
     internal static class CompetitionGlobalConstantes { public enum ID_COMPETITION_NATIONALE { ID_4_DIVISION_1 = 1 } }
     internal static class Memoire_CONSTANTES { public enum PROTECTION : byte { Visualisable, Editable } }
 
@@ -193,32 +195,10 @@ namespace LibSVC
         }
     }
 
-    // Récompenses individuelles : les types des joueurs précèdent ceux des entraîneurs (150 et au-delà)
-    internal static class Recompense_Indiv_CONSTANTES
-    {
-        public static bool IsRecompenseJoueur(byte type_recompense) { return type_recompense < (byte)Recompense_Individuelle_Coach.MEILLEUR_COACH; }
-        public static bool IsRecompenseCoach(byte type_recompense) { return type_recompense >= (byte)Recompense_Individuelle_Coach.MEILLEUR_COACH; }
-    }
-    internal enum Recompense_Individuelle_Coach : byte { MEILLEUR_COACH = 150 }
+    internal enum Recompense_Individuelle_Coach : byte { MEILLEUR_COACH = LibCONSTANTES.Recompenses.Recompense_Indiv_CONSTANTES.PREMIER_TYPE_RECOMPENSE_COACH }
     internal enum Recompense_Individuelle_Type_Repartition : byte { PartieDuChampionnat, PartieDeLeurConference }
 
-    internal static class Messagerie { public enum CommunicationType { ACTU_FREE_AGENCY = 11 } }
-
-    internal static class Conversions_Utils
-    {
-        /// <summary> Réduit la fraction {numérateur, dénominateur} par leur plus grand diviseur commun </summary>
-        public static int[] Simplify(int[] fraction)
-        {
-            int a = Math.Abs(fraction[0]), b = Math.Abs(fraction[1]);
-            while (b != 0) { int r = a % b; a = b; b = r; }
-            return a <= 1 ? fraction : new[] { fraction[0] / a, fraction[1] / a };
-        }
-    }
-    internal static class Number_Utils
-    {
-        public static double GetDecimalPart(double nombre) { return nombre - Math.Truncate(nombre); }
-        public static int ProchainePuissanceDe2(int nombre) { int p = 1; while (p < nombre) p *= 2; return p; }
-    }
+    internal static class Messagerie { public enum CommunicationType { ACTU_FREE_AGENCY = Messagerie_CONSTANTES.TYPE_MESSAGE_11 } }
 
     // Regroupements d'une clé et de sa liste
     internal class GroupLIBREFORM<K, V> { public GroupLIBREFORM(K cle, V liste) { IdCompetition = cle; Liste = liste; } public K IdCompetition { get; } public V Liste { get; } }

@@ -105,11 +105,31 @@ namespace UnityEngine
                     else if (typeof(Object).IsAssignableFrom(t)) f.SetValue(c, Blank(t, f.Name, c));
                     else if (t == typeof(string)) f.SetValue(c, "");
                     else if (t.IsArray) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
-                    else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(t));
+                    else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Entries(t, c));
                 }
                 foreach (Component m in made) Fill(m);
             }
             finally { filling.RemoveAt(filling.Count - 1); }
+        }
+
+        // A list of prefab entries keyed by an enum (an enum and a GameObject field): one entry per key, its prefab blank, its switches on.
+        static IList Entries(Type t, Component owner)
+        {
+            var list = (IList)Activator.CreateInstance(t);
+            Type e = t.GetGenericArguments()[0];
+            FieldInfo[] fs = e.IsDefined(typeof(SerializableAttribute), false) ? e.GetFields().Where(x => !x.IsNotSerialized).ToArray() : new FieldInfo[0];
+            FieldInfo key = fs.FirstOrDefault(x => x.FieldType.IsEnum);
+            if (key == null || !fs.Any(x => x.FieldType == typeof(GameObject))) return list;
+            foreach (object v in Enum.GetValues(key.FieldType))
+            {
+                object item = Activator.CreateInstance(e);
+                key.SetValue(item, v);
+                foreach (FieldInfo x in fs)
+                    if (x.FieldType == typeof(GameObject)) { GameObject g = NewPlaceholder(v.ToString(), owner.transform); g.active = false; x.SetValue(item, g); }
+                    else if (x.FieldType == typeof(bool)) x.SetValue(item, true);
+                list.Add(item);
+            }
+            return list;
         }
 
         static object Blank(Type t, string name, Component owner)

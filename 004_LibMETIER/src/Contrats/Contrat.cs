@@ -27,6 +27,16 @@ namespace LibMETIER.Contrats
         public const byte STATUT_ROTATION = Contrats_CONSTANTES.STATUS_DERNIERE_ROTATION;
 
         public enum ACCEPTE : byte { ACCEPTE_PAR_DEUX_PARTIES = Contrats_CONSTANTES.TYPE_CONTRAT_ACCEPTE }
+        /// <summary> Valeurs de la colonne accepte (joueurs et coachs) </summary>
+        public enum eContratsAccepte : byte
+        {
+            SIGNE = Contrats_CONSTANTES.TYPE_CONTRAT_EN_COURS,
+            DEJA_SIGNE = Contrats_CONSTANTES.TYPE_CONTRAT_ACCEPTE,
+            A_SIGNER = Contrats_CONSTANTES.TYPE_OFFRE_CONTRAT,
+            EN_COURS_DE_TRAITEMENT = Contrats_CONSTANTES.TYPE_OFFRE_CONTRAT_TRANSFERT,
+            ARCHIVE = Contrats_CONSTANTES.TYPE_CONTRAT_ANCIEN,
+            REFUSE = Contrats_CONSTANTES.TYPE_CONTRAT_REFUSE
+        }
 
         protected byte typeContrat;
 

@@ -7,14 +7,6 @@ namespace LibMETIER.Contrats
     /// <summary> Contrat d'un coach (ligne de DYN_contrat_coach), de club ou de sélection </summary>
     public abstract class ContratCoach : Contrat
     {
-        public enum eContratsAccepte : byte
-        {
-            SIGNE = Contrats_CONSTANTES.TYPE_CONTRAT_EN_COURS,
-            DEJA_SIGNE = Contrats_CONSTANTES.TYPE_CONTRAT_ACCEPTE,
-            A_SIGNER = Contrats_CONSTANTES.TYPE_OFFRE_CONTRAT,
-            EN_COURS_DE_TRAITEMENT = Contrats_CONSTANTES.TYPE_OFFRE_CONTRAT_TRANSFERT,
-            ARCHIVE = Contrats_CONSTANTES.TYPE_CONTRAT_ANCIEN
-        }
         public enum ContratTypage : byte
         {
             COACH_CLUB = Contrats_CONSTANTES.TYPE_CONTRAT_COACH_CLUB,

@@ -17,16 +17,6 @@ namespace LibMETIER.Contrats
         public const byte CONTRAT_PIGISTE_MEDICAL = Contrats_CONSTANTES.CONTRAT_TYPE_PIGISTE_MEDICAL;
         public const byte EXCEPTION_NULL = NBA.EXCEPTION_NULL;
 
-        /// <summary> Valeurs de la colonne accepte </summary>
-        public enum eContratsAccepte : byte
-        {
-            SIGNE = Contrats_CONSTANTES.TYPE_CONTRAT_EN_COURS,
-            DEJA_SIGNE = Contrats_CONSTANTES.TYPE_CONTRAT_ACCEPTE,
-            A_SIGNER = Contrats_CONSTANTES.TYPE_OFFRE_CONTRAT,
-            EN_COURS_DE_TRAITEMENT = Contrats_CONSTANTES.TYPE_OFFRE_CONTRAT_TRANSFERT,
-            ARCHIVE = Contrats_CONSTANTES.TYPE_CONTRAT_ANCIEN,
-            REFUSE = Contrats_CONSTANTES.TYPE_CONTRAT_REFUSE
-        }
         public enum eContratsType : byte
         {
             PIGISTE_MEDICAL = Contrats_CONSTANTES.CONTRAT_TYPE_PIGISTE_MEDICAL,

@@ -1,3 +1,5 @@
+using LibCONSTANTES.Competitions;
+
 namespace LibMEMOIRE.Championnats
 {
     /// <summary>
@@ -5,9 +7,9 @@ namespace LibMEMOIRE.Championnats
     /// </summary>
     public static class Championnats_Variables
     {
-        public const byte C_TYPE_CLASSEMENT_CLASSIQUE = 0;
-        public const byte C_TYPE_CLASSEMENT_POULES = 1;
-        public const byte C_TYPE_CLASSEMENT_CONFERENCES = 2;
+        public const byte C_TYPE_CLASSEMENT_CLASSIQUE = CompetitionConstantes.PHASE_COMPETITION_TYPE_CLASSEMENT_CLASSIQUE;
+        public const byte C_TYPE_CLASSEMENT_POULES = CompetitionConstantes.PHASE_COMPETITION_TYPE_CLASSEMENT_POULES;
+        public const byte C_TYPE_CLASSEMENT_CONFERENCES = CompetitionConstantes.PHASE_COMPETITION_TYPE_CLASSEMENT_CONFERENCES;
         public const byte C_ORDRE_PHASE_FIN_COMPETITION = 255;
         public const byte AVANCEMENT_FIN_COMPETITION = 255;
         public const byte C_ORDRE_PHASE_GENERER_RECOMPENSES_ANNUELLES_FIN_COMPETITION = 255;

@@ -33,11 +33,11 @@ namespace LibSVC.Contrats
         private const string nomClasse = "BesoinJoueurEquipe_SVC";
 
         /// <summary>
-        /// Valeurs de DYN_besoin_equipe.phase
+        /// Valeurs de DYN_besoin_equipe.phase (les autres : LibDAO.EnumPhaseBesoinJoueurEquipe)
         /// </summary>
         public static class PhaseBesoin
         {
-            public const byte AttenteJoueur = 0, DemandeFaite = 1, DoitRepondreOffre = 2, AnalyseDemandee = 4;
+            public const byte DemandeFaite = LibDAO.EnumPhaseBesoinJoueurEquipe.PropositionProposee, AnalyseDemandee = 4;
         }
 
         // Nombre de joueurs visés par niveau : stars, bons, remplaçants, mauvais
@@ -135,7 +135,7 @@ namespace LibSVC.Contrats
                 for (int k = presents; k < JOUEURS_PAR_NIVEAU[n] && effectif < effectif_vise; k++)
                 {
                     byte poste = (byte)Enumerable.Range(1, 5).OrderBy(u => par_poste[u]).First();
-                    CreerUnBesoin(equipe.IdEquipe, poste, RechercherLeSalaireDuNiveau(equipe, niveau as CompetitionNiveauMoyenPro, n), age, niveaux[n][0], niveaux[n][1], type, PhaseBesoin.AttenteJoueur, (byte)(JOUEURS_PAR_NIVEAU.Length - n));
+                    CreerUnBesoin(equipe.IdEquipe, poste, RechercherLeSalaireDuNiveau(equipe, niveau as CompetitionNiveauMoyenPro, n), age, niveaux[n][0], niveaux[n][1], type, LibDAO.EnumPhaseBesoinJoueurEquipe.AttenteJoueur, (byte)(JOUEURS_PAR_NIVEAU.Length - n));
                     par_poste[poste]++;
                     effectif++;
                 }
@@ -193,7 +193,7 @@ namespace LibSVC.Contrats
             try
             {
                 List<int> pays = new List<int> { competition == null ? 0 : competition.ChampionnatPays };
-                foreach (BesoinJoueurEquipe bje in BesoinJoueurEquipe_DAO.RechercherAllBesoinEquipeEnRecherche(equipe.IdEquipe).Where(u => u.Phase == PhaseBesoin.AttenteJoueur))
+                foreach (BesoinJoueurEquipe bje in BesoinJoueurEquipe_DAO.RechercherAllBesoinEquipeEnRecherche(equipe.IdEquipe).Where(u => u.Phase == LibDAO.EnumPhaseBesoinJoueurEquipe.AttenteJoueur))
                 {
                     bool envoye = false;
                     for (int passage = 0; passage < 2 && !envoye; passage++)
@@ -249,7 +249,7 @@ namespace LibSVC.Contrats
             int id_equipe = joueur_blesse.EtatCivil.IdEquipe;
             if (id_equipe <= 0 || Equipes_SVC.EstCeQueJeControleCetteEquipe(id_equipe)) return;
             CreerUnBesoin(id_equipe, joueur_blesse.Aptitudes.GetAptitudePrincipale(), Math.Max(0, Budgets_SVC.GetBudgetActuelByIdEquipe(id_equipe) / 40), 0,
-                joueur_blesse.EtatCivil.Moyenne - 1, joueur_blesse.EtatCivil.Moyenne, 0, PhaseBesoin.AttenteJoueur, (byte)Math.Min(255, duree_blessure / 30));
+                joueur_blesse.EtatCivil.Moyenne - 1, joueur_blesse.EtatCivil.Moyenne, 0, LibDAO.EnumPhaseBesoinJoueurEquipe.AttenteJoueur, (byte)Math.Min(255, duree_blessure / 30));
         }
 
         /// <summary>

@@ -145,7 +145,7 @@ namespace LibSVC.Matchs
         private static void TerminerLeMatchParForfait(MatchJoue match)
         {
             int perdant = match.EtatDuMatch - MatchJoue.CONSTANTE_MATCH_TERMINE_PAR_FORFAIT_HOME;
-            DefaiteParForfait(match.Equipes[perdant].ObjetEquipe.IdEquipe, match.Equipes[1 - perdant].ObjetEquipe.IdEquipe, match.ObjetMatch, EstCeUnMatchDElimination(match));
+            DefaiteParForfait(match.Equipes[perdant].ObjetEquipe.IdEquipe, match.Equipes[1 - perdant].ObjetEquipe.IdEquipe, match.ObjetMatch, EstCeUnMatchDElimination(match.ObjetMatch.IdCompetition, match.ObjetMatch.IdPhase));
         }
 
         /// <summary>
@@ -166,13 +166,13 @@ namespace LibSVC.Matchs
             }
             InsererResultat(cm, (short)score[0], (short)score[1], TrouverHommeDuMatch(match), (short)match.Equipes[0].AvanceMax, (short)match.Equipes[1].AvanceMax, match.ScoresParQT);
             int gagnant = score[1] > score[0] ? 1 : 0;
-            Competitions_SVC.FinMatchs(cm, match.Equipes[gagnant].ObjetEquipe.IdEquipe, match.Equipes[1 - gagnant].ObjetEquipe.IdEquipe, score[0], score[1], EstCeUnMatchDElimination(match), true);
+            Competitions_SVC.FinMatchs(cm, match.Equipes[gagnant].ObjetEquipe.IdEquipe, match.Equipes[1 - gagnant].ObjetEquipe.IdEquipe, score[0], score[1], EstCeUnMatchDElimination(cm.IdCompetition, cm.IdPhase), true);
         }
 
-        private static bool EstCeUnMatchDElimination(MatchJoue match)
+        internal static bool EstCeUnMatchDElimination(int id_competition, int id_phase)
         {
-            Competition competition = Competitions_SVC.RechercherCompetitionParId(match.ObjetMatch.IdCompetition);
-            return competition != null && competition.Regles.RechercherPhaseDepuisId(match.ObjetMatch.IdPhase, true) is PhaseElimination;
+            Competition competition = Competitions_SVC.RechercherCompetitionParId(id_competition);
+            return competition != null && competition.Regles.RechercherPhaseDepuisId(id_phase, true) is PhaseElimination;
         }
 
         #endregion

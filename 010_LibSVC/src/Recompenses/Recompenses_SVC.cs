@@ -3,6 +3,7 @@ using LibSVC.Competitions;
 using LibSVC.Competitions.Phases;
 using LibSVC.Design;
 using LibSVC.Joueurs;
+using LibCONSTANTES.Recompenses;
 using System;
 using System.Collections.Generic;
 using LibLOCA;

@@ -38,7 +38,7 @@ namespace LibMETIER.Matchs.Joue
     /// <summary>
     /// Rang d'équipe (ScoreMatch possession).
     /// </summary>
-    public enum JOUEUR_POSITION : byte { HOME, AWAY }
+    public enum JOUEUR_POSITION : byte { HOME = LibCONSTANTES.Matchs.Matchs_CONSTANTES.EQUIPE_HOME, AWAY = LibCONSTANTES.Matchs.Matchs_CONSTANTES.EQUIPE_AWAY }
 
     /// <summary>
     /// Fonds de salle (EtatSalle.EtatFondSalle) : le code est le pourcentage de la salle.

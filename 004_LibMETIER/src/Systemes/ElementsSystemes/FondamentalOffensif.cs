@@ -41,6 +41,8 @@ namespace LibMETIER.Systemes.ElementsSystemes
     [XmlInclude(typeof(Tir))]    
     public class FondamentalOffensif : FondamentalBasket
     {
+        //type de passe de Passe et ReceptionPasse
+        public enum TypesPase : byte { AuSol = LibCONSTANTES.Systemes.Systemes_CONSTANTES.TYPE_PASSE_A_TERRE }
 
         [XmlIgnore]
         public bool IsMonteeDeBalle { get; set; }

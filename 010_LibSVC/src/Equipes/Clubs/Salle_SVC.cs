@@ -56,7 +56,7 @@ namespace LibSVC.Equipes.Clubs
                 Equipe away = Equipes_SVC.RechercherEquipeParId(id_equipe_away);
                 if (salle == null || home == null || away == null) return salle;
 
-                double attrait = 0.3 + 0.004 * home.Renomee + 0.002 * away.Renomee + (cm != null && EstCeUnMatchDElimination(id_competition, cm.IdPhase) ? 0.15 : 0) + (Partie_Memoire.random.NextDouble() - 0.5) / 10;
+                double attrait = 0.3 + 0.004 * home.Renomee + 0.002 * away.Renomee + (cm != null && Matchs.Matchs_SVC.EstCeUnMatchDElimination(id_competition, cm.IdPhase) ? 0.15 : 0) + (Partie_Memoire.random.NextDouble() - 0.5) / 10;
                 Salle_Affluence detail = new Salle_Affluence(id_match, id_equipe_home, id_salle);
                 int total = 0;
 
@@ -123,12 +123,6 @@ namespace LibSVC.Equipes.Clubs
                 Monitoring.Exception(e, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod("simuAffluence"));
             }
             return salle;
-        }
-
-        private static bool EstCeUnMatchDElimination(int id_competition, int id_phase)
-        {
-            LibMETIER.Competitions.Competition competition = Competitions.Competitions_SVC.RechercherCompetitionParId(id_competition);
-            return competition != null && competition.Regles.RechercherPhaseDepuisId(id_phase, true) is LibMETIER.Competitions.Phases.PhaseElimination;
         }
 
         #endregion

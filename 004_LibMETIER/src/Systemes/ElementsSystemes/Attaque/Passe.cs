@@ -18,8 +18,6 @@ namespace LibMETIER.Systemes.ElementsSystemes.Attaque
     [XmlRoot("Passe", Namespace = "BPM2014_METIER.Systemes.ElementsSystemes", IsNullable = false)]
     public class Passe : FondamentalOffensif
     {
-        public enum TypesPase : byte { AuSol = LibCONSTANTES.Systemes.Systemes_CONSTANTES.TYPE_PASSE_A_TERRE }
-
         /// <summary>
         /// This field is runtime only and is reset to -1 by the constructor. XmlSerializer ignores
         /// private fields in any case.

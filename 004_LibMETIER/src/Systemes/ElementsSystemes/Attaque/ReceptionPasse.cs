@@ -19,8 +19,6 @@ namespace LibMETIER.Systemes.ElementsSystemes.Attaque
     [XmlRoot("ReceptionPasse", Namespace = "BPM2014_METIER.Systemes.ElementsSystemes", IsNullable = false)]
     public class ReceptionPasse : FondamentalOffensif
     {
-        public enum TypesPase : byte { AuSol = LibCONSTANTES.Systemes.Systemes_CONSTANTES.TYPE_PASSE_A_TERRE }
-
         /// <summary>
         /// The nom classe
         /// </summary>

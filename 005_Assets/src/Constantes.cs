@@ -79,10 +79,10 @@ public static class DefinitionGenre
     public const byte FEMININ_SINGULIER = IHM_CONSTANTES.TYPE_SUJET_FEMININ_SINGULIER;
 }
 
-// Types d'image de GridInfoController.Init.
+// Types d'image de GridInfoController.Init (voir VisuelPhoto).
 public static class EquipesType
 {
-    public const int NBA = 1, COMPETITIONS = 2, COACH = 3;
+    public const int NBA = VisuelPhoto.TYPE_EQUIPE, COMPETITIONS = 2, COACH = VisuelPhoto.TYPE_COACH;
 }
 
 public static class TypeFinSysteme

@@ -247,14 +247,14 @@ namespace LibSVC.Contrats
         }
 
         /// <summary>
-        /// Chaque équipe de l'IA accepte si ce qu'elle reçoit vaut au moins ce qu'elle donne; le trade se fait quand tous ont accepté
+        /// Le proposeur (idt1) accepte sa propre offre; chaque équipe de l'IA accepte si ce qu'elle reçoit vaut au moins ce qu'elle donne; le trade se fait quand tous ont accepté
         /// </summary>
         public static void ChoisirTrade(Trade_NBA trade)
         {
             try
             {
                 int[] equipes = { trade.Idt1, trade.Idt2, trade.Idt3 };
-                byte[] reponses = { trade.Accepte_idt1, trade.Accepte_idt2, trade.Accepte_idt3 };
+                byte[] reponses = { TRADE_ACCEPTE, trade.Accepte_idt2, trade.Accepte_idt3 };
                 for (int i = 0; i < 3; i++)
                     if (equipes[i] > 0 && reponses[i] == 0 && !Equipes_SVC.EstCeQueJeControleCetteEquipe(equipes[i]))
                         reponses[i] = ValeurDesJoueurs(trade.ListeJoueurs.Where(u => u.IdtRecep == equipes[i])) >= ValeurDesJoueurs(trade.ListeJoueurs.Where(u => u.IdtEmet == equipes[i])) ? TRADE_ACCEPTE : TRADE_REFUSE;

@@ -189,7 +189,7 @@ namespace LibSVC.Matchs
                 List<RecordsCompetition> records_saison;
                 List<RecordsCompetition> records_competition = competition == null ? new List<RecordsCompetition>() : Records_Competitions_SVC.RechercherLesRecordsDeLaCompetitionSurUnMatch(competition, out records_saison);
                 List<RecordsEquipe> records_equipe = Records_Equipes_SVC.RechercherLesRecordsDeLEquipeSurUnMatchAbsolu(mon_equipe, (List<TupleStatsAndDatePlayer>)null);
-                Dictionary<int, List<RecordsJoueur>> records_joueurs = Records_Joueurs_SVC.RechercherTousLesRecordsDesJoueursEnBase(joueurs.Select(u => u.ObjetJoueur.EtatCivil.IdJoueur).ToList(), null);
+                Dictionary<int, List<RecordsJoueur>> records_joueurs = Records_Joueurs_SVC.RechercherTousLesRecordsDesJoueursEnBase(joueurs.Select(u => u.ObjetJoueur.EtatCivil.IdJoueur).ToList(), new[] { (byte)TYPE_RECORD_JOUEUR.POINTS, (byte)TYPE_RECORD_JOUEUR.REBOND_TOTAL, (byte)TYPE_RECORD_JOUEUR.PASSE_DECISIVE });
                 EnvoyerLesMessagesPourLesRecordsSurUnMatch(game, competition, mon_equipe, joueurs, records_competition, records_equipe, records_joueurs);
             }
             catch (Exception e)

@@ -79,7 +79,7 @@ public class JobsTests : IDisposable
 
     static void CopierLaBase(string nom)
     {
-        Modding_SVC.CopierLeModParDefautDansMesDocuments(null, 0, 100);
+        Charger_SVC.VerifierQueLesFichiersSontPresentsDansMesDocuments(null, null);
         File.Copy(Path.Combine(Options_CONSTANTES.dossierMesDocuments, "Mods", "Default", "Database.pbmsave"), Path.Combine(Connexion_Bdd.DossierSauvegarde, nom + ".pbmsave"));
     }
 
@@ -118,7 +118,7 @@ public class JobsTests : IDisposable
         return jours;
     }
 
-    // Issue 10: the template, copied as Modding_SVC and NewCareerController copy it, through the career loaders.
+    // Issue 10: the template, copied as the boot file check and NewCareerController copy it, through the career loaders.
     [Fact]
     public void LaBaseModeleSeChargeParLesChargeursDuJeu()
     {

@@ -228,7 +228,7 @@ public partial class SearchPlayerController : MonoBehaviour, IPageBPM, IDisposab
 
 
             //On Redefini le nom du Cursus POUR la FR
-            ListColumnSearch itemCT = this._columns.Where(u => u.Type == (int)TypeCriteresRechercheJoueur.CURSUS).FirstOrDefault();
+            ListColumnSearch itemCT = this._columns.Where(u => u.Type == ListColumnSearch.TYPE_COLUMN_CURSUS).FirstOrDefault();
             if(itemCT != null) {
                 // afficher_cursus is only set true in the own-team branch above, where
                 // _idAAfficher was also set, so ClubCT and champCT are looked up for a club whose

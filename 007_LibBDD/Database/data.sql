@@ -23,7 +23,7 @@ INSERT INTO DYN_ville (id, id_pays, latitude, longitude, nom_ville_fr, nom_ville
   8);
 
 -- Catalogues.
-INSERT INTO STA_blessure (id, duree_max, duree_min) VALUES (1, 7, 1), (2, 24, 8), (3, 89, 25), (4, 200, 90);
+INSERT INTO STA_blessure (id, duree_max, duree_min) VALUES (1, 7, 1), (2, 24, 8), (3, 89, 25), (4, 365, 90);
 INSERT INTO STA_coiffures (sexe, type_coiffure) VALUES (0, 0), (0, 1), (0, 2), (1, 0), (1, 3);
 INSERT INTO STA_coiffures_couleur_peau (couleur_peau, type_coiffure) VALUES (0, 0), (1, 0), (0, 1), (1, 1), (0, 2),
   (1, 2), (0, 3), (1, 3);
@@ -46,6 +46,8 @@ INSERT INTO STA_type_information_cohesion (coefficient_affection, id_information
   VALUES (1.0, 1, 1, 1), (1.0, 1, 1, 2), (1.0, 1, 1, 3), (0.5, 2, 0, 0);
 INSERT INTO STA_tactiques (id, meneur_x, meneur_y, arriere_x, arriere_y, ailier_x, ailier_y, interieur_x, interieur_y)
   SELECT i - 1, 0.5, 0.8, 0.2, 0.6, 0.8, 0.6, 0.4, 0.2 FROM n WHERE i <= 5;
+-- Plays: each row names its XML file in Includes/plays (010_LibSVC), copied to the Tactics folder at boot.
+INSERT INTO DYN_systemes (id, nom, formation_depart, defense, type, protection) VALUES (1, 'Meneur_Tir', 0, 4, 1, 1);
 INSERT INTO STA_profil_joueur (id, type_profil, cle_loca) VALUES (1, 1, 'POSTE_MENEUR'), (2, 2, 'POSTE_ARRIERE'), (3,
   3, 'POSTE_AILIER'), (4, 4, 'POSTE_INTERIEUR'), (5, 5, 'POSTE_PIVOT');
 UPDATE STA_profil_joueur SET attribut_2_points = 3, attribut_3_points = 6 - type_profil, attribut_acceleration = 3,

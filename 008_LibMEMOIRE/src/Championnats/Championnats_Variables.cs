@@ -11,7 +11,7 @@ namespace LibMEMOIRE.Championnats
         public const byte C_TYPE_CLASSEMENT_POULES = CompetitionConstantes.PHASE_COMPETITION_TYPE_CLASSEMENT_POULES;
         public const byte C_TYPE_CLASSEMENT_CONFERENCES = CompetitionConstantes.PHASE_COMPETITION_TYPE_CLASSEMENT_CONFERENCES;
         public const byte C_ORDRE_PHASE_FIN_COMPETITION = 255;
-        public const byte AVANCEMENT_FIN_COMPETITION = 255;
+        public const byte AVANCEMENT_FIN_COMPETITION = CompetitionConstantes.COMPETITION_TERMINEE;
         public const byte C_ORDRE_PHASE_GENERER_RECOMPENSES_ANNUELLES_FIN_COMPETITION = 255;
     }
 }

@@ -10,7 +10,6 @@ namespace LibCONSTANTES.Constantes
         public const byte COMPETITION_JOURNEE = Amical;
         public const byte Challenge = Amical;
         public const byte Association = Amical;
-        public const byte FORMATION = 4;
     }
 
     //TypeDeSimulation d'une compétition : 0 non jouée (CPU), 1 jouée en direct, 2 simulée automatiquement

@@ -47,7 +47,7 @@ INSERT INTO STA_type_information_cohesion (coefficient_affection, id_information
 INSERT INTO STA_tactiques (id, meneur_x, meneur_y, arriere_x, arriere_y, ailier_x, ailier_y, interieur_x, interieur_y)
   SELECT i - 1, 0.5, 0.8, 0.2, 0.6, 0.8, 0.6, 0.4, 0.2 FROM n WHERE i <= 5;
 -- Plays: each row names its XML file in Includes/plays (010_LibSVC), copied to the Tactics folder at boot.
-INSERT INTO DYN_systemes (id, nom, formation_depart, defense, type, protection) VALUES (1, 'Meneur_Tir', 0, 4, 1, 1);
+INSERT INTO DYN_systemes (id, nom, formation_depart, defense, type, protection) VALUES (1, 'Meneur_Tir', 0, 4, 1, 0);
 INSERT INTO STA_profil_joueur (id, type_profil, cle_loca) VALUES (1, 1, 'POSTE_MENEUR'), (2, 2, 'POSTE_ARRIERE'), (3,
   3, 'POSTE_AILIER'), (4, 4, 'POSTE_INTERIEUR'), (5, 5, 'POSTE_PIVOT');
 UPDATE STA_profil_joueur SET attribut_2_points = 3, attribut_3_points = 6 - type_profil, attribut_acceleration = 3,

@@ -127,7 +127,8 @@ namespace LibSVC
     internal enum TypeRessourceImage { FORME = 1, SYMBOLE = 2 }
     internal static class GenericConstantes { public enum ID_LANGUE { ID_ANGLAIS = LibCONSTANTES.Geographie.Langues_CONSTANTES.LANGUE_ANGLAIS } }
     internal static class CompetitionGlobalConstantes { public enum ID_COMPETITION_NATIONALE { ID_4_DIVISION_1 = 1 } }
-    internal static class Memoire_CONSTANTES { public enum PROTECTION : byte { Visualisable, Editable } }
+    // Systeme.Protection : 0 modifiable, 1 visible et testable (CreationPlayController.Charger_Systeme)
+    internal static class Memoire_CONSTANTES { public enum PROTECTION : byte { Editable, Visualisable } }
 
     // Nouvelle partie : tables, colonnes et valeurs qu'elle met à jour (noms des colonnes en minuscules)
     internal static class DynamicTables

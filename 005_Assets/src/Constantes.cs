@@ -258,7 +258,7 @@ public static class TypeCriteresRechercheJoueur
     public const int PAYS = Assets.Prefabs.Search.ListeFiltres.TYPE_FILTRE_NATIONALITE;
     public const int LE_SEXE = Assets.Prefabs.Search.ListeFiltres.TYPE_FILTRE_SEXE;
     public const int CURSUS = Assets.Prefabs.Search.ListeFiltres.TYPE_FILTRE_CURSUS_NBA;
-    public const int CHAMPIONNAT = Assets.Prefabs.Search.ListeFiltres.TYPE_FILTRE_JOUE_EN_C1 + 1;
+    public const int CHAMPIONNAT = Assets.Prefabs.Search.ListeFiltres.TYPE_FILTRE_JOUE_EN_C1;
 }
 
 public static class TypeFilters
@@ -268,7 +268,7 @@ public static class TypeFilters
 
 public static class ColumnType
 {
-    public const int DLC_APPELE_EQUIPE_NATIONALE = 200;
+    public const int DLC_APPELE_EQUIPE_NATIONALE = Assets.Prefabs.Search.ListColumnSearch.TYPE_COLUMN_CALL_NATIONAL_TEAM;
 }
 
 public enum EnumCompetition { CoupeDeFrance = 2 }

@@ -132,7 +132,19 @@ public partial class SearchPlayerController
         new ListeCritereRecherche(TYPE_FILTRE_INJURY_FREQUENCY, GetStringFromResources("JOUEUR_DETAIL_FREQUENCE")),
         new ListeCritereRecherche(TYPE_FILTRE_JOUE_EN_C1, GetStringFromResources("SEARCH_CHAMPIONNAT"))
     };
-    private string[] CorrespondanceStringOperateur;
+    // Libellés des opérateurs, dans l'ordre des codes TYPE_OPERATEUR_ de Recherches_CONSTANTES.
+    private string[] CorrespondanceStringOperateur = {
+        GetStringFromResources("TYPE_OPERATEUR_DIFFERENT"),
+        GetStringFromResources("TYPE_OPERATEUR_EGAL"),
+        GetStringFromResources("TYPE_OPERATEUR_INFERIEUR"),
+        GetStringFromResources("TYPE_OPERATEUR_SUPERIEUR"),
+        GetStringFromResources("TYPE_OPERATEUR_EST"),
+        GetStringFromResources("TYPE_OPERATEUR_NEST_PAS"),
+        GetStringFromResources("TYPE_OPERATEUR_CONTIENT_SINGULIER"),
+        GetStringFromResources("TYPE_OPERATEUR_CONTIENT_PAS_SINGULIER"),
+        GetStringFromResources("TYPE_OPERATEUR_CONTIENT_PLURIEL"),
+        GetStringFromResources("TYPE_OPERATEUR_CONTIENT_PAS_PLURIEL")
+    };
     private List<Tuple<Equipe, ExtendedCheckbox>> _filtresEquipes;
     private List<Tuple<ComboBox, ComboBox, ComboBox, ExtendedButton, int, RectangleBackController, int>> _itemsFilters;
     private int[] IdPays;

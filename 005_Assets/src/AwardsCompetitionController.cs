@@ -1,6 +1,5 @@
 using LibMETIER.Calendrier;
 using LibSVC.Competitions;
-using LibCONSTANTES.Recompenses;
 using System;
 using System.Collections.Generic;
 using System.Linq;

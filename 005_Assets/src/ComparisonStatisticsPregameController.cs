@@ -1,4 +1,3 @@
-using LibSVC;
 using LibLOCA;
 using LibMEMOIRE.Options;
 using LibMETIER.Classements;

@@ -142,14 +142,14 @@ public class CourseAuxTropheesController : MonoBehaviour, LibMETIER.IHM.IPageBPM
                         checkboxForeignMvp.Tag = (byte)4;
                         checkboxForeignMvp.CheckedChanged.AddListener(rb_Checked);
                         checkboxForeignMvp.name = "RadioForeignMVP";
-                        checkboxForeignMvp.Text = LibSVC.Recompenses.Recompenses_SVC.RechercherLeNomDeLaRecompense(_competition.Id, (byte)4, _competition.Sexe, 255);
+                        checkboxForeignMvp.Text = LibSVC.Recompenses.Recompenses_SVC.RechercherLeNomDeLaRecompense(_competition.Id, (byte)4, _competition.Sexe);
                         AjouterRadio(checkboxForeignMvp);
 
                         ExtendedCheckbox checkboxNationalMvp = UnityEngine.Object.Instantiate(GameController.This.Prefabs.RadioButton).GetComponent<ExtendedCheckbox>();
                         checkboxNationalMvp.Tag = (byte)3;
                         checkboxNationalMvp.CheckedChanged.AddListener(rb_Checked);
                         checkboxNationalMvp.name = "RadioNationalMVP";
-                        checkboxNationalMvp.Text = LibSVC.Recompenses.Recompenses_SVC.RechercherLeNomDeLaRecompense(_competition.Id, (byte)3, _competition.Sexe, 255);
+                        checkboxNationalMvp.Text = LibSVC.Recompenses.Recompenses_SVC.RechercherLeNomDeLaRecompense(_competition.Id, (byte)3, _competition.Sexe);
                         AjouterRadio(checkboxNationalMvp);
                         break;
                     }
@@ -159,7 +159,7 @@ public class CourseAuxTropheesController : MonoBehaviour, LibMETIER.IHM.IPageBPM
                         checkboxMvp.Tag = idRecompenseMvp;
                         checkboxMvp.CheckedChanged.AddListener(rb_Checked);
                         checkboxMvp.name = "RadioMVP";
-                        checkboxMvp.Text = LibSVC.Recompenses.Recompenses_SVC.RechercherLeNomDeLaRecompense(_competition.Id, _competition.Regles.InformationsRecompenses.TypeRecompenseMVPAnnee, _competition.Sexe, 255);
+                        checkboxMvp.Text = LibSVC.Recompenses.Recompenses_SVC.RechercherLeNomDeLaRecompense(_competition.Id, _competition.Regles.InformationsRecompenses.TypeRecompenseMVPAnnee, _competition.Sexe);
                         AjouterRadio(checkboxMvp);
                         break;
                     }
@@ -175,7 +175,7 @@ public class CourseAuxTropheesController : MonoBehaviour, LibMETIER.IHM.IPageBPM
             checkboxDefender.Tag = idRecompenseDefense;
             checkboxDefender.CheckedChanged.AddListener(rb_Checked);
             checkboxDefender.name = "RadioDefender";
-            checkboxDefender.Text = LibSVC.Recompenses.Recompenses_SVC.RechercherLeNomDeLaRecompense(_competition.Id, idRecompenseDefense, _competition.Sexe, 255);
+            checkboxDefender.Text = LibSVC.Recompenses.Recompenses_SVC.RechercherLeNomDeLaRecompense(_competition.Id, idRecompenseDefense, _competition.Sexe);
             AjouterRadio(checkboxDefender);
         }
     }
@@ -188,7 +188,7 @@ public class CourseAuxTropheesController : MonoBehaviour, LibMETIER.IHM.IPageBPM
             checkboxYouth.Tag = idRecompenseYouth;
             checkboxYouth.CheckedChanged.AddListener(rb_Checked);
             checkboxYouth.name = "RadioYouth";
-            checkboxYouth.Text = LibSVC.Recompenses.Recompenses_SVC.RechercherLeNomDeLaRecompense(_competition.Id, idRecompenseYouth, _competition.Sexe, 255);
+            checkboxYouth.Text = LibSVC.Recompenses.Recompenses_SVC.RechercherLeNomDeLaRecompense(_competition.Id, idRecompenseYouth, _competition.Sexe);
             AjouterRadio(checkboxYouth);
         }
     }
@@ -201,7 +201,7 @@ public class CourseAuxTropheesController : MonoBehaviour, LibMETIER.IHM.IPageBPM
             checkbox6emeHomme.Tag = idRecompense6emeHomme;
             checkbox6emeHomme.CheckedChanged.AddListener(rb_Checked);
             checkbox6emeHomme.name = "Radio6thMan";
-            checkbox6emeHomme.Text = LibSVC.Recompenses.Recompenses_SVC.RechercherLeNomDeLaRecompense(_competition.Id, idRecompense6emeHomme, _competition.Sexe, 255);
+            checkbox6emeHomme.Text = LibSVC.Recompenses.Recompenses_SVC.RechercherLeNomDeLaRecompense(_competition.Id, idRecompense6emeHomme, _competition.Sexe);
             AjouterRadio(checkbox6emeHomme);
         }
     }
@@ -214,7 +214,7 @@ public class CourseAuxTropheesController : MonoBehaviour, LibMETIER.IHM.IPageBPM
             checkboxCoach.Tag = idRecompenseCoach;
             checkboxCoach.CheckedChanged.AddListener(rb_Checked);
             checkboxCoach.name = "RadioCoach";
-            checkboxCoach.Text = LibSVC.Recompenses.Recompenses_SVC.RechercherLeNomDeLaRecompense(_competition.Id, idRecompenseCoach, _competition.Sexe, 255);
+            checkboxCoach.Text = LibSVC.Recompenses.Recompenses_SVC.RechercherLeNomDeLaRecompense(_competition.Id, idRecompenseCoach, _competition.Sexe);
             AjouterRadio(checkboxCoach);
         }
     }

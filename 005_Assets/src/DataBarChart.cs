@@ -6,7 +6,6 @@ public class DataBarChart
     public float ValueY { get; set; }
     public object ValueX { get; set; }
     public Color ColorFill { get; set; }
-    public Color ColorBorder { get; set; }
     public object Tooltip { get; set; }
     public int Serie { get; set; }
     public float CoefficientScale { get; set; } = 1;
@@ -16,7 +15,6 @@ public class DataBarChart
         ValueY = valueY;
         ValueX = valueX;
         ColorFill = colorFill;
-        ColorBorder = colorBorder;
         Tooltip = tooltip;
         Serie = serie;
     }

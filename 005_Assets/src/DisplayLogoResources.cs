@@ -64,7 +64,7 @@ using LibSVC.Images;
                 //Cas des formes dont le motif forme un tout
                 if (ressource.TypeRessource == 1)
 				{
-					ressource.GetImage(listCouleursToApplicate, "images/decor/logos");
+					ressource.GetImage(listCouleursToApplicate);
 
 					List<RessourceGenerationImage> motifs = RessourcesGenerationImages_SVC.RechercherTouteLesMotifsLiesAUneForme(ressource.Id);
 					RessourceGenerationImage outline = RessourcesGenerationImages_SVC.RechercherOutlineLieAUneForme(ressource.Id);
@@ -84,7 +84,7 @@ using LibSVC.Images;
 
 					if (ressource != null)
 					{
-						ressource.GetImage(listCouleursToApplicate, "images/decor/logos");
+						ressource.GetImage(listCouleursToApplicate);
 						
 						_images.Add(new ImageToMerge(ressource.ImageAffichee, Color.white));
 					}
@@ -92,14 +92,14 @@ using LibSVC.Images;
 					if (motifs != null && motifs.Count > 0)
 					{
 						var motif = motifs[0];
-						motif.GetImage(listCouleursToApplicate, "images/decor/logos");
+						motif.GetImage(listCouleursToApplicate);
 						
 						_images.Add(new ImageToMerge(motif.ImageAffichee, Color.white));
 					}
 
 					if (outline != null)
 					{
-						outline.GetImage(listCouleursToApplicate, "images/decor/logos");
+						outline.GetImage(listCouleursToApplicate);
 						
 						_images.Add(new ImageToMerge(outline.ImageAffichee, Color.white));
 					}
@@ -110,7 +110,7 @@ using LibSVC.Images;
 				}
 				else
 				{
-					ressource.GetImage(listCouleursToApplicate, "images/decor/logos");
+					ressource.GetImage(listCouleursToApplicate);
 					texture = ressource.TransformerImageEnBitmapImage();
 				}
 
@@ -256,7 +256,7 @@ using LibSVC.Images;
 				{
 					
 					// Relies on buttons lining up one to one with ressources.
-					buttons[i].SetImage(ressources[i].GetImage(listCouleursToApplicate, "images/decor/logos"));
+					buttons[i].SetImage(ressources[i].GetImage(listCouleursToApplicate));
 				}
 			}
 			catch (Exception ex)

@@ -286,7 +286,7 @@ public class GameSimulationController : MonoBehaviour
         // Runs when a long simulation asked for a refresh, or when playback has caught up with the
         // simulation while running and no timeout is open, so quarter end, match end and timeouts
         // are handled once the view reaches them.
-        if (MustRefreshAfterSimulation || (_match != null && match_encours >= _match.BallonDuMatch.GetEnCours() && MatchSimulation.EtatDuMatch != MatchJoue.CONSTANTE_AUCUN_EVT && !TempsMortEnCours && CurrentSpeed > 0)) {
+        if (MustRefreshAfterSimulation || (_match != null && match_encours >= _match.BallonDuMatch.GetEnCours() && MatchSimulation.EtatDuMatch != EtatsMatch.PasCommence && !TempsMortEnCours && CurrentSpeed > 0)) {
             RafraichirLInterfaceApresAvoirSimule();
         }
     }
@@ -469,42 +469,42 @@ public class GameSimulationController : MonoBehaviour
             bool stop_time = false;
             // Match states are handled only once the display has reached the last simulated tick,
             // or right after a long simulation that ended the match.
-            if (_match.BallonDuMatch.GetEnCours() <= match_encours && _match.EtatDuMatch != MatchJoue.CONSTANTE_AUCUN_EVT || (apres_simu_longue && _match.EtatDuMatch == MatchJoue.CONSTANTE_MATCH_TERMINE))
+            if (_match.BallonDuMatch.GetEnCours() <= match_encours && _match.EtatDuMatch != EtatsMatch.PasCommence || (apres_simu_longue && _match.EtatDuMatch == EtatsMatch.Termine))
             {
                 switch (_match.EtatDuMatch) {
-                    case MatchJoue.CONSTANTE_QUARTTEMPS_FINI :
+                    case EtatsMatch.QuartTermine :
                         Fin_QuartTemps();
                         stop_time = true;
                         _match.MajDeLIHM = true;
                         break;
-                    case MatchJoue.CONSTANTE_MATCH_TERMINE :
+                    case EtatsMatch.Termine :
                         FinMatch();
                         stop_time = true;
                         _match.MajDeLIHM = true;
                         break;
-                    case MatchJoue.CONSTANTE_TEMPS_MORT_EN_COURS :
+                    case EtatsMatch.PauseTimeout :
                         LancerUnTempsMort(1);
                         stop_time = true;
                         _match.MajDeLIHM = true;
                         break;
                     // On a change of possession the user is prompted to substitute only if one of
                     // their five on court has fouled out or has injury state 2.
-                    case MatchJoue.CONSTANTE_EXPULSES :
+                    case EtatsMatch.CestAuSujetDeLaMain_Visiteur :
                         if (MonEquipeATElleDesExpulsesOuBlesses()) {
                             stop_time = true;
                             display_subs = true;
                         }
                         _match.MajDeLIHM = true;
                         break;
-                    case MatchJoue.CONSTANTE_BLESSES :
+                    case EtatsMatch.CestAuSujetDeLaMain_Receveur :
                         if (MonEquipeATElleDesExpulsesOuBlesses()) {
                             stop_time = true;
                             display_subs = true;
                         }
                         _match.MajDeLIHM = true;
                         break;
-                    case MatchJoue.CONSTANTE_MATCH_TERMINE_PAR_FORFAIT_AWAY :
-                    case MatchJoue.CONSTANTE_MATCH_TERMINE_PAR_FORFAIT_HOME :
+                    case EtatsMatch.ForfaitVisiteur :
+                    case EtatsMatch.ForfaitReceveur :
                         TerminerLeMatchParForfait();
                         stop_time = true;
                         _match.MajDeLIHM = true;
@@ -2042,7 +2042,7 @@ public class GameSimulationController : MonoBehaviour
             int i = 0;
             // The first pass always runs, so starting at a quarter end still simulates the next
             // quarter.
-            while ((_match.EtatDuMatch != MatchJoue.CONSTANTE_QUARTTEMPS_FINI || i == 0) && _match.EtatDuMatch != MatchJoue.CONSTANTE_MATCH_TERMINE && _match.EtatDuMatch != MatchJoue.CONSTANTE_MATCH_TERMINE_PAR_FORFAIT_AWAY && _match.EtatDuMatch != MatchJoue.CONSTANTE_MATCH_TERMINE_PAR_FORFAIT_HOME) {
+            while ((_match.EtatDuMatch != EtatsMatch.QuartTermine || i == 0) && _match.EtatDuMatch != EtatsMatch.Termine && _match.EtatDuMatch != EtatsMatch.ForfaitVisiteur && _match.EtatDuMatch != EtatsMatch.ForfaitReceveur) {
                 _match.SimulerUnTick(1000, true);
                 NettoyageMatch();
                 i++;
@@ -2125,7 +2125,7 @@ public class GameSimulationController : MonoBehaviour
     private void RoutineSimulerMatch()
     {
         try {
-            while (_match.EtatDuMatch != MatchJoue.CONSTANTE_MATCH_TERMINE && _match.EtatDuMatch != MatchJoue.CONSTANTE_MATCH_TERMINE_PAR_FORFAIT_AWAY && _match.EtatDuMatch != MatchJoue.CONSTANTE_MATCH_TERMINE_PAR_FORFAIT_HOME) {
+            while (_match.EtatDuMatch != EtatsMatch.Termine && _match.EtatDuMatch != EtatsMatch.ForfaitVisiteur && _match.EtatDuMatch != EtatsMatch.ForfaitReceveur) {
                 _match.SimulerUnTick(1000, true);
                 NettoyageMatch();
             }

@@ -17,7 +17,6 @@ using LibTRANSVERSE.Helper;
 using LibSVC;
 using LibMETIER.IHM;
 using LibMETIER.Equipes;
-using static LibCONSTANTES.Rules_Match;
 
 public class TimerSimulationGame
 {

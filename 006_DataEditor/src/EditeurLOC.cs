@@ -1,6 +1,6 @@
 namespace DataEditor
 {
-    /// <summary>Ressources fortement typées de l'éditeur (EditeurLOC.resx)</summary>
+    // Ressources fortement typées de l'éditeur (EditeurLOC.resx)
     internal class EditeurLOC
     {
         private static System.Resources.ResourceManager resourceMan;

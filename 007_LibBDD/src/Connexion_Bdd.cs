@@ -22,7 +22,9 @@ namespace LibBDD
 
         private static string cheminPartie;
         private static string cheminTravail;
-        private static SQLiteConnection connexion;
+        // Une connexion par thread (rouverte quand la copie de travail change) : aucun thread ne ferme celle d'un autre
+        [ThreadStatic] private static SQLiteConnection connexion;
+        [ThreadStatic] private static string cheminConnexion;
         private static SQLiteConnection connexionAchievement;
         private static bool? baseOuverteCryptee;
 
@@ -44,6 +46,8 @@ namespace LibBDD
         public static DatabaseInfos getCurrentSQLiteConnection()
         {
             if (cheminTravail == null) throw new InvalidOperationException("Aucune partie chargée");
+            if (cheminConnexion != cheminTravail) resetCurrentSQLiteConnection();
+            cheminConnexion = cheminTravail;
             return Ouvrir(ref connexion, cheminTravail);
         }
 

@@ -46,7 +46,7 @@ namespace LibSVC
     }
     internal enum TypeMessagerie : byte { instructionsADT = 94, BILAN_FINANCIER_MENSUEL = Messagerie_CONSTANTES.TYPE_MESSAGE_95 }
 
-    internal static class CONTRAT_TYPE_NEGOCIATION { public static class TYPE_CONTRAT_NEGOCIATION { public const byte OFFRE = 0, DEMANDE_CONTRAT = 1; } }
+    internal static class CONTRAT_TYPE_NEGOCIATION { public static class TYPE_CONTRAT_NEGOCIATION { public const byte DEMANDE_CONTRAT = 1; } }
     internal enum ContratEtat : byte { NON_REPONDU = 0, PROLONGE = Contrats_CONSTANTES.TYPE_CONTRAT_ACCEPTE }
     internal static class ContratJoueur_Accepte { public const byte REFUSE_AUTO_IRI = Contrats_CONSTANTES.TYPE_CONTRAT_REFUSE; }
     internal static class JoueurSituation { public const byte FREE_AGENT = 0; }
@@ -66,7 +66,7 @@ namespace LibSVC
     }
     internal enum eEquipeType : byte { SOUS_LEQUIPE_PRINCIPALE = 1 }
 
-    internal static class CohesionTypeAffection { public const byte STATIQUE = Cohesion_CONSTANTES.TYPE_AFFECTION_COHESION_NEGATIVE, DYNAMIQUE = Cohesion_CONSTANTES.TYPE_AFFECTION_COHESION_POSITIVE; }
+    internal static class CohesionTypeAffection { public const byte DYNAMIQUE = Cohesion_CONSTANTES.TYPE_AFFECTION_COHESION_POSITIVE; }
     internal static class CohesionTypeCohesion
     {
         public const byte TOUTES = Cohesion_CONSTANTES.TYPE_COHESION_TOUTES, COHESION_ATTAQUE = Cohesion_CONSTANTES.TYPE_COHESION_ATTAQUE,

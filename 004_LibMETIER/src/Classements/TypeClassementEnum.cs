@@ -2,9 +2,7 @@ using LibCONSTANTES.Competitions;
 
 namespace LibMETIER.Classements
 {
-    /// <summary>
-    /// PhaseCompetition.TypeClassement.
-    /// </summary>
+    // PhaseCompetition.TypeClassement.
     public enum TypeClassementEnum : byte
     {
         Championnat = CompetitionConstantes.PHASE_COMPETITION_TYPE_CLASSEMENT_CLASSIQUE,

@@ -4,17 +4,14 @@ using System.Data.SQLite;
 
 namespace LibMETIER.Contrats
 {
-    /// <summary>
-    /// Besoin de recrutement d'une équipe (ligne de DYN_besoin_equipe) ; Joueurs liste les joueurs
-    /// visés (DYN_besoin_equipe_joueurs), que le DAO ajoute après lecture.
-    /// </summary>
+    // Besoin de recrutement d'une équipe (ligne de DYN_besoin_equipe) ; Joueurs liste les joueurs visés (DYN_besoin_equipe_joueurs), que le DAO ajoute après lecture.
     public class BesoinJoueurEquipe
     {
         public int Id { get; set; }
         public int Id_equipe { get; set; }
         public byte Poste { get; set; }
         public byte Status { get; set; }
-        /// <summary> Salaire annuel maximal </summary>
+        // Salaire annuel maximal
         public int Prix { get; set; }
         public byte Age { get; set; }
         public double Moyenne { get; set; }
@@ -46,12 +43,12 @@ namespace LibMETIER.Contrats
         }
     }
 
-    /// <summary> Exceptions NBA encore utilisables par une équipe, transmises au choix de l'exception </summary>
+    // Exceptions NBA encore utilisables par une équipe, transmises au choix de l'exception
     public class RecapExceptionsDisponibles
     {
     }
 
-    /// <summary> Paire de joueurs (id_j1, id_j2) qu'une équipe peut proposer ensemble dans un échange </summary>
+    // Paire de joueurs (id_j1, id_j2) qu'une équipe peut proposer ensemble dans un échange
     public class TupleRecruitmentTrade : Tuple<int, int>
     {
         public TupleRecruitmentTrade(int id_j1, int id_j2) : base(id_j1, id_j2)

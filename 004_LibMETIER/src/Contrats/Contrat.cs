@@ -5,10 +5,7 @@ using NBA = LibCONSTANTES.Competitions.Clubs.NBA_CONSTANTES;
 
 namespace LibMETIER.Contrats
 {
-    /// <summary>
-    /// Commun aux contrats joueurs et coachs : équipe, salaire mensuel, état (Accepte) et dates
-    /// stockées en jour/mois/année comme dans la base.
-    /// </summary>
+    // Commun aux contrats joueurs et coachs : équipe, salaire mensuel, état (Accepte) et dates stockées en jour/mois/année comme dans la base.
     public abstract class Contrat
     {
         public const byte ACCEPTATION = Contrats_CONSTANTES.TYPE_OFFRE_CONTRAT;
@@ -27,7 +24,7 @@ namespace LibMETIER.Contrats
         public const byte STATUT_ROTATION = Contrats_CONSTANTES.STATUS_DERNIERE_ROTATION;
 
         public enum ACCEPTE : byte { ACCEPTE_PAR_DEUX_PARTIES = Contrats_CONSTANTES.TYPE_CONTRAT_ACCEPTE }
-        /// <summary> Valeurs de la colonne accepte (joueurs et coachs) </summary>
+        // Valeurs de la colonne accepte (joueurs et coachs)
         public enum eContratsAccepte : byte
         {
             SIGNE = Contrats_CONSTANTES.TYPE_CONTRAT_EN_COURS,
@@ -42,7 +39,7 @@ namespace LibMETIER.Contrats
 
         public int Id { get; set; }
         public int Id_equipe { get; set; }
-        /// <summary> Salaire mensuel, celui de la colonne salaire </summary>
+        // Salaire mensuel, celui de la colonne salaire
         public int Salaire { get; set; }
         public int SalaireAnnuel { get { return Salaire * 12; } set { Salaire = value / 12; } }
         public int Prime { get; set; }
@@ -77,7 +74,7 @@ namespace LibMETIER.Contrats
             set { Emission_jour = (byte)value.Day; Emission_mois = (byte)value.Month; Emission_annee = (short)value.Year; }
         }
 
-        /// <summary> Durée en mois, du mois de début au mois de fin </summary>
+        // Durée en mois, du mois de début au mois de fin
         public int Duree
         {
             get { return (Fin_annee - Debut_annee) * 12 + Fin_mois - Debut_mois; }
@@ -98,7 +95,7 @@ namespace LibMETIER.Contrats
             Prime = prime;
         }
 
-        ///<summary> Colonnes communes à DYN_contrat et DYN_contrat_coach </summary>
+        // Colonnes communes à DYN_contrat et DYN_contrat_coach
         protected Contrat(SQLiteDataReader r)
         {
             Id = Convert.ToInt32(r["id"]);
@@ -118,10 +115,7 @@ namespace LibMETIER.Contrats
             Emission_annee = Convert.ToInt16(r["emission_annee"]);
         }
 
-        /// <summary>
-        /// Saisons restantes, la saison entamée comptant pour une : un contrat finissant le
-        /// 1er juillet 2025 donne 2 le 1er mars 2024 et 1 le 1er octobre 2024.
-        /// </summary>
+        // Saisons restantes, la saison entamée comptant pour une : un contrat finissant le 1er juillet 2025 donne 2 le 1er mars 2024 et 1 le 1er octobre 2024.
         public int AnneeRestante(DateTime date)
         {
             return Math.Max(0, (int)Math.Ceiling((DateFinContrat - date).TotalDays / 365));

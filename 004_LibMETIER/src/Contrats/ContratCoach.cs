@@ -4,7 +4,7 @@ using LibCONSTANTES.Contrats;
 
 namespace LibMETIER.Contrats
 {
-    /// <summary> Contrat d'un coach (ligne de DYN_contrat_coach), de club ou de sélection </summary>
+    // Contrat d'un coach (ligne de DYN_contrat_coach), de club ou de sélection
     public abstract class ContratCoach : Contrat
     {
         public enum ContratTypage : byte
@@ -14,7 +14,7 @@ namespace LibMETIER.Contrats
         }
         public class ContratChoix
         {
-            /// <summary> Refus d'une offre : 0 pour aucun, 2 pour un salaire trop bas (ContratChoixCoachClub) </summary>
+            // Refus d'une offre : 0 pour aucun, 2 pour un salaire trop bas (ContratChoixCoachClub)
             public enum Pondération : byte { REFUS_ECHEANCE = 0 }
         }
 

@@ -6,10 +6,7 @@ using NBA = LibCONSTANTES.Competitions.Clubs.NBA_CONSTANTES;
 
 namespace LibMETIER.Contrats
 {
-    /// <summary>
-    /// Contrat d'un joueur (ligne de DYN_contrat). Les sous-classes sont ContratJoueurSimple
-    /// (et ses dérivés espoir et pigiste médical) et la famille ContratJoueurNBA.
-    /// </summary>
+    // Contrat d'un joueur (ligne de DYN_contrat). Les sous-classes sont ContratJoueurSimple (et ses dérivés espoir et pigiste médical) et la famille ContratJoueurNBA.
     public abstract class ContratJoueur : Contrat
     {
         public const byte CONTRAT_NORMAL = Contrats_CONSTANTES.CONTRAT_TYPE_CLASSIQUE;
@@ -95,7 +92,7 @@ namespace LibMETIER.Contrats
             typeException = Convert.ToByte(r["exceptionNBA"]);
         }
 
-        /// <summary> Copie pour une nouvelle équipe à partir de date_debut ; la copie n'est pas encore en base (Id 0) </summary>
+        // Copie pour une nouvelle équipe à partir de date_debut ; la copie n'est pas encore en base (Id 0)
         protected ContratJoueur(ContratJoueur cj, int id_equipe, DateTime date_debut)
             : base(id_equipe, date_debut, cj.DateFinContrat, cj.Salaire, cj.Accepte, cj.DateEmissionContrat, cj.Prime)
         {
@@ -127,7 +124,7 @@ namespace LibMETIER.Contrats
             this.typeContrat = typeContrat;
         }
 
-        /// <summary> Construit la sous-classe qui correspond au type_contrat de la ligne lue </summary>
+        // Construit la sous-classe qui correspond au type_contrat de la ligne lue
         public static ContratJoueur CreerUneInstanceDeContrat(SQLiteDataReader r)
         {
             switch (Convert.ToByte(r["type_contrat"]))

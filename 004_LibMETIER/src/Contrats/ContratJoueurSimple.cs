@@ -4,7 +4,7 @@ using LibCONSTANTES.Contrats;
 
 namespace LibMETIER.Contrats
 {
-    /// <summary> Contrat joueur hors NBA, avec ses avantages et clauses </summary>
+    // Contrat joueur hors NBA, avec ses avantages et clauses
     public class ContratJoueurSimple : ContratJoueur
     {
         public bool Voiture { get; set; }
@@ -42,10 +42,7 @@ namespace LibMETIER.Contrats
         }
     }
 
-    /// <summary>
-    /// Contrat espoir : il n'a pas de date de fin à l'envoi, la signature la fixe à un an
-    /// (fin antérieure au début).
-    /// </summary>
+    // Contrat espoir : il n'a pas de date de fin à l'envoi, la signature la fixe à un an (fin antérieure au début).
     public class ContratJoueurEspoir : ContratJoueurSimple
     {
         public ContratJoueurEspoir(SQLiteDataReader r) : base(r)
@@ -60,10 +57,7 @@ namespace LibMETIER.Contrats
         }
     }
 
-    /// <summary>
-    /// Remplaçant d'un joueur blessé, sans date de fin à l'envoi comme l'espoir. Le joueur
-    /// blessé est rangé dans la colonne clause_liberatoire.
-    /// </summary>
+    // Remplaçant d'un joueur blessé, sans date de fin à l'envoi comme l'espoir. Le joueur blessé est rangé dans la colonne clause_liberatoire.
     public class ContratJoueurPigisteMedical : ContratJoueurSimple
     {
         public int IdJoueurBlesse { get { return Clause_liberatoire; } set { Clause_liberatoire = value; } }

@@ -4,10 +4,7 @@ using LibCONSTANTES.Contrats;
 
 namespace LibMETIER.Contrats
 {
-    /// <summary>
-    /// Prêt d'un joueur (ligne de DYN_pret) : l'équipe émettrice emprunte le joueur à l'équipe
-    /// réceptrice jusqu'à Date.
-    /// </summary>
+    // Prêt d'un joueur (ligne de DYN_pret) : l'équipe émettrice emprunte le joueur à l'équipe réceptrice jusqu'à Date.
     public class Pret
     {
         public int Id { get; set; }
@@ -27,7 +24,7 @@ namespace LibMETIER.Contrats
             Accepte = Convert.ToByte(r["accepte"]);
         }
 
-        /// <summary> Nouvelle offre de prêt, non encore en base </summary>
+        // Nouvelle offre de prêt, non encore en base
         public Pret(DateTime date, int idt_reception, int id_joueur, int idt_emission)
         {
             Date = date;

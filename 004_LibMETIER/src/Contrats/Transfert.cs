@@ -3,7 +3,7 @@ using System.Data.SQLite;
 
 namespace LibMETIER.Contrats
 {
-    /// <summary> Offre de transfert (ligne de DYN_transfert) de l'équipe émettrice à l'équipe du joueur </summary>
+    // Offre de transfert (ligne de DYN_transfert) de l'équipe émettrice à l'équipe du joueur
     public class Transfert
     {
         public int Id { get; set; }
@@ -12,7 +12,7 @@ namespace LibMETIER.Contrats
         public int Idt_Reception { get; set; }
         public int Montant { get; set; }
         public byte Accepte { get; set; }
-        /// <summary> Non sauvegardé : 0 acceptée, 1 trop basse, 2 refusée autrement </summary>
+        // Non sauvegardé : 0 acceptée, 1 trop basse, 2 refusée autrement
         public byte raison_refus;
 
         public Transfert(SQLiteDataReader r)

@@ -2,9 +2,7 @@ using System;
 
 namespace LibMETIER.Dates
 {
-    /// <summary>
-    /// Dates stockées en base : nombre de secondes depuis le 01/01/1970.
-    /// </summary>
+    // Dates stockées en base : nombre de secondes depuis le 01/01/1970.
     public static class DateMetier
     {
         private static readonly DateTime ORIGINE = new DateTime(1970, 1, 1);

@@ -5,10 +5,7 @@ using LibMETIER.Joueurs;
 
 namespace LibMETIER.Entrainements
 {
-    /// <summary>
-    /// A player's individual training (row of DYN_joueur_entrainement). IDProfil -1 and
-    /// TypeEntrainementSpecifique 50 mean no profile and no specific work.
-    /// </summary>
+    // A player's individual training (row of DYN_joueur_entrainement). IDProfil -1 and TypeEntrainementSpecifique 50 mean no profile and no specific work.
     public class EntrainementIndividuel
     {
         public EntrainementIndividuel(SQLiteDataReader r)
@@ -22,9 +19,7 @@ namespace LibMETIER.Entrainements
             PosteSecondaireTravaille = Convert.ToByte(r["poste_secondaire_travaille"]);
         }
 
-        /// <summary>
-        /// Default training: same intensity as a new team training (Entrainement).
-        /// </summary>
+        // Default training: same intensity as a new team training (Entrainement).
         public EntrainementIndividuel(Joueur joueur, Equipe equipe)
         {
             Joueur = joueur;

@@ -5,10 +5,7 @@ using LibMETIER.Joueurs;
 
 namespace LibMETIER.Entrainements
 {
-    /// <summary>
-    /// A training type (row of STA_entrainement): one evolution coefficient per attribute
-    /// (index of EnumAttribut, column "coefficient_" + lower-case name) and its effect on cohesion.
-    /// </summary>
+    // A training type (row of STA_entrainement): one evolution coefficient per attribute (index of EnumAttribut, column "coefficient_" + lower-case name) and its effect on cohesion.
     public class InformationEntrainement
     {
         private readonly float[] _coefficients = new float[Enum.GetValues(typeof(EnumAttribut)).Length];
@@ -25,9 +22,7 @@ namespace LibMETIER.Entrainements
                 _coefficients[(int)a] = Convert.ToSingle(r["coefficient_" + a.ToString().ToLowerInvariant()]);
         }
 
-        /// <summary>
-        /// Copy whose coefficients can be changed for one player.
-        /// </summary>
+        // Copy whose coefficients can be changed for one player.
         public InformationEntrainement(InformationEntrainement information)
         {
             Id = information.Id;

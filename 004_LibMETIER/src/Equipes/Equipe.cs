@@ -12,9 +12,7 @@ namespace LibMETIER.Equipes
     /// </summary>
     public class EquipeAssociee
     {
-        /// <summary>
-        /// TypeAssociation : 1 équipe de jeunes (AgeMax), 2 équipe réserve.
-        /// </summary>
+        // TypeAssociation : 1 équipe de jeunes (AgeMax), 2 équipe réserve.
         public enum TypeEquipeAssociee : byte { AGE = 1, R1 = 2 }
 
         private int _idEquipe;

@@ -1,7 +1,5 @@
 namespace LibMETIER.IHM
 {
-    /// <summary>
-    /// Tag d'un lien (0 = aucun) : EquipeUser marque l'équipe du joueur.
-    /// </summary>
+    // Tag d'un lien (0 = aucun) : EquipeUser marque l'équipe du joueur.
     public enum Hyperlinks { Aucun, Equipe, EquipeUser }
 }

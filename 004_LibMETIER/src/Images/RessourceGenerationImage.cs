@@ -53,7 +53,7 @@ namespace LibMETIER.Images
         /// passed. With several parts, the file read is &lt;path&gt;/&lt;name&gt;_1.png up to
         /// _N.png, and couleurs needs at least N entries.
         /// </summary>
-        public Texture2D GetImage(List<Color> couleurs, string path)
+        public Texture2D GetImage(List<Color> couleurs, string path = "images/decor/logos")
         {
             if (_nombreParties == 1)
             {

@@ -1,9 +1,6 @@
 namespace LibMETIER.Joueurs
 {
-    /// <summary>
-    /// Codes des LogAction du match (8 = lancer franc réussi, 10 = interception, 12 = balle perdue,
-    /// 13 = faute défensive, 15 = faute subie, 16 = contre, 17 = tir contré).
-    /// </summary>
+    // Codes des LogAction du match (8 = lancer franc réussi, 10 = interception, 12 = balle perdue, 13 = faute défensive, 15 = faute subie, 16 = contre, 17 = tir contré).
     public static class Action
     {
         public const byte MARCHER = 11, FAUTE_OFFENSIVE = 14;

@@ -2,9 +2,7 @@ using A = LibCONSTANTES.Joueurs.Joueurs_CONSTANTES.Attribut;
 
 namespace LibMETIER.Joueurs
 {
-    /// <summary>
-    /// Index des attributs lus par AfficherNotes.GetVisibiliteAttribut (voir Joueur), ceux de Joueurs_CONSTANTES.Attribut.
-    /// </summary>
+    // Index des attributs lus par AfficherNotes.GetVisibiliteAttribut (voir Joueur), ceux de Joueurs_CONSTANTES.Attribut.
     public enum EnumAttribut
     {
         PLACEMENT = A.PLACEMENT, DEFENSE_INT = A.DEFENSE_INTERIEURE, DEFENSE_EXT = A.DEFENSE_EXTERIEURE, INTERCEPTION = A.INTERCEPTION,

@@ -14,9 +14,7 @@ namespace LibMETIER.Matchs
     /// </summary>
     public class JoueurMatch : HumainMatch
     {
-        /// <summary>
-        /// CompositionEquipe.Role (0 = aucun).
-        /// </summary>
+        // CompositionEquipe.Role (0 = aucun).
         public enum Role_Joueur : byte { aucun, leader, shooteur, role_faible }
 
         private Joueur _joueur;

@@ -1,7 +1,5 @@
 namespace LibMETIER.Options
 {
-    /// <summary>
-    /// Échelle des notes (Parameters.TYPE_ECHELLE_NOTES) : sur 20 ou sur 100.
-    /// </summary>
+    // Échelle des notes (Parameters.TYPE_ECHELLE_NOTES) : sur 20 ou sur 100.
     public enum ECHELLE_NOTES_OPTION : byte { EN_20, EN_100 }
 }

@@ -12,9 +12,7 @@ namespace LibMETIER.Statistiques
     [Serializable]
     public class StatistiquesRecordJoueur
     {
-        /// <summary>
-        /// Codes TypeRecord (stockés en base).
-        /// </summary>
+        // Codes TypeRecord (stockés en base).
         public const byte TYPE_RECORD_TEMPS_DE_JEU = 0, TYPE_RECORD_POINTS = 1, TYPE_RECORD_REBONDS = 2, TYPE_RECORD_REBONDS_DEFENSIFS = 3,
             TYPE_RECORD_REBONDS_OFFENSIFS = 4, TYPE_RECORD_PASSES_DECISIVES = 5, TYPE_RECORD_INTERCEPTIONS = 6, TYPE_RECORD_CONTRES = 7,
             TYPE_RECORD_TIRS_REUSSIS = 8, TYPE_RECORD_TIRS_TENTES = 9, TYPE_RECORD_3PTS_REUSSIS = 10, TYPE_RECORD_3PTS_TENTES = 11,

@@ -22,9 +22,7 @@ namespace LibMETIER.Statistiques
         BALLES_PERDUES = S.TYPE_RECORD_BALLES_PERDUES, EVALUATION = S.TYPE_RECORD_EVALUATION
     }
 
-    /// <summary>
-    /// Catégories des totaux : mêmes codes que les records.
-    /// </summary>
+    // Catégories des totaux : mêmes codes que les records.
     public enum TypeStatistiques : byte
     {
         TPSJ = S.TYPE_RECORD_TEMPS_DE_JEU, PTS = S.TYPE_RECORD_POINTS, R = S.TYPE_RECORD_REBONDS, RD = S.TYPE_RECORD_REBONDS_DEFENSIFS,

@@ -5,7 +5,7 @@ using LibCONSTANTES.Humains;
 
 namespace DataEditor
 {
-    /// <summary>Codes de l'éditeur, pris dans les constantes du jeu</summary>
+    // Codes de l'éditeur, pris dans les constantes du jeu
     public static class Constantes
     {
         public const byte HUMAIN_MASCULIN = Humains_CONSTANTES.SEXE_MASCULIN;
@@ -32,7 +32,7 @@ namespace DataEditor
         public const byte AFFINITE_JOUEUR_JOUEUR_COACHE = Affinites_CONSTANTES.TYPE_AFFINITE_JOUEUR;
     }
 
-    /// <summary>Relations proposées pour un coach : codes après ceux de Affinites_CONSTANTES</summary>
+    // Relations proposées pour un coach : codes après ceux de Affinites_CONSTANTES
     public enum TypeAffinite_Enum : byte
     {
         Equipier = 30, DeuxEquipes, MemeIdeeHomme, MemeIdeeFemme, Jalouse, Courtise, Confiance, Respecte, Aime,
@@ -41,7 +41,7 @@ namespace DataEditor
 
     public enum Type_Humain_Enum : byte { JOUEUR = Affinites_CONSTANTES.TYPE_PERSONNE_JOUEUR, COACH = Affinites_CONSTANTES.TYPE_PERSONNE_COACH }
 
-    /// <summary>Colonne accepte de DYN_contrat_coach</summary>
+    // Colonne accepte de DYN_contrat_coach
     public enum NiveauEmissionContrat : byte { Emis = Contrats_CONSTANTES.TYPE_CONTRAT_EN_COURS, Termine = Contrats_CONSTANTES.TYPE_CONTRAT_ANCIEN }
 
     public enum TypeContrat : byte { Club = Contrats_CONSTANTES.TYPE_CONTRAT_COACH_CLUB, Selection = Contrats_CONSTANTES.TYPE_CONTRAT_COACH_INTERNATIONAL }
@@ -67,7 +67,7 @@ namespace DataEditor
 
     public enum CContrats : byte { None = Contrats_CONSTANTES.STATUS_AUCUN }
 
-    /// <summary>Type de recrutement d'une équipe : seuls ces deux types font signer un contrat</summary>
+    // Type de recrutement d'une équipe : seuls ces deux types font signer un contrat
     public enum recrut : byte { normal = Recrutements_CONSTANTES.TYPE_RECRUTEMENT_PRO, onlyAdmin = Recrutements_CONSTANTES.TYPE_RECRUTEMENT_NBA }
 
     public enum StatutJoueurEnum : byte { Espoir = (byte)LibMETIER.Joueurs.Joueur.STATUT_JOUEUR.ESPOIR }

@@ -1,6 +1,6 @@
 namespace DataEditor
 {
-    /// <summary>Regroupements (clé, liste) des requêtes LINQ de l'éditeur</summary>
+    // Regroupements (clé, liste) des requêtes LINQ de l'éditeur
     public class GroupeParDate<K, V>
     {
         public K DateDebut;
@@ -22,7 +22,7 @@ namespace DataEditor
         public PaysAvecEquipes(K id_pays, V liste) { IdPays = id_pays; Liste = liste; }
     }
 
-    /// <summary>Une équipe et le libellé de son type</summary>
+    // Une équipe et le libellé de son type
     public class EquipeAvecType<E, T>
     {
         public E Equipe;

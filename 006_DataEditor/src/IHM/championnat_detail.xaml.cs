@@ -15,9 +15,7 @@ using LibSVC.Competitions.Phases.PhasesEliminations;
 
 namespace DataEditor.IHM
 {
-    /// <summary>
-    /// Logique d'interaction pour championnat_detail.xaml
-    /// </summary>
+    // Logique d'interaction pour championnat_detail.xaml
     public partial class championnat_detail : UserControl, IPageEditeur
     {
         private CompetitionClub _champ;

@@ -2,9 +2,7 @@ using LibCONSTANTES.Competitions;
 
 namespace LibMEMOIRE.Championnats
 {
-    /// <summary>
-    /// Types de classement d'une phase (0 classique, 1 poules, 2 conférences) ; 255 marque la fin de la compétition.
-    /// </summary>
+    // Types de classement d'une phase (0 classique, 1 poules, 2 conférences) ; 255 marque la fin de la compétition.
     public static class Championnats_Variables
     {
         public const byte C_TYPE_CLASSEMENT_CLASSIQUE = CompetitionConstantes.PHASE_COMPETITION_TYPE_CLASSEMENT_CLASSIQUE;

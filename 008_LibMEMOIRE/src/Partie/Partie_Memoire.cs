@@ -49,7 +49,7 @@ namespace LibMEMOIRE.Partie
 		/// <summary>
 		/// générateur de nombre aléatoire
 		/// </summary>
-		public static Random random;
+		public static Random random = new Random();
 
 		public static bool BloquerLesHyperlinks = false;
 

@@ -25,16 +25,12 @@ using LibTRANSVERSE.Helper;
 
 namespace LibSVC.Contrats
 {
-    /// <summary>
-    /// Besoins de recrutement des équipes de l'IA (DYN_besoin_equipe) : analyse de l'effectif, puis recherche des joueurs
-    /// </summary>
+    // Besoins de recrutement des équipes de l'IA (DYN_besoin_equipe) : analyse de l'effectif, puis recherche des joueurs
     public static class BesoinJoueurEquipe_SVC
     {
         private const string nomClasse = "BesoinJoueurEquipe_SVC";
 
-        /// <summary>
-        /// Valeurs de DYN_besoin_equipe.phase (les autres : LibDAO.EnumPhaseBesoinJoueurEquipe)
-        /// </summary>
+        // Valeurs de DYN_besoin_equipe.phase (les autres : LibDAO.EnumPhaseBesoinJoueurEquipe)
         public static class PhaseBesoin
         {
             public const byte DemandeFaite = LibDAO.EnumPhaseBesoinJoueurEquipe.PropositionProposee, AnalyseDemandee = 4;
@@ -46,9 +42,7 @@ namespace LibSVC.Contrats
 
         #region Analyses
 
-        /// <summary>
-        /// Demande une analyse des besoins de l'équipe (une ligne en phase AnalyseDemandee)
-        /// </summary>
+        // Demande une analyse des besoins de l'équipe (une ligne en phase AnalyseDemandee)
         public static void AjouterUneAnalyse(int id_equipe)
         {
             if (id_equipe <= 0 || BesoinJoueurEquipe_DAO.RechercherToutesLesEquipesEnBesoinDAnalyse().Contains(id_equipe)) return;
@@ -65,9 +59,7 @@ namespace LibSVC.Contrats
 
         public static void UpdateApresChoixJoueur(int id_joueur, int id_equipe) { BesoinJoueurEquipe_DAO.UpdateBesoin_ContratAccepte(id_joueur, id_equipe); }
 
-        /// <summary>
-        /// Crée un besoin par joueur manquant à chaque niveau (star, bon, remplaçant, mauvais) au poste le moins fourni
-        /// </summary>
+        // Crée un besoin par joueur manquant à chaque niveau (star, bon, remplaçant, mauvais) au poste le moins fourni
         public static void AnalyseBesoinEnJoueur(EquipeClub equipe, PeriodeRecrutement periode, bool forcer_recrutement)
         {
             try
@@ -185,9 +177,7 @@ namespace LibSVC.Contrats
             RechercherDesJoueurs(equipe, competition, (bje, idj) => GestionContrats.Send_Contrat_NBA(bje, equipe, idj, periode, competition, niveau, new RecapExceptionsDisponibles(), somme_salaires), true);
         }
 
-        /// <summary>
-        /// Pour chaque besoin en attente : les joueurs libres qui y répondent (en élargissant au second passage), offre au premier qui l'accepte
-        /// </summary>
+        // Pour chaque besoin en attente : les joueurs libres qui y répondent (en élargissant au second passage), offre au premier qui l'accepte
         private static void RechercherDesJoueurs(EquipeClub equipe, Competition competition, Func<BesoinJoueurEquipe, int, bool> envoyer, bool nba)
         {
             try
@@ -213,9 +203,7 @@ namespace LibSVC.Contrats
             }
         }
 
-        /// <summary>
-        /// Les équipes de jeunes démarchent les espoirs libres : les mieux classées (rang proche de 0) visent les meilleurs
-        /// </summary>
+        // Les équipes de jeunes démarchent les espoirs libres : les mieux classées (rang proche de 0) visent les meilleurs
         public static void RechercheJoueurParEquipeJeune(EquipeClub equipe, double rang, List<Joueur> jeunes, CompetitionNiveauMoyenEspoir niveau, Competition competition, bool debut_saison)
         {
             try
@@ -241,9 +229,7 @@ namespace LibSVC.Contrats
             }
         }
 
-        /// <summary>
-        /// Un joueur longuement blessé d'une équipe de l'IA : l'équipe cherche un remplaçant de même poste et de même niveau
-        /// </summary>
+        // Un joueur longuement blessé d'une équipe de l'IA : l'équipe cherche un remplaçant de même poste et de même niveau
         public static void RechercherUnPigisteMedical(Joueur joueur_blesse, int duree_blessure)
         {
             int id_equipe = joueur_blesse.EtatCivil.IdEquipe;
@@ -252,18 +238,14 @@ namespace LibSVC.Contrats
                 joueur_blesse.EtatCivil.Moyenne - 1, joueur_blesse.EtatCivil.Moyenne, 0, LibDAO.EnumPhaseBesoinJoueurEquipe.AttenteJoueur, (byte)Math.Min(255, duree_blessure / 30));
         }
 
-        /// <summary>
-        /// Nationalité retenue pour le besoin : 1 si le joueur a la nationalité du pays de l'équipe, 2 sinon
-        /// </summary>
+        // Nationalité retenue pour le besoin : 1 si le joueur a la nationalité du pays de l'équipe, 2 sinon
         public static byte DonneNationalite(BesoinJoueurEquipe bje, int nationalite, int nationalite_bis)
         {
             int pays = EquipesClubs_SVC.RechercherIDPaysEquipe(bje.Id_equipe);
             return (byte)(nationalite == pays || nationalite_bis == pays ? 1 : 2);
         }
 
-        /// <summary>
-        /// Chaque sélection nationale active sans entraîneur en recrute un
-        /// </summary>
+        // Chaque sélection nationale active sans entraîneur en recrute un
         public static void RechercherLesCoachsDesSelectionsNationales()
         {
             try

@@ -4,9 +4,7 @@ namespace LibSVC.Contrats
 {
     public static class ContratChoix_SVC
     {
-        /// <summary>
-        /// Valeurs de Contrat.Accepte d'une offre retenue : nouveau contrat ou contrat lié à un transfert
-        /// </summary>
+        // Valeurs de Contrat.Accepte d'une offre retenue : nouveau contrat ou contrat lié à un transfert
         public static class SituationContrat
         {
             public const byte NouveauContratAccepté = Contrats_CONSTANTES.TYPE_OFFRE_CONTRAT, TransfertSigné = Contrats_CONSTANTES.TYPE_OFFRE_CONTRAT_TRANSFERT;

@@ -19,9 +19,7 @@ using LibTRANSVERSE.Helper;
 
 namespace LibSVC.Contrats
 {
-    /// <summary>
-    /// Règles des contrats NBA : salaires, salary cap, luxury tax, exceptions et trades
-    /// </summary>
+    // Règles des contrats NBA : salaires, salary cap, luxury tax, exceptions et trades
     public static class ContratNBA_SVC
     {
         private const string nomClasse = "ContratNBA_SVC";
@@ -31,9 +29,7 @@ namespace LibSVC.Contrats
 
         public static int RechercherSalaireMinimum(byte annees_nba) { return ContratsNBA_DAO.RechercherSalaireMinimum(annees_nba); }
 
-        /// <summary>
-        /// Le maximum selon l'ancienneté, ou 105% du dernier salaire s'il est plus haut
-        /// </summary>
+        // Le maximum selon l'ancienneté, ou 105% du dernier salaire s'il est plus haut
         public static int RechercherSalaireMaximum(byte annees_nba, ContratJoueur dernier_contrat)
         {
             int maximum = ContratsNBA_DAO.RechercherSalaireMaximum(annees_nba);
@@ -44,9 +40,7 @@ namespace LibSVC.Contrats
 
         public static int DeCombienOnDepasseLaLuxuryTaxe(int masse_salariale) { return masse_salariale - (int)NBA_CONSTANTES.LUXURY_TAX; }
 
-        /// <summary>
-        /// Taxe par tranches du dépassement : chaque tranche a son taux, au-delà de la dernière le taux monte de 0,5 par tranche de 5 millions
-        /// </summary>
+        // Taxe par tranches du dépassement : chaque tranche a son taux, au-delà de la dernière le taux monte de 0,5 par tranche de 5 millions
         public static int LuxuryTaxeAPayer(int masse_salariale)
         {
             double depassement = DeCombienOnDepasseLaLuxuryTaxe(masse_salariale);
@@ -62,9 +56,7 @@ namespace LibSVC.Contrats
             return (int)taxe;
         }
 
-        /// <summary>
-        /// Renouvellement : Bird après 3 saisons dans l'équipe, Early Bird après 2, sinon Non-Bird
-        /// </summary>
+        // Renouvellement : Bird après 3 saisons dans l'équipe, Early Bird après 2, sinon Non-Bird
         public static byte ChoixExceptionPourRenouvellement(ContratJoueur ancien_contrat)
         {
             double annees = ancien_contrat == null ? 0 : (Partie_Memoire.DateActuelle - ancien_contrat.DateDebutContrat).TotalDays / 365;
@@ -93,9 +85,7 @@ namespace LibSVC.Contrats
             return joueur == null ? (byte)0 : joueur.EtatCivil.RechercherLeCursusDuJoueurDansLaCompetition(LibMETIER.Competitions.Competition.LIGUE_NBA_ID, true).AnneesEffectuees;
         }
 
-        /// <summary>
-        /// Sous le cap : sans exception ; sinon Bird pour un joueur de l'équipe, puis mid-level sous la taxe, mini-level, et le minimum
-        /// </summary>
+        // Sous le cap : sans exception ; sinon Bird pour un joueur de l'équipe, puis mid-level sous la taxe, mini-level, et le minimum
         public static ExceptionNBA ChoisirExceptionPourContrat(Joueur joueur, BesoinJoueurEquipe bje, ContratJoueur ancien, EquipeClub equipe, byte type_contrat, CompetitionNiveauMoyen niveau,
             RecapExceptionsDisponibles exceptions_disponibles, int salaire_minimum, int salaire_maximum, int salaire, int somme_salaires)
         {
@@ -110,9 +100,7 @@ namespace LibSVC.Contrats
             return new Minimum_Exception(salaire_minimum);
         }
 
-        /// <summary>
-        /// 0 si l'exception permet encore ce salaire à l'équipe, sinon le type de l'exception refusée
-        /// </summary>
+        // 0 si l'exception permet encore ce salaire à l'équipe, sinon le type de l'exception refusée
         public static byte EstCeQueCetteExceptionEstToujoursDisponible(byte type_exception, int salaire, EquipeClub equipe)
         {
             int masse = Budgets_SVC.RechercherSalaireParEquipe(equipe.IdEquipe, false) * 12;
@@ -141,9 +129,7 @@ namespace LibSVC.Contrats
             return exceptions;
         }
 
-        /// <summary>
-        /// Le contrat rookie ouvre l'extension "designated player"; un nouveau contrat est normal pour un joueur déjà passé en NBA
-        /// </summary>
+        // Le contrat rookie ouvre l'extension "designated player"; un nouveau contrat est normal pour un joueur déjà passé en NBA
         public static List<byte> RechercheTypeContratPossibleParJoueur(int id_joueur, int id_equipe_actuelle, int id_equipe, bool utilisateur, List<ContratJoueur> anciens_contrats, ContratJoueur contrat_en_cours)
         {
             List<byte> types = new List<byte> { anciens_contrats.Count > 0 || contrat_en_cours != null ? Contrat.CONTRAT_NORMAL_ANCIEN_JOUEUR : Contrat.CONTRAT_NORMAL_NOUVEAU_JOUEUR };
@@ -155,17 +141,13 @@ namespace LibSVC.Contrats
             return types;
         }
 
-        /// <summary>
-        /// Une seule extension "designated player" par équipe
-        /// </summary>
+        // Une seule extension "designated player" par équipe
         public static bool PossibilitePromouvoirDesignedPlayer(int id_equipe)
         {
             return !Contrats_SVC.RechercherContratsEquipe(id_equipe).Any(u => u is Contrat_Designated_Player);
         }
 
-        /// <summary>
-        /// Rose rule : joueur sous contrat rookie, dans ses quatre premières saisons NBA
-        /// </summary>
+        // Rose rule : joueur sous contrat rookie, dans ses quatre premières saisons NBA
         public static bool EligibleALaRoseRule(int id_joueur)
         {
             Joueur joueur = Joueurs_SVC.RechercherJoueurParId(id_joueur);
@@ -173,9 +155,7 @@ namespace LibSVC.Contrats
                 && joueur.EtatCivil.RechercherLeCursusDuJoueurDansLaCompetition(LibMETIER.Competitions.Competition.LIGUE_NBA_ID, true).AnneesEffectuees <= 4;
         }
 
-        /// <summary>
-        /// {id de l'équipe, meilleur salaire qu'elle peut offrir} : le maximum du joueur borné par la place sous le cap ou la mid-level
-        /// </summary>
+        // {id de l'équipe, meilleur salaire qu'elle peut offrir} : le maximum du joueur borné par la place sous le cap ou la mid-level
         public static int[] RechercherLaMeilleureOffreRaisonablePossiblePourCeJoueur(Joueur joueur, EquipeClub equipe, CompetitionNiveauMoyenPro niveau, List<ContratJoueur> anciens_contrats, ContratJoueur contrat_en_cours)
         {
             byte annees = joueur.EtatCivil.RechercherLeCursusDuJoueurDansLaCompetition(LibMETIER.Competitions.Competition.LIGUE_NBA_ID, true).AnneesEffectuees;
@@ -194,9 +174,7 @@ namespace LibSVC.Contrats
         public static List<Trade_NBA> RechercherTousLesTradesRecusALEquipe(int id_equipe) { return ContratsNBA_DAO.RechercherTousLesTradesRecusALEquipe(id_equipe); }
         public static void AnnulerTrade(object trade) { ContratsNBA_DAO.SupprimerTrade((Trade_NBA)trade); }
 
-        /// <summary>
-        /// Chaque équipe envoie au moins un joueur ou un choix de draft, et la masse salariale reçue reste dans ±25% de celle envoyée
-        /// </summary>
+        // Chaque équipe envoie au moins un joueur ou un choix de draft, et la masse salariale reçue reste dans ±25% de celle envoyée
         public static bool isTradeValide(Trade_NBA trade)
         {
             int[] equipes = { trade.Idt1, trade.Idt2, trade.Idt3 };
@@ -225,9 +203,7 @@ namespace LibSVC.Contrats
             ContratsNBA_DAO.PersisterUnTrade(trade);
         }
 
-        /// <summary>
-        /// Offre envoyée par l'utilisateur : les autres équipes répondent dans deux jours
-        /// </summary>
+        // Offre envoyée par l'utilisateur : les autres équipes répondent dans deux jours
         public static void FaireUneNouvelleOffre(Trade_NBA trade, Trade_NBA trade_a_copier, int id_equipe)
         {
             trade.Accepte_idt1 = trade.Idt1 == id_equipe ? TRADE_ACCEPTE : (byte)0;
@@ -237,18 +213,14 @@ namespace LibSVC.Contrats
             Evenements_SVC.AjouterEvenement(0, Partie_Memoire.DateActuelle.AddDays(2), new ChoisirTrade(), trade.Id);
         }
 
-        /// <summary>
-        /// Contre-proposition : l'offre d'origine est retirée et remplacée par la nouvelle
-        /// </summary>
+        // Contre-proposition : l'offre d'origine est retirée et remplacée par la nouvelle
         public static void FaireUneContreProposition(Trade_NBA trade, Trade_NBA trade_a_copier, int id_equipe)
         {
             if (trade_a_copier != null && trade_a_copier.Id > 0) ContratsNBA_DAO.SupprimerTrade(trade_a_copier);
             FaireUneNouvelleOffre(trade, trade_a_copier, id_equipe);
         }
 
-        /// <summary>
-        /// Le proposeur (idt1) accepte sa propre offre; chaque équipe de l'IA accepte si ce qu'elle reçoit vaut au moins ce qu'elle donne; le trade se fait quand tous ont accepté
-        /// </summary>
+        // Le proposeur (idt1) accepte sa propre offre; chaque équipe de l'IA accepte si ce qu'elle reçoit vaut au moins ce qu'elle donne; le trade se fait quand tous ont accepté
         public static void ChoisirTrade(Trade_NBA trade)
         {
             try
@@ -271,9 +243,7 @@ namespace LibSVC.Contrats
             }
         }
 
-        /// <summary>
-        /// Chaque joueur échangé rejoint son équipe d'arrivée avec son contrat en cours
-        /// </summary>
+        // Chaque joueur échangé rejoint son équipe d'arrivée avec son contrat en cours
         private static void EffectuerLeTrade(Trade_NBA trade)
         {
             foreach (TradeJoueur_NBA tj in trade.ListeJoueurs.Where(u => u.Idj > 0))

@@ -5,9 +5,7 @@ using NBA = LibCONSTANTES.Competitions.Clubs.NBA_CONSTANTES;
 
 namespace LibSVC.Contrats
 {
-    /// <summary>
-    /// Bird : le joueur reste dans son équipe après trois saisons, le salaire peut dépasser le salary cap jusqu'au maximum
-    /// </summary>
+    // Bird : le joueur reste dans son équipe après trois saisons, le salaire peut dépasser le salary cap jusqu'au maximum
     internal class Bird_Exception : ExceptionNBA
     {
         public override byte TypeException { get { return NBA.EXCEPTION_BIRD; } }
@@ -25,9 +23,7 @@ namespace LibSVC.Contrats
         }
     }
 
-    /// <summary>
-    /// Early Bird : après deux saisons, jusqu'à 175% du salaire précédent, au moins deux ans
-    /// </summary>
+    // Early Bird : après deux saisons, jusqu'à 175% du salaire précédent, au moins deux ans
     internal class Early_Exception : ExceptionNBA
     {
         public override byte TypeException { get { return NBA.EXCEPTION_EARLY_BIRD; } }
@@ -44,9 +40,7 @@ namespace LibSVC.Contrats
         }
     }
 
-    /// <summary>
-    /// Sans exception : le contrat doit tenir sous le salary cap, entre le minimum et le maximum du joueur
-    /// </summary>
+    // Sans exception : le contrat doit tenir sous le salary cap, entre le minimum et le maximum du joueur
     internal class Null_Exception : ExceptionNBA
     {
         public override byte TypeException { get { return NBA.EXCEPTION_NULL; } }

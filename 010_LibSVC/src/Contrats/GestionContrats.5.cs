@@ -23,7 +23,6 @@ using LibSVC.Joueurs;
 using LibSVC.Messageries;
 using LibTRANSVERSE;
 using LibTRANSVERSE.Helper;
-using static LibCONSTANTES.Equipes.IA_CONSTANTES;
 using static LibSVC.Contrats.Contrats_SVC;
 
 namespace LibSVC.Contrats

@@ -23,9 +23,7 @@ namespace LibSVC.Contrats
 {
     public partial class GestionContrats
     {
-        /// <summary>
-        /// Offre d'un contrat simple pour un besoin de l'équipe ; le joueur répond 2 à 4 jours plus tard
-        /// </summary>
+        // Offre d'un contrat simple pour un besoin de l'équipe ; le joueur répond 2 à 4 jours plus tard
         public static bool Send_Contrat_Simple(BesoinJoueurEquipe bje, EquipeClub equipe, int id_joueur, PeriodeRecrutement periode, Competition competition, CompetitionNiveauMoyen niveau)
         {
             if (id_joueur <= 0 || Contrats_SVC.isContractSentBetweenPlayerTeam(id_joueur, equipe.IdEquipe) || Contrats_SVC.rechercherContratSigneJoueur(id_joueur) != null
@@ -51,9 +49,7 @@ namespace LibSVC.Contrats
             return true;
         }
 
-        /// <summary>
-        /// Besoin de type trade : l'équipe propose un de ses joueurs du même poste et de valeur proche en échange du joueur visé
-        /// </summary>
+        // Besoin de type trade : l'équipe propose un de ses joueurs du même poste et de valeur proche en échange du joueur visé
         private static bool Send_Trade(BesoinJoueurEquipe bje, EquipeClub equipe, int id_joueur, PeriodeRecrutement periode, Competition competition, CompetitionNiveauMoyen niveau)
         {
             Joueur joueur = Joueurs_SVC.RechercherJoueurParId(id_joueur);
@@ -72,17 +68,13 @@ namespace LibSVC.Contrats
             return true;
         }
 
-        /// <summary>
-        /// Vrai si l'équipe de l'utilisateur a une offre en cours pour ce joueur
-        /// </summary>
+        // Vrai si l'équipe de l'utilisateur a une offre en cours pour ce joueur
         private static bool EstCeQueLUtilisateurAContacteCeJoueur(Joueur joueur)
         {
             return Partie_Memoire.Equipe_id > 0 && Contrats_SVC.isContractSentBetweenPlayerTeam(joueur.EtatCivil.IdJoueur, Partie_Memoire.Equipe_id);
         }
 
-        /// <summary>
-        /// Transfert accepté par le club vendeur : l'équipe acheteuse fait son offre de contrat au joueur
-        /// </summary>
+        // Transfert accepté par le club vendeur : l'équipe acheteuse fait son offre de contrat au joueur
         public static void EnvoyerOffreTransfert(Transfert transfert)
         {
             if (transfert == null) return;
@@ -90,9 +82,7 @@ namespace LibSVC.Contrats
             EnvoyerContratJoueur5Majeur((int)(salaire * 1.1), transfert.Id_Joueur, transfert.Idt_Emission, transfert.Montant / 20, transfert.Id);
         }
 
-        /// <summary>
-        /// Quatrième démarche d'une équipe de jeunes : une offre de contrat espoir ; le jeune choisit quelques jours plus tard
-        /// </summary>
+        // Quatrième démarche d'une équipe de jeunes : une offre de contrat espoir ; le jeune choisit quelques jours plus tard
         public static void ProposerAUnJeuneDeVenirDansLEquipe(Joueur joueur, int id_besoin, int id_equipe)
         {
             try
@@ -110,17 +100,13 @@ namespace LibSVC.Contrats
             }
         }
 
-        /// <summary>
-        /// Le jeune choisit parmi les offres reçues, comme pour tout contrat
-        /// </summary>
+        // Le jeune choisit parmi les offres reçues, comme pour tout contrat
         public static void Espoir_choix(SQLiteConnection connexion, int id_joueur)
         {
             Choisir_contrat(id_joueur, 0);
         }
 
-        /// <summary>
-        /// Fin de contrat dans une équipe hors NBA : l'équipe prolonge les joueurs qui gardent le niveau d'un remplaçant et ont moins de 34 ans
-        /// </summary>
+        // Fin de contrat dans une équipe hors NBA : l'équipe prolonge les joueurs qui gardent le niveau d'un remplaçant et ont moins de 34 ans
         public static void RenouvelerEquipeNonNBA(EquipeClub equipe, List<ContratJoueur> contrats, CompetitionNiveauMoyen niveau, CompetitionNiveauMoyen categorie, Competition competition, bool championnat_jouable)
         {
             foreach (ContratJoueurSimple contrat in ContratsFinissants(equipe, contrats).OfType<ContratJoueurSimple>())
@@ -131,9 +117,7 @@ namespace LibSVC.Contrats
             }
         }
 
-        /// <summary>
-        /// Même règle en NBA ; l'extension "designated player" remplace le contrat rookie quand elle est possible
-        /// </summary>
+        // Même règle en NBA ; l'extension "designated player" remplace le contrat rookie quand elle est possible
         public static void RenouvelerEquipeNBA(EquipeClub equipe, List<ContratJoueur> contrats, CompetitionNiveauMoyen niveau, CompetitionNiveauMoyen categorie, Competition competition, bool championnat_jouable)
         {
             int masse = Budgets_SVC.RechercherSalaireParEquipe(equipe.IdEquipe, false) * 12;

@@ -6,9 +6,7 @@ namespace LibSVC.Equipes
 {
     public static class EquipesBaseJoueurs_SVC
     {
-        /// <summary>
-        /// L'équipe de base du joueur : le club où il a joué le plus de matchs (null sans statistiques archivées)
-        /// </summary>
+        // L'équipe de base du joueur : le club où il a joué le plus de matchs (null sans statistiques archivées)
         public static Equipe RechercherEquipeBasePourUnJoueur(int id_joueur)
         {
             var equipe = StatistiquesArchivesJoueurs_SVC.RechercherLesStatsArchiveesDuJoueur(id_joueur).Where(u => u.IdEquipe > 0 && u.IdEquipe < 50000)

@@ -33,10 +33,7 @@ namespace LibSVC.Matchs
     {
         #region Match simulé
 
-        /// <summary>
-        /// Compose les deux équipes puis simule le match quart-temps par quart-temps : chaque équipe marque selon l'écart
-        /// de niveau de ses joueurs sur le terrain, et les statistiques vont aux joueurs selon leur temps de jeu et leur niveau
-        /// </summary>
+        // Compose les deux équipes puis simule le match quart-temps par quart-temps : chaque équipe marque selon l'écart de niveau de ses joueurs sur le terrain, et les statistiques vont aux joueurs selon leur temps de jeu et leur niveau
         public static void CreateMatchSimule(MatchSimule ms)
         {
             try
@@ -124,9 +121,7 @@ namespace LibSVC.Matchs
             }
         }
 
-        /// <summary>
-        /// Forfait si une équipe n'a pas cinq joueurs, sinon enregistrement des statistiques et du résultat
-        /// </summary>
+        // Forfait si une équipe n'a pas cinq joueurs, sinon enregistrement des statistiques et du résultat
         public static void MAJResultat(MatchSimule ms)
         {
             if (ms.Equipes.Count < 2 || ms.Equipes.Any(u => u.ObjetEquipe == null || u.ObjetEquipe.IdEquipe == 0 || u.NbJoueur < 5))
@@ -139,18 +134,14 @@ namespace LibSVC.Matchs
 
         #region Match joué
 
-        /// <summary>
-        /// Etat 50 : l'équipe à domicile déclare forfait, 51 : l'équipe à l'extérieur
-        /// </summary>
+        // Etat 50 : l'équipe à domicile déclare forfait, 51 : l'équipe à l'extérieur
         private static void TerminerLeMatchParForfait(MatchJoue match)
         {
             int perdant = match.EtatDuMatch - MatchJoue.CONSTANTE_MATCH_TERMINE_PAR_FORFAIT_HOME;
             DefaiteParForfait(match.Equipes[perdant].ObjetEquipe.IdEquipe, match.Equipes[1 - perdant].ObjetEquipe.IdEquipe, match.ObjetMatch, EstCeUnMatchDElimination(match.ObjetMatch.IdCompetition, match.ObjetMatch.IdPhase));
         }
 
-        /// <summary>
-        /// Enregistre les statistiques des joueurs, le résultat et ses conséquences sur la compétition
-        /// </summary>
+        // Enregistre les statistiques des joueurs, le résultat et ses conséquences sur la compétition
         private static void SauverStats(MatchJoue match)
         {
             CalendrierMatch cm = match.ObjetMatch;
@@ -179,9 +170,7 @@ namespace LibSVC.Matchs
 
         #region Records et satisfaction
 
-        /// <summary>
-        /// Messages des records sur un match battus par les joueurs de l'équipe de l'utilisateur
-        /// </summary>
+        // Messages des records sur un match battus par les joueurs de l'équipe de l'utilisateur
         private static void EnvoyerLesMessagesPourLesRecordsDeMonEquipe(CalendrierMatch game, Competition competition, Equipe mon_equipe, List<JoueurMatch> joueurs, List<JoueurMatch> joueurs_adverses)
         {
             try
@@ -198,10 +187,7 @@ namespace LibSVC.Matchs
             }
         }
 
-        /// <summary>
-        /// {note sur 20, écart entre le rang de temps de jeu mérité et celui obtenu, même écart sans les ex aequo}.
-        /// 10 quand le joueur joue autant que son niveau le justifie, deux points par rang gagné ou perdu
-        /// </summary>
+        // {note sur 20, écart entre le rang de temps de jeu mérité et celui obtenu, même écart sans les ex aequo}. 10 quand le joueur joue autant que son niveau le justifie, deux points par rang gagné ou perdu
         private static int[] CalculerLaSatisfactionSurLeTempsDeJeu(Joueur joueur, ContratJoueur contrat, StatistiquesJoueur statistiques, Equipe equipe, List<JoueurMatch> liste, LibMETIER.Competitions.ReglesCompetition regles,
             int index_moyenne, int index_moyenne_min, int index_moyenne_max, int index_temps_jeu, int index_temps_jeu_min, int index_temps_jeu_max)
         {
@@ -210,9 +196,7 @@ namespace LibSVC.Matchs
             return new[] { Math.Max(0, Math.Min(20, 10 + 2 * ecart_strict)), ecart_large, ecart_strict };
         }
 
-        /// <summary>
-        /// Une évaluation parmi les meilleures de l'équipe nourrit une série de bons matchs, une des plus faibles une série de mauvais
-        /// </summary>
+        // Une évaluation parmi les meilleures de l'équipe nourrit une série de bons matchs, une des plus faibles une série de mauvais
         private static void GererLaSatisfactionSurLesPerformances(Competition competition, Joueur joueur, ContratJoueur contrat, StatistiquesJoueur statistiques, Equipe equipe, List<JoueurMatch> liste,
             int index_moyenne, int index_moyenne_min, int index_moyenne_max, int index_temps_jeu, int index_temps_jeu_min, int index_temps_jeu_max)
         {

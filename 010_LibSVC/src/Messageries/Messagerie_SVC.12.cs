@@ -19,9 +19,7 @@ namespace LibSVC.Messageries
     {
         private const int INFO_LIGUE_RUMEUR_SIGNATURE = 6;
 
-        /// <summary>
-        /// Les séjours du joueur dans l'équipe : périodes consécutives de statistiques archivées, coupées par un passage dans un autre club
-        /// </summary>
+        // Les séjours du joueur dans l'équipe : périodes consécutives de statistiques archivées, coupées par un passage dans un autre club
         public static List<DateTime[]> GetPeriodesFromStats(int id_equipe, List<StatistiquesArchivesJoueur> stats, DateTime date_max)
         {
             List<DateTime[]> periodes = new List<DateTime[]>();
@@ -41,9 +39,7 @@ namespace LibSVC.Messageries
             return periodes;
         }
 
-        /// <summary>
-        /// Rumeur de signature publiée dans les informations de la ligue de l'équipe (information de type 6)
-        /// </summary>
+        // Rumeur de signature publiée dans les informations de la ligue de l'équipe (information de type 6)
         public static void EnvoyerRumeurDeSignature(Joueur joueur, EquipeClub equipe, ContratJoueur contrat, BesoinJoueurEquipe besoin)
         {
             try
@@ -58,9 +54,7 @@ namespace LibSVC.Messageries
             }
         }
 
-        /// <summary>
-        /// Pour la compétition de l'équipe de l'utilisateur : message 5032 quinze jours avant la fin de la période de recrutement, 5033 le lendemain de sa fin
-        /// </summary>
+        // Pour la compétition de l'équipe de l'utilisateur : message 5032 quinze jours avant la fin de la période de recrutement, 5033 le lendemain de sa fin
         public static void EnvoyerUnMessagePourLesFinsDePeriodeDeRecrutement()
         {
             try

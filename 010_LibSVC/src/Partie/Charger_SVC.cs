@@ -221,8 +221,6 @@ namespace LibSVC.Partie
                 // and loading stops before any thread starts.
                 bool prolonger_ancienne_partie = (bool)chargementInterface;
                 if (Partie_Memoire.random == null) Partie_Memoire.random = new Random();
-                // Gardée ouverte jusqu'à la fin : les threads de chargement la partagent et aucun ne doit la fermer sous les autres
-                DatabaseInfos connexionPartagee = Connexion_Bdd.getCurrentSQLiteConnection();
 
                 // date
                 Partie_Memoire.DateActuelle = Date_SVC.RecupererLaDate();
@@ -294,7 +292,6 @@ namespace LibSVC.Partie
                 // Only clears the static references; the threads have already ended after the
                 // joins above.
                 DisposeThreads();
-                if (connexionPartagee.Item2) connexionPartagee.Item1.Close();
                 if (thread != null)
                     thread.ReportProgress(Utils.ConvertPercentageForLoading(100, progressDebut, progressFin));
 

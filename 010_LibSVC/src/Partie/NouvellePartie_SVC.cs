@@ -446,7 +446,6 @@ namespace LibSVC.Partie
             try
             {
                 LibMEMOIRE.Partie.Partie_Memoire.info_db = nom_partie;
-                if (LibMEMOIRE.Partie.Partie_Memoire.random == null) LibMEMOIRE.Partie.Partie_Memoire.random = new Random();
                 Connexion_Bdd.MettreString(LibMEMOIRE.Partie.Partie_Memoire.info_db);
 
 

@@ -47,7 +47,7 @@ namespace LibSVC.Recompenses
         /// Picks the naming from the award type code instead of from an award object. If the code
         /// is neither a player nor a coach code, the result is an empty string.
         /// </summary>
-        public static string RechercherLeNomDeLaRecompense(int id_competition, byte type_recompense, byte sexe, int id_phase, bool afficher_groupes = true, int id_conference = 0, int groupe = 0)
+        public static string RechercherLeNomDeLaRecompense(int id_competition, byte type_recompense, byte sexe, int id_phase = 255, bool afficher_groupes = true, int id_conference = 0, int groupe = 0)
         {
             string nomRecompense = string.Empty;
             if (Recompense_Indiv_CONSTANTES.IsRecompenseJoueur(type_recompense))

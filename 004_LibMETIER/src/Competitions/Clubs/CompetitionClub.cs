@@ -16,9 +16,7 @@ namespace LibMETIER.Competitions.Clubs
             public const byte MALE = LibCONSTANTES.Humains.Humains_CONSTANTES.SEXE_MASCULIN, FEMALE = LibCONSTANTES.Humains.Humains_CONSTANTES.SEXE_FEMININ;
         }
 
-        /// <summary>
-        /// Catégorie d'âge : équipes seniors ou sélections de jeunes.
-        /// </summary>
+        // Catégorie d'âge : équipes seniors ou sélections de jeunes.
         public static class eCompetitionClubType
         {
             public const byte CLUBS = LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_CATEGORIE_AGE_SENIOR, SELECTION = LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_CATEGORIE_AGE_JEUNES;

@@ -23,9 +23,7 @@ namespace LibMETIER.Competitions.Phases
     /// </summary>
     public abstract class PhaseCompetition
     {
-        /// <summary>
-        /// id_phase meaning every phase of the competition.
-        /// </summary>
+        // id_phase meaning every phase of the competition.
         public const byte Tous = 255;
 
         #region Membres de données

@@ -10,14 +10,10 @@ namespace LibMETIER.Competitions.Regles
     /// </summary>
     public class CompetitionRelegationPromotion
     {
-        /// <summary>
-        /// OrdrePhase of a rule that applies to the final standings.
-        /// </summary>
+        // OrdrePhase of a rule that applies to the final standings.
         public const byte NO_PHASE = 255;
 
-        /// <summary>
-        /// Type: 1 promotion, 0 relegation (see ReglesCompetition.RechercherPromotions).
-        /// </summary>
+        // Type: 1 promotion, 0 relegation (see ReglesCompetition.RechercherPromotions).
         public static class eTypeRelegationPromotion
         {
             public const byte EN_CAS_DE_RELEGATION = 0, EN_CAS_DE_PROMOTION = 1;

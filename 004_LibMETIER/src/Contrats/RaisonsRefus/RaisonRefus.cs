@@ -3,10 +3,7 @@ using R = LibCONSTANTES.Contrats.Raisons_Refus_CONSTANTES;
 
 namespace LibMETIER.Contrats.RaisonsRefus
 {
-    /// <summary>
-    /// Raison pour laquelle un joueur refuse une offre. Les listes de raisons sont sérialisées dans
-    /// les messages ; l'affichage retient celle de plus grande Importance.
-    /// </summary>
+    // Raison pour laquelle un joueur refuse une offre. Les listes de raisons sont sérialisées dans les messages ; l'affichage retient celle de plus grande Importance.
     [Serializable]
     public abstract class RaisonRefus
     {
@@ -83,7 +80,7 @@ namespace LibMETIER.Contrats.RaisonsRefus
 
 namespace LibEnumerateur
 {
-    /// <summary> Valeurs de RaisonRefus.TypeRefus que l'affichage des refus distingue </summary>
+    // Valeurs de RaisonRefus.TypeRefus que l'affichage des refus distingue
     public static class EnumTypeRaisonRefus
     {
         public const byte RefusDeJouerDansCetteCompetitionAucuneChance = R.TYPE_RAISON_REFUS_COMPETITION_TROP_FAIBLE_AUCUNE_CHANCE;

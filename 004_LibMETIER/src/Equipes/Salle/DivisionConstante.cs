@@ -1,8 +1,6 @@
 namespace LibMETIER.Equipes.Salle
 {
-    /// <summary>
-    /// CompetitionClub.Division : 1 = première division.
-    /// </summary>
+    // CompetitionClub.Division : 1 = première division.
     public static class DivisionConstante
     {
         public const int CHAMPIONNAT = 1, D2 = 2;

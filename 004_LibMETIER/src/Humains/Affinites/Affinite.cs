@@ -9,9 +9,7 @@ namespace LibMETIER.Humains.Affinites
     /// </summary>
     public abstract class Affinite
     {
-        /// <summary>
-        /// type_entite_qui_aime / type_entite_aimee de DYN_affinite.
-        /// </summary>
+        // type_entite_qui_aime / type_entite_aimee de DYN_affinite.
         public enum TypePersonne : byte { Joueur = 1, Coach = 2, Ville = 3, Equipe = 4 }
 
         private const string nomClasse = "Affinite";

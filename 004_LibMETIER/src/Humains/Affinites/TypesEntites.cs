@@ -4,8 +4,6 @@ namespace LibMETIER
 {
     public enum TypeEntiteDeLHumain : byte { Joueur = Affinite.TypePersonne.Joueur }
 
-    /// <summary>
-    /// Humain : l'entraîneur qui aime (Coach.cs).
-    /// </summary>
+    // Humain : l'entraîneur qui aime (Coach.cs).
     public enum AffiniteEntiteType : byte { Humain = Affinite.TypePersonne.Coach }
 }

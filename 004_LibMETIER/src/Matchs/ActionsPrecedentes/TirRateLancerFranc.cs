@@ -9,7 +9,6 @@ using LibTRANSVERSE.Helper;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using static LibCONSTANTES.Matchs.Physique_Constantes;
 using LibMETIER.Matchs.Joue.Scores;
 
 namespace LibMETIER.Matchs.ActionsPrecedentes

@@ -1,8 +1,6 @@
 namespace LibMETIER.Matchs.Joue
 {
-    /// <summary>
-    /// Valeurs de MatchJoue.EtatDuMatch (voir les constantes CONSTANTE_* de MatchJoue).
-    /// </summary>
+    // Valeurs de MatchJoue.EtatDuMatch (voir les constantes CONSTANTE_* de MatchJoue).
     public enum EtatMatch : byte
     {
         FinAction = MatchJoue.CONSTANTE_ARRET_DE_JEU,
@@ -17,6 +15,9 @@ namespace LibMETIER.Matchs.Joue
     public static class EtatsMatch
     {
         public const int EN_COURS = MatchJoue.CONSTANTE_AUCUN_EVT;
+        public const int PasCommence = MatchJoue.CONSTANTE_AUCUN_EVT, QuartTermine = MatchJoue.CONSTANTE_QUARTTEMPS_FINI, Termine = MatchJoue.CONSTANTE_MATCH_TERMINE,
+            PauseTimeout = MatchJoue.CONSTANTE_TEMPS_MORT_EN_COURS, CestAuSujetDeLaMain_Visiteur = MatchJoue.CONSTANTE_EXPULSES, CestAuSujetDeLaMain_Receveur = MatchJoue.CONSTANTE_BLESSES,
+            ForfaitVisiteur = MatchJoue.CONSTANTE_MATCH_TERMINE_PAR_FORFAIT_AWAY, ForfaitReceveur = MatchJoue.CONSTANTE_MATCH_TERMINE_PAR_FORFAIT_HOME;
     }
 
     public static class EnumEtatDuMatch
@@ -35,14 +36,10 @@ namespace LibMETIER.Matchs.Joue
         public const int FUTUR_TEMPSMORT = MatchJoue.CONSTANTE_TEMPS_MORT_EN_COURS;
     }
 
-    /// <summary>
-    /// Rang d'équipe (ScoreMatch possession).
-    /// </summary>
+    // Rang d'équipe (ScoreMatch possession).
     public enum JOUEUR_POSITION : byte { HOME = LibCONSTANTES.Matchs.Matchs_CONSTANTES.EQUIPE_HOME, AWAY = LibCONSTANTES.Matchs.Matchs_CONSTANTES.EQUIPE_AWAY }
 
-    /// <summary>
-    /// Fonds de salle (EtatSalle.EtatFondSalle) : le code est le pourcentage de la salle.
-    /// </summary>
+    // Fonds de salle (EtatSalle.EtatFondSalle) : le code est le pourcentage de la salle.
     public static class RefCommunes
     {
         public const byte CODE_FOND_SALLE_0_ESPACE_VIDE = 0, CODE_FOND_SALLE_10_ESPACE_VIDE = 10, CODE_FOND_SALLE_20_ESPACE_VIDE = 20,

@@ -5,14 +5,10 @@ using LibMETIER.Competitions;
 
 namespace LibMETIER.Matchs.Simule
 {
-    /// <summary>
-    /// Match simulated without the match engine: its teams, score and man of the match.
-    /// </summary>
+    // Match simulated without the match engine: its teams, score and man of the match.
     public class MatchSimule : Match
     {
-        /// <summary>
-        /// Shared by the simulations that run in parallel.
-        /// </summary>
+        // Shared by the simulations that run in parallel.
         public static readonly object _lock = new object();
 
         public MatchSimule(CalendrierMatch cm, ReglesCompetition regles, Random aleatoire, int lieu)

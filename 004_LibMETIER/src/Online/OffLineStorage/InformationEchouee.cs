@@ -2,9 +2,7 @@ using System;
 
 namespace LibMETIER.Online.OffLineStorage
 {
-    /// <summary>
-    /// Information not sent to the online service, kept to be sent again later.
-    /// </summary>
+    // Information not sent to the online service, kept to be sent again later.
     [Serializable]
     public abstract class InformationEchouee
     {

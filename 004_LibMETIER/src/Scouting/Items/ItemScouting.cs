@@ -9,9 +9,7 @@ namespace LibMETIER.Scouting.Items
     /// </summary>
     public abstract class ItemScouting
     {
-        /// <summary>
-        /// type_item codes, as read back by GetItemScoutingFromType.
-        /// </summary>
+        // type_item codes, as read back by GetItemScoutingFromType.
         public static class IdType
         {
             public const byte PeutJouerPlusieursPostes = 1, TresGrosPotentiel = 4, Ville = 7, Regulier = 8, NiveauStar = 9, NiveauBon = 10,

@@ -22,18 +22,14 @@ namespace LibMETIER.Systemes.ElementsSystemes
         public const byte CLASSIQUE = Systemes_CONSTANTES.TYPE_PASSE_DIRECTE;
     }
 
-    /// <summary>
-    /// Passes des remises en jeu (mêmes valeurs que dans RemiseEnJeuFond).
-    /// </summary>
+    // Passes des remises en jeu (mêmes valeurs que dans RemiseEnJeuFond).
     public static class TypePasseBallon
     {
         public const byte RemiseAZeroJoueur = 0;
         public const byte RemiseAZeroArbitre = 2;
     }
 
-    /// <summary>
-    /// Valeurs de EquipeMatchJoue.TypeDefense.
-    /// </summary>
+    // Valeurs de EquipeMatchJoue.TypeDefense.
     public enum TypesOffensives : byte { INDIVIDUELLE, INDIVIDUELLE_SUR_BALLON, ZONE_23, ZONE_32, ZONE_131, ZONE_PRESS }
 
     public enum Equipe_Systeme_Defense { INDIV_DEMI_TERRAIN, INDIV_TOUT_TERRAIN }
@@ -45,9 +41,7 @@ namespace LibMETIER.Systemes.ElementsSystemes
 
     public enum Ordres_Simplifies_Individuels : byte { JOUEUR_1 = 1, JOUEUR_2, JOUEUR_3, JOUEUR_4, JOUEUR_5 }
 
-    /// <summary>
-    /// Rangs de vitesse lus par Systemes_CONSTANTES.GetVitesseMs (0 = la plus lente).
-    /// </summary>
+    // Rangs de vitesse lus par Systemes_CONSTANTES.GetVitesseMs (0 = la plus lente).
     public enum RangVitesse : byte { VitesseLente, VitesseReflechie, VitesseNormale, VitesseMoyenne, VitesseCourse }
 
     public static class Vitesses
@@ -57,9 +51,7 @@ namespace LibMETIER.Systemes.ElementsSystemes
 
     public enum VitesseDeDeplacement : byte { Renforts = (byte)RangVitesse.VitesseCourse }
 
-    /// <summary>
-    /// Systeme.TypeDeFinDuSysteme (voir Systeme.AjouterObjectifToJoueur).
-    /// </summary>
+    // Systeme.TypeDeFinDuSysteme (voir Systeme.AjouterObjectifToJoueur).
     public static class TypeFinDuSysteme
     {
         public const int TIRDERRIERELARC = 0, TIRDUSYSTEMEMILIEUDETERRAIN = 1, PENETRATION = 2, TIRINTERIEUR = 3;
@@ -75,9 +67,7 @@ namespace LibMETIER.Systemes.ElementsSystemes
         public const byte INTERIEUR = 3, CENTRE = 4;
     }
 
-    /// <summary>
-    /// États de la balle (EtatBalle.EtatDeLaBalle).
-    /// </summary>
+    // États de la balle (EtatBalle.EtatDeLaBalle).
     public enum PositionCourante : byte { BallonTransparentAvecInter = 3, BallonOpaqueInter = 4 }
 
     public static class ECameraType

@@ -4,7 +4,7 @@ using LibMETIER.Geographie;
 
 namespace DataEditor.SVC.PaysSVC
 {
-    /// <summary>Les pays chargés par memoire_service.ChargerPays, noms traduits par l'éditeur</summary>
+    // Les pays chargés par memoire_service.ChargerPays, noms traduits par l'éditeur
     public class Pays_SVC
     {
         public static List<Pays> GetTousLesPays(bool seulementNationalites)

@@ -26,9 +26,7 @@ using LibTRANSVERSE.Helper;
 
 namespace LibSVC.Competitions.Phases
 {
-    /// <summary>
-    /// Chargement des phases d'une compétition et passage d'une phase à la suivante
-    /// </summary>
+    // Chargement des phases d'une compétition et passage d'une phase à la suivante
     public static class Phases_SVC
     {
         private const string nomClasse = "Phases_SVC";
@@ -88,9 +86,7 @@ namespace LibSVC.Competitions.Phases
             }
         }
 
-        /// <summary>
-        /// La classe de la phase suit son type_phase (Phases_CONSTANTES.TYPE_PHASE_*)
-        /// </summary>
+        // La classe de la phase suit son type_phase (Phases_CONSTANTES.TYPE_PHASE_*)
         private static PhaseCompetition CreerLaPhase(SQLiteDataReader r)
         {
             switch (Convert.ToByte(r["type_phase"]))
@@ -126,9 +122,7 @@ namespace LibSVC.Competitions.Phases
 
         #region Avancement des phases
 
-        /// <summary>
-        /// Fin d'une phase : la suivante démarre, attend ses compétitions, ou la compétition se termine
-        /// </summary>
+        // Fin d'une phase : la suivante démarre, attend ses compétitions, ou la compétition se termine
         public static void TerminerUnePhase(int id_competition, int id_phase)
         {
             try
@@ -159,9 +153,7 @@ namespace LibSVC.Competitions.Phases
             }
         }
 
-        /// <summary>
-        /// Vrai tant qu'une des compétitions à attendre n'a pas atteint la journée ou fini la phase demandée
-        /// </summary>
+        // Vrai tant qu'une des compétitions à attendre n'a pas atteint la journée ou fini la phase demandée
         public static bool EstCeQueLaPhaseDoitAttendre(PhaseCompetition phase)
         {
             foreach (CompetitionAAttendre a in phase.ListeCompetitionsAAttendre)
@@ -178,9 +170,7 @@ namespace LibSVC.Competitions.Phases
             return false;
         }
 
-        /// <summary>
-        /// Lance chaque phase en attente qui n'a plus rien à attendre
-        /// </summary>
+        // Lance chaque phase en attente qui n'a plus rien à attendre
         public static void VerifierLesCompetitionsQuiAttendent()
         {
             try
@@ -208,9 +198,7 @@ namespace LibSVC.Competitions.Phases
             return competition == null || competition.Regles.ListePhases.Count == 0 ? (byte)0 : competition.Regles.ListePhases.Max(u => u.Ordre);
         }
 
-        /// <summary>
-        /// Nombre d'équipes qui n'entrent dans la compétition qu'à partir de la phase d'ordre donné
-        /// </summary>
+        // Nombre d'équipes qui n'entrent dans la compétition qu'à partir de la phase d'ordre donné
         public static int RechercherDecalageBudget(Competition competition, byte ordre_phase)
         {
             return competition.Regles.ListePhases.Where(u => u.Ordre >= ordre_phase).Sum(u => u.ListeEquipesQualifiees.Count);
@@ -227,9 +215,7 @@ namespace LibSVC.Competitions.Phases
             return phase.ListeEquipesQualifiees.Where(u => u.IdEquipeOrigine > 0).Select(u => u.IdEquipeOrigine).Distinct().ToList();
         }
 
-        /// <summary>
-        /// Equipes qualifiées par le classement d'autres compétitions (ou d'autres phases)
-        /// </summary>
+        // Equipes qualifiées par le classement d'autres compétitions (ou d'autres phases)
         public static List<int> RechercherLesEquipesQualifieesDepuisUneAutreCompetition(Competition competition, PhaseCompetition phase, int id_equipe_prioritaire, List<int> equipes_deja_qualifiees, short annee, List<CompetitionEquipeQualifiee> qualifications)
         {
             List<int> equipes = new List<int>();
@@ -282,9 +268,7 @@ namespace LibSVC.Competitions.Phases
             return phase == null ? 0 : Classements_SVC.RechercherEquipeIdClassementDepuisPosition(phase, position, q.TypePositionOrigine, annee, q.IdConferenceOrigine, q.GroupeOrigine);
         }
 
-        /// <summary>
-        /// L'équipe que désigne un bracket, selon la provenance qu'il indique
-        /// </summary>
+        // L'équipe que désigne un bracket, selon la provenance qu'il indique
         public static int RechercherIdEquipeQualifieeDepuisBracket(PhaseCompetition phase, CompetitionBracket bracket, PhaseCompetition phase_precedente, short annee, List<int> equipes_deja_qualifiees)
         {
             int id_equipe = 0;
@@ -333,9 +317,7 @@ namespace LibSVC.Competitions.Phases
             return Calendrier_DAO.RechercherIdEquipeQualifieeDepuisTourPrecedent(bracket, annee, phase.Id);
         }
 
-        /// <summary>
-        /// Les qualifications des phases de la compétition (toutes si ordre_phase vaut 255)
-        /// </summary>
+        // Les qualifications des phases de la compétition (toutes si ordre_phase vaut 255)
         public static List<CompetitionEquipeQualifiee> RechercherToutesLesEquipesDeLaCompetitionQuiSontQualifiees(int id_competition, byte ordre_phase)
         {
             Competition competition = Competitions_SVC.RechercherCompetitionParId(id_competition);
@@ -347,9 +329,7 @@ namespace LibSVC.Competitions.Phases
 
         #region Messages
 
-        /// <summary>
-        /// Message 115 à l'utilisateur quand une de ses équipes se qualifie pour la phase
-        /// </summary>
+        // Message 115 à l'utilisateur quand une de ses équipes se qualifie pour la phase
         public static void EnvoyerUnEmailPourLaQualificationLEquipe(Competition competition, PhaseCompetition phase, int id_equipe)
         {
             if (id_equipe <= 0 || !Equipes_SVC.EstCeQueJeControleCetteEquipe(id_equipe)) return;
@@ -357,9 +337,7 @@ namespace LibSVC.Competitions.Phases
                 115, 0, competition.Id, phase.Ordre, id_equipe);
         }
 
-        /// <summary>
-        /// Message 113 de fin de compétition, quand une équipe de l'utilisateur y a pris part
-        /// </summary>
+        // Message 113 de fin de compétition, quand une équipe de l'utilisateur y a pris part
         public static void AjouterLeMessageDeResumeDeLaCompetition(Competition competition, short annee, List<int> classement)
         {
             int id_equipe = classement.FirstOrDefault(u => u > 0 && Equipes_SVC.EstCeQueJeControleCetteEquipe(u));
@@ -368,9 +346,7 @@ namespace LibSVC.Competitions.Phases
                 113, 0, competition.Id, annee, id_equipe);
         }
 
-        /// <summary>
-        /// Situation d'avant-match : {sous-type, complément, victoires de l'équipe, victoires de l'adversaire} dans la série
-        /// </summary>
+        // Situation d'avant-match : {sous-type, complément, victoires de l'équipe, victoires de l'adversaire} dans la série
         public static int[] RechercherLaSituationDUneEquipeAvantUnMatch(Competition competition, Equipe equipe, PhaseCompetition phase, CalendrierMatch match)
         {
             int[] situation = new int[4];
@@ -417,9 +393,7 @@ namespace LibSVC.Competitions.Phases
             return nom;
         }
 
-        /// <summary>
-        /// Les groupes sont numérotés à partir de NumeroDepartGroupes
-        /// </summary>
+        // Les groupes sont numérotés à partir de NumeroDepartGroupes
         public static string RechercherLeNomDuGroupe(int groupe, PhaseCompetition phase)
         {
             int index = groupe - phase.NumeroDepartGroupes;
@@ -441,9 +415,7 @@ namespace LibSVC.Competitions.Phases
             return Localisation.GetStringFromResources("PHASE_ORGANISATEUR").Replace("#p1", Geographie.Pays_SVC.RechercherPaysParId(id_pays).NomPays);
         }
 
-        /// <summary>
-        /// "#nb équipes qualifiées depuis #c1", une ligne par compétition d'origine, avec ses liens
-        /// </summary>
+        // "#nb équipes qualifiées depuis #c1", une ligne par compétition d'origine, avec ses liens
         public static string DescriptionGroupeeSansLienDesEquipesQualifieesDebut(PhaseCompetition phase, ref List<LinkSentence> liens)
         {
             List<string> lignes = new List<string>();
@@ -456,9 +428,7 @@ namespace LibSVC.Competitions.Phases
             return string.Join("<BR>", lignes);
         }
 
-        /// <summary>
-        /// Qualifications vers les autres compétitions qui viennent de cette phase (ou du classement final après la dernière)
-        /// </summary>
+        // Qualifications vers les autres compétitions qui viennent de cette phase (ou du classement final après la dernière)
         public static string DescriptionGroupeeSansLienDesEquipesQualifieesFinDansUneAutreCompetition(PhaseCompetition phase, ref List<LinkSentence> liens)
         {
             bool derniere = phase.Ordre == RechercherLOrdreDeLaDernierePhaseDUneCompetition(phase.IdCompetition);
@@ -495,9 +465,7 @@ namespace LibSVC.Competitions.Phases
             return texte;
         }
 
-        /// <summary>
-        /// Remplace chaque lien par son texte
-        /// </summary>
+        // Remplace chaque lien par son texte
         public static string EnleverLesLiens(string texte, List<LinkSentence> liens)
         {
             foreach (LinkSentence lien in liens.OrderByDescending(u => u.TexteARemplacer.Length))

@@ -15,9 +15,7 @@ using LibTRANSVERSE.Helper;
 
 namespace LibSVC.Equipes.Clubs
 {
-    /// <summary>
-    /// Salles : affluence des matchs, recettes et travaux des tribunes
-    /// </summary>
+    // Salles : affluence des matchs, recettes et travaux des tribunes
     public static class Salle_SVC
     {
         private const string nomClasse = "Salle_SVC";
@@ -42,10 +40,7 @@ namespace LibSVC.Equipes.Clubs
 
         #region Affluence
 
-        /// <summary>
-        /// Remplit chaque tribune construite selon la renommée des deux équipes, l'enjeu, le prix et le confort,
-        /// puis enregistre l'affluence, les recettes et les dépenses du match
-        /// </summary>
+        // Remplit chaque tribune construite selon la renommée des deux équipes, l'enjeu, le prix et le confort, puis enregistre l'affluence, les recettes et les dépenses du match
         public static SalleXML simuAffluence(int id_salle, int id_equipe_home, int id_equipe_away, byte type_competition, int id_competition, int id_match, DateTime date, CalendrierMatch cm)
         {
             SalleXML salle = null;
@@ -150,9 +145,7 @@ namespace LibSVC.Equipes.Clubs
             return 30 + Math.Min(nb_places, max_places) / 50;
         }
 
-        /// <summary>
-        /// Demande d'agrandissement : les dirigeants répondent une semaine plus tard (acceptée, refusée ou budget insuffisant)
-        /// </summary>
+        // Demande d'agrandissement : les dirigeants répondent une semaine plus tard (acceptée, refusée ou budget insuffisant)
         public static void simuAgrandissementSalleDemande(int id_equipe, int id_salle, int nouveau_nb_places, int nb_places, int confort, int cout, bool demande_aide, int couronne, string direction, int temps)
         {
             DemanderDesTravaux(id_equipe, id_salle, cout, demande_aide, couronne, direction, temps, nb_places, confort);
@@ -183,9 +176,7 @@ namespace LibSVC.Equipes.Clubs
             }
         }
 
-        /// <summary>
-        /// Travaux acceptés : le club paie, la tribune passe en travaux jusqu'à l'évènement de fin des travaux
-        /// </summary>
+        // Travaux acceptés : le club paie, la tribune passe en travaux jusqu'à l'évènement de fin des travaux
         public static void simuAgrandissementSalleAccepte(int id_equipe, int couronne, int cout, int capacite, string direction, int confort, int temps, int demande_aide)
         {
             try

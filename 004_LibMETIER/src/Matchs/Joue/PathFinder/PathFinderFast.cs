@@ -5,9 +5,7 @@ using LibTRANSVERSE.Classes;
 
 namespace LibMETIER.Matchs.Joue.PathFinder
 {
-    /// <summary>
-    /// A* sur la grille de coûts du match (1 = case libre, 255 = case infranchissable).
-    /// </summary>
+    // A* sur la grille de coûts du match (1 = case libre, 255 = case infranchissable).
     public class PathFinderFast : IPathFinder
     {
         public enum HeuristicFormula { Manhattan, MaxDXDY, DiagonalShortCut, Euclidean }
@@ -75,9 +73,7 @@ namespace LibMETIER.Matchs.Joue.PathFinder
             return HeuristicEstimate * h;
         }
 
-        /// <summary>
-        /// Renvoie le chemin de la fin vers le départ (la dernière case est celle du départ), null s'il n'y en a pas.
-        /// </summary>
+        // Renvoie le chemin de la fin vers le départ (la dernière case est celle du départ), null s'il n'y en a pas.
         public List<PathFinderNode> FindPath(Point start, Point end)
         {
             Stopwatch chrono = Stopwatch.StartNew();

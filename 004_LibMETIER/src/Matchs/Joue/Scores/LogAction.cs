@@ -8,9 +8,7 @@ namespace LibMETIER.Matchs.Joue.Scores
     /// </summary>
     public class LogAction
     {
-        /// <summary>
-        /// Type d'action d'un lancer franc raté (8 = réussi).
-        /// </summary>
+        // Type d'action d'un lancer franc raté (8 = réussi).
         public const byte LogAction_TiraLF = 9;
 
         /// <summary>

@@ -365,16 +365,16 @@ namespace Assets.Prefabs.Plays
                         Position pD = null;
                         switch(_systeme.TypeDeDefense)
                         { 
-                            case Systeme.CONSTANTE_SYSTEME_HTY:
+                            case (int)Systeme.TYPE_DEFENSE_ZONE.ZONE_1_3_1:
                                 pD = Systemes_SVC.Zone_1_3_1(j, X_B, Y_B);
                                 break;
-                            case Systeme.CONSTANTE_SYSTEME_FIFTY_ONE:
+                            case (int)Systeme.TYPE_DEFENSE_ZONE.ZONE_3_2:
                                 pD = Systemes_SVC.Zone_3_2(j, X_B, Y_B);
                                 break;
-                            case Systeme.CONSTANTE_SYSTEME_CHALLENGE:
+                            case (int)Systeme.TYPE_DEFENSE_ZONE.ZONE_2_3:
                                 pD = Systemes_SVC.Zone_2_3(j, X_B, Y_B);
                                 break;
-                            case Systeme.CONSTANTE_SYSTEME_BLITZ:
+                            case (int)Systeme.TYPE_DEFENSE_ZONE.ZONE_PRESSION:
                                 pD = Systemes_SVC.ZonePress(j, X_B, Y_B);
                                 break;
                         }

@@ -6,7 +6,6 @@ using System;
 using LibTRANSVERSE.Helper;
 using static LibCONSTANTES.Systemes.Systemes_CONSTANTES;
 using static LibMETIER.Matchs.Match;
-using static LibCONSTANTES.Matchs.Match_CONSTANTES;
 using static LibCONSTANTES.Matchs.Terrain_CONSTANTES;
 
 namespace LibMETIER.Systemes.ElementsSystemes.Defense.Zone

@@ -1,6 +1,0 @@
-namespace LibTRANSVERSE.CONSTANTES.SERVEUR
-{
-    public static class SERVEUR_CONSTANTES
-    {
-    }
-}

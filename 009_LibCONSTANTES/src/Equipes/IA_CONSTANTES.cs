@@ -1,6 +1,0 @@
-namespace LibCONSTANTES.Equipes
-{
-    public static class IA_CONSTANTES
-    {
-    }
-}

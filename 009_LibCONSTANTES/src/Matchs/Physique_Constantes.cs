@@ -1,6 +1,0 @@
-namespace LibCONSTANTES.Matchs
-{
-    public static class Physique_Constantes
-    {
-    }
-}

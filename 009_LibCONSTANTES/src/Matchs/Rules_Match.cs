@@ -1,6 +1,0 @@
-namespace LibCONSTANTES
-{
-    public static class Rules_Match
-    {
-    }
-}

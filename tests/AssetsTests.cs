@@ -85,7 +85,7 @@ public class AssetsTests
         Assert.Single(jeu.grid_centre.GetComponentsInChildren<HomeController>());
         jeu.DisplayLoadCareer(null, null, null);
         jeu.grid_centre.GetComponentInChildren<LoadCareerScript>().button2_Click(null, null, null);
-        Frames(() => jeu.grid_centre.GetComponentsInChildren<MessagingScript>().Length > 0);
+        Frames(() => jeu.grid_centre.GetComponentsInChildren<MessagingScript>().Length > 0 && !jeu.PartieAvancement.transform.parent.gameObject.activeSelf);
         Assert.Single(jeu.grid_centre.GetComponentsInChildren<MessagingScript>());
         Assert.Equal(jour.AddDays(1), Partie_Memoire.DateActuelle);
     }

@@ -39,6 +39,11 @@ using LibSVC.Options;
 using LibSVC.Partie;
 using LibSVC.Simulations;
 using LibTRANSVERSE.Helper;
+using LibMETIER.Matchs;
+using LibMETIER.Matchs.Joue;
+using LibSVC.Calendriers;
+using LibSVC.Matchs;
+using LibSVC.Tactiques;
 using Xunit;
 
 [Collection("Connexion_Bdd")]
@@ -319,5 +324,33 @@ public class JobsTests : IDisposable
         Messagerie_SVC.SupprimerTousLesMessagesNonBloquants();
         AucuneErreur();
         Assert.All(Messagerie_SVC.RechercherTousLesEmails(), m => Assert.IsAssignableFrom<MessageEmailBloquant>(m));
+    }
+
+    // Boot (Tactics folder filled from Includes/plays), a new career, then on the club's first match what
+    // GameSimulationController does: InitPreGame (AI line-up), LaunchGame, SimulerLeMatchEntier, FinMatch.
+    [Fact]
+    public void MatchJoueEnDirectJusquAuBout()
+    {
+        NouvelleCarriere(3);
+
+        CalendrierMatch game = Calendrier_SVC.RechercherTousLesMatchsNonJouesDesEquipes(new List<int> { 3 }).OrderBy(m => m.DateDuMatch).First();
+        Tactiques_SVC.CreerComposition(game.EquipeHome == 3 ? game.EquipeAway : game.EquipeHome, game, true);
+        var match = new MatchJoue(game, false);
+        Assert.True(Matchs_SVC.CreateMatchJoue(match, game, 3, Tactiques_SVC.CreerComposition(3, game, false)));
+        Assert.NotEmpty(match.Systemes);
+        match.Score.Droite[0] = true;
+        match.Score.Droite[1] = false;
+        // Arena3DController.InitPlayersAndCoachs/InitReferees: every human's scale, 1 at the low 3D quality.
+        foreach (var h in match.Equipes.SelectMany(e => e.Joueurs.Cast<HumainMatch>().Append(e.Coach)).Concat(match.Arbitres)) h.CoefficientScale = 1;
+        match.SimulerUnTick(1);
+        var chrono = Stopwatch.StartNew();
+        while (match.EtatDuMatch != MatchJoue.CONSTANTE_MATCH_TERMINE && chrono.Elapsed.TotalSeconds < 30 && journal.Erreurs.Count == 0)
+            match.SimulerUnTick(1000, true);
+        AucuneErreur();
+        Assert.Equal(MatchJoue.CONSTANTE_MATCH_TERMINE, match.EtatDuMatch);
+        Matchs_SVC.FinMatch(match);
+        AucuneErreur();
+        Assert.NotEqual(match.Score.GetPointsHome(), match.Score.GetPointsAway());
+        Assert.Equal(1, Calendrier_SVC.RechercherCountResultat(game.IdMatch));
     }
 }

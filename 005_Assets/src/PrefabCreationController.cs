@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
 using Assets.Scripts;
 using Assets.Scripts.UIElements;
 using LibTRANSVERSE.Helper;
@@ -542,7 +541,7 @@ public class PrefabCreationController : MonoBehaviour
 
     public void FindAndDestroyPooledObjects(GameObject go)
     {
-        List<GameObject> objectsToDestroy = go.GetComponentsInChildren<Transform>(true).Select(t => t.gameObject).Where(IsPooledObject).ToList();
+        List<GameObject> objectsToDestroy = TransformUtilities.FindObjectWhereTagStartsWith(go, tagPooledObject);
         GameController.This.Prefabs.DestroyPooledObjects(objectsToDestroy);
     }
 

@@ -213,11 +213,13 @@ public partial class GameController
         ChooseTeamController page = AfficherPage<ChooseTeamController>(Prefabs.ChooseTeam, null, null);
         page.Init(idEquipe);
         page.Remplir();
+        PartieAvancement.CacherAvancement();
     }
 
     public void afficher_creation_equipe()
     {
         AfficherPage<RectTransform>(Prefabs.CreateTeam, null, null);
+        PartieAvancement.CacherAvancement();
     }
 
     public void afficher_option_jeu(RectTransform rectTransform, object controller, object tag)

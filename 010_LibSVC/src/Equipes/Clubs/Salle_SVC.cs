@@ -46,9 +46,10 @@ namespace LibSVC.Equipes.Clubs
             SalleXML salle = null;
             try
             {
-                salle = Salle_DAO.RechercherSalleParId(id_salle);
                 Equipe home = Equipes_SVC.RechercherEquipeParId(id_equipe_home);
                 Equipe away = Equipes_SVC.RechercherEquipeParId(id_equipe_away);
+                // La salle de l'équipe en mémoire, que la page de la salle affiche ; sinon celle de la base
+                salle = home is EquipeClub && ((EquipeClub)home).Salle?.IdSalle == id_salle ? ((EquipeClub)home).Salle : Salle_DAO.RechercherSalleParId(id_salle);
                 if (salle == null || home == null || away == null) return salle;
 
                 double attrait = 0.3 + 0.004 * home.Renomee + 0.002 * away.Renomee + (cm != null && Matchs.Matchs_SVC.EstCeUnMatchDElimination(id_competition, cm.IdPhase) ? 0.15 : 0) + (Partie_Memoire.random.NextDouble() - 0.5) / 10;

@@ -1,0 +1,31 @@
+using System;
+using System.Linq;
+using LibMEMOIRE.Partie;
+using LibMETIER.Calendrier;
+using LibMETIER.Equipes.Clubs;
+using LibSVC.Calendriers;
+using LibSVC.Equipes;
+using LibSVC.Equipes.Clubs;
+using Xunit;
+
+// Issue 19: the services' faults, on a new career (JobsTests' set-up: documents folder, options, logged errors)
+[Collection("Connexion_Bdd")]
+public class ServicesTests : IDisposable
+{
+    readonly JobsTests jobs = new JobsTests();
+
+    public void Dispose() => jobs.Dispose();
+
+    // GameSimulationController.InitPreGame and Matchs_SVC.InsertionStats: a home match's attendance, on the arena page's Salle.
+    [Fact]
+    public void AffluenceDUnMatchADomicileSurLaSalleDeLEquipe()
+    {
+        JobsTests.NouvelleCarriere(3);
+        CalendrierMatch m = Calendrier_SVC.RechercherTousLesMatchsNonJouesDesEquipes(new System.Collections.Generic.List<int> { 3 }).First(u => u.EquipeHome == 3);
+        Salle_SVC.simuAffluence(m.IdSalle, 3, m.EquipeAway, m.Type_competition, m.IdCompetition, m.IdMatch, m.DateDuMatch, m);
+        jobs.AucuneErreur();
+        EquipeClub equipe = EquipesClubs_SVC.RechercherEquipeParId(3);
+        Assert.Equal(1, equipe.Salle.getAffluenceNbMatch());
+        Assert.True(equipe.Salle.getAffluenceTotale() > 0);
+    }
+}

@@ -28,4 +28,19 @@ public class ServicesTests : IDisposable
         Assert.Equal(1, equipe.Salle.getAffluenceNbMatch());
         Assert.True(equipe.Salle.getAffluenceTotale() > 0);
     }
+
+    // TeamArenaController's enlargement request, one within the budget and one past it: the board answers a week later.
+    [Fact]
+    public void AgrandissementDeLaSalleAccepteOuBudgetInsuffisantParMessage()
+    {
+        JobsTests.NouvelleCarriere(3);
+        int salle = EquipesClubs_SVC.RechercherEquipeParId(3).IdSalle;
+        Salle_SVC.simuAgrandissementSalleDemande(3, salle, 600, 500, 1, 1000, false, 1, "nord", 10);
+        Salle_SVC.simuAgrandissementSalleDemande(3, salle, 600, 500, 1, int.MaxValue / 2, false, 1, "sud", 10);
+        JobsTests.SimulerJusquA(() => false, 8);
+        jobs.AucuneErreur();
+        Assert.Equal(1, JobsTests.Compter("SELECT COUNT(*) FROM DYN_messages WHERE type = 26 AND info_comple = '1000'"));
+        Assert.Equal(1, JobsTests.Compter("SELECT COUNT(*) FROM DYN_messages WHERE type = 30"));
+        Assert.True(EquipesClubs_SVC.RechercherEquipeParId(3).Salle.getEtatTravauxTribune(1, "nord"));
+    }
 }

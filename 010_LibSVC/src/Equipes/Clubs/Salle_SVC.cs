@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using LibCONSTANTES.Equipes;
+using LibCONSTANTES.Messageries;
 using LibDAO.Equipes.Clubs;
 using LibMEMOIRE.Partie;
 using LibMETIER.Calendrier;
@@ -193,6 +194,7 @@ namespace LibSVC.Equipes.Clubs
                 setEnTravaux(id_equipe, salle.IdSalle, true);
                 UpdateProprietes(salle);
                 Evenements_SVC.AjouterEvenement(0, Partie_Memoire.DateActuelle.AddDays(temps), new FinDesTravaux(), id_equipe, couronne, 0, capacite, confort, 0, 0, 0, 0, direction);
+                Messageries.Messagerie_SVC.envoyerEmail(Partie_Memoire.DateActuelle, LibLOCA.Localisation.GetStringFromResources("TITRE_DIRIGEANT"), LibLOCA.Localisation.GetStringFromResources("SUJET_MESSAGE_26"), Messagerie_CONSTANTES.TYPE_MESSAGE_26, cout, id_equipe);
             }
             catch (Exception e)
             {
@@ -203,11 +205,13 @@ namespace LibSVC.Equipes.Clubs
         public static void simuAgrandissementSalleRefuse(int id_equipe, int id_salle)
         {
             Salle_DAO.setEnDemandeDeTravaux(id_equipe, id_salle, false);
+            Messageries.Messagerie_SVC.envoyerEmail(Partie_Memoire.DateActuelle, LibLOCA.Localisation.GetStringFromResources("TITRE_DIRIGEANT"), LibLOCA.Localisation.GetStringFromResources("SUJET_MESSAGE_27"), Messagerie_CONSTANTES.TYPE_MESSAGE_27, 0, id_equipe);
         }
 
         public static void simuAgrandissementSalleBudgetInsufisant(int id_equipe, int id_salle, int cout)
         {
             Salle_DAO.setEnDemandeDeTravaux(id_equipe, id_salle, false);
+            Messageries.Messagerie_SVC.envoyerEmail(Partie_Memoire.DateActuelle, LibLOCA.Localisation.GetStringFromResources("TITRE_DIRIGEANT"), LibLOCA.Localisation.GetStringFromResources("SUJET_MESSAGE_30"), Messagerie_CONSTANTES.TYPE_MESSAGE_30, cout, id_equipe);
         }
 
         #endregion

@@ -2,8 +2,13 @@ using System;
 using System.Linq;
 using LibMEMOIRE.Partie;
 using LibMETIER.Calendrier;
+using LibMETIER.Competitions.Clubs;
+using LibMETIER.Competitions.NBA;
 using LibMETIER.Equipes.Clubs;
 using LibSVC.Calendriers;
+using LibSVC.Competitions.Clubs;
+using LibSVC.Contrats;
+using LibSVC.Joueurs;
 using LibSVC.Equipes;
 using LibSVC.Equipes.Clubs;
 using Xunit;
@@ -42,5 +47,22 @@ public class ServicesTests : IDisposable
         Assert.Equal(1, JobsTests.Compter("SELECT COUNT(*) FROM DYN_messages WHERE type = 26 AND info_comple = '1000'"));
         Assert.Equal(1, JobsTests.Compter("SELECT COUNT(*) FROM DYN_messages WHERE type = 30"));
         Assert.True(EquipesClubs_SVC.RechercherEquipeParId(3).Salle.getEtatTravauxTribune(1, "nord"));
+    }
+
+    // SendTradeController's offer of a player and a draft pick for a player, accepted by the other team two days later.
+    [Fact]
+    public void NbaTradeDUnJoueurEtDUnChoixDeDraft()
+    {
+        JobsTests.NouvelleCarriere(326);
+        DraftPick pick = Drafts_SVC.rechercherDraftPickFromIdtNouveaux(326)[0];
+        var trade = new Trade_NBA(326, 327, 0, 0, 0, 0, DateTime.Today, 0, 0);
+        trade.ListeJoueurs.Add(new TradeJoueur_NBA(0, 1097, 0, 326, 327));
+        trade.ListeJoueurs.Add(new TradeJoueur_NBA(0, 0, pick.id, 326, 327));
+        trade.ListeJoueurs.Add(new TradeJoueur_NBA(0, 1110, 0, 327, 326));
+        ContratNBA_SVC.FaireUneNouvelleOffre(trade, null, 326);
+        JobsTests.SimulerJusquA(() => false, 3);
+        jobs.AucuneErreur();
+        Assert.Equal(327, Joueurs_SVC.RechercherJoueurParId(1097).EtatCivil.IdEquipe);
+        Assert.Equal(327, Drafts_SVC.rechercherDraftPickById(pick.id).idt);
     }
 }

@@ -243,7 +243,7 @@ namespace LibSVC.Contrats
             }
         }
 
-        // Chaque joueur échangé rejoint son équipe d'arrivée avec son contrat en cours
+        // Chaque joueur échangé rejoint son équipe d'arrivée avec son contrat en cours, chaque choix de draft change de propriétaire
         private static void EffectuerLeTrade(Trade_NBA trade)
         {
             foreach (TradeJoueur_NBA tj in trade.ListeJoueurs.Where(u => u.Idj > 0))
@@ -254,6 +254,13 @@ namespace LibSVC.Contrats
                 tj.Joueur = joueur;
                 contrat.Id_equipe = tj.IdtRecep;
                 Contrats_SVC.AccepterContratJoueurLibreContrat(joueur, contrat);
+            }
+            foreach (TradeJoueur_NBA tj in trade.ListeJoueurs.Where(u => u.IdDraft > 0))
+            {
+                DraftPick pick = Competitions.Clubs.Drafts_SVC.rechercherDraftPickById(tj.IdDraft);
+                if (pick == null) continue;
+                pick.idt = tj.IdtRecep;
+                Competitions.Clubs.Drafts_SVC.ModifierDraftPick(pick);
             }
             Messageries.Messagerie_SVC.EnvoyerMessageTradeAccepte(trade);
             ContratsNBA_DAO.SupprimerTrade(trade);

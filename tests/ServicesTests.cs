@@ -1,14 +1,19 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using LibMEMOIRE.Partie;
 using LibMETIER.Calendrier;
 using LibMETIER.Competitions.Clubs;
 using LibMETIER.Competitions.NBA;
 using LibMETIER.Equipes.Clubs;
+using LibMETIER.Matchs;
+using LibMETIER.Matchs.Joue;
 using LibSVC.Calendriers;
 using LibSVC.Competitions.Clubs;
 using LibSVC.Contrats;
 using LibSVC.Joueurs;
+using LibSVC.Matchs;
+using LibSVC.Tactiques;
 using LibSVC.Equipes;
 using LibSVC.Equipes.Clubs;
 using Xunit;
@@ -64,5 +69,22 @@ public class ServicesTests : IDisposable
         jobs.AucuneErreur();
         Assert.Equal(327, Joueurs_SVC.RechercherJoueurParId(1097).EtatCivil.IdEquipe);
         Assert.Equal(327, Drafts_SVC.rechercherDraftPickById(pick.id).idt);
+    }
+
+    // GameSimulationController's live match played to the end on the shipped play: a score in a simulated match's range.
+    [Fact]
+    public void MatchEnDirectAuScoreDUnMatchSimule()
+    {
+        JobsTests.NouvelleCarriere(3);
+        CalendrierMatch game = Calendrier_SVC.RechercherTousLesMatchsNonJouesDesEquipes(new List<int> { 3 }).OrderBy(m => m.DateDuMatch).First();
+        Tactiques_SVC.CreerComposition(game.EquipeHome == 3 ? game.EquipeAway : game.EquipeHome, game, true);
+        var match = new MatchJoue(game, false);
+        Matchs_SVC.CreateMatchJoue(match, game, 3, Tactiques_SVC.CreerComposition(3, game, false));
+        match.Score.Droite[0] = true;
+        foreach (var h in match.Equipes.SelectMany(e => e.Joueurs.Cast<HumainMatch>().Append(e.Coach)).Concat(match.Arbitres)) h.CoefficientScale = 1;
+        while (match.EtatDuMatch != MatchJoue.CONSTANTE_MATCH_TERMINE) match.SimulerUnTick(1000, true);
+        jobs.AucuneErreur();
+        Assert.InRange(match.Score.GetPointsHome(), 40, 125);
+        Assert.InRange(match.Score.GetPointsAway(), 40, 125);
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using LibCONSTANTES.Equipes;
+using LibCONSTANTES.Messageries;
 using LibDAO.Equipes.Clubs;
 using LibMEMOIRE.Partie;
 using LibMETIER.Calendrier;
@@ -46,9 +47,10 @@ namespace LibSVC.Equipes.Clubs
             SalleXML salle = null;
             try
             {
-                salle = Salle_DAO.RechercherSalleParId(id_salle);
                 Equipe home = Equipes_SVC.RechercherEquipeParId(id_equipe_home);
                 Equipe away = Equipes_SVC.RechercherEquipeParId(id_equipe_away);
+                // La salle de l'équipe en mémoire, que la page de la salle affiche ; sinon celle de la base
+                salle = home is EquipeClub && ((EquipeClub)home).Salle?.IdSalle == id_salle ? ((EquipeClub)home).Salle : Salle_DAO.RechercherSalleParId(id_salle);
                 if (salle == null || home == null || away == null) return salle;
 
                 double attrait = 0.3 + 0.004 * home.Renomee + 0.002 * away.Renomee + (cm != null && Matchs.Matchs_SVC.EstCeUnMatchDElimination(id_competition, cm.IdPhase) ? 0.15 : 0) + (Partie_Memoire.random.NextDouble() - 0.5) / 10;
@@ -192,6 +194,7 @@ namespace LibSVC.Equipes.Clubs
                 setEnTravaux(id_equipe, salle.IdSalle, true);
                 UpdateProprietes(salle);
                 Evenements_SVC.AjouterEvenement(0, Partie_Memoire.DateActuelle.AddDays(temps), new FinDesTravaux(), id_equipe, couronne, 0, capacite, confort, 0, 0, 0, 0, direction);
+                Messageries.Messagerie_SVC.envoyerEmail(Partie_Memoire.DateActuelle, LibLOCA.Localisation.GetStringFromResources("TITRE_DIRIGEANT"), LibLOCA.Localisation.GetStringFromResources("SUJET_MESSAGE_26"), Messagerie_CONSTANTES.TYPE_MESSAGE_26, cout, id_equipe);
             }
             catch (Exception e)
             {
@@ -202,11 +205,13 @@ namespace LibSVC.Equipes.Clubs
         public static void simuAgrandissementSalleRefuse(int id_equipe, int id_salle)
         {
             Salle_DAO.setEnDemandeDeTravaux(id_equipe, id_salle, false);
+            Messageries.Messagerie_SVC.envoyerEmail(Partie_Memoire.DateActuelle, LibLOCA.Localisation.GetStringFromResources("TITRE_DIRIGEANT"), LibLOCA.Localisation.GetStringFromResources("SUJET_MESSAGE_27"), Messagerie_CONSTANTES.TYPE_MESSAGE_27, 0, id_equipe);
         }
 
         public static void simuAgrandissementSalleBudgetInsufisant(int id_equipe, int id_salle, int cout)
         {
             Salle_DAO.setEnDemandeDeTravaux(id_equipe, id_salle, false);
+            Messageries.Messagerie_SVC.envoyerEmail(Partie_Memoire.DateActuelle, LibLOCA.Localisation.GetStringFromResources("TITRE_DIRIGEANT"), LibLOCA.Localisation.GetStringFromResources("SUJET_MESSAGE_30"), Messagerie_CONSTANTES.TYPE_MESSAGE_30, cout, id_equipe);
         }
 
         #endregion

@@ -1,0 +1,90 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using LibMEMOIRE.Partie;
+using LibMETIER.Calendrier;
+using LibMETIER.Competitions.Clubs;
+using LibMETIER.Competitions.NBA;
+using LibMETIER.Equipes.Clubs;
+using LibMETIER.Matchs;
+using LibMETIER.Matchs.Joue;
+using LibSVC.Calendriers;
+using LibSVC.Competitions.Clubs;
+using LibSVC.Contrats;
+using LibSVC.Joueurs;
+using LibSVC.Matchs;
+using LibSVC.Tactiques;
+using LibSVC.Equipes;
+using LibSVC.Equipes.Clubs;
+using Xunit;
+
+// Issue 19: the services' faults, on a new career (JobsTests' set-up: documents folder, options, logged errors)
+[Collection("Connexion_Bdd")]
+public class ServicesTests : IDisposable
+{
+    readonly JobsTests jobs = new JobsTests();
+
+    public void Dispose() => jobs.Dispose();
+
+    // GameSimulationController.InitPreGame and Matchs_SVC.InsertionStats: a home match's attendance, on the arena page's Salle.
+    [Fact]
+    public void AffluenceDUnMatchADomicileSurLaSalleDeLEquipe()
+    {
+        JobsTests.NouvelleCarriere(3);
+        CalendrierMatch m = Calendrier_SVC.RechercherTousLesMatchsNonJouesDesEquipes(new System.Collections.Generic.List<int> { 3 }).First(u => u.EquipeHome == 3);
+        Salle_SVC.simuAffluence(m.IdSalle, 3, m.EquipeAway, m.Type_competition, m.IdCompetition, m.IdMatch, m.DateDuMatch, m);
+        jobs.AucuneErreur();
+        EquipeClub equipe = EquipesClubs_SVC.RechercherEquipeParId(3);
+        Assert.Equal(1, equipe.Salle.getAffluenceNbMatch());
+        Assert.True(equipe.Salle.getAffluenceTotale() > 0);
+    }
+
+    // TeamArenaController's enlargement request, one within the budget and one past it: the board answers a week later.
+    [Fact]
+    public void AgrandissementDeLaSalleAccepteOuBudgetInsuffisantParMessage()
+    {
+        JobsTests.NouvelleCarriere(3);
+        int salle = EquipesClubs_SVC.RechercherEquipeParId(3).IdSalle;
+        Salle_SVC.simuAgrandissementSalleDemande(3, salle, 600, 500, 1, 1000, false, 1, "nord", 10);
+        Salle_SVC.simuAgrandissementSalleDemande(3, salle, 600, 500, 1, int.MaxValue / 2, false, 1, "sud", 10);
+        JobsTests.SimulerJusquA(() => false, 8);
+        jobs.AucuneErreur();
+        Assert.Equal(1, JobsTests.Compter("SELECT COUNT(*) FROM DYN_messages WHERE type = 26 AND info_comple = '1000'"));
+        Assert.Equal(1, JobsTests.Compter("SELECT COUNT(*) FROM DYN_messages WHERE type = 30"));
+        Assert.True(EquipesClubs_SVC.RechercherEquipeParId(3).Salle.getEtatTravauxTribune(1, "nord"));
+    }
+
+    // SendTradeController's offer of a player and a draft pick for a player, accepted by the other team two days later.
+    [Fact]
+    public void NbaTradeDUnJoueurEtDUnChoixDeDraft()
+    {
+        JobsTests.NouvelleCarriere(326);
+        DraftPick pick = Drafts_SVC.rechercherDraftPickFromIdtNouveaux(326)[0];
+        var trade = new Trade_NBA(326, 327, 0, 0, 0, 0, DateTime.Today, 0, 0);
+        trade.ListeJoueurs.Add(new TradeJoueur_NBA(0, 1097, 0, 326, 327));
+        trade.ListeJoueurs.Add(new TradeJoueur_NBA(0, 0, pick.id, 326, 327));
+        trade.ListeJoueurs.Add(new TradeJoueur_NBA(0, 1110, 0, 327, 326));
+        ContratNBA_SVC.FaireUneNouvelleOffre(trade, null, 326);
+        JobsTests.SimulerJusquA(() => false, 3);
+        jobs.AucuneErreur();
+        Assert.Equal(327, Joueurs_SVC.RechercherJoueurParId(1097).EtatCivil.IdEquipe);
+        Assert.Equal(327, Drafts_SVC.rechercherDraftPickById(pick.id).idt);
+    }
+
+    // GameSimulationController's live match played to the end on the shipped play: a score in a simulated match's range.
+    [Fact]
+    public void MatchEnDirectAuScoreDUnMatchSimule()
+    {
+        JobsTests.NouvelleCarriere(3);
+        CalendrierMatch game = Calendrier_SVC.RechercherTousLesMatchsNonJouesDesEquipes(new List<int> { 3 }).OrderBy(m => m.DateDuMatch).First();
+        Tactiques_SVC.CreerComposition(game.EquipeHome == 3 ? game.EquipeAway : game.EquipeHome, game, true);
+        var match = new MatchJoue(game, false);
+        Matchs_SVC.CreateMatchJoue(match, game, 3, Tactiques_SVC.CreerComposition(3, game, false));
+        match.Score.Droite[0] = true;
+        foreach (var h in match.Equipes.SelectMany(e => e.Joueurs.Cast<HumainMatch>().Append(e.Coach)).Concat(match.Arbitres)) h.CoefficientScale = 1;
+        while (match.EtatDuMatch != MatchJoue.CONSTANTE_MATCH_TERMINE) match.SimulerUnTick(1000, true);
+        jobs.AucuneErreur();
+        Assert.InRange(match.Score.GetPointsHome(), 40, 125);
+        Assert.InRange(match.Score.GetPointsAway(), 40, 125);
+    }
+}

@@ -217,7 +217,9 @@ public partial class GameController
 
     public void afficher_creation_equipe()
     {
-        AfficherPage<RectTransform>(Prefabs.CreateTeam, null, null);
+        CreateTeamController page = AfficherPage<CreateTeamController>(Prefabs.CreateTeam, null, null);
+        page.Init();
+        page.Remplir();
     }
 
     public void afficher_option_jeu(RectTransform rectTransform, object controller, object tag)

@@ -218,7 +218,9 @@ public partial class GameController
 
     public void afficher_creation_equipe()
     {
-        AfficherPage<RectTransform>(Prefabs.CreateTeam, null, null);
+        CreateTeamController page = AfficherPage<CreateTeamController>(Prefabs.CreateTeam, null, null);
+        page.Init();
+        page.Remplir();
         PartieAvancement.CacherAvancement();
     }
 

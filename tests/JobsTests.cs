@@ -49,7 +49,7 @@ using Xunit;
 [Collection("Connexion_Bdd")]
 public class JobsTests : IDisposable
 {
-    class Journal : TraceListener
+    internal class Journal : TraceListener
     {
         public readonly List<string> Erreurs = new List<string>();
         public override void Write(string m) { }
@@ -82,7 +82,7 @@ public class JobsTests : IDisposable
 
     internal void AucuneErreur() => Assert.True(journal.Erreurs.Count == 0, string.Join("\n", journal.Erreurs));
 
-    static void CopierLaBase(string nom)
+    internal static void CopierLaBase(string nom)
     {
         Charger_SVC.VerifierQueLesFichiersSontPresentsDansMesDocuments(null, null);
         File.Copy(Path.Combine(Options_CONSTANTES.dossierMesDocuments, "Mods", "Default", "Database.pbmsave"), Path.Combine(Connexion_Bdd.DossierSauvegarde, nom + ".pbmsave"));

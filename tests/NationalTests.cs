@@ -30,6 +30,7 @@ public class NationalTests : IDisposable
         Directory.CreateDirectory(Connexion_Bdd.DossierSauvegarde);
         Directory.CreateDirectory(Path.Combine(Options_CONSTANTES.dossierMesDocuments, Options_CONSTANTES.nameFolderParameters));
         Trace.Listeners.Add(journal);
+        Options_Memoire.SetVersionDuJeu(Options_Memoire.VERSION_ACTUELLE_DU_JEU);
         Options_SVC.ChargerLesParametres();
         Options_SVC.ChargerLesOptions();
         SimulationInformations_SVC.ResetInformationsSimulation();
@@ -59,7 +60,6 @@ public class NationalTests : IDisposable
     [Fact]
     public void CreerUneEquipePuisLaChoisir()
     {
-        Options_Memoire.SetVersionDuJeu(Options_Memoire.VERSION_ACTUELLE_DU_JEU);
         NouvelleCarriere(3, 0, () =>
         {
             long budgetMin = JobsTests.Compter("SELECT MIN(budget) FROM DYN_equipe WHERE championnat_id = 1");

@@ -186,7 +186,7 @@ public class SimulationDraftController : MonoBehaviour
 
             ChoiceUserDraftController cud = goPerso.GetComponent<ChoiceUserDraftController>();
             cud.Init(ref pick, listeaptitudes, SelectElement);
-            this.GameController().AddWindowOver(goPerso, cud);
+            this.GameController().AddWindowOver(goPerso, cud, hideAllBelow: false);
 
 
 

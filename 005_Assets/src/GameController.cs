@@ -67,6 +67,7 @@ public partial class GameController : MonoBehaviour
         {
             LibMEMOIRE.Options.Options_Memoire.SetVersionDuJeu(LibMEMOIRE.Options.Options_Memoire.VERSION_ACTUELLE_DU_JEU);
             System.IO.Directory.CreateDirectory(System.IO.Path.Combine(Options_CONSTANTES.dossierMesDocuments, Options_CONSTANTES.nameFolderParameters));
+            System.IO.Directory.CreateDirectory(Connexion_Bdd.DossierSauvegarde);
             Options_SVC.ChargerLesParametres();
             Options_SVC.ChargerLesOptions();
             Keys_Services.LoadShortcutsFromUserSettings();

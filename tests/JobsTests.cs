@@ -89,7 +89,7 @@ public class JobsTests : IDisposable
     }
 
     // NewCareerController then ChooseTeamController then GameController.change_design_to_game(true).
-    static void NouvelleCarriere(int equipe)
+    internal static void NouvelleCarriere(int equipe)
     {
         CopierLaBase("Carriere");
         NouvellePartie_SVC.ValiderLaCreationDeLaPartie(0, "Carriere", 0, false, null, 0, 30);
@@ -100,13 +100,13 @@ public class JobsTests : IDisposable
         Charger_SVC.InitialiserLaPartie(true);
     }
 
-    static long Compter(string sql)
+    internal static long Compter(string sql)
     {
         using (var c = new SQLiteCommand(sql, Connexion_Bdd.getCurrentSQLiteConnection().Item1)) return Convert.ToInt64(c.ExecuteScalar());
     }
 
     // GameController.SimulerPlusieursJours: one SimulerUnJourWorker a day, the user's own match simulated when asked.
-    static int SimulerJusquA(Func<bool> fin, int max)
+    internal static int SimulerJusquA(Func<bool> fin, int max)
     {
         int jours = 0;
         while (!fin() && jours++ < max)
@@ -136,7 +136,7 @@ public class JobsTests : IDisposable
         Assert.Single(CompetitionsNationales_Memoire.ListeCompetitionsInternationales);
         Assert.Equal(39, EquipesClubs_Memoire.ListeEquipe.Count);
         Assert.Equal(2, EquipesNationales_Memoire.ListeEquipe.Count);
-        Assert.Equal(466, Joueurs_Memoire.ListeJoueurs.Count);
+        Assert.Equal(556, Joueurs_Memoire.ListeJoueurs.Count);
         Assert.Equal(40, Coachs_Memoire.ListeCoachs.Count);
         Assert.Equal(2, Pays_Memoire.ListePays.Count);
     }

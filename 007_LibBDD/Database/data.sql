@@ -147,18 +147,19 @@ INSERT INTO DYN_equipe_nationale (id_equipe, pays_id, nom_equipe, nom_court_equi
   renomee, couleur_home, couleur_away, id_continent, isNationalite) VALUES (50001, 1, 'France', 'France', 'FRA', 0, 1,
   80, 1, 0, 1, 1), (50002, 2, 'USA', 'USA', 'USA', 0, 1, 100, 2, 0, 5, 1);
 
--- Players: 12 a team (posts 1-5 in turn), 10 free agents (team 0); ids 1001 on.
-CREATE TEMP TABLE jr AS SELECT 1000 + (CASE WHEN e.id > 100 THEN e.id - 317 ELSE e.id END - 1) * 12 + k.i AS id, e.id
-  AS team, e.renom AS renom, k.i AS k, CASE WHEN e.pays = 1 AND k.i > 10 THEN 2 WHEN e.pays = 2 AND k.i = 12 THEN 1
-  ELSE e.pays END AS nat FROM eq e, (SELECT i FROM n WHERE i <= 12) k UNION ALL SELECT 1456 + i, 0, 40, i, 1 + i % 2
-  FROM n WHERE i <= 10;
+-- Players: 12 a club, 14 an NBA team (the 13th and 14th from id 1501), posts 1-5 in turn; 40 free agents (team 0).
+CREATE TEMP TABLE jr AS SELECT CASE WHEN k.i > 12 THEN 1500 + (e.id - 326) * 2 + k.i - 12 ELSE 1000 + (CASE WHEN e.id
+  > 100 THEN e.id - 317 ELSE e.id END - 1) * 12 + k.i END AS id, e.id AS team, e.renom AS renom, k.i AS k, CASE WHEN
+  e.pays = 1 AND k.i > 10 THEN 2 WHEN e.pays = 2 AND k.i = 12 THEN 1 ELSE e.pays END AS nat FROM eq e, (SELECT i FROM n
+  WHERE i <= 14) k WHERE k.i <= 12 OR e.champ = 44 UNION ALL SELECT 1456 + i, 0, 40, 1 + (i - 1) % 10, 1 + i % 2 FROM n
+  WHERE i <= 40;
 INSERT INTO DYN_joueur (joueur_id, team_id, joueur_nom, joueur_prenom, jour_naissance, mois_naissance,
   annee_naissance, age, nationalite, id_selection_choisie, sexe, taille, poids, statut, numero_actuel, numero_favori,
   loyaute, renomee_nationale, renomee_monde, main_droite, couleur, couleur_cheveux, type_coiffure, blesse, retraite,
   cache_potentiel, cache_motivation, cache_frequence_blessure, interet_argent, interet_renommee_equipe, interet_ville,
   caractere_comportement) SELECT id, team, (SELECT nom FROM nm WHERE k = id % 18), (SELECT prenom FROM nm WHERE k =
   (id / 18) % 18), 1 + id % 28, 1 + id % 12, 1998 - id % 14, 20 + id % 14, nat, nat, 0, 180 + ((k - 1) % 5) * 7 + id %
-  4, 78 + ((k - 1) % 5) * 8 + id % 5, CASE WHEN k <= 2 THEN 0 WHEN k <= 5 THEN 2 WHEN k <= 8 THEN 4 ELSE 5 END, k + 3,
+  4, 78 + ((k - 1) % 5) * 8 + id % 5, 0, k + 3,
   k + 3, 10, renom - k, renom / 2 - k, 1, id % 2, id % 3, id % 3, 0, 0, 10 + id % 8, 10 + id % 6, 5 + id % 5, 5 + id %
   10, 5 + id % 9, 5 + id % 7, id % 3 FROM jr;
 -- Attributes on the 0-20 scale, by the team's renown, the place in the roster (k) and the post ((k - 1) % 5).

@@ -49,7 +49,7 @@ using Xunit;
 [Collection("Connexion_Bdd")]
 public class JobsTests : IDisposable
 {
-    class Journal : TraceListener
+    internal class Journal : TraceListener
     {
         public readonly List<string> Erreurs = new List<string>();
         public override void Write(string m) { }

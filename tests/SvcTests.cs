@@ -53,7 +53,7 @@ public class SvcTests : IClassFixture<CarriereSvc>
         Assert.Equal(_carriere.Equipe, Partie_Memoire.Equipe_id);
         DateTime hier = Partie_Memoire.DateActuelle;
         Assert.Equal(_carriere.Debut.AddDays(1), hier);
-        Assert.Single(Competitions_SVC.RechercherCompetitionParId(1).Regles.ListePhases);
+        Assert.Equal(2, Competitions_SVC.RechercherCompetitionParId(1).Regles.ListePhases.Count);
 
         Partie_SVC.SimulerUnJourWorker(null, null);
 
@@ -76,7 +76,7 @@ public class SvcTests : IClassFixture<CarriereSvc>
     public void LaFinDeLaDernierePhaseTermineLaCompetitionUneSeuleFois()
     {
         Competition competition = Competitions_SVC.RechercherCompetitionParId(1);
-        PhaseCompetition derniere = competition.Regles.ListePhases[0];
+        PhaseCompetition derniere = competition.Regles.ListePhases[1];
         Competitions_SVC.UpdateAvancementChampionnat(1, derniere.Ordre);
 
         Phases_SVC.TerminerUnePhase(1, derniere.Id);

@@ -95,8 +95,11 @@ INSERT INTO STA_competition_regles (ligue_id, quart_temps_duree, nb_quart_temps,
 -- Phases: a regular season (type 0) for each league, international pools (type 4) for the cup.
 INSERT INTO STA_competition_phase (id, id_competition, ordre, type_phase, nom_phase, nombre_equipe_total,
   nombre_matchs, nombre_groupes, nombre_equipe_par_groupe, ecart_matchs, isActive) VALUES (1, 1, 0, 0, 'REGULIERE', 8,
-  2, 1, 8, 7, 1), (2, 44, 0, 0, 'REGULIERE', 30, 2, 1, 30, 3, 1), (3, 10009, 0, 4, 'POULES', 2, 1, 1, 2, 1, 1);
+  2, 1, 8, 7, 1), (2, 44, 0, 0, 'REGULIERE', 30, 2, 1, 30, 3, 1), (3, 10009, 0, 4, 'POULES', 2, 1, 1, 2, 1, 1), (4, 1,
+  1, 51, 'PLAYOFFS', 4, 3, 1, 4, 2, 1), (5, 44, 1, 51, 'PLAYOFFS', 16, 7, 1, 16, 2, 1);
 UPDATE STA_competition_phase SET type_date_debut = 1, date_debut = 3, provenance_equipes = 2 WHERE id = 3;
+-- Playoffs: the regular season's best teams (provenance 1), default brackets, series of nombre_matchs games.
+UPDATE STA_competition_phase SET provenance_equipes = 1, nombre_matchs_finale = nombre_matchs WHERE id IN (4, 5);
 INSERT INTO STA_competition_phase_jours_match (id, id_phase, jour_semaine, nombre_rencontres) VALUES (1, 1, 6, 4), (2,
   2, 3, 15), (3, 2, 6, 15), (4, 3, 6, 1);
 INSERT INTO STA_competition_phase_noms_tours (id, id_phase, tour, cle_loca) VALUES (1, 1, 0, 'REGULIERE'), (2, 2, 0,

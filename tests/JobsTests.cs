@@ -136,7 +136,7 @@ public class JobsTests : IDisposable
         Assert.Single(CompetitionsNationales_Memoire.ListeCompetitionsInternationales);
         Assert.Equal(39, EquipesClubs_Memoire.ListeEquipe.Count);
         Assert.Equal(2, EquipesNationales_Memoire.ListeEquipe.Count);
-        Assert.Equal(466, Joueurs_Memoire.ListeJoueurs.Count);
+        Assert.Equal(556, Joueurs_Memoire.ListeJoueurs.Count);
         Assert.Equal(40, Coachs_Memoire.ListeCoachs.Count);
         Assert.Equal(2, Pays_Memoire.ListePays.Count);
     }

@@ -13,7 +13,7 @@ using UnityEngine.UI;
 
 static class Program
 {
-    const string Help = "commands: list | click <name> | type <name> <text> | send <name> <method> [arg] | wire <name> <event> <name> <method> | frames <N> | quit";
+    const string Help = "commands: list | click <name> | type <name> <text> | send <name> <method> [arg] | press <grid> <row> <column> [text] | wire <name> <event> <name> <method> | frames <N> | quit";
     static readonly List<GameObject> hovered = new List<GameObject>();
 
     static int Main()
@@ -37,6 +37,7 @@ static class Program
                     case "click" when a.Count > 1: Click(string.Join(" ", a.Skip(1))); break;
                     case "type" when a.Count > 1: Type(a[1], rest); break;
                     case "send" when a.Count > 2: Send(a[1], a[2], a.Count > 3 ? string.Join(" ", a.Skip(3)) : null); break;
+                    case "press" when a.Count > 3: Press(a[1], int.Parse(a[2]), int.Parse(a[3]), a.Count > 4 ? string.Join(" ", a.Skip(4)) : null); break;
                     case "wire" when a.Count > 4: Wire(a[1], a[2], a[3], a[4]); break;
                     case "frames" when a.Count > 1 && int.TryParse(a[1], out int n): for (int i = 0; i < n && !Application.QuitRequested; i++) { PlayerLoop.Frame(); Thread.Sleep(10); } break;
                     case "quit": return 0;
@@ -65,14 +66,24 @@ static class Program
         if (!t.gameObject.activeInHierarchy) return;
         string label = Label(t.gameObject);
         bool clickable = t.GetComponents<IPointerClickHandler>().Length + t.GetComponents<InputField>().Length > 0;
-        if (label.Length > 0 || clickable) Console.WriteLine(Path(t.gameObject) + (clickable ? " *" : "") + (label.Length > 0 ? " " + label : ""));
+        Datagrid[] grids = t.GetComponents<Datagrid>();
+        if (label.Length > 0 || clickable || grids.Length > 0) Console.WriteLine(Path(t.gameObject) + (clickable ? " *" : "") + (label.Length > 0 ? " " + label : ""));
+        // A grid's rows from its own row data, numbered as its SelectRow takes them (the grid is not laid out here).
+        foreach (Datagrid d in grids)
+            for (int i = 0; i < d.Rows.Count; i++)
+                Console.WriteLine("  row " + i + (d.Rows[i].IsSelected ? " (selected)" : "") + ": " + string.Join(" | ", d.Rows[i].Cells.Select(CellText)));
         foreach (Transform c in PlayerLoop.Children(t)) List(c);
     }
 
+    static string CellText(CellData c) =>
+        c.gameObjectAssociated != null ? string.Join(" ", Active(c.gameObjectAssociated.transform).Select(Label).Where(s => s.Length > 0))
+        : c is CellDataText x ? x.Value : c is CellDataButton b ? b.content : c is CellDataHyperlink h ? h.filteringValue ?? h.bindedObject?.ToString()
+        : c is CellDataCheckbox k ? (k.IsChecked ? "[x] " : "[ ] ") + k.content : c is CellDataMultipleButtons m ? string.Join(" ", m.Buttons.Select(u => u.content)) : "";
+
     // By name, by path ending, or by the text it shows; objects that take clicks first.
-    static GameObject Find(string name)
+    static GameObject Find(string name, GameObject within = null)
     {
-        var all = PlayerLoop.Roots.SelectMany(r => Active(r.transform)).ToList();
+        var all = (within == null ? PlayerLoop.Roots.SelectMany(r => Active(r.transform)) : Active(within.transform)).ToList();
         var found = all.Where(g => g.name == name || ("/" + Path(g)).EndsWith("/" + name)).ToList();
         if (found.Count == 0) found = all.Where(g => Regex.Replace(Label(g), "<[^>]*>|\"", "").Trim() == name).ToList();
         return found.OrderBy(g => Up<IPointerClickHandler>(g) == null).FirstOrDefault();
@@ -82,14 +93,14 @@ static class Program
 
     static T Up<T>(GameObject g) where T : class { for (Transform t = g.transform; t != null; t = t.parent) if (t.GetComponents<T>().FirstOrDefault() is T h) return h; return null; }
 
-    static void Click(string name)
+    static void Click(string name, GameObject within = null)
     {
-        GameObject g = Find(name);
+        GameObject g = Find(name, within);
         Vector3 point;
         if (g != null) point = g.transform.TransformPoint(((RectTransform)g.transform).rect.center);
         else
         {
-            var hit = PlayerLoop.Roots.SelectMany(r => Active(r.transform)).SelectMany(o => o.GetComponents<TMP_Text>())
+            var hit = (within == null ? PlayerLoop.Roots.SelectMany(r => Active(r.transform)) : Active(within.transform)).SelectMany(o => o.GetComponents<TMP_Text>())
                 .SelectMany(x => x.textInfo.linkInfo.Where(l => l.linkTextLength > 0 && l.GetLinkText().Trim() == name).Select(l => new { x, l })).FirstOrDefault();
             if (hit == null) { Console.WriteLine("no active object, text or link named " + name); return; }
             g = hit.x.gameObject;
@@ -105,6 +116,20 @@ static class Program
         Up<IPointerDownHandler>(g)?.OnPointerDown(e);
         Up<IPointerUpHandler>(g)?.OnPointerUp(e);
         Up<IPointerClickHandler>(g)?.OnPointerClick(e);
+    }
+
+    // A button or link of a grid's cell, through the cell's own handler: the cell is drawn from its data as the grid's layout
+    // would, then clicked on the given text, or on its first part that takes clicks.
+    static void Press(string grid, int row, int column, string text)
+    {
+        Datagrid d = Find(grid)?.GetComponents<Datagrid>().FirstOrDefault();
+        CellData c = d != null && row >= 0 && row < d.Rows.Count && column >= 0 && column < d.Rows[row].Cells.Count ? d.Rows[row].Cells[column] : null;
+        if (c == null) { Console.WriteLine("no cell " + row + " " + column + " in a grid named " + grid); return; }
+        if (c.gameObjectAssociated == null) c.CreateAssociatedGameObject(d);
+        GameObject cell = c.gameObjectAssociated.gameObject;
+        if (cell.transform.parent == null) cell.transform.SetParent(d.CellsFree.transform, false);
+        PlayerLoop.Frame();
+        Click(text ?? Path(Active(cell.transform).Skip(1).FirstOrDefault(g => g.GetComponents<IPointerClickHandler>().Length > 0) ?? cell), text == null ? null : cell);
     }
 
     static void Type(string name, string text)
@@ -130,8 +155,11 @@ static class Program
     static void Send(string name, string method, string arg)
     {
         GameObject g = Find(name);
-        var target = g?.GetComponents<MonoBehaviour>().SelectMany(c => c.GetType().GetMethods().Where(m => m.Name == method && m.GetParameters().Length == (arg == null ? 0 : 1)).Select(m => new { c, m })).FirstOrDefault();
+        int n = arg == null ? 0 : 1;
+        var target = g?.GetComponents<MonoBehaviour>().SelectMany(c => c.GetType().GetMethods().Select(m => new { c, m, p = m.GetParameters() }))
+            .Where(t => t.m.Name == method && t.p.Count(p => !p.IsOptional) <= n && n <= t.p.Length).OrderBy(t => n > 0 && t.p[0].ParameterType == typeof(object)).FirstOrDefault();
         if (target == null) { Console.WriteLine("no public method " + method + " on an active object named " + name); return; }
-        target.m.Invoke(target.c, arg == null ? null : new[] { Convert.ChangeType(arg, target.m.GetParameters()[0].ParameterType) });
+        // Later optional parameters take their defaults.
+        target.m.Invoke(target.c, target.p.Select((p, i) => i < n ? Convert.ChangeType(arg, p.ParameterType) : p.DefaultValue).ToArray());
     }
 }

@@ -141,10 +141,11 @@ static class Program
         f.text = text;
     }
 
-    // As an event wired in the Inspector: the event field of one object's component gets a public method of another's as listener.
+    // As an event wired in the Inspector: the event (field or property) of one object's component gets a public method of another's as listener.
     static void Wire(string source, string field, string name, string method)
     {
-        var ev = Find(source)?.GetComponents<MonoBehaviour>().Select(c => c.GetType().GetField(field)?.GetValue(c)).FirstOrDefault(v => v != null);
+        var ev = Find(source)?.GetComponents<MonoBehaviour>().Select(c => c.GetType().GetField(field)?.GetValue(c)
+            ?? c.GetType().GetProperties().FirstOrDefault(p => p.Name == field && p.GetIndexParameters().Length == 0)?.GetValue(c)).FirstOrDefault(v => v != null);
         MethodInfo add = ev?.GetType().GetMethod("AddListener");
         var target = Find(name)?.GetComponents<MonoBehaviour>().Select(c => new { c, m = c.GetType().GetMethod(method) }).FirstOrDefault(t => t.m != null);
         if (add == null || target == null) { Console.WriteLine("no event " + field + " on " + source + " or no method " + method + " on " + name); return; }

@@ -86,12 +86,13 @@ static class Program
         var all = (within == null ? PlayerLoop.Roots.SelectMany(r => Active(r.transform)) : Active(within.transform)).ToList();
         var found = all.Where(g => g.name == name || ("/" + Path(g)).EndsWith("/" + name)).ToList();
         if (found.Count == 0) found = all.Where(g => Regex.Replace(Label(g), "<[^>]*>|\"", "").Trim() == name).ToList();
-        return found.OrderBy(g => Up<IPointerClickHandler>(g) == null).FirstOrDefault();
+        return found.OrderBy(g => Up<IPointerClickHandler>(g).Length == 0).FirstOrDefault();
     }
 
     static string Path(GameObject g) => g.transform.parent == null ? g.name : Path(g.transform.parent.gameObject) + "/" + g.name;
 
-    static T Up<T>(GameObject g) where T : class { for (Transform t = g.transform; t != null; t = t.parent) if (t.GetComponents<T>().FirstOrDefault() is T h) return h; return null; }
+    // As the event system: every handler of the first object, from the one hit up through its parents, that has any.
+    static T[] Up<T>(GameObject g) where T : class { for (Transform t = g.transform; t != null; t = t.parent) if (t.GetComponents<T>() is T[] h && h.Length > 0) return h; return new T[0]; }
 
     static void Click(string name, GameObject within = null)
     {
@@ -113,9 +114,9 @@ static class Program
             foreach (var h in old.GetComponents<IPointerExitHandler>()) h.OnPointerExit(e);
         hovered.Clear();
         for (Transform t = g.transform; t != null; t = t.parent) { hovered.Add(t.gameObject); foreach (var h in t.GetComponents<IPointerEnterHandler>()) h.OnPointerEnter(e); }
-        Up<IPointerDownHandler>(g)?.OnPointerDown(e);
-        Up<IPointerUpHandler>(g)?.OnPointerUp(e);
-        Up<IPointerClickHandler>(g)?.OnPointerClick(e);
+        foreach (var h in Up<IPointerDownHandler>(g)) h.OnPointerDown(e);
+        foreach (var h in Up<IPointerUpHandler>(g)) h.OnPointerUp(e);
+        foreach (var h in Up<IPointerClickHandler>(g)) h.OnPointerClick(e);
     }
 
     // A button or link of a grid's cell, through the cell's own handler: the cell is drawn from its data as the grid's layout

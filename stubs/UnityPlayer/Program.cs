@@ -98,15 +98,18 @@ static class Program
     {
         GameObject g = Find(name, within);
         Vector3 point;
-        if (g != null) point = g.transform.TransformPoint(((RectTransform)g.transform).rect.center);
+        TMP_Text[] texts = g?.GetComponentsInChildren<TMP_Text>();
+        // A text that is one link as a whole is clicked on its link, as a user would, rather than at its rect's centre.
+        if (texts?.Length == 1 && texts[0].textInfo.linkCount == 1 && texts[0].textInfo.linkInfo[0].GetLinkText().Trim() == Regex.Replace(texts[0].text, "<[^>]*>", "").Trim())
+            point = LinkPoint(texts[0], texts[0].textInfo.linkInfo[0]);
+        else if (g != null) point = g.transform.TransformPoint(((RectTransform)g.transform).rect.center);
         else
         {
             var hit = (within == null ? PlayerLoop.Roots.SelectMany(r => Active(r.transform)) : Active(within.transform)).SelectMany(o => o.GetComponents<TMP_Text>())
                 .SelectMany(x => x.textInfo.linkInfo.Where(l => l.linkTextLength > 0 && l.GetLinkText().Trim() == name).Select(l => new { x, l })).FirstOrDefault();
             if (hit == null) { Console.WriteLine("no active object, text or link named " + name); return; }
             g = hit.x.gameObject;
-            TMP_CharacterInfo c = hit.x.textInfo.characterInfo[hit.l.linkTextfirstCharacterIndex];
-            point = g.transform.TransformPoint((c.bottomLeft + c.topRight) / 2);
+            point = LinkPoint(hit.x, hit.l);
         }
         Input.mousePosition = point;
         var e = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, position = point, pressPosition = point };
@@ -117,6 +120,12 @@ static class Program
         foreach (var h in Up<IPointerDownHandler>(g)) h.OnPointerDown(e);
         foreach (var h in Up<IPointerUpHandler>(g)) h.OnPointerUp(e);
         foreach (var h in Up<IPointerClickHandler>(g)) h.OnPointerClick(e);
+    }
+
+    static Vector3 LinkPoint(TMP_Text x, TMP_LinkInfo l)
+    {
+        TMP_CharacterInfo c = x.textInfo.characterInfo[l.linkTextfirstCharacterIndex];
+        return x.transform.TransformPoint((c.bottomLeft + c.topRight) / 2);
     }
 
     // A button or link of a grid's cell, through the cell's own handler: the cell is drawn from its data as the grid's layout

@@ -26,9 +26,11 @@ static class Program
         Console.WriteLine(Help);
         for (string line; !Application.QuitRequested && (line = Console.ReadLine()) != null;)
         {
-            List<string> a = Regex.Matches(line, "\"([^\"]*)\"|(\\S+)").Cast<Match>().Select(m => m.Groups[1].Success ? m.Groups[1].Value : m.Value).ToList();
+            List<Match> ms = Regex.Matches(line, "\"([^\"]*)\"|(\\S+)").Cast<Match>().ToList();
+            List<string> a = ms.Select(m => m.Groups[1].Success ? m.Groups[1].Value : m.Value).ToList();
             if (a.Count == 0) continue;
-            string rest = a.Count > 2 ? line.Substring(line.IndexOf(a[1], line.IndexOf(a[0]) + a[0].Length) + a[1].Length).Trim().Trim('"') : "";
+            // The text after the second word as given, unquoted if it is one quoted piece.
+            string rest = a.Count > 2 ? (a.Count == 3 && ms[2].Groups[1].Success ? a[2] : line.Substring(ms[2].Index).Trim()) : "";
             try
             {
                 switch (a[0])

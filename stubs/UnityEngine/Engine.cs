@@ -68,6 +68,9 @@ namespace UnityEngine
             return g;
         }
 
+        // The plain object put between an owner and a component placeholder: asking it for a component yields none.
+        static Transform Panel(string name, Transform owner) { GameObject g = NewPlaceholder(name, owner); g.placeholder = false; return g.transform; }
+
         static IEnumerable<FieldInfo> Serialized(Type t)
         {
             for (; t != null && t != typeof(Object); t = t.BaseType)
@@ -97,7 +100,7 @@ namespace UnityEngine
                         Component v = singletons.TryGetValue(t, out Component one) ? one : filling.LastOrDefault(a => t.IsInstanceOfType(a));
                         if (v == null && !t.IsAbstract)
                         {
-                            made.Add(v = AddComponent(NewPlaceholder(f.Name, NewPlaceholder(f.Name + " panel", c.transform).transform), t, false));
+                            made.Add(v = AddComponent(NewPlaceholder(f.Name, Panel(f.Name + " panel", c.transform)), t, false));
                             if (scene && once.Contains(t)) singletons[t] = v;
                         }
                         f.SetValue(c, v);

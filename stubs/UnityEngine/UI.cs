@@ -102,12 +102,13 @@ namespace UnityEngine.UI
         public virtual void OnPointerClick(PointerEventData eventData) { if (eventData.button == PointerEventData.InputButton.Left && IsActive() && interactable) m_OnClick.Invoke(); }
     }
 
-    // In a group, turning one toggle on turns the others off, and a click does not turn off the one that is on.
+    // In a group, turning one toggle on turns the others off, and a click does not turn off the one that is on. The group is
+    // the code's to set (a property, so no blank group is filled in).
     public class Toggle : Selectable, IPointerClickHandler
     {
         [Serializable] public class ToggleEvent : UnityEvent<bool> { }
         [SerializeField] bool m_IsOn;
-        public ToggleGroup group;
+        public ToggleGroup group { get; set; }
         public ToggleEvent onValueChanged = new ToggleEvent();
         public bool isOn
         {

@@ -71,13 +71,15 @@ namespace UnityEngine
         RightShift = 303, LeftShift, RightControl, LeftControl, RightAlt, LeftAlt, Mouse0 = 323, Mouse1, Mouse3 = 326, Mouse4
     }
 
-    // No keyboard or mouse: no key is down; the player moves the pointer to what it clicks.
+    // No keyboard or mouse: no key is down; the player moves the pointer to what it clicks and presses the button it names
+    // (buttonDown: "Submit" while it ends a typed text as the Enter key does).
     public static class Input
     {
         public static Vector3 mousePosition;
+        public static string buttonDown;
         public static bool anyKeyDown => false;
         public static bool GetKey(KeyCode k) => false;
-        public static bool GetButtonDown(string name) => false;
+        public static bool GetButtonDown(string name) => name == buttonDown;
         public static float GetAxis(string name) => 0f;
     }
 

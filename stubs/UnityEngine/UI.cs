@@ -152,9 +152,11 @@ namespace UnityEngine.UI
     public class InputField : Selectable
     {
         [Serializable] public class OnChangeEvent : UnityEvent<string> { }
+        [Serializable] public class SubmitEvent : UnityEvent<string> { }
         [SerializeField] Text m_TextComponent;
         [SerializeField] string m_Text = "";
         public OnChangeEvent onValueChanged = new OnChangeEvent();
+        public SubmitEvent onEndEdit = new SubmitEvent();
         public Text textComponent { get => m_TextComponent; set => m_TextComponent = value; }
         public Graphic placeholder;
         public Color caretColor { get; set; } = Color.black;

@@ -151,6 +151,9 @@ static class Program
         if (f == null) { Console.WriteLine("no active input field named " + name); return; }
         EventSystem.current?.SetSelectedGameObject(f.gameObject);
         f.text = text;
+        // The edit ends as with the Enter key.
+        Input.buttonDown = "Submit";
+        try { f.onEndEdit.Invoke(f.text); } finally { Input.buttonDown = null; }
     }
 
     // As an event wired in the Inspector: the event (field or property) of one object's component gets a public method of another's as listener.

@@ -13,7 +13,7 @@ using UnityEngine.UI;
 
 static class Program
 {
-    const string Help = "commands: list | click <name> | type <name> <text> | send <name> <method> [arg] | wire <name> <event> <name> <method> | frames <N> | quit";
+    const string Help = "commands: list | click <name> | type <name> <text> | send <name> <method> [arg] | press <grid> <row> <column> [text] | wire <name> <event> <name> <method> | frames <N> | quit";
     static readonly List<GameObject> hovered = new List<GameObject>();
 
     static int Main()
@@ -26,9 +26,11 @@ static class Program
         Console.WriteLine(Help);
         for (string line; !Application.QuitRequested && (line = Console.ReadLine()) != null;)
         {
-            List<string> a = Regex.Matches(line, "\"([^\"]*)\"|(\\S+)").Cast<Match>().Select(m => m.Groups[1].Success ? m.Groups[1].Value : m.Value).ToList();
+            List<Match> ms = Regex.Matches(line, "\"([^\"]*)\"|(\\S+)").Cast<Match>().ToList();
+            List<string> a = ms.Select(m => m.Groups[1].Success ? m.Groups[1].Value : m.Value).ToList();
             if (a.Count == 0) continue;
-            string rest = a.Count > 2 ? line.Substring(line.IndexOf(a[1], line.IndexOf(a[0]) + a[0].Length) + a[1].Length).Trim().Trim('"') : "";
+            // The text after the second word as given, unquoted if it is one quoted piece.
+            string rest = a.Count > 2 ? (a.Count == 3 && ms[2].Groups[1].Success ? a[2] : line.Substring(ms[2].Index).Trim()) : "";
             try
             {
                 switch (a[0])
@@ -37,6 +39,7 @@ static class Program
                     case "click" when a.Count > 1: Click(string.Join(" ", a.Skip(1))); break;
                     case "type" when a.Count > 1: Type(a[1], rest); break;
                     case "send" when a.Count > 2: Send(a[1], a[2], a.Count > 3 ? string.Join(" ", a.Skip(3)) : null); break;
+                    case "press" when a.Count > 3: Press(a[1], int.Parse(a[2]), int.Parse(a[3]), a.Count > 4 ? string.Join(" ", a.Skip(4)) : null); break;
                     case "wire" when a.Count > 4: Wire(a[1], a[2], a[3], a[4]); break;
                     case "frames" when a.Count > 1 && int.TryParse(a[1], out int n): for (int i = 0; i < n && !Application.QuitRequested; i++) { PlayerLoop.Frame(); Thread.Sleep(10); } break;
                     case "quit": return 0;
@@ -65,36 +68,50 @@ static class Program
         if (!t.gameObject.activeInHierarchy) return;
         string label = Label(t.gameObject);
         bool clickable = t.GetComponents<IPointerClickHandler>().Length + t.GetComponents<InputField>().Length > 0;
-        if (label.Length > 0 || clickable) Console.WriteLine(Path(t.gameObject) + (clickable ? " *" : "") + (label.Length > 0 ? " " + label : ""));
+        Datagrid[] grids = t.GetComponents<Datagrid>();
+        if (label.Length > 0 || clickable || grids.Length > 0) Console.WriteLine(Path(t.gameObject) + (clickable ? " *" : "") + (label.Length > 0 ? " " + label : ""));
+        // A grid's rows from its own row data, numbered as its SelectRow takes them (the grid is not laid out here).
+        foreach (Datagrid d in grids)
+            for (int i = 0; i < d.Rows.Count; i++)
+                Console.WriteLine("  row " + i + (d.Rows[i].IsSelected ? " (selected)" : "") + ": " + string.Join(" | ", d.Rows[i].Cells.Select(CellText)));
         foreach (Transform c in PlayerLoop.Children(t)) List(c);
     }
 
+    static string CellText(CellData c) =>
+        c.gameObjectAssociated != null ? string.Join(" ", Active(c.gameObjectAssociated.transform).Select(Label).Where(s => s.Length > 0))
+        : c is CellDataText x ? x.Value : c is CellDataButton b ? b.content : c is CellDataHyperlink h ? h.filteringValue ?? h.bindedObject?.ToString()
+        : c is CellDataCheckbox k ? (k.IsChecked ? "[x] " : "[ ] ") + k.content : c is CellDataMultipleButtons m ? string.Join(" ", m.Buttons.Select(u => u.content)) : "";
+
     // By name, by path ending, or by the text it shows; objects that take clicks first.
-    static GameObject Find(string name)
+    static GameObject Find(string name, GameObject within = null)
     {
-        var all = PlayerLoop.Roots.SelectMany(r => Active(r.transform)).ToList();
+        var all = (within == null ? PlayerLoop.Roots.SelectMany(r => Active(r.transform)) : Active(within.transform)).ToList();
         var found = all.Where(g => g.name == name || ("/" + Path(g)).EndsWith("/" + name)).ToList();
         if (found.Count == 0) found = all.Where(g => Regex.Replace(Label(g), "<[^>]*>|\"", "").Trim() == name).ToList();
-        return found.OrderBy(g => Up<IPointerClickHandler>(g) == null).FirstOrDefault();
+        return found.OrderBy(g => Up<IPointerClickHandler>(g).Length == 0).FirstOrDefault();
     }
 
     static string Path(GameObject g) => g.transform.parent == null ? g.name : Path(g.transform.parent.gameObject) + "/" + g.name;
 
-    static T Up<T>(GameObject g) where T : class { for (Transform t = g.transform; t != null; t = t.parent) if (t.GetComponents<T>().FirstOrDefault() is T h) return h; return null; }
+    // As the event system: every handler of the first object, from the one hit up through its parents, that has any.
+    static T[] Up<T>(GameObject g) where T : class { for (Transform t = g.transform; t != null; t = t.parent) if (t.GetComponents<T>() is T[] h && h.Length > 0) return h; return new T[0]; }
 
-    static void Click(string name)
+    static void Click(string name, GameObject within = null)
     {
-        GameObject g = Find(name);
+        GameObject g = Find(name, within);
         Vector3 point;
-        if (g != null) point = g.transform.TransformPoint(((RectTransform)g.transform).rect.center);
+        TMP_Text[] texts = g?.GetComponentsInChildren<TMP_Text>();
+        // A text that is one link as a whole is clicked on its link, as a user would, rather than at its rect's centre.
+        if (texts?.Length == 1 && texts[0].textInfo.linkCount == 1 && texts[0].textInfo.linkInfo[0].GetLinkText().Trim() == Regex.Replace(texts[0].text, "<[^>]*>", "").Trim())
+            point = LinkPoint(texts[0], texts[0].textInfo.linkInfo[0]);
+        else if (g != null) point = g.transform.TransformPoint(((RectTransform)g.transform).rect.center);
         else
         {
-            var hit = PlayerLoop.Roots.SelectMany(r => Active(r.transform)).SelectMany(o => o.GetComponents<TMP_Text>())
+            var hit = (within == null ? PlayerLoop.Roots.SelectMany(r => Active(r.transform)) : Active(within.transform)).SelectMany(o => o.GetComponents<TMP_Text>())
                 .SelectMany(x => x.textInfo.linkInfo.Where(l => l.linkTextLength > 0 && l.GetLinkText().Trim() == name).Select(l => new { x, l })).FirstOrDefault();
             if (hit == null) { Console.WriteLine("no active object, text or link named " + name); return; }
             g = hit.x.gameObject;
-            TMP_CharacterInfo c = hit.x.textInfo.characterInfo[hit.l.linkTextfirstCharacterIndex];
-            point = g.transform.TransformPoint((c.bottomLeft + c.topRight) / 2);
+            point = LinkPoint(hit.x, hit.l);
         }
         Input.mousePosition = point;
         var e = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, position = point, pressPosition = point };
@@ -102,9 +119,29 @@ static class Program
             foreach (var h in old.GetComponents<IPointerExitHandler>()) h.OnPointerExit(e);
         hovered.Clear();
         for (Transform t = g.transform; t != null; t = t.parent) { hovered.Add(t.gameObject); foreach (var h in t.GetComponents<IPointerEnterHandler>()) h.OnPointerEnter(e); }
-        Up<IPointerDownHandler>(g)?.OnPointerDown(e);
-        Up<IPointerUpHandler>(g)?.OnPointerUp(e);
-        Up<IPointerClickHandler>(g)?.OnPointerClick(e);
+        foreach (var h in Up<IPointerDownHandler>(g)) h.OnPointerDown(e);
+        foreach (var h in Up<IPointerUpHandler>(g)) h.OnPointerUp(e);
+        foreach (var h in Up<IPointerClickHandler>(g)) h.OnPointerClick(e);
+    }
+
+    static Vector3 LinkPoint(TMP_Text x, TMP_LinkInfo l)
+    {
+        TMP_CharacterInfo c = x.textInfo.characterInfo[l.linkTextfirstCharacterIndex];
+        return x.transform.TransformPoint((c.bottomLeft + c.topRight) / 2);
+    }
+
+    // A button or link of a grid's cell, through the cell's own handler: the cell is drawn from its data as the grid's layout
+    // would, then clicked on the given text, or on its first part that takes clicks.
+    static void Press(string grid, int row, int column, string text)
+    {
+        Datagrid d = Find(grid)?.GetComponents<Datagrid>().FirstOrDefault();
+        CellData c = d != null && row >= 0 && row < d.Rows.Count && column >= 0 && column < d.Rows[row].Cells.Count ? d.Rows[row].Cells[column] : null;
+        if (c == null) { Console.WriteLine("no cell " + row + " " + column + " in a grid named " + grid); return; }
+        if (c.gameObjectAssociated == null) c.CreateAssociatedGameObject(d);
+        GameObject cell = c.gameObjectAssociated.gameObject;
+        if (cell.transform.parent == null) cell.transform.SetParent(d.CellsFree.transform, false);
+        PlayerLoop.Frame();
+        Click(text ?? Path(Active(cell.transform).Skip(1).FirstOrDefault(g => g.GetComponents<IPointerClickHandler>().Length > 0) ?? cell), text == null ? null : cell);
     }
 
     static void Type(string name, string text)
@@ -114,12 +151,16 @@ static class Program
         if (f == null) { Console.WriteLine("no active input field named " + name); return; }
         EventSystem.current?.SetSelectedGameObject(f.gameObject);
         f.text = text;
+        // The edit ends as with the Enter key.
+        Input.buttonDown = "Submit";
+        try { f.onEndEdit.Invoke(f.text); } finally { Input.buttonDown = null; }
     }
 
-    // As an event wired in the Inspector: the event field of one object's component gets a public method of another's as listener.
+    // As an event wired in the Inspector: the event (field or property) of one object's component gets a public method of another's as listener.
     static void Wire(string source, string field, string name, string method)
     {
-        var ev = Find(source)?.GetComponents<MonoBehaviour>().Select(c => c.GetType().GetField(field)?.GetValue(c)).FirstOrDefault(v => v != null);
+        var ev = Find(source)?.GetComponents<MonoBehaviour>().Select(c => c.GetType().GetField(field)?.GetValue(c)
+            ?? c.GetType().GetProperties().FirstOrDefault(p => p.Name == field && p.GetIndexParameters().Length == 0)?.GetValue(c)).FirstOrDefault(v => v != null);
         MethodInfo add = ev?.GetType().GetMethod("AddListener");
         var target = Find(name)?.GetComponents<MonoBehaviour>().Select(c => new { c, m = c.GetType().GetMethod(method) }).FirstOrDefault(t => t.m != null);
         if (add == null || target == null) { Console.WriteLine("no event " + field + " on " + source + " or no method " + method + " on " + name); return; }
@@ -130,8 +171,11 @@ static class Program
     static void Send(string name, string method, string arg)
     {
         GameObject g = Find(name);
-        var target = g?.GetComponents<MonoBehaviour>().SelectMany(c => c.GetType().GetMethods().Where(m => m.Name == method && m.GetParameters().Length == (arg == null ? 0 : 1)).Select(m => new { c, m })).FirstOrDefault();
+        int n = arg == null ? 0 : 1;
+        var target = g?.GetComponents<MonoBehaviour>().SelectMany(c => c.GetType().GetMethods().Select(m => new { c, m, p = m.GetParameters() }))
+            .Where(t => t.m.Name == method && t.p.Count(p => !p.IsOptional) <= n && n <= t.p.Length).OrderBy(t => n > 0 && t.p[0].ParameterType == typeof(object)).FirstOrDefault();
         if (target == null) { Console.WriteLine("no public method " + method + " on an active object named " + name); return; }
-        target.m.Invoke(target.c, arg == null ? null : new[] { Convert.ChangeType(arg, target.m.GetParameters()[0].ParameterType) });
+        // Later optional parameters take their defaults.
+        target.m.Invoke(target.c, target.p.Select((p, i) => i < n ? Convert.ChangeType(arg, p.ParameterType) : p.DefaultValue).ToArray());
     }
 }

@@ -245,7 +245,7 @@ public class ChooseTeamController : MonoBehaviour, IPageBPM
 
             // The shared world map from GameController is moved into the team tab and reset, so
             // state left over from earlier use is cleared.
-            MapsWorld.transform.SetParent(tabControl1.TabObjects.ElementAtOrDefault(1)?.TabContent.transform, false);
+            MapsWorld.transform.SetParent(tabControl1.TabObjects[1].TabContent.transform, false);
             MapsWorld.gameObject.SetActive(true);
         }
         catch (Exception ex)
@@ -353,7 +353,7 @@ public class ChooseTeamController : MonoBehaviour, IPageBPM
             _competitionsJouablesUC.Init(true);
             _competitionsJouablesUC.Remplir();
             _competitionsJouablesUC.image_valider.LeftClick = valider_choix_equipe;
-            _competitionsJouablesUC.transform.SetParent(tabControl1.TabObjects.ElementAtOrDefault(2)?.TabContent.transform, false);
+            _competitionsJouablesUC.transform.SetParent(tabControl1.TabObjects[2].TabContent.transform, false);
 
             EquipesNationales_SVC.RechercherToutesLesEquipesNationales(100, true).ForEach(u =>
             {

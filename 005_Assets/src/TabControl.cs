@@ -124,13 +124,21 @@ public class TabControl : MonoBehaviour
 
     public Tab GetTabFromTabObject(GameObject tabObject)
     {
-        return TabObjects.FirstOrDefault(u => u != null && u.TabObject == tabObject);
+        // A tab object the Inspector's list lacks becomes a tab whose content it is (kept out of the list, so never hidden).
+        return TabObjects.FirstOrDefault(u => u != null && u.TabObject == tabObject) ?? new Tab { Name = tabObject.name, TabObject = tabObject, TabContent = tabObject };
     }
 
     public void SetHeaders(List<string> titres, List<string> tooltips = null)
     {
         foreach (Tab tab in TabObjects.Where(u => u != null && u.Button != null))
             Destroy(tab.Button.gameObject);
+        // A title beyond the Inspector's tabs gets a tab of its own: a content object under this one, no tab object to hide.
+        while (TabObjects.Length < titres.Count)
+        {
+            GameObject contenu = new GameObject(titres[TabObjects.Length]);
+            contenu.transform.SetParent(transform, false);
+            TabObjects = TabObjects.Append(new Tab { Name = contenu.name, TabContent = contenu }).ToArray();
+        }
 
         for (int i = 0; i < TabObjects.Length && i < titres.Count; i++)
         {

@@ -48,6 +48,7 @@ public class CompetitionDetailsController : MonoBehaviour, IPageBPM, IPageCompet
     public GameObject PhaseDescriptionTemplate;
 
 	private Competition _competition;
+	// Row backgrounds listed in the scene, reached by index only where the list has one.
 	public RectangleBackController[] _rectanglesBacks;
     
 	#region UnityMethods
@@ -165,9 +166,9 @@ public class CompetitionDetailsController : MonoBehaviour, IPageBPM, IPageCompet
 			// international competition or an empty window list may have hidden them. Only the
 			// club and international branches set them again. Any other competition type keeps
 			// them visible.
-			_rectanglesBacks[8].gameObject.SetActive(true);
-			_rectanglesBacks[6].gameObject.SetActive(true);
-			_rectanglesBacks[5].gameObject.SetActive(true);
+			_rectanglesBacks.ElementAtOrDefault(8)?.gameObject.SetActive(true);
+			_rectanglesBacks.ElementAtOrDefault(6)?.gameObject.SetActive(true);
+			_rectanglesBacks.ElementAtOrDefault(5)?.gameObject.SetActive(true);
 
 			titre_duree_match.Text = Localisation.GetStringFromResources("COMPETITION_REGLES_DUREE_MATCH") + Localisation.GetColon();
 			valeur_duree_match.Text = Localisation.GetStringFromResources("COMPETITION_REGLES_DUREE_MATCH_VALEUR").Replace("#nb", _competition.Regles.NbQuartTemps.ToString()).Replace("#value", _competition.Regles.QuartTempsDuree.ToString());
@@ -275,7 +276,7 @@ public class CompetitionDetailsController : MonoBehaviour, IPageBPM, IPageCompet
 					{
 						valeur_periodes_recrutement.gameObject.SetActive(false);
 						titre_periodes_recrutement.gameObject.SetActive(false);
-						_rectanglesBacks[8].gameObject.SetActive(false);
+						_rectanglesBacks.ElementAtOrDefault(8)?.gameObject.SetActive(false);
 					}
 					else
 					{
@@ -286,7 +287,7 @@ public class CompetitionDetailsController : MonoBehaviour, IPageBPM, IPageCompet
 				{
 					valeur_periodes_recrutement.gameObject.SetActive(false);
 					titre_periodes_recrutement.gameObject.SetActive(false);
-					_rectanglesBacks[8].gameObject.SetActive(false);
+					_rectanglesBacks.ElementAtOrDefault(8)?.gameObject.SetActive(false);
 				}
 				
 				#endregion //Périodes de recrutement
@@ -303,9 +304,9 @@ public class CompetitionDetailsController : MonoBehaviour, IPageBPM, IPageCompet
 				valeur_quotas.gameObject.SetActive(false);
 				valeur_periodes_recrutement.gameObject.SetActive(false);
 				titre_periodes_recrutement.gameObject.SetActive(false);
-				_rectanglesBacks[8].gameObject.SetActive(false);
-				_rectanglesBacks[6].gameObject.SetActive(false);
-				_rectanglesBacks[5].gameObject.SetActive(false);
+				_rectanglesBacks.ElementAtOrDefault(8)?.gameObject.SetActive(false);
+				_rectanglesBacks.ElementAtOrDefault(6)?.gameObject.SetActive(false);
+				_rectanglesBacks.ElementAtOrDefault(5)?.gameObject.SetActive(false);
 			}
 
 			#endregion

@@ -36,9 +36,9 @@ public class GridInfoController : MonoBehaviour
             Rect phr = ph.rect;
 
             // The star image is refitted to the width of column 2 and to the name label's height
-            // plus 3, keeping the image's current width-to-height ratio; it assumes the grid has
-            // at least three columns.
-            ph.sizeDelta = LibTRANSVERSE.Helper.ImageExtensions.GetBestRatioForImage(phr.width, phr.height, arg0.Columns[2].ActualWidth, (label_nom.transform as RectTransform).rect.height + 3);
+            // plus 3, keeping the image's current width-to-height ratio; a grid with fewer
+            // than three columns gives its last one.
+            ph.sizeDelta = LibTRANSVERSE.Helper.ImageExtensions.GetBestRatioForImage(phr.width, phr.height, arg0.Columns[Math.Min(2, arg0.Columns.Count - 1)].ActualWidth, (label_nom.transform as RectTransform).rect.height + 3);
         }
 
         // Runs after every layout refresh so the logo follows the new row heights.
@@ -401,7 +401,8 @@ public class GridInfoController : MonoBehaviour
         ExtendedGrid eg = GetComponent<ExtendedGrid>();
 
         photo.WantedHeight = taille_max_hauteur - border_thickness.Top - border_thickness.Bottom;
-        photo.WantedWidth = eg.Columns[0].MaxWidth - border_thickness.Left - border_thickness.Right;
+        // A grid with no column yet (before its first layout) is one star column without a maximum width.
+        photo.WantedWidth = (eg.Columns.Count > 0 ? eg.Columns[0].MaxWidth : 0) - border_thickness.Left - border_thickness.Right;
         photo.RefreshSize();
     }
 }

@@ -24,7 +24,9 @@ public class NumericStepper : MonoBehaviour {
             int old = _value;
             _value = value;
 
-            if(_value < _minimum)
+            // A stepper given no range (0..0, as a blank prefab leaves it) does not clamp.
+            if (_minimum == 0 && _maximum == 0) { }
+            else if(_value < _minimum)
             {
                 _value = _minimum;
             }

@@ -579,7 +579,9 @@ public class PregameController : MonoBehaviour, IPageBPM, IDisposable
     /// </summary>
     public void ModifierLaTailleEnFonctionDeLaResolution(double width, double height)
     {
-        if (height > 1050)
+        // A grid with no row definitions has no header row to size.
+        if (grid_principale.Rows.Count == 0) { }
+        else if (height > 1050)
         {
             grid_principale.Rows[0].CustomHeight = 120;
         }

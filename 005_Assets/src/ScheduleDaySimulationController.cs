@@ -137,6 +137,8 @@ public class ScheduleDaySimulationController : MonoBehaviour, IPointerDownHandle
             if (_matchs == null || _matchs.Count == 0)
             {
                 this._matchsAffiches = null;
+                // A grid with no second column definition has none to collapse or widen.
+                if (gridContent.Columns.Count < 2) return;
                 gridContent.Columns[1].Width = SizeTypes.Custom;
                 gridContent.Columns[1].CustomWidth = 0;
             }
@@ -223,7 +225,8 @@ public class ScheduleDaySimulationController : MonoBehaviour, IPointerDownHandle
 
                 }
                 // The second column is widened only when two matches share the day.
-                if (_matchs.Count > 1)
+                if (gridContent.Columns.Count < 2) { }
+                else if (_matchs.Count > 1)
                 {
                     gridContent.Columns[1].Width = SizeTypes.Star;
                     gridContent.Columns[1].CustomWidth = 1;

@@ -85,6 +85,7 @@ public class SendContractController : MonoBehaviour
     public ComboBox comboBox_type_contrat;
 
 
+    // Row backgrounds listed in the scene, reached by index only where the list has one.
     public RectangleBackController[] _listeBacks;
 
 
@@ -413,7 +414,7 @@ public class SendContractController : MonoBehaviour
             {
                 comboBox_type_contrat.gameObject.SetActive(false);
                 label_type_contrat.gameObject.SetActive(false);
-                _listeBacks[0].gameObject.SetActive(false);
+                _listeBacks.ElementAtOrDefault(0)?.gameObject.SetActive(false);
             }
 
             // A pending offer is shown first. Otherwise a squad member's current contract is shown
@@ -712,7 +713,7 @@ public class SendContractController : MonoBehaviour
                         //son club est le plus bas dans la hiérarchie
                         this.label_relegation.gameObject.SetActive(false);
                         this.checkBox_relegation.gameObject.SetActive(false);
-                        this._listeBacks[12].gameObject.SetActive(false);
+                        this._listeBacks.ElementAtOrDefault(12)?.gameObject.SetActive(false);
                     }
 
                     // The Europe clause row is hidden unless the club plays in division 1 and its
@@ -722,18 +723,18 @@ public class SendContractController : MonoBehaviour
                         //son club est le plus bas dans la hiérarchie ou pas en Europe
                         this.label_europe.gameObject.SetActive(false);
                         this.checkBox_europe.gameObject.SetActive(false);
-                        this._listeBacks[13].gameObject.SetActive(false);
+                        this._listeBacks.ElementAtOrDefault(13)?.gameObject.SetActive(false);
                     }
                 }
                 else
                 {
                     this.label_europe.gameObject.SetActive(false);
                     this.checkBox_europe.gameObject.SetActive(false);
-                    this._listeBacks[13].gameObject.SetActive(false);
+                    this._listeBacks.ElementAtOrDefault(13)?.gameObject.SetActive(false);
 
                     this.label_relegation.gameObject.SetActive(false);
                     this.checkBox_relegation.gameObject.SetActive(false);
-                    this._listeBacks[12].gameObject.SetActive(false);
+                    this._listeBacks.ElementAtOrDefault(12)?.gameObject.SetActive(false);
                 }
             }
         }
@@ -1318,10 +1319,10 @@ public class SendContractController : MonoBehaviour
                     EquipeClub _club = LibSVC.Equipes.EquipesClubs_SVC.RechercherEquipeParId(_equipe.IdEquipe);
                     this.label_relegation.gameObject.SetActive(true);
                     this.checkBox_relegation.gameObject.SetActive(true);
-                    this._listeBacks[12].gameObject.SetActive(true);
+                    this._listeBacks.ElementAtOrDefault(12)?.gameObject.SetActive(true);
                     this.checkBox_europe.gameObject.SetActive(true);
                     this.label_europe.gameObject.SetActive(true);
-                    this._listeBacks[13].gameObject.SetActive(true);
+                    this._listeBacks.ElementAtOrDefault(13)?.gameObject.SetActive(true);
                     if (_club.ChampionnatId > 0)
                     {
                         CompetitionClub compet = LibSVC.Competitions.Clubs.CompetitionsClubs_SVC.RechercherCompetitionParId(_club.ChampionnatId);
@@ -1331,7 +1332,7 @@ public class SendContractController : MonoBehaviour
                             //son club est le plus bas dans la hiérarchie
                             this.label_relegation.gameObject.SetActive(false);
                             this.checkBox_relegation.gameObject.SetActive(false);
-                            this._listeBacks[12].gameObject.SetActive(false);
+                            this._listeBacks.ElementAtOrDefault(12)?.gameObject.SetActive(false);
                         }
 
                         if (compet.Division != 1 || LibSVC.Geographie.Continents_SVC.RechercherContinentParId(1).Pays.Contains(compet.ChampionnatPays))
@@ -1339,34 +1340,34 @@ public class SendContractController : MonoBehaviour
                             //son club est le plus bas dans la hiérarchie ou pas en Europe
                             this.label_europe.gameObject.SetActive(false);
                             this.checkBox_europe.gameObject.SetActive(false);
-                            this._listeBacks[13].gameObject.SetActive(false);
+                            this._listeBacks.ElementAtOrDefault(13)?.gameObject.SetActive(false);
                         }
                     }
                     else
                     {
                         this.label_europe.gameObject.SetActive(false);
                         this.checkBox_europe.gameObject.SetActive(false);
-                        this._listeBacks[13].gameObject.SetActive(false);
+                        this._listeBacks.ElementAtOrDefault(13)?.gameObject.SetActive(false);
 
                         this.label_relegation.gameObject.SetActive(false);
                         this.checkBox_relegation.gameObject.SetActive(false);
-                        this._listeBacks[12].gameObject.SetActive(false);
+                        this._listeBacks.ElementAtOrDefault(12)?.gameObject.SetActive(false);
                     }
                     
                     this.label_augmentation.gameObject.SetActive(true);
                     this.textBox_augmentation.gameObject.SetActive(true);
                     this.label_pourcentage.gameObject.SetActive(true);
-                    this._listeBacks[9].gameObject.SetActive(true);
+                    this._listeBacks.ElementAtOrDefault(9)?.gameObject.SetActive(true);
                     this.label_clause.gameObject.SetActive(true);
                     this.textBox_clause.gameObject.SetActive(true);
-                    this._listeBacks[8].gameObject.SetActive(true);
+                    this._listeBacks.ElementAtOrDefault(8)?.gameObject.SetActive(true);
                     this.label_prime_champ.gameObject.SetActive(true);
                     this.textBox_prime_champ.gameObject.SetActive(true);
-                    this._listeBacks[6].gameObject.SetActive(true);
+                    this._listeBacks.ElementAtOrDefault(6)?.gameObject.SetActive(true);
                     // The cup bonus row stays hidden for standard contracts as well.
                     this.label_prime_coupe.gameObject.SetActive(false);
                     this.textBox_prime_coupe.gameObject.SetActive(false);
-                    this._listeBacks[7].gameObject.SetActive(false);
+                    this._listeBacks.ElementAtOrDefault(7)?.gameObject.SetActive(false);
                     this.label_fin.gameObject.SetActive(true);
                     this.stackpanel_date_fin.gameObject.SetActive(true);
 
@@ -1376,7 +1377,7 @@ public class SendContractController : MonoBehaviour
                     {
                         this.label_voiture.gameObject.SetActive(true);
                         this.checkBox_voiture.gameObject.SetActive(true);
-                        this._listeBacks[10].gameObject.SetActive(true);
+                        this._listeBacks.ElementAtOrDefault(10)?.gameObject.SetActive(true);
                     }
 
                     // Housing is offered only when the team has a country id.
@@ -1384,49 +1385,49 @@ public class SendContractController : MonoBehaviour
                     {
                         this.label_logement.gameObject.SetActive(true);
                         this.checkBox_logement.gameObject.SetActive(true);
-                        this._listeBacks[11].gameObject.SetActive(true);
+                        this._listeBacks.ElementAtOrDefault(11)?.gameObject.SetActive(true);
                     }
                     else
                     {
                         this.label_logement.gameObject.SetActive(false);
                         this.checkBox_logement.gameObject.SetActive(false);
-                        this._listeBacks[11].gameObject.SetActive(false);
+                        this._listeBacks.ElementAtOrDefault(11)?.gameObject.SetActive(false);
                     }
 
                     this.label_statut.gameObject.SetActive(true);
                     this.comboBox_statut.gameObject.SetActive(true);
-                    this._listeBacks[3].gameObject.SetActive(true);
+                    this._listeBacks.ElementAtOrDefault(3)?.gameObject.SetActive(true);
 
                     this.label_resp.gameObject.SetActive(true);
                     this.comboBox_resp.gameObject.SetActive(true);
-                    this._listeBacks[4].gameObject.SetActive(true);
+                    this._listeBacks.ElementAtOrDefault(4)?.gameObject.SetActive(true);
 
                     break;
                 case (byte)TypeContrat.PigisteMedical:
 
                     this.checkBox_europe.gameObject.SetActive(false);
                     this.label_europe.gameObject.SetActive(false);
-                    this._listeBacks[13].gameObject.SetActive(false);
+                    this._listeBacks.ElementAtOrDefault(13)?.gameObject.SetActive(false);
 
                     this.label_relegation.gameObject.SetActive(false);
                     this.checkBox_relegation.gameObject.SetActive(false);
-                    this._listeBacks[12].gameObject.SetActive(false);
+                    this._listeBacks.ElementAtOrDefault(12)?.gameObject.SetActive(false);
 
 
                     this.label_augmentation.gameObject.SetActive(false);
                     this.textBox_augmentation.gameObject.SetActive(false);
                     this.label_pourcentage.gameObject.SetActive(false);
-                    this._listeBacks[9].gameObject.SetActive(false);
+                    this._listeBacks.ElementAtOrDefault(9)?.gameObject.SetActive(false);
                     this.label_clause.gameObject.SetActive(false);
                     this.textBox_clause.gameObject.SetActive(false);
-                    this._listeBacks[8].gameObject.SetActive(false);
+                    this._listeBacks.ElementAtOrDefault(8)?.gameObject.SetActive(false);
                     this.label_prime_champ.gameObject.SetActive(false);
                     this.textBox_prime_champ.gameObject.SetActive(false);
-                    this._listeBacks[6].gameObject.SetActive(false);
+                    this._listeBacks.ElementAtOrDefault(6)?.gameObject.SetActive(false);
 
                     this.label_prime_coupe.gameObject.SetActive(false);
                     this.textBox_prime_coupe.gameObject.SetActive(false);
-                    this._listeBacks[7].gameObject.SetActive(false);
+                    this._listeBacks.ElementAtOrDefault(7)?.gameObject.SetActive(false);
 
 
 
@@ -1435,10 +1436,10 @@ public class SendContractController : MonoBehaviour
                     this.checkBox_voiture.IsChecked = false;
                     this.label_voiture.gameObject.SetActive(false);
                     this.checkBox_voiture.gameObject.SetActive(false);
-                    this._listeBacks[10].gameObject.SetActive(false);
+                    this._listeBacks.ElementAtOrDefault(10)?.gameObject.SetActive(false);
                     this.label_logement.gameObject.SetActive(false);
                     this.checkBox_logement.gameObject.SetActive(false);
-                    this._listeBacks[11].gameObject.SetActive(false);
+                    this._listeBacks.ElementAtOrDefault(11)?.gameObject.SetActive(false);
 
 
                     this.label_fin.gameObject.SetActive(false);
@@ -1446,11 +1447,11 @@ public class SendContractController : MonoBehaviour
 
                     this.label_statut.gameObject.SetActive(false);
                     this.comboBox_statut.gameObject.SetActive(false);
-                    this._listeBacks[3].gameObject.SetActive(false);
+                    this._listeBacks.ElementAtOrDefault(3)?.gameObject.SetActive(false);
 
                     this.label_resp.gameObject.SetActive(false);
                     this.comboBox_resp.gameObject.SetActive(false);
-                    this._listeBacks[4].gameObject.SetActive(false);
+                    this._listeBacks.ElementAtOrDefault(4)?.gameObject.SetActive(false);
                     
                     break;
             }

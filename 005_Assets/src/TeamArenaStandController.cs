@@ -59,6 +59,8 @@ public class TeamArenaStandController : MonoBehaviour, IPointerEnterHandler, IPo
         // Clicks and hovers register only where the background sprite alpha is at least 0.8, so
         // transparent parts of the shape do not react.
         imageBackground.alphaHitTestMinimumThreshold = 0.8f;
+        // A stand the scene left unnamed takes its object's name ("nord1"), the pattern the arena reads.
+        if (string.IsNullOrEmpty(Name)) Name = name;
     }
 
     public void OnPointerClick(PointerEventData eventData)

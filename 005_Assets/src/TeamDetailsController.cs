@@ -91,8 +91,8 @@ public class TeamDetailsController : MonoBehaviour, IPageBPM, IPageEquipe
 
     /// <summary>
     /// Indexed by row: 0 name, 1 abbreviation, 3 national competition, 4 creation, 5 city/country,
-    /// 7 rivals, 8 president, 13 last match, 14 next match, 15 arena, 16 linked teams. Fewer
-    /// entries than index 16 would throw and stop the rest of the fill.
+    /// 7 rivals, 8 president, 13 last match, 14 next match, 15 arena, 16 linked teams. A row the
+    /// list lacks is skipped.
     /// </summary>
     public RectangleBackController[] _backs;
 
@@ -198,7 +198,7 @@ public class TeamDetailsController : MonoBehaviour, IPageBPM, IPageEquipe
             {
                 label_nom_complet_titre.gameObject.SetActive(false);
                 label_nom_complet_valeur.gameObject.SetActive(false);
-                _backs[0].gameObject.SetActive(false);
+                _backs.ElementAtOrDefault(0)?.gameObject.SetActive(false);
             }
 
             //L'abreviation
@@ -211,7 +211,7 @@ public class TeamDetailsController : MonoBehaviour, IPageBPM, IPageEquipe
             {
                 label_abrev_valeur.gameObject.SetActive(false);
                 label_abrev_titre.gameObject.SetActive(false);
-                _backs[1].gameObject.SetActive(false);
+                _backs.ElementAtOrDefault(1)?.gameObject.SetActive(false);
             }
 
             //La rivale
@@ -228,7 +228,7 @@ public class TeamDetailsController : MonoBehaviour, IPageBPM, IPageEquipe
             {
                 label_rivales.gameObject.SetActive(false);
                 label_rivales_valeur.gameObject.SetActive(false);
-                _backs[7].gameObject.SetActive(false);
+                _backs.ElementAtOrDefault(7)?.gameObject.SetActive(false);
             }
 
             // Builds "#e1", "#e2" or "#e1, #e2" so the separator only appears when both rivals are
@@ -351,7 +351,7 @@ public class TeamDetailsController : MonoBehaviour, IPageBPM, IPageEquipe
             {
                 label_dernier_match_valeur.gameObject.SetActive(false);
                 label_dernier_match_titre.gameObject.SetActive(false);
-                _backs[13].gameObject.SetActive(false);
+                _backs.ElementAtOrDefault(13)?.gameObject.SetActive(false);
             }
             label_prochain_match_titre.Text = Localisation.GetStringFromResources("EQUIPE_PROCHAIN_MATCH") + Localisation.GetColon();
             CalendrierMatch prochain_match = Calendrier_SVC.RechercherProchainMatchEquipe(_equipe.IdEquipe);
@@ -381,7 +381,7 @@ public class TeamDetailsController : MonoBehaviour, IPageBPM, IPageEquipe
             {
                 label_prochain_match_valeur.gameObject.SetActive(false);
                 label_prochain_match_titre.gameObject.SetActive(false);
-                _backs[14].gameObject.SetActive(false);
+                _backs.ElementAtOrDefault(14)?.gameObject.SetActive(false);
             }
 
 
@@ -441,7 +441,7 @@ public class TeamDetailsController : MonoBehaviour, IPageBPM, IPageEquipe
             {
                 label_equipes_associees_valeur.gameObject.SetActive(false);
                 label_equipes_associees_titre.gameObject.SetActive(false);
-                _backs[16].gameObject.SetActive(false);
+                _backs.ElementAtOrDefault(16)?.gameObject.SetActive(false);
             }
         }
         catch (Exception ex)
@@ -459,26 +459,26 @@ public class TeamDetailsController : MonoBehaviour, IPageBPM, IPageEquipe
             EquipeNationale equipe_nationale = (EquipeNationale)_equipe;
             label_creation.gameObject.SetActive(false);
             label_creation_valeur.gameObject.SetActive(false);
-            _backs[4].gameObject.SetActive(false);
+            _backs.ElementAtOrDefault(4)?.gameObject.SetActive(false);
 
             //Pays
             label_ville.gameObject.SetActive(false);
             label_ville_valeur.gameObject.SetActive(false);
-            _backs[5].gameObject.SetActive(false);
+            _backs.ElementAtOrDefault(5)?.gameObject.SetActive(false);
 
             //Le président
             label_president.gameObject.SetActive(false);
             label_president_valeur.gameObject.SetActive(false);
-            _backs[8].gameObject.SetActive(false);
+            _backs.ElementAtOrDefault(8)?.gameObject.SetActive(false);
 
             //La salle
             label_salle.gameObject.SetActive(false);
             label_salle_valeur.gameObject.SetActive(false);
-            _backs[15].gameObject.SetActive(false);
+            _backs.ElementAtOrDefault(15)?.gameObject.SetActive(false);
 
             label_competition_nationale_titre.gameObject.SetActive(false);
             label_competition_nationale_valeur.gameObject.SetActive(false);
-            _backs[3].gameObject.SetActive(false);
+            _backs.ElementAtOrDefault(3)?.gameObject.SetActive(false);
 
             //On remplit
             label_ville.Text = Localisation.GetStringFromResources("PAYS") + Localisation.GetColon();
@@ -526,7 +526,7 @@ public class TeamDetailsController : MonoBehaviour, IPageBPM, IPageEquipe
             {
                 label_salle.gameObject.SetActive(false);
                 label_salle_valeur.gameObject.SetActive(false);
-                _backs[15].gameObject.SetActive(false);
+                _backs.ElementAtOrDefault(15)?.gameObject.SetActive(false);
             }
 
             //La compétition nationale
@@ -541,7 +541,7 @@ public class TeamDetailsController : MonoBehaviour, IPageBPM, IPageEquipe
             {
                 label_competition_nationale_titre.gameObject.SetActive(false);
                 label_competition_nationale_valeur.gameObject.SetActive(false);
-                _backs[3].gameObject.SetActive(false);
+                _backs.ElementAtOrDefault(3)?.gameObject.SetActive(false);
             }
 
             //Date de création
@@ -553,7 +553,7 @@ public class TeamDetailsController : MonoBehaviour, IPageBPM, IPageEquipe
             {
                 label_creation.gameObject.SetActive(false);
                 label_creation_valeur.gameObject.SetActive(false);
-                _backs[4].gameObject.SetActive(false);
+                _backs.ElementAtOrDefault(4)?.gameObject.SetActive(false);
             }
             //Ville
             label_ville.Text = Localisation.GetStringFromResources("EQUIPE_DETAIL_VILLE") + Localisation.GetColon();
@@ -601,7 +601,7 @@ public class TeamDetailsController : MonoBehaviour, IPageBPM, IPageEquipe
                 label_ville.gameObject.SetActive(false);
                 label_ville_valeur.gameObject.SetActive(false);
                 image_pays.gameObject.SetActive(false);
-                _backs[5].gameObject.SetActive(false);
+                _backs.ElementAtOrDefault(5)?.gameObject.SetActive(false);
             }
 
             //Le président
@@ -613,7 +613,7 @@ public class TeamDetailsController : MonoBehaviour, IPageBPM, IPageEquipe
                 //Aucune valeur dans nos valeur, on cache le label...
                 label_president.gameObject.SetActive(false);
                 label_president_valeur.gameObject.SetActive(false);
-                _backs[8].gameObject.SetActive(false);
+                _backs.ElementAtOrDefault(8)?.gameObject.SetActive(false);
             }
 
             //La renommée

@@ -23,6 +23,7 @@ using UnityEngine.UI;
 
 public class TeamSelectionController : MonoBehaviour, IPageBPM
 {
+	// Row backgrounds listed in the scene, reached by index only where the list has one.
 	public RectangleBackController[] _rectanglesBacks;
 
 	public ExtendedGrid grid_nationale;
@@ -373,7 +374,7 @@ public class TeamSelectionController : MonoBehaviour, IPageBPM
 					this.valeur_type_equipe.gameObject.SetActive(true);
 					// Rectangle backs are addressed by fixed index: 1 type, 2 president, 3
 					// creation date, 5 renown. The inspector array must keep this order.
-					this._rectanglesBacks[1].gameObject.SetActive(true);
+					this._rectanglesBacks.ElementAtOrDefault(1)?.gameObject.SetActive(true);
 
 					Tuple<string, Equipe> nom = EquipesClubs_SVC.RechercherLeTypeDeLEquipePourLAffichage(equipe);
 					// An empty type text hides the whole type line; a "#t1" token is replaced by
@@ -393,14 +394,14 @@ public class TeamSelectionController : MonoBehaviour, IPageBPM
 					{
 						this.label_type_equipe.gameObject.SetActive(false);
 						this.valeur_type_equipe.gameObject.SetActive(false);
-						this._rectanglesBacks[1].gameObject.SetActive(false);
+						this._rectanglesBacks.ElementAtOrDefault(1)?.gameObject.SetActive(false);
 					}
 				}
 
 				// Creation years of 1800 or below are treated as unknown and the line is hidden.
 				if (equipe.Creation > 1800)
 				{
-					this._rectanglesBacks[3].gameObject.SetActive(true);
+					this._rectanglesBacks.ElementAtOrDefault(3)?.gameObject.SetActive(true);
 					this.valeur_date_creation.Text = equipe.Creation.ToString();
 					this.valeur_date_creation.gameObject.SetActive(true);
 					this.label_date_creation.gameObject.SetActive(true);
@@ -409,14 +410,14 @@ public class TeamSelectionController : MonoBehaviour, IPageBPM
 				{
 					this.valeur_date_creation.gameObject.SetActive(false);
 					this.label_date_creation.gameObject.SetActive(false);
-					this._rectanglesBacks[3].gameObject.SetActive(false);
+					this._rectanglesBacks.ElementAtOrDefault(3)?.gameObject.SetActive(false);
 				}
 
 				// President is read with Length, so a null value here would fall into the catch
 				// and leave the panel half filled.
 				if (equipe.President.Length > 0)
 				{
-					this._rectanglesBacks[2].gameObject.SetActive(true);
+					this._rectanglesBacks.ElementAtOrDefault(2)?.gameObject.SetActive(true);
 					this.valeur_president.gameObject.SetActive(true);
 					this.label_president.gameObject.SetActive(true);
 					this.valeur_president.Text = equipe.President;
@@ -425,14 +426,14 @@ public class TeamSelectionController : MonoBehaviour, IPageBPM
 				{
 					this.valeur_president.gameObject.SetActive(false);
 					this.label_president.gameObject.SetActive(false);
-					this._rectanglesBacks[2].gameObject.SetActive(false);
+					this._rectanglesBacks.ElementAtOrDefault(2)?.gameObject.SetActive(false);
 				}
 
 				// This test is always true at this point, since equipe is already used above, so
 				// the national plus world renown layout is the one shown.
 				if (null != equipe)
 				{
-					this._rectanglesBacks[5].gameObject.SetActive(true);
+					this._rectanglesBacks.ElementAtOrDefault(5)?.gameObject.SetActive(true);
 					this.renommee_equipe.SetPath(GameController.This.Sprites.GetStarSpriteFromPercentage(equipe.RenomeeNationale).texture);
 					this.renommee_equipe_mondiale.SetPath(GameController.This.Sprites.GetStarSpriteFromPercentage(equipe.Renomee).texture);
 					this.label_renomee_mondiale.gameObject.SetActive(true);
@@ -443,7 +444,7 @@ public class TeamSelectionController : MonoBehaviour, IPageBPM
 				}
 				else
 				{
-					this._rectanglesBacks[5].gameObject.SetActive(false);
+					this._rectanglesBacks.ElementAtOrDefault(5)?.gameObject.SetActive(false);
 					this.renommee_equipe.SetPath(GameController.This.Sprites.GetStarSpriteFromPercentage(equipe.Renomee).texture);
 					this.label_renomee_mondiale.gameObject.SetActive(false);
 					this.renommee_equipe_mondiale.gameObject.SetActive(false);

@@ -132,13 +132,14 @@ namespace UnityEngine.UI
     {
         [Serializable] public class SliderEvent : UnityEvent<float> { }
         [SerializeField] float m_MinValue, m_MaxValue = 1f, m_Value;
+        bool ranged; // a blank placeholder's range is scene data not written: unknown, not enforced until code sets one
         public SliderEvent onValueChanged = new SliderEvent();
-        public float minValue { get => m_MinValue; set { m_MinValue = value; this.value = m_Value; } }
-        public float maxValue { get => m_MaxValue; set { m_MaxValue = value; this.value = m_Value; } }
+        public float minValue { get => m_MinValue; set { m_MinValue = value; ranged = true; this.value = m_Value; } }
+        public float maxValue { get => m_MaxValue; set { m_MaxValue = value; ranged = true; this.value = m_Value; } }
         public virtual float value
         {
             get => m_Value;
-            set { float v = Math.Max(m_MinValue, Math.Min(m_MaxValue, value)); if (v == m_Value) return; m_Value = v; onValueChanged.Invoke(v); }
+            set { float v = ranged || !gameObject.placeholder ? Math.Max(m_MinValue, Math.Min(m_MaxValue, value)) : value; if (v == m_Value) return; m_Value = v; onValueChanged.Invoke(v); }
         }
     }
 

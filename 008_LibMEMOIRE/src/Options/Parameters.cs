@@ -25,7 +25,8 @@ namespace LibMEMOIRE.Options
             // Assigning Windowed goes through its setter, which calls LoadParametersToUnity and so
             // applies the display settings as soon as the object is built.
             Windowed = !Screen.fullScreen;
-            _camera = CameraType.Banc;
+            // The default is a camera of CameraInfo's list (a sideline view); Banc has no entry there.
+            _camera = CameraType._South;
             _cameraZoom = 1f;
             CustomShorcuts = new List<Tuple<ShortcutType, HashSet<KeyCode>>>();
         }

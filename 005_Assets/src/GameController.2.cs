@@ -67,9 +67,16 @@ public partial class GameController
         SelectionnerLeBoutonDuVolet(page as MonoBehaviour);
         if (_enPartie && page is IPageBPM)
         {
-            Tutoriels.AfficherLesTutorielsDeLaPage(page.ToString());
+            StartCoroutine(AfficherLesTutorielsApresInit(page));
         }
         return page;
+    }
+
+    // La page prend son nom à l'Init que l'appelant fait après AfficherPage : ses tutoriels attendent l'image suivante.
+    private System.Collections.IEnumerator AfficherLesTutorielsApresInit(Component page)
+    {
+        yield return null;
+        if (page != null) Tutoriels.AfficherLesTutorielsDeLaPage(page.ToString());
     }
 
     public void DisplayPageMemory(PageMemory page)
@@ -151,10 +158,7 @@ public partial class GameController
     private static void AfficherVolet(MonoBehaviour volet, int id, Action<int> remplir)
     {
         volet.gameObject.SetActive(id > 0);
-        if (id > 0)
-        {
-            remplir(id);
-        }
+        remplir(id);
     }
 
     private void SelectionnerLeBoutonDuVolet(MonoBehaviour page)

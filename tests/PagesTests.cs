@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Threading;
+using System.Text.RegularExpressions;
 using LibBDD;
 using LibCONSTANTES.IHM;
 using LibCONSTANTES.Options;
@@ -84,5 +84,51 @@ public class PagesTests : IDisposable
         Assert.True(draft.button_continuer.gameObject.activeInHierarchy);
         Assert.Equal(Drafts_SVC.RechercherDraftPicks(44, Partie_Memoire.DateActuelle.Year).Count(p => p.idt == 326), choix);
         Assert.Equal(nb, draft._Data.Count);
+    }
+
+    // Job 4, career options (OptionsCareerController): club offers ignored and autosave never, saved into the career.
+    [Fact]
+    public void OptionsDeLaCarriereEnregistreesDansLaSauvegarde()
+    {
+        JobsTests.NouvelleCarriere(3);
+        jeu.afficher_option_partie(null, null, null);
+        OptionsCareerController page = Trouver<OptionsCareerController>();
+        page.checkBox_ignore_club_offers.IsChecked = true;
+        page.combobox_frequence_autosave.SelectedIndex = 0;
+        page.button1_MouseDown();
+
+        Assert.Equal(1, JobsTests.Compter("SELECT avoid_club_offers FROM DYN_param_partie"));
+        Assert.Equal(0, JobsTests.Compter("SELECT frequence_auto_save FROM DYN_param_partie"));
+    }
+
+    // Job 12, finances (TeamFinancesController), after the month's bank run (Banque_SVC.FaireBanque, on the first of a month):
+    // the club's budget and the balance of its transactions, as in the save.
+    [Fact]
+    public void FinancesBudgetEtBilanDuClub()
+    {
+        JobsTests.NouvelleCarriere(3);
+        LibSVC.Equipes.Clubs.Banque_SVC.FaireBanque();
+        jeu.afficher_finances(null, null, 3);
+        TeamFinancesController page = Trouver<TeamFinancesController>();
+
+        Func<ExtendedTextController, long> somme = t => long.Parse(Regex.Replace(t.Text, "[^0-9-]", ""));
+        Assert.NotEqual(0, JobsTests.Compter("SELECT COUNT(*) FROM DYN_banque WHERE id_equipe = 3"));
+        Assert.Equal(JobsTests.Compter("SELECT SUM(prix) FROM DYN_banque WHERE id_equipe = 3"), somme(page.valeur_balance));
+        Assert.Equal(JobsTests.Compter("SELECT budget_actuel FROM DYN_budget WHERE id_equipe = 3"), somme(page.textBlock_budget_actuel_prix));
+    }
+
+    // Job 30, modding (ModdingController, DuplicateModController): the default mod duplicated under a new name, listed with its database.
+    [Fact]
+    public void ModdingDupliquerUnModLocal()
+    {
+        jeu.afficher_modding(null, null, null);
+        ModdingController page = Trouver<ModdingController>();
+        page.bouton_duplicate_Click(null, page, page.dataGrid_local.Rows.SelectMany(r => r.Cells).OfType<CellDataButton>().First());
+        DuplicateModController fenetre = Trouver<DuplicateModController>();
+        fenetre.textBox_new_name.SetText("Copie", "");
+        fenetre.button_valider_Click();
+
+        Assert.True(File.Exists(Path.Combine(Options_CONSTANTES.dossierMesDocuments, "Mods", "Copie", "Database.pbmsave")));
+        Assert.Contains(page._Data, m => m.Title == "Copie");
     }
 }

@@ -5,8 +5,10 @@ CREATE TEMP TABLE n AS WITH RECURSIVE c(i) AS (SELECT 1 UNION ALL SELECT i + 1 F
 INSERT INTO STA_infos_database VALUES (2018);
 INSERT INTO DYN_date (date_jour, date_mois, date_annee) VALUES (1, 7, 2018);
 INSERT INTO DYN_param_partie (entrainement_on, display_important_messages, frequence_auto_save) VALUES (1, 1, 7);
+-- Tutorials: ids of the pages as they report them; the year is added to the career's start year at creation.
 INSERT INTO DYN_tutoriel (id, id_page, "order", date_minimum_day, date_minimum_month, date_minimum_year) VALUES (1,
-  'accueil', 1, 1, 7, 2018), (2, 'effectif', 2, 1, 7, 2018), (3, 'calendrier', 3, 1, 7, 2018);
+  'messagerie', 1, 1, 7, 0), (2, 'messagerie', 2, 1, 7, 0), (3, 'joueurs', 1, 1, 7, 0), (4, 'calendrier_equipe', 1, 1,
+  7, 0);
 
 -- Geography: continents (a parent id of 100 or more marks the root), languages, countries, cities.
 INSERT INTO STA_continent (id, id_continent_parent) VALUES (0, 100), (1, 0), (3, 0), (5, 3);
@@ -44,8 +46,9 @@ UPDATE STA_entrainement SET coefficient_attaque_3_pts = 1.5, coefficient_dribble
   coefficient_rebond_off = 0.5, coefficient_tir_peinture = 0.5 WHERE id = 3;
 INSERT INTO STA_type_information_cohesion (coefficient_affection, id_information, type_affectation, type_cohesion)
   VALUES (1.0, 1, 1, 1), (1.0, 1, 1, 2), (1.0, 1, 1, 3), (0.5, 2, 0, 0);
-INSERT INTO STA_tactiques (id, meneur_x, meneur_y, arriere_x, arriere_y, ailier_x, ailier_y, interieur_x, interieur_y)
-  SELECT i - 1, 0.5, 0.8, 0.2, 0.6, 0.8, 0.6, 0.4, 0.2 FROM n WHERE i <= 5;
+-- Starting spots of a new play in metres on the half court, as the play files use them; id = formation + 1.
+INSERT INTO STA_tactiques (id, meneur_x, meneur_y, arriere_x, arriere_y, ailier_x, ailier_y, interieur_x, interieur_y,
+  pivot_x, pivot_y) SELECT i, 8.5, 7.5, 6.5, 2.5, 6.5, 12.5, 3, 3.5, 3, 11.5 FROM n WHERE i <= 5;
 -- Plays: each row names its XML file in Includes/plays (010_LibSVC), copied to the Tactics folder at boot.
 INSERT INTO DYN_systemes (id, nom, formation_depart, defense, type, protection) VALUES (1, 'Meneur_Tir', 0, 4, 1, 0);
 INSERT INTO STA_profil_joueur (id, type_profil, cle_loca) VALUES (1, 1, 'POSTE_MENEUR'), (2, 2, 'POSTE_ARRIERE'), (3,
@@ -95,24 +98,30 @@ INSERT INTO STA_competition_regles (ligue_id, quart_temps_duree, nb_quart_temps,
 -- Phases: a regular season (type 0) for each league, international pools (type 4) for the cup.
 INSERT INTO STA_competition_phase (id, id_competition, ordre, type_phase, nom_phase, nombre_equipe_total,
   nombre_matchs, nombre_groupes, nombre_equipe_par_groupe, ecart_matchs, isActive) VALUES (1, 1, 0, 0, 'REGULIERE', 8,
-  2, 1, 8, 7, 1), (2, 44, 0, 0, 'REGULIERE', 30, 2, 1, 30, 3, 1), (3, 10009, 0, 4, 'POULES', 2, 1, 1, 2, 1, 1), (4, 1,
+  2, 1, 8, 7, 1), (2, 44, 0, 0, 'REGULIERE', 30, 1, 1, 30, 3, 1), (3, 10009, 0, 4, 'POULES', 2, 1, 1, 2, 1, 1), (4, 1,
   1, 51, 'PLAYOFFS', 4, 3, 1, 4, 2, 1), (5, 44, 1, 51, 'PLAYOFFS', 16, 7, 1, 16, 2, 1);
 UPDATE STA_competition_phase SET type_date_debut = 1, date_debut = 3, provenance_equipes = 2 WHERE id = 3;
--- Playoffs: the regular season's best teams (provenance 1), default brackets, series of nombre_matchs games.
-UPDATE STA_competition_phase SET provenance_equipes = 1, nombre_matchs_finale = nombre_matchs WHERE id IN (4, 5);
+-- Playoffs: the regular season's best teams (provenance 1), default brackets, series of nombre_matchs games, no
+-- standings of their own (Classements_SVC.DoClassement ranks only classic and group phases).
+UPDATE STA_competition_phase SET provenance_equipes = 1, nombre_matchs_finale = nombre_matchs, type_classement = 255
+  WHERE id IN (4, 5);
 INSERT INTO STA_competition_phase_jours_match (id, id_phase, jour_semaine, nombre_rencontres) VALUES (1, 1, 6, 4), (2,
   2, 3, 15), (3, 2, 6, 15), (4, 3, 6, 1);
 INSERT INTO STA_competition_phase_noms_tours (id, id_phase, tour, cle_loca) VALUES (1, 1, 0, 'REGULIERE'), (2, 2, 0,
   'REGULIERE'), (3, 3, 0, 'POULES');
 INSERT INTO STA_competition_phase_equipes_qualifiees (id, id_phase, id_equipe_origine, type_qualification) VALUES (1,
   3, 50001, 2), (2, 3, 50002, 2);
+-- Objectives by rank of budget and renown (Objectif_CONSTANTES): 7 win, 6 top 4, 5 reach the playoffs (phase 1),
+-- 9 winning record, 4 mid-table.
 INSERT INTO STA_competition_objectifs (id_competition, id_competition_objectif, phase_objectif,
-  position_budget_renomee, type_objectif) SELECT c.i, c.i, 0, n.i, CASE WHEN n.i <= 2 THEN 0 ELSE 1 END FROM n,
-  (SELECT 1 AS i UNION ALL SELECT 44) c WHERE n.i <= CASE c.i WHEN 1 THEN 8 ELSE 30 END;
+  position_budget_renomee, type_objectif) SELECT c.i, c.i, 1, n.i, CASE WHEN n.i * 8 <= c.t THEN 7 WHEN n.i * 8 <= c.t
+  * 3 THEN 6 WHEN n.i * 8 <= c.t * 4 THEN 5 WHEN n.i * 8 <= c.t * 6 THEN 9 ELSE 4 END FROM n, (SELECT 1 AS i, 8 AS t
+  UNION ALL SELECT 44, 30) c WHERE n.i <= c.t;
+-- Season awards over the whole competition (type 1), named by the game's default keys.
 INSERT INTO STA_competition_recompenses_informations (id_competition, age_maximum_jeune, nombre_5_a_generer_annee,
-  cle_loca_mvp_annee, cle_loca_jeune_annee, cle_loca_coach_annee, cle_loca_defenseur_annee,
-  cle_loca_6_eme_homme_annee) VALUES (1, 22, 1, 'MVP', 'JEUNE', 'COACH', 'DEFENSEUR', '6EME_HOMME'), (44, 22, 1,
-  'MVP', 'JEUNE', 'COACH', 'DEFENSEUR', '6EME_HOMME');
+  type_recompense_mvp_annee, type_recompense_jeune_annee, type_recompense_coach_annee,
+  type_recompense_defenseur_annee, type_recompense_6_eme_homme) SELECT i, 22, 1, 1, 1, 1, 1, 1 FROM (SELECT 1 AS i
+  UNION ALL SELECT 44);
 INSERT INTO STA_periode_recrutement_theorique (id_competition, type_periode, type_date_debut_negociations,
   date_debut_negociations, type_date_debut_signature, date_debut_signature, type_date_fin, date_fin,
   limites_nb_joueurs, limite_nb_joueurs_effectif, renouvellement_autorise, trades_autorises) VALUES (1, 0, 0, '15;6',
@@ -120,8 +129,10 @@ INSERT INTO STA_periode_recrutement_theorique (id_competition, type_periode, typ
   '6;7', 0, '30;9', 255, 255, 0, 1), (44, 11, 0, '1;10', 0, '1;10', 0, '7;2', 255, 255, 0, 1);
 INSERT INTO STA_draft_informations (id, id_competition, date_jour, date_mois, nb_choix_loterie, nb_tours,
   ordre_phase_classement, type_tri_classement) VALUES (1, 44, 25, 6, 4, 2, 0, 0);
+-- Every pick of both rounds, the worst ranked team first; the 14 worst teams draw the first 4 picks, weighted.
 INSERT INTO STA_draft_tirage_au_sort (id, chance, id_competition, id_draft, position_classement, position_pick,
-  tour_pick, type_tirage_au_sort) SELECT i, 0.25, 44, 1, i, i, 1, 0 FROM n WHERE i <= 4;
+  tour_pick, type_tirage_au_sort) SELECT i, CASE WHEN i <= 14 THEN 15 - i ELSE 0 END, 44, 1, 30 - (i - 1) % 30, 1 + (i
+  - 1) % 30, 1 + (i - 1) / 30, 0 FROM n WHERE i <= 60;
 -- Entrants: league 1 players aged 21 or 22, each rule open while fewer than type_choix have entered; chances in percent.
 INSERT INTO STA_draft_inscriptions (id, id_competition, id_draft, nb_joueurs_qui_se_presentent, plus_minus,
   type_association) VALUES (1, 1, 1, 10, 2, 0);
@@ -144,6 +155,8 @@ INSERT INTO DYN_equipe (id_equipe, championnat_id, nom_equipe, nom_court_equipe,
   pays, ville, pays, id, 0, rec, 1, 1, CASE champ WHEN 1 THEN 1500000 * renom / 50 ELSE 90000000 END, CASE champ WHEN
   1 THEN 900000 * renom / 50 ELSE 70000000 END, renom, renom / 2, id % 6, (id + 3) % 6, 1000 + renom * 20, 1950 + id %
   40, (SELECT prenom FROM nm WHERE k = id % 18) || ' ' || (SELECT nom FROM nm WHERE k = (id * 7) % 18) FROM eq;
+UPDATE DYN_equipe SET capacite_salle = CASE championnat_id WHEN 44 THEN 17000 + renomee * 20 ELSE 1500 + renomee * 40
+  END;
 INSERT INTO DYN_salle (id_salle, id_equipe, id_ville, nom_stade) SELECT id, id, ville, CASE champ WHEN 1 THEN 'Salle '
   ELSE 'Arena ' END || id FROM eq;
 INSERT INTO DYN_equipe_nationale (id_equipe, pays_id, nom_equipe, nom_court_equipe, abrev_nom, sexe, isActive,
@@ -183,11 +196,12 @@ UPDATE DYN_joueur SET attribut_2_points = lv, attribut_3_points = lv + 2 - p, at
 UPDATE DYN_joueur SET moyenne = (attribut_2_points + attribut_3_points + attribut_passe + attribut_defense_ext +
   attribut_rebond_def) / 5.0;
 INSERT INTO DYN_joueur_langue (id_joueur, id_langue, apprentissage) SELECT id, nat, 100 FROM jr;
--- Current contracts (accepte 0) of the players who have a team, from 1 July 2017, one to three seasons left.
+-- Current contracts (accepte 0) of the players who have a team, from 1 July 2017, one to three seasons left; a club's
+-- monthly wages take about two thirds of its yearly wage budget (masse_salariale) over 12.
 INSERT INTO DYN_contrat (id_joueur, id_equipe, accepte, type_contrat, statut, debut_jour, debut_mois, debut_annee,
   fin_jour, fin_mois, fin_annee, emission_jour, emission_mois, emission_annee, salaire) SELECT id, team, 0, 0, CASE
   WHEN k <= 2 THEN 0 WHEN k <= 5 THEN 2 WHEN k <= 8 THEN 4 ELSE 5 END, 1, 7, 2017, 30, 6, 2019 + id % 3, 1, 7, 2017,
-  CASE WHEN team > 100 THEN 1000000 - k * 70000 ELSE renom * 200 - k * 400 END FROM jr WHERE team > 0;
+  CASE WHEN team > 100 THEN 1000000 - k * 70000 ELSE renom * 100 - k * 200 END FROM jr WHERE team > 0;
 
 -- Coaches: one a club, one a national team; ids 1 on.
 INSERT INTO DYN_coach (id_coach, nom, prenom, jour_naissance, mois_naissance, annee_naissance, age, nationalite_id,
@@ -199,5 +213,9 @@ INSERT INTO DYN_coach (id_coach, nom, prenom, jour_naissance, mois_naissance, an
   i + 3), (SELECT prenom FROM nm WHERE k = i + 9), 5, 5, 1960, 58, i, 0, 50000 + i, 0, 80, 14, 14, 14, 14, 14, 14, 14,
   14, 14 FROM n WHERE i <= 2;
 INSERT INTO DYN_coach_langue (id_coach, id_langue, apprentissage) SELECT id_coach, nationalite_id, 100 FROM DYN_coach;
+-- Logo parts (blank PNGs in Database/logos, copied to images/decor/logos): type 1 shape, 0 pattern and 3 outline of
+-- shape 1, 2 symbol.
+INSERT INTO STA_images_ressources (id, type_ressource, url_stockage, nombre_parties, id_forme_associee) VALUES (1, 1,
+  'forme1', 1, 0), (2, 0, 'motif1', 1, 1), (3, 3, 'contour1', 1, 1), (4, 2, 'symbole1', 1, 0);
 INSERT INTO STA_pays_frontiere (id_pays,index_ligne,latitude,longitude,ordre_point) VALUES (1,0,51,-5,0),(1,0,51,8,1),(1,0,42,8,2),(1,0,42,-5,3),(2,0,49,-125,0),(2,0,49,-67,1),(2,0,25,-67,2),(2,0,25,-125,3);
 INSERT INTO STA_pays_ile (id_pays,index_ligne,scale_image) VALUES (1,0,1),(2,0,1);

@@ -532,7 +532,7 @@ CREATE TABLE STA_region_frontiere (id INTEGER PRIMARY KEY, id_pays INTEGER DEFAU
   type_affichage INTEGER DEFAULT 0);
 CREATE TABLE STA_tactiques (id INTEGER PRIMARY KEY, ailier_x REAL DEFAULT 0, ailier_y REAL DEFAULT 0, arriere_x REAL
   DEFAULT 0, arriere_y REAL DEFAULT 0, interieur_x REAL DEFAULT 0, interieur_y REAL DEFAULT 0, meneur_x REAL DEFAULT
-  0, meneur_y REAL DEFAULT 0);
+  0, meneur_y REAL DEFAULT 0, pivot_x REAL DEFAULT 0, pivot_y REAL DEFAULT 0);
 CREATE TABLE STA_type_information_cohesion (coefficient_affection REAL DEFAULT 0, id_information INTEGER DEFAULT 0,
   type_affectation INTEGER DEFAULT 0, type_cohesion INTEGER DEFAULT 0);
 CREATE VIEW DYN_stat_equipe_moyenne AS

@@ -1,10 +1,23 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using LibBDD;
 using LibCONSTANTES.Options;
+using LibLOCA;
 using LibMEMOIRE.Options;
 using LibMEMOIRE.Partie;
+using LibMETIER.Competitions.Regles;
+using LibMETIER.Images;
+using LibMETIER.Objectifs;
+using LibSVC;
+using LibSVC.Calendriers;
+using LibSVC.Classements;
+using LibSVC.Competitions;
+using LibSVC.Equipes;
+using LibSVC.Images;
+using LibSVC.Objectifs;
 using LibSVC.Options;
 using LibSVC.Simulations;
 using Xunit;
@@ -41,12 +54,54 @@ public class SeasonTests : IDisposable
     public void LaCarrierePasseLe25AoutEtAtteintLesPlayoffs()
     {
         NouvelleCarriere(3);
-        var sw = Stopwatch.StartNew();
         SimulerJusquA(() => Compter("SELECT COUNT(*) FROM DYN_playoff_correspondance WHERE id_competition = 1") > 0, 200);
-        Console.WriteLine(Partie_Memoire.DateActuelle + " " + sw.Elapsed);
         AucuneErreur();
         Assert.True(Partie_Memoire.DateActuelle > new DateTime(2018, 8, 26));
         Assert.Equal(0, Compter("SELECT COUNT(*) FROM DYN_equipe e WHERE championnat_id = 44 AND (SELECT COUNT(*) FROM DYN_joueur j WHERE j.team_id = e.id_equipe) < 14"));
-        Assert.Equal(6, Compter("SELECT COUNT(*) FROM DYN_calendrier WHERE competition_id = 1 AND id_phase = 4"));
+        // Competitions (job 28): StandingsTeamsController's standings and PhaseEliminationController's bracket of the top 4.
+        short annee = Calculs.GetAnneeDebut();
+        var classement = Classements_SVC.RechercherLesClassementsClassiques(1, annee, 1);
+        Assert.Equal(8, classement.Count);
+        Assert.All(classement, c => Assert.Equal(14, c.Victoires + c.Defaites));
+        var tableau = Calendrier_SVC.RechercherMatchsPlayoffsTriesParTour(1, 4, annee);
+        Assert.Equal(6, tableau.Count);
+        var equipes = tableau.Select(u => Calendrier_SVC.RechercherMatchParId(u.IdMatch)).SelectMany(m => new[] { m.EquipeHome, m.EquipeAway });
+        Assert.Equal(classement.Where(c => c.Position <= 4).Select(c => c.IdEquipe).OrderBy(i => i), equipes.Distinct().OrderBy(i => i));
+    }
+
+    // CreationLogoController's parts (DisplayLogoResources) and the logo a created team gets (LogoEquipe_SVC), saved as a PNG.
+    [Fact]
+    public void LogoDeLEquipeAvecLesPiecesDuModele()
+    {
+        NouvelleCarriere(3);
+        List<RessourceGenerationImage> formes = RessourcesGenerationImages_SVC.RechercherTouteLesRessourcesDunType(1);
+        List<RessourceGenerationImage> symboles = RessourcesGenerationImages_SVC.RechercherTouteLesRessourcesDunType(2);
+        Assert.NotEmpty(formes);
+        Assert.NotEmpty(symboles);
+        string dossier = Directory.CreateDirectory(Path.Combine(Options_CONSTANTES.dossierMesDocuments, "logos")).FullName;
+        LogoEquipe_SVC.CreerLogoAleatoireEquipe(formes, symboles, EquipesClubs_SVC.RechercherEquipeParId(3), "", dossier);
+        AucuneErreur();
+        LogoEquipe logo = LogoEquipe_SVC.RechercherLogoEquipe(3);
+        Assert.NotNull(logo);
+        Assert.True(File.Exists(Path.Combine(dossier, EquipesClubs_SVC.RechercherEquipeParId(3).AbrevLogo + ".png")));
+    }
+
+    // SatisfactionTeamController's gauges and objectives, then ChangeObjectiveController: distinct offers, a new one saved.
+    [Fact]
+    public void SatisfactionEtObjectifsRenegocies()
+    {
+        NouvelleCarriere(3);
+        Assert.InRange(Satisfaction_SVC.RechercherSatisfactionDUneEquipe(3).Satisfaction_dirigeant, 1f, 100f);
+        Objectif objectif = Objectifs_SVC.RechercheTousLesObjectifsByEquipe(3).Single(o => o.IdCompetition == 1);
+        Assert.NotEqual(Localisation.GetStringFromResources("REUNION_OBJECTIF_AUCUN"), Objectifs_SVC.RechercherLeNomDeLObjectif(objectif.Objectif_dirigeant, objectif));
+        var offres = Objectifs_SVC.RechercherTousLesObjectifsPossiblePourUneCompetition(Competitions_SVC.RechercherCompetitionParId(1), true);
+        Assert.Equal(offres.Count, offres.Select(o => Objectifs_SVC.RechercherLeNomDeLObjectif(o)).Distinct().Count());
+        ObjectifCompetition modeste = offres.OrderBy(o => o.PositionBudgetOuRenomee).Last(o => o.TypeObjectif != 0);
+        objectif.Objectif_coach = modeste.TypeObjectif;
+        objectif.OrdrePhaseObjectifCoach = modeste.OrdrePhaseObjectif;
+        objectif.IdCompetitionObjectifCoach = modeste.IdCompetitionObjectif;
+        Objectifs_SVC.UpdateUnObjectif(objectif);
+        AucuneErreur();
+        Assert.Equal(modeste.TypeObjectif, Objectifs_SVC.RechercheTousLesObjectifsByEquipe(3).Single(o => o.IdCompetition == 1).Objectif_coach);
     }
 }

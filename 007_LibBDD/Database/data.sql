@@ -111,12 +111,12 @@ INSERT INTO STA_competition_phase_noms_tours (id, id_phase, tour, cle_loca) VALU
   'REGULIERE'), (3, 3, 0, 'POULES');
 INSERT INTO STA_competition_phase_equipes_qualifiees (id, id_phase, id_equipe_origine, type_qualification) VALUES (1,
   3, 50001, 2), (2, 3, 50002, 2);
--- Objectives by rank of budget and renown (Objectif_CONSTANTES): 7 win, 6 top 4, 5 reach the playoffs (phase 1),
--- 9 winning record, 4 mid-table.
+-- Objectives (Objectif_CONSTANTES), each for the teams ranked up to position_budget_renomee by budget and renown:
+-- 7 win, 6 top 4, 5 reach the playoffs (phase 1), 9 winning record, 4 mid-table; phase 255: the final standings.
 INSERT INTO STA_competition_objectifs (id_competition, id_competition_objectif, phase_objectif,
-  position_budget_renomee, type_objectif) SELECT c.i, c.i, 1, n.i, CASE WHEN n.i * 8 <= c.t THEN 7 WHEN n.i * 8 <= c.t
-  * 3 THEN 6 WHEN n.i * 8 <= c.t * 4 THEN 5 WHEN n.i * 8 <= c.t * 6 THEN 9 ELSE 4 END FROM n, (SELECT 1 AS i, 8 AS t
-  UNION ALL SELECT 44, 30) c WHERE n.i <= c.t;
+  position_budget_renomee, type_objectif) SELECT c, c, CASE t WHEN 5 THEN 1 ELSE 255 END, CASE c WHEN 1 THEN p1 ELSE
+  p44 END, t FROM (SELECT column1 AS t, column2 AS p1, column3 AS p44 FROM (VALUES (7, 1, 3), (6, 3, 8), (5, 4, 16),
+  (9, 6, 22), (4, 8, 30))), (SELECT 1 AS c UNION ALL SELECT 44);
 -- Season awards over the whole competition (type 1), named by the game's default keys.
 INSERT INTO STA_competition_recompenses_informations (id_competition, age_maximum_jeune, nombre_5_a_generer_annee,
   type_recompense_mvp_annee, type_recompense_jeune_annee, type_recompense_coach_annee,

@@ -68,8 +68,10 @@ namespace UnityEngine
             return g;
         }
 
-        // The plain object put between an owner and a component placeholder: asking it for a component yields none.
-        static Transform Panel(string name, Transform owner) { GameObject g = NewPlaceholder(name, owner); g.placeholder = false; return g.transform; }
+        // The plain object put between an owner and a component placeholder: asking it for a component yields none, and it is
+        // not one of the owner's children the scene would have had (enumerating the owner's transform skips it), so code that
+        // hides every child of a screen and shows its parts again leaves these controls shown.
+        static Transform Panel(string name, Transform owner) { GameObject g = NewPlaceholder(name, owner); g.placeholder = false; g.panel = true; return g.transform; }
 
         static IEnumerable<FieldInfo> Serialized(Type t)
         {
@@ -298,7 +300,7 @@ namespace UnityEngine
 
         static GameObject CopyTree(GameObject src, Dictionary<object, object> map)
         {
-            var g = new GameObject(src.name) { active = src.active, placeholder = src.placeholder, tag = src.tag };
+            var g = new GameObject(src.name) { active = src.active, placeholder = src.placeholder, panel = src.panel, tag = src.tag };
             map[src] = g; map[src.transform] = g.transform;
             foreach (Component c in src.components.Skip(1))
             {

@@ -9,7 +9,7 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool active = true, placeholder, kept;
+        internal bool active = true, placeholder, kept, panel;
         public string tag { get; set; } = "Untagged";
 
         public GameObject() : this("New Game Object") { }

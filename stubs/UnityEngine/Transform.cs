@@ -16,7 +16,7 @@ namespace UnityEngine
 
         public Transform parent => parentT;
         public int childCount => children.Count;
-        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
+        public IEnumerator GetEnumerator() => children.Where(c => !c.gameObject.panel).ToList().GetEnumerator();
         public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
         {

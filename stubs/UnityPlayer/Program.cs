@@ -42,13 +42,15 @@ static class Program
                     case "press" when a.Count > 3: Press(a[1], int.Parse(a[2]), int.Parse(a[3]), a.Count > 4 ? string.Join(" ", a.Skip(4)) : null); break;
                     case "wire" when a.Count > 4: Wire(a[1], a[2], a[3], a[4]); break;
                     case "frames" when a.Count > 1 && int.TryParse(a[1], out int n): for (int i = 0; i < n && !Application.QuitRequested; i++) { PlayerLoop.Frame(); Thread.Sleep(10); } break;
-                    case "quit": return 0;
+                    case "quit": Application.Quit(); break;
                     default: Console.WriteLine(Help); break;
                 }
             }
             catch (Exception e) { Console.Error.WriteLine("exception: " + (e is TargetInvocationException ? e.InnerException : e)); }
-            PlayerLoop.Frame();
+            if (!Application.QuitRequested) PlayerLoop.Frame();
         }
+        // The player ends the process as the engine's does, whatever threads the game still runs (a live match's timer).
+        Environment.Exit(0);
         return 0;
     }
 

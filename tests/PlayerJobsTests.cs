@@ -1,0 +1,78 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using LibCONSTANTES.Contrats;
+using LibMEMOIRE.Partie;
+using LibMETIER.Calendrier;
+using LibMETIER.Contrats;
+using LibMETIER.Equipes;
+using LibSVC.Calendriers;
+using LibSVC.Competitions;
+using LibSVC.Contrats;
+using LibSVC.Equipes;
+using LibSVC.Joueurs;
+using LibSVC.Tactiques;
+using LibTRANSVERSE.Helper;
+using Xunit;
+
+// Jobs 8, 18 and 23 of the player's job list, through the services their pages call, on a new career (JobsTests' set-up).
+[Collection("Connexion_Bdd")]
+public class PlayerJobsTests : IDisposable
+{
+    readonly JobsTests jobs = new JobsTests();
+
+    public void Dispose() => jobs.Dispose();
+
+    // TeamRosterController: the assistant's line-up for the next match, checked against the competition's rules, then one
+    // player's role changed and saved.
+    [Fact]
+    public void EffectifCompositionDeLAssistantPuisUnRoleChange()
+    {
+        JobsTests.NouvelleCarriere(3);
+        CalendrierMatch m = Calendrier_SVC.RechercherProchainMatchEquipe(3);
+        Equipe equipe = Equipes_SVC.RechercherEquipeParId(3);
+        List<CompositionEquipe> compo = Tactiques_SVC.CreerComposition(3, m, true);
+        var regles = Competitions_SVC.RechercherCompetitionDepuisLesParametres(m.IdCompetition, m.Type_competition, m.Pays_id, equipe.Sexe);
+        Assert.True(Tactiques_SVC.VerifierLaComposition(compo, regles, equipe.Sexe, true).Item1);
+        CompositionEquipe c = compo.First(u => u.Role != 1);
+        c.Role = 1;
+        Tactiques_SVC.PersisterComposition(c);
+        jobs.AucuneErreur();
+        Assert.Equal(1, Tactiques_SVC.RechercherLesCompositionsDeLEquipe(3).Single(u => u.IdJoueur == c.IdJoueur).Role);
+    }
+
+    // SummaryTransfersController's Accept and Cancel buttons: two offers received for the user's players, one accepted and one
+    // refused (the buyer then offers the player a contract); an offer the user sent to a free agent, cancelled.
+    [Fact]
+    public void OffresEnCoursAccepterRefuserAnnuler()
+    {
+        JobsTests.NouvelleCarriere(3);
+        int[] joueurs = Equipes_SVC.RechercherTousLesJoueursDeLEquipeEtDeLEquipeEspoir(3).Take(2).Select(j => j.EtatCivil.IdJoueur).ToArray();
+        foreach (int j in joueurs) Transfert_SVC.UpdateObjetTransfert(new Transfert(500000, 3, j, 5, 0));
+        Transfert_SVC.AccepterTransfertUser(Transfert_SVC.RechercherTransfertEnCoursParIdJoueurEtRecuEquipe(joueurs[0], 3).Id);
+        Transfert_SVC.RefuserTransfertUser(Transfert_SVC.RechercherTransfertEnCoursParIdJoueurEtRecuEquipe(joueurs[1], 3).Id);
+        DateTime d = Partie_Memoire.DateActuelle;
+        Contrats_SVC.EnvoyerUnContratAuJoueur(new ContratJoueurSimple(1457, 3, 0, d, new DateTime(2020, 7, 1), 60000, false, false, 4, 1, 0, Contrats_CONSTANTES.TYPE_OFFRE_CONTRAT, d), 0);
+        Contrats_SVC.AnnulerUneOffreDeContratAUnJoueur(1457, 3);
+        jobs.AucuneErreur();
+        Assert.NotNull(Contrats_SVC.rechercherContratsPendingsJoueurEquipe(joueurs[0], 5));
+        Assert.Equal(0, JobsTests.Compter("SELECT COUNT(*) FROM DYN_transfert WHERE idj = " + joueurs[1]));
+        Assert.Null(Contrats_SVC.rechercherContratsPendingsJoueurEquipe(1457, 3));
+    }
+
+    // The header's search (SearchController.init's player search on the words typed), then the shortlist button on a result.
+    [Fact]
+    public void RechercheDUnJoueurParSonNomPuisListeDeSuivi()
+    {
+        JobsTests.NouvelleCarriere(3);
+        var trouves = Joueurs_SVC.RechercherTousLesJoueurs("Marc Larmont".Split(' ').RemoveDiacritics());
+        Assert.All(trouves, j => Assert.Equal("Marc Larmont", j.EtatCivil.NomComplet));
+        int id = trouves[0].EtatCivil.IdJoueur;
+        Assert.Contains(1001, trouves.Select(j => j.EtatCivil.IdJoueur));
+        JoueursSuivis_SVC.ajouterJoueurSuivi(id);
+        Assert.Contains(JoueursSuivis_SVC.rechercherTouslesObjetsJoueursSuivis(), j => j.EtatCivil.IdJoueur == id);
+        JoueursSuivis_SVC.retirerJoueurSuivi(id);
+        jobs.AucuneErreur();
+        Assert.DoesNotContain(id, JoueursSuivis_SVC.rechercherTouslesJoueursSuivis());
+    }
+}

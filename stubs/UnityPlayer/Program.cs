@@ -82,7 +82,8 @@ static class Program
     static string CellText(CellData c) =>
         c.gameObjectAssociated != null ? string.Join(" ", Active(c.gameObjectAssociated.transform).Select(Label).Where(s => s.Length > 0))
         : c is CellDataText x ? x.Value : c is CellDataButton b ? b.content : c is CellDataHyperlink h ? h.filteringValue ?? h.bindedObject?.ToString()
-        : c is CellDataCheckbox k ? (k.IsChecked ? "[x] " : "[ ] ") + k.content : c is CellDataMultipleButtons m ? string.Join(" ", m.Buttons.Select(u => u.content)) : "";
+        : c is CellDataCheckbox k ? (k.IsChecked ? "[x] " : "[ ] ") + k.content : c is CellDataMultipleButtons m ? string.Join(" ", m.Buttons.Select(u => u.content))
+        : c is CellDataCombobox o ? o.Items?.FirstOrDefault(i => i.isSelected)?.text ?? o.SortValue?.ToString() : c is CellDataSlider l ? l.value.ToString() : "";
 
     // By name, by path ending, or by the text it shows; objects that take clicks first.
     static GameObject Find(string name, GameObject within = null)

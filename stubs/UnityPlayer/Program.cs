@@ -42,13 +42,15 @@ static class Program
                     case "press" when a.Count > 3: Press(a[1], int.Parse(a[2]), int.Parse(a[3]), a.Count > 4 ? string.Join(" ", a.Skip(4)) : null); break;
                     case "wire" when a.Count > 4: Wire(a[1], a[2], a[3], a[4]); break;
                     case "frames" when a.Count > 1 && int.TryParse(a[1], out int n): for (int i = 0; i < n && !Application.QuitRequested; i++) { PlayerLoop.Frame(); Thread.Sleep(10); } break;
-                    case "quit": return 0;
+                    case "quit": Application.Quit(); break;
                     default: Console.WriteLine(Help); break;
                 }
             }
             catch (Exception e) { Console.Error.WriteLine("exception: " + (e is TargetInvocationException ? e.InnerException : e)); }
-            PlayerLoop.Frame();
+            if (!Application.QuitRequested) PlayerLoop.Frame();
         }
+        // The player ends the process as the engine's does, whatever threads the game still runs (a live match's timer).
+        Environment.Exit(0);
         return 0;
     }
 
@@ -80,7 +82,8 @@ static class Program
     static string CellText(CellData c) =>
         c.gameObjectAssociated != null ? string.Join(" ", Active(c.gameObjectAssociated.transform).Select(Label).Where(s => s.Length > 0))
         : c is CellDataText x ? x.Value : c is CellDataButton b ? b.content : c is CellDataHyperlink h ? h.filteringValue ?? h.bindedObject?.ToString()
-        : c is CellDataCheckbox k ? (k.IsChecked ? "[x] " : "[ ] ") + k.content : c is CellDataMultipleButtons m ? string.Join(" ", m.Buttons.Select(u => u.content)) : "";
+        : c is CellDataCheckbox k ? (k.IsChecked ? "[x] " : "[ ] ") + k.content : c is CellDataMultipleButtons m ? string.Join(" ", m.Buttons.Select(u => u.content))
+        : c is CellDataCombobox o ? o.Items?.FirstOrDefault(i => i.isSelected)?.text ?? o.SortValue?.ToString() : c is CellDataSlider l ? l.value.ToString() : "";
 
     // By name, by path ending, or by the text it shows; objects that take clicks first.
     static GameObject Find(string name, GameObject within = null)

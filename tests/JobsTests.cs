@@ -89,7 +89,7 @@ public class JobsTests : IDisposable
     }
 
     // NewCareerController then ChooseTeamController then GameController.change_design_to_game(true).
-    static void NouvelleCarriere(int equipe)
+    internal static void NouvelleCarriere(int equipe)
     {
         CopierLaBase("Carriere");
         NouvellePartie_SVC.ValiderLaCreationDeLaPartie(0, "Carriere", 0, false, null, 0, 30);
@@ -106,7 +106,7 @@ public class JobsTests : IDisposable
     }
 
     // GameController.SimulerPlusieursJours: one SimulerUnJourWorker a day, the user's own match simulated when asked.
-    static int SimulerJusquA(Func<bool> fin, int max)
+    internal static int SimulerJusquA(Func<bool> fin, int max)
     {
         int jours = 0;
         while (!fin() && jours++ < max)

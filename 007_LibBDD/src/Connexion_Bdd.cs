@@ -22,7 +22,8 @@ namespace LibBDD
 
         private static string cheminPartie;
         private static string cheminTravail;
-        // Une connexion par thread (rouverte quand la copie de travail change) : aucun thread ne ferme celle d'un autre
+        // Une connexion par thread (rouverte quand la copie de travail change) : aucun thread ne ferme celle d'un autre ;
+        // chacune attend (BusyTimeout, en ms) que la transaction d'un autre thread finisse au lieu d'échouer, "database is locked"
         [ThreadStatic] private static SQLiteConnection connexion;
         [ThreadStatic] private static string cheminConnexion;
         private static SQLiteConnection connexionAchievement;
@@ -30,7 +31,7 @@ namespace LibBDD
 
         private static DatabaseInfos Ouvrir(ref SQLiteConnection conn, string chemin)
         {
-            if (conn == null) conn = new SQLiteConnection("Data Source=" + chemin + ";Version=3;FailIfMissing=True");
+            if (conn == null) conn = new SQLiteConnection("Data Source=" + chemin + ";Version=3;FailIfMissing=True;BusyTimeout=30000");
             if (conn.State == System.Data.ConnectionState.Open) return new DatabaseInfos(conn, false);
             conn.Open();
             return new DatabaseInfos(conn, true);

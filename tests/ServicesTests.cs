@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using LibMEMOIRE.Partie;
 using LibMETIER.Calendrier;
 using LibMETIER.Competitions.Clubs;
@@ -8,14 +9,17 @@ using LibMETIER.Competitions.NBA;
 using LibMETIER.Equipes.Clubs;
 using LibMETIER.Matchs;
 using LibMETIER.Matchs.Joue;
+using LibMETIER.Systemes;
 using LibSVC.Calendriers;
 using LibSVC.Competitions.Clubs;
 using LibSVC.Contrats;
 using LibSVC.Joueurs;
 using LibSVC.Matchs;
+using LibSVC.Systemes;
 using LibSVC.Tactiques;
 using LibSVC.Equipes;
 using LibSVC.Equipes.Clubs;
+using UnityEngine;
 using Xunit;
 
 // Issue 19: the services' faults, on a new career (JobsTests' set-up: documents folder, options, logged errors)
@@ -86,5 +90,26 @@ public class ServicesTests : IDisposable
         jobs.AucuneErreur();
         Assert.InRange(match.Score.GetPointsHome(), 40, 125);
         Assert.InRange(match.Score.GetPointsAway(), 40, 125);
+    }
+
+    // Job 9: CreationPlayController's edit of the shipped play (CreatePlayController.valider_modification): kept after reload, window closed.
+    [Fact]
+    public void SystemeModifierLaDefenseEtLaFormation()
+    {
+        var jeu = (GameController)PlayerLoop.Boot(typeof(GameController));
+        for (int i = 0; i < 3000 && jeu.grid_centre.GetComponentsInChildren<HomeController>().Length == 0; i++) { PlayerLoop.Frame(); Thread.Sleep(10); }
+        JobsTests.NouvelleCarriere(3);
+        jeu.afficher_systeme(null, null, null);
+        var page = jeu.grid_centre.GetComponentInChildren<CreationPlayController>();
+        page.Charger_Systeme("Meneur_Tir");
+        page.button_modifier_Click();
+        var edition = PlayerLoop.Roots.SelectMany(r => r.GetComponentsInChildren<CreatePlayController>()).Single();
+        edition.comboBox_formation.SelectedIndex = 1;
+        edition.comboBox_defense.SelectedIndex = 2;
+        edition.valider_modification();
+        PlayerLoop.Frame();
+        Assert.Empty(PlayerLoop.Roots.SelectMany(r => r.GetComponentsInChildren<CreatePlayController>()));
+        Systeme systeme = Systemes_SVC.RechercherSystemeFromXML("Meneur_Tir");
+        Assert.Equal(new[] { 1, 2 }, new[] { systeme.FormationDepart, systeme.TypeDeDefense });
     }
 }

@@ -277,6 +277,7 @@ using UnityEngine.EventSystems;
                 this._parent._visualisation._systeme.FormationDepart = this.comboBox_formation.SelectedIndex;
                 this._parent._visualisation._systeme.TypeDeDefense = this.comboBox_defense.SelectedIndex;
                 this._parent.FinaliserModificationSysteme();
+                GameController.This.RemoveWindowOver(this.gameObject);
             }
             catch (Exception ex)
             {

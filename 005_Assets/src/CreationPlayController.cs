@@ -829,6 +829,8 @@ public partial class CreationPlayController : MonoBehaviour, IPageBPM
     {
         try
         {
+            _visualisation._systeme.SaveToXML();
+            Systemes_SVC.PersisterUnSysteme(_visualisation._systeme);
             Charger_Systeme(_visualisation._systeme.Nom);
             GameController.This.HideBackgroundPopup(true);
         }

@@ -80,16 +80,18 @@ namespace LibMETIER.Systemes {
 
     /// <summary>
     /// Waits in 0.5 s steps, with no limit, until the file is no longer locked, then writes Nom +
-    /// ".xml" into the custom folder, overwriting any file with that name. If Serialize throws, the
-    /// writer is never closed.
+    /// ".xml" where RechercherSystemeFromXML reads it (the main folder if it is there, else the custom
+    /// folder), overwriting it. If Serialize throws, the writer is never closed.
     /// </summary>
     public void SaveToXML() {
       try {
-        while (Files.IsFileLocked(new FileInfo(Path.Combine(Systemes_CONSTANTES.DOSSIER_SYSTEMES_LOCAL_CUSTOM, this.Nom + ".xml"))))
+        string chemin = Path.Combine(Systemes_CONSTANTES.DOSSIER_SYSTEMES_LOCAL, this.Nom + ".xml");
+        if (!File.Exists(chemin)) chemin = Path.Combine(Systemes_CONSTANTES.DOSSIER_SYSTEMES_LOCAL_CUSTOM, this.Nom + ".xml");
+        while (Files.IsFileLocked(new FileInfo(chemin)))
           Thread.Sleep(TimeSpan.FromSeconds(0.5));
 
         XmlSerializer serializer = new XmlSerializer(typeof(Systeme));
-        TextWriter w = new StreamWriter(Path.Combine(Systemes_CONSTANTES.DOSSIER_SYSTEMES_LOCAL_CUSTOM, this.Nom + ".xml"));
+        TextWriter w = new StreamWriter(chemin);
         serializer.Serialize(w, this);
         w.Flush();
         w.Close();

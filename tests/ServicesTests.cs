@@ -7,6 +7,7 @@ using LibMETIER.Calendrier;
 using LibMETIER.Competitions.Clubs;
 using LibMETIER.Competitions.NBA;
 using LibMETIER.Equipes.Clubs;
+using LibMETIER.Equipes.Staffs;
 using LibMETIER.Matchs;
 using LibMETIER.Matchs.Joue;
 using LibMETIER.Systemes;
@@ -19,6 +20,7 @@ using LibSVC.Systemes;
 using LibSVC.Tactiques;
 using LibSVC.Equipes;
 using LibSVC.Equipes.Clubs;
+using LibSVC.Equipes.Staffs;
 using UnityEngine;
 using Xunit;
 
@@ -111,5 +113,23 @@ public class ServicesTests : IDisposable
         Assert.Empty(PlayerLoop.Roots.SelectMany(r => r.GetComponentsInChildren<CreatePlayController>()));
         Systeme systeme = Systemes_SVC.RechercherSystemeFromXML("Meneur_Tir");
         Assert.Equal(new[] { 1, 2 }, new[] { systeme.FormationDepart, systeme.TypeDeDefense });
+    }
+
+    // Job 14: HireStaffController.bouton_engager_Click signs a free scout, SummaryStaffController's dismissal releases him.
+    [Fact]
+    public void StaffEngagerPuisLicencierUnScout()
+    {
+        JobsTests.NouvelleCarriere(3);
+        Scout scout = Staff_SVC.RechercherTousLesScoutsLibres()[0];
+        scout.EquipeId = 3;
+        scout.DateFinContrat = new DateTime(2019, 6, 15);
+        scout.SalaireMensuel = 2000;
+        Staff_SVC.FaireSignerUnMembreDuStaff(scout, 12);
+        Assert.Equal(3, JobsTests.Compter("SELECT equipe_id FROM DYN_scout WHERE id_scout = " + scout.IdScout));
+        Assert.Equal(1, JobsTests.Compter("SELECT COUNT(*) FROM DYN_staff WHERE id_equipe = 3 AND " + scout.IdScout + " IN (scout1, scout2, scout3)"));
+        Staff_SVC.LibererMembreDuStaff(scout, false);
+        jobs.AucuneErreur();
+        Assert.Equal(0, JobsTests.Compter("SELECT equipe_id FROM DYN_scout WHERE id_scout = " + scout.IdScout));
+        Assert.Contains(Staff_SVC.RechercherTousLesScoutsLibres(), s => s.IdScout == scout.IdScout);
     }
 }

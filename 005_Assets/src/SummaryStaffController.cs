@@ -821,6 +821,7 @@ public class SummaryStaffController : MonoBehaviour, IPageBPM
                 case 2:
                     Staff_SVC.UpdatePreparateurPhysiqueEquipe((PreparateurPhysique)staff);
                     break;
+                case 4:
                 case 10:
                 case 11:
                 case 12:

@@ -237,7 +237,7 @@ public class TrainingsParametersController : MonoBehaviour, IPageBPM, IDisposabl
 	}
 
 	/// <summary>
-	/// Whatever the checkbox value is, this sets the flag to false.
+	/// Sets the holiday-training flag to the checkbox value and saves it.
 	/// </summary>
 	public void checkBoxChanged(ExtendedCheckbox checkbox, bool value)
 	{
@@ -245,7 +245,8 @@ public class TrainingsParametersController : MonoBehaviour, IPageBPM, IDisposabl
 		{
 			if (isSetUp)
 			{
-				_parent.entrainement.EntrainementVacances = false;
+				_parent.entrainement.EntrainementVacances = value;
+				Entrainement_SVC.ModifierEntrainementEquipe(_parent.entrainement);
 			}
 		}
 		catch (Exception ex)

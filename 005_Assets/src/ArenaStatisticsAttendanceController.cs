@@ -255,7 +255,7 @@ public class ArenaStatisticsAttendanceController : MonoBehaviour, IPageBPM
       List<AffichageDesHyperlinks> hyplinks = new List<AffichageDesHyperlinks>();
       PhaseCompetition             phase    = competition.Regles.RechercherPhaseDepuisId(match.IdPhase, true);
       AffichageDesHyperlinks.AjouterUneCompetition("#link", competition, ref hyplinks, false, false);
-      textblock_nom_competition.GetXamlHyperlink("#link, " + phase.NomPhase, hyplinks, false);
+      textblock_nom_competition.GetXamlHyperlink(phase != null ? "#link, " + phase.NomPhase : "#link", hyplinks, false);
 
       ResultatMatch resultat = Calendrier_SVC.RechercherResultatCompletMatch(match.IdMatch);
       Equipe        e1       = null;

@@ -1,3 +1,5 @@
+using System.Linq;
+using System.Text.RegularExpressions;
 using LibCONSTANTES.IHM;
 using LibLOCA;
 using Xunit;
@@ -43,5 +45,41 @@ public class LocaTests
             Localisation.InitialLoading(GameLanguage.English);
         }
         Assert.Equal("en-US", Localisation.CurrentCulture.Name);
+    }
+
+    // Each text with the tokens its callers replace (titles and labels used as they are replace none);
+    // a token the caller never replaces would be read raw.
+    [Fact]
+    public void LesTextesTiennentLesJetonsQueLeursAppelantsRemplacent()
+    {
+        var attendus = new[]
+        {
+            ("POPUP_INFO", ""),
+            ("POPUP_ERREUR", ""),
+            ("BOUTON_INTERAGIR", ""),
+            ("DRAFT_CONFIRMATION_TITLE", ""),
+            ("TITRE_DIRIGEANT", ""),
+            ("SALLE_AFFLUENCE", ""),
+            ("MODDING_DEFAULT_MOD", ""),
+            ("AUTEUR_MESSAGE_FEDERATION", ""),
+            ("SALLE_REMPLISSAGE", "#nb"),
+            ("PHASE_QUALIFICATION_ANTERIORITE", "#s"),
+            ("SCOUTING_REPORT_DATE", "#date #s"),
+            ("MESSAGE_SUBJECT_TRADE_FINALIZED_0", "#j1 #j2 #t2"),
+            ("MESSAGE_SUBJECT_TRADE_FINALIZED_3_1", "#j1 #nb #t2"),
+            ("MESSAGE_SUBJECT_TRADE_FINALIZED_9", "#t1 #t2 #t3"),
+            ("MESSAGE_94_0", "#nbfans #nbpourcent #nbrecettes #t1"),
+            ("MESSAGE_5004_BLESSURE_CHANGEMENT_SUITE", "#b #b2"),
+            ("JOUEUR_DETAILS_REMPLACER_BLESSURE_1", "#j1"),
+            ("NATIONAL_TEAM_SELECTION_HELP", "#button #call"),
+            ("LEVEL_PLAYER_COMPETITION_STAR_STAFF", "#c1 #j1 #s"),
+            ("MESSAGE_PLAYER_AWARD_DESCRIPTION_8", "#c1 #j1 #nb #ordinal1MS"),
+        };
+        foreach (var (cle, jetons) in attendus)
+        {
+            string texte = Localisation.GetStringFromResources(cle);
+            Assert.NotEqual("", texte);
+            Assert.Equal(cle + ": " + jetons, cle + ": " + string.Join(" ", Regex.Matches(texte, "#\\w*").Cast<Match>().Select(m => m.Value).OrderBy(j => j, System.StringComparer.Ordinal)));
+        }
     }
 }

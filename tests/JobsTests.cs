@@ -89,7 +89,7 @@ public class JobsTests : IDisposable
     }
 
     // NewCareerController then ChooseTeamController then GameController.change_design_to_game(true).
-    static void NouvelleCarriere(int equipe)
+    internal static void NouvelleCarriere(int equipe)
     {
         CopierLaBase("Carriere");
         NouvellePartie_SVC.ValiderLaCreationDeLaPartie(0, "Carriere", 0, false, null, 0, 30);
@@ -100,7 +100,7 @@ public class JobsTests : IDisposable
         Charger_SVC.InitialiserLaPartie(true);
     }
 
-    static long Compter(string sql)
+    internal static long Compter(string sql)
     {
         using (var c = new SQLiteCommand(sql, Connexion_Bdd.getCurrentSQLiteConnection().Item1)) return Convert.ToInt64(c.ExecuteScalar());
     }

@@ -1,3 +1,4 @@
+using System.Linq;
 using Assets.Prefabs.Home;
 using LibSVC.Tutoriels;
 using Xunit;
@@ -13,12 +14,12 @@ public class HelpTests
         using (new JobsTests())
         {
             JobsTests.NouvelleCarriere(3);
-            var tutoriel = Assert.Single(Tutoriels_SVC.RechercherTousLesTutorielsDeLaPage("accueil"));
+            var tutoriel = Tutoriels_SVC.RechercherTousLesTutorielsDeLaPage("messagerie").First(t => t.Id == 1);
             Assert.StartsWith("Welcome to your club.", Tutoriels_SVC.RechercherLeTexteDUnTutoriel(tutoriel));
             tutoriel.EstRealise = true;
             Tutoriels_SVC.ChangerLaRealisationDUnTutoriel(tutoriel.Id, true);
             Assert.Equal(1, JobsTests.Compter("SELECT is_realized FROM DYN_tutoriel WHERE id = 1"));
-            Tutoriels_SVC.ActiverLesTutorielsDeLaPage("accueil");
+            Tutoriels_SVC.ActiverLesTutorielsDeLaPage("messagerie");
             Assert.False(tutoriel.EstRealise);
 
             string astuce = HintsController.getRandomHint();

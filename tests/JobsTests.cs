@@ -134,9 +134,9 @@ public class JobsTests : IDisposable
         AucuneErreur();
         Assert.Equal(2, CompetitionsClubs_Memoire.ListeChampionnatsClubs.Length);
         Assert.Single(CompetitionsNationales_Memoire.ListeCompetitionsInternationales);
-        Assert.Equal(39, EquipesClubs_Memoire.ListeEquipe.Count);
+        Assert.Equal(47, EquipesClubs_Memoire.ListeEquipe.Count);
         Assert.Equal(2, EquipesNationales_Memoire.ListeEquipe.Count);
-        Assert.Equal(556, Joueurs_Memoire.ListeJoueurs.Count);
+        Assert.Equal(616, Joueurs_Memoire.ListeJoueurs.Count);
         Assert.Equal(40, Coachs_Memoire.ListeCoachs.Count);
         Assert.Equal(2, Pays_Memoire.ListePays.Count);
     }

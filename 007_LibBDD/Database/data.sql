@@ -95,6 +95,11 @@ INSERT INTO STA_competition_regles (ligue_id, quart_temps_duree, nb_quart_temps,
   nationalite_joueurs_nationaux) VALUES (1, 10, 4, 5, 24, 8, 5, 4, 4, 2, 4, 12, '2018-08-04 00:00:00', 0, 0, 6.75, 2,
   1, 3, 1, 1), (44, 12, 4, 5, 24, 8, 6, 5, 5, 15, 15, 15, '2018-08-18 00:00:00', 0, 1, 7.24, 1, 0, 3, 1, 2), (10009,
   10, 4, 5, 24, 8, 5, 4, 4, 12, 12, 12, '2019-08-31 00:00:00', 0, 0, 6.75, 2, 1, 3, 0, 0);
+-- Youth budgets (any competition, 0): scholarships for up to 10 players and the staff, by the team's renown.
+INSERT INTO STA_competition_jeunes_budget_repartition (id_competition, reputation, nombre_joueurs_equipe,
+  budget_par_bourse, budget_staff) VALUES (0, 0, 10, 5000, 20000), (0, 30, 10, 8000, 30000);
+-- Youth teams of league 1 are under 21, the age of the youth levels above.
+UPDATE STA_competition_regles SET age_min_espoirs = 21 WHERE ligue_id = 1;
 -- Phases: a regular season (type 0) for each league, international pools (type 4) for the cup.
 INSERT INTO STA_competition_phase (id, id_competition, ordre, type_phase, nom_phase, nombre_equipe_total,
   nombre_matchs, nombre_groupes, nombre_equipe_par_groupe, ecart_matchs, isActive) VALUES (1, 1, 0, 0, 'REGULIERE', 8,
@@ -134,10 +139,12 @@ INSERT INTO STA_draft_tirage_au_sort (id, chance, id_competition, id_draft, posi
   tour_pick, type_tirage_au_sort) SELECT i, CASE WHEN i <= 14 THEN 15 - i ELSE 0 END, 44, 1, 30 - (i - 1) % 30, 1 + (i
   - 1) % 30, 1 + (i - 1) / 30, 0 FROM n WHERE i <= 60;
 -- Entrants: league 1 players aged 21 or 22, each rule open while fewer than type_choix have entered; chances in percent.
+-- and (inscription 2, type_association 1) players aged 19 to 22 outside the NBA and league 1: the youth teams' prospects.
 INSERT INTO STA_draft_inscriptions (id, id_competition, id_draft, nb_joueurs_qui_se_presentent, plus_minus,
-  type_association) VALUES (1, 1, 1, 10, 2, 0);
+  type_association) VALUES (1, 1, 1, 10, 2, 0), (2, 0, 1, 50, 0, 1);
 INSERT INTO STA_draft_inscriptions_regles (id, id_inscription, age, chance_de_se_presenter, nb_annee_cursus,
-  type_choix, type_regle) VALUES (1, 1, 21, 80, 0, 60, 0), (2, 1, 22, 80, 0, 60, 0);
+  type_choix, type_regle) VALUES (1, 1, 21, 80, 0, 60, 0), (2, 1, 22, 80, 0, 60, 0), (3, 2, 19, 100, 0, 60, 0), (4, 2,
+  20, 100, 0, 60, 0), (5, 2, 21, 100, 0, 60, 0), (6, 2, 22, 100, 0, 60, 0);
 
 -- Teams: 8 clubs (1-8) in league 1, 30 NBA teams (326-355, NBA_CONSTANTES.IDT_EQUIPES), national teams 50001 and 50002.
 CREATE TEMP TABLE eq AS SELECT i AS id, 1 AS champ, 1 AS pays, i AS ville, 0 AS rec, 40 + i * 5 AS renom FROM n WHERE
@@ -157,18 +164,28 @@ INSERT INTO DYN_equipe (id_equipe, championnat_id, nom_equipe, nom_court_equipe,
   40, (SELECT prenom FROM nm WHERE k = id % 18) || ' ' || (SELECT nom FROM nm WHERE k = (id * 7) % 18) FROM eq;
 UPDATE DYN_equipe SET capacite_salle = CASE championnat_id WHEN 44 THEN 17000 + renomee * 20 ELSE 1500 + renomee * 40
   END;
+-- Youth teams (11-18, type_association 1 of clubs 1-8, recruitment 2), playing in no league, in their club's hall.
+INSERT INTO DYN_equipe (id_equipe, championnat_id, nom_equipe, nom_court_equipe, abrev_nom, abrev_logo, pays_id,
+  id_ville, championnat_pays, id_salle, sexe, type_recrutement, isActive, joue, renomee, renomee_mondiale,
+  couleur_home, couleur_away, creation, president, type_association, equipe_associee, age_min, age_max,
+  capacite_salle) SELECT 10 + id_equipe, 0, nom_equipe || ' Espoirs', nom_court_equipe || ' Espoirs', abrev_nom ||
+  'E', abrev_logo || 'E', pays_id, id_ville, championnat_pays, id_salle, 0, 2, 1, 0, renomee / 2, renomee / 4,
+  couleur_home, couleur_away, creation, president, 1, id_equipe, 15, 21, capacite_salle FROM DYN_equipe WHERE
+  championnat_id = 1;
 INSERT INTO DYN_salle (id_salle, id_equipe, id_ville, nom_stade) SELECT id, id, ville, CASE champ WHEN 1 THEN 'Salle '
   ELSE 'Arena ' END || id FROM eq;
 INSERT INTO DYN_equipe_nationale (id_equipe, pays_id, nom_equipe, nom_court_equipe, abrev_nom, sexe, isActive,
   renomee, couleur_home, couleur_away, id_continent, isNationalite) VALUES (50001, 1, 'France', 'France', 'FRA', 0, 1,
   80, 1, 0, 1, 1), (50002, 2, 'USA', 'USA', 'USA', 0, 1, 100, 2, 0, 5, 1);
 
--- Players: 12 a club, 14 an NBA team (the 13th and 14th from id 1501), posts 1-5 in turn; 40 free agents (team 0).
+-- Players: 12 a club, 14 an NBA team (the 13th and 14th from id 1501), posts 1-5 in turn; 40 free agents (team 0);
+-- prospects (statut 1, aged 17 to 20): 5 in each youth team (from id 1601) and 20 free (from id 1651).
 CREATE TEMP TABLE jr AS SELECT CASE WHEN k.i > 12 THEN 1500 + (e.id - 326) * 2 + k.i - 12 ELSE 1000 + (CASE WHEN e.id
   > 100 THEN e.id - 317 ELSE e.id END - 1) * 12 + k.i END AS id, e.id AS team, e.renom AS renom, k.i AS k, CASE WHEN
   e.pays = 1 AND k.i > 10 THEN 2 WHEN e.pays = 2 AND k.i = 12 THEN 1 ELSE e.pays END AS nat FROM eq e, (SELECT i FROM n
   WHERE i <= 14) k WHERE k.i <= 12 OR e.champ = 44 UNION ALL SELECT 1456 + i, 0, 40, 1 + (i - 1) % 10, 1 + i % 2 FROM n
-  WHERE i <= 40;
+  WHERE i <= 40 UNION ALL SELECT 1600 + i, CASE WHEN i <= 40 THEN 11 + (i - 1) / 5 ELSE 0 END, 24, 1 + (i - 1) % 5, 1
+  FROM n WHERE i <= 40 OR i BETWEEN 51 AND 70;
 INSERT INTO DYN_joueur (joueur_id, team_id, joueur_nom, joueur_prenom, jour_naissance, mois_naissance,
   annee_naissance, age, nationalite, id_selection_choisie, sexe, taille, poids, statut, numero_actuel, numero_favori,
   loyaute, renomee_nationale, renomee_monde, main_droite, couleur, couleur_cheveux, type_coiffure, blesse, retraite,
@@ -193,6 +210,8 @@ UPDATE DYN_joueur SET attribut_2_points = lv, attribut_3_points = lv + 2 - p, at
   3 THEN 100 WHEN 2 THEN 60 WHEN 4 THEN 60 ELSE 0 END, aptitude_pivot = CASE p WHEN 4 THEN 100 WHEN 3 THEN 60 ELSE 0
   END FROM (SELECT id AS jid, (k - 1) % 5 AS p, MIN(18, MAX(4, renom / 8 + 4 - k / 3 + id % 3)) AS lv FROM jr) WHERE
   joueur_id = jid;
+UPDATE DYN_joueur SET statut = 1, annee_naissance = 2001 - joueur_id % 4, age = 17 + joueur_id % 4 WHERE joueur_id >
+  1600;
 UPDATE DYN_joueur SET moyenne = (attribut_2_points + attribut_3_points + attribut_passe + attribut_defense_ext +
   attribut_rebond_def) / 5.0;
 INSERT INTO DYN_joueur_langue (id_joueur, id_langue, apprentissage) SELECT id, nat, 100 FROM jr;

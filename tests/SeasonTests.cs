@@ -10,6 +10,7 @@ using LibMEMOIRE.Options;
 using LibMEMOIRE.Partie;
 using LibMETIER.Competitions.Regles;
 using LibMETIER.Images;
+using LibMETIER.Joueurs;
 using LibMETIER.Objectifs;
 using LibSVC;
 using LibSVC.Calendriers;
@@ -17,6 +18,7 @@ using LibSVC.Classements;
 using LibSVC.Competitions;
 using LibSVC.Equipes;
 using LibSVC.Images;
+using LibSVC.Joueurs;
 using LibSVC.Objectifs;
 using LibSVC.Options;
 using LibSVC.Simulations;
@@ -103,5 +105,17 @@ public class SeasonTests : IDisposable
         Objectifs_SVC.UpdateUnObjectif(objectif);
         AucuneErreur();
         Assert.Equal(modeste.TypeObjectif, Objectifs_SVC.RechercheTousLesObjectifsByEquipe(3).Single(o => o.IdCompetition == 1).Objectif_coach);
+    }
+
+    // ProspectsController's list of prospects (statut 1), free ones among them, and the club's squad with its youth team.
+    [Fact]
+    public void EspoirsEtEquipeDeJeunesDuClub()
+    {
+        NouvelleCarriere(3);
+        AucuneErreur();
+        List<Joueur> espoirs = Joueurs_SVC.RechercherTousLesJoueursJeunes();
+        Assert.Contains(espoirs, j => j.EtatCivil.IdEquipe == 0);
+        Assert.Equal(13, EquipesClubs_SVC.RechercherEquipeEspoirAssociee(3).IdEquipe);
+        Assert.Contains(Equipes_SVC.RechercherTousLesJoueursDeLEquipeEtDeLEquipeEspoir(3), j => j.Statut == 1 && j.EtatCivil.IdEquipe == 13);
     }
 }

@@ -132,12 +132,12 @@ public class JobsTests : IDisposable
         Connexion_Bdd.MettreString("Modele");
         Charger_SVC.InitialiserLaPartie(false);
         AucuneErreur();
-        Assert.Equal(2, CompetitionsClubs_Memoire.ListeChampionnatsClubs.Length);
+        Assert.Equal(3, CompetitionsClubs_Memoire.ListeChampionnatsClubs.Length);
         Assert.Single(CompetitionsNationales_Memoire.ListeCompetitionsInternationales);
-        Assert.Equal(47, EquipesClubs_Memoire.ListeEquipe.Count);
+        Assert.Equal(51, EquipesClubs_Memoire.ListeEquipe.Count);
         Assert.Equal(2, EquipesNationales_Memoire.ListeEquipe.Count);
-        Assert.Equal(616, Joueurs_Memoire.ListeJoueurs.Count);
-        Assert.Equal(40, Coachs_Memoire.ListeCoachs.Count);
+        Assert.Equal(664, Joueurs_Memoire.ListeJoueurs.Count);
+        Assert.Equal(44, Coachs_Memoire.ListeCoachs.Count);
         Assert.Equal(2, Pays_Memoire.ListePays.Count);
     }
 

@@ -19,6 +19,7 @@ using LibSVC.Competitions;
 using LibSVC.Equipes;
 using LibSVC.Images;
 using LibSVC.Joueurs;
+using LibSVC.Joueurs.ManifestationInterets;
 using LibSVC.Objectifs;
 using LibSVC.Options;
 using LibSVC.Simulations;
@@ -107,14 +108,18 @@ public class SeasonTests : IDisposable
         Assert.Equal(modeste.TypeObjectif, Objectifs_SVC.RechercheTousLesObjectifsByEquipe(3).Single(o => o.IdCompetition == 1).Objectif_coach);
     }
 
-    // ProspectsController's list of prospects (statut 1), free ones among them, and the club's squad with its youth team.
+    // A college coach (recruitment 2): ProspectsController's free prospects, CallPlayerController's call to one of them
+    // (the player's interest records the approach); a club's squad takes in its youth team.
     [Fact]
-    public void EspoirsEtEquipeDeJeunesDuClub()
+    public void EspoirsAppelesParUnCollegeEtEquipeDeJeunes()
     {
-        NouvelleCarriere(3);
+        NouvelleCarriere(401);
+        Joueur espoir = Joueurs_SVC.RechercherTousLesJoueursJeunes().First(j => j.EtatCivil.IdEquipe == 0);
+        Assert.Equal(3, Interets_Equipes_SVC.RechercherLeNombreDInteractionsRestantesAvecCeJoueur(espoir.EtatCivil.IdJoueur, 401));
+        var appel = new AppelJoueur(espoir.EtatCivil.IdJoueur, 401, Partie_Memoire.DateActuelle, 1, 0);
+        Interets_Equipes_SVC.ManifesterDeLInteretPourUnJoueur(Equipes_SVC.RechercherEquipeParId(401), espoir, appel);
         AucuneErreur();
-        List<Joueur> espoirs = Joueurs_SVC.RechercherTousLesJoueursJeunes();
-        Assert.Contains(espoirs, j => j.EtatCivil.IdEquipe == 0);
+        Assert.Equal(1, Interets_Equipes_SVC.RechercherTousLesInteretsDUnJoueur(espoir.EtatCivil.IdJoueur).Single(u => u.IdEquipe == 401).NombreApprochesEquipe);
         Assert.Equal(13, EquipesClubs_SVC.RechercherEquipeEspoirAssociee(3).IdEquipe);
         Assert.Contains(Equipes_SVC.RechercherTousLesJoueursDeLEquipeEtDeLEquipeEspoir(3), j => j.Statut == 1 && j.EtatCivil.IdEquipe == 13);
     }

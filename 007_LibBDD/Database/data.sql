@@ -78,12 +78,14 @@ INSERT INTO STA_nba_max_salaire (annee, salaire_pr_salary_cap) SELECT i - 1, CAS
 INSERT INTO STA_nba_salaire_rookie (choix_draft, annee_1, annee_2, annee_3, annee_4, qualify_offer) SELECT i, 5000000
   - i * 120000, 5200000 - i * 125000, 5400000 - i * 130000, 5600000.0 - i * 135000, 1.3 FROM n WHERE i <= 30;
 
--- Competitions: the club league 1 (France), the NBA 44 (USA, 30 teams as the draft's 60 picks need), the world cup 10009.
+-- Competitions: the club league 1 (France), the NBA 44 (USA, 30 teams as the draft's 60 picks need), the world cup 10009,
+-- the college league 2 (USA, under-21 players, its teams recruit prospects: type_recrutement 2).
 INSERT INTO DYN_championnat (id, nom_championnat, nom_ligue, abreviation_championnat, abreviation_logo,
   championnat_pays, id_continent, division, sexe, type, type_competition, categorie_age_competition, type_association,
   competition_associee, reputation, is_active, peut_il_etre_joue, creation, president) VALUES (1, 'Ligue Alpha',
   'Ligue Alpha', 'LAL', 'LAL', 1, 1, 1, 0, 0, 0, 0, 0, 0, 60, 1, 1, 1950, 'Henri Valmont'), (44, 'NBA', 'NBA', 'NBA',
-  'NBA', 2, 5, 1, 0, 0, 0, 0, 0, 0, 100, 1, 1, 1946, 'Walter Brannock');
+  'NBA', 2, 5, 1, 0, 0, 0, 0, 0, 0, 100, 1, 1, 1946, 'Walter Brannock'), (2, 'College League', 'College League', 'COL',
+  'COL', 2, 5, 2, 0, 0, 0, 1, 0, 0, 40, 1, 1, 1939, 'Ann Ridley');
 INSERT INTO DYN_championnat_international (id, nom_championnat, nom_ligue, abreviation_championnat, abreviation_logo,
   id_continent, sexe, type, type_competition, categorie_age_calendrier, type_association, competition_associee,
   reputation, is_active, creation, frequence, date_fin, generer_lieu_competition) VALUES (10009, 'World Cup',
@@ -93,27 +95,29 @@ INSERT INTO STA_competition_regles (ligue_id, quart_temps_duree, nb_quart_temps,
   nb_joueurs_autorises, debut_championnat, type_classement, type_salary_cap, ligne_trois_points,
   nombre_points_victoire, nombre_points_defaite, nombre_arbitres, matchs_amicaux_presaison,
   nationalite_joueurs_nationaux) VALUES (1, 10, 4, 5, 24, 8, 5, 4, 4, 2, 4, 12, '2018-08-04 00:00:00', 0, 0, 6.75, 2,
-  1, 3, 1, 1), (44, 12, 4, 5, 24, 8, 6, 5, 5, 15, 15, 15, '2018-08-18 00:00:00', 0, 1, 7.24, 1, 0, 3, 1, 2), (10009,
+  1, 3, 1, 1), (44, 12, 4, 5, 24, 8, 6, 5, 5, 15, 15, 15, '2018-08-18 00:00:00', 0, 1, 7.24, 1, 0, 3, 1, 2), (2, 10, 4,
+  5, 30, 8, 5, 4, 4, 15, 15, 15, '2018-08-11 00:00:00', 0, 0, 6.75, 2, 1, 3, 0, 2), (10009,
   10, 4, 5, 24, 8, 5, 4, 4, 12, 12, 12, '2019-08-31 00:00:00', 0, 0, 6.75, 2, 1, 3, 0, 0);
 -- Youth budgets (any competition, 0): scholarships for up to 10 players and the staff, by the team's renown.
 INSERT INTO STA_competition_jeunes_budget_repartition (id_competition, reputation, nombre_joueurs_equipe,
   budget_par_bourse, budget_staff) VALUES (0, 0, 10, 5000, 20000), (0, 30, 10, 8000, 30000);
 -- Youth teams of league 1 are under 21, the age of the youth levels above.
-UPDATE STA_competition_regles SET age_min_espoirs = 21 WHERE ligue_id = 1;
+UPDATE STA_competition_regles SET age_min_espoirs = 21 WHERE ligue_id IN (1, 2);
 -- Phases: a regular season (type 0) for each league, international pools (type 4) for the cup.
 INSERT INTO STA_competition_phase (id, id_competition, ordre, type_phase, nom_phase, nombre_equipe_total,
   nombre_matchs, nombre_groupes, nombre_equipe_par_groupe, ecart_matchs, isActive) VALUES (1, 1, 0, 0, 'REGULIERE', 8,
   2, 1, 8, 7, 1), (2, 44, 0, 0, 'REGULIERE', 30, 1, 1, 30, 3, 1), (3, 10009, 0, 4, 'POULES', 2, 1, 1, 2, 1, 1), (4, 1,
-  1, 51, 'PLAYOFFS', 4, 3, 1, 4, 2, 1), (5, 44, 1, 51, 'PLAYOFFS', 16, 7, 1, 16, 2, 1);
+  1, 51, 'PLAYOFFS', 4, 3, 1, 4, 2, 1), (5, 44, 1, 51, 'PLAYOFFS', 16, 7, 1, 16, 2, 1), (6, 2, 0, 0, 'REGULIERE', 4, 2,
+  1, 4, 7, 1);
 UPDATE STA_competition_phase SET type_date_debut = 1, date_debut = 3, provenance_equipes = 2 WHERE id = 3;
 -- Playoffs: the regular season's best teams (provenance 1), default brackets, series of nombre_matchs games, no
 -- standings of their own (Classements_SVC.DoClassement ranks only classic and group phases).
 UPDATE STA_competition_phase SET provenance_equipes = 1, nombre_matchs_finale = nombre_matchs, type_classement = 255
   WHERE id IN (4, 5);
 INSERT INTO STA_competition_phase_jours_match (id, id_phase, jour_semaine, nombre_rencontres) VALUES (1, 1, 6, 4), (2,
-  2, 3, 15), (3, 2, 6, 15), (4, 3, 6, 1);
+  2, 3, 15), (3, 2, 6, 15), (4, 3, 6, 1), (5, 6, 6, 2);
 INSERT INTO STA_competition_phase_noms_tours (id, id_phase, tour, cle_loca) VALUES (1, 1, 0, 'REGULIERE'), (2, 2, 0,
-  'REGULIERE'), (3, 3, 0, 'POULES');
+  'REGULIERE'), (3, 3, 0, 'POULES'), (4, 6, 0, 'REGULIERE');
 INSERT INTO STA_competition_phase_equipes_qualifiees (id, id_phase, id_equipe_origine, type_qualification) VALUES (1,
   3, 50001, 2), (2, 3, 50002, 2);
 -- Objectives (Objectif_CONSTANTES), each for the teams ranked up to position_budget_renomee by budget and renown:
@@ -138,17 +142,20 @@ INSERT INTO STA_draft_informations (id, id_competition, date_jour, date_mois, nb
 INSERT INTO STA_draft_tirage_au_sort (id, chance, id_competition, id_draft, position_classement, position_pick,
   tour_pick, type_tirage_au_sort) SELECT i, CASE WHEN i <= 14 THEN 15 - i ELSE 0 END, 44, 1, 30 - (i - 1) % 30, 1 + (i
   - 1) % 30, 1 + (i - 1) / 30, 0 FROM n WHERE i <= 60;
--- Entrants: league 1 players aged 21 or 22, each rule open while fewer than type_choix have entered; chances in percent.
+-- Entrants: college league players aged 19 to 22 (inscription 3), league 1 players aged 21 or 22, each rule open while fewer than type_choix have entered; chances in percent.
 -- and (inscription 2, type_association 1) players aged 19 to 22 outside the NBA and league 1: the youth teams' prospects.
 INSERT INTO STA_draft_inscriptions (id, id_competition, id_draft, nb_joueurs_qui_se_presentent, plus_minus,
-  type_association) VALUES (1, 1, 1, 10, 2, 0), (2, 0, 1, 50, 0, 1);
+  type_association) VALUES (1, 1, 1, 10, 2, 0), (2, 0, 1, 50, 0, 1), (3, 2, 1, 20, 0, 0);
 INSERT INTO STA_draft_inscriptions_regles (id, id_inscription, age, chance_de_se_presenter, nb_annee_cursus,
   type_choix, type_regle) VALUES (1, 1, 21, 80, 0, 60, 0), (2, 1, 22, 80, 0, 60, 0), (3, 2, 19, 100, 0, 60, 0), (4, 2,
-  20, 100, 0, 60, 0), (5, 2, 21, 100, 0, 60, 0), (6, 2, 22, 100, 0, 60, 0);
+  20, 100, 0, 60, 0), (5, 2, 21, 100, 0, 60, 0), (6, 2, 22, 100, 0, 60, 0), (7, 3, 19, 100, 0, 60, 0), (8, 3, 20, 100, 0,
+  60, 0), (9, 3, 21, 100, 0, 60, 0), (10, 3, 22, 100, 0, 60, 0);
 
--- Teams: 8 clubs (1-8) in league 1, 30 NBA teams (326-355, NBA_CONSTANTES.IDT_EQUIPES), national teams 50001 and 50002.
+-- Teams: 8 clubs (1-8) in league 1, 30 NBA teams (326-355, NBA_CONSTANTES.IDT_EQUIPES), 4 colleges (401-404) in league
+-- 2, national teams 50001 and 50002.
 CREATE TEMP TABLE eq AS SELECT i AS id, 1 AS champ, 1 AS pays, i AS ville, 0 AS rec, 40 + i * 5 AS renom FROM n WHERE
-  i <= 8 UNION ALL SELECT 325 + i, 44, 2, 101 + (i - 1) % 8, 1, 70 + i FROM n WHERE i <= 30;
+  i <= 8 UNION ALL SELECT 325 + i, 44, 2, 101 + (i - 1) % 8, 1, 70 + i FROM n WHERE i <= 30 UNION ALL SELECT 400 + i, 2,
+  2, 100 + i * 2, 2, 30 + i * 5 FROM n WHERE i <= 4;
 CREATE TEMP TABLE nm AS SELECT column1 AS k, column2 AS nom, column3 AS prenom FROM (VALUES (0, 'Aubrel', 'Paul'), (1,
   'Bellanger', 'Marc'), (2, 'Corvin', 'Leo'), (3, 'Dalmasse', 'Hugo'), (4, 'Esnard', 'Theo'), (5, 'Ferrol', 'Jules'),
   (6, 'Garnel', 'Noah'), (7, 'Holbrook', 'Adam'), (8, 'Iverly', 'Sam'), (9, 'Jourdel', 'Tom'), (10, 'Kelston', 'Ben'),
@@ -157,10 +164,11 @@ CREATE TEMP TABLE nm AS SELECT column1 AS k, column2 AS nom, column3 AS prenom F
 INSERT INTO DYN_equipe (id_equipe, championnat_id, nom_equipe, nom_court_equipe, abrev_nom, abrev_logo, pays_id,
   id_ville, championnat_pays, id_salle, sexe, type_recrutement, isActive, joue, budget, masse_salariale, renomee,
   renomee_mondiale, couleur_home, couleur_away, supporter, creation, president) SELECT id, champ, CASE champ WHEN 1
-  THEN 'Ville ' || id || ' Basket' ELSE 'Town ' || (id - 325) || ' Comets' END, CASE champ WHEN 1 THEN 'Ville ' || id
-  ELSE 'Town ' || (id - 325) END, CASE champ WHEN 1 THEN 'V' ELSE 'T' END || printf('%02d', id % 100), 'T' || id,
-  pays, ville, pays, id, 0, rec, 1, 1, CASE champ WHEN 1 THEN 1500000 * renom / 50 ELSE 90000000 END, CASE champ WHEN
-  1 THEN 900000 * renom / 50 ELSE 70000000 END, renom, renom / 2, id % 6, (id + 3) % 6, 1000 + renom * 20, 1950 + id %
+  THEN 'Ville ' || id || ' Basket' WHEN 2 THEN 'College ' || (id - 400) ELSE 'Town ' || (id - 325) || ' Comets' END,
+  CASE champ WHEN 1 THEN 'Ville ' || id WHEN 2 THEN 'College ' || (id - 400) ELSE 'Town ' || (id - 325) END, CASE champ
+  WHEN 1 THEN 'V' WHEN 2 THEN 'C' ELSE 'T' END || printf('%02d', id % 100), 'T' || id, pays, ville, pays, id, 0, rec, 1,
+  1, CASE champ WHEN 44 THEN 90000000 ELSE 1500000 * renom / 50 END, CASE champ WHEN 44 THEN 70000000 ELSE 900000 *
+  renom / 50 END, renom, renom / 2, id % 6, (id + 3) % 6, 1000 + renom * 20, 1950 + id %
   40, (SELECT prenom FROM nm WHERE k = id % 18) || ' ' || (SELECT nom FROM nm WHERE k = (id * 7) % 18) FROM eq;
 UPDATE DYN_equipe SET capacite_salle = CASE championnat_id WHEN 44 THEN 17000 + renomee * 20 ELSE 1500 + renomee * 40
   END;
@@ -173,13 +181,14 @@ INSERT INTO DYN_equipe (id_equipe, championnat_id, nom_equipe, nom_court_equipe,
   couleur_home, couleur_away, creation, president, 1, id_equipe, 15, 21, capacite_salle FROM DYN_equipe WHERE
   championnat_id = 1;
 INSERT INTO DYN_salle (id_salle, id_equipe, id_ville, nom_stade) SELECT id, id, ville, CASE champ WHEN 1 THEN 'Salle '
-  ELSE 'Arena ' END || id FROM eq;
+  WHEN 2 THEN 'Gym ' ELSE 'Arena ' END || id FROM eq;
 INSERT INTO DYN_equipe_nationale (id_equipe, pays_id, nom_equipe, nom_court_equipe, abrev_nom, sexe, isActive,
   renomee, couleur_home, couleur_away, id_continent, isNationalite) VALUES (50001, 1, 'France', 'France', 'FRA', 0, 1,
   80, 1, 0, 1, 1), (50002, 2, 'USA', 'USA', 'USA', 0, 1, 100, 2, 0, 5, 1);
 
 -- Players: 12 a club, 14 an NBA team (the 13th and 14th from id 1501), posts 1-5 in turn; 40 free agents (team 0);
--- prospects (statut 1, aged 17 to 20): 5 in each youth team (from id 1601) and 20 free (from id 1651).
+-- prospects (statut 1, aged 17 to 20): 5 in each youth team (from id 1601) and 20 free (from id 1651); 12 a college
+-- (from id 1997), aged 18 to 21, with no contract (GestionContrats signs none for recruitment 2).
 CREATE TEMP TABLE jr AS SELECT CASE WHEN k.i > 12 THEN 1500 + (e.id - 326) * 2 + k.i - 12 ELSE 1000 + (CASE WHEN e.id
   > 100 THEN e.id - 317 ELSE e.id END - 1) * 12 + k.i END AS id, e.id AS team, e.renom AS renom, k.i AS k, CASE WHEN
   e.pays = 1 AND k.i > 10 THEN 2 WHEN e.pays = 2 AND k.i = 12 THEN 1 ELSE e.pays END AS nat FROM eq e, (SELECT i FROM n
@@ -211,7 +220,8 @@ UPDATE DYN_joueur SET attribut_2_points = lv, attribut_3_points = lv + 2 - p, at
   END FROM (SELECT id AS jid, (k - 1) % 5 AS p, MIN(18, MAX(4, renom / 8 + 4 - k / 3 + id % 3)) AS lv FROM jr) WHERE
   joueur_id = jid;
 UPDATE DYN_joueur SET statut = 1, annee_naissance = 2001 - joueur_id % 4, age = 17 + joueur_id % 4 WHERE joueur_id >
-  1600;
+  1600 AND joueur_id < 1700;
+UPDATE DYN_joueur SET annee_naissance = 2000 - joueur_id % 4, age = 18 + joueur_id % 4 WHERE team_id > 400;
 UPDATE DYN_joueur SET moyenne = (attribut_2_points + attribut_3_points + attribut_passe + attribut_defense_ext +
   attribut_rebond_def) / 5.0;
 INSERT INTO DYN_joueur_langue (id_joueur, id_langue, apprentissage) SELECT id, nat, 100 FROM jr;
@@ -220,7 +230,7 @@ INSERT INTO DYN_joueur_langue (id_joueur, id_langue, apprentissage) SELECT id, n
 INSERT INTO DYN_contrat (id_joueur, id_equipe, accepte, type_contrat, statut, debut_jour, debut_mois, debut_annee,
   fin_jour, fin_mois, fin_annee, emission_jour, emission_mois, emission_annee, salaire) SELECT id, team, 0, 0, CASE
   WHEN k <= 2 THEN 0 WHEN k <= 5 THEN 2 WHEN k <= 8 THEN 4 ELSE 5 END, 1, 7, 2017, 30, 6, 2019 + id % 3, 1, 7, 2017,
-  CASE WHEN team > 100 THEN 1000000 - k * 70000 ELSE renom * 100 - k * 200 END FROM jr WHERE team > 0;
+  CASE WHEN team > 100 THEN 1000000 - k * 70000 ELSE renom * 100 - k * 200 END FROM jr WHERE team > 0 AND team < 400;
 
 -- Coaches: one a club, one a national team; ids 1 on.
 INSERT INTO DYN_coach (id_coach, nom, prenom, jour_naissance, mois_naissance, annee_naissance, age, nationalite_id,
@@ -228,7 +238,7 @@ INSERT INTO DYN_coach (id_coach, nom, prenom, jour_naissance, mois_naissance, an
   attribut_tactique, attribut_entrainement, attribut_sang_froid, attribut_sincerite, attribut_gestion_arbitre,
   attribut_patience) SELECT r, (SELECT nom FROM nm WHERE k = (r * 5) % 18), (SELECT prenom FROM nm WHERE k = (r * 11)
   % 18), 1 + r % 28, 1 + r % 12, 1965 + r % 15, 53 - r % 15, pays, id, 0, 0, renom, 12, 12, 12, 12, 12, 12, 12, 12, 12
-  FROM (SELECT ROW_NUMBER() OVER (ORDER BY id) AS r, * FROM eq) UNION ALL SELECT 38 + i, (SELECT nom FROM nm WHERE k =
+  FROM (SELECT ROW_NUMBER() OVER (ORDER BY id) AS r, * FROM eq) UNION ALL SELECT 42 + i, (SELECT nom FROM nm WHERE k =
   i + 3), (SELECT prenom FROM nm WHERE k = i + 9), 5, 5, 1960, 58, i, 0, 50000 + i, 0, 80, 14, 14, 14, 14, 14, 14, 14,
   14, 14 FROM n WHERE i <= 2;
 INSERT INTO DYN_coach_langue (id_coach, id_langue, apprentissage) SELECT id_coach, nationalite_id, 100 FROM DYN_coach;

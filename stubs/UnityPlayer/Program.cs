@@ -82,7 +82,7 @@ static class Program
     static string CellText(CellData c) =>
         c.gameObjectAssociated != null ? string.Join(" ", Active(c.gameObjectAssociated.transform).Select(Label).Where(s => s.Length > 0))
         : c is CellDataText x ? x.Value : c is CellDataButton b ? b.content : c is CellDataHyperlink h ? h.filteringValue ?? h.bindedObject?.ToString()
-        : c is CellDataCheckbox k ? (k.IsChecked ? "[x] " : "[ ] ") + k.content : c is CellDataMultipleButtons m ? string.Join(" ", m.Buttons.Select(u => u.content))
+        : c is CellDataCheckbox k ? (k.IsChecked ? "[x] " : "[ ] ") + k.content : c is CellDataMultipleButtons m ? string.Join(" ", m.Buttons.Where(u => u.IsVisible).Select(u => "[" + Name(u) + "]"))
         : c is CellDataCombobox o ? o.Items?.FirstOrDefault(i => i.isSelected)?.text ?? o.SortValue?.ToString() : c is CellDataSlider l ? l.value.ToString() : "";
 
     // By name, by path ending, or by the text it shows; objects that take clicks first.
@@ -127,6 +127,8 @@ static class Program
         foreach (var h in Up<IPointerClickHandler>(g)) h.OnPointerClick(e);
     }
 
+    static string Name(CellDataMultipleButtons.ButtonInformations u) => string.IsNullOrEmpty(u.content) ? u.tooltip?.ToString() : u.content;
+
     static Vector3 LinkPoint(TMP_Text x, TMP_LinkInfo l)
     {
         TMP_CharacterInfo c = x.textInfo.characterInfo[l.linkTextfirstCharacterIndex];
@@ -144,6 +146,9 @@ static class Program
         GameObject cell = c.gameObjectAssociated.gameObject;
         if (cell.transform.parent == null) cell.transform.SetParent(d.CellsFree.transform, false);
         PlayerLoop.Frame();
+        // A button of a cell whose pool of buttons is blank prefab data (none drawn): its handler, called as the drawn button calls it.
+        var button = (c as CellDataMultipleButtons)?.Buttons.FirstOrDefault(u => u.IsVisible && Name(u) == text);
+        if (button != null && Find(text, cell) == null) { button.onClick?.Invoke((RectTransform)cell.transform, c.gameObjectAssociated, button); return; }
         Click(text ?? Path(Active(cell.transform).Skip(1).FirstOrDefault(g => g.GetComponents<IPointerClickHandler>().Length > 0) ?? cell), text == null ? null : cell);
     }
 

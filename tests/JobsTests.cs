@@ -100,7 +100,7 @@ public class JobsTests : IDisposable
         Charger_SVC.InitialiserLaPartie(true);
     }
 
-    static long Compter(string sql)
+    internal static long Compter(string sql)
     {
         using (var c = new SQLiteCommand(sql, Connexion_Bdd.getCurrentSQLiteConnection().Item1)) return Convert.ToInt64(c.ExecuteScalar());
     }

@@ -10,6 +10,7 @@ using LibMETIER.Calendrier;
 using LibSVC.Calendriers;
 using LibSVC.Equipes;
 using LibSVC.Equipes.Clubs;
+using LibSVC.Equipes.Staffs;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
@@ -68,5 +69,39 @@ public class TeamPagesTests : IDisposable
         Assert.True(buvettes > 0);
         Assert.Equal(buvettes, salle.getNbBuvettes());
         Assert.True(salle.getBuvettePrixBiere() > 0);
+    }
+
+    // Job 22: a scout hired as HireStaffController does, then ObserverController sends him to the other country for two
+    // months for players aged 18 to 35; his first monthly report names players (message 131, not the empty report's 132).
+    [Fact]
+    public void ReperageDUnPaysRapporteDesJoueurs()
+    {
+        var scout = Staff_SVC.RechercherTousLesScoutsLibres()[0];
+        scout.EquipeId = 3;
+        scout.DateFinContrat = Partie_Memoire.DateActuelle.AddYears(1);
+        Staff_SVC.FaireSignerUnMembreDuStaff(scout, ConstantesCategorieStaff.IDENTIFIANT_SCOUT_STAFF);
+        jeu.afficher_reperage(null, null, null);
+        var page = jeu.grid_centre.GetComponentInChildren<ObserverController>();
+        jeu.MapWorld.ListCountriesMap.First(c => c.PaysObjet.Id == 2).OnPointerClick(clic);
+        page.checkBoxPosteMeneur.IsChecked = true;
+        page.comboBoxDuree.SelectedIndex = 1;
+        page.numericUpDownAgeMinimum.Value = 18;
+        page.numericUpDownAgeMaximum.Value = 35;
+        page.boutonEnvoyer_Click();
+        JobsTests.SimulerJusquA(() => JobsTests.Compter("SELECT COUNT(*) FROM DYN_messages WHERE type IN (131, 132)") > 0, 40);
+        Assert.Equal(1, JobsTests.Compter("SELECT COUNT(*) FROM DYN_messages WHERE type = 131"));
+    }
+
+    // Job 27: the player file of one of the club's players, its contract and training tabs filled.
+    [Fact]
+    public void FicheJoueurOngletsContratEtEntrainement()
+    {
+        int id = Equipes_SVC.RechercherEquipeParId(3).ListeJoueurs[0];
+        jeu.afficher_joueur_detail_Hyperlink(null, null, id);
+        var page = jeu.grid_centre.GetComponentInChildren<PlayerDetailsController>();
+        page.tabControl1.SelectedIndex = Array.FindIndex(page.tabControl1.TabObjects, t => t.TabObject == page.tabitem_entrainement);
+        page.tabControl1_SelectionChanged(page.tabControl1.SelectedIndex);
+        Assert.Single(page.tabItem_contrat.GetComponentsInChildren<ContractPlayerController>(true));
+        Assert.Single(page.tabitem_entrainement.GetComponentsInChildren<PlayerTrainingController>());
     }
 }

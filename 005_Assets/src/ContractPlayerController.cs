@@ -15,6 +15,7 @@ using LibSVC.Joueurs.ManifestationInterets;
 using LibTRANSVERSE.Helper;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -78,6 +79,7 @@ public class ContractPlayerController : MonoBehaviour
 
     public GameObject content;
 
+    // Row backgrounds listed in the scene, reached by index only where the list has one.
     public RectangleBackController[] _rectanglesBacks;
 
     private Joueur _joueur;
@@ -167,7 +169,7 @@ public class ContractPlayerController : MonoBehaviour
             {
                 this.label_pret.gameObject.SetActive(false);
                 // Background index 10 belongs to the loan row.
-                this._rectanglesBacks[10].gameObject.SetActive(false);
+                this._rectanglesBacks.ElementAtOrDefault(10)?.gameObject.SetActive(false);
             }
 
 
@@ -205,7 +207,7 @@ public class ContractPlayerController : MonoBehaviour
             {
                 value_status.gameObject.SetActive(false);
                 text_status.gameObject.SetActive(false);
-                _rectanglesBacks[3].gameObject.SetActive(false);
+                _rectanglesBacks.ElementAtOrDefault(3)?.gameObject.SetActive(false);
             }
 
             value_augmentation.Text = contrat.Augmentation_annuelle+"%";
@@ -219,7 +221,7 @@ public class ContractPlayerController : MonoBehaviour
                 {
                     value_clause.gameObject.SetActive(false);
                     text_clause.gameObject.SetActive(false);
-                    _rectanglesBacks[7].gameObject.SetActive(false);
+                    _rectanglesBacks.ElementAtOrDefault(7)?.gameObject.SetActive(false);
                 }
                 else
                 {
@@ -241,8 +243,8 @@ public class ContractPlayerController : MonoBehaviour
                 label_titre_exception.gameObject.SetActive(false);
                 label_nom_exception.gameObject.SetActive(false);
                 label_nom_contrat.gameObject.SetActive(false);
-                _rectanglesBacks[8].gameObject.SetActive(false);
-                _rectanglesBacks[9].gameObject.SetActive(false);
+                _rectanglesBacks.ElementAtOrDefault(8)?.gameObject.SetActive(false);
+                _rectanglesBacks.ElementAtOrDefault(9)?.gameObject.SetActive(false);
 
                 if (cj.Voiture)
                 {
@@ -257,7 +259,7 @@ public class ContractPlayerController : MonoBehaviour
                 {
                     this.label_titre_voiture.gameObject.SetActive(false);
                     this.checkbox_voiture_valeur.gameObject.SetActive(false);
-                    this._rectanglesBacks[5].gameObject.SetActive(false);
+                    this._rectanglesBacks.ElementAtOrDefault(5)?.gameObject.SetActive(false);
                 }
 
                 if (cj.Logement)
@@ -270,7 +272,7 @@ public class ContractPlayerController : MonoBehaviour
                 {
                     this.label_logement_titre.gameObject.SetActive(false);
                     this.checkbox_logement_valeur.gameObject.SetActive(false);
-                    this._rectanglesBacks[6].gameObject.SetActive(false);
+                    this._rectanglesBacks.ElementAtOrDefault(6)?.gameObject.SetActive(false);
                 }
             }
             else
@@ -282,15 +284,15 @@ public class ContractPlayerController : MonoBehaviour
                 {
                     this.label_titre_voiture.gameObject.SetActive(false);
                     this.checkbox_voiture_valeur.gameObject.SetActive(false);
-                    this._rectanglesBacks[5].gameObject.SetActive(false);
+                    this._rectanglesBacks.ElementAtOrDefault(5)?.gameObject.SetActive(false);
                     this.label_logement_titre.gameObject.SetActive(false);
                     this.checkbox_logement_valeur.gameObject.SetActive(false);
-                    this._rectanglesBacks[6].gameObject.SetActive(false);
+                    this._rectanglesBacks.ElementAtOrDefault(6)?.gameObject.SetActive(false);
                     this.value_clause.gameObject.SetActive(false);
                     this.text_clause.gameObject.SetActive(false);
-                    this._rectanglesBacks[7].gameObject.SetActive(false);
+                    this._rectanglesBacks.ElementAtOrDefault(7)?.gameObject.SetActive(false);
                     this.label_pret.gameObject.SetActive(false);
-                    this._rectanglesBacks[10].gameObject.SetActive(false);
+                    this._rectanglesBacks.ElementAtOrDefault(10)?.gameObject.SetActive(false);
 
                     LibMETIER.Contrats.ContratsNBA.ContratJoueurNBA contrat_nba = (LibMETIER.Contrats.ContratsNBA.ContratJoueurNBA)contrat;
 

@@ -40,6 +40,8 @@ public partial class GameController
         _memoireActuelle?.SaveUCState();
         if (_pageActuelle != null)
         {
+            // The shared world map, which the pages showing it move into themselves, goes back to GameController first.
+            if (MapWorld.transform.IsChildOf(_pageActuelle.transform)) { MapWorld.transform.SetParent(transform, false); MapWorld.gameObject.SetActive(false); }
             Destroy(_pageActuelle);
         }
 

@@ -60,7 +60,7 @@ public partial class ProfilePlayerController : MonoBehaviour, IPageBPM {
 
   /// <summary>
   /// Backgrounds are addressed by index: 0 birthplace, 4 draft, 5 top-league years, 6 retirement, 7
-  /// international retirement. The order in the inspector must match.
+  /// international retirement. The order in the inspector must match; a row the list lacks is skipped.
   /// </summary>
   public RectangleBackController[] _rectanglesBacks;
   public ExtendedTextController titre_partie_informations;
@@ -199,7 +199,7 @@ public partial class ProfilePlayerController : MonoBehaviour, IPageBPM {
         // the link list.
         textblock_valeur_draft.GetXamlHyperlink("#c1" + Localisation.GetColon() + txt, identifications_liens);
       } else {
-        _rectanglesBacks[4].gameObject.SetActive(false);
+        _rectanglesBacks.ElementAtOrDefault(4)?.gameObject.SetActive(false);
       }
     } catch (Exception ex) {
       Helper.Monitoring.Exception(ex, GetType() + " > " + MethodInfoHelper.GetCurrentMethod());
@@ -225,16 +225,16 @@ public partial class ProfilePlayerController : MonoBehaviour, IPageBPM {
           textblock_valeur_annees_nba.Text = annees.ToString();
           textblock_valeur_annees_nba.gameObject.SetActive(true);
           textblock_titre_annees_nba.gameObject.SetActive(true);
-          _rectanglesBacks[5].gameObject.SetActive(true);
+          _rectanglesBacks.ElementAtOrDefault(5)?.gameObject.SetActive(true);
         } else {
           textblock_valeur_annees_nba.gameObject.SetActive(false);
           textblock_titre_annees_nba.gameObject.SetActive(false);
-          _rectanglesBacks[5].gameObject.SetActive(false);
+          _rectanglesBacks.ElementAtOrDefault(5)?.gameObject.SetActive(false);
         }
       } else {
         textblock_valeur_annees_nba.gameObject.SetActive(false);
         textblock_titre_annees_nba.gameObject.SetActive(false);
-        _rectanglesBacks[5].gameObject.SetActive(false);
+        _rectanglesBacks.ElementAtOrDefault(5)?.gameObject.SetActive(false);
        }
     } catch (Exception ex) {
       Helper.Monitoring.Exception(ex, GetType() + " > " + MethodInfoHelper.GetCurrentMethod());
@@ -257,12 +257,12 @@ public partial class ProfilePlayerController : MonoBehaviour, IPageBPM {
           break;
           default:
           textblock_retraite.gameObject.SetActive(false);
-          _rectanglesBacks[6].gameObject.SetActive(false);
+          _rectanglesBacks.ElementAtOrDefault(6)?.gameObject.SetActive(false);
           break;
         }
       } else {
         textblock_retraite.gameObject.SetActive(false);
-        _rectanglesBacks[6].gameObject.SetActive(false);
+        _rectanglesBacks.ElementAtOrDefault(6)?.gameObject.SetActive(false);
       }
       // Only the value 1 shows the international retirement line; anything else hides it with
       // background 7.
@@ -271,7 +271,7 @@ public partial class ProfilePlayerController : MonoBehaviour, IPageBPM {
         textblock_retraite_internationale.Text = Localisation.GetStringFromResources("RETRAITE_JOUEUR_INTERNATIONALE" + femme);
       } else {
         textblock_retraite_internationale.gameObject.SetActive(false);
-        _rectanglesBacks[7].gameObject.SetActive(false);
+        _rectanglesBacks.ElementAtOrDefault(7)?.gameObject.SetActive(false);
       }
     } catch (Exception ex) {
       Helper.Monitoring.Exception(ex, GetType() + " > " + MethodInfoHelper.GetCurrentMethod());
@@ -310,12 +310,12 @@ public partial class ProfilePlayerController : MonoBehaviour, IPageBPM {
         } else {
           textblock_titre_ville_naissance.gameObject.SetActive(false);
           textblock_valeur_ville_naissance.gameObject.SetActive(false);
-          _rectanglesBacks[0].gameObject.SetActive(false);
+          _rectanglesBacks.ElementAtOrDefault(0)?.gameObject.SetActive(false);
         }
       } else {
         textblock_titre_ville_naissance.gameObject.SetActive(false);
         textblock_valeur_ville_naissance.gameObject.SetActive(false);
-        _rectanglesBacks[0].gameObject.SetActive(false);
+        _rectanglesBacks.ElementAtOrDefault(0)?.gameObject.SetActive(false);
       }
     } catch (Exception ex) {
       Helper.Monitoring.Exception(ex, GetType() + " > " + MethodInfoHelper.GetCurrentMethod());

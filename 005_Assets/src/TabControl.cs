@@ -124,8 +124,14 @@ public class TabControl : MonoBehaviour
 
     public Tab GetTabFromTabObject(GameObject tabObject)
     {
-        // A tab object the Inspector's list lacks becomes a tab whose content it is (kept out of the list, so never hidden).
-        return TabObjects.FirstOrDefault(u => u != null && u.TabObject == tabObject) ?? new Tab { Name = tabObject.name, TabObject = tabObject, TabContent = tabObject };
+        Tab tab = TabObjects.FirstOrDefault(u => u != null && u.TabObject == tabObject);
+        if (tab != null) return tab;
+        // A tab object the Inspector's list lacks becomes a tab whose content it is: the first tab a title got without one, else a new tab.
+        tab = TabObjects.FirstOrDefault(u => u != null && u.TabObject == null) ?? new Tab();
+        if (!TabObjects.Contains(tab)) TabObjects = TabObjects.Append(tab).ToArray();
+        tab.Name = tabObject.name;
+        tab.TabObject = tab.TabContent = tabObject;
+        return tab;
     }
 
     public void SetHeaders(List<string> titres, List<string> tooltips = null)

@@ -104,4 +104,20 @@ public class TeamPagesTests : IDisposable
         Assert.Single(page.tabItem_contrat.GetComponentsInChildren<ContractPlayerController>(true));
         Assert.Single(page.tabitem_entrainement.GetComponentsInChildren<PlayerTrainingController>());
     }
+
+    // Job 6: the club's first match day, as GameController.lancer_match_click opens it: the pre-match page's five tabs
+    // (line-up, comparison, players to watch, last games, presentation) walked with "next" up to the launch button.
+    [Fact]
+    public void AvantMatchOngletsJusquAuBoutonDeLancement()
+    {
+        CalendrierMatch game = Calendrier_SVC.RechercherTousLesMatchsNonJouesDesEquipes(new List<int> { 3 }).OrderBy(m => m.DateDuMatch).First();
+        jeu.lancer_match_click(game);
+        var page = jeu.grid_centre.GetComponentInChildren<PregameController>();
+        page.tabControl1.OnSelectionChanged.AddListener(page.tabControl1_SelectionChanged);
+        Assert.Single(page.tabItem_tactiques.GetComponentsInChildren<TeamRosterController>());
+        for (int i = 0; i < 4; i++) page.button_next1_Click();
+        Assert.Equal(4, page.tabControl1.SelectedIndex);
+        Assert.True(page.button1.gameObject.activeSelf);
+        Assert.False(page.button_next1.gameObject.activeSelf);
+    }
 }

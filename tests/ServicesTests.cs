@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using LibMEMOIRE.Partie;
 using LibMETIER.Calendrier;
 using LibMETIER.Competitions.Clubs;
 using LibMETIER.Competitions.NBA;
@@ -37,7 +36,7 @@ public class ServicesTests : IDisposable
     public void AffluenceDUnMatchADomicileSurLaSalleDeLEquipe()
     {
         JobsTests.NouvelleCarriere(3);
-        CalendrierMatch m = Calendrier_SVC.RechercherTousLesMatchsNonJouesDesEquipes(new System.Collections.Generic.List<int> { 3 }).First(u => u.EquipeHome == 3);
+        CalendrierMatch m = Calendrier_SVC.RechercherTousLesMatchsNonJouesDesEquipes(new List<int> { 3 }).First(u => u.EquipeHome == 3);
         Salle_SVC.simuAffluence(m.IdSalle, 3, m.EquipeAway, m.Type_competition, m.IdCompetition, m.IdMatch, m.DateDuMatch, m);
         jobs.AucuneErreur();
         EquipeClub equipe = EquipesClubs_SVC.RechercherEquipeParId(3);

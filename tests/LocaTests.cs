@@ -74,6 +74,8 @@ public class LocaTests
             ("NATIONAL_TEAM_SELECTION_HELP", "#button #call"),
             ("LEVEL_PLAYER_COMPETITION_STAR_STAFF", "#c1 #j1 #s"),
             ("MESSAGE_PLAYER_AWARD_DESCRIPTION_8", "#c1 #j1 #nb #ordinal1MS"),
+            ("MESSAGE_110_0", "#c1"),
+            ("MESSAGE_SUJET_136_1", "#j1"),
         };
         foreach (var (cle, jetons) in attendus)
         {

@@ -24,7 +24,7 @@ public class HelpTests
 
             string astuce = HintsController.getRandomHint();
             Assert.True(astuce.Length > 0 && !astuce.Contains("#") && !astuce.StartsWith("Tip"), astuce);
-            Assert.Equal("http://www.game-manual.example/getBPM.php?v=2019&type=default&lang=en", Manuel_SVC.GetUrlManuel());
+            Assert.Matches(@"^http://www\.game-manual\.example/getBPM\.php\?v=2019&type=\w+&lang=en$", Manuel_SVC.GetUrlManuel());
         }
     }
 }

@@ -126,16 +126,17 @@ INSERT INTO STA_competition_objectifs (id_competition, id_competition_objectif, 
   position_budget_renomee, type_objectif) SELECT c, c, CASE t WHEN 5 THEN 1 ELSE 255 END, CASE c WHEN 1 THEN p1 ELSE
   p44 END, t FROM (SELECT column1 AS t, column2 AS p1, column3 AS p44 FROM (VALUES (7, 1, 3), (6, 3, 8), (5, 4, 16),
   (9, 6, 22), (4, 8, 30))), (SELECT 1 AS c UNION ALL SELECT 44);
--- Season awards over the whole competition (type 1), named by the game's default keys.
+-- Season awards over the whole competition (type 1), named by the game's default keys, given at its end (255).
 INSERT INTO STA_competition_recompenses_informations (id_competition, age_maximum_jeune, nombre_5_a_generer_annee,
   type_recompense_mvp_annee, type_recompense_jeune_annee, type_recompense_coach_annee,
-  type_recompense_defenseur_annee, type_recompense_6_eme_homme) SELECT i, 22, 1, 1, 1, 1, 1, 1 FROM (SELECT 1 AS i
-  UNION ALL SELECT 44);
+  type_recompense_defenseur_annee, type_recompense_6_eme_homme, ordre_phase_generer_recompenses_annuelles) SELECT i,
+  22, 1, 1, 1, 1, 1, 1, 255 FROM (SELECT 1 AS i UNION ALL SELECT 44);
+-- Recruitment periods; the NBA's in-season one runs to the season's end, as its AI teams keep signing free agents.
 INSERT INTO STA_periode_recrutement_theorique (id_competition, type_periode, type_date_debut_negociations,
   date_debut_negociations, type_date_debut_signature, date_debut_signature, type_date_fin, date_fin,
   limites_nb_joueurs, limite_nb_joueurs_effectif, renouvellement_autorise, trades_autorises) VALUES (1, 0, 0, '15;6',
   0, '1;7', 0, '30;9', 255, 255, 0, 0), (1, 0, 0, '1;1', 0, '1;1', 0, '28;2', 255, 255, 0, 0), (44, 10, 0, '1;7', 0,
-  '6;7', 0, '30;9', 255, 255, 0, 1), (44, 11, 0, '1;10', 0, '1;10', 0, '7;2', 255, 255, 0, 1);
+  '6;7', 0, '30;9', 255, 255, 0, 1), (44, 11, 0, '1;10', 0, '1;10', 0, '30;6', 255, 255, 0, 1);
 INSERT INTO STA_draft_informations (id, id_competition, date_jour, date_mois, nb_choix_loterie, nb_tours,
   ordre_phase_classement, type_tri_classement) VALUES (1, 44, 25, 6, 4, 2, 0, 0);
 -- Every pick of both rounds, the worst ranked team first; the 14 worst teams draw the first 4 picks, weighted.
@@ -145,7 +146,7 @@ INSERT INTO STA_draft_tirage_au_sort (id, chance, id_competition, id_draft, posi
 -- Entrants: college league players aged 19 to 22 (inscription 3), league 1 players aged 21 or 22, each rule open while fewer than type_choix have entered; chances in percent.
 -- and (inscription 2, type_association 1) players aged 19 to 22 outside the NBA and league 1: the youth teams' prospects.
 INSERT INTO STA_draft_inscriptions (id, id_competition, id_draft, nb_joueurs_qui_se_presentent, plus_minus,
-  type_association) VALUES (1, 1, 1, 10, 2, 0), (2, 0, 1, 50, 0, 1), (3, 2, 1, 20, 0, 0);
+  type_association) VALUES (1, 1, 1, 10, 2, 0), (2, 0, 1, 30, 0, 1), (3, 2, 1, 40, 0, 0);
 INSERT INTO STA_draft_inscriptions_regles (id, id_inscription, age, chance_de_se_presenter, nb_annee_cursus,
   type_choix, type_regle) VALUES (1, 1, 21, 80, 0, 60, 0), (2, 1, 22, 80, 0, 60, 0), (3, 2, 19, 100, 0, 60, 0), (4, 2,
   20, 100, 0, 60, 0), (5, 2, 21, 100, 0, 60, 0), (6, 2, 22, 100, 0, 60, 0), (7, 3, 19, 100, 0, 60, 0), (8, 3, 20, 100, 0,
@@ -193,7 +194,7 @@ CREATE TEMP TABLE jr AS SELECT CASE WHEN k.i > 12 THEN 1500 + (e.id - 326) * 2 +
   > 100 THEN e.id - 317 ELSE e.id END - 1) * 12 + k.i END AS id, e.id AS team, e.renom AS renom, k.i AS k, CASE WHEN
   e.pays = 1 AND k.i > 10 THEN 2 WHEN e.pays = 2 AND k.i = 12 THEN 1 ELSE e.pays END AS nat FROM eq e, (SELECT i FROM n
   WHERE i <= 14) k WHERE k.i <= 12 OR e.champ = 44 UNION ALL SELECT 1456 + i, 0, 40, 1 + (i - 1) % 10, 1 + i % 2 FROM n
-  WHERE i <= 40 UNION ALL SELECT 1600 + i, CASE WHEN i <= 40 THEN 11 + (i - 1) / 5 ELSE 0 END, 24, 1 + (i - 1) % 5, 1
+  WHERE i <= 40 UNION ALL SELECT 1600 + i, CASE WHEN i <= 40 THEN 11 + (i - 1) / 5 ELSE 0 END, 40, 1 + (i - 1) % 5, 1
   FROM n WHERE i <= 40 OR i BETWEEN 51 AND 70;
 INSERT INTO DYN_joueur (joueur_id, team_id, joueur_nom, joueur_prenom, jour_naissance, mois_naissance,
   annee_naissance, age, nationalite, id_selection_choisie, sexe, taille, poids, statut, numero_actuel, numero_favori,

@@ -101,7 +101,7 @@ INSERT INTO STA_competition_regles (ligue_id, quart_temps_duree, nb_quart_temps,
 -- Youth budgets (any competition, 0): scholarships for up to 10 players and the staff, by the team's renown.
 INSERT INTO STA_competition_jeunes_budget_repartition (id_competition, reputation, nombre_joueurs_equipe,
   budget_par_bourse, budget_staff) VALUES (0, 0, 10, 5000, 20000), (0, 30, 10, 8000, 30000);
--- Youth teams of league 1 are under 21, the age of the youth levels above.
+-- The youth of league 1 and the college league are under 21, the age of the youth levels above.
 UPDATE STA_competition_regles SET age_min_espoirs = 21 WHERE ligue_id IN (1, 2);
 -- Phases: a regular season (type 0) for each league, international pools (type 4) for the cup.
 INSERT INTO STA_competition_phase (id, id_competition, ordre, type_phase, nom_phase, nombre_equipe_total,
@@ -143,8 +143,9 @@ INSERT INTO STA_draft_informations (id, id_competition, date_jour, date_mois, nb
 INSERT INTO STA_draft_tirage_au_sort (id, chance, id_competition, id_draft, position_classement, position_pick,
   tour_pick, type_tirage_au_sort) SELECT i, CASE WHEN i <= 14 THEN 15 - i ELSE 0 END, 44, 1, 30 - (i - 1) % 30, 1 + (i
   - 1) % 30, 1 + (i - 1) / 30, 0 FROM n WHERE i <= 60;
--- Entrants: college league players aged 19 to 22 (inscription 3), league 1 players aged 21 or 22, each rule open while fewer than type_choix have entered; chances in percent.
--- and (inscription 2, type_association 1) players aged 19 to 22 outside the NBA and league 1: the youth teams' prospects.
+-- Entrants: league 1 players aged 21 or 22 (1), players aged 19 to 22 outside the NBA and league 1 (2, type_association
+-- 1: prospects) and college players aged 19 to 22 (3); each rule open while fewer than type_choix have entered;
+-- chances in percent.
 INSERT INTO STA_draft_inscriptions (id, id_competition, id_draft, nb_joueurs_qui_se_presentent, plus_minus,
   type_association) VALUES (1, 1, 1, 10, 2, 0), (2, 0, 1, 30, 0, 1), (3, 2, 1, 40, 0, 0);
 INSERT INTO STA_draft_inscriptions_regles (id, id_inscription, age, chance_de_se_presenter, nb_annee_cursus,

@@ -175,14 +175,15 @@ static class Program
         add.Invoke(ev, new object[] { Delegate.CreateDelegate(add.GetParameters()[0].ParameterType, target.c, target.m) });
     }
 
-    // As a button wired in the Inspector: a public method of one of the object's components, called by name.
+    // As a button wired in the Inspector: a public method of one of the object's components, or of the object, called by name.
     static void Send(string name, string method, string arg)
     {
-        GameObject g = Find(name);
+        // The Inspector wires any object of the scene, shown or hidden, and the GameObject's own methods (SetActive) too.
+        GameObject g = Find(name) ?? PlayerLoop.Roots.SelectMany(r => r.GetComponentsInChildren<Transform>(true)).Select(t => t.gameObject).FirstOrDefault(o => ("/" + Path(o)).EndsWith("/" + name));
         int n = arg == null ? 0 : 1;
-        var target = g?.GetComponents<MonoBehaviour>().SelectMany(c => c.GetType().GetMethods().Select(m => new { c, m, p = m.GetParameters() }))
+        var target = g?.GetComponents<MonoBehaviour>().Cast<object>().Append(g).SelectMany(c => c.GetType().GetMethods().Select(m => new { c, m, p = m.GetParameters() }))
             .Where(t => t.m.Name == method && t.p.Count(p => !p.IsOptional) <= n && n <= t.p.Length).OrderBy(t => n > 0 && t.p[0].ParameterType == typeof(object)).FirstOrDefault();
-        if (target == null) { Console.WriteLine("no public method " + method + " on an active object named " + name); return; }
+        if (target == null) { Console.WriteLine("no public method " + method + " on an object named " + name); return; }
         // Later optional parameters take their defaults.
         target.m.Invoke(target.c, target.p.Select((p, i) => i < n ? Convert.ChangeType(arg, p.ParameterType) : p.DefaultValue).ToArray());
     }

@@ -84,6 +84,8 @@ public class SearchController : MonoBehaviour, IPageBPM
 
             
             // Mise à jour des noms des tabs pour afficher le nombre de résultats
+            // The four tabs named below, made by their headers where the scene listed none.
+            if (tabcontrol_principal.TabObjects.Length == 0) tabcontrol_principal.SetHeaders(new List<string> { "", "", "", "" });
             string strCodeDesignSexe = Design_SVC.RechercherStringSexe((Byte)1);
             // Players tab title. It shows the masculine label, plus a "/" and the design-specific
             // variant only when the two differ, then the result count.

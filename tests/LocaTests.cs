@@ -75,6 +75,7 @@ public class LocaTests
             ("LEVEL_PLAYER_COMPETITION_STAR_STAFF", "#c1 #j1 #s"),
             ("MESSAGE_PLAYER_AWARD_DESCRIPTION_8", "#c1 #j1 #nb #ordinal1MS"),
             ("MESSAGE_110_0", "#c1"),
+            ("OBJECTIF_PROMOTION", "#c1"),
             ("MESSAGE_SUJET_136_1", "#j1"),
         };
         foreach (var (cle, jetons) in attendus)

@@ -169,7 +169,7 @@ INSERT INTO DYN_equipe (id_equipe, championnat_id, nom_equipe, nom_court_equipe,
   THEN 'Ville ' || id || ' Basket' WHEN 2 THEN 'College ' || (id - 400) ELSE 'Town ' || (id - 325) || ' Comets' END,
   CASE champ WHEN 1 THEN 'Ville ' || id WHEN 2 THEN 'College ' || (id - 400) ELSE 'Town ' || (id - 325) END, CASE champ
   WHEN 1 THEN 'V' WHEN 2 THEN 'C' ELSE 'T' END || printf('%02d', id % 100), 'T' || id, pays, ville, pays, id, 0, rec, 1,
-  1, CASE champ WHEN 44 THEN 90000000 ELSE 1500000 * renom / 50 END, CASE champ WHEN 44 THEN 70000000 ELSE 900000 *
+  1, CASE champ WHEN 44 THEN 130000000 ELSE 1500000 * renom / 50 END, CASE champ WHEN 44 THEN 95000000 ELSE 900000 *
   renom / 50 END, renom, renom / 2, id % 6, (id + 3) % 6, 1000 + renom * 20, 1950 + id %
   40, (SELECT prenom FROM nm WHERE k = id % 18) || ' ' || (SELECT nom FROM nm WHERE k = (id * 7) % 18) FROM eq;
 UPDATE DYN_equipe SET capacite_salle = CASE championnat_id WHEN 44 THEN 17000 + renomee * 20 ELSE 1500 + renomee * 40
@@ -190,7 +190,8 @@ INSERT INTO DYN_equipe_nationale (id_equipe, pays_id, nom_equipe, nom_court_equi
 
 -- Players: 12 a club, 14 an NBA team (the 13th and 14th from id 1501), posts 1-5 in turn; 40 free agents (team 0);
 -- prospects (statut 1, aged 17 to 20): 5 in each youth team (from id 1601) and 20 free (from id 1651); 12 a college
--- (from id 1997), aged 18 to 21, with no contract (GestionContrats signs none for recruitment 2).
+-- (from id 1997), aged 18 to 21. Youth teams' and colleges' players have no contract (GestionContrats signs none for
+-- recruitment 2).
 CREATE TEMP TABLE jr AS SELECT CASE WHEN k.i > 12 THEN 1500 + (e.id - 326) * 2 + k.i - 12 ELSE 1000 + (CASE WHEN e.id
   > 100 THEN e.id - 317 ELSE e.id END - 1) * 12 + k.i END AS id, e.id AS team, e.renom AS renom, k.i AS k, CASE WHEN
   e.pays = 1 AND k.i > 10 THEN 2 WHEN e.pays = 2 AND k.i = 12 THEN 1 ELSE e.pays END AS nat FROM eq e, (SELECT i FROM n
@@ -228,11 +229,12 @@ UPDATE DYN_joueur SET moyenne = (attribut_2_points + attribut_3_points + attribu
   attribut_rebond_def) / 5.0;
 INSERT INTO DYN_joueur_langue (id_joueur, id_langue, apprentissage) SELECT id, nat, 100 FROM jr;
 -- Current contracts (accepte 0) of the players who have a team, from 1 July 2017, one to three seasons left; a club's
--- monthly wages take about two thirds of its yearly wage budget (masse_salariale) over 12.
+-- monthly wages take about two thirds of its yearly wage budget (masse_salariale) over 12, an NBA team's about 85%.
 INSERT INTO DYN_contrat (id_joueur, id_equipe, accepte, type_contrat, statut, debut_jour, debut_mois, debut_annee,
   fin_jour, fin_mois, fin_annee, emission_jour, emission_mois, emission_annee, salaire) SELECT id, team, 0, 0, CASE
   WHEN k <= 2 THEN 0 WHEN k <= 5 THEN 2 WHEN k <= 8 THEN 4 ELSE 5 END, 1, 7, 2017, 30, 6, 2019 + id % 3, 1, 7, 2017,
-  CASE WHEN team > 100 THEN 1000000 - k * 70000 ELSE renom * 100 - k * 200 END FROM jr WHERE team > 0 AND team < 400;
+  CASE WHEN team > 100 THEN 1000000 - k * 70000 ELSE renom * 100 - k * 200 END FROM jr WHERE team BETWEEN 1 AND 8 OR
+  team BETWEEN 326 AND 355;
 
 -- Coaches: one a club, one a national team; ids 1 on.
 INSERT INTO DYN_coach (id_coach, nom, prenom, jour_naissance, mois_naissance, annee_naissance, age, nationalite_id,

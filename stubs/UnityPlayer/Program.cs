@@ -91,6 +91,8 @@ static class Program
         var all = (within == null ? PlayerLoop.Roots.SelectMany(r => Active(r.transform)) : Active(within.transform)).ToList();
         var found = all.Where(g => g.name == name || ("/" + Path(g)).EndsWith("/" + name)).ToList();
         if (found.Count == 0) found = all.Where(g => Regex.Replace(Label(g), "<[^>]*>|\"", "").Trim() == name).ToList();
+        // A name given in part: each of its words found in the object's name, in order (a name that data fills in later).
+        if (found.Count == 0) found = all.Where(g => name.Split(' ').Aggregate(0, (at, w) => at < 0 ? at : g.name.IndexOf(w, at) is int i && i >= 0 ? i + w.Length : -1) >= 0).OrderBy(g => g.name.Length).ToList();
         return found.OrderBy(g => Up<IPointerClickHandler>(g).Length == 0).FirstOrDefault();
     }
 

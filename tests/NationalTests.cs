@@ -22,24 +22,11 @@ using Xunit;
 [Collection("Connexion_Bdd")]
 public class NationalTests : IDisposable
 {
-    readonly JobsTests.Journal journal = new JobsTests.Journal();
-
-    public NationalTests()
-    {
-        Options_CONSTANTES.dossierMesDocuments = Path.Combine(Path.GetTempPath(), "national-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(Connexion_Bdd.DossierSauvegarde);
-        Directory.CreateDirectory(Path.Combine(Options_CONSTANTES.dossierMesDocuments, Options_CONSTANTES.nameFolderParameters));
-        Trace.Listeners.Add(journal);
-        Options_Memoire.SetVersionDuJeu(Options_Memoire.VERSION_ACTUELLE_DU_JEU);
-        Options_SVC.ChargerLesParametres();
-        Options_SVC.ChargerLesOptions();
-        SimulationInformations_SVC.ResetInformationsSimulation();
-    }
+    readonly JobsTests jobs = new JobsTests();
 
     public void Dispose()
     {
-        Trace.Listeners.Remove(journal);
-        Connexion_Bdd.quitterLaPartie(false);
+        jobs.Dispose();
         Options_Memoire.SetVersionDuJeu(Activations_CONSTANTES.TYPE_VERSION.UNITY3D);
     }
 
@@ -104,6 +91,6 @@ public class NationalTests : IDisposable
         EquipesNationales_SVC.RemplacerUnJoueurSuiteAUneBlessure(joueurs[2], joueurs[0].EtatCivil.IdJoueur, selection);
         Assert.Equal(new[] { joueurs[2].EtatCivil.IdJoueur }, EquipesNationales_SVC.RechercherLesJoueursSelectionnes(50001, false));
         Assert.Equal(new[] { joueurs[2].EtatCivil.IdJoueur }, selection.ListeJoueurs);
-        Assert.True(journal.Erreurs.Count == 0, string.Join("\n", journal.Erreurs));
+        jobs.AucuneErreur();
     }
 }

@@ -29,27 +29,11 @@ using static JobsTests;
 [Collection("Connexion_Bdd")]
 public class SeasonTests : IDisposable
 {
-    readonly Journal journal = new Journal();
+    readonly JobsTests jobs = new JobsTests();
 
-    public SeasonTests()
-    {
-        Trace.Listeners.Add(journal);
-        Options_CONSTANTES.dossierMesDocuments = Path.Combine(Path.GetTempPath(), "season-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(Connexion_Bdd.DossierSauvegarde);
-        Directory.CreateDirectory(Path.Combine(Options_CONSTANTES.dossierMesDocuments, Options_CONSTANTES.nameFolderParameters));
-        Options_Memoire.SetVersionDuJeu(Options_Memoire.VERSION_ACTUELLE_DU_JEU);
-        Options_SVC.ChargerLesParametres();
-        Options_SVC.ChargerLesOptions();
-        SimulationInformations_SVC.ResetInformationsSimulation();
-    }
+    public void Dispose() => jobs.Dispose();
 
-    public void Dispose()
-    {
-        Trace.Listeners.Remove(journal);
-        Connexion_Bdd.quitterLaPartie(false);
-    }
-
-    void AucuneErreur() => Assert.True(journal.Erreurs.Count == 0, string.Join("\n", journal.Erreurs));
+    void AucuneErreur() => jobs.AucuneErreur();
 
     // GestionContrats.FaireLeRecrutementDesEquipesNonJouables on 25 August fills every NBA team to 14 from the free players;
     // the league's regular season then ends and its playoff phase (4 teams) is drawn from the standings.

@@ -183,6 +183,9 @@ public class CountryController : MonoBehaviour, IPointerEnterHandler, IPointerCl
 
     private void SetScale(float scale)
     {
+        // A country with no image keeps its size.
+        if (imageCountry.sprite == null)
+            return;
 
         float scaleImageIle = _ile.ScaleImage;
 

@@ -446,12 +446,11 @@ public class Datagrid : MonoBehaviour, IUIComponent
 
             var parentGrid = GetComponent<ExtendedGrid>();
 
-            float totalWidth = parentGrid.Columns[0].ActualWidth;
-            // The layout rows of the parent ExtendedGrid are taken to be at least four, and their
-            // heights are summed for the grid height; with no width or height yet the layout is
+            float totalWidth = parentGrid.Columns.Take(1).Sum(u => u.ActualWidth);
+            // The heights of the parent ExtendedGrid's first four layout rows (fewer if it has fewer)
+            // are summed for the grid height; with no width or height yet the layout is
             // skipped and stays requested for a later frame.
-            float totalHeight = parentGrid.Rows[0].ActualHeight + parentGrid.Rows[1].ActualHeight +
-                                parentGrid.Rows[2].ActualHeight + parentGrid.Rows[3].ActualHeight;
+            float totalHeight = parentGrid.Rows.Take(4).Sum(u => u.ActualHeight);
 
             if (totalHeight == 0 || totalWidth == 0)
             {

@@ -40,9 +40,9 @@ public class Player3DController : Human3DController
             meshRenderer.material.SetColor("_StripeColor", joueur.EquipeAssociee.CouleurMaillot2);
             meshRenderer.material.SetColor("_NumberColor", joueur.EquipeAssociee.CouleurMaillot2);
             meshRenderer.material.SetColor("_SkinColor", GetSkinColor(joueur.ObjetJoueur.EtatCivil.Couleur_peau));
-            // NumbersPlayers is indexed by shirt number, so only 0 to 99 are used. Other numbers
-            // keep the template's number texture.
-            if (joueur.NumeroMaillot >= 0 && joueur.NumeroMaillot < 100)
+            // NumbersPlayers is indexed by shirt number, so only 0 to 99 are used. Other numbers,
+            // or a number with no texture, keep the template's number texture.
+            if (joueur.NumeroMaillot >= 0 && joueur.NumeroMaillot < 100 && joueur.NumeroMaillot < GameController.This.Sprites.NumbersPlayers.Length)
             {
                 meshRenderer.material.SetTexture("_Number", GameController.This.Sprites.NumbersPlayers[(int)joueur.NumeroMaillot]);
             }

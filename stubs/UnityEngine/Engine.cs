@@ -140,9 +140,12 @@ namespace UnityEngine
         static object Blank(Type t, string name, Component owner)
         {
             if (t == typeof(GameObject)) return NewPlaceholder(name, owner.transform);
-            if (typeof(Transform).IsAssignableFrom(t)) return NewPlaceholder(name, owner.transform).transform;
+            if (typeof(Transform).IsAssignableFrom(t)) return Own(name, t) ? owner.transform : NewPlaceholder(name, owner.transform).transform;
             try { var o = (Object)Activator.CreateInstance(t, true); o.name = name; return o; } catch (MissingMethodException) { return null; }
         }
+
+        // A transform field named after its type (m_RectTransform, _transform...) is wired to the component's own transform.
+        static bool Own(string name, Type t) => string.Equals(name.StartsWith("m_") ? name.Substring(2) : name.TrimStart('_'), t.Name, StringComparison.OrdinalIgnoreCase);
 
         internal static Component Boot(Type type)
         {

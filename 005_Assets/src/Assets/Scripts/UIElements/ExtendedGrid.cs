@@ -328,7 +328,7 @@ namespace Assets.Scripts.UIElements
 
             // Only GridElements whose parent is this panel are laid out; deeper descendants belong
             // to nested grids.
-            var child = base.GetComponentsInChildren<GridElement>(false).Where(u => u.transform.parent.GetInstanceID() == rightPanelRectTransform.GetInstanceID()).Select(u => new
+            var child = base.GetComponentsInChildren<GridElement>(false).Where(u => u.transform.parent != null && u.transform.parent.GetInstanceID() == rightPanelRectTransform.GetInstanceID()).Select(u => new
             {
                 Element = u,
                 GridObject = u.GetComponent<ExtendedGrid>(),

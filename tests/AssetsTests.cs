@@ -26,7 +26,7 @@ public class AssetsTests
     static void Clic(ExtendedButton bouton) =>
         bouton.OnPointerClick(new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left });
 
-    static GameController Demarrer()
+    internal static GameController Demarrer()
     {
         Options_CONSTANTES.dossierMesDocuments = Path.Combine(Path.GetTempPath(), "assets-" + Guid.NewGuid().ToString("N"));
         var jeu = (GameController)PlayerLoop.Boot(typeof(GameController));

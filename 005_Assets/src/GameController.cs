@@ -124,6 +124,7 @@ public partial class GameController : MonoBehaviour
         _enPartie = false;
         PageMemory_Services.NettoyerLesPagesEnMemoire();
         AfficherLesVolets(0);
+        Tutoriels.gameObject.SetActive(false);
         footer.gameObject.SetActive(false);
         header.UpdateState(GameState.MainMenu);
         SetBackgroundImage(0);

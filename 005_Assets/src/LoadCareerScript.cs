@@ -89,7 +89,7 @@ public class LoadCareerScript : MonoBehaviour, IPageBPM
 						{
 							try
 							{
-								File.Delete(nomsParties[indice]);
+								File.Delete(fichiers[i]);
 							}
 							catch (Exception)
 							{

@@ -174,7 +174,7 @@ namespace LibSVC.Contrats
         public static void RechercheJoueurParEquipeNBA(EquipeClub equipe, PeriodeRecrutement periode, Competition competition, CompetitionNiveauMoyenPro niveau)
         {
             int somme_salaires = Budgets_SVC.RechercherSalaireParEquipe(equipe.IdEquipe, false) * 12;
-            RechercherDesJoueurs(equipe, competition, (bje, idj) => GestionContrats.Send_Contrat_NBA(bje, equipe, idj, periode, competition, niveau, new RecapExceptionsDisponibles(), somme_salaires), true);
+            RechercherDesJoueurs(equipe, competition, (bje, idj) => (periode != null || bje.Type == TYPE_BESOIN_TRADE) && GestionContrats.Send_Contrat_NBA(bje, equipe, idj, periode, competition, niveau, new RecapExceptionsDisponibles(), somme_salaires), true);
         }
 
         // Pour chaque besoin en attente : les joueurs libres qui y répondent (en élargissant au second passage), offre au premier qui l'accepte

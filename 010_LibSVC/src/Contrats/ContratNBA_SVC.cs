@@ -233,8 +233,8 @@ namespace LibSVC.Contrats
                 trade.Accepte_idt1 = reponses[0]; trade.Accepte_idt2 = reponses[1]; trade.Accepte_idt3 = reponses[2];
 
                 if (Enumerable.Range(0, 3).All(i => equipes[i] <= 0 || reponses[i] == TRADE_ACCEPTE)) EffectuerLeTrade(trade);
-                else if (reponses.Contains(TRADE_REFUSE)) ContratsNBA_DAO.SupprimerTrade(trade);
-                else ContratsNBA_DAO.PersisterUnTrade(trade);
+                else if (reponses.Contains(TRADE_REFUSE)) trade.Etat = TRADE_REFUSE;
+                ContratsNBA_DAO.PersisterUnTrade(trade);
                 BesoinJoueurEquipe_DAO.UpdateBesoinEquipeTrade(trade, reponses.All(u => u != TRADE_REFUSE));
             }
             catch (Exception e)
@@ -253,6 +253,7 @@ namespace LibSVC.Contrats
                 if (joueur == null || contrat == null) continue;
                 tj.Joueur = joueur;
                 contrat.Id_equipe = tj.IdtRecep;
+                contrat.Id = 0;
                 Contrats_SVC.AccepterContratJoueurLibreContrat(joueur, contrat);
             }
             foreach (TradeJoueur_NBA tj in trade.ListeJoueurs.Where(u => u.IdDraft > 0))
@@ -262,8 +263,8 @@ namespace LibSVC.Contrats
                 pick.idt = tj.IdtRecep;
                 Competitions.Clubs.Drafts_SVC.ModifierDraftPick(pick);
             }
+            trade.Etat = TRADE_ACCEPTE;
             Messageries.Messagerie_SVC.EnvoyerMessageTradeAccepte(trade);
-            ContratsNBA_DAO.SupprimerTrade(trade);
         }
 
         public static void AccepterTradeHyperlink(object objet)

@@ -231,8 +231,8 @@ public class ChooseTeamController : MonoBehaviour, IPageBPM
             }
             comboBox_annee_naissance.AddItems(annees);
 
-            textBox_nom.SetText(LibLOCA.Localisation.GetStringFromResources("NOM_NEW_COACH"), LibLOCA.Localisation.GetStringFromResources("NOM_NEW_COACH"));
-            textBox_prenom.SetText(LibLOCA.Localisation.GetStringFromResources("PRENOM_NEW_COACH"), LibLOCA.Localisation.GetStringFromResources("PRENOM_NEW_COACH"));
+            textBox_nom.SetText(string.Empty, LibLOCA.Localisation.GetStringFromResources("NOM_NEW_COACH"));
+            textBox_prenom.SetText(string.Empty, LibLOCA.Localisation.GetStringFromResources("PRENOM_NEW_COACH"));
 
             MapsWorld = GameController.This.MapWorld;
             MapsWorld.DisplayTooltipCountry = true;

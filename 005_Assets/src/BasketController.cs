@@ -45,12 +45,15 @@ public class BasketController : MonoBehaviour
         this.GetComponent<MeshFilter>().mesh = this.Basket_Default;
         var mr = this.GetComponent<MeshRenderer>();
         var materials = mr.materials;
-        // Material slots 0, 1 and 2 are the basket, net and glass; the renderer needs at least
-        // three.
-        materials[0] = this.Basket_Basket_Default;
-        materials[1] = this.Net_Basket_Default;
-        materials[2] = this.Glass_Basket_Default;
-        mr.materials = materials;
+        // Material slots 0, 1 and 2 are the basket, net and glass; a renderer with fewer slots
+        // keeps its materials.
+        if (materials.Length >= 3)
+        {
+            materials[0] = this.Basket_Basket_Default;
+            materials[1] = this.Net_Basket_Default;
+            materials[2] = this.Glass_Basket_Default;
+            mr.materials = materials;
+        }
 
         var tr = this.transform;
         var baseAltitude = -15.241f;
@@ -105,7 +108,8 @@ public class BasketController : MonoBehaviour
             changed = true;
         }
 
-        if (changed)
+        // A clock without its ten digit materials keeps its digits.
+        if (changed && Digits.Length > 9)
         {
 
             // Décomposition des dizaines (2) et unités (1) en premier et second chiffre, à gauche et à droite

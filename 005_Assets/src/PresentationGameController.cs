@@ -66,6 +66,7 @@ public class PresentationGameController : MonoBehaviour, IPageBPM, IDisposable
 
         public GameObject grid_coachs;
 
+        // Backgrounds listed in the scene, reached by index only where the list has one.
         public RectangleBackController[] _rectanglesBacks;
 
         private PregameController _parent;
@@ -214,8 +215,8 @@ public class PresentationGameController : MonoBehaviour, IPageBPM, IDisposable
 
                 // Rectangles 0 and 1 are always shown. Indices 2 to 5 cover the venue, odds and
                 // the two contexts, and are hidden when their content is missing.
-                _rectanglesBacks[0].gameObject.SetActive(true);
-                _rectanglesBacks[1].gameObject.SetActive(true);
+                _rectanglesBacks.ElementAtOrDefault(0)?.gameObject.SetActive(true);
+                _rectanglesBacks.ElementAtOrDefault(1)?.gameObject.SetActive(true);
 
                 // The venue line needs a room id above 0 and computed attendance. If attendance is
                 // not done yet, the text is hidden but its background rectangle stays visible.
@@ -230,13 +231,13 @@ public class PresentationGameController : MonoBehaviour, IPageBPM, IDisposable
                         textBlock_salle.Text = string.Empty;
                         textBlock_salle.gameObject.SetActive(false);
                     }
-                    _rectanglesBacks[2].gameObject.SetActive(true);
+                    _rectanglesBacks.ElementAtOrDefault(2)?.gameObject.SetActive(true);
                 }
                 else
                 {
                     textBlock_salle.Text = string.Empty;
                     textBlock_salle.gameObject.SetActive(false);
-                    _rectanglesBacks[2].gameObject.SetActive(false);
+                    _rectanglesBacks.ElementAtOrDefault(2)?.gameObject.SetActive(false);
                 }
 
                 textblock_date.Text = _cm.DateDuMatch.ToString("D", Localisation.CurrentCulture);
@@ -306,7 +307,7 @@ public class PresentationGameController : MonoBehaviour, IPageBPM, IDisposable
                 }
                 else
                 {
-                    _rectanglesBacks[3].gameObject.SetActive(false);
+                    _rectanglesBacks.ElementAtOrDefault(3)?.gameObject.SetActive(false);
                 }
 
                 RemplirLesContextes(competition, eh, ea);
@@ -366,7 +367,7 @@ public class PresentationGameController : MonoBehaviour, IPageBPM, IDisposable
                     AffichageDesHyperlinks.FaireLaCorrespondanceDepuisLesLiens(sentence_home.Links, ref values);
 
                     textBlock_context_home.GetXamlHyperlink(sentence_home.Text, values);
-                    _rectanglesBacks[5].gameObject.SetActive(false);
+                    _rectanglesBacks.ElementAtOrDefault(5)?.gameObject.SetActive(false);
                 }
                 else
                 {
@@ -388,7 +389,7 @@ public class PresentationGameController : MonoBehaviour, IPageBPM, IDisposable
                             {
                                 // An empty sentence hides its background rectangle, so
                                 // ArrangerLesBacks skips it when alternating colours.
-                                _rectanglesBacks[4].gameObject.SetActive(false);
+                                _rectanglesBacks.ElementAtOrDefault(4)?.gameObject.SetActive(false);
                             }
                             if (sentence_away.Text.Length > 0)
                             {
@@ -399,7 +400,7 @@ public class PresentationGameController : MonoBehaviour, IPageBPM, IDisposable
                             }
                             else
                             {
-                                _rectanglesBacks[5].gameObject.SetActive(false);
+                                _rectanglesBacks.ElementAtOrDefault(5)?.gameObject.SetActive(false);
                             }
                             break;
                         case 1:
@@ -412,7 +413,7 @@ public class PresentationGameController : MonoBehaviour, IPageBPM, IDisposable
                             }
                             else
                             {
-                                _rectanglesBacks[5].gameObject.SetActive(false);
+                                _rectanglesBacks.ElementAtOrDefault(5)?.gameObject.SetActive(false);
                             }
                             if (sentence_away.Text.Length > 0)
                             {
@@ -423,7 +424,7 @@ public class PresentationGameController : MonoBehaviour, IPageBPM, IDisposable
                             }
                             else
                             {
-                                _rectanglesBacks[4].gameObject.SetActive(false);
+                                _rectanglesBacks.ElementAtOrDefault(4)?.gameObject.SetActive(false);
                             }
                             break;
                     }

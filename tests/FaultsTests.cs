@@ -1,9 +1,11 @@
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using LibBDD;
 using LibMEMOIRE.Partie;
 using LibMETIER.Competitions.NBA;
 using LibMETIER.Equipes.Clubs;
+using LibSVC.Calendriers;
 using LibSVC.Competitions.Clubs;
 using LibSVC.Contrats;
 using LibSVC.Equipes;
@@ -68,5 +70,33 @@ public class FaultsTests
         JobsTests.CopierLaBase("Inachevee");
         jeu.DisplayLoadCareer(null, null, null);
         Assert.False(File.Exists(Path.Combine(Connexion_Bdd.DossierSauvegarde, "Inachevee.pbmsave")));
+    }
+
+    // Job 7: the first match's pre-match start (GameController.lancer_match_click: InitPreGame's camera, arena and clock) goes
+    // through to enabling the speed button; GameController's box-score link after a played match fills the two teams' player tables.
+    [Fact]
+    public void MatchEnDirectAvecSaVitesseEtFeuilleDeMatchRemplie()
+    {
+        var jeu = AssetsTests.Demarrer();
+        JobsTests.NouvelleCarriere(3);
+        var journal = new JobsTests.Journal();
+        Trace.Listeners.Add(journal);
+        jeu.lancer_match_click(Calendrier_SVC.RechercherProchainMatchEquipe(3));
+        Trace.Listeners.Remove(journal);
+        Assert.DoesNotContain(journal.Erreurs, e => e.Contains("InitPreGame"));
+        JobsTests.SimulerJusquA(() => JobsTests.Compter("SELECT COUNT(*) FROM DYN_stat") > 0, 60);
+        jeu.afficher_stats_Hyperlink(null, null, (int)JobsTests.Compter("SELECT match_id FROM DYN_stat LIMIT 1"));
+        GameResultsController page = jeu.grid_centre.GetComponentInChildren<GameResultsController>();
+        Assert.NotEmpty(page.dataGrid3.Rows);
+        Assert.NotEmpty(page.dataGrid4.Rows);
+    }
+
+    // Job 9: the plays page opens with the court answering clicks (its handler places moves and starting positions).
+    [Fact]
+    public void EditeurDeSystemesLeTerrainRepondAuxClics()
+    {
+        var jeu = AssetsTests.Demarrer();
+        jeu.afficher_systeme(null, null, null);
+        Assert.NotNull(jeu.grid_centre.GetComponentInChildren<CreationPlayController>().canvas1.GetComponent<TerrainPlaysController>().Click);
     }
 }

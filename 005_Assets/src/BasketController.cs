@@ -45,8 +45,9 @@ public class BasketController : MonoBehaviour
         this.GetComponent<MeshFilter>().mesh = this.Basket_Default;
         var mr = this.GetComponent<MeshRenderer>();
         var materials = mr.materials;
-        // Material slots 0, 1 and 2 are the basket, net and glass; the renderer needs at least
-        // three.
+        // Material slots 0, 1 and 2 are the basket, net and glass; a renderer without the prefab's
+        // three slots gets them.
+        if (materials.Length < 3) System.Array.Resize(ref materials, 3);
         materials[0] = this.Basket_Basket_Default;
         materials[1] = this.Net_Basket_Default;
         materials[2] = this.Glass_Basket_Default;
@@ -127,8 +128,9 @@ public class BasketController : MonoBehaviour
             if (d2 > 9)
                 d2 = 9;
 
-            this.Digits_Units.material = Digits[d2];
-            this.Digits_Tens.material = Digits[d1];
+            // Digit art missing from the list leaves the digit blank.
+            this.Digits_Units.material = System.Linq.Enumerable.ElementAtOrDefault(Digits, d2);
+            this.Digits_Tens.material = System.Linq.Enumerable.ElementAtOrDefault(Digits, d1);
         }
 
     }

@@ -249,6 +249,8 @@ public partial class CreationPlayController : MonoBehaviour, IPageBPM
     public void ModifierLaTailleEnFonctionDeLaResolution(double width, double height)
     {
         ExtendedGrid thisGrid = base.GetComponent<ExtendedGrid>();
+        // A grid with no column definitions yet has no third column to size.
+        if (thisGrid.Columns.Count < 3) return;
 
         if (width > 1600)
         {

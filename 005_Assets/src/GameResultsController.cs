@@ -649,7 +649,9 @@ public class GameResultsController : MonoBehaviour, LibMETIER.IHM.IPageBPM, IDis
 
         try
         {
-            // Dac[0] and Dac[1] are the two team grids. Dac must hold at least two entries.
+            // Dac[0] and Dac[1] are the two team grids, the box-score grids whose state GetState
+            // keeps; a blank Inspector array takes those two.
+            if (Dac.Length == 0) Dac = new[] { dataGrid3, dataGrid4 };
             for (i = 0; i <= 1; i++)
             {
                 Dac[i].gameController = GameController.This;

@@ -45,15 +45,13 @@ public class BasketController : MonoBehaviour
         this.GetComponent<MeshFilter>().mesh = this.Basket_Default;
         var mr = this.GetComponent<MeshRenderer>();
         var materials = mr.materials;
-        // Material slots 0, 1 and 2 are the basket, net and glass; a renderer with fewer slots
-        // keeps its materials.
-        if (materials.Length >= 3)
-        {
-            materials[0] = this.Basket_Basket_Default;
-            materials[1] = this.Net_Basket_Default;
-            materials[2] = this.Glass_Basket_Default;
-            mr.materials = materials;
-        }
+        // Material slots 0, 1 and 2 are the basket, net and glass; a renderer without the prefab's
+        // three slots gets them.
+        if (materials.Length < 3) System.Array.Resize(ref materials, 3);
+        materials[0] = this.Basket_Basket_Default;
+        materials[1] = this.Net_Basket_Default;
+        materials[2] = this.Glass_Basket_Default;
+        mr.materials = materials;
 
         var tr = this.transform;
         var baseAltitude = -15.241f;

@@ -85,8 +85,12 @@ public class ScheduleControlController : MonoBehaviour
 
             // After the loop currentRow is the row the next day would take. When the month ends on
             // a Sunday (column back to 0) or fills fewer rows than the grid has, the last row is
-            // collapsed to zero height; otherwise it is stretched like the others.
-            if (currentRow < Calendrier.Rows.Count - 1 || currentColumn == 0)
+            // collapsed to zero height; otherwise it is stretched like the others. A grid without
+            // row definitions has no last row to size.
+            if (Calendrier.Rows.Count == 0)
+            {
+            }
+            else if (currentRow < Calendrier.Rows.Count - 1 || currentColumn == 0)
             {
                 Calendrier.Rows[Calendrier.Rows.Count - 1].Height = SizeTypes.Custom;
                 Calendrier.Rows[Calendrier.Rows.Count - 1].CustomHeight = 0;

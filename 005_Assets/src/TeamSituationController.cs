@@ -20,7 +20,7 @@ public class TeamSituationController : MonoBehaviour
 {
     /// <summary>
     /// Background i pairs with detail row i. Indices 1, 2 and 3 belong to the streak, last match
-    /// and next match rows, so the prefab must hold at least four.
+    /// and next match rows; each is reached only where the list has it.
     /// </summary>
     public RectangleBackController[] _rectanglesBacks;
     public GameObject grid_evolution;
@@ -72,13 +72,13 @@ public class TeamSituationController : MonoBehaviour
                 else
                 {
                     label_serie.gameObject.SetActive(false);
-                    _rectanglesBacks[1].gameObject.SetActive(false);
+                    _rectanglesBacks.ElementAtOrDefault(1)?.gameObject.SetActive(false);
                 }
             }
             else
             {
                 label_serie.gameObject.SetActive(false);
-                _rectanglesBacks[1].gameObject.SetActive(false);
+                _rectanglesBacks.ElementAtOrDefault(1)?.gameObject.SetActive(false);
             }
             // This variable holds the last-match text here and is rebuilt for the next match
             // further down.
@@ -114,7 +114,7 @@ public class TeamSituationController : MonoBehaviour
             else
             {
                 label_dernier_match.gameObject.SetActive(false);
-                _rectanglesBacks[2].gameObject.SetActive(false);
+                _rectanglesBacks.ElementAtOrDefault(2)?.gameObject.SetActive(false);
             }
 
             // The variable is reset, so nothing from the last-match text carries over into the
@@ -143,7 +143,7 @@ public class TeamSituationController : MonoBehaviour
             else
             {
                 label_prochain_match.gameObject.SetActive(false);
-                _rectanglesBacks[3].gameObject.SetActive(false);
+                _rectanglesBacks.ElementAtOrDefault(3)?.gameObject.SetActive(false);
             }
 
             // A result of 255 is treated as having no current phase, and it is never passed to

@@ -327,8 +327,8 @@ public class PlayerDetailsController : MonoBehaviour, LibMETIER.IHM.IPageBPM, Li
             Tab t = this.tabControl1.GetTabFromTabObject(tabItem_contrat);
 
             // The contract control is always instantiated, because only after Remplir does it say
-            // whether a contract should be shown. When it should not, the reference is dropped and
-            // the object is not attached to the tab.
+            // whether a contract should be shown. When it should not, the object is destroyed
+            // instead of being attached to the tab.
             this._contrat_uc = Instantiate(GameController.This.Prefabs.PlayerContract).GetComponent<ContractPlayerController>();
             this._contrat_uc.Init(this._joueur);
             this._contrat_uc.Remplir();
@@ -345,6 +345,7 @@ public class PlayerDetailsController : MonoBehaviour, LibMETIER.IHM.IPageBPM, Li
             else
             {
                 t.IsVisible = false;
+                Destroy(this._contrat_uc.gameObject);
                 this._contrat_uc = null;
             }
         }

@@ -748,10 +748,13 @@ public partial class CreationPlayController : MonoBehaviour, IPageBPM
             ExtendedGrid thisGrid = base.GetComponent<ExtendedGrid>();
             ExtendedGrid popupGrid = pageLoadPlay.GetComponent<ExtendedGrid>();
 
-            // The load popup is sized to this screen minus a 60 px margin.
-            popupGrid.Columns[0].CustomWidth = thisGrid.Columns.Sum(u => u.ActualWidth) - 60;
-            popupGrid.Rows[0].CustomHeight = thisGrid.Rows.Sum(u => u.ActualHeight) - 60;
-            popupGrid.SetDirty();
+            // The load popup is sized to this screen minus a 60 px margin (a popup without its grid definitions keeps its size).
+            if (popupGrid.Columns.Count > 0 && popupGrid.Rows.Count > 0)
+            {
+                popupGrid.Columns[0].CustomWidth = thisGrid.Columns.Sum(u => u.ActualWidth) - 60;
+                popupGrid.Rows[0].CustomHeight = thisGrid.Rows.Sum(u => u.ActualHeight) - 60;
+                popupGrid.SetDirty();
+            }
 
             GameController.This.AddWindowOver(pageLoadPlay.gameObject, pageLoadPlay, false, true);
         }

@@ -22,7 +22,8 @@ namespace LibMETIER.Systemes {
     // TypeDeDefense : les valeurs suivent EquipeMatchJoue.TypeDefense (0 à 5) ; TIRER est la fin "tir à 3 points".
     public const int CONSTANTE_SYSTEME_HTY = 0, CONSTANTE_SYSTEME_FIFTY_ONE = 1, CONSTANTE_SYSTEME_CHALLENGE = 2,
       CONSTANTE_SYSTEME_BLITZ = 3, CONSTANTE_SYSTEME_MAN_TO_MAN = 4, CONSTANTE_SYSTEME_ZONE = 5, CONSTANTE_SYSTEME_TIRER = 0;
-    public enum TYPE_DEFENSE_ZONE { ZONE_1_3_1 = CONSTANTE_SYSTEME_HTY, ZONE_3_2 = CONSTANTE_SYSTEME_FIFTY_ONE, ZONE_2_3 = CONSTANTE_SYSTEME_CHALLENGE, ZONE_PRESSION = CONSTANTE_SYSTEME_BLITZ }
+    // Zones as their own TypeDeDefense() gives them and as the play editor lists them (0 and 1 are man-to-man).
+    public enum TYPE_DEFENSE_ZONE { ZONE_2_3 = 2, ZONE_3_2 = 3, ZONE_1_3_1 = 4, ZONE_PRESSION = 5 }
 
     public int TypeDeDefense;
     public int FormationDepart;

@@ -68,7 +68,7 @@ public class LocaTests
             ("MESSAGE_SUBJECT_TRADE_FINALIZED_0", "#j1 #j2 #t2"),
             ("MESSAGE_SUBJECT_TRADE_FINALIZED_3_1", "#j1 #nb #t2"),
             ("MESSAGE_SUBJECT_TRADE_FINALIZED_9", "#t1 #t2 #t3"),
-            ("MESSAGE_94_0", "#nbfans #nbpourcent #nbrecettes #t1"),
+            ("MESSAGE_94_0", "#details #nbfans #nbpourcent #nbrecettes #t1"),
             ("MESSAGE_5004_BLESSURE_CHANGEMENT_SUITE", "#b #b2"),
             ("JOUEUR_DETAILS_REMPLACER_BLESSURE_1", "#j1"),
             ("NATIONAL_TEAM_SELECTION_HELP", "#button #call"),

@@ -81,6 +81,7 @@ public class LocaTests
             ("MESSAGE_RECORD_SINGLE_GAME_TEAM_3", "#j1 #nb #t1 #t2"),
             ("MESSAGE_RECORD_TOTAL_TEAM_2", "#j1 #nb #nb2 #ordinal1MS #t1 #t2"),
             ("MESSAGE_PLAYER_CAREER_TEAM_DESCRIPTION_21_3", "#j1 #list #nb #nb2 #t1"),
+            ("MESSAGE_PLAYER_CAREER_TEAM_DESCRIPTION_27_4", "#j1 #nb #t1"),
             ("MESSAGE_RUMOR_TRADE_2_54", "#j1 #j2 #j3 #t1 #t2 #t3 #website"),
             ("SUMMARY_LEAGUE_1_11", "#score1 #score2 #t1 #t2 #t3 #t4"),
             ("MESSAGE_5032_0", "#c1 #d"),

@@ -145,8 +145,6 @@ namespace LibSVC.Messageries
 
                     Competition competition_bis = Competitions_SVC.RechercherCompetitionParId(meilleur_match.Item1.IdCompetition);
                     Equipe equipe = Equipes_SVC.RechercherEquipeParId(meilleur_match.Item3);
-                    // The two branches differ in one respect: only the IdContinent == 1 branch
-                    // puts the Evaluation into "#nb". Both use the same resource key.
                     if (competition_bis.IdContinent == 1)
                     {
                         string modele_stats = Localisation.GetStringFromResources("STATS_DESCRIPTION");
@@ -162,7 +160,7 @@ namespace LibSVC.Messageries
                         string stats_temps = Localisation.GetStringFromResources("STATS_DESCRIPTION").Replace("#nb4", Math.Round(meilleur_match.Item1.TempsDeJeu / 60000.0, 1).ToString()).Replace("#nb3", meilleur_match.Item1.PassesDecisives.ToString());
                         string stats_match = stats_temps.Replace("#nb2", meilleur_match.Item1.Rebonds.ToString()).Replace("#nb1", meilleur_match.Item1.Points.ToString());
 
-                        sentence_bis.Text += Localisation.GetStringFromResources("MESSAGE_PLAYER_SEASON_DESCRIPTION_2" + v_accord_sexe).Replace("#date", meilleur_match.Item2.ToString("d", Localisation.CurrentCulture)).Replace("#stats", stats_match);
+                        sentence_bis.Text += Localisation.GetStringFromResources("MESSAGE_PLAYER_SEASON_DESCRIPTION_2" + v_accord_sexe).Replace("#date", meilleur_match.Item2.ToString("d", Localisation.CurrentCulture)).Replace("#nb", meilleur_match.Item1.Evaluation.ToString()).Replace("#stats", stats_match);
                         sentence_bis.Links.Add(new LinkSentence("#t1", equipe.NomCourtEquipe, equipe, false));
 
                     }

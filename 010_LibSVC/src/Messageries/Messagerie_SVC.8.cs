@@ -404,7 +404,7 @@ namespace LibSVC.Messageries
                                     {
                                         // The holder's "#j1"/"#t1" become "#j500"/"#t500" to stay
                                         // apart from the "#t1" link already in this sentence.
-                                        sentence_instant_magique_club.Text += " " + Localisation.GetStringFromResources("MESSAGE_PLAYER_CAREER_TEAM_DESCRIPTION_27_3" + suffixe)
+                                        sentence_instant_magique_club.Text += " " + Localisation.GetStringFromResources("MESSAGE_PLAYER_CAREER_TEAM_DESCRIPTION_27_4" + suffixe)
                                             .Replace("#j1", "#j500").Replace("#t1", "#t500").Replace("#nb", nb_points_maximum.ToString());
                                         sentence_instant_magique_club.Links.Add(new LinkSentence("#j500", record_joueur.EtatCivil.NomCourt, record_joueur));
                                         sentence_instant_magique_club.Links.Add(new LinkSentence("#t500", equipe.NomCourtEquipe, equipe));

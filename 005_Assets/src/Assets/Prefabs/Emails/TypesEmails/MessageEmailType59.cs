@@ -44,14 +44,14 @@ namespace Assets.Prefabs.Emails.TypesEmails
                 Joueur joueur = Joueurs_SVC.RechercherJoueurParId(Convert.ToInt32(this.Info_comple));
                 Competition Competition = Competitions_SVC.RechercherCompetitionParId(this.Info2);
                 string sexe = Design_SVC.RechercherStringSexe(joueur.EtatCivil.Sexe);
-                // Only the PrendPasCoupe and PrendTousleMois policies have text. Any other value
-                // leaves MessageContenu empty, and the rest of the message is appended to nothing.
+                // The young-player rule as the awards apply it: 0 (age limit) and 1 (first-year players)
+                // have text. Any other value leaves MessageContenu empty.
                 switch (Competition.Regles.InformationsRecompenses.TypeChoixJeune)
                 {
-                    case (int)ChoixJeuneRecompenseCompetition.PrendPasCoupe:
+                    case (int)ChoixJeuneRecompenseCompetition.PrendTout:
                         MessageContenu = Localisation.GetStringFromResources("MESSAGE_59_0" + sexe);
                         break;
-                    case (int)ChoixJeuneRecompenseCompetition.PrendTousleMois:
+                    case (int)ChoixJeuneRecompenseCompetition.PrendPasTout:
                         MessageContenu = Localisation.GetStringFromResources("MESSAGE_59_1" + sexe);
                         break;
                 }

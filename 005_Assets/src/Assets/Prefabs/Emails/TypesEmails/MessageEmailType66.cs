@@ -46,14 +46,14 @@ namespace Assets.Prefabs.Emails.TypesEmails
                 Competition Competition = CompetitionsClubs_SVC.RechercherCompetitionParId(this.Info2);
                 Joueur joueur = Joueurs_SVC.RechercherJoueurParId(Convert.ToInt32(this.Info_comple));
                 string sexe = Design_SVC.RechercherStringSexe(joueur.EtatCivil.Sexe);
-                // Only PrendPasCoupe and PrendTousleMois produce an opening. Other policies leave
-                // the text empty, but the links are still registered.
+                // The young-player rule as the awards apply it: 0 (age limit) and 1 (first-year players)
+                // produce an opening. Other values leave the text empty, but the links are still registered.
                 switch (Competition.Regles.InformationsRecompenses.TypeChoixJeune)
                 {
-                    case (int)ChoixJeuneRecompenseCompetition.PrendPasCoupe:
+                    case (int)ChoixJeuneRecompenseCompetition.PrendTout:
                         MessageContenu = Localisation.GetStringFromResources("MESSAGE_66_0" + sexe);
                         break;
-                    case (int)ChoixJeuneRecompenseCompetition.PrendTousleMois:
+                    case (int)ChoixJeuneRecompenseCompetition.PrendPasTout:
                         MessageContenu = Localisation.GetStringFromResources("MESSAGE_66_1" + sexe);
                         break;
                 }

@@ -151,7 +151,7 @@ static class Program
         // A button of a cell whose pool of buttons is blank prefab data (none drawn): its handler, called as the drawn button calls it.
         var button = (c as CellDataMultipleButtons)?.Buttons.FirstOrDefault(u => u.IsVisible && Name(u) == text);
         if (button != null && Find(text, cell) == null) { button.onClick?.Invoke((RectTransform)cell.transform, c.gameObjectAssociated, button); return; }
-        Click(text ?? Path(Active(cell.transform).Skip(1).FirstOrDefault(g => g.GetComponents<IPointerClickHandler>().Length > 0) ?? cell), text == null ? null : cell);
+        Click(text ?? Path(Active(cell.transform).Skip(1).FirstOrDefault(g => g.GetComponents<IPointerClickHandler>().Length > 0) ?? cell), cell);
     }
 
     static void Type(string name, string text)

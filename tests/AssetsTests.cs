@@ -14,7 +14,7 @@ using Xunit;
 [Collection("Connexion_Bdd")]
 public class AssetsTests
 {
-    static void Frames(Func<bool> fini)
+    internal static void Frames(Func<bool> fini)
     {
         for (int i = 0; i < 3000 && !fini(); i++)
         {

@@ -12,6 +12,7 @@ using LibSVC.Competitions;
 using LibSVC.Competitions.Clubs;
 using UnityEngine;
 using Xunit;
+using static AssetsTests;
 
 // Pages of the game booted in the engine stand-in, driven through their handlers.
 [Collection("Connexion_Bdd")]
@@ -27,11 +28,6 @@ public class PagesTests : IDisposable
     }
 
     public void Dispose() => Connexion_Bdd.quitterLaPartie(false);
-
-    static void Frames(Func<bool> fini)
-    {
-        for (int i = 0; i < 5000 && !fini(); i++) PlayerLoop.Frame();
-    }
 
     static T Trouver<T>() where T : Component => PlayerLoop.Roots.SelectMany(r => r.GetComponentsInChildren<T>()).FirstOrDefault();
 

@@ -26,7 +26,7 @@ public class TeamPagesTests : IDisposable
     {
         Options_CONSTANTES.dossierMesDocuments = Path.Combine(Path.GetTempPath(), "pages-" + Guid.NewGuid().ToString("N"));
         jeu = (GameController)PlayerLoop.Boot(typeof(GameController));
-        for (int i = 0; i < 3000 && jeu.grid_centre.GetComponentsInChildren<HomeController>().Length == 0; i++) { PlayerLoop.Frame(); Thread.Sleep(10); }
+        AssetsTests.Frames(() => jeu.grid_centre.GetComponentsInChildren<HomeController>().Length > 0);
         Directory.CreateDirectory(Connexion_Bdd.DossierSauvegarde);
         JobsTests.NouvelleCarriere(3);
     }

@@ -938,7 +938,7 @@ public class SummaryTransfersController : MonoBehaviour, IPageBPM {
                 break;
                 case ConstantesTransfert.TYPE_PRET_REDUIT:
                 {
-                    Pret_SVC.AccepterPretUser(lpa.Idj, Partie_Memoire.Equipe_id);
+                    Pret_SVC.AccepterPretUser(Pret_SVC.RecherchePropositionPretRecueParEquipe(lpa.Idj, Partie_Memoire.Equipe_id).Id);
                 }
                 break;
             }

@@ -74,12 +74,16 @@ namespace LibSVC.Contrats
             return Partie_Memoire.Equipe_id > 0 && Contrats_SVC.isContractSentBetweenPlayerTeam(joueur.EtatCivil.IdJoueur, Partie_Memoire.Equipe_id);
         }
 
-        // Transfert accepté par le club vendeur : l'équipe acheteuse fait son offre de contrat au joueur
+        // Transfert accepté par le club vendeur : l'équipe acheteuse fait son offre de contrat au joueur, marquée offre de transfert
+        // pour que le choix du joueur passe par le transfert (indemnité payée, contrat en cours clos)
         public static void EnvoyerOffreTransfert(Transfert transfert)
         {
             if (transfert == null) return;
             int salaire = Math.Max(Contrats_SVC.RechercherSalaireEnCoursJoueur(transfert.Id_Joueur), 1) * 12;
             EnvoyerContratJoueur5Majeur((int)(salaire * 1.1), transfert.Id_Joueur, transfert.Idt_Emission, transfert.Montant / 20, transfert.Id);
+            ContratJoueur offre = Contrats_SVC.rechercherContratsPendingsJoueurEquipe(transfert.Id_Joueur, transfert.Idt_Emission);
+            offre.Accepte = ContratChoix_SVC.SituationContrat.TransfertSigné;
+            Contrats_SVC.PersistContratJoueur(offre);
         }
 
         // Quatrième démarche d'une équipe de jeunes : une offre de contrat espoir ; le jeune choisit quelques jours plus tard

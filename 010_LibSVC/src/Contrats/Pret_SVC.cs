@@ -168,9 +168,6 @@ namespace LibSVC.Contrats
 
                 //On crée un autre contrat à l'envers!
                 ContratJoueurSimple c3 = new ContratJoueurSimple(idj, ps.IdtEmission, 0, Partie_Memoire.DateActuelle, ps.Date, c.Salaire, c.Voiture, c.Logement, c.Statut, c.Responsabilite, c.Promesse, 0, Partie_Memoire.DateActuelle, c.Prime, c.Victoire_championnat, c.Victoire_coupe, c.Clause_liberatoire, c.Liberation_non_qualification_europe, c.Liberation_relegation, c.Augmentation_annuelle, 1);
-                // This second contract runs from today to the offer date for the emitting team,
-                // with the contract type forced to 1.
-                Contrats_SVC.PersistContratJoueur(c3);
 
                 // This must run before UpdateTeamId, because it reads the player's current team to
                 // find the club he is leaving.
@@ -178,6 +175,10 @@ namespace LibSVC.Contrats
 
                 EquipeClub eq = Equipes.EquipesClubs_SVC.RechercherEquipeParId(idt);
                 Contrats_SVC.LibererJoueur(idj);
+                // This second contract runs from today to the offer date for the emitting team,
+                // with the contract type forced to 1. It is saved after the release, which closes
+                // the player's current contract.
+                Contrats_SVC.PersistContratJoueur(c3);
                 // A shirt number is assigned at the team passed as idt, after the player is
                 // released from his contract.
                 Equipes.EquipesClubs_SVC.AssignerUnNumeroAuJoueur(eq, _joueur);

@@ -59,12 +59,17 @@ public class ComboBox : MonoBehaviour
     [Serializable]
     public class ComboBoxEvent : UnityEvent<ComboBox, OptionData> { }
 
+    [Serializable]
+    public class ComboBoxOpeningEvent : UnityEvent<ComboBox> { }
+
     public ExtendedButton button;
     public DropDownListController dropDownListTemplate;
     public ToggleItemComboBox itemTemplate;
 
     public List<OptionData> options = new List<OptionData>();
     public ComboBoxEvent onValueChanged = new ComboBoxEvent();
+    // Levé à l'ouverture de la liste, avant qu'elle soit créée (l'Inspector y branche HeaderController.OnComboboxHelpOpening).
+    public ComboBoxOpeningEvent onOpening = new ComboBoxOpeningEvent();
     public object Tag;
     public ControlWidth widthComboBoxType;
     public float widthComboBox;
@@ -170,7 +175,10 @@ public class ComboBox : MonoBehaviour
     public void Show()
     {
         if (_listes.Count == 0)
+        {
+            onOpening.Invoke(this);
             CreerListe(options, null, 0);
+        }
     }
 
     public void Hide()

@@ -166,6 +166,10 @@ public partial class GameController : MonoBehaviour
 
     public void BackMainMenu(RectTransform rectTransform = null, object controller = null, object tag = null)
     {
+        // La partie quittée ne laisse ni fenêtre ouverte (le choix jouer ou simuler) ni contrôle en attente.
+        foreach (Transform fenetre in WindowsOver.transform) Destroy(fenetre.gameObject);
+        HideBackgroundPopup();
+        IHM_Memoire.ClearControlesAAfficher();
         Connexion_Bdd.quitterLaPartie(false);
         AfficherLeMenuPrincipal();
     }
@@ -264,7 +268,16 @@ public partial class GameController : MonoBehaviour
         LancerWorker(Partie_SVC.SimulerUnJourWorker, (s, e) =>
         {
             _joursASimuler--;
-            bool arret = Partie_Memoire.StopSimulation || IHM_Memoire.GetControlesAAfficher().Count > 0
+            // Quand tous les matchs sont simulés, ControlsToDisplay.JouerUnMatch simule le match sans rien demander : les contrôles
+            // sont traités tout de suite et seul un contrôle resté affiché (la draft) arrête la simulation.
+            bool controles = IHM_Memoire.GetControlesAAfficher().Count > 0, traites = false;
+            if (controles && _joursASimuler > 0 && (SIMULER_MATCHS || (Simulations_MEMOIRE.IS_SIMULATION_LONGUE && Simulations_MEMOIRE.SIMULER_TOUS_LES_MATCHS)))
+            {
+                ControlsToDisplay.GererLesControlesAAfficher();
+                controles = !ControlsToDisplay.AreWeDoneDisplayingTheControls;
+                traites = true;
+            }
+            bool arret = Partie_Memoire.StopSimulation || controles
                 || (Simulations_MEMOIRE.ARRETER_SI_MESSAGES_IMPORTANTS && Messagerie_SVC.RechercherLeNombreDeMessagesQuiStoppentLaSimulation(true, true) > 0);
             if (_joursASimuler > 0 && !arret)
             {
@@ -273,15 +286,18 @@ public partial class GameController : MonoBehaviour
             }
             PartieAvancement.CacherAvancement();
             MAJ_TOUT();
-            ControlsToDisplay.GererLesControlesAAfficher();
+            if (!traites) ControlsToDisplay.GererLesControlesAAfficher();
         });
     }
 
     public void lancer_match_click(LibMETIER.Calendrier.CalendrierMatch match)
     {
-        if (InGameUI.InitPreGame(match) != InitGameError.None)
+        InitGameError erreur = InGameUI.InitPreGame(match);
+        if (erreur != InitGameError.None)
         {
-            ControlsToDisplay.SimulateOrPlayGame(PopupResult.No, match);
+            // Un match qui a déjà son résultat n'est pas simulé une seconde fois.
+            if (erreur == InitGameError.AlreadyAResult) ControlsToDisplay.GererLesControlesAAfficher();
+            else ControlsToDisplay.SimulateOrPlayGame(PopupResult.No, match);
             return;
         }
         InGameUI.gameObject.SetActive(true);

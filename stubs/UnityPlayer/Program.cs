@@ -172,7 +172,9 @@ static class Program
         var ev = Find(source)?.GetComponents<MonoBehaviour>().Select(c => c.GetType().GetField(field)?.GetValue(c)
             ?? c.GetType().GetProperties().FirstOrDefault(p => p.Name == field && p.GetIndexParameters().Length == 0)?.GetValue(c)).FirstOrDefault(v => v != null);
         MethodInfo add = ev?.GetType().GetMethod("AddListener");
-        var target = Find(name)?.GetComponents<MonoBehaviour>().Select(c => new { c, m = c.GetType().GetMethod(method) }).FirstOrDefault(t => t.m != null);
+        // Of overloaded methods, the one whose parameters are the event's.
+        System.Type[] types = add?.GetParameters()[0].ParameterType.GetMethod("Invoke").GetParameters().Select(p => p.ParameterType).ToArray();
+        var target = types == null ? null : Find(name)?.GetComponents<MonoBehaviour>().Select(c => new { c, m = c.GetType().GetMethod(method, types) }).FirstOrDefault(t => t.m != null);
         if (add == null || target == null) { Console.WriteLine("no event " + field + " on " + source + " or no method " + method + " on " + name); return; }
         add.Invoke(ev, new object[] { Delegate.CreateDelegate(add.GetParameters()[0].ParameterType, target.c, target.m) });
     }

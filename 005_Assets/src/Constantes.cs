@@ -163,7 +163,7 @@ public static class Enumerations
     public enum TYPE_SAGACITECOACH { PEU_SAGACE, MOYENNEMENT_SAGACE, SAGACE }
 }
 
-public enum EnumTypeAffichageStatistiques { Cumulees, Moyennes }
+public enum EnumTypeAffichageStatistiques { Moyennes, Cumulees }
 
 // PhaseCompetition.TypeClassement.
 public static class TypesPhaseCompetition
@@ -208,7 +208,7 @@ public static class ETAT_TRADE
 
 public static class REUNION
 {
-    public enum SATISFACTION : byte { NON_EVALUE = 0 }
+    public enum SATISFACTION : byte { NON_EVALUE = 255 }
 }
 
 public static class IdJoueurFictif

@@ -110,13 +110,21 @@ namespace LibSVC
     internal enum enumPays { France = 2 }
     internal enum enumAffinitePersonne : byte { Joueur = Affinites_CONSTANTES.TYPE_PERSONNE_JOUEUR, Coach = Affinites_CONSTANTES.TYPE_PERSONNE_COACH }
 
-    internal enum TypeStaffEquipeFonction { President = 5, DirecteurSportif, Commercial, ResponsableCentreFormation, ResponsableScouting, ResponsableScoutingInternational = 13 }
+    // Types de staff de Staff_SVC.RechercherMembreStaffParId, dans l'ordre où Banque_SVC.RechercherLeNomDuType les demande :
+    // salaire kiné (21), entraîneur adjoint (20), préparateur physique (19), scouts 1 à 3 (22 à 24)
+    internal enum TypeStaffEquipeFonction
+    {
+        President = Staff_CONSTANTES.TYPE_STAFF_KINE, DirecteurSportif = Staff_CONSTANTES.TYPE_STAFF_ENTRAINEUR_ADJOINT, Commercial = Staff_CONSTANTES.TYPE_STAFF_PREPARATEUR_PHYSIQUE,
+        ResponsableCentreFormation = Staff_CONSTANTES.TYPE_STAFF_SCOUT_1, ResponsableScouting = Staff_CONSTANTES.TYPE_STAFF_SCOUT_2, ResponsableScoutingInternational = Staff_CONSTANTES.TYPE_STAFF_SCOUT_3
+    }
 
     internal static class ListesTypesGlobal
     {
         public enum BESOINEQUIPE_ETAPE : byte { PRESELECTION_2_CHOISI = LibDAO.EnumPhaseBesoinJoueurEquipe.DoitRepondreOffre }
         public enum BANQUE_TYPE : byte { DEPENSE_APPEL_JOUEUR = Banque_CONSTANTES.TYPE_TRANSAC_VISITE_JOUEUR, DEPENSE_INVIT_VISITE = Banque_CONSTANTES.TYPE_TRANSAC_INVITATION_VISITE_INFRASTRUCTURES_JOUEUR }
-        public static class MANIFESTATION_INTERET_JOUEUR { public const byte APPEL_JOUEUR = 0, INVITATION_VISITE_INFRASTRUCTURES = 1; }
+        // Types des manifestations d'intérêt payantes dont BANQUE_TYPE écrit le coût : visite chez le joueur (VisiteCoachChezLeJoueur, 5),
+        // invitation à visiter les infrastructures (InvitationVisiteInfrastructures, 6) ; l'appel (AppelJoueur, 3) ne coûte rien
+        public static class MANIFESTATION_INTERET_JOUEUR { public const byte APPEL_JOUEUR = 5, INVITATION_VISITE_INFRASTRUCTURES = 6; }
         public static class LONGUEUR_LIBELLES { public const byte COURT = 0; }
         public static class DEVENIR_PREMIUM { public const byte DEFAULT = 0, PAS_ACTIF = 1; }
     }

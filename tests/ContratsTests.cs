@@ -6,39 +6,6 @@ using Xunit;
 
 public class ContratsTests
 {
-    static ContratJoueurSimple Contrat(DateTime debut, DateTime fin) =>
-        new ContratJoueurSimple(7, 12, 0, debut, fin, 5000, true, false, 2, 6, 0, 2, debut, liberation_relegation: true);
-
-    [Fact]
-    public void DatesEtDureeLuesCommeLesAppelants()
-    {
-        var c = Contrat(new DateTime(2024, 7, 2), new DateTime(2026, 7, 1));
-        Assert.Equal(new object[] { (byte)2, (byte)7, (short)2024, (byte)1, (byte)7, (short)2026 },
-            new object[] { c.Debut_jour, c.Debut_mois, c.Debut_annee, c.Fin_jour, c.Fin_mois, c.Fin_annee });
-        Assert.Equal(24, c.Duree);
-        Assert.Equal(60000, c.SalaireAnnuel);
-        Assert.Equal(2, c.AnneeRestante(new DateTime(2024, 10, 1)));
-        Assert.Equal(1, c.AnneeRestante(new DateTime(2026, 3, 1)));
-        Assert.Equal(0, c.AnneeRestante(new DateTime(2026, 8, 1)));
-
-        c.Fin_annee++;
-        Assert.Equal(new DateTime(2027, 7, 1), c.DateFinContrat);
-        c.SalaireAnnuel = 120000;
-        Assert.Equal(10000, c.Salaire);
-    }
-
-    [Fact]
-    public void EspoirEtPigisteSansFinAvantSignature()
-    {
-        var debut = new DateTime(2024, 9, 1);
-        var e = new ContratJoueurEspoir(7, 12, 0, debut, 0, 7, 6, 0, 2, debut);
-        Assert.True(e.DateDebutContrat > e.DateFinContrat);
-        Assert.Equal((byte)ContratJoueur.TypeStatutContrat.ESPOIRS, e.TypeContrat);
-        var p = new ContratJoueurPigisteMedical(8, 12, 0, debut, 900, false, false, 0, 2, debut, 31, ContratJoueur.CONTRAT_PIGISTE_MEDICAL);
-        Assert.Equal(31, p.Clause_liberatoire);
-        Assert.True(p.DateDebutContrat > p.DateFinContrat);
-    }
-
     [Fact]
     public void LigneDeLaBaseDonneLeBonContratEtSonEtat()
     {

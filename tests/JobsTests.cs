@@ -173,6 +173,7 @@ public class JobsTests : IDisposable
     public void SimulerLesJoursJusquAuPremierMatch()
     {
         NouvelleCarriere(3);
+        Assert.Equal(2, Competitions_SVC.RechercherCompetitionParId(1).Regles.ListePhases.Count);
         DateTime debut = Partie_Memoire.DateActuelle;
         int jours = SimulerJusquA(() => Compter("SELECT COUNT(*) FROM DYN_classement WHERE victoire + defaite > 0") > 0, 60);
         AucuneErreur();
@@ -212,12 +213,16 @@ public class JobsTests : IDisposable
         Assert.NotEqual(fatigue, j.EtatDuJoueur.Fatigue);
     }
 
-    // SendContractController.image_valider_MouseDown: an offer to a free agent, answered by the player a few days later.
+    // SendContractController.image_valider_MouseDown: an offer to a free agent, cancelled by SummaryTransfersController's
+    // Cancel button, then sent again and answered by the player a few days later.
     [Fact]
     public void ContratOffrirAUnJoueurLibre()
     {
         NouvelleCarriere(3);
         DateTime d = Partie_Memoire.DateActuelle;
+        Contrats_SVC.EnvoyerUnContratAuJoueur(new ContratJoueurSimple(1457, 3, 0, d, new DateTime(2020, 7, 1), 60000, false, false, 4, 1, 0, Contrats_CONSTANTES.TYPE_OFFRE_CONTRAT, d), 0);
+        Contrats_SVC.AnnulerUneOffreDeContratAUnJoueur(1457, 3);
+        Assert.Null(Contrats_SVC.rechercherContratsPendingsJoueurEquipe(1457, 3));
         var offre = new ContratJoueurSimple(1457, 3, 0, d, new DateTime(2020, 7, 1), 60000, false, false, 4, 1, 0, Contrats_CONSTANTES.TYPE_OFFRE_CONTRAT, d);
         Contrats_SVC.EnvoyerUnContratAuJoueur(offre, 0);
         Assert.Equal(1, Compter("SELECT COUNT(*) FROM DYN_contrat WHERE id_joueur = 1457 AND accepte = 2"));
@@ -243,54 +248,45 @@ public class JobsTests : IDisposable
         Assert.Null(Transfert_SVC.RechercherTransfertEnCoursParIdJoueurEtEmisEquipe(1050, 3));
         Assert.Equal(1, Compter("SELECT COUNT(*) FROM DYN_messages WHERE type = 40"));
         Assert.Null(Pret_SVC.RecherchePropositionPretFaitParEquipe(1049, 3));
-        bool prete = Joueurs_SVC.RechercherJoueurParId(1049).EtatCivil.IdEquipe == 3;
-        Assert.Equal(prete ? 0 : 1, Compter("SELECT COUNT(*) FROM DYN_messages WHERE type = 39"));
+        // The loan is running: the player is in the borrowing club under its current loan contract.
+        Assert.Equal(3, Joueurs_SVC.RechercherJoueurParId(1049).EtatCivil.IdEquipe);
+        Assert.Equal(3, Contrats_SVC.RechercherContratJoueurEnCours(1049).Id_equipe);
+        Assert.True(Pret_SVC.IsJoueurPrete(3, 1049));
     }
 
-    // NBA front office: SendTradeController's trade, answered by the other team two days later; then the draft events
-    // (entrants on 15 June, lottery on 20 June) and SimulationDraftController's picks, the user's own made as
-    // ChoiceUserDraftController makes it.
+    // Job 19: SendTradeController.image_valider_MouseDown's trades, answered by the other team two days later: a player and
+    // a draft pick for a player, accepted (the players and the pick moved, the traded player's running contract his new team's,
+    // the trade kept as done (1) for the "trade done" message and the trades list); a pick for two, refused (2).
     [Fact]
-    public void NbaTradePuisDraft()
+    public void NbaTradeDUnJoueurEtDUnChoixDeDraft()
     {
         NouvelleCarriere(326);
-        var trade = new Trade_NBA(326, 327, 0, 0, 0, 0, DateTime.Today, 0, 0);
-        trade.ListeJoueurs.Add(new TradeJoueur_NBA(0, 1097, 0, 326, 327));
-        trade.ListeJoueurs.Add(new TradeJoueur_NBA(0, 1110, 0, 327, 326));
-        Assert.True(ContratNBA_SVC.isTradeValide(trade));
-        ContratNBA_SVC.PersisterUnTrade(trade);
-        DateTime d = Partie_Memoire.DateActuelle.AddDays(2);
-        Evenements_SVC.AjouterEvenement(0, d.Day, d.Month, d.Year, new ChoisirTrade(), trade.Id);
+        List<DraftPick> picks = Drafts_SVC.rechercherDraftPickFromIdtNouveaux(326), autres = Drafts_SVC.rechercherDraftPickFromIdtNouveaux(327);
+        var fait = new Trade_NBA(326, 327, 0, 0, 0, 0, Partie_Memoire.DateActuelle, 0, 0);
+        fait.ListeJoueurs.Add(new TradeJoueur_NBA(0, 1097, 0, 326, 327));
+        fait.ListeJoueurs.Add(new TradeJoueur_NBA(0, 0, picks[0].id, 326, 327));
+        fait.ListeJoueurs.Add(new TradeJoueur_NBA(0, 1110, 0, 327, 326));
+        var refuse = new Trade_NBA(326, 327, 0, 0, 0, 0, Partie_Memoire.DateActuelle, 0, 0);
+        refuse.ListeJoueurs.Add(new TradeJoueur_NBA(0, 0, picks[1].id, 326, 327));
+        refuse.ListeJoueurs.Add(new TradeJoueur_NBA(0, 0, autres[0].id, 327, 326));
+        refuse.ListeJoueurs.Add(new TradeJoueur_NBA(0, 0, autres[1].id, 327, 326));
+        foreach (Trade_NBA trade in new[] { fait, refuse })
+        {
+            Assert.True(ContratNBA_SVC.isTradeValide(trade));
+            ContratNBA_SVC.PersisterUnTrade(trade);
+            DateTime d = Partie_Memoire.DateActuelle.AddDays(2);
+            Evenements_SVC.AjouterEvenement(0, d.Day, d.Month, d.Year, new ChoisirTrade(), trade.Id);
+        }
         SimulerJusquA(() => false, 3);
+        AucuneErreur();
         Assert.Equal(326, Joueurs_SVC.RechercherJoueurParId(1110).EtatCivil.IdEquipe);
         Assert.Equal(327, Joueurs_SVC.RechercherJoueurParId(1097).EtatCivil.IdEquipe);
-
-        Drafts_SVC.GenererJoueursInscritsALaDraft(44);
-        Drafts_SVC.GenererTirageAuSortDraft(44, true);
-        int annee = Drafts_SVC.RechercherLaDateDeLaProchaineDraft(Competitions_SVC.RechercherCompetitionParId(44)).Year;
-        List<JoueurAptitudes> inscrits = Drafts_SVC.RechercherJoueursInscritsALaDraft(44, annee);
-        List<DraftPick> picks = Drafts_SVC.RechercherDraftPicks(44, annee);
-        int nbInscrits = inscrits.Count;
-        Assert.Equal(60, picks.Count);
-        Assert.True(nbInscrits > 0);
-        DraftPick monChoix = picks.First(u => u.idt == 326);
-        for (int i = 0; i < picks.Count; i++)
-        {
-            DraftPick pick = picks[i];
-            if (pick != monChoix) Drafts_SVC.ChoisirJoueurDraft(ref inscrits, ref pick, true);
-            else if (inscrits.Count > 0)
-            {
-                pick.joueur_choisi = inscrits[inscrits.Count - 1].Joueur_id;
-                pick.IdtOrigineJoueur = Joueurs_SVC.RechercherEquipeIdJoueur(pick.joueur_choisi);
-                pick.IdtTransfert = pick.idt;
-                Drafts_SVC.ModifierDraftPick(pick);
-                Nba_SVC.EnvoyerContratAuJoueurDrafte(pick);
-                inscrits.RemoveAt(inscrits.Count - 1);
-            }
-        }
-        AucuneErreur();
-        Assert.Equal(Math.Min(nbInscrits, 60), Compter("SELECT COUNT(*) FROM DYN_draft_pick WHERE joueur_choisi > 0"));
-        Assert.Equal(Math.Min(nbInscrits, 60), Compter("SELECT COUNT(*) FROM DYN_contrat c JOIN DYN_draft_pick p ON c.id_joueur = p.joueur_choisi AND c.id_equipe = p.idt AND c.accepte = 0"));
+        Assert.Equal(327, Contrats_SVC.RechercherContratJoueurEnCours(1097).Id_equipe);
+        Assert.Equal(326, Contrats_SVC.RechercherContratJoueurEnCours(1110).Id_equipe);
+        Assert.Equal(327, Drafts_SVC.rechercherDraftPickById(picks[0].id).idt);
+        Assert.Equal(1, ContratNBA_SVC.rechercherTradeParId(fait.Id).Etat);
+        Assert.Equal(2, ContratNBA_SVC.rechercherTradeParId(refuse.Id).Etat);
+        Assert.Equal(326, Drafts_SVC.rechercherDraftPickById(picks[1].id).idt);
     }
 
     // LeftComponentCoachController (resign) then SearchTeamController (apply to a club without a coach), answered days later.
@@ -326,14 +322,19 @@ public class JobsTests : IDisposable
         Assert.All(Messagerie_SVC.RechercherTousLesEmails(), m => Assert.IsAssignableFrom<MessageEmailBloquant>(m));
     }
 
-    // Boot (Tactics folder filled from Includes/plays), a new career, then on the club's first match what
-    // GameSimulationController does: InitPreGame (AI line-up), LaunchGame, SimulerLeMatchEntier, FinMatch.
+    // Jobs 6 and 7: the boot (Tactics folder filled from Includes/plays), a new career, the club's first match started as
+    // GameController.lancer_match_click starts it (InitPreGame's camera, arena and clock), then what GameSimulationController
+    // does: LaunchGame, SimulerLeMatchEntier on the shipped play, FinMatch; then GameController's box-score link.
     [Fact]
     public void MatchJoueEnDirectJusquAuBout()
     {
+        var jeu = AssetsTests.Demarrer();
         NouvelleCarriere(3);
+        CalendrierMatch game = Calendrier_SVC.RechercherProchainMatchEquipe(3);
+        jeu.lancer_match_click(game);
+        Assert.DoesNotContain(journal.Erreurs, e => e.Contains("InitPreGame"));
+        journal.Erreurs.Clear();
 
-        CalendrierMatch game = Calendrier_SVC.RechercherTousLesMatchsNonJouesDesEquipes(new List<int> { 3 }).OrderBy(m => m.DateDuMatch).First();
         Tactiques_SVC.CreerComposition(game.EquipeHome == 3 ? game.EquipeAway : game.EquipeHome, game, true);
         var match = new MatchJoue(game, false);
         Assert.True(Matchs_SVC.CreateMatchJoue(match, game, 3, Tactiques_SVC.CreerComposition(3, game, false)));
@@ -348,9 +349,17 @@ public class JobsTests : IDisposable
             match.SimulerUnTick(1000, true);
         AucuneErreur();
         Assert.Equal(MatchJoue.CONSTANTE_MATCH_TERMINE, match.EtatDuMatch);
+        // A score in a simulated match's range
+        Assert.InRange(match.Score.GetPointsHome(), 40, 125);
+        Assert.InRange(match.Score.GetPointsAway(), 40, 125);
         Matchs_SVC.FinMatch(match);
         AucuneErreur();
         Assert.NotEqual(match.Score.GetPointsHome(), match.Score.GetPointsAway());
         Assert.Equal(1, Calendrier_SVC.RechercherCountResultat(game.IdMatch));
+
+        jeu.afficher_stats_Hyperlink(null, null, game.IdMatch);
+        GameResultsController page = jeu.grid_centre.GetComponentInChildren<GameResultsController>();
+        Assert.NotEmpty(page.dataGrid3.Rows);
+        Assert.NotEmpty(page.dataGrid4.Rows);
     }
 }

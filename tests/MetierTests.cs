@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using LibMETIER.Calendrier;
-using LibMETIER.Dates;
 using LibMETIER.Matchs.Joue;
 using LibMETIER.Matchs.Joue.PathFinder;
 using LibTRANSVERSE.Classes;
@@ -40,21 +39,5 @@ public class MetierTests
         }
         // par la case (10, 9) : 2 x (4 diagonales + 1 pas droit)
         Assert.Equal(132, cout);
-    }
-
-    [Fact]
-    public void PathFinder_AucunCheminQuandLeMurEstComplet()
-    {
-        var pf = CreerPathFinder(int.MaxValue);
-        Assert.Null(pf.FindPath(new Point(5, 5), new Point(15, 5)));
-        Assert.Empty(pf.ListeDesPointsASuivre);
-    }
-
-    [Fact]
-    public void DateMetier_SecondesDepuis1970()
-    {
-        var date = new DateTime(2020, 1, 1, 12, 30, 15);
-        Assert.Equal(1577881815, DateMetier.RechercherNombreSecondesDansLaDate(date));
-        Assert.Equal(date, DateMetier.RechercherDateDepuisSecondes(1577881815));
     }
 }

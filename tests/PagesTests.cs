@@ -53,8 +53,8 @@ public class PagesTests : IDisposable
         Assert.DoesNotContain(texte, prefabs.poolDictionary["ExtendedText"].ListPooledObjects);
     }
 
-    // Draft day of an NBA career (SimulerLaDraft's control): the user's pick made by the service's choice, then the other
-    // teams' picks to the last one.
+    // Job 21: draft day of an NBA career (the draft events: entrants on 15 June, lottery on 20 June; SimulerLaDraft's control):
+    // the user's pick made by the service's choice (ChoiceUserDraftController), then the other teams' picks to the last one.
     [Fact]
     public void LaDraftVaJusquAuDernierChoixApresCeluiDeLUtilisateur()
     {
@@ -80,6 +80,9 @@ public class PagesTests : IDisposable
         Assert.True(draft.button_continuer.gameObject.activeInHierarchy);
         Assert.Equal(Drafts_SVC.RechercherDraftPicks(44, Partie_Memoire.DateActuelle.Year).Count(p => p.idt == 326), choix);
         Assert.Equal(nb, draft._Data.Count);
+        // Each pick saved with its player, who is sent his contract by the drafting team.
+        Assert.Equal(nb, JobsTests.Compter("SELECT COUNT(*) FROM DYN_draft_pick WHERE joueur_choisi > 0 AND annee = " + Partie_Memoire.DateActuelle.Year));
+        Assert.Equal(nb, JobsTests.Compter("SELECT COUNT(*) FROM DYN_contrat c JOIN DYN_draft_pick p ON c.id_joueur = p.joueur_choisi AND c.id_equipe = p.idt AND c.accepte = 0"));
     }
 
     // Job 4, career options (OptionsCareerController): club offers ignored and autosave never, saved into the career.

@@ -41,23 +41,19 @@ public class PlayerJobsTests : IDisposable
         Assert.Equal(1, Tactiques_SVC.RechercherLesCompositionsDeLEquipe(3).Single(u => u.IdJoueur == c.IdJoueur).Role);
     }
 
-    // SummaryTransfersController's Accept and Cancel buttons: two offers received for the user's players, one accepted and one
-    // refused (the buyer then offers the player a contract); an offer the user sent to a free agent, cancelled.
+    // SummaryTransfersController's Accept and Refuse buttons: two offers received for the user's players, one accepted and one
+    // refused (the buyer then offers the player a contract). Its Cancel button is in JobsTests.ContratOffrirAUnJoueurLibre.
     [Fact]
-    public void OffresEnCoursAccepterRefuserAnnuler()
+    public void OffresEnCoursAccepterRefuser()
     {
         JobsTests.NouvelleCarriere(3);
         int[] joueurs = Equipes_SVC.RechercherTousLesJoueursDeLEquipeEtDeLEquipeEspoir(3).Take(2).Select(j => j.EtatCivil.IdJoueur).ToArray();
         foreach (int j in joueurs) Transfert_SVC.UpdateObjetTransfert(new Transfert(500000, 3, j, 5, 0));
         Transfert_SVC.AccepterTransfertUser(Transfert_SVC.RechercherTransfertEnCoursParIdJoueurEtRecuEquipe(joueurs[0], 3).Id);
         Transfert_SVC.RefuserTransfertUser(Transfert_SVC.RechercherTransfertEnCoursParIdJoueurEtRecuEquipe(joueurs[1], 3).Id);
-        DateTime d = Partie_Memoire.DateActuelle;
-        Contrats_SVC.EnvoyerUnContratAuJoueur(new ContratJoueurSimple(1457, 3, 0, d, new DateTime(2020, 7, 1), 60000, false, false, 4, 1, 0, Contrats_CONSTANTES.TYPE_OFFRE_CONTRAT, d), 0);
-        Contrats_SVC.AnnulerUneOffreDeContratAUnJoueur(1457, 3);
         jobs.AucuneErreur();
         Assert.NotNull(Contrats_SVC.rechercherContratsPendingsJoueurEquipe(joueurs[0], 5));
         Assert.Equal(0, JobsTests.Compter("SELECT COUNT(*) FROM DYN_transfert WHERE idj = " + joueurs[1]));
-        Assert.Null(Contrats_SVC.rechercherContratsPendingsJoueurEquipe(1457, 3));
     }
 
     // The header's search (SearchController.init's player search on the words typed), then the shortlist button on a result.

@@ -59,40 +59,6 @@ public class ServicesTests : IDisposable
         Assert.True(EquipesClubs_SVC.RechercherEquipeParId(3).Salle.getEtatTravauxTribune(1, "nord"));
     }
 
-    // SendTradeController's offer of a player and a draft pick for a player, accepted by the other team two days later.
-    [Fact]
-    public void NbaTradeDUnJoueurEtDUnChoixDeDraft()
-    {
-        JobsTests.NouvelleCarriere(326);
-        DraftPick pick = Drafts_SVC.rechercherDraftPickFromIdtNouveaux(326)[0];
-        var trade = new Trade_NBA(326, 327, 0, 0, 0, 0, DateTime.Today, 0, 0);
-        trade.ListeJoueurs.Add(new TradeJoueur_NBA(0, 1097, 0, 326, 327));
-        trade.ListeJoueurs.Add(new TradeJoueur_NBA(0, 0, pick.id, 326, 327));
-        trade.ListeJoueurs.Add(new TradeJoueur_NBA(0, 1110, 0, 327, 326));
-        ContratNBA_SVC.FaireUneNouvelleOffre(trade, null, 326);
-        JobsTests.SimulerJusquA(() => false, 3);
-        jobs.AucuneErreur();
-        Assert.Equal(327, Joueurs_SVC.RechercherJoueurParId(1097).EtatCivil.IdEquipe);
-        Assert.Equal(327, Drafts_SVC.rechercherDraftPickById(pick.id).idt);
-    }
-
-    // GameSimulationController's live match played to the end on the shipped play: a score in a simulated match's range.
-    [Fact]
-    public void MatchEnDirectAuScoreDUnMatchSimule()
-    {
-        JobsTests.NouvelleCarriere(3);
-        CalendrierMatch game = Calendrier_SVC.RechercherTousLesMatchsNonJouesDesEquipes(new List<int> { 3 }).OrderBy(m => m.DateDuMatch).First();
-        Tactiques_SVC.CreerComposition(game.EquipeHome == 3 ? game.EquipeAway : game.EquipeHome, game, true);
-        var match = new MatchJoue(game, false);
-        Matchs_SVC.CreateMatchJoue(match, game, 3, Tactiques_SVC.CreerComposition(3, game, false));
-        match.Score.Droite[0] = true;
-        foreach (var h in match.Equipes.SelectMany(e => e.Joueurs.Cast<HumainMatch>().Append(e.Coach)).Concat(match.Arbitres)) h.CoefficientScale = 1;
-        while (match.EtatDuMatch != MatchJoue.CONSTANTE_MATCH_TERMINE) match.SimulerUnTick(1000, true);
-        jobs.AucuneErreur();
-        Assert.InRange(match.Score.GetPointsHome(), 40, 125);
-        Assert.InRange(match.Score.GetPointsAway(), 40, 125);
-    }
-
     // Job 9: CreationPlayController's edit of the shipped play (CreatePlayController.valider_modification): kept after reload, window closed.
     [Fact]
     public void SystemeModifierLaDefenseEtLaFormation()
@@ -114,21 +80,4 @@ public class ServicesTests : IDisposable
         Assert.Equal(new[] { 1, 2 }, new[] { systeme.FormationDepart, systeme.TypeDeDefense });
     }
 
-    // Job 14: HireStaffController.bouton_engager_Click signs a free scout, SummaryStaffController's dismissal releases him.
-    [Fact]
-    public void StaffEngagerPuisLicencierUnScout()
-    {
-        JobsTests.NouvelleCarriere(3);
-        Scout scout = Staff_SVC.RechercherTousLesScoutsLibres()[0];
-        scout.EquipeId = 3;
-        scout.DateFinContrat = new DateTime(2019, 6, 15);
-        scout.SalaireMensuel = 2000;
-        Staff_SVC.FaireSignerUnMembreDuStaff(scout, 12);
-        Assert.Equal(3, JobsTests.Compter("SELECT equipe_id FROM DYN_scout WHERE id_scout = " + scout.IdScout));
-        Assert.Equal(1, JobsTests.Compter("SELECT COUNT(*) FROM DYN_staff WHERE id_equipe = 3 AND " + scout.IdScout + " IN (scout1, scout2, scout3)"));
-        Staff_SVC.LibererMembreDuStaff(scout, false);
-        jobs.AucuneErreur();
-        Assert.Equal(0, JobsTests.Compter("SELECT equipe_id FROM DYN_scout WHERE id_scout = " + scout.IdScout));
-        Assert.Contains(Staff_SVC.RechercherTousLesScoutsLibres(), s => s.IdScout == scout.IdScout);
-    }
 }

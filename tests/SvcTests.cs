@@ -26,16 +26,12 @@ public class CarriereSvc : IDisposable
         NouvellePartie_SVC.ValiderLaCreationDeLaPartie(0, "Carriere", 0, false, null, 0, 30);
         Charger_SVC.InitialiserLaPartie(false, null, 30, 60);
         NouvellePartie_SVC.routineThreadCorrectionBDD(0, null, 60, 100);
-        Debut = Partie_Memoire.DateActuelle;
 
-        Equipe = LibSVC.Equipes.EquipesClubs_SVC.RechercherEquipeParChampionnat(1)[0].IdEquipe;
+        int equipe = LibSVC.Equipes.EquipesClubs_SVC.RechercherEquipeParChampionnat(1)[0].IdEquipe;
         var jouables = new List<Tuple<int, byte>> { Tuple.Create(1, (byte)1) };
-        NouvellePartie_SVC.ValiderLeChoixDeLEquipe(null, "Testeur", "Paul", 1, 1, 1980, 0, Equipe, 0, NouvellePartie_SVC.RechercherDateDebutPartie(), 1, jouables, 0, 0, 0, 0);
+        NouvellePartie_SVC.ValiderLeChoixDeLEquipe(null, "Testeur", "Paul", 1, 1, 1980, 0, equipe, 0, NouvellePartie_SVC.RechercherDateDebutPartie(), 1, jouables, 0, 0, 0, 0);
         Charger_SVC.InitialiserLaPartie(true, null, 0, 100);
     }
-
-    public int Equipe { get; }
-    public DateTime Debut { get; }
 
     public void Dispose() { Connexion_Bdd.quitterLaPartie(false); }
 }
@@ -43,22 +39,7 @@ public class CarriereSvc : IDisposable
 [Collection("Connexion_Bdd")]
 public class SvcTests : IClassFixture<CarriereSvc>
 {
-    private readonly CarriereSvc _carriere;
-
-    public SvcTests(CarriereSvc carriere) { _carriere = carriere; }
-
-    [Fact]
-    public void NouvelleCarriereEtUnJourSimule()
-    {
-        Assert.Equal(_carriere.Equipe, Partie_Memoire.Equipe_id);
-        DateTime hier = Partie_Memoire.DateActuelle;
-        Assert.Equal(_carriere.Debut.AddDays(1), hier);
-        Assert.Equal(2, Competitions_SVC.RechercherCompetitionParId(1).Regles.ListePhases.Count);
-
-        Partie_SVC.SimulerUnJourWorker(null, null);
-
-        Assert.Equal(hier.AddDays(1), Partie_Memoire.DateActuelle);
-    }
+    public SvcTests(CarriereSvc carriere) { }
 
     [Fact]
     public void UnePhaseAttendLaFinDeLaPhaseDUneAutreCompetition()

@@ -5,6 +5,12 @@ using System.Linq;
 using System.Threading;
 using LibBDD;
 using LibCONSTANTES.Options;
+using LibLOCA;
+using LibMETIER.Contrats;
+using LibMETIER.Equipes;
+using LibSVC.Contrats;
+using LibSVC.Devises;
+using LibTRANSVERSE.Helper;
 using LibMEMOIRE.Partie;
 using LibMETIER.Calendrier;
 using LibSVC.Calendriers;
@@ -35,16 +41,39 @@ public class TeamPagesTests : IDisposable
 
     static readonly PointerEventData clic = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left };
 
-    // Job 10: the squad page's four tabs, contracts and jerseys included for the user's club.
+    // The tab under the header the page gives it.
+    static Tab Onglet(TabControl onglets, string cle) => onglets.TabObjects.Single(t => t.Header == Localisation.GetStringFromResources(cle));
+
+    // Job 10: the user's squad page after two played matches, each tab under its header showing the club from the save: the
+    // details its players, the statistics a player's points as totals with "Totals" ticked and as averages with "Averages"
+    // ticked, the contracts its players under contract, the jerseys its players.
     [Fact]
     public void EffectifAvecStatistiquesContratsEtMaillots()
     {
+        JobsTests.SimulerJusquA(() => JobsTests.Compter("SELECT COUNT(DISTINCT match_id) FROM DYN_stat WHERE id_equipe = 3") >= 2, 60);
+        long idj = JobsTests.Compter("SELECT id_joueur FROM DYN_stat WHERE id_equipe = 3 GROUP BY id_joueur HAVING COUNT(*) >= 2 AND MIN(minute) > 0 ORDER BY SUM(points) DESC LIMIT 1");
+        long points = JobsTests.Compter("SELECT SUM(points) FROM DYN_stat WHERE id_equipe = 3 AND id_joueur = " + idj);
+        long matchs = JobsTests.Compter("SELECT COUNT(*) FROM DYN_stat WHERE id_equipe = 3 AND id_joueur = " + idj);
+        List<int> joueurs = Equipes_SVC.RechercherEquipeParId(3).ListeJoueurs.OrderBy(j => j).ToList();
+        List<int> sousContrat = Equipes_SVC.RechercherEquipeParId(3).ListeJoueurs.Where(j => Contrats_SVC.RechercherContratJoueurEnCours(j)?.Id_equipe == 3).OrderBy(j => j).ToList();
+        Assert.True(points > 0);
+        Assert.NotEmpty(sousContrat);
+
         jeu.afficher_joueurs_equipe(null, null, 3);
         var page = jeu.grid_centre.GetComponentInChildren<PlayersTeamController>();
-        Assert.Equal(4, page.tabControl1.TabObjects.Length);
-        Assert.Single(page.GetComponentsInChildren<TeamStatsPlayersController>());
-        Assert.Single(page.GetComponentsInChildren<ContractsPlayersController>());
-        Assert.Single(page.GetComponentsInChildren<TeamJerseysController>());
+        var details = Onglet(page.tabControl1, "JOUEUR_DETAIL_CARACTERISTIQUE").TabContent.GetComponentInChildren<SearchPlayerController>(true);
+        Assert.Equal(joueurs, details.mj.Select(j => j.EtatCivil.IdJoueur).OrderBy(j => j));
+
+        var stats = Onglet(page.tabControl1, "STATISTIQUES_DETAILLEES_NOM").TabContent.GetComponentInChildren<TeamStatsPlayersController>(true);
+        Func<double> pointsAffiches = () => Convert.ToDouble(((CellDataText)stats.dataGrid4.Rows.Single(r => ((ListStatsAveragePlayer)r.AssociatedObject).JoueurObjet.EtatCivil.IdJoueur == idj).Cells[9]).SortValue);
+        stats.averageOrOverall.radio_button_cumulees.OnPointerClick(clic);
+        Assert.Equal(points, pointsAffiches(), 1);
+        stats.averageOrOverall.radio_button_moyennes.OnPointerClick(clic);
+        Assert.Equal((double)points / matchs, pointsAffiches(), 1);
+
+        var contrats = Onglet(page.tabControl1, "CONTRATS_TITRE").TabContent.GetComponentInChildren<ContractsPlayersController>(true);
+        Assert.Equal(sousContrat, contrats.dataGrid4.Rows.Select(r => ((ListDisplayContracts)r.AssociatedObject).JoueurObjet.EtatCivil.IdJoueur).OrderBy(j => j));
+        Assert.NotNull(Onglet(page.tabControl1, "SHIRTS_TAB").TabContent.GetComponentInChildren<TeamJerseysController>(true));
     }
 
     // Job 13: the upper north stand's ticket price raised, its enlargement requested, the commerce tab saved unchanged.
@@ -71,15 +100,20 @@ public class TeamPagesTests : IDisposable
         Assert.True(salle.getBuvettePrixBiere() > 0);
     }
 
-    // Job 22: a scout hired as HireStaffController does, then ObserverController sends him to the other country for two
-    // months for players aged 18 to 35; his first monthly report names players (message 131, not the empty report's 132).
+    // Jobs 14 and 22: a free scout signed as HireStaffController.bouton_engager_Click signs him, then ObserverController sends
+    // him to the other country for two months for players aged 18 to 35: his first monthly report names players (message 131,
+    // not the empty report's 132); then SummaryStaffController's dismissal releases him.
     [Fact]
-    public void ReperageDUnPaysRapporteDesJoueurs()
+    public void StaffEngagerUnScoutQuiRepereUnPaysPuisLeLicencier()
     {
         var scout = Staff_SVC.RechercherTousLesScoutsLibres()[0];
         scout.EquipeId = 3;
         scout.DateFinContrat = Partie_Memoire.DateActuelle.AddYears(1);
+        scout.SalaireMensuel = 2000;
         Staff_SVC.FaireSignerUnMembreDuStaff(scout, ConstantesCategorieStaff.IDENTIFIANT_SCOUT_STAFF);
+        Assert.Equal(3, JobsTests.Compter("SELECT equipe_id FROM DYN_scout WHERE id_scout = " + scout.IdScout));
+        Assert.Equal(1, JobsTests.Compter("SELECT COUNT(*) FROM DYN_staff WHERE id_equipe = 3 AND " + scout.IdScout + " IN (scout1, scout2, scout3)"));
+
         jeu.afficher_reperage(null, null, null);
         var page = jeu.grid_centre.GetComponentInChildren<ObserverController>();
         jeu.MapWorld.ListCountriesMap.First(c => c.PaysObjet.Id == 2).OnPointerClick(clic);
@@ -90,23 +124,36 @@ public class TeamPagesTests : IDisposable
         page.boutonEnvoyer_Click();
         JobsTests.SimulerJusquA(() => JobsTests.Compter("SELECT COUNT(*) FROM DYN_messages WHERE type IN (131, 132)") > 0, 40);
         Assert.Equal(1, JobsTests.Compter("SELECT COUNT(*) FROM DYN_messages WHERE type = 131"));
+
+        Staff_SVC.LibererMembreDuStaff(scout, false);
+        Assert.Equal(0, JobsTests.Compter("SELECT equipe_id FROM DYN_scout WHERE id_scout = " + scout.IdScout));
+        Assert.Contains(Staff_SVC.RechercherTousLesScoutsLibres(), s => s.IdScout == scout.IdScout);
     }
 
-    // Job 27: the player file of one of the club's players, its contract and training tabs filled.
+    // Job 27: the player file of one of the club's players: the tab under the contract header shows his running contract (end
+    // date, yearly salary), the tab under the training header his training.
     [Fact]
     public void FicheJoueurOngletsContratEtEntrainement()
     {
         int id = Equipes_SVC.RechercherEquipeParId(3).ListeJoueurs[0];
+        ContratJoueur contrat = Contrats_SVC.RechercherContratJoueurEnCours(id);
+        Assert.Equal(3, contrat.Id_equipe);
         jeu.afficher_joueur_detail_Hyperlink(null, null, id);
         var page = jeu.grid_centre.GetComponentInChildren<PlayerDetailsController>();
-        page.tabControl1.SelectedIndex = Array.FindIndex(page.tabControl1.TabObjects, t => t.TabObject == page.tabitem_entrainement);
+        var affiche = Onglet(page.tabControl1, "JOUEUR_DETAIL_CONTRAT").TabContent.GetComponentInChildren<ContractPlayerController>(true);
+        Assert.NotNull(affiche);
+        Assert.Equal(new DateTime(contrat.Fin_annee, contrat.Fin_mois, contrat.Fin_jour).ToString("d", Localisation.CurrentCulture), affiche.value_fin_contrat.Text);
+        Assert.StartsWith(Utils.Pointf(Convert.ToInt64(Devises_SVC.ConvertirSommeDansMonnaieCourante(12 * contrat.Salaire, 0))), affiche.value_salaire.Text);
+
+        Tab entrainement = Onglet(page.tabControl1, "ACCUEIL_ENTRAINEMENT");
+        page.tabControl1.SelectedIndex = Array.IndexOf(page.tabControl1.TabObjects, entrainement);
         page.tabControl1_SelectionChanged(page.tabControl1.SelectedIndex);
-        Assert.Single(page.tabItem_contrat.GetComponentsInChildren<ContractPlayerController>(true));
-        Assert.Single(page.tabitem_entrainement.GetComponentsInChildren<PlayerTrainingController>());
+        Assert.Single(entrainement.TabContent.GetComponentsInChildren<PlayerTrainingController>());
     }
 
-    // Job 6: the club's first match day, as GameController.lancer_match_click opens it: the pre-match page's five tabs
-    // (line-up, comparison, players to watch, last games, presentation) walked with "next" up to the launch button.
+    // Job 6: the club's first match day, as GameController.lancer_match_click opens it: the pre-match page's tabs, each under
+    // its header (line-up: the club's players; comparison, hidden on a friendly; players to watch; last games; presentation),
+    // walked with "next" up to the launch button.
     [Fact]
     public void AvantMatchOngletsJusquAuBoutonDeLancement()
     {
@@ -114,7 +161,17 @@ public class TeamPagesTests : IDisposable
         jeu.lancer_match_click(game);
         var page = jeu.grid_centre.GetComponentInChildren<PregameController>();
         page.tabControl1.OnSelectionChanged.AddListener(page.tabControl1_SelectionChanged);
-        Assert.Single(page.tabItem_tactiques.GetComponentsInChildren<TeamRosterController>());
+        Tab composition = Onglet(page.tabControl1, "PREMATCH_COMPOSITION");
+        Assert.True(composition.IsVisible);
+        List<int> joueurs = Equipes_SVC.RechercherTousLesJoueursDeLEquipeEtDeLEquipeEspoir(3).Select(j => j.EtatCivil.IdJoueur).ToList();
+        List<CompositionEquipe> compo = composition.TabContent.GetComponentInChildren<TeamRosterController>(true)._compositions;
+        Assert.NotEmpty(compo);
+        Assert.All(compo, c => Assert.Contains(c.IdJoueur, joueurs));
+        Tab comparaison = Onglet(page.tabControl1, "MATCH_GRAPH");
+        if (comparaison.IsVisible) Assert.NotNull(comparaison.TabContent.GetComponentInChildren<ComparisonStatisticsPregameController>(true));
+        Assert.NotNull(Onglet(page.tabControl1, "STATISTIQUES_DETAILLEES_NOM").TabContent.GetComponentInChildren<StatisticsPregameController>(true));
+        Assert.NotNull(Onglet(page.tabControl1, "STATISTIQUES_DERNIERS_MATCHS").TabContent.GetComponentInChildren<LastGamesPregameController>(true));
+        Assert.NotNull(Onglet(page.tabControl1, "PREMATCH_PRES").TabContent.GetComponentInChildren<PresentationGameController>(true));
         for (int i = 0; i < 4; i++) page.button_next1_Click();
         Assert.Equal(4, page.tabControl1.SelectedIndex);
         Assert.True(page.button1.gameObject.activeSelf);

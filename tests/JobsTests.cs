@@ -231,7 +231,15 @@ public class JobsTests : IDisposable
         Assert.Equal(3, Joueurs_SVC.RechercherJoueurParId(1457).EtatCivil.IdEquipe);
     }
 
-    // SendBuyOfferController and SendLoanOfferController: a purchase offer (too low) and a loan offer, answered days later.
+    // The lending club's chance (Evenements_SVC.ChoisirPret's draws from Partie_Memoire.random) made to say yes.
+    class Oui : Random
+    {
+        public override int Next(int min, int max) => Math.Min(min + 1, max - 1);
+    }
+
+    // SendBuyOfferController and SendLoanOfferController: a purchase offer (too low), answered days later, refused; a loan
+    // offer answered on a later day by a club that says yes: the loan runs, the player in the borrowing club under its
+    // current loan contract.
     [Fact]
     public void TransfertEtPretProposesAUnAutreClub()
     {
@@ -242,13 +250,18 @@ public class JobsTests : IDisposable
         Evenements_SVC.AjouterEvenement(0, d.Day, d.Month, d.Year, new ChoisirTransfert(), t.Id, 1050, 0, 0, 0, 0, 0, 0, 0, string.Empty);
         var p = new Pret(new DateTime(2019, 7, 1), 5, 1049, 3);
         Pret_SVC.InsertOrUpdate(p);
+        d = d.AddDays(2);
         Evenements_SVC.AjouterEvenement(0, d.Day, d.Month, d.Year, new ChoisirPret(), p.Id, 1049, 0, 0, 0, 0, 0, 0, 0, string.Empty);
         SimulerJusquA(() => false, 5);
+        Random hasard = Partie_Memoire.random;
+        Partie_Memoire.random = new Oui();
+        try { SimulerJusquA(() => false, 2); }
+        finally { Partie_Memoire.random = hasard; }
         AucuneErreur();
         Assert.Null(Transfert_SVC.RechercherTransfertEnCoursParIdJoueurEtEmisEquipe(1050, 3));
         Assert.Equal(1, Compter("SELECT COUNT(*) FROM DYN_messages WHERE type = 40"));
         Assert.Null(Pret_SVC.RecherchePropositionPretFaitParEquipe(1049, 3));
-        // The loan is running: the player is in the borrowing club under its current loan contract.
+        Assert.Equal(0, Compter("SELECT COUNT(*) FROM DYN_messages WHERE type = 39"));
         Assert.Equal(3, Joueurs_SVC.RechercherJoueurParId(1049).EtatCivil.IdEquipe);
         Assert.Equal(3, Contrats_SVC.RechercherContratJoueurEnCours(1049).Id_equipe);
         Assert.True(Pret_SVC.IsJoueurPrete(3, 1049));

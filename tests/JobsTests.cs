@@ -263,7 +263,7 @@ public class JobsTests : IDisposable
         Assert.Null(Pret_SVC.RecherchePropositionPretFaitParEquipe(1049, 3));
         Assert.Equal(0, Compter("SELECT COUNT(*) FROM DYN_messages WHERE type = 39"));
         Assert.Equal(3, Joueurs_SVC.RechercherJoueurParId(1049).EtatCivil.IdEquipe);
-        Assert.Equal(3, Contrats_SVC.RechercherContratJoueurEnCours(1049).Id_equipe);
+        Assert.Equal<int?>(3, Contrats_SVC.RechercherContratJoueurEnCours(1049)?.Id_equipe);
         Assert.True(Pret_SVC.IsJoueurPrete(3, 1049));
     }
 

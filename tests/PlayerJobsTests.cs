@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using LibCONSTANTES.Contrats;
-using LibMEMOIRE.Partie;
 using LibMETIER.Calendrier;
 using LibMETIER.Contrats;
 using LibMETIER.Equipes;

@@ -153,6 +153,7 @@ public class PlayerDetailsController : MonoBehaviour, LibMETIER.IHM.IPageBPM, Li
             Localisation.GetStringFromResources("JOUEUR_DETAIL_CONTRAT"),
             Localisation.GetStringFromResources("JOUEUR_DETAIL_RAPPORT")
             });
+            this.tabControl1.SetTabObjects(null, null, tabitem_etat, tabitem_entrainement, tabitem_interets, tabItem_contrat, tabItem_rapport);
         }
         catch (Exception e)
         {
@@ -181,6 +182,7 @@ public class PlayerDetailsController : MonoBehaviour, LibMETIER.IHM.IPageBPM, Li
             Localisation.GetStringFromResources("JOUEUR_DETAIL_CONTRAT"),
             Localisation.GetStringFromResources("JOUEUR_DETAIL_RAPPORT")
             });
+        this.tabControl1.SetTabObjects(null, null, tabitem_etat, tabitem_entrainement, tabitem_interets, tabItem_contrat, tabItem_rapport);
 
         if (refresh)
         {

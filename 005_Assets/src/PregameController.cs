@@ -99,6 +99,7 @@ public class PregameController : MonoBehaviour, IPageBPM, IDisposable
 			tabs.Add(Localisation.GetStringFromResources("STATISTIQUES_DERNIERS_MATCHS"));
 			tabs.Add(Localisation.GetStringFromResources("PREMATCH_PRES"));
 			tabControl1.SetHeaders(tabs);
+			tabControl1.SetTabObjects(tabItem_tactiques, tabItem_stats, tabitem_stats2_grid, tabitem_derniers_match, tabitem_presentation_grid);
 			button_next1.SetText(Localisation.GetStringFromResources("SUIVANT"));
 			button_previous.SetText(Localisation.GetStringFromResources("BOUTON_PRECEDENT"));
 			button_next1.gameObject.SetActive(true);

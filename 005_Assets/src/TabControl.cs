@@ -126,12 +126,24 @@ public class TabControl : MonoBehaviour
     {
         Tab tab = TabObjects.FirstOrDefault(u => u != null && u.TabObject == tabObject);
         if (tab != null) return tab;
-        // A tab object the Inspector's list lacks becomes a tab whose content it is: the first tab a title got without one, else a new tab.
+        // A tab object the Inspector's list lacks and the page did not bind (SetTabObjects) becomes a tab whose content it is: the first tab a title got without one, else a new tab.
         tab = TabObjects.FirstOrDefault(u => u != null && u.TabObject == null) ?? new Tab();
         if (!TabObjects.Contains(tab)) TabObjects = TabObjects.Append(tab).ToArray();
         tab.Name = tabObject.name;
         tab.TabObject = tab.TabContent = tabObject;
         return tab;
+    }
+
+    // The page's tab objects in its headers' order (null where it names none), bound to those tabs as the Inspector's list would.
+    public void SetTabObjects(params GameObject[] tabObjects)
+    {
+        for (int i = 0; i < tabObjects.Length && i < TabObjects.Length; i++)
+        {
+            if (tabObjects[i] == null || TabObjects[i] == null) continue;
+            TabObjects[i].Name = tabObjects[i].name;
+            TabObjects[i].TabObject = TabObjects[i].TabContent = tabObjects[i];
+            tabObjects[i].SetActive(i == _selectedIndex);
+        }
     }
 
     public void SetHeaders(List<string> titres, List<string> tooltips = null)

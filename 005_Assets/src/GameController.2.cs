@@ -281,7 +281,9 @@ public partial class GameController
 
     public void DisplaySearch(RectTransform rectTransform, TextboxController textbox, string search)
     {
-        AfficherPage<SearchController>(Prefabs.Search, (r, c, t) => DisplaySearch(r, null, (string)t), search).init(search.Split(' '));
+        SearchController page = AfficherPage<SearchController>(Prefabs.Search, (r, c, t) => DisplaySearch(r, null, (string)t), search);
+        page.init(search.Split(' '));
+        page.Remplir();
     }
 
     public void afficher_recherche(RectTransform rectTransform, object controller, object tag)

@@ -107,6 +107,8 @@ public partial class GameController
 
     public void RefreshPageDisplayed()
     {
+        // La page des entraînements se remplit de ce qui est enregistré, comme à son ouverture (son Init lit l'entraînement de l'équipe).
+        if (PageActuelle() is ManagingTrainingsController entrainements) entrainements.entrainement = LibSVC.Entrainements.Entrainement_SVC.RechercherEntrainementEquipe(entrainements.entrainement.IDEquipe);
         PageActuelle()?.Remplir();
     }
 

@@ -151,12 +151,24 @@ public partial class GameController
 
     #region Volets
 
+    // Ce que montrent les volets : MAJ_TOUT les remplit à nouveau (RemplirLesVolets), leur Update ne le faisant qu'à un changement d'identifiant.
+    private int[] _idsDesVolets = new int[4];
+
     public void AfficherLesVolets(int idJoueur, int idEquipe = 0, int idCompetition = 0, int idCoach = 0)
     {
+        _idsDesVolets = new[] { idJoueur, idJoueur > 0 ? 0 : idEquipe, idCompetition, idCoach };
         AfficherVolet(LeftComponentPlayer, idJoueur, LeftComponentPlayer.Update);
         AfficherVolet(LeftComponentTeam, idJoueur > 0 ? 0 : idEquipe, LeftComponentTeam.Update);
         AfficherVolet(LeftComponentCompetition, idCompetition, LeftComponentCompetition.Update);
         AfficherVolet(LeftComponentCoach, idCoach, LeftComponentCoach.Update);
+    }
+
+    public void RemplirLesVolets()
+    {
+        LeftComponentPlayer.Remplir(_idsDesVolets[0]);
+        LeftComponentTeam.Remplir(_idsDesVolets[1]);
+        LeftComponentCompetition.Remplir(_idsDesVolets[2]);
+        LeftComponentCoach.Remplir(_idsDesVolets[3]);
     }
 
     private static void AfficherVolet(MonoBehaviour volet, int id, Action<int> remplir)

@@ -193,6 +193,7 @@ public partial class GameController : MonoBehaviour
         header.SetButtonNextDayState();
         header.ScheduleSimulation.InitSchedule();
         footer.SetNbNonLu(Messagerie_SVC.RechercherTousLesEmails().FindAll(u => u.Lu == 0).Count);
+        RemplirLesVolets();
         RefreshPageDisplayed();
     }
 

@@ -107,6 +107,8 @@ public partial class GameController
 
     public void RefreshPageDisplayed()
     {
+        // La page des entraînements se remplit de ce qui est enregistré, comme à son ouverture (son Init lit l'entraînement de l'équipe).
+        if (PageActuelle() is ManagingTrainingsController entrainements) entrainements.entrainement = LibSVC.Entrainements.Entrainement_SVC.RechercherEntrainementEquipe(entrainements.entrainement.IDEquipe);
         PageActuelle()?.Remplir();
     }
 
@@ -149,12 +151,24 @@ public partial class GameController
 
     #region Volets
 
+    // Ce que montrent les volets : MAJ_TOUT les remplit à nouveau (RemplirLesVolets), leur Update ne le faisant qu'à un changement d'identifiant.
+    private int[] _idsDesVolets = new int[4];
+
     public void AfficherLesVolets(int idJoueur, int idEquipe = 0, int idCompetition = 0, int idCoach = 0)
     {
+        _idsDesVolets = new[] { idJoueur, idJoueur > 0 ? 0 : idEquipe, idCompetition, idCoach };
         AfficherVolet(LeftComponentPlayer, idJoueur, LeftComponentPlayer.Update);
         AfficherVolet(LeftComponentTeam, idJoueur > 0 ? 0 : idEquipe, LeftComponentTeam.Update);
         AfficherVolet(LeftComponentCompetition, idCompetition, LeftComponentCompetition.Update);
         AfficherVolet(LeftComponentCoach, idCoach, LeftComponentCoach.Update);
+    }
+
+    public void RemplirLesVolets()
+    {
+        LeftComponentPlayer.Remplir(_idsDesVolets[0]);
+        LeftComponentTeam.Remplir(_idsDesVolets[1]);
+        LeftComponentCompetition.Remplir(_idsDesVolets[2]);
+        LeftComponentCoach.Remplir(_idsDesVolets[3]);
     }
 
     private static void AfficherVolet(MonoBehaviour volet, int id, Action<int> remplir)
@@ -281,7 +295,9 @@ public partial class GameController
 
     public void DisplaySearch(RectTransform rectTransform, TextboxController textbox, string search)
     {
-        AfficherPage<SearchController>(Prefabs.Search, (r, c, t) => DisplaySearch(r, null, (string)t), search).init(search.Split(' '));
+        SearchController page = AfficherPage<SearchController>(Prefabs.Search, (r, c, t) => DisplaySearch(r, null, (string)t), search);
+        page.init(search.Split(' '));
+        page.Remplir();
     }
 
     public void afficher_recherche(RectTransform rectTransform, object controller, object tag)

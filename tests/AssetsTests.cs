@@ -6,6 +6,9 @@ using LibCONSTANTES.Options;
 using LibLOCA;
 using LibBDD;
 using LibMEMOIRE.Equipes;
+using LibMEMOIRE.IHM;
+using LibCONSTANTES.IHM;
+using LibSVC.Calendriers;
 using LibMEMOIRE.Partie;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -81,8 +84,14 @@ public class AssetsTests
         Assert.Equal(jour.AddDays(1), Partie_Memoire.DateActuelle);
 
         jeu.SaveCareer();
+        // The play-or-simulate window of the club's next match, as a day with a match opens it, left unanswered.
+        IHM_Memoire.AjouterUnControleAAfficher(IHM_CONSTANTES.JouerUnMatch, Calendrier_SVC.RechercherProchainMatchEquipe(Partie_Memoire.Equipe_id));
+        ControlsToDisplay.GererLesControlesAAfficher();
         jeu.BackMainMenu();
+        PlayerLoop.Frame();
         Assert.Single(jeu.grid_centre.GetComponentsInChildren<HomeController>());
+        Assert.Equal(0, jeu.WindowsOver.transform.childCount);
+        Assert.Empty(IHM_Memoire.GetControlesAAfficher());
         jeu.DisplayLoadCareer(null, null, null);
         jeu.grid_centre.GetComponentInChildren<LoadCareerScript>().button2_Click(null, null, null);
         Frames(() => jeu.grid_centre.GetComponentsInChildren<MessagingScript>().Length > 0 && !jeu.PartieAvancement.transform.parent.gameObject.activeSelf);

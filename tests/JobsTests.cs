@@ -44,6 +44,9 @@ using LibMETIER.Matchs.Joue;
 using LibSVC.Calendriers;
 using LibSVC.Matchs;
 using LibSVC.Tactiques;
+using Assets.Prefabs.Emails.TypesEmails;
+using TMPro;
+using UnityEngine.EventSystems;
 using Xunit;
 
 [Collection("Connexion_Bdd")]
@@ -169,9 +172,12 @@ public class JobsTests : IDisposable
     }
 
     // HeaderController's next day, repeated until league standings move; the user's own match simulated (SimulationOrPlay: No).
+    // Then a run of 14 days (ConfirmationSimulationController, "simulate all my matches" ticked as it opens, "stop on important
+    // messages" unticked): it reaches its date through the club's own matches, each played once.
     [Fact]
     public void SimulerLesJoursJusquAuPremierMatch()
     {
+        var jeu = AssetsTests.Demarrer();
         NouvelleCarriere(3);
         Assert.Equal(2, Competitions_SVC.RechercherCompetitionParId(1).Regles.ListePhases.Count);
         DateTime debut = Partie_Memoire.DateActuelle;
@@ -180,12 +186,26 @@ public class JobsTests : IDisposable
         Assert.Equal(debut.AddDays(jours), Partie_Memoire.DateActuelle);
         Assert.True(Compter("SELECT COUNT(*) FROM DYN_resultat r JOIN DYN_calendrier c ON r.id_match = c.match_id WHERE c.competition_id = 1") > 0);
         Assert.Equal(8, Compter("SELECT COUNT(*) FROM DYN_classement WHERE id_champ = 1 AND victoire + defaite = 1"));
+
+        DateTime fin = Partie_Memoire.DateActuelle.AddDays(14);
+        var matchs = Calendrier_SVC.RechercherTousLesMatchsNonJouesDesEquipes(new List<int> { 3 }).Where(m => m.DateDuMatch < fin).ToList();
+        Assert.NotEmpty(matchs);
+        jeu.DemanderSiLUtilisateurVeutSimuler(14);
+        var fenetre = jeu.WindowsOver.GetComponentInChildren<ConfirmationSimulationController>();
+        fenetre.checkbox_arreter_si_messages.IsChecked = false;
+        fenetre.bouton_simuler_Click();
+        AssetsTests.Frames(() => Partie_Memoire.DateActuelle == fin && !jeu.PartieAvancement.transform.parent.gameObject.activeSelf);
+        AucuneErreur();
+        Assert.Equal(fin, Partie_Memoire.DateActuelle);
+        Assert.All(matchs, m => Assert.Equal(1, Calendrier_SVC.RechercherCountResultat(m.IdMatch)));
     }
 
-    // ManagingTrainingsController's settings and one individual program, then a training day after the holidays.
+    // ManagingTrainingsController's settings and one individual program, then a training day after the holidays; then the page
+    // open, one player rested from his row, and two day refreshes (MAJ_TOUT) that keep one saved row a player and his choice.
     [Fact]
     public void EntrainementReglerLEquipeEtUnJoueurPuisSEntrainer()
     {
+        var jeu = AssetsTests.Demarrer();
         NouvelleCarriere(3);
         Entrainement e = Entrainement_SVC.RechercherEntrainementEquipe(3);
         e.NombreHeureTotal = 12;
@@ -211,6 +231,16 @@ public class JobsTests : IDisposable
         Assert.Equal(2, e.IDEntrainement);
         Assert.Equal(3, Assert.Single(e.EntrainementsIndividuels).Intensite);
         Assert.NotEqual(fatigue, j.EtatDuJoueur.Fatigue);
+
+        jeu.afficher_entrainement(null, null, 3);
+        var page = jeu.grid_centre.GetComponentInChildren<IndividualTrainingsController>();
+        int repos = page._InformationsEntrainements[0].Joueur.EtatCivil.IdJoueur;
+        page._InformationsEntrainements[0].EstEnRepos = true;
+        jeu.MAJ_TOUT();
+        jeu.MAJ_TOUT();
+        AucuneErreur();
+        Assert.Equal(page._InformationsEntrainements.Count, Compter("SELECT COUNT(*) FROM DYN_joueur_entrainement WHERE id_equipe = 3"));
+        Assert.True(page._InformationsEntrainements.Single(l => l.Joueur.EtatCivil.IdJoueur == repos).EstEnRepos);
     }
 
     // SendContractController.image_valider_MouseDown: an offer to a free agent, cancelled by SummaryTransfersController's
@@ -231,7 +261,7 @@ public class JobsTests : IDisposable
         Assert.Equal(3, Joueurs_SVC.RechercherJoueurParId(1457).EtatCivil.IdEquipe);
     }
 
-    // The lending club's chance (Evenements_SVC.ChoisirPret's draws from Partie_Memoire.random) made to say yes.
+    // A club's chance (draws from Partie_Memoire.random: ChoisirPret's lending club, a coach's application) made to say yes.
     class Oui : Random
     {
         public override int Next(int min, int max) => Math.Min(min + 1, max - 1);
@@ -302,19 +332,36 @@ public class JobsTests : IDisposable
         Assert.Equal(326, Drafts_SVC.rechercherDraftPickById(picks[1].id).idt);
     }
 
-    // LeftComponentCoachController (resign) then SearchTeamController (apply to a club without a coach), answered days later.
+    // LeftComponentCoachController (resign) then SearchTeamController (apply to a club without a coach), answered the next day
+    // by a job offer (the club's chance made to say yes), accepted by the offer's link in the inbox.
     [Fact]
     public void CoachDemissionnerPuisPostuler()
     {
+        var jeu = AssetsTests.Demarrer();
         NouvelleCarriere(3);
         Coachs_SVC.demissionCoach(Coachs_SVC.RechercherCoachParId(Partie_Memoire.Coach_id), 3);
         Assert.Equal(0, Partie_Memoire.Equipe_id);
         Assert.Contains(EquipesClubs_SVC.RechercherEquipeSansCoachs(), e => e.IdEquipe == 3);
-        DateTime d = Partie_Memoire.DateActuelle.AddDays(3);
+        DateTime d = Partie_Memoire.DateActuelle.AddDays(1);
         Evenements_SVC.AjouterEvenement(0, d.Day, d.Month, d.Year, new EnvoyerPostulation(), Partie_Memoire.Coach_id, 3, 0);
-        SimulerJusquA(() => false, 4);
+        Random hasard = Partie_Memoire.random;
+        Partie_Memoire.random = new Oui();
+        try { SimulerJusquA(() => false, 2); }
+        finally { Partie_Memoire.random = hasard; }
         AucuneErreur();
-        Assert.Equal(1, Compter("SELECT COUNT(*) FROM DYN_messages WHERE type IN (91, 10001)"));
+        // The job offer (10001), accepted by its accept link as the inbox shows it.
+        MessageEmail offre = Assert.Single(Messagerie_SVC.RechercherTousLesEmails(), m => m.TypeEmail == 10001);
+        jeu.DisplayMessaging();
+        ExtendedTextController bloc = new MessageEmailTypeBloquant10001(offre).GetContenuEmail(jeu.grid_centre.GetComponentInChildren<MessagingScript>()).GetComponent<ExtendedTextController>();
+        TMP_Text texte = bloc.TextMeshPro;
+        TMP_LinkInfo oui = texte.textInfo.linkInfo.Single(l => l.GetLinkText() == LibLOCA.Localisation.GetStringFromResources("MESSAGE_10001_1"));
+        TMP_CharacterInfo c = texte.textInfo.characterInfo[oui.linkTextfirstCharacterIndex];
+        UnityEngine.Input.mousePosition = texte.transform.TransformPoint((c.bottomLeft + c.topRight) / 2);
+        bloc.OnPointerClick(new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left });
+        AucuneErreur();
+        Assert.Equal(3, Partie_Memoire.Equipe_id);
+        Assert.Equal(0, Compter("SELECT COUNT(*) FROM DYN_messages WHERE type = 10001"));
+        Assert.Equal(0, Messagerie_SVC.RechercherLeNombreDeMessagesQuiBloquentLaSimulation());
     }
 
     // MessagingScript: open a message (read, no longer tolerated), delete it, then delete all non-blocking messages.

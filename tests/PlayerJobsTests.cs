@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using LibMETIER.Calendrier;
 using LibMETIER.Contrats;
 using LibMETIER.Equipes;
@@ -40,29 +41,54 @@ public class PlayerJobsTests : IDisposable
     }
 
     // SummaryTransfersController's Accept and Refuse buttons: two offers received for the user's players, one accepted and one
-    // refused (the buyer then offers the player a contract). Its Cancel button is in JobsTests.ContratOffrirAUnJoueurLibre.
+    // refused; the buyer then offers the player a contract, which he signs days later for the buyer, the fee paid to the club.
+    // A loan offer received, accepted as the Accept button accepts it: the borrowing club holds his current contract. Its
+    // Cancel button is in JobsTests.ContratOffrirAUnJoueurLibre.
     [Fact]
     public void OffresEnCoursAccepterRefuser()
     {
         JobsTests.NouvelleCarriere(3);
-        int[] joueurs = Equipes_SVC.RechercherTousLesJoueursDeLEquipeEtDeLEquipeEspoir(3).Take(2).Select(j => j.EtatCivil.IdJoueur).ToArray();
-        foreach (int j in joueurs) Transfert_SVC.UpdateObjetTransfert(new Transfert(500000, 3, j, 5, 0));
+        int[] joueurs = Equipes_SVC.RechercherTousLesJoueursDeLEquipeEtDeLEquipeEspoir(3).Take(3).Select(j => j.EtatCivil.IdJoueur).ToArray();
+        foreach (int j in joueurs.Take(2)) Transfert_SVC.UpdateObjetTransfert(new Transfert(500000, 3, j, 5, 0));
         Transfert_SVC.AccepterTransfertUser(Transfert_SVC.RechercherTransfertEnCoursParIdJoueurEtRecuEquipe(joueurs[0], 3).Id);
         Transfert_SVC.RefuserTransfertUser(Transfert_SVC.RechercherTransfertEnCoursParIdJoueurEtRecuEquipe(joueurs[1], 3).Id);
         jobs.AucuneErreur();
-        Assert.NotNull(Contrats_SVC.rechercherContratsPendingsJoueurEquipe(joueurs[0], 5));
+        ContratJoueur offre = Contrats_SVC.rechercherContratsPendingsJoueurEquipe(joueurs[0], 5);
+        Assert.NotNull(offre);
         Assert.Equal(0, JobsTests.Compter("SELECT COUNT(*) FROM DYN_transfert WHERE idj = " + joueurs[1]));
+        JobsTests.SimulerJusquA(() => JobsTests.Compter("SELECT COUNT(*) FROM DYN_contrat WHERE accepte <> 0 AND id_equipe = 5 AND id_joueur = " + joueurs[0]) == 0, 10);
+        jobs.AucuneErreur();
+        Assert.Equal(5, Joueurs_SVC.RechercherJoueurParId(joueurs[0]).EtatCivil.IdEquipe);
+        Assert.Equal(offre.DateFinContrat, Contrats_SVC.RechercherContratJoueurEnCours(joueurs[0]).DateFinContrat);
+        Assert.Equal(1, JobsTests.Compter("SELECT COUNT(*) FROM DYN_banque WHERE id_equipe = 3 AND prix = 500000"));
+
+        Pret_SVC.InsertOrUpdate(new Pret(new DateTime(2019, 7, 1), 3, joueurs[2], 5));
+        Pret_SVC.AccepterPretUser(Pret_SVC.RecherchePropositionPretRecueParEquipe(joueurs[2], 3).Id);
+        jobs.AucuneErreur();
+        Assert.Equal<int?>(5, Contrats_SVC.RechercherContratJoueurEnCours(joueurs[2])?.Id_equipe);
     }
 
-    // The header's search (SearchController.init's player search on the words typed), then the shortlist button on a result.
+    // The header's search (SearchController.init's player search on the words typed; GameController.DisplaySearch's page lists
+    // as many players as its players tab counts, none for a name nobody has), then the shortlist button on a result.
     [Fact]
     public void RechercheDUnJoueurParSonNomPuisListeDeSuivi()
     {
+        var jeu = AssetsTests.Demarrer();
         JobsTests.NouvelleCarriere(3);
         var trouves = Joueurs_SVC.RechercherTousLesJoueurs("Marc Larmont".Split(' ').RemoveDiacritics());
         Assert.All(trouves, j => Assert.Equal("Marc Larmont", j.EtatCivil.NomComplet));
         int id = trouves[0].EtatCivil.IdJoueur;
         Assert.Contains(1001, trouves.Select(j => j.EtatCivil.IdJoueur));
+        jeu.DisplaySearch(null, null, "Marc Larmont");
+        SearchController page = jeu.grid_centre.GetComponentInChildren<SearchController>();
+        Func<int> compte = () => int.Parse(Regex.Match(page.tabcontrol_principal.TabObjects[0].Header, @"\((\d+)\)$").Groups[1].Value);
+        Func<int> lignes = () => page.GetComponentsInChildren<SearchPlayerController>().Sum(l => l.dataGridView1.Rows.Count);
+        Assert.Equal(trouves.Count, compte());
+        Assert.Equal(compte(), lignes());
+        jeu.DisplaySearch(null, null, "Zzyzx");
+        page = jeu.grid_centre.GetComponentsInChildren<SearchController>().Last();
+        Assert.Equal(0, compte());
+        Assert.Equal(0, lignes());
         JoueursSuivis_SVC.ajouterJoueurSuivi(id);
         Assert.Contains(JoueursSuivis_SVC.rechercherTouslesObjetsJoueursSuivis(), j => j.EtatCivil.IdJoueur == id);
         JoueursSuivis_SVC.retirerJoueurSuivi(id);

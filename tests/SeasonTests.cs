@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using LibBDD;
+using LibCONSTANTES.Equipes;
 using LibCONSTANTES.Options;
 using LibLOCA;
 using LibMEMOIRE.Options;
@@ -93,7 +94,8 @@ public class SeasonTests : IDisposable
     }
 
     // A college coach (recruitment 2): ProspectsController's free prospects, CallPlayerController's call to one of them
-    // (the player's interest records the approach); a club's squad takes in its youth team.
+    // (the player's interest records the approach), then a visit and an invitation, each with its bank line; a club's squad
+    // takes in its youth team.
     [Fact]
     public void EspoirsAppelesParUnCollegeEtEquipeDeJeunes()
     {
@@ -104,6 +106,12 @@ public class SeasonTests : IDisposable
         Interets_Equipes_SVC.ManifesterDeLInteretPourUnJoueur(Equipes_SVC.RechercherEquipeParId(401), espoir, appel);
         AucuneErreur();
         Assert.Equal(1, Interets_Equipes_SVC.RechercherTousLesInteretsDUnJoueur(espoir.EtatCivil.IdJoueur).Single(u => u.IdEquipe == 401).NombreApprochesEquipe);
+        // A visit and an invitation, each paid with its bank line.
+        Interets_Equipes_SVC.ManifesterDeLInteretPourUnJoueur(Equipes_SVC.RechercherEquipeParId(401), espoir, new VisiteCoachChezLeJoueur(espoir.EtatCivil.IdJoueur, 401, Partie_Memoire.DateActuelle));
+        Interets_Equipes_SVC.ManifesterDeLInteretPourUnJoueur(Equipes_SVC.RechercherEquipeParId(401), espoir, new InvitationVisiteInfrastructures(espoir.EtatCivil.IdJoueur, 401, Partie_Memoire.DateActuelle));
+        AucuneErreur();
+        foreach (byte type in new[] { Banque_CONSTANTES.TYPE_TRANSAC_VISITE_JOUEUR, Banque_CONSTANTES.TYPE_TRANSAC_INVITATION_VISITE_INFRASTRUCTURES_JOUEUR })
+            Assert.Equal(1, Compter("SELECT COUNT(*) FROM DYN_banque WHERE prix < 0 AND id_equipe = 401 AND type = " + type));
         Assert.Equal(13, EquipesClubs_SVC.RechercherEquipeEspoirAssociee(3).IdEquipe);
         Assert.Contains(Equipes_SVC.RechercherTousLesJoueursDeLEquipeEtDeLEquipeEspoir(3), j => j.Statut == 1 && j.EtatCivil.IdEquipe == 13);
     }

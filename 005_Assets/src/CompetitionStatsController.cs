@@ -129,6 +129,8 @@ public class CompetitionStatsController : MonoBehaviour, IPageBPM, IPageCompetit
             radio_victoires.Text                                                                = Localisation.GetStringFromResources("CLASSEMENT_VIC");
             radio_dom.Text                                                                      = Localisation.GetStringFromResources("EQUIPE_DOMICILE");
             radio_ext.Text                                                                      = Localisation.GetStringFromResources("EQUIPE_EXTERIEUR");
+            // The four match filters start ticked like the flags they set, as the page's scene has them; a blank scene leaves them unticked.
+            radio_defaites.IsChecked = radio_victoires.IsChecked = radio_dom.IsChecked = radio_ext.IsChecked = true;
         }
         catch (Exception ex)
         {

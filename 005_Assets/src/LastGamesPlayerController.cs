@@ -94,6 +94,8 @@ public class LastGamesPlayerController : MonoBehaviour, IPageBPM, IPageJoueur
             radio_victoires.Text = Localisation.GetStringFromResources("CLASSEMENT_VIC");
             radio_dom.Text = Localisation.GetStringFromResources("EQUIPE_DOMICILE");
             radio_ext.Text = Localisation.GetStringFromResources("EQUIPE_EXTERIEUR");
+            // The four match filters start ticked, as the page's scene has them (all matches shown); a blank scene leaves them unticked.
+            radio_defaites.IsChecked = radio_victoires.IsChecked = radio_dom.IsChecked = radio_ext.IsChecked = true;
 
             // Sort labels are indexed in parallel with columnTitles and the AddColumn calls below;
             // indices 1 to 4 stay empty so those columns have no sort label.

@@ -58,6 +58,8 @@ public class LastGamesTeamController : MonoBehaviour, LibMETIER.IHM.IPageBPM, Li
             {
                 InitLocaAndDatagrid();
             }
+            // The four match filters start ticked, as the page's scene has them (all matches shown); a blank scene leaves them unticked.
+            radio_defaites.IsChecked = radio_victoires.IsChecked = radio_dom.IsChecked = radio_ext.IsChecked = true;
         }
         catch (System.Exception ex)
         {

@@ -110,6 +110,8 @@ public class PlayerDetailedStatisticsController : MonoBehaviour, LibMETIER.IHM.I
             radio_victoires.Text = Localisation.GetStringFromResources("CLASSEMENT_VIC");
             radio_dom.Text = Localisation.GetStringFromResources("EQUIPE_DOMICILE");
             radio_ext.Text = Localisation.GetStringFromResources("EQUIPE_EXTERIEUR");
+            // The four match filters start ticked, as the page's scene has them (all matches counted); a blank scene leaves them unticked.
+            radio_defaites.IsChecked = radio_victoires.IsChecked = radio_dom.IsChecked = radio_ext.IsChecked = true;
             _isInit = false;
         }
         catch (Exception ex)

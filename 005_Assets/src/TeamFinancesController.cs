@@ -141,6 +141,8 @@ public class TeamFinancesController : MonoBehaviour, IPageBPM
                     this.radio_recettes_autres.Text = Localisation.GetStringFromResources("FINANCE_AUTRES_RECETTES");
                     this.radio_depenses_salle.Text = Localisation.GetStringFromResources("FINANCE_SALLE_DEPENSES");
                     this.radio_recettes_salle.Text = Localisation.GetStringFromResources("FINANCE_SALLE_RECETTES");
+                    // The six category filters start ticked, as the page's scene has them (every category listed); a blank scene leaves them unticked.
+                    this.radio_depenses_salaires_joueurs.IsChecked = this.radio_depenses_salaires_staff.IsChecked = this.radio_depenses_autres_frais.IsChecked = this.radio_depenses_salle.IsChecked = this.radio_recettes_autres.IsChecked = this.radio_recettes_salle.IsChecked = true;
                     this.BoutonValider.SetText(Localisation.GetStringFromResources("VALIDER"), true);
                     string[] columns = { Localisation.GetStringFromResources("DATE"), Localisation.GetStringFromResources("FINANCE_NOM_TRANSACTION"), Localisation.GetStringFromResources("LISTE_AFFICHAGE_VALEUR") };
                     string[] headers = { Localisation.GetStringFromResources("FINANCE_DATE_TRANSACTION"), Localisation.GetStringFromResources("FINANCE_NOM_TRANSACTION"), Localisation.GetStringFromResources("FINANCE_VALEUR_TRANSACTION") };

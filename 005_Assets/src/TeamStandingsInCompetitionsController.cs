@@ -99,8 +99,8 @@ public class TeamStandingsInCompetitionsController : MonoBehaviour, IPageBPM, IP
             List<LibMETIER.Competitions.Competition> comps_engagees = Competitions_SVC.RechercherToutesLesCompetitionsDansLesquellesLEquipeEstEngagee(_equipe);
             for (int i = 0; i < comps_engagees.Count; i++)
             {
-                // Cups are skipped because a cup has no standing to chart.
-                if (comps_engagees[i].TypeCompetition != ETypeCompetition.COUPE)
+                // Cups and friendlies are skipped because they have no standing to chart.
+                if (comps_engagees[i].TypeCompetition != ETypeCompetition.COUPE && comps_engagees[i].TypeCompetition != ETypeCompetition.AMICAUX)
                 {
                     LibMETIER.Competitions.Phases.TupleSituationTeamInCompetition situation_equipe = LibSVC.Equipes.Equipes_SVC.RechercherLaSituationDUneEquipeDansLaCompetition(_equipe, comps_engagees[i], true);
                     // A competition where the team has no resolved situation gets no row and no

@@ -514,7 +514,7 @@ namespace LibDAO.Statistiques
                 
                 string commandText = "SELECT DYN_stat.*, DYN_calendrier.date, DYN_calendrier.equipe_home, DYN_calendrier.equipe_away " +
                     " FROM DYN_stat, DYN_calendrier ON DYN_calendrier.match_id=DYN_stat.match_id " +
-                    " WHERE id_championnat=" + id_competition + list_ids +
+                    " WHERE id_championnat=" + id_competition + " AND DYN_stat.type_competition!=" + (byte)TypeCompetition.Amical + list_ids +
                     "  AND DYN_calendrier.archives=" + (byte)0;
                 using (SQLiteCommand command = new SQLiteCommand(commandText, connexionBdd.Item1))
                 {
@@ -722,7 +722,7 @@ namespace LibDAO.Statistiques
 
                 string commandText = "SELECT DYN_stat.*"+
                     "  FROM DYN_stat" +
-                    "  WHERE id_championnat=" + id_championnat + condition_joueurs;
+                    "  WHERE id_championnat=" + id_championnat + " AND type_competition!=" + (byte)TypeCompetition.Amical + condition_joueurs;
                 using (SQLiteCommand command = new SQLiteCommand(commandText, connexionBdd.Item1))
                 {
                     using (SQLiteDataReader reader = command.ExecuteReader())

@@ -761,9 +761,7 @@ namespace LibSVC.Partie
                         {
                             try
                             {
-                                // The player is built with DateTime.Now, not the start date read
-                                // above.
-                                Joueur _joueur = new Joueur(dr, _databaseInfos.Item1, DateTime.Now, Connexion_Bdd.IsOpenDatabaseCrypted, true, true, true);
+                                Joueur _joueur = new Joueur(dr, _databaseInfos.Item1, _dateActuelleDebutPartie, Connexion_Bdd.IsOpenDatabaseCrypted, true, true, true);
 
                                 //si jamais la moyenne n'est pas bonne on la change
                                 _joueur.CalculerMoyenneJoueur(true);

@@ -137,8 +137,10 @@ INSERT INTO STA_periode_recrutement_theorique (id_competition, type_periode, typ
   limites_nb_joueurs, limite_nb_joueurs_effectif, renouvellement_autorise, trades_autorises) VALUES (1, 0, 0, '15;6',
   0, '1;7', 0, '30;9', 255, 255, 0, 0), (1, 0, 0, '1;1', 0, '1;1', 0, '28;2', 255, 255, 0, 0), (44, 10, 0, '1;7', 0,
   '6;7', 0, '30;9', 255, 255, 0, 1), (44, 11, 0, '1;10', 0, '1;10', 0, '30;6', 255, 255, 0, 1);
+-- The draft is held on 24 June, the day before the season's end (25 June), whose routine deletes teamless prospects
+-- aged 21 and over, as some of its entrants are.
 INSERT INTO STA_draft_informations (id, id_competition, date_jour, date_mois, nb_choix_loterie, nb_tours,
-  ordre_phase_classement, type_tri_classement) VALUES (1, 44, 25, 6, 4, 2, 0, 0);
+  ordre_phase_classement, type_tri_classement) VALUES (1, 44, 24, 6, 4, 2, 0, 0);
 -- Every pick of both rounds, the worst ranked team first; the 14 worst teams draw the first 4 picks, weighted.
 INSERT INTO STA_draft_tirage_au_sort (id, chance, id_competition, id_draft, position_classement, position_pick,
   tour_pick, type_tirage_au_sort) SELECT i, CASE WHEN i <= 14 THEN 15 - i ELSE 0 END, 44, 1, 30 - (i - 1) % 30, 1 + (i

@@ -80,9 +80,16 @@ public class PagesTests : IDisposable
         Assert.True(draft.button_continuer.gameObject.activeInHierarchy);
         Assert.Equal(Drafts_SVC.RechercherDraftPicks(44, Partie_Memoire.DateActuelle.Year).Count(p => p.idt == 326), choix);
         Assert.Equal(nb, draft._Data.Count);
-        // Each pick saved with its player, who is sent his contract by the drafting team.
-        Assert.Equal(nb, JobsTests.Compter("SELECT COUNT(*) FROM DYN_draft_pick WHERE joueur_choisi > 0 AND annee = " + Partie_Memoire.DateActuelle.Year));
+        // All 60 picks saved with their players, each sent his contract by the drafting team; the season's end (25 June, the
+        // day after the draft) keeps them.
+        int annee = Partie_Memoire.DateActuelle.Year;
+        string choisis = "SELECT COUNT(*) FROM DYN_draft_pick WHERE annee = " + annee + " AND joueur_choisi IN (SELECT joueur_id FROM DYN_joueur)";
+        Assert.Equal(60, JobsTests.Compter("SELECT COUNT(*) FROM DYN_draft_pick WHERE annee = " + annee));
+        Assert.Equal(60, JobsTests.Compter(choisis));
         Assert.Equal(nb, JobsTests.Compter("SELECT COUNT(*) FROM DYN_contrat c JOIN DYN_draft_pick p ON c.id_joueur = p.joueur_choisi AND c.id_equipe = p.idt AND c.accepte = 0"));
+        JobsTests.SimulerJusquA(() => Partie_Memoire.DateActuelle.Date > new DateTime(annee, 6, 25), 2);
+        Assert.Equal(new DateTime(annee, 6, 26), Partie_Memoire.DateActuelle.Date);
+        Assert.Equal(60, JobsTests.Compter(choisis));
     }
 
     // Job 4, career options (OptionsCareerController): club offers ignored and autosave never, saved into the career.

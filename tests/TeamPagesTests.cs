@@ -101,8 +101,8 @@ public class TeamPagesTests : IDisposable
     }
 
     // Jobs 14 and 22: a free scout signed as HireStaffController.bouton_engager_Click signs him, then ObserverController sends
-    // him to the other country for two months for players aged 18 to 35: his first monthly report names players (message 131,
-    // not the empty report's 132); then SummaryStaffController's dismissal releases him.
+    // him to the other country for two months for players aged 25 to 32: his first monthly report names players (message 131,
+    // not the empty report's 132), each aged 25 to 32 in the save; then SummaryStaffController's dismissal releases him.
     [Fact]
     public void StaffEngagerUnScoutQuiRepereUnPaysPuisLeLicencier()
     {
@@ -119,11 +119,14 @@ public class TeamPagesTests : IDisposable
         jeu.MapWorld.ListCountriesMap.First(c => c.PaysObjet.Id == 2).OnPointerClick(clic);
         page.checkBoxPosteMeneur.IsChecked = true;
         page.comboBoxDuree.SelectedIndex = 1;
-        page.numericUpDownAgeMinimum.Value = 18;
-        page.numericUpDownAgeMaximum.Value = 35;
+        page.numericUpDownAgeMinimum.Value = 25;
+        page.numericUpDownAgeMaximum.Value = 32;
         page.boutonEnvoyer_Click();
         JobsTests.SimulerJusquA(() => JobsTests.Compter("SELECT COUNT(*) FROM DYN_messages WHERE type IN (131, 132)") > 0, 40);
         Assert.Equal(1, JobsTests.Compter("SELECT COUNT(*) FROM DYN_messages WHERE type = 131"));
+        string rapports = "SELECT COUNT(*) FROM DYN_rapport_observer r JOIN DYN_joueur j ON j.joueur_id = r.joueur_id WHERE r.pays_id = 2 AND r.scout_id = " + scout.IdScout;
+        Assert.NotEqual(0, JobsTests.Compter(rapports));
+        Assert.Equal(JobsTests.Compter(rapports), JobsTests.Compter(rapports + " AND j.age BETWEEN 25 AND 32"));
 
         Staff_SVC.LibererMembreDuStaff(scout, false);
         Assert.Equal(0, JobsTests.Compter("SELECT equipe_id FROM DYN_scout WHERE id_scout = " + scout.IdScout));

@@ -28,7 +28,8 @@ public class ReportScoutController : MonoBehaviour, LibMETIER.IHM.IPageBPM
 {
     /// <summary>
     /// Background bands indexed by row: 0 level, 1 potential, 2 injury, 3 salary, 4 town interest,
-    /// 5 always hidden, 6 reputation interest. The order must match the indices used in Remplir.
+    /// 5 always hidden, 6 reputation interest. The order must match the indices used in Remplir;
+    /// a band the list lacks is skipped.
     /// </summary>
     public RectangleBackController[] _rectanglesBacks;
 
@@ -117,7 +118,7 @@ public class ReportScoutController : MonoBehaviour, LibMETIER.IHM.IPageBPM
             // when it alternates colours.
             if (!observerListe.ShowFrequence)
             {
-                _rectanglesBacks[2].gameObject.SetActive(false);
+                _rectanglesBacks.ElementAtOrDefault(2)?.gameObject.SetActive(false);
                 pictureBox_ble.gameObject.SetActive(false);
                 label_ble.gameObject.SetActive(false);
                 bulle_aide_blessure.gameObject.SetActive(false);
@@ -145,7 +146,7 @@ public class ReportScoutController : MonoBehaviour, LibMETIER.IHM.IPageBPM
             }
             if (!observerListe.ShowInteretRenommee)
             {
-                _rectanglesBacks[6].gameObject.SetActive(false);
+                _rectanglesBacks.ElementAtOrDefault(6)?.gameObject.SetActive(false);
                 pictureBox_int_renommee.gameObject.SetActive(false);
                 label_int_renommee.gameObject.SetActive(false);
                 bulle_aide_renommee.gameObject.SetActive(false);
@@ -156,7 +157,7 @@ public class ReportScoutController : MonoBehaviour, LibMETIER.IHM.IPageBPM
             }
             if (!observerListe.ShowInteretVille)
             {
-                _rectanglesBacks[4].gameObject.SetActive(false);
+                _rectanglesBacks.ElementAtOrDefault(4)?.gameObject.SetActive(false);
                 pictureBox_int_ville.gameObject.SetActive(false);
                 label_int_ville.gameObject.SetActive(false);
                 bulle_aide_ville.gameObject.SetActive(false);
@@ -167,12 +168,12 @@ public class ReportScoutController : MonoBehaviour, LibMETIER.IHM.IPageBPM
             }
             if (!observerListe.ShowSalaire)
             {
-                _rectanglesBacks[3].gameObject.SetActive(false);
+                _rectanglesBacks.ElementAtOrDefault(3)?.gameObject.SetActive(false);
                 textBlock_sal.gameObject.SetActive(false);
                 label_sal.gameObject.SetActive(false);
             }
             // Band 5 has no row bound to it and is hidden on every fill.
-            _rectanglesBacks[5].gameObject.SetActive(false);
+            _rectanglesBacks.ElementAtOrDefault(5)?.gameObject.SetActive(false);
             bulle_aide_blessure.Tooltip = Localisation.GetStringFromResources(string.Concat("JOUEUR_SCOUT_BLESSURES_EXPLICATIONS", str));
             bulle_aide_renommee.Tooltip = Localisation.GetStringFromResources(string.Concat("JOUEUR_INTERET_RENOMMEE_EXPLICATIONS", str));
             bulle_aide_ville.Tooltip = Localisation.GetStringFromResources(string.Concat("JOUEUR_INTERET_VILLE_EXPLICATIONS", str));
@@ -183,7 +184,7 @@ public class ReportScoutController : MonoBehaviour, LibMETIER.IHM.IPageBPM
             pictureBox_niv.gameObject.SetActive(observerListe.ShowNiveau);
             if (!observerListe.ShowNiveau)
             {
-                _rectanglesBacks[0].gameObject.SetActive(false);
+                _rectanglesBacks.ElementAtOrDefault(0)?.gameObject.SetActive(false);
                 pictureBox_niv.gameObject.SetActive(false);
                 label_niv.gameObject.SetActive(false);
                 bulle_aide_niveau.gameObject.SetActive(false);
@@ -221,7 +222,7 @@ public class ReportScoutController : MonoBehaviour, LibMETIER.IHM.IPageBPM
             pictureBox_pot.gameObject.SetActive(observerListe.ShowPotentiel);
             if (!observerListe.ShowPotentiel)
             {
-                _rectanglesBacks[1].gameObject.SetActive(false);
+                _rectanglesBacks.ElementAtOrDefault(1)?.gameObject.SetActive(false);
                 pictureBox_pot.gameObject.SetActive(false);
                 label_pot.gameObject.SetActive(false);
                 bulle_aide_pot.gameObject.SetActive(false);

@@ -416,6 +416,7 @@ public class JobsTests : IDisposable
         AucuneErreur();
         Assert.NotEqual(match.Score.GetPointsHome(), match.Score.GetPointsAway());
         Assert.Equal(1, Calendrier_SVC.RechercherCountResultat(game.IdMatch));
+        Assert.Equal(new[] { match.Score.GetPointsHome(), match.Score.GetPointsAway() }, Calendrier_SVC.RechercherResultatMatch(game.IdMatch).Take(2));
 
         jeu.afficher_stats_Hyperlink(null, null, game.IdMatch);
         GameResultsController page = jeu.grid_centre.GetComponentInChildren<GameResultsController>();

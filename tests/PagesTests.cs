@@ -122,10 +122,10 @@ public class PagesTests : IDisposable
         Assert.Equal(JobsTests.Compter("SELECT SUM(prix) FROM DYN_banque WHERE id_equipe = 3"), somme(page.valeur_balance));
         Assert.Equal(JobsTests.Compter("SELECT budget_actuel FROM DYN_budget WHERE id_equipe = 3"), somme(page.textBlock_budget_actuel_prix));
 
-        // "Show the details" with every filter ticked: one row a group, staff wages among them, adding up to the balance.
+        // "Show the details" with every category filter ticked (as the page opens): one row a group, staff wages among them,
+        // adding up to the balance.
         page.filtre_Click();
-        foreach (var filtre in new[] { page.radio_details, page.radio_depenses_salaires_joueurs, page.radio_depenses_salaires_staff, page.radio_depenses_salle, page.radio_depenses_autres_frais, page.radio_recettes_salle, page.radio_recettes_autres })
-            filtre.IsChecked = true;
+        page.radio_details.IsChecked = true;
         page.radio_defaites_Checked(true);
         page.BoutonValider_Click();
         Assert.NotEqual(0, JobsTests.Compter("SELECT COUNT(*) FROM DYN_banque WHERE id_equipe = 3 AND type BETWEEN 19 AND 24"));

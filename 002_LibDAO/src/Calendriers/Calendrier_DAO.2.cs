@@ -360,7 +360,7 @@ namespace LibDAO.Calendriers
                 using (SQLiteCommand command = new SQLiteCommand
                             ("SELECT COUNT(*) " +
                              " FROM DYN_calendrier " +
-                             " WHERE (equipe_home = @id_equipe1 OR equipe_away=@id_equipe2) " + _sqlPhases, _dbInfos.Item1)){
+                             " WHERE (equipe_home = @id_equipe1 OR equipe_away=@id_equipe2) AND archives=@archives " + _sqlPhases, _dbInfos.Item1)){
                     //Préparation des paramètres
                     command.Prepare();
                     //ajout des param

@@ -417,10 +417,11 @@ AND DYN_calendrier.[date] >= @date1 AND DYN_calendrier.[date] <= @date2", di.Ite
             {
                 var di = LibBDD.Connexion_Bdd.getCurrentSQLiteConnection();
                 using (var cmd = new SQLiteCommand(@"Select Count(*) From
-(SELECT COUNT(*) FROM DYN_stat WHERE id_equipe=@id_equipe GROUP BY match_id)", di.Item1))
+(SELECT COUNT(*) FROM DYN_stat WHERE id_equipe=@id_equipe AND match_id IN (SELECT match_id FROM DYN_calendrier WHERE competition_id=@id_competition) GROUP BY match_id)", di.Item1))
                 {
                     cmd.Prepare();
                     cmd.Parameters.Add(new SQLiteParameter("@id_equipe", DbType.Int32) { Value = id_equipe });
+                    cmd.Parameters.Add(new SQLiteParameter("@id_competition", DbType.Int32) { Value = id_competition });
                     nbr = Convert.ToInt32(cmd.ExecuteScalar());
                 }
                 if (di.Item2) di.Item1.Close();

@@ -359,7 +359,7 @@ namespace LibDAO.Calendriers
                     " FROM DYN_calendrier, DYN_resultat ON DYN_resultat.[id_match]=DYN_calendrier.[match_id]" +
                     " WHERE " + matchs +
                     " ORDER BY date DESC " +
-                    "  LIMIT 10) as requete ", di.Item1))
+                    " ) as requete ", di.Item1))
                     {
                         cmd.Prepare();
                         cmd.Parameters.Add(new SQLiteParameter("@id_equipe", DbType.Int32) { Value = id_equipe });

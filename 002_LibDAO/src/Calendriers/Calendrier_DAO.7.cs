@@ -277,10 +277,11 @@ namespace LibDAO.Calendriers
                             match_i++;
                         }
                         reader.Close();
-                        // An even number of played games, such as a two-leg tie, is settled on
-                        // total points: with 2-1 and then 1-1, equipe[0] wins 3 to 2. An odd
-                        // number is settled on games won, for example 2-1 in a best of three.
-                        if (match_i % 2 == 0)
+                        // An even number of played games with games won level, such as a two-leg
+                        // tie split one each, is settled on total points: with 2-1 and then 1-1,
+                        // equipe[0] wins 3 to 2. Otherwise it is settled on games won, for
+                        // example 2-1 in a best of three or 4-2 in a best of seven.
+                        if (match_i % 2 == 0 && match_home == match_away)
                         {
                             // A tie on points goes to equipe[1].
                             if (score_equipe_1 > score_equipe_2)

@@ -170,6 +170,9 @@ namespace LibDAO.Competitions.Clubs
                 using (SQLiteCommand commande = new SQLiteCommand(" UPDATE STA_championnat_niveau_moyen " +
                                                                     " SET salaire_star=@salaireStar, salaire_bon=@salaireBon, salaire_remplacant=@salaireRemplacant, salaire_merde=@salaireMauvais " +
                                                                     " WHERE reputation = @reputation " +
+                                                                    " AND sexe = @sexe ; " +
+                                                                    " SELECT * FROM STA_championnat_niveau_moyen " +
+                                                                    " WHERE reputation = @reputation " +
                                                                     " AND sexe = @sexe ", connexion.Item1))
                 {
 

@@ -276,12 +276,14 @@ namespace LibDAO.Contrats
                 DatabaseInfos dbi_transaction = Connexion_Bdd.getCurrentSQLiteConnection();
                 using (SQLiteCommand db_command = new SQLiteCommand(" SELECT * FROM DYN_contrat " +
                     " WHERE accepte = @accepte " +
-                    " AND type_contrat=@type_contrat"
+                    " AND type_contrat=@type_contrat" +
+                    " AND id_equipe = @id_equipe"
                     , dbi_transaction.Item1))
                 {
                     db_command.Prepare();
                     db_command.Parameters.Add(new SQLiteParameter("@accepte", DbType.Byte) { Value = (byte)ContratJoueur.eContratsAccepte.SIGNE });
                     db_command.Parameters.Add(new SQLiteParameter("@type_contrat", DbType.Byte) { Value = Convert.ToByte(ContratJoueur.eContratsType.PIGISTE_MEDICAL) });
+                    db_command.Parameters.Add(new SQLiteParameter("@id_equipe", DbType.Int32) { Value = id_equipe });
 
                     using (SQLiteDataReader db_reader = db_command.ExecuteReader())
                     {
@@ -1115,8 +1117,8 @@ namespace LibDAO.Contrats
                     , dbi_transaction.Item1))
                 {
                     db_command.Prepare();
-                    db_command.Parameters.Add(new SQLiteParameter("@accepte1", DbType.Byte) { Value = (byte)(ContratCoach.eContratsAccepte.SIGNE) });
-                    db_command.Parameters.Add(new SQLiteParameter("@accepte2", DbType.Byte) { Value = (byte)(ContratCoach.eContratsAccepte.SIGNE) });
+                    db_command.Parameters.Add(new SQLiteParameter("@accepte1", DbType.Byte) { Value = (byte)(ContratCoach.eContratsAccepte.A_SIGNER) });
+                    db_command.Parameters.Add(new SQLiteParameter("@accepte2", DbType.Byte) { Value = (byte)(ContratCoach.eContratsAccepte.EN_COURS_DE_TRAITEMENT) });
                     db_command.Parameters.Add(new SQLiteParameter("@id_equipe", DbType.Int32) { Value = idt });
                     db_command.Parameters.Add(new SQLiteParameter("@id_coach", DbType.Int32) { Value = idc });
                     db_command.Parameters.Add(new SQLiteParameter("@type_contrat", DbType.Byte) { Value = type_contrat });

@@ -27,8 +27,8 @@ namespace LibDAO.Equipes.Clubs
                 //Connexion à la base de données :
                 DatabaseInfos databaseInfos = Connexion_Bdd.getCurrentSQLiteConnection();
                 {
-                    // Writes to DYN_equipe, not DYN_budget, so the budget table's masse_salariale
-                    // is not changed by this call. If no row has this id_equipe, nothing is
+                    // Writes budget and masse_salariale to DYN_equipe; masse_salariale is then
+                    // also written to DYN_budget. If no row has this id_equipe, nothing is
                     // updated and no error is raised.
                     using (SQLiteCommand command = new SQLiteCommand(" UPDATE DYN_equipe " + " SET  budget = @budget," +
                             " masse_salariale = @masse_salariale" + " WHERE id_equipe = @id_equipe"
@@ -39,6 +39,16 @@ namespace LibDAO.Equipes.Clubs
 
                         command.Parameters.Add(new SQLiteParameter("@id_equipe", DbType.Int32) { Value = id_equipe });
                         command.Parameters.Add(new SQLiteParameter("@budget", DbType.Int32) { Value = budget });
+                        command.Parameters.Add(new SQLiteParameter("@masse_salariale", DbType.Int32) { Value = masse });
+
+                        command.ExecuteNonQuery();
+                    }
+                    using (SQLiteCommand command = new SQLiteCommand(" UPDATE DYN_budget " + " SET  masse_salariale = @masse_salariale" + " WHERE id_equipe = @id_equipe"
+                        , databaseInfos.Item1))
+                    {
+                        command.Prepare();
+
+                        command.Parameters.Add(new SQLiteParameter("@id_equipe", DbType.Int32) { Value = id_equipe });
                         command.Parameters.Add(new SQLiteParameter("@masse_salariale", DbType.Int32) { Value = masse });
 
                         command.ExecuteNonQuery();

@@ -423,14 +423,14 @@ namespace LibDAO.Equipes.Clubs
         /// <param name="salleXML"></param>
         public static void PersisterSalle(SalleXML salleXML)
         {
-            // Rewrites every column of the row whose id is salleXML.IdSalle. If no row has that
-            // id, nothing changes and no error is raised.
+            // Rewrites every column but the works flags of the row whose id is salleXML.IdSalle.
+            // If no row has that id, nothing changes and no error is raised.
             try
             {
                 DatabaseInfos infos = Connexion_Bdd.getCurrentSQLiteConnection();
 
                 using (SQLiteCommand dbcmd = new SQLiteCommand("UPDATE DYN_salle SET " +
-                    " id_equipe=@idEquipe, nom_stade=@nomStade, propriete=@proprieteXML, affluence=@affluenceXML, demandeTravaux=@demandeTravaux, travaux=@travaux, recettes=@recettesXML, id_ville=@idVille " +
+                    " id_equipe=@idEquipe, nom_stade=@nomStade, propriete=@proprieteXML, affluence=@affluenceXML, demandeTravaux=COALESCE(@demandeTravaux, demandeTravaux), travaux=COALESCE(@travaux, travaux), recettes=@recettesXML, id_ville=@idVille " +
                     " WHERE id_salle=@idSalle", infos.Item1))
                 {
                     dbcmd.Prepare();
@@ -452,10 +452,10 @@ namespace LibDAO.Equipes.Clubs
                     param2.Value = String_Utils.CompressString(salleXML.ProprietesStr);
                     param3.Value = String_Utils.CompressString(salleXML.AffluenceStr);
                     param4.Value = String_Utils.CompressString(salleXML.RecettesStr);
-                    // This full update always writes both works flags as off, so it overwrites any
-                    // value set through setEnTravaux or setEnDemandeDeTravaux.
-                    param5.Value = 0; // Travaux
-                    param6.Value = false; // Demande de travaux
+                    // Both works flags are passed as null, so the update keeps any value set
+                    // through setEnTravaux or setEnDemandeDeTravaux.
+                    param5.Value = DBNull.Value; // Travaux
+                    param6.Value = DBNull.Value; // Demande de travaux
                     param7.Value = salleXML.IdVille;
                     // The WHERE key. A salleXML that was never inserted has no matching row.
                     param8.Value = salleXML.IdSalle;
@@ -816,8 +816,8 @@ namespace LibDAO.Equipes.Clubs
         /// <param name="enTravaux"></param>
         public static void setEnTravaux(int idEquipe, int id_salle, bool enTravaux)
         {
-            // idEquipe is not used. Only id_salle selects the row. A later PersisterSalle writes
-            // this flag back to off.
+            // idEquipe is not used. Only id_salle selects the row. A later PersisterSalle keeps
+            // this flag.
             try
             {
                 DatabaseInfos infos = Connexion_Bdd.getCurrentSQLiteConnection();
@@ -847,8 +847,8 @@ namespace LibDAO.Equipes.Clubs
         /// <param name="enDemandeTravaux"></param>
         public static void setEnDemandeDeTravaux(int idEquipe, int id_salle, bool enDemandeTravaux)
         {
-            // idEquipe is not used. Only id_salle selects the row. A later PersisterSalle writes
-            // this flag back to off.
+            // idEquipe is not used. Only id_salle selects the row. A later PersisterSalle keeps
+            // this flag.
             try
             {
                 DatabaseInfos infos = Connexion_Bdd.getCurrentSQLiteConnection();

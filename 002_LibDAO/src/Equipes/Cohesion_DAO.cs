@@ -36,7 +36,7 @@ namespace LibDAO.Equipes
                 DatabaseInfos sqliteConnect = Connexion_Bdd.getCurrentSQLiteConnection();
 
                 using (SQLiteCommand commande = new SQLiteCommand("INSERT into DYN_information_cohesion " +
-                                                                      "(id_equipe, type_affect, id_information, duree, date_debut) " +
+                                                                      "(id, id_equipe, id_information, duree, date_debut) " +
                                                                       "VALUES " +
                                                                       "(@id, @id_equipe, @id_information, @duree, @date_debut)", sqliteConnect.Item1))
                 {
@@ -263,7 +263,7 @@ namespace LibDAO.Equipes
                             // TypeInformation filled by a separate query. That query opens its own
                             // command while this reader is still open.
                             informationsCohesion.Add(new InformationCohesion(lecteur));
-                            informationsCohesion[i].TypeInformation = RechercherTypeInformationCohesion(informationsCohesion[i].Id);
+                            informationsCohesion[i].TypeInformation = RechercherTypeInformationCohesion(Convert.ToInt32(lecteur["id_information"]));
                             i++;
                         }
                         lecteur.Close();

@@ -215,12 +215,14 @@ namespace LibDAO.Geographie
             try
             {
                 DatabaseInfos infosDatabase = Connexion_Bdd.getCurrentSQLiteConnection();
-                // UPPER on both sides makes the match case-insensitive for ASCII letters. Because
-                // LIKE is used, any '%' or '_' in the input acts as a wildcard.
+                // On a database that is not encrypted, UPPER on both sides makes the match
+                // case-insensitive for ASCII letters, and because LIKE is used, any '%' or '_' in
+                // the input acts as a wildcard. On an encrypted one, the name is compressed like
+                // the stored names and must match exactly.
                 using (SQLiteCommand cmd = new SQLiteCommand("SELECT id FROM DYN_ville WHERE UPPER(nom_ville_en) LIKE UPPER(@lieuNaissance)", infosDatabase.Item1))
                 {
                     cmd.Prepare();
-                    cmd.Parameters.Add(new SQLiteParameter("@lieuNaissance", DbType.String) { Value = lieuNaissance });
+                    cmd.Parameters.Add(new SQLiteParameter("@lieuNaissance", DbType.String) { Value = Connexion_Bdd.IsOpenDatabaseCrypted ? String_Utils.CompressString(lieuNaissance) : lieuNaissance });
 
                     using (SQLiteDataReader dr = cmd.ExecuteReader())
                     {
@@ -275,7 +277,7 @@ namespace LibDAO.Geographie
                         using (SQLiteCommand cmd2 = new SQLiteCommand("SELECT id FROM DYN_ville WHERE UPPER(nom_ville_en) LIKE UPPER(@lieuNaissance) AND id_region=" + id_region, infosDatabase.Item1))
                         {
                             cmd2.Prepare();
-                            cmd2.Parameters.Add(new SQLiteParameter("@lieuNaissance", DbType.String) { Value = lieuNaissance });
+                            cmd2.Parameters.Add(new SQLiteParameter("@lieuNaissance", DbType.String) { Value = Connexion_Bdd.IsOpenDatabaseCrypted ? String_Utils.CompressString(lieuNaissance) : lieuNaissance });
 
                             using (SQLiteDataReader dr = cmd2.ExecuteReader())
                             {
@@ -448,16 +450,16 @@ namespace LibDAO.Geographie
                 command.Parameters.Add(new SQLiteParameter("@idRegion", DbType.Int32) { Value = ville.IdRegion });
                 command.Parameters.Add(new SQLiteParameter("@latitude", DbType.Single) { Value = ville.Latitude });
                 command.Parameters.Add(new SQLiteParameter("@longitude", DbType.Single) { Value = ville.Longitude });
-                // Names here are passed without applying String_Utils.CompressString.
-                command.Parameters.Add(new SQLiteParameter("@nom_ville_fr", DbType.String) { Value = ville.NomVilleFr });
-                command.Parameters.Add(new SQLiteParameter("@nom_ville_en", DbType.String) { Value = ville.NomVilleEn });
-                command.Parameters.Add(new SQLiteParameter("@nom_ville_da", DbType.String) { Value = ville.NomVilleDa });
-                command.Parameters.Add(new SQLiteParameter("@nom_ville_de", DbType.String) { Value = ville.NomVilleDe });
-                command.Parameters.Add(new SQLiteParameter("@nom_ville_es", DbType.String) { Value = ville.NomVilleEs });
-                command.Parameters.Add(new SQLiteParameter("@nom_ville_hn", DbType.String) { Value = ville.NomVilleHn });
-                command.Parameters.Add(new SQLiteParameter("@nom_ville_it", DbType.String) { Value = ville.NomVilleIt });
-                command.Parameters.Add(new SQLiteParameter("@nom_ville_no", DbType.String) { Value = ville.NomVilleNo });
-                command.Parameters.Add(new SQLiteParameter("@nom_ville_tu", DbType.String) { Value = ville.NomVilleTu });
+                // Names are compressed when the open database is encrypted, as in AjouterVille.
+                command.Parameters.Add(new SQLiteParameter("@nom_ville_fr", DbType.String) { Value = Connexion_Bdd.IsOpenDatabaseCrypted ? String_Utils.CompressString(ville.NomVilleFr) : ville.NomVilleFr });
+                command.Parameters.Add(new SQLiteParameter("@nom_ville_en", DbType.String) { Value = Connexion_Bdd.IsOpenDatabaseCrypted ? String_Utils.CompressString(ville.NomVilleEn) : ville.NomVilleEn });
+                command.Parameters.Add(new SQLiteParameter("@nom_ville_da", DbType.String) { Value = Connexion_Bdd.IsOpenDatabaseCrypted ? String_Utils.CompressString(ville.NomVilleDa) : ville.NomVilleDa });
+                command.Parameters.Add(new SQLiteParameter("@nom_ville_de", DbType.String) { Value = Connexion_Bdd.IsOpenDatabaseCrypted ? String_Utils.CompressString(ville.NomVilleDe) : ville.NomVilleDe });
+                command.Parameters.Add(new SQLiteParameter("@nom_ville_es", DbType.String) { Value = Connexion_Bdd.IsOpenDatabaseCrypted ? String_Utils.CompressString(ville.NomVilleEs) : ville.NomVilleEs });
+                command.Parameters.Add(new SQLiteParameter("@nom_ville_hn", DbType.String) { Value = Connexion_Bdd.IsOpenDatabaseCrypted ? String_Utils.CompressString(ville.NomVilleHn) : ville.NomVilleHn });
+                command.Parameters.Add(new SQLiteParameter("@nom_ville_it", DbType.String) { Value = Connexion_Bdd.IsOpenDatabaseCrypted ? String_Utils.CompressString(ville.NomVilleIt) : ville.NomVilleIt });
+                command.Parameters.Add(new SQLiteParameter("@nom_ville_no", DbType.String) { Value = Connexion_Bdd.IsOpenDatabaseCrypted ? String_Utils.CompressString(ville.NomVilleNo) : ville.NomVilleNo });
+                command.Parameters.Add(new SQLiteParameter("@nom_ville_tu", DbType.String) { Value = Connexion_Bdd.IsOpenDatabaseCrypted ? String_Utils.CompressString(ville.NomVilleTu) : ville.NomVilleTu });
 
                 command.ExecuteNonQuery();
 

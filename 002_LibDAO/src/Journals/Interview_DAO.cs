@@ -67,9 +67,9 @@ namespace LibDAO.Journals
                 DatabaseInfos dbInfo = Connexion_Bdd.getCurrentSQLiteConnection();
                 // The championship filter is set in the join condition through the concatenated
                 // id.
-                using (SQLiteCommand requeteSelect = new SQLiteCommand("SELECT DYN_interview.* FROM DYN_interview, DYN_calendrier ON DYN_calendrier.[match_id] = DYN_interview.[id_match] "
+                using (SQLiteCommand requeteSelect = new SQLiteCommand("SELECT DISTINCT DYN_interview.* FROM DYN_interview, DYN_calendrier ON DYN_calendrier.[match_id] = DYN_interview.[id_match] "
                                                                                     + " AND (DYN_calendrier.[equipe_home] = DYN_equipe.[id_equipe] OR "
-                                                                                    + " DYN_calendrier.[equipe_home] = DYN_equipe.[id_equipe]), "
+                                                                                    + " DYN_calendrier.[equipe_away] = DYN_equipe.[id_equipe]), "
                                                                                     + " DYN_equipe ON DYN_equipe.[championnat_id] = DYN_championnat.[id], "
                                                                                     + " DYN_championnat ON DYN_championnat.[id] = " + id_championnat
                                                                                     + " WHERE DYN_interview.[date] >= @date1 AND DYN_interview.[date] < @date2", dbInfo.connexion))

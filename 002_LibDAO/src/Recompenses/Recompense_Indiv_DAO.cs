@@ -315,14 +315,16 @@ namespace LibDAO.Recompenses
                 // the season that began the previous year. For example, March 2021 gives anneeMax
                 // 2020 and September 2021 gives 2021.
                 int anneeMax = date_max.Month < (int)Mois.JUILLET ? date_max.Year - 1 : date_max.Year;
+                string condMois = date_max.Month < (int)Mois.JUILLET ? "(mois < " + date_max.Month + " OR mois >= " + (int)Mois.JUILLET + ")" : "mois < " + date_max.Month;
+                string condJournee = date_max.Month < (int)Mois.JUILLET ? "(journee < " + Date_Utils.GetWeekNumber(date_max) + " OR journee >= " + Date_Utils.GetWeekNumber(new DateTime(anneeMax, (int)Mois.JUILLET, 1)) + ")" : "journee < " + Date_Utils.GetWeekNumber(date_max);
                 
                 using (SQLiteCommand myCommand = new SQLiteCommand("SELECT * FROM DYN_recompense_indiv_joueur " +
                      " WHERE id_joueur = @id_joueur " +
                      " AND ( " +
                      "         (periodicite=" + (byte)Periodicite.ANNUELLE + " AND annee < " + anneeMax + ") " +
                      "      OR (periodicite=" + (byte)Periodicite.PHASES_FINALES + " AND annee < " + anneeMax + ") " +
-                     "      OR (periodicite=" + (byte)Periodicite.MENSUELLE + " AND (annee < " + anneeMax + " OR (annee=" + anneeMax + " AND mois < " + date_max.Month + "))) " +
-                     "      OR (periodicite=" + (byte)Periodicite.HEBDOMADAIRE + " AND (annee < " + anneeMax + " OR (annee=" + anneeMax + " AND journee < " + Date_Utils.GetWeekNumber(date_max) + "))) " +
+                     "      OR (periodicite=" + (byte)Periodicite.MENSUELLE + " AND (annee < " + anneeMax + " OR (annee=" + anneeMax + " AND " + condMois + "))) " +
+                     "      OR (periodicite=" + (byte)Periodicite.HEBDOMADAIRE + " AND (annee < " + anneeMax + " OR (annee=" + anneeMax + " AND " + condJournee + "))) " +
                      "    ) " +
                      " ORDER BY annee DESC, id_competition, type_recompense , mois , journee ", db.Item1))
                 {
@@ -709,6 +711,8 @@ namespace LibDAO.Recompenses
                 // the season is the previous year. The filter below must stay identical to that
                 // method, or the record holder and the player's award list will disagree.
                 int anneeMax = date_max.Month < (int)Mois.JUILLET ? date_max.Year - 1 : date_max.Year;
+                string condMois = date_max.Month < (int)Mois.JUILLET ? "(mois < " + date_max.Month + " OR mois >= " + (int)Mois.JUILLET + ")" : "mois < " + date_max.Month;
+                string condJournee = date_max.Month < (int)Mois.JUILLET ? "(journee < " + Date_Utils.GetWeekNumber(date_max) + " OR journee >= " + Date_Utils.GetWeekNumber(new DateTime(anneeMax, (int)Mois.JUILLET, 1)) + ")" : "journee < " + Date_Utils.GetWeekNumber(date_max);
                 using (SQLiteCommand requetjoueur = new SQLiteCommand("SELECT id_joueur, COUNT(*) as nb" +
                 " FROM DYN_recompense_indiv_joueur " +
                             " WHERE type_recompense = " + type_recompense +
@@ -716,8 +720,8 @@ namespace LibDAO.Recompenses
                              "  AND ( " +
                                  "         (periodicite=" + (byte)Periodicite.ANNUELLE + " AND annee < " + anneeMax + ") " +
                                  "      OR (periodicite=" + (byte)Periodicite.PHASES_FINALES + " AND annee < " + anneeMax + ") " +
-                                 "      OR (periodicite=" + (byte)Periodicite.MENSUELLE + " AND (annee < " + anneeMax + " OR (annee=" + anneeMax + " AND mois < " + date_max.Month + "))) " +
-                                 "      OR (periodicite=" + (byte)Periodicite.HEBDOMADAIRE + " AND (annee < " + anneeMax + " OR (annee=" + anneeMax + " AND journee < " + Date_Utils.GetWeekNumber(date_max) + "))) " +
+                                 "      OR (periodicite=" + (byte)Periodicite.MENSUELLE + " AND (annee < " + anneeMax + " OR (annee=" + anneeMax + " AND " + condMois + "))) " +
+                                 "      OR (periodicite=" + (byte)Periodicite.HEBDOMADAIRE + " AND (annee < " + anneeMax + " OR (annee=" + anneeMax + " AND " + condJournee + "))) " +
                                  "    ) " +
                              " GROUP BY id_joueur ORDER BY nb DESC ", db.Item1))
                 {

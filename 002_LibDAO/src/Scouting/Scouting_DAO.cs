@@ -639,7 +639,7 @@ namespace LibDAO.Scouting
 
 				if (repartitionJoueurs[3] != 0)
 				{
-					joueursPresentsSelonPotentiel.AddRange(RechercherJoueursSelonCriteres(scout, repartitionJoueurs[0], max_bon, max_star, recherche, competitions, paysQuiComposent, joueursDejaPresentsGeneraux, 1));
+					joueursPresentsSelonPotentiel.AddRange(RechercherJoueursSelonCriteres(scout, repartitionJoueurs[3], max_bon, max_star, recherche, competitions, paysQuiComposent, joueursDejaPresentsGeneraux, 1));
 					joueursDejaPresentsGeneraux.AddRange(joueursPresentsSelonPotentiel);
 					idJoueurs.AddRange(joueursPresentsSelonPotentiel);
 					joueursPresentsSelonPotentiel.Clear();
@@ -647,7 +647,7 @@ namespace LibDAO.Scouting
 
 				if (repartitionJoueurs[4] != 0)
 				{
-					joueursPresentsSelonPotentiel.AddRange(RechercherJoueursSelonCriteres(scout, repartitionJoueurs[1], max_remplacant, max_bon, recherche, competitions, paysQuiComposent, joueursDejaPresentsGeneraux, 2));
+					joueursPresentsSelonPotentiel.AddRange(RechercherJoueursSelonCriteres(scout, repartitionJoueurs[4], max_remplacant, max_bon, recherche, competitions, paysQuiComposent, joueursDejaPresentsGeneraux, 2));
 					joueursDejaPresentsGeneraux.AddRange(joueursPresentsSelonPotentiel);
 					idJoueurs.AddRange(joueursPresentsSelonPotentiel);
 					joueursPresentsSelonPotentiel.Clear();
@@ -655,7 +655,7 @@ namespace LibDAO.Scouting
 
 				if (repartitionJoueurs[5] != 0)
 				{
-					joueursPresentsSelonPotentiel.AddRange(RechercherJoueursSelonCriteres(scout, repartitionJoueurs[2], min_mauvais, max_remplacant, recherche, competitions, paysQuiComposent, joueursDejaPresentsGeneraux, 3));
+					joueursPresentsSelonPotentiel.AddRange(RechercherJoueursSelonCriteres(scout, repartitionJoueurs[5], min_mauvais, max_remplacant, recherche, competitions, paysQuiComposent, joueursDejaPresentsGeneraux, 3));
 					joueursDejaPresentsGeneraux.AddRange(joueursPresentsSelonPotentiel);
 					idJoueurs.AddRange(joueursPresentsSelonPotentiel);
 					joueursPresentsSelonPotentiel.Clear();
@@ -858,12 +858,16 @@ namespace LibDAO.Scouting
                     else
                     {
                         requete.Append(" AND (");
+                        premierAjoutPoste = true;
                     }
                     requete.Append("aptitude_pivot >= " + (byte)80);
                 }
                 // This closing parenthesis matches the " AND (" opened by the first requested
                 // position.
-                requete.Append(")");
+                if (premierAjoutPoste)
+                {
+                    requete.Append(")");
+                }
 
                 // StatutJoueurs 0 means any status. Value 2 selects statut 1 and value 1 selects
                 // statut 0, so the search value and the stored value are not the same number.
@@ -1266,9 +1270,9 @@ namespace LibDAO.Scouting
             try
             {
 				DatabaseInfos databaseInfos = Connexion_Bdd.getCurrentSQLiteConnection();
-                // A report is looked up by player only. If one exists, it is updated and its
+                // A report is looked up by player and team. If one exists, it is updated and its
                 // counter nb goes up by one; otherwise a new row is inserted with the caller's Nb.
-                using (SQLiteCommand req = new SQLiteCommand("SELECT id, nb FROM DYN_rapport_observer WHERE joueur_id = "
+                using (SQLiteCommand req = new SQLiteCommand("SELECT id, nb FROM DYN_rapport_observer WHERE equipe_id = " + rs.IdEquipe + " AND joueur_id = "
 				                                             + rs.IdJoueur, databaseInfos.Item1))
                 {
                     using (SQLiteDataReader reader = req.ExecuteReader())

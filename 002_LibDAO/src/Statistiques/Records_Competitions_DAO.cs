@@ -491,23 +491,23 @@ namespace LibDAO.Statistiques
                         order = " (evaluation";
                         break;
                     case 50:
-                        order = " ((tirs_reussis/tirs_tentes)";
+                        order = " ((CAST(tirs_reussis AS REAL)/tirs_tentes)";
                         // Ratio types exclude lines with no attempts so the division never has a
                         // zero divisor.
                         equivalenceType = " AND tirs_tentes > 0 ";
                         break;
                     case 51:
-                        order = " ((troispts_reussis/troispts_tentes)";
+                        order = " ((CAST(troispts_reussis AS REAL)/troispts_tentes)";
                         equivalenceType = " AND troispts_tentes > 0 ";
                         break;
                     case 52:
-                        order = " ((lf_reussis/lf_tentes)";
+                        order = " ((CAST(lf_reussis AS REAL)/lf_tentes)";
                         equivalenceType = " AND lf_tentes > 0 ";
                         break;
                 }
-                // With type 1 and total_or_average 0 the sort becomes " (points/match_joue)". With
-                // any other value it becomes " (points)".
-                order += (total_or_average == 0) ? "/match_joue)" : ")";
+                // With type 1 and total_or_average 0 the sort becomes " (points*1.0/match_joue)".
+                // With any other value it becomes " (points)".
+                order += (total_or_average == 0) ? "*1.0/match_joue)" : ")";
 
                 using (SQLiteCommand command = new SQLiteCommand("SELECT * FROM DYN_statistiques_archives_joueur " +
                     " WHERE id_competition=" + id_competition + " " + rechPhase + " " + equivalenceType + " AND match_joue>=" + nb_matchs +

@@ -528,24 +528,24 @@ namespace LibDAO.Statistiques
 
 					// Codes 50 to 52 rank success ratios: shots made divided by shots attempted.
 					case 50:
-						typeARechercher = " ((tirs_reussis/tirs_tentes)";
+						typeARechercher = " ((tirs_reussis*1.0/tirs_tentes)";
 						// Rows with zero attempts are left out so a zero divisor never enters the
 						// ranking.
 						addClause = " AND tirs_tentes > 0 ";
 						break;
 					case 51:
-						typeARechercher = " ((troispts_reussis/troispts_tentes)";
+						typeARechercher = " ((troispts_reussis*1.0/troispts_tentes)";
 						addClause = " AND troispts_tentes > 0 ";
 						break;
 					case 52:
-						typeARechercher = " ((lf_reussis/lf_tentes)";
+						typeARechercher = " ((lf_reussis*1.0/lf_tentes)";
 						addClause = " AND lf_tentes > 0 ";
 						break;
 				}
 				// A value of 0 ranks per-game averages, anything else ranks totals. For example,
-				// type 1 with average gives " (points/match_joue)", and with total gives "
+				// type 1 with average gives " (points*1.0/match_joue)", and with total gives "
 				// (points)".
-				typeARechercher += (total_or_average == 0) ? "/match_joue)" : ")";
+				typeARechercher += (total_or_average == 0) ? "*1.0/match_joue)" : ")";
 
 				using (SQLiteCommand command = new SQLiteCommand("SELECT * FROM DYN_statistiques_archives_joueur " +
 					" WHERE id_equipe=" + id_equipe + " AND id_competition=" + id_competition + " " +

@@ -167,10 +167,7 @@ namespace LibTRANSVERSE.Classes
         //multiplication d'une position par un nombre
         public static Position operator *(Position pos, float a)
         {
-            pos.X *= a;
-            pos.Y *= a;
-            pos.Z *= a;
-            return pos;
+            return new Position(pos._x * a, pos._y * a, pos._z * a);
         }
     }
 }

@@ -113,12 +113,17 @@ namespace LibTRANSVERSE.Helper
                         var buffer = new byte[dataLength];
 
                         memoryStream.Position = 0;
+                        int offset = 0;
                         using (var gZipStream = new GZipStream(memoryStream, CompressionMode.Decompress))
                         {
-                            gZipStream.Read(buffer, 0, buffer.Length);
+                            int read;
+                            while (offset < buffer.Length && (read = gZipStream.Read(buffer, offset, buffer.Length - offset)) > 0)
+                            {
+                                offset += read;
+                            }
                         }
 
-                        return Encoding.UTF8.GetString(buffer);
+                        return Encoding.UTF8.GetString(buffer, 0, offset);
                     }
                 }
                 else

@@ -18,7 +18,7 @@ namespace LibTRANSVERSE.Helper
         #region Conversions
         public static int ConvertPercentageForLoading(double percentage, double percentageMin, double percentageMax)
         {
-            return Convert.ToInt32(percentageMin + percentage / (percentageMax - percentageMin));
+            return Convert.ToInt32(percentageMin + percentage * (percentageMax - percentageMin) / 100.0);
         }
 
         public static string Pointf(long nb)

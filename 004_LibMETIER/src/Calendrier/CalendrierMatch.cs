@@ -45,7 +45,7 @@ namespace LibMETIER.Calendrier
             _equipeHome = equipe_home;
             _idCompetition = competition_id;
             //Match a 1 heure : on ajoute une heure pour etre sûr que le champ soit valable
-            if (date.Hour == 0) { date = date.AddHours(1); }
+            if (date.Hour == 0) { _date = date.AddHours(1); }
             // Match id 0 means no played match is linked yet.
             _idMatch = 0;
             _groupe = groupe;

@@ -205,7 +205,7 @@ namespace LibMETIER.Classements
     /// </summary>
     public class ClassementClassique : Classement
     {
-        private List<EtatClassementClassique> _etatsHistorique;
+        private List<EtatClassementClassique> _etatsHistorique = new List<EtatClassementClassique>();
 
         public ClassementClassique()
         {
@@ -292,7 +292,7 @@ namespace LibMETIER.Classements
         private int _victoiresConference;
         private int _defaitesConferences;
 
-        private List<EtatClassementConference> _etatsHistorique;
+        private List<EtatClassementConference> _etatsHistorique = new List<EtatClassementConference>();
 
         public ClassementConference()
         {

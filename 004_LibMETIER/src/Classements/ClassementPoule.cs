@@ -25,6 +25,7 @@ namespace LibMETIER.Classements
 
         public ClassementPoule(System.Data.SQLite.SQLiteDataReader r)
         {
+            _etatsHistorique = new List<EtatClassementPoule>();
             try
             {
                 Id = System.Convert.ToInt32(r["id"]);

@@ -75,13 +75,13 @@ namespace LibMETIER.Competitions.NBA
         /// <param name="r">résultat de la recherche</param>
         public TradeJoueur_NBA(SQLiteDataReader r)
         {
-            // Null columns such as id_draft make Convert.ToInt32 throw. The exception is only
-            // logged, and the fields after it stay 0.
+            // Null columns make Convert.ToInt32 throw, so a null id_draft is read as 0. Any other
+            // exception is only logged, and the fields after it stay 0.
             try
             {
                 id = Convert.ToInt32(r["id"]);
                 id_trade = Convert.ToInt32(r["id_trade"]);
-                id_draft = Convert.ToInt32(r["id_draft"]);
+                id_draft = r["id_draft"] == DBNull.Value ? 0 : Convert.ToInt32(r["id_draft"]);
                 idj = Convert.ToInt32(r["idj"]);
                 idt_emet = Convert.ToInt32(r["idt_emet"]);
                 idt_recep = Convert.ToInt32(r["idt_recep"]);

@@ -141,11 +141,12 @@ namespace LibMETIER.Competitions.Regles
         /// <summary>
         /// Loads one row. Every column must exist and hold a value Convert.ToByte accepts: a NULL,
         /// a missing column or a value over 255 throws. The exception is logged and swallowed, so
-        /// fields set before the failing column keep the read values and the rest stay at type
-        /// defaults (0, null strings), not the constructor defaults.
+        /// fields set before the failing column keep the read values and the rest keep the
+        /// constructor defaults.
         /// </summary>
         public CompetitionInformationsRecompenses(
             SQLiteDataReader r)
+            : this()
         {
             try
             {

@@ -26,8 +26,7 @@ namespace LibMETIER.Competitions.Regles
         private Byte _tradesAutorises;
         private Byte _typePeriode;
         /// <summary>
-        /// The single-row constructor reads with Convert.ToByte, so a NULL column throws rather
-        /// than giving 255.
+        /// The single-row constructor gives 255 when the column is NULL.
         /// </summary>
         private Byte _limiteNbJoueursEffectif; // 255 si le champ est nul
 
@@ -73,7 +72,7 @@ namespace LibMETIER.Competitions.Regles
                 _typePeriode = Convert.ToByte(r["type_periode"]);
                 _renouvellementAutorise = Convert.ToByte(r["renouvellement_autorise"]);
                 _tradesAutorises = Convert.ToByte(r["trades_autorises"]);
-                _limiteNbJoueursEffectif = Convert.ToByte(r["limite_nb_joueurs_effectif"]);
+                _limiteNbJoueursEffectif = r["limite_nb_joueurs_effectif"] is DBNull ? (byte)255 : Convert.ToByte(r["limite_nb_joueurs_effectif"]);
                 _idPeriodeTheorique = Convert.ToInt32(r["id_periode_theorique"]);
             }
             catch (Exception e)

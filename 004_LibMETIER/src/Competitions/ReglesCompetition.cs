@@ -312,6 +312,9 @@ namespace LibMETIER.Competitions
             this._quartTempsDuree = quart_temps_duree;
             this._nbQuartTemps = nb_quart_temps;
             this._dureePossession = duree_possession;
+            this._ligneTroisPoints = 6.25;
+            this._nombrePointsVictoire = 2;
+            this._nombrePointsDefaites = 1;
             this._idCompetition = ligue_id;
             this._equipesEspoirs = true;
             this._listePhases = new List<PhaseCompetition>();

@@ -51,7 +51,7 @@ namespace LibMETIER.Contrats.ContratsNBA
         }
         ///<summary>  Créer un contrat en passant par le pré-remplissage donné par la base </summary>
         public ContratJoueurNBA(int id_joueur, int id_equipe, int id_besoin_associe, DateTime debut, DateTime fin, DateTime emission, int salaire, byte statut, byte responsabilite,
-            byte promesse, byte accepte, int prime, int victoire_championnat, float augmentation_annuelle, byte typeException, byte typeContrat)
+            byte promesse, byte accepte, int victoire_championnat, int prime, float augmentation_annuelle, byte typeException, byte typeContrat)
             : base(id_joueur, id_equipe, id_besoin_associe, debut, fin, emission, salaire, statut, responsabilite, promesse, accepte, victoire_championnat, prime, augmentation_annuelle, typeException, typeContrat)
         {
 
@@ -340,13 +340,13 @@ namespace LibMETIER.Contrats.ContratsNBA
             Conseil = LibLOCA.Localisation.GetStringFromResources("NBA_CONTRAT_SUPERSTAR_2");
         }
         /// <summary>
-        /// statut, responsabilite and promesse are fixed at 0, 1 and 5. The argument order in the
-        /// base call differs from the designated and Rose contracts.
+        /// statut, responsabilite and promesse are fixed at 0, 1 and 5. The parameter order of this
+        /// constructor differs from the designated and Rose contracts.
         /// </summary>
         public Contrat_Superstar(int id_joueur, int id_equipe, int id_besoin_associe, DateTime debut, DateTime fin,
                                         int salaire, byte accepte, DateTime emission,
                                         int victoire_championnat, float augmentation_annuelle, byte typeException)
-            : base(id_joueur, id_equipe, id_besoin_associe, debut, fin, emission, salaire, 0, 1, 5, accepte, 0, victoire_championnat, augmentation_annuelle, typeException, (byte)LibCONSTANTES.Competitions.Clubs.NBA_CONSTANTES.TYPES_CONTRATS.SUPERSTAR_NBA)
+            : base(id_joueur, id_equipe, id_besoin_associe, debut, fin, emission, salaire, 0, 1, 5, accepte, victoire_championnat, 0, augmentation_annuelle, typeException, (byte)LibCONSTANTES.Competitions.Clubs.NBA_CONSTANTES.TYPES_CONTRATS.SUPERSTAR_NBA)
         {
             Description = LibLOCA.Localisation.GetStringFromResources("NBA_CONTRAT_SUPERSTAR_1");
             Conseil = LibLOCA.Localisation.GetStringFromResources("NBA_CONTRAT_SUPERSTAR_2");
@@ -413,7 +413,7 @@ namespace LibMETIER.Contrats.ContratsNBA
                                         byte statut, byte responsabilite, byte promesse, byte accepte, DateTime emission,
                                         int prime, int victoire_championnat, float augmentation_annuelle)
             : base(id_joueur, id_equipe, id_besoin_associe, debut, fin, emission, salaire, statut, responsabilite,
-                        promesse, accepte, prime, victoire_championnat, augmentation_annuelle, 28, (byte)LibCONSTANTES.Competitions.Clubs.NBA_CONSTANTES.TYPES_CONTRATS.ROOKIE_SCALE)
+                        promesse, accepte, victoire_championnat, prime, augmentation_annuelle, 28, (byte)LibCONSTANTES.Competitions.Clubs.NBA_CONSTANTES.TYPES_CONTRATS.ROOKIE_SCALE)
         {
             Description = LibLOCA.Localisation.GetStringFromResources("NBA_CONTRAT_ROOKIE_1");
             Conseil = LibLOCA.Localisation.GetStringFromResources("NBA_CONTRAT_ROOKIE_2");

@@ -269,7 +269,7 @@ namespace LibMETIER.Contrats.ExceptionNBA
             // Takes the larger of the previous salary and the player's minimum before applying the
             // 20% raise.
             Salaire_min = Convert.ToInt32(1.2 * Math.Max(ancienSalaire, salaireMinJoueur)); //augmentation minimum de 20 %
-            Salaire_max = Convert.ToInt32(1.2 * ancienSalaire); //100% du salaire précédent + 20 %
+            Salaire_max = Convert.ToInt32(1.2 * Math.Max(ancienSalaire, salaireMinJoueur)); //100% du salaire précédent (ou du minimum du joueur s'il est plus élevé) + 20 %
         }
     }
 

@@ -52,6 +52,7 @@ namespace LibMETIER.Entrainements
         /// </summary>
         public Entrainement(System.Data.SQLite.SQLiteDataReader r)
         {
+            _entrainementsIndividuels = new List<EntrainementIndividuel>();
             try
             {
                 _idEquipe = Convert.ToInt32(r["id_equipe"]);

@@ -1002,7 +1002,7 @@ namespace LibMETIER.Equipes.Salle
         public void setNbEcran(decimal value)
         {
             XElement nb = proprietesXML.Element("ecrans");
-            nb.Attribute("nbEcrans").Value = value.ToString();
+            nb.Attribute("nbEcrans").Value = value.ToString(cultureInfo);
         }
 
         /// <summary>
@@ -1090,7 +1090,7 @@ namespace LibMETIER.Equipes.Salle
 
         public void setNbBoutiques(decimal value)
         {
-            proprietesXML.Element("boutiques").Attribute("nbBoutiques").Value = value.ToString();
+            proprietesXML.Element("boutiques").Attribute("nbBoutiques").Value = value.ToString(cultureInfo);
         }
 
         public void setBoutiquesPrixMaillot(double value)

@@ -114,6 +114,7 @@ namespace LibMETIER.Geographie
             {
                 double valeur = 6.61 * Math.Exp(-0.014 * this._apprentissage);
                 double coef_moral = 0.0037 * moral + 0.7112;
+                valeur = valeur * coef_moral;
                 if (valeur < 0)
                     valeur = 0;
                 else if (valeur > 9)

@@ -219,7 +219,7 @@ namespace LibMETIER.IHM
                         }
                         // The placeholder is inserted into the pattern unescaped, so any regex
                         // metacharacters in it act as pattern syntax.
-                        string regexPattern = @"(?:(?<=^|(\s|,|)|(|;|-|:|\.|'))(?=\S|$)|(?<=^|\S)(?=\s|$))" + texte + @"(?:(?<=^|(\s))(?=\S|$)|(?<=^|\S)(?=(\s|,|)|(|;|-|:|\.|')|$))";
+                        string regexPattern = @"(?:(?<=^|(\s|,|\)|\(|;|-|:|\.|'))(?=\S|$)|(?<=^|\S)(?=\s|$))" + texte + @"(?:(?<=^|(\s))(?=\S|$)|(?<=^|\S)(?=(\s|,|\)|\(|;|-|:|\.|')|$))";
 
                         // Matching ignores case. Every occurrence in the text is rewritten, not
                         // only the first.

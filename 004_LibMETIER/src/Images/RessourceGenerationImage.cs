@@ -68,8 +68,8 @@ namespace LibMETIER.Images
             }
             else
             {
-                // The parts list is never cleared. Each further call appends N more textures, but
-                // only indices 0 to N-1 are merged.
+                // The parts list is cleared first, so each call holds exactly N textures.
+                _imagesIntermediaires.Clear();
                 for (int i = 1; i <= _nombreParties; i++)
                 {
                     var fileLocation = Path.Combine(PathFolder.Length == 0 ? Utils.RechercherLePathDeLApplication() : PathFolder, path, NomImage + "_" + i + ".png");   

@@ -731,7 +731,7 @@ namespace LibMETIER.Joueurs
         /// <param name="modifier_si_existant">Modifier l'élément si celui-ci existe déjà</param>
         public bool AjouterUnCursus(JoueurCursus cursus, bool modifier_si_existant = true)
         {
-            return _etatCivil.AjouterUnCursus(cursus, true);
+            return _etatCivil.AjouterUnCursus(cursus, modifier_si_existant);
         }
 
         public override string ToString()

@@ -792,24 +792,27 @@ namespace LibMETIER.Joueurs
                     }
                     else
                     {
-                        // A later rating replaces the first kept entry it beats, scanning in list
-                        // order, not the weakest one. The result therefore depends on scan order.
+                        // A later rating replaces the weakest kept entry when it beats it.
                         // A tie never replaces, so earlier indexes win ties.
                         double note = GetAttribut(i);
 
                         int j = 0;
+                        int faible = 0;
                         bool remplace = false;
 
                         while (j < nb && !remplace)
                         {
-                            if (note > GetAttribut(fortsAttributs[j]))
+                            if (GetAttribut(fortsAttributs[j]) < GetAttribut(fortsAttributs[faible]))
                             {
-                                fortsAttributs[j] = i;
-
-                                remplace = true;
+                                faible = j;
                             }
 
                             j++;
+                        }
+
+                        if (note > GetAttribut(fortsAttributs[faible]))
+                        {
+                            fortsAttributs[faible] = i;
                         }
                     }
                 }

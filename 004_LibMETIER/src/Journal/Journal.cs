@@ -60,6 +60,7 @@ namespace LibMETIER.Journal
         /// </summary>
         public Journal(SQLiteDataReader r, SQLiteConnection connev)
         {
+            resultats = new List<JournalResultat>();
             try
             {
                 this.id_journal = Convert.ToInt32(r["id_journal"]);

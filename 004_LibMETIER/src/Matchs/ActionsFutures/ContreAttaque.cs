@@ -231,14 +231,13 @@ namespace LibMETIER.Matchs.ActionsFutures
 
                         Position pos_point_a_atteindre = new Position(Parent.Equipes[rang_equipe].Joueurs[i].GetLastPosition());
 
-                        // Players more than half the field width from the origin move back by 10 m
-                        // whatever the side, because the else-if does not test lDroite. A player
-                        // at exactly half-width does not move.
+                        // A player still in his own half moves 10 m towards the attacked basket; one
+                        // already past half-width, or exactly on it, does not move.
                         if (lDroite == true && pos_point_a_atteindre.X < (LibCONSTANTES.Matchs.Terrain_CONSTANTES.DimensionTerrainLargeur / 2.0))
                         {
                             pos_point_a_atteindre.X += 10.0;
                         }
-                        else if (pos_point_a_atteindre.X > (LibCONSTANTES.Matchs.Terrain_CONSTANTES.DimensionTerrainLargeur / 2.0))
+                        else if (lDroite == false && pos_point_a_atteindre.X > (LibCONSTANTES.Matchs.Terrain_CONSTANTES.DimensionTerrainLargeur / 2.0))
                         {
                             pos_point_a_atteindre.X -= 10;
                         }

@@ -357,9 +357,9 @@ namespace LibMETIER.Matchs.ActionsPrecedentes
                             double rebondStat = (equipe == rangEquipe) ? Parent.Equipes[equipe].Joueurs[joueur].ObjetJoueur.Attributs.RebondOffMatch : Parent.Equipes[equipe].Joueurs[joueur].ObjetJoueur.Attributs.RebondDefMatch;
                             double taille = 0.2661 * Parent.Equipes[equipe].Joueurs[joueur].ObjetJoueur.EtatCivil.Taille - 39.673;
                             double difference = Math.Abs(distance_entre_rebond_et_joueur - distanceDuRebond);
-                            // Adding difference rewards players who are far from the predicted
+                            // Subtracting difference penalises players who are far from the predicted
                             // landing distance.
-                            double note = (3.0 * rebondStat + Parent.Equipes[equipe].Joueurs[joueur].ObjetJoueur.Attributs.DetenteMatch + 3.0 * taille + Parent.Equipes[equipe].Joueurs[joueur].ObjetJoueur.Attributs.PlacementMatch + bonus_pos_place_def_off + Parent.Aleatoire.Next(0, 21) * 2 + difference * 2.0) / 13;
+                            double note = (3.0 * rebondStat + Parent.Equipes[equipe].Joueurs[joueur].ObjetJoueur.Attributs.DetenteMatch + 3.0 * taille + Parent.Equipes[equipe].Joueurs[joueur].ObjetJoueur.Attributs.PlacementMatch + bonus_pos_place_def_off + Parent.Aleatoire.Next(0, 21) * 2 - difference * 2.0) / 13;
                             // On a short shot, players more than 3 from the rim have their score
                             // halved.
                             if (distance_cible_tir <= 3 && distance_entre_rebond_et_joueur > 3)

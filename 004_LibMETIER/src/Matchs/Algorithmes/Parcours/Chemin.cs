@@ -85,8 +85,8 @@ namespace LibMETIER.Matchs.Algorithmes.Parcours
         /// <returns>première position du parcours/chemin s'il y a des positions, sinon retourne une position (0;0)</returns>
         public Position retournerPremierePosition()
         {
-            if (_positionsDuParcours.Count > 0)
-                return _positionsDuParcours[0].retournerLesPositions()[0];
+            if (_positionsDuParcours.Count > 0 && retournerLesPositions().Count > 0)
+                return retournerLesPositions()[0];
             else
                 return new Position(0, 0);
         }

@@ -468,9 +468,9 @@ namespace LibMETIER.Matchs.Algorithmes.Parcours
                     Position newPos = new Position(newPosX, newPosY);
 
                     humBloqueLaRoute = Position_Utils.IsPositionOccupee(RequeteBoulot, newPos, _humainQuiSeDeplace);
-                    // Only a free first step is kept as the next move. A later blocker still stops
+                    // Only a free first step of the base path is kept as the next move. A later blocker still stops
                     // the loop but leaves this position in place.
-                    if (i == 1 && humBloqueLaRoute == null)
+                    if (i == 1 && humBloqueLaRoute == null && _cheminsPossibles.Count <= 1)
                     {
                         ProchainePosition = newPos;
                     }

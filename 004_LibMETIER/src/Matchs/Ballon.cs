@@ -94,8 +94,8 @@ namespace LibMETIER.Matchs
                 {
                     _ListeDesEtats[i] = null;
                 }
-                // Throws when nbASupprimer is larger than Count, and the exception is logged.
-                _ListeDesEtats.RemoveRange(0, nbASupprimer);
+                // Removes at most Count entries when nbASupprimer is larger than Count.
+                _ListeDesEtats.RemoveRange(0, Math.Min(nbASupprimer, _ListeDesEtats.Count));
 
             }
             catch (Exception ex)

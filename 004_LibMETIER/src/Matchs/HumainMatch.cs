@@ -143,6 +143,7 @@ namespace LibMETIER.Matchs
         {
             try
             {
+                if (nbASupprimer > _listeDesEtatDeLaPersonne.Count) nbASupprimer = _listeDesEtatDeLaPersonne.Count;
                 for (int i = 0; i < nbASupprimer && i < _listeDesEtatDeLaPersonne.Count; i++) {
                     _listeDesEtatDeLaPersonne[i].ActionAssociee = null;
                     _listeDesEtatDeLaPersonne[i] = null;
@@ -155,8 +156,7 @@ namespace LibMETIER.Matchs
                     // 75%, which removes 75% of the actions.
                     int pct = nbASupprimer * 100 / _listeDesEtatDeLaPersonne.Count;
 
-                    // When nbASupprimer is larger than Count this throws, the exception is logged,
-                    // and the actions are left as they were.
+                    // nbASupprimer is limited to Count above, so every state can go at most.
                     _listeDesEtatDeLaPersonne.RemoveRange(0, nbASupprimer);
 
                     if (pct > 85 && pct != 100) pct = 85;   // on ne peut pas supprimer plus de 85% sauf si on clear tout

@@ -748,14 +748,14 @@ namespace LibMETIER.Matchs.Joue
 
                     if (objectifDuJoueurAvecLaBalle != null)
                     {
-                        // The duration is measured from the position of the last player handled in
-                        // the loop above. That player is usually not the shooter.
-                        int tempsConsommerParL_element = objectifDuJoueurAvecLaBalle.ElementDESystemeAAccomplir.DureeElementEnTicks(req.JoueurConcerne.GetLastPosition());
+                        // The duration is measured from the last position of the player with the
+                        // ball.
+                        int tempsConsommerParL_element = objectifDuJoueurAvecLaBalle.ElementDESystemeAAccomplir.DureeElementEnTicks(joueurAvecLaBalle.GetLastPosition());
 
                         req.JoueurConcerne = joueurAvecLaBalle;
                         req.RangEquipeDuJoueurConcerne = rang_equipe;
 
-                        SimulerUnTickGererLaFinDuBoulot(objectifDuJoueurAvecLaBalle.ElementDESystemeAAccomplir.FaisTonBoulotRapidement(req, info, ref tempsConsommerParL_element), objectifCourant);
+                        SimulerUnTickGererLaFinDuBoulot(objectifDuJoueurAvecLaBalle.ElementDESystemeAAccomplir.FaisTonBoulotRapidement(req, info, ref tempsConsommerParL_element), objectifDuJoueurAvecLaBalle);
 
                         tempsConsommeActionEnCours = tempsConsommerParL_element;
 

@@ -90,8 +90,8 @@ namespace LibMETIER.Matchs.Joue
             int debug = 0;
             try
             {
-                // Player 0 of team 0 stands in for every player's history length; the loop below
-                // raises each player separately, but stops once this one has caught up.
+                // Player 0 of team 0 stands in for every player's history length when raising the
+                // ball; the loop below raises each player separately up to the ball.
                 int lastJoueurEnCours = this.Equipes[0].Joueurs[0].GetEnCours();
                 int last_ballon_encours = this.BallonDuMatch.GetEnCours();
                 // First bring the ball up to the reference player by repeating its last state, so
@@ -102,10 +102,10 @@ namespace LibMETIER.Matchs.Joue
                     last_ballon_encours = this.BallonDuMatch.GetEnCours();
                 }
                 debug = 1;
-                // Then pad every player who is behind the ball by repeating their last state, one
-                // step per pass. Example: ball at 12, reference player at 9, so three passes, each
-                // adding one state to every player still below 12.
-                while (lastJoueurEnCours < last_ballon_encours)
+                // Then pad every player who is behind the ball by repeating their last state until
+                // each one reaches the ball. Example: ball at 12, a player at 9, so three states
+                // are added to that player.
+                while (lastJoueurEnCours <= last_ballon_encours)
                 {
                     for (int t = 0; t < 2; t++)
                     {
@@ -113,13 +113,13 @@ namespace LibMETIER.Matchs.Joue
                         {
                             // Only players below the ball get a step, so players already aligned
                             // are not pushed past it.
-                            if (this.Equipes[t].Joueurs[i].GetEnCours() < last_ballon_encours)
+                            while (this.Equipes[t].Joueurs[i].GetEnCours() < last_ballon_encours)
                             {
 						    this.Equipes[t].Joueurs[i].AjouterPosition(this.Equipes[t].Joueurs[i].GetLastEtat());
                             }
                         }
                     }
-                    lastJoueurEnCours++;
+                    lastJoueurEnCours = last_ballon_encours + 1;
                 }
                 debug = 2;
                 int last_ecran_score = this.Score.GetEnCoursEtats();

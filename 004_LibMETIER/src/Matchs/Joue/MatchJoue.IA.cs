@@ -779,7 +779,7 @@ namespace LibMETIER.Matchs.Joue
                 } else if (z <= 30000) {
                     if (difference_score >= 3 && difference_score < 8) {
                         this.Equipes[index_equipe].FaireUneFauteDirectement = true;
-                    } else if (difference_score < 3) {
+                    } else if (difference_score < 3 && difference_score > 0) {
                         if (this.Aleatoire.Next(0,3)==1) {
                             this.Equipes[index_equipe].FaireUneFauteDirectement = true;
                         }

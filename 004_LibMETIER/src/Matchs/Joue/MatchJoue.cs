@@ -121,9 +121,9 @@ namespace LibMETIER.Matchs.Joue
         public ActionFuture ActionFuture
         {
             get { return _actionFuture; }
-            // The setter always stores null, whatever value is given; it can only clear the future
+            // The setter stores the given value; assigning null clears the future
             // action.
-            set { _actionFuture = null; }
+            set { _actionFuture = value; }
         }
         public byte[,] GridPathFinderPlayer { get { return grillePathFinderPlayers; } }
         public byte[,] GridPathFinderReferees { get { return grillePathFinderReferees; } }

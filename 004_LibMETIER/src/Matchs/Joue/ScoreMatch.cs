@@ -627,12 +627,12 @@ namespace LibMETIER.Matchs.Joue
         public EtatScore GetEtatScoreFromTempsEcoule(int temps_ecoule)
         {
             // Exact match first. Failing that, the first snapshot whose TempsEcoule is at most
-            // INTERVAL_TICK above the request. That test has no lower bound, so earlier snapshots
-            // match too. Returns null if nothing matches.
+            // INTERVAL_TICK above the request. Snapshots earlier than the request do not match.
+            // Returns null if nothing matches.
             EtatScore Es = _listeEtatsScoreComplet.Where(u => u != null && u.TempsEcoule == temps_ecoule).FirstOrDefault();
 
             if (Es == null)
-                Es = _listeEtatsScoreComplet.Where(u => u != null && (u.TempsEcoule - temps_ecoule) <= Systemes_CONSTANTES.INTERVAL_TICK).FirstOrDefault();
+                Es = _listeEtatsScoreComplet.Where(u => u != null && u.TempsEcoule >= temps_ecoule && (u.TempsEcoule - temps_ecoule) <= Systemes_CONSTANTES.INTERVAL_TICK).FirstOrDefault();
             return Es;
         }
 

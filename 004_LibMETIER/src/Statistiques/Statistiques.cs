@@ -93,7 +93,7 @@ namespace LibMETIER.Statistiques
                 if (_troisPtsTentes != value)
                 {
                     _troisPtsTentes = value;
-                    OnPropertyChanged("TroisPtsTentes");
+                    OnPropertyChanged("TroisPtsTente");
                     OnPropertyChanged("_Pourcentage3pts");
                     OnPropertyChanged("_Pourcentage2pts");
                     OnPropertyChanged("_2pts");
@@ -112,7 +112,7 @@ namespace LibMETIER.Statistiques
                 if (_troisPtsReussis != value)
                 {
                     _troisPtsReussis = value;
-                    OnPropertyChanged("TroisPtsReussis");
+                    OnPropertyChanged("TroisPtsReussi");
                     OnPropertyChanged("_Pourcentage3pts");
                     OnPropertyChanged("_Pourcentage2pts");
                     OnPropertyChanged("_2pts");
@@ -288,7 +288,7 @@ namespace LibMETIER.Statistiques
                 if (_passesDecisives != value)
                 {
                     _passesDecisives = value;
-                    OnPropertyChanged("PasseDecisives");
+                    OnPropertyChanged("PassesDecisives");
                 }
             }
         }
@@ -375,9 +375,8 @@ namespace LibMETIER.Statistiques
                 if (_tempsDeJeuEnMs != value)
                 {
                     _tempsDeJeuEnMs = value;                    
-                    // Notices go to "Minute" and "_MinuteStr"; "TempsDeJeu" itself raises no
-                    // notice.
-                    OnPropertyChanged("Minute");
+                    // Notices go to "TempsDeJeu" and "_MinuteStr".
+                    OnPropertyChanged("TempsDeJeu");
                     OnPropertyChanged("_MinuteStr");
                 }
             }

@@ -669,9 +669,9 @@ namespace LibMETIER.Statistiques
         {
             try
             {
-                // With the default start date from the empty constructor, no game date is earlier,
-                // so the start date stays at that default until set elsewhere.
-                if (date < DateDebutPeriode)
+                // The default start date from the empty constructor is replaced by the first game
+                // date added.
+                if (date < DateDebutPeriode || DateDebutPeriode == default(DateTime))
                     DateDebutPeriode = date;
                 if (date > _dateFinPeriode)
                     DateFinPeriode = date;

@@ -224,12 +224,12 @@ namespace LibMETIER.Statistiques
 
         /// <summary>
         /// Adds the other object's totals, including its conceded points, through the single-match
-        /// overload. NbMatchs therefore grows by exactly one, whatever the other object's NbMatchs
-        /// is.
+        /// overload. NbMatchs then grows by the other object's NbMatchs.
         /// </summary>
         public void AjouterStats(StatistiquesEquipeMoyenne stats)
         {
             AjouterStats(stats, stats.PointsEncaisses);
+            _nbMatchs += stats.NbMatchs - 1;
         }
         #endregion
     }

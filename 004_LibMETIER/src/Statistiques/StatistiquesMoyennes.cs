@@ -227,11 +227,11 @@ namespace LibMETIER.Statistiques
                 // Running mean over nb_match + 1 matches. This line must run before nb_match is
                 // incremented. Example: a previous note of 20 over 1 match and a new contribution
                 // of 30 give (20 * 1 + 30) / 2 = 25. The contribution reads the points and
-                // evaluation fields as they stand before CalculerMoyennes refreshes them.
-                noteMVP = (noteMVP * nb_match + (points * 0.55 + evaluation)) / (nb_match + 1);
+                // evaluation figures of the new row.
+                noteMVP = (noteMVP * nb_match + (Convert.ToInt32(r["points"]) * 0.55 + Convert.ToInt32(r["evaluation"]))) / (nb_match + 1);
                 // Same running-mean rule as the MVP note, using the defence formula from the
                 // constructor.
-                noteDefense = (noteDefense * nb_match + (interception * 1.2 + contre + 0.3 * rebond_def + 0.2 * evaluation)) / (nb_match + 1);
+                noteDefense = (noteDefense * nb_match + (Convert.ToInt32(r["interception"]) * 1.2 + Convert.ToInt32(r["contre"]) + 0.3 * Convert.ToInt32(r["rebond_def"]) + 0.2 * Convert.ToInt32(r["evaluation"]))) / (nb_match + 1);
 
                 nb_match++;
 

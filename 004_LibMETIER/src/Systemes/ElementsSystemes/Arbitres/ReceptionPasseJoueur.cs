@@ -127,13 +127,15 @@ namespace LibMETIER.Systemes.ElementsSystemes.Arbitres
                     }
 
                     // Every later tick is compared against this value, so it must be set before
-                    // the position branches below run.
-                    duree_de_la_passe = ReceptionPasse.CalculDureeDeLaPasse(
-                        _positionBalleInitiale,
-                        _positionBalleFinale,
-                        _animationDuPasseur,
-                        _AnimationChoisie,
-                        _typePasse);
+                    // the position branches below run. Without a passer animation the ball
+                    // positions are not computed, so the first estimate is kept.
+                    if (_animationDuPasseur != null)
+                        duree_de_la_passe = ReceptionPasse.CalculDureeDeLaPasse(
+                            _positionBalleInitiale,
+                            _positionBalleFinale,
+                            _animationDuPasseur,
+                            _AnimationChoisie,
+                            _typePasse);
 
                     #endregion
                 }
@@ -144,7 +146,7 @@ namespace LibMETIER.Systemes.ElementsSystemes.Arbitres
                 {
                     req.ArbitreConcerne.AjouterPosition(req.ArbitreConcerne.GetLastEtat());
 
-                    if (NombreIterations < _PositionsBalle.Count)
+                    if (_PositionsBalle != null && NombreIterations < _PositionsBalle.Count)
                         req.Parent.BallonDuMatch.AjouterPosition(
                             new Position(_PositionsBalle[NombreIterations - 1].X, _PositionsBalle[NombreIterations - 1].Y, _PositionsBalle[NombreIterations - 1].Z),
                             0.7,

@@ -60,9 +60,8 @@ namespace LibMETIER.Systemes.ElementsSystemes.Arbitres
                     }
 
                     NombreIterations++;
-                    // While whistling, the referee faces the target returned by GetPositionCible
-                    // for the current attacking side.
-                    req.ArbitreConcerne.AjouterPosition(req.ArbitreConcerne.GetLastPosition(), req.Parent.GetPositionCible(req.Parent.Score.IsDroite), this);
+                    // While whistling, the referee faces the look target fixed at construction.
+                    req.ArbitreConcerne.AjouterPosition(req.ArbitreConcerne.GetLastPosition(), _positionARegarder, this);
 
                     // Because the check follows the increment, at least one tick always runs, even
                     // when the duration is 0.

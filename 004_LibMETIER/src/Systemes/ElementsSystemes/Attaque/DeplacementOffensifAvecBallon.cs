@@ -188,14 +188,14 @@ namespace LibMETIER.Systemes.ElementsSystemes.Attaque
                     int _tempsRestantAvantFinPeriodeTick = Convert.ToInt32(_tempsRestantAvantFinPeriodeMs / Systemes_CONSTANTES.INTERVAL_TICK);
                     // on calcule pour savoir si il reste moins d'une seconde dans la periode, on fixe la durée de l'action à 1 seconde 
                     Position _position_cible = null;
-                    // This compares milliseconds with a tick count, so it triggers only when under
-                    // that many milliseconds remain.
-                    if (_tempsRestantAvantFinPeriodeMs < duree_de_l_action_en_ticks && _requete.Parent.Score.IsTempsDefileActuellement)
+                    // This compares the remaining ticks with the action duration in ticks.
+                    if (_tempsRestantAvantFinPeriodeTick < duree_de_l_action_en_ticks && _requete.Parent.Score.IsTempsDefileActuellement)
                     {
                         // Clamping to 1 ms keeps the duration from going negative, though it may
                         // round to 0 ticks.
                         if (_tempsRestantAvantFinPeriodeMs <= 0) _tempsRestantAvantFinPeriodeMs = 1;
                         duree_de_l_action_en_ticks = Convert.ToInt32(_tempsRestantAvantFinPeriodeMs / Systemes_CONSTANTES.INTERVAL_TICK);
+                        _tempsRestantAvantFinPeriodeTick = duree_de_l_action_en_ticks;
                         // pour eviter des depassemments on reduit la longueur de la periode restante, comme ceci le joueur ne vas pas depasser
                         List<double>[] _pointEstimes = this.PositionsEstimees(_requete.JoueurConcerne.GetLastPosition());
                         // Cut the estimated path at the tick where time runs out. If the path is

@@ -693,7 +693,7 @@ namespace LibMETIER.Systemes.ElementsSystemes.Attaque
                     reponse.ActionPrecedente = new TirReussi(false, req.Parent);
 
                     MoralUp(req.Parent, req.JoueurConcerne,
-                        n3pts == 1 ? ActionMoralMatch.Tir2PtsReussi : ActionMoralMatch.Tir3PtsReussi,
+                        n3pts == 1 ? ActionMoralMatch.Tir3PtsReussi : ActionMoralMatch.Tir2PtsReussi,
                         req.RangEquipeDuJoueurConcerne);
 
                     reponse.ActionPrecedente.AjouterStatPending(new StatistiquesPendings

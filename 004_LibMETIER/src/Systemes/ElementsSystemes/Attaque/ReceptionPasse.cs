@@ -172,9 +172,10 @@ namespace LibMETIER.Systemes.ElementsSystemes.Attaque
                         // one-based.
                         _PositionsBalle = PositionsBalleEstimees(req.Parent, this, _positionBalleInitiale, _positionBalleFinale, _PositionFinaleDestinataire, _AnimationChoisie, _animationDuPasseur, _typePasse, req.Parent.Equipes[req.RangEquipeDuJoueurConcerne].Joueurs[ExpediteurPasse - 1], req.JoueurConcerne);
                     }
-                    // This runs even when the passer's animation is null, in which case
-                    // CalculDureeDeLaPasse falls back to the direct-pass timing.
-                    duree_de_la_passe = CalculDureeDeLaPasse(_positionBalleInitiale, _positionBalleFinale, _animationDuPasseur, _AnimationChoisie, _typePasse);
+                    // When the passer's animation is null the ball positions are not computed,
+                    // so the first estimate is kept.
+                    if (_animationDuPasseur != null)
+                        duree_de_la_passe = CalculDureeDeLaPasse(_positionBalleInitiale, _positionBalleFinale, _animationDuPasseur, _AnimationChoisie, _typePasse);
                 }
                 #endregion
 

@@ -425,9 +425,10 @@ namespace LibMETIER.Systemes.ElementsSystemes.Attaque
                         
                         this._PositionsBalle = ReceptionPasse.PositionsBalleEstimees(req.Parent, this, this._positionBalleInitiale, this._positionBalleFinale, this._PositionFinaleDestinataire, this._AnimationChoisie, this._animationDuPasseur, this._typePasse, req.Parent.Arbitres[this.NumberoExpediteurPasse], req.JoueurConcerne);
                     }
-                    // This runs even when _animationDuPasseur is null, using whatever ball
-                    // positions were set before.
-                    this.duree_de_la_passe = ReceptionPasse.CalculDureeDeLaPasse(this._positionBalleInitiale, this._positionBalleFinale, this._animationDuPasseur, this._AnimationChoisie, this._typePasse);
+                    // When _animationDuPasseur is null the ball positions are not computed, so
+                    // the first estimate is kept.
+                    if (_animationDuPasseur != null)
+                        this.duree_de_la_passe = ReceptionPasse.CalculDureeDeLaPasse(this._positionBalleInitiale, this._positionBalleFinale, this._animationDuPasseur, this._AnimationChoisie, this._typePasse);
                 }
 
                 if (req.Parent.ActionPrecedente != null)
@@ -435,9 +436,8 @@ namespace LibMETIER.Systemes.ElementsSystemes.Attaque
                     req.JoueurConcerne.AjouterPosition(req.JoueurConcerne.GetLastEtat());
 
                     // _PositionsBalle is only built on tick 1 when the referee animation exists.
-                    // On this branch it is read without a null check, and the index
-                    // NombreIterations-1 is -1 on tick 0.
-                    if(NombreIterations < _PositionsBalle.Count)
+                    // Until then, or on tick 0, the ball keeps its last state.
+                    if(_PositionsBalle != null && NombreIterations > 0 && NombreIterations < _PositionsBalle.Count)
                     {
                         req.Parent.BallonDuMatch.AjouterPosition(new Position(this._PositionsBalle[NombreIterations-1].X, this._PositionsBalle[NombreIterations-1].Y, this._PositionsBalle[NombreIterations-1].Z), 0.7, (byte)1, _PositionsBalle[NombreIterations - 1].IsBallGameplayVisible, _PositionsBalle[NombreIterations - 1].Representation3DObject);
                     }

@@ -144,6 +144,8 @@ namespace LibMETIER.Systemes.ElementsSystemes.Defense
                 else
                 {
                     Position pt = DeplaceMoiPourDefendreRapidement(reqFaitTonBoulotJoueur);
+                    if (pt == null)
+                        pt = reqFaitTonBoulotJoueur.JoueurConcerne.GetLastPosition();
 
                     // The fast path always counts as reached and puts the defender straight onto
                     // the point, then fouls if the target is on court.

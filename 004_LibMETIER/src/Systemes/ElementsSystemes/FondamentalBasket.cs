@@ -341,7 +341,7 @@ namespace LibMETIER.Systemes.ElementsSystemes
                 var variationEnervement = (0.07 * joueur.Enervement) * pourcentageAction * patience;
                 //fin nouveauté
 
-                joueur.Moral += Math.Round(moralDown, 1);
+                joueur.Moral -= Math.Round(moralDown, 1);
                 joueur.Enervement += variationEnervement;
                 return moralDown;
             }

@@ -26,6 +26,7 @@ namespace LibMETIER.Systemes.ElementsSystemes {
       if (objectif != null) {
         this.EstAtteint = objectif.EstAtteint;
         this.ElementDESystemeAAccomplir = objectif.ElementDESystemeAAccomplir;
+        this.PositionAAtteindre = objectif.PositionAAtteindre;
       }
       else {
         throw new ArgumentNullException("objectif");

@@ -81,9 +81,9 @@ namespace LibMETIER.Systemes.ElementsSystemes.Rebonds
                 // left to the target.
                 FatiguerLeJoueur(reqFaitTonBoulotJoueur, Position.RetourneDistanceEntreDeuxPositions(positionActuelleDuJoueur, newPosition));
                 NombreIterations++;
-                // Within 0.2 of the target the arrival tick is recorded; it is overwritten on
-                // every later tick that stays within range.
-                if (Position_Utils.IsPositionAcceptable(_positionObjectif, newPosition, 0.2))
+                // Within 0.2 of the target the arrival tick is recorded; only the first tick
+                // within range is kept.
+                if (_encoursFinCourse == 0 && Position_Utils.IsPositionAcceptable(_positionObjectif, newPosition, 0.2))
                 {
                     _encoursFinCourse = reqFaitTonBoulotJoueur.JoueurConcerne.GetEnCours();
                 }

@@ -53,9 +53,8 @@ namespace LibMETIER.Tactiques {
         this._percentage2pts = Convert.ToSingle(r["percentage_2pts"]);
         this._percentage3pts = Convert.ToSingle(r["percentage_3pts"]);
         this._percentageDrive = Convert.ToSingle(r["percentage_drive"]);
-        // PercentageInside is filled from the "percentage_drive" column, so after loading it
-        // always equals PercentageDrive.
-        this._percentageInside = Convert.ToSingle(r["percentage_drive"]);
+        // PercentageInside is filled from the "percentage_inside" column.
+        this._percentageInside = Convert.ToSingle(r["percentage_inside"]);
         this._changesOnScreens = Convert.ToString(r["changes_on_screens"]);
         this._typeFormation = Convert.ToByte(r["type_formation"]);
         this._dureePossession = Convert.ToByte(r["duree_possession"]);

@@ -376,7 +376,7 @@ public partial class Arena3DController : MonoBehaviour
                         // 20 + 20 + 5 = 45, placed for both 44 and 45.
                         tupleSeatPositionAndRotationList.AddRange(AddSeat20(new Vector3(seat20_X + gap_X, rowPosition_Y, rowPosition_Z), rotationSeatsRight, parent_Row1, qualitySeats, seatsMaterial, shouldWeUsePooledStands));
                         tupleSeatPositionAndRotationList.AddRange(AddSeat20(new Vector3(seat20_X + gap_X + 9.8f, rowPosition_Y, rowPosition_Z), rotationSeatsRight, parent_Row1, qualitySeats, seatsMaterial, shouldWeUsePooledStands));
-                        tupleSeatPositionAndRotationList.AddRange(AddSeat5(new Vector3(seat20_X + gap_X + 14.700001f, rowPosition_Y, rowPosition_Z), rotationSeatsRight, parent_Row1, qualitySeats, seatsMaterial, shouldWeUsePooledStands));
+                        tupleSeatPositionAndRotationList.AddRange(AddSeat5(new Vector3(seat20_X + gap_X + 15.925f, rowPosition_Y, rowPosition_Z), rotationSeatsRight, parent_Row1, qualitySeats, seatsMaterial, shouldWeUsePooledStands));
                         break;
                     case 46:
                     case 47:
@@ -426,8 +426,8 @@ public partial class Arena3DController : MonoBehaviour
                         tupleSeatPositionAndRotationList.AddRange(AddSeat20(new Vector3(seat20_X + gap_X + 9.8f, rowPosition_Y, rowPosition_Z), rotationSeatsRight, parent_Row1, qualitySeats, seatsMaterial, shouldWeUsePooledStands));
                         tupleSeatPositionAndRotationList.AddRange(AddSeat5(new Vector3(seat20_X + gap_X + 15.925f, rowPosition_Y, rowPosition_Z), rotationSeatsRight, parent_Row1, qualitySeats, seatsMaterial, shouldWeUsePooledStands));
                         tupleSeatPositionAndRotationList.AddRange(AddSeat5(new Vector3(seat20_X + gap_X + 18.62f, rowPosition_Y, rowPosition_Z), rotationSeatsRight, parent_Row1, qualitySeats, seatsMaterial, shouldWeUsePooledStands));
-                        tupleSeatPositionAndRotationList.AddRange(AddSeat5(new Vector3(seat20_X + gap_X + 19.845001f, rowPosition_Y, rowPosition_Z), rotationSeatsRight, parent_Row1, qualitySeats, seatsMaterial, shouldWeUsePooledStands));
-                        tupleSeatPositionAndRotationList.AddRange(AddSeat2(new Vector3(seat20_X + gap_X + 21.560001f, rowPosition_Y, rowPosition_Z), rotationSeatsRight, parent_Row1, qualitySeats, seatsMaterial, shouldWeUsePooledStands));
+                        tupleSeatPositionAndRotationList.AddRange(AddSeat5(new Vector3(seat20_X + gap_X + 21.07f, rowPosition_Y, rowPosition_Z), rotationSeatsRight, parent_Row1, qualitySeats, seatsMaterial, shouldWeUsePooledStands));
+                        tupleSeatPositionAndRotationList.AddRange(AddSeat2(new Vector3(seat20_X + gap_X + 22.785f, rowPosition_Y, rowPosition_Z), rotationSeatsRight, parent_Row1, qualitySeats, seatsMaterial, shouldWeUsePooledStands));
                         break;
                     case 58:
                     case 59:
@@ -483,7 +483,7 @@ public partial class Arena3DController : MonoBehaviour
                         tupleSeatPositionAndRotationList.AddRange(AddSeat20(new Vector3(seat20_X + gap_X + 19.6f, rowPosition_Y, rowPosition_Z), rotationSeatsRight, parent_Row1, qualitySeats, seatsMaterial, shouldWeUsePooledStands));
                         tupleSeatPositionAndRotationList.AddRange(AddSeat5(new Vector3(seat20_X + gap_X + 26.460001f, rowPosition_Y, rowPosition_Z), rotationSeatsRight, parent_Row1, qualitySeats, seatsMaterial, shouldWeUsePooledStands));
                         tupleSeatPositionAndRotationList.AddRange(AddSeat5(new Vector3(seat20_X + gap_X + 28.91f, rowPosition_Y, rowPosition_Z), rotationSeatsRight, parent_Row1, qualitySeats, seatsMaterial, shouldWeUsePooledStands));
-                        tupleSeatPositionAndRotationList.AddRange(AddSeat3(new Vector3(seat20_X + gap_X + 25.970001f, rowPosition_Y, rowPosition_Z), rotationSeatsRight, parent_Row1, qualitySeats, seatsMaterial, shouldWeUsePooledStands));
+                        tupleSeatPositionAndRotationList.AddRange(AddSeat3(new Vector3(seat20_X + gap_X + 31.115f, rowPosition_Y, rowPosition_Z), rotationSeatsRight, parent_Row1, qualitySeats, seatsMaterial, shouldWeUsePooledStands));
                         break;
                     case 74:
                     case 75:

@@ -45,11 +45,11 @@ public partial class Arena3DController : MonoBehaviour
             // Attendance and capacity are cast to float, so the ratio is fractional; a zero
             // capacity gives infinity or NaN instead of throwing.
             var percentageFill = (float)attendance / (float)capacity;
-            var numberOfPeopleToCreateInThisSector = Convert.ToInt32(Math.Floor(percentageFill * positions.Count / 100.0f));
+            var numberOfPeopleToCreateInThisSector = Convert.ToInt32(Math.Floor(percentageFill * positions.Count));
 
-            // The loop is bounded by attendance and by the remaining seats, so the sector fills
-            // until either runs out.
-            for (int teamAlreadyCreated = 0; teamAlreadyCreated < attendance && positions.Count > 0; teamAlreadyCreated++)
+            // The loop is bounded by the sector's share of attendance and by the remaining seats,
+            // so the sector fills until either runs out.
+            for (int teamAlreadyCreated = 0; teamAlreadyCreated < numberOfPeopleToCreateInThisSector && positions.Count > 0; teamAlreadyCreated++)
             {
                 // Drawing a random seat and removing it means no seat gets two fans; positions is
                 // emptied in place, so the caller's list is consumed.
@@ -391,7 +391,7 @@ public partial class Arena3DController : MonoBehaviour
                 }
                 else
                 {
-                    listMeshsByMaterial.Add(new Tuple<string, Material, List<CombineInstance>, List<GameObject>>(currentFan.name, mat, new List<CombineInstance> { combineInstance }, new List<GameObject>() { mesh.gameObject }));
+                    listMeshsByMaterial.Add(new Tuple<string, Material, List<CombineInstance>, List<GameObject>>(currentFan.name, mat, new List<CombineInstance> { combineInstance }, new List<GameObject>() { currentFan }));
                 }
             }
         }

@@ -221,8 +221,8 @@ public class ArenaStatisticsAttendanceController : MonoBehaviour, IPageBPM
       List<double> depenses        = new List<double>();
       List<string> depensesLabels = new List<string>();
 
-      // Without attendance details, the grid and both pies get no data. The later lines still read
-      // affluenceM.
+      // Without attendance details, the grid and both pies get no data. The attendance and balance
+      // texts below are then emptied.
       if (affluenceM != null)
       {
         List<Salle_Affluence> affluences = new List<Salle_Affluence>();
@@ -281,20 +281,28 @@ public class ArenaStatisticsAttendanceController : MonoBehaviour, IPageBPM
       AffichageDesHyperlinks.AjouterUneEquipe("#e2", e2, ref hyplinks2, true, false);
       textblock_resultat_score_match.GetXamlHyperlink("#e1 #score #e2", hyplinks2, false);
 
-      // This is the fill rate to one decimal. For example, 4500 spectators in 6000 seats gives
-      // 75.0.
-      double affluencePct = Math.Round(100d * affluenceM.Affluence.Total_affluence / affluenceM.Affluence.TotalPlacesSalle, 1);
-      textblock_affluence_match.Text                    = Localisation.GetStringFromResources("SALLE_AFFLUENCE") + Localisation.GetColon() + " " + affluencePct + "% (" + Localisation.GetStringFromResources("SALLE_REMPLISSAGE").Replace("#nb", affluenceM.Affluence.Total_affluence.ToString()) + ")";
-      // The match balance is income plus spending, rounded to cents before the currency
-      // conversion.
-      double ResultatFinancier = Devises_SVC.ConvertirSommeDansMonnaieCourante(Math.Round((affluenceM.In_recettes + affluenceM.Out_recettes), 2));
-      Color  colorResultat;
-      // A zero balance counts as positive and is shown in green.
-      if (ResultatFinancier >= 0)
-        colorResultat = GameController.This.StylesResources.ColorGreen;
+      if (affluenceM != null)
+      {
+        // This is the fill rate to one decimal. For example, 4500 spectators in 6000 seats gives
+        // 75.0.
+        double affluencePct = Math.Round(100d * affluenceM.Affluence.Total_affluence / affluenceM.Affluence.TotalPlacesSalle, 1);
+        textblock_affluence_match.Text                    = Localisation.GetStringFromResources("SALLE_AFFLUENCE") + Localisation.GetColon() + " " + affluencePct + "% (" + Localisation.GetStringFromResources("SALLE_REMPLISSAGE").Replace("#nb", affluenceM.Affluence.Total_affluence.ToString()) + ")";
+        // The match balance is income plus spending, rounded to cents before the currency
+        // conversion.
+        double ResultatFinancier = Devises_SVC.ConvertirSommeDansMonnaieCourante(Math.Round((affluenceM.In_recettes + affluenceM.Out_recettes), 2));
+        Color  colorResultat;
+        // A zero balance counts as positive and is shown in green.
+        if (ResultatFinancier >= 0)
+          colorResultat = GameController.This.StylesResources.ColorGreen;
+        else
+          colorResultat = GameController.This.StylesResources.ColorRed;
+        textblock_resultat_financier_match.SetText(Localisation.GetStringFromResources("FINANCE_BILAN") + Localisation.GetColon() + " <#" + ColorUtility.ToHtmlStringRGB(colorResultat) + "> " + Utils.Pointf(ResultatFinancier) + "</color> " + Devises_SVC.GetAbreviationDevise(), true, true);
+      }
       else
-        colorResultat = GameController.This.StylesResources.ColorRed;
-      textblock_resultat_financier_match.SetText(Localisation.GetStringFromResources("FINANCE_BILAN") + Localisation.GetColon() + " <#" + ColorUtility.ToHtmlStringRGB(colorResultat) + "> " + Utils.Pointf(ResultatFinancier) + "</color> " + Devises_SVC.GetAbreviationDevise(), true, true);
+      {
+        textblock_affluence_match.Text = string.Empty;
+        textblock_resultat_financier_match.SetText(string.Empty, true, true);
+      }
 
       graphiquePie_Depenses.ClearDatas();
       graphiquePie_Recettes.ClearDatas();

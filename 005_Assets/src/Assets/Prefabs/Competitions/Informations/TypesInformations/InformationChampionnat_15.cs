@@ -176,6 +176,7 @@ namespace Assets.Prefabs.Competitions.Informations.TypesInformations
                 _grid.Rows.Add(new DefinitionGridRow(SizeTypes.Auto, 0, 0, 0));
                 GridElement gridelbestround = bestround.GetComponent<GridElement>();
                 gridelbestround.columnSpan = 5;
+                gridelbestround.row = _grid.Rows.Count - 1;
                 gridelbestround.transform.SetParent(_grid.transform);
                 RectTransform rectbestround = bestround.transform as RectTransform;
                 rectbestround.anchorMax = new Vector2(1, 1);

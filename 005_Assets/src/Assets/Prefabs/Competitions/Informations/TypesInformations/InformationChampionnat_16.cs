@@ -68,7 +68,7 @@ namespace Assets.Prefabs.Competitions.Informations.TypesInformations
                 // The range covers seven days: a week starting on the 3rd is shown as the 3rd to
                 // the 9th, in the current culture's short date format.
                 txt = txt.Replace("#semaine", dateDebut.ToString("d", LibLOCA.Localisation.CurrentCulture) + " - " + dateDebut.AddDays(6).ToString("d", LibLOCA.Localisation.CurrentCulture));
-                var liste2 = new List<AffichageDesHyperlinks>();
+                var liste2 = liste;
                 AffichageDesHyperlinks.AjouterUneCompetition("#c1", ligue, ref liste2, false, false);
 
                 // The award of the week is added first, so it takes the highest placeholder

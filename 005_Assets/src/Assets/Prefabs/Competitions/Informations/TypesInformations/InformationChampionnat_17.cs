@@ -63,7 +63,7 @@ namespace Assets.Prefabs.Competitions.Informations.TypesInformations
 
                 List<RecompenseIndividuelleJoueur> recompenses = RecompensesJoueur_SVC.RechercherToutesLesRecompenses(id_competition, (short)annee, nbre_mois, num_mois, (byte)id_groupe);
                 
-                List<AffichageDesHyperlinks> liste_info = new List<AffichageDesHyperlinks>();
+                List<AffichageDesHyperlinks> liste_info = liste;
                 AffichageDesHyperlinks.AjouterUneCompetition("#c1", id_competition, ref liste_info, false, false);
                 // The sections are appended in this order (best player, young player, team of the
                 // month), and each one takes the next tags from the shared counters. Only the best

@@ -95,7 +95,7 @@ namespace Assets.Prefabs.Competitions.Informations.TypesInformations
                             .Replace("#nb2", GetStringNb(LibSVC.Devises.Devises_SVC.ConvertirSommeDansMonnaieCourante(salaire1, 0), true) + " " + LibSVC.Devises.Devises_SVC.GetAbreviationDevise())
                             .Replace("#nb", GetStringNb(LibSVC.Devises.Devises_SVC.ConvertirSommeDansMonnaieCourante(salaire2, 0), false)); break;
                     case 3: contenu += " " + LibLOCA.Localisation.GetStringFromResources("MESSAGE_RUMOR_SALARY_3")
-                            .Replace("#nb", GetStringNb(LibSVC.Devises.Devises_SVC.ConvertirSommeDansMonnaieCourante(salaire2, 0), false) + " " + LibSVC.Devises.Devises_SVC.GetAbreviationDevise()); break;
+                            .Replace("#nb", GetStringNb(LibSVC.Devises.Devises_SVC.ConvertirSommeDansMonnaieCourante(salaire2, 0), true) + " " + LibSVC.Devises.Devises_SVC.GetAbreviationDevise()); break;
                     case 4: contenu += " " + LibLOCA.Localisation.GetStringFromResources("MESSAGE_RUMOR_SALARY_4")
                             .Replace("#nb2", GetStringNb(LibSVC.Devises.Devises_SVC.ConvertirSommeDansMonnaieCourante(salaire1, 0), true) + " " + LibSVC.Devises.Devises_SVC.GetAbreviationDevise())
                             .Replace("#nb", GetStringNb(LibSVC.Devises.Devises_SVC.ConvertirSommeDansMonnaieCourante(salaire2, 0), false)); break;

@@ -63,7 +63,7 @@ namespace Assets.Prefabs.DataEditor
                 // Once a database is chosen, the picker is hidden, so the choice cannot change
                 // without reopening the editor.
                 this.DatabaseChoice.gameObject.SetActive(false);
-                this.TypeDisplay.gameObject.SetActive(false);
+                this.TypeDisplay.gameObject.SetActive(true);
                 this.TypeDisplay.ClearItems();
                 List<ComboBox.OptionData> list = new List<ComboBox.OptionData>();
                 list.Add(new ComboBox.OptionData(Localisation.GetStringFromResources("JOUEURS")));

@@ -481,9 +481,8 @@ namespace Assets.Prefabs.Emails.TypesEmails
                                 // leaving the first one already filled.
                                 messageEmail = IHM_CONSTANTES.ReplaceOrdinalNumber(messageEmail, rang, Localisation.CurrentCulture, 1);
                                 AffichageDesHyperlinks.AjouterUnJoueur("#j" + index_joueur, joueur, ref hyperlinks, false, false);
-                                // The club registered here is the other club, not the player's
-                                // club.
-                                AffichageDesHyperlinks.AjouterUneEquipe("#t" + index_equipe, idEquipeAdverse, ref hyperlinks, true, false);
+                                // The club registered here is the player's club.
+                                AffichageDesHyperlinks.AjouterUneEquipe("#t" + index_equipe, equipe, ref hyperlinks, true, false);
 
                                 #region Update link index since it was used
                                 index_joueur--;

@@ -43,7 +43,7 @@ namespace Assets.Prefabs.Emails.TypesEmails
 
             try
             {
-                Joueur objJoueur = Joueurs_SVC.RechercherJoueurParId(Convert.ToInt32(base.Info2));
+                Joueur objJoueur = Joueurs_SVC.RechercherJoueurParId(Convert.ToInt32(base.Info_comple));
                 String sexe = LibSVC.Design.Design_SVC.RechercherStringSexe(objJoueur.EtatCivil.Sexe);
 
                 // Only the values 1 to 4 set a text. Any other value leaves texte empty, yet the

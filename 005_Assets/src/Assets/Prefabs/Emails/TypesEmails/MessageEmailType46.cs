@@ -127,7 +127,7 @@ namespace Assets.Prefabs.Emails.TypesEmails
                     s += LibLOCA.Localisation.GetStringFromResources("MESSAGE_CONTRACT_NEW_OFFER" + sexe).Replace(@"#j1", @"#j2");
 
                     // mettre les liens apres pour ne pas pourrir le "#j2"
-                    AffichageDesHyperlinks.AjouterUnJoueur("#j1", joueur, ref liste_hyperliens, true, false);
+                    AffichageDesHyperlinks.AjouterUnJoueur("#j2", joueur, ref liste_hyperliens, true, false);
                     s += @"<BR>";
                 }
                 else if (Evenement.rechercherEvenementsParArgIdEtFonction("limite_envoi_contrat", joueur.EtatCivil.IdJoueur).Count == 0)

@@ -63,6 +63,7 @@ namespace Assets.Prefabs.Emails.TypesEmails
                         contenu_traduit = contenu_traduit.Replace("#c1", "#c" + index_competitions);
                         AffichageDesHyperlinks.AjouterUnJoueur("#j" + index_joueur, joueur, ref affichage_hyperlink, false, false);
                         index_joueur--;
+                        index_competitions--;
                         List<Sentence> lst_sentences = Messagerie_SVC.RechercherDescriptionCarriereJoueur(joueur, Date, false);
                         // The counters are passed by ref so each sentence gets the next free tags
                         // below those already used.

@@ -112,6 +112,8 @@ namespace Assets.Prefabs.Plays
             couleur1 = c1;
             couleur2 = c2;
             _numero_maillot = num_maillot;
+            _nom = nom;
+            IdJoueur = id_joueur;
 
             AfficherCouleur();
         }

@@ -205,9 +205,9 @@ namespace Assets.Prefabs.Plays
                             Pointy1 = alpha * Pointx1 + Pointy;
                         }
                         vs.encours[0]++;
-                        // Here the width is rounded to a whole number, unlike the fractional 0.7
-                        // written for held-ball ticks.
-                        vs.LargeurBalle[vs.encours[0]] = Convert.ToInt32(Math.Round(0.7 * Tir.Taille_Balle_Tir(100.0 * i / nbrticks, Pos) / 100.0, 0));
+                        // Here the width is scaled from the 0.7 written for held-ball ticks and
+                        // kept fractional.
+                        vs.LargeurBalle[vs.encours[0]] = 0.7 * Tir.Taille_Balle_Tir(100.0 * i / nbrticks, Pos) / 100.0;
                         vs.X_B[vs.encours[0]] = Pointx1;
                         vs.Y_B[vs.encours[0]] = Pointy1;
                     }

@@ -813,8 +813,8 @@ public class ListCoach
     {
         get
         {
-            // This throws when the coach has no club team, because _equipe is then null.
-            return _equipe.NomCourtEquipe;
+            // An empty name is returned when the coach has no club team, because _equipe is then null.
+            return _equipe != null ? _equipe.NomCourtEquipe : string.Empty;
         }
     }
 

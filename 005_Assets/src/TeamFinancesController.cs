@@ -688,7 +688,7 @@ public class TeamFinancesController : MonoBehaviour, IPageBPM
                 }
                 if (isRadioChecked)
                 {
-                    AddRowDatagrid(new Assets.Prefabs.Teams.ListeFinance(sommeType, legende, couleurActuelle, typesDistincts[i].transactions[0].Date));
+                    AddRowDatagrid(new Assets.Prefabs.Teams.ListeFinance(Devises_SVC.ConvertirSommeDansMonnaieCourante(sommeType, 2), legende, couleurActuelle, typesDistincts[i].transactions[0].Date));
                 }
             }
         }

@@ -39,7 +39,7 @@ namespace Assets.Prefabs.Teams
     {
       this._Backcolor = _Backcolor;
       this._legende = _legende;
-      // Converted once here with 2 decimals; PrixStr converts again when it is displayed.
+      // Converted once here with 2 decimals; PrixStr displays it as is.
       this._prix = Devises_SVC.ConvertirSommeDansMonnaieCourante(banque.Prix, 2);
       this._date = banque.Date;
     }
@@ -56,7 +56,7 @@ namespace Assets.Prefabs.Teams
           signe = "+ ";
 
         // The cast to long truncates the decimals before thousands formatting.
-        return signe + Utils.Pointf((long)Devises_SVC.ConvertirSommeDansMonnaieCourante(_prix, 0)) + " " + Devises_SVC.GetAbreviationDevise();
+        return signe + Utils.Pointf((long)_prix) + " " + Devises_SVC.GetAbreviationDevise();
       }
     }
 

@@ -145,10 +145,10 @@ namespace Assets.Scripts.UIElements
 
             RectTransform transform = base.transform as RectTransform;
 
-            // Relayout only when star tracks overflow the rect by more than one unit. A panel that
+            // Relayout only when star tracks differ from the rect by more than one unit. A panel that
             // is itself a GridElement is skipped, because its parent grid sizes it.
-            if (this.Columns.Sum(u => u.ActualWidth) - transform.rect.width > 1 && this.Columns.Any(u => u.Width == SizeTypes.Star) ||
-                this.Rows.Sum(u => u.ActualHeight) - transform.rect.height > 1 && this.Rows.Any(u => u.Height == SizeTypes.Star))
+            if (Math.Abs(this.Columns.Sum(u => u.ActualWidth) - transform.rect.width) > 1 && this.Columns.Any(u => u.Width == SizeTypes.Star) ||
+                Math.Abs(this.Rows.Sum(u => u.ActualHeight) - transform.rect.height) > 1 && this.Rows.Any(u => u.Height == SizeTypes.Star))
             {
                 if (this.GetComponent<GridElement>() == null)
                 { 
@@ -439,10 +439,11 @@ namespace Assets.Scripts.UIElements
             if (customHeightTotalStarRow > 0)
             {
                 float availableHeightTotal = customHeightTotalStarRow;
-                // Margin and MinMargin rows are not subtracted here, unlike the column pass below,
-                // so their height is also counted inside the space shared among star rows.
+                // Margin and MinMargin rows are subtracted here, as in the column pass below,
+                // so star rows share only the space left over.
                 float availableHeightForCustomRows = availableHeight - this.Rows
-                    .Where(u => u.Height == SizeTypes.Auto || u.Height == SizeTypes.Custom || u.Height == SizeTypes.Preferred).Sum(u => u.ActualHeight);
+                    .Where(u => u.Height == SizeTypes.Auto || u.Height == SizeTypes.Custom || u.Height == SizeTypes.Margin
+                    || u.Height == SizeTypes.MinMargin || u.Height == SizeTypes.Preferred).Sum(u => u.ActualHeight);
 
                 float availableHeightTotalByStarRow = availableHeightForCustomRows / availableHeightTotal;
                 var rowStar = new List<DefinitionGridRow>();
@@ -468,10 +469,9 @@ namespace Assets.Scripts.UIElements
                         availableHeightForCustomRows -= item.MaxHeight;
                     }
 
-                    // Subtracts one per pinned row, not that row's CustomHeight, so the weight
-                    // total matches the real star weights only when pinned rows have a weight of
-                    // 1.
-                    availableHeightTotal -= rowStar.Count;
+                    // Subtracts each pinned row's CustomHeight, so the weight total matches the
+                    // weights of the star rows not yet pinned.
+                    availableHeightTotal -= rowStar.Sum(u => u.CustomHeight);
                 }
 
                 availableHeightTotalByStarRow = availableHeightForCustomRows / availableHeightTotal;
@@ -545,7 +545,7 @@ namespace Assets.Scripts.UIElements
                 var columnStar = new List<DefinitionGridColumn>();
                 var iterationStarFirstCall = true;
                 // Same capping passes as for rows; the same rules apply for Width cast to 0 and
-                // for the weight total dropping by one per pinned column.
+                // for the weight total dropping by each pinned column's weight.
                 for (int i = 0; ((iterationStarFirstCall || columnStar.Count > 0) && i < 20); iterationStarFirstCall = false, i++)
                 {
                     availableWidthTotalByStarColumn = availableWidthForCustomColumns / availableWidthTotal;
@@ -559,7 +559,7 @@ namespace Assets.Scripts.UIElements
                         availableWidthForCustomColumns -= item.MaxWidth;
                     }
 
-                    availableWidthTotal -= columnStar.Count;
+                    availableWidthTotal -= columnStar.Sum(u => u.CustomWidth);
                 }
 
                 availableWidthTotalByStarColumn = availableWidthForCustomColumns / availableWidthTotal;
@@ -625,7 +625,7 @@ namespace Assets.Scripts.UIElements
                     {
                         transformRect.anchoredPosition = new Vector2(margin.Left, transformRect.anchoredPosition.y);
                     }
-                    else if (transformRect.anchorMin.y == 1 && transformRect.anchorMax.y == 1)
+                    else if (transformRect.anchorMin.x == 1 && transformRect.anchorMax.x == 1)
                     {
                         transformRect.anchoredPosition = new Vector2(margin.Right, transformRect.anchoredPosition.y);
                     }

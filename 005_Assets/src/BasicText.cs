@@ -25,9 +25,9 @@ public class BasicText : Text
 
             Rect newRect = (transform as RectTransform).rect;
 
-            // Both height and width must change by at least 1 unit; a change in only one dimension
-            // raises no event and keeps the stored size.
-            if (Math.Abs(_lastHeight - newRect.height) >= 1 && Math.Abs(_lastWidth - newRect.width) >= 1)
+            // Height or width must change by at least 1 unit; smaller changes
+            // raise no event and keep the stored size.
+            if (Math.Abs(_lastHeight - newRect.height) >= 1 || Math.Abs(_lastWidth - newRect.width) >= 1)
             {
                 _lastHeight = newRect.height;
                 _lastWidth = newRect.width;

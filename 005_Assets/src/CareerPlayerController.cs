@@ -278,10 +278,10 @@ public class CareerPlayerController : MonoBehaviour, IPageBPM, IPageJoueur
 
             // maintenant que nous avons la liste des équipes pour lesquelles le joueur a joué, rechercher les pays
             List<int> liste_pays = new List<int>();
-            // Countries come from the teams in _stats, and that field is assigned only by
-            // RemplirSaisonsAnterieures. A team whose country lookup returns null is skipped in
+            // Countries come from the teams in _DataCarriereCarte, which holds every season shown
+            // on this screen. A team whose country lookup returns null is skipped in
             // the loop below.
-            List<Pays> listePays = new List<Pays>(_stats.GroupBy(u => u.IdEquipe).Select(u => new { equipe = Equipes_SVC.RechercherEquipeParId(u.Key) }).Select(u => new { pays = Pays_SVC.RechercherPaysParId(u.equipe.PaysId) }).Select(u => u.pays));
+            List<Pays> listePays = new List<Pays>(_DataCarriereCarte.GroupBy(u => u.EquipeObjet.PaysId).Select(u => Pays_SVC.RechercherPaysParId(u.Key)));
             for (int i = 0; i < listePays.Count; i++)
             {
                 if (listePays[i] != null)
@@ -623,9 +623,9 @@ public class CareerPlayerController : MonoBehaviour, IPageBPM, IPageJoueur
     {
         CountryController country = (CountryController)controller;
         List<ListCareerPlayer> listeStatsPays = new List<ListCareerPlayer>();
-        // The filter matches on the team's own country id, unlike the clickable set, which is
-        // built from component countries.
-        _DataCarriereCarte.Where(u => u.EquipeObjet.PaysId == country.PaysObjet.Id).ToList().ForEach(listeStatsPays.Add);
+        // The filter matches on the component countries of the team's country, like the clickable
+        // set.
+        _DataCarriereCarte.Where(u => Pays_SVC.RechercherPaysParId(u.EquipeObjet.PaysId)?.PaysQuiComposent.Contains(country.PaysObjet.Id) == true).ToList().ForEach(listeStatsPays.Add);
 
         tooltipStats.pays = country.PaysObjet;
         tooltipStats._DataCarriere = listeStatsPays;

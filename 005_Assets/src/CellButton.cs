@@ -63,8 +63,11 @@ public class CellButton : Cell
             }
             buttonController.Tag = associatedData;
 
-            // Handlers are only replaced when the data provides one. A previous non-null
-            // MouseEnter or MouseLeave stays on a reused button.
+            // Handlers are cleared first and then set when the data provides one, so a reused
+            // button keeps no handler from previous data.
+            buttonController.LeftClick = null;
+            buttonController.MouseEnter = null;
+            buttonController.MouseLeave = null;
             if (associatedData.onClick != null)
             {
                 buttonController.LeftClick = associatedData.onClick;

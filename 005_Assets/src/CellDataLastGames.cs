@@ -90,6 +90,7 @@ public class CellDataLastGames : CellData
     {
         // Le contenu a changé, on met à jour la cellule (si le gameObject associé existe)
         Games = games;
+        SortValue = sortValue;
         // With no object yet, the new games are stored and shown when the object is built.
         if (refresh && gameObjectAssociated != null)
         {

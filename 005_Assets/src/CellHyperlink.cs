@@ -201,7 +201,7 @@ public class CellHyperlink : Cell
             {
                 // Second fallback: trim letters. Example: preferred width 120, margins 0, column
                 // 90 gives an overflow of 30.
-                float overFlowWidth = textcomponent.m_TextMeshPro.preferredWidth - margins.Left - margins.Right - parentDatagrid.Columns[ColumnIndex].ActualWidth;
+                float overFlowWidth = textcomponent.m_TextMeshPro.preferredWidth + margins.Left + margins.Right - parentDatagrid.Columns[ColumnIndex].ActualWidth;
 
                 // Average letter width; with 120 over 12 letters it is 10, so 30 / 10 = 3 letters
                 // are cut, plus 2 more for room for the ellipsis.

@@ -49,6 +49,7 @@ public class CellMultipleButtons : Cell
         else
         {
             this.gameObject.SetActive(true);
+            this.CustomWidth = 0;
             for (int i = 0; i < buttonControllers.Count; i++)
             {
                 ExtendedButton currBtn = buttonControllers[i];
@@ -66,8 +67,11 @@ public class CellMultipleButtons : Cell
                         continue;
                     }
                     currBtn.Tag = currModel;
-                    // Handlers are only replaced when the model supplies one, so a null handler
-                    // keeps whatever the button already had from an earlier bind.
+                    // Handlers are cleared first and then set when the model supplies one, so a
+                    // reused button keeps no handler from an earlier bind.
+                    currBtn.LeftClick = null;
+                    currBtn.MouseEnter = null;
+                    currBtn.MouseLeave = null;
                     if (currModel.onClick != null)
                     {
                         currBtn.LeftClick = currModel.onClick;
@@ -114,8 +118,8 @@ public class CellMultipleButtons : Cell
                             currBtn.ImageButton.gameObject.SetActive(false);
                         }
                     }
-                    // CustomWidth is summed over visible buttons and is never reset in this
-                    // branch, so each call to SetValue or RefreshButton adds to the previous
+                    // CustomWidth is summed over visible buttons and is reset at the start of
+                    // this branch, so each call to SetValue or RefreshButton recomputes the
                     // total.
                     this.CustomWidth += currModel.customWidth;
                     currBtn.FontSize = currModel.fontSize;

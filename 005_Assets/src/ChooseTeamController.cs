@@ -584,7 +584,7 @@ public class ChooseTeamController : MonoBehaviour, IPageBPM
         {
 
             // Exceptions are logged here, and the completed handler still runs. It switches to the
-            // game view whether or not creation succeeded.
+            // game view only when creation succeeded.
             BackgroundWorker worker = sender as BackgroundWorker;
 
             NouvellePartie_SVC.ValiderLeChoixDeLEquipe(worker, nom_coach, prenom_coach, jour_naissance, mois_naissance, annee_naissance, sexe_coach, id_equipe_choisie, id_equipe_nationale_choisie, NouvellePartie_SVC.RechercherDateDebutPartie(), nationalite_coach, _listeCheckBoxUtilisable, editeur_avatar.TypeCoiffureChoisie, editeur_avatar.CouleurCheveuxChoisie, editeur_avatar.TypeBarbeChoisie, editeur_avatar.CouleurPeauChoisie);
@@ -592,6 +592,7 @@ public class ChooseTeamController : MonoBehaviour, IPageBPM
         catch (Exception ex)
         {
             Monitoring.Exception(ex, GetType() + " > " + MethodInfoHelper.GetCurrentMethod());
+            throw;
         }
     }
 
@@ -724,7 +725,10 @@ public class ChooseTeamController : MonoBehaviour, IPageBPM
     {
         GameController.This.PartieAvancement.CacherAvancement(true);
         GameController.This.EnableGridPrincipale(true);
-        GameController.This.change_design_to_game(true);
+        if (e.Error == null)
+        {
+            GameController.This.change_design_to_game(true);
+        }
     }
 
     public override string ToString()

@@ -201,6 +201,7 @@ public class CoachInfoController : MonoBehaviour, IPageBPM,IPageCoach {
         try{
         if (_coach.EquipeId > 0)
         {
+            grid_equipe_club.gameObject.SetActive(true);
             titre_equipe_club.Text = Localisation.GetStringFromResources("CLUB");
 
             LibMETIER.Equipes.Equipe team_citation = LibSVC.Equipes.Equipes_SVC.RechercherEquipeParId(_coach.EquipeId);
@@ -221,8 +222,9 @@ public class CoachInfoController : MonoBehaviour, IPageBPM,IPageCoach {
                 logo_equipe_club.gameObject.SetActive(true);
                 logo_equipe_club.SetPath(path);
                 logo_equipe_club.Tag = team_citation.IdEquipe;
-                // Each call adds another LeftClick handler without removing the old one, so
-                // refilling the page adds one more subscription.
+                // The LeftClick handler is removed before being added again, so refilling the
+                // page keeps a single subscription.
+                logo_equipe_club.LeftClick -= GameController.This.afficher_equipe_detail_Hyperlink;
                 logo_equipe_club.LeftClick += GameController.This.afficher_equipe_detail_Hyperlink;
             }
             else
@@ -292,6 +294,7 @@ public class CoachInfoController : MonoBehaviour, IPageBPM,IPageCoach {
         {
             if (_coach.EquipeNationaleId > 0)
             {
+                grid_equipe_nationale.gameObject.SetActive(true);
                 titre_equipe_nationale.Text = Localisation.GetStringFromResources("EQUIPE_NATIONALE");
 
                 LibMETIER.Equipes.Equipe team = LibSVC.Equipes.Equipes_SVC.RechercherEquipeParId(_coach.EquipeNationaleId);
@@ -308,6 +311,7 @@ public class CoachInfoController : MonoBehaviour, IPageBPM,IPageCoach {
                     logo_equipe_nationale.gameObject.SetActive(true);
                     logo_equipe_nationale.SetPath(path);
                     logo_equipe_nationale.Tag = team.IdEquipe;
+                    logo_equipe_nationale.LeftClick -= GameController.This.afficher_equipe_detail_Hyperlink;
                     logo_equipe_nationale.LeftClick += GameController.This.afficher_equipe_detail_Hyperlink;
                 }
                 else {

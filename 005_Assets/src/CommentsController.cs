@@ -207,9 +207,8 @@ public class CommentsController : MonoBehaviour, IPageMatch
         {
             for (int i = 0; i < commentsToAdd.Count; i++) 
             {
-                // Inserted at the front so history stays newest first, while grid rows and _Data
-                // are appended in arrival order.
-                commentsAlreadyAdded.Insert(0, commentsToAdd[i]);
+                // History, grid rows and _Data are all appended in arrival order.
+                commentsAlreadyAdded.Add(commentsToAdd[i]);
                 this.AddRowDatagrid(commentsToAdd[i]);
                 this._Data.Add(commentsToAdd[i]);
             }

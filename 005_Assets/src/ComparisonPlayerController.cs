@@ -245,6 +245,7 @@ public class ComparisonPlayerController : MonoBehaviour, IPageBPM
         /// </summary>
         public void Remplir()
         {
+            this.resetChamp();
             this.remplirComparaisonJoueurs();
             this.RemplirCarrieres();
         }
@@ -338,6 +339,7 @@ public class ComparisonPlayerController : MonoBehaviour, IPageBPM
                     this.RemplirJoueur2();
                 }
                 this.remplirComparaisonJoueurs();
+                this.RemplirCarrieres();
             }
             catch (Exception ex)
             {
@@ -1299,6 +1301,7 @@ public class ComparisonPlayerController : MonoBehaviour, IPageBPM
                 }
 
                 this.remplirComparaisonJoueurs();
+                this.RemplirCarrieres();
             }
             catch (Exception ex)
             {

@@ -201,10 +201,11 @@ public class CompetitionDetailsController : MonoBehaviour, IPageBPM, IPageCompet
 			
 			if (_competition is CompetitionClub)
 			{			
-				// These rows are turned back on because an earlier international fill may have
-				// hidden them. The recruitment rows are not re-enabled here, so after they have
-				// been hidden once they stay hidden.
+				// These rows are turned back on because an earlier international fill or an empty
+				// window list may have hidden them.
 				titre_pigistes_medicaux.gameObject.SetActive(true);
+				titre_periodes_recrutement.gameObject.SetActive(true);
+				valeur_periodes_recrutement.gameObject.SetActive(true);
 				valeur_pigistes_medicaux.gameObject.SetActive(true);
 				titre_quotas.gameObject.SetActive(true);
 				valeur_quotas.gameObject.SetActive(true);

@@ -66,6 +66,7 @@ public class CompetitionRecordsController : MonoBehaviour, IPageBPM, IPageCompet
 			{
 				// Each sub-table gets Update with refresh false, so it is built but not filled;
 				// only the table of the selected tab is filled, by Remplir.
+				if (recordsSurUnMatch != null) Destroy(recordsSurUnMatch.gameObject);
 				recordsSurUnMatch = Instantiate(GameController.This.Prefabs.Competition_Records_Game).GetComponent<CompetitionRecordsGameController>();
 				recordsSurUnMatch.Update(_competition.Id, false);
 				GameController.This.Prefabs.ResetTransformStretch(recordsSurUnMatch.gameObject);
@@ -77,6 +78,7 @@ public class CompetitionRecordsController : MonoBehaviour, IPageBPM, IPageCompet
 			#endregion
 			#region Tableau des records sur une saison
 			{
+				if (recordsPhase != null) Destroy(recordsPhase.gameObject);
 				recordsPhase = Instantiate(GameController.This.Prefabs.Competition_Records_Phase).GetComponent<CompetitionRecordsPhaseController>();
 				recordsPhase.Update(_competition.Id, false);
 				GameController.This.Prefabs.ResetTransformStretch(recordsPhase.gameObject);
@@ -86,6 +88,7 @@ public class CompetitionRecordsController : MonoBehaviour, IPageBPM, IPageCompet
 			#endregion
 			#region Tableau des records sur la compétition
 			{
+				if (recordsTotaux != null) Destroy(recordsTotaux.gameObject);
 				recordsTotaux = Instantiate(GameController.This.Prefabs.Competition_Records_Totals).GetComponent<CompetitionRecordsTotalsController>();
 				recordsTotaux.Update(_competition.Id, false);
 				GameController.This.Prefabs.ResetTransformStretch(recordsTotaux.gameObject);

@@ -300,12 +300,15 @@ public class CompetitionRecordsPhaseController : MonoBehaviour, IPageBPM, IPageC
         dataGrid2.AddColumn("columnEvaluation"   , columnsABV[27] , columnsFull[27] , true, Assets.Scripts.UIElements.SizeTypes.Custom, 60f, 0f, true, SortType.Descending, false);
         dataGrid2.AddColumn("columnMinutes"      , columnsABV[28] , columnsFull[28] , true, Assets.Scripts.UIElements.SizeTypes.Custom, 80f, 0f, true, SortType.Descending, false);
 
-        // Columns 10 to 18 are the made, attempted and percentage columns for all shots,
-        // three-point shots and free throws. Columns 19 to 21 are defensive, offensive and total
+        // Columns 8 to 16 are the made, attempted and percentage columns for all shots,
+        // three-point shots and free throws. Columns 17 to 19 are defensive, offensive and total
         // rebounds. These indices only hold while the column order in the AddColumn calls above
         // stays the same.
         dataGrid2.AddGroupedColumn("columnGroupedShots", LibLOCA.Localisation.GetStringFromResources("STATS_SHOTS"),
         new List<Column> {
+            dataGrid2.Columns[8],
+            dataGrid2.Columns[9],
+
             dataGrid2.Columns[10],
             dataGrid2.Columns[11],
 
@@ -316,17 +319,14 @@ public class CompetitionRecordsPhaseController : MonoBehaviour, IPageBPM, IPageC
             dataGrid2.Columns[15],
 
             dataGrid2.Columns[16],
-            dataGrid2.Columns[17],
-
-            dataGrid2.Columns[18],
         }
         , LibLOCA.Localisation.GetStringFromResources("STATS_SHOTS"));
 
         dataGrid2.AddGroupedColumn("columnGroupedRebounds", LibLOCA.Localisation.GetStringFromResources("STAT_REBOND"),
         new List<Column> {//Rebonds
+            dataGrid2.Columns[17],
+            dataGrid2.Columns[18],
             dataGrid2.Columns[19],
-            dataGrid2.Columns[20],
-            dataGrid2.Columns[21],
         }
         , LibLOCA.Localisation.GetStringFromResources("STAT_REBOND"));
 
@@ -384,7 +384,7 @@ public class CompetitionRecordsPhaseController : MonoBehaviour, IPageBPM, IPageC
         state.AddVariableToRemember("_nbMatchsAJouer", _nbMatchsAJouer);
         // A saved state keeps a phase id, not a position, so RemplirBack can check the same phase
         // even if the phase list has changed order.
-        state.AddVariableToRemember("phase_checked", _phases.Where(u => u.Item3.IsChecked).FirstOrDefault().Item2);
+        state.AddVariableToRemember("phase_checked", _phases.Where(u => u.Item3.IsChecked).Select(u => u.Item2).FirstOrDefault());
         return state;
     }
 

@@ -213,9 +213,9 @@ public class TeamRecordsPhaseController : MonoBehaviour, IPageBPM, IPageEquipe
             // Column indexes are positions in dataGrid2.Columns, which follow AddColumn order, not
             // positions in tab_titles. Adding, removing or reordering a column above shifts these
             // groups and the sort mapping in RafraichirLesRecords.
-            this.dataGrid2.AddGroupedColumn("columnGroupedShots", Localisation.GetStringFromResources("STATS_SHOTS"), new List<Column>() { dataGrid2.Columns[10], dataGrid2.Columns[11], dataGrid2.Columns[12],
-            dataGrid2.Columns[13], dataGrid2.Columns[14], dataGrid2.Columns[15], dataGrid2.Columns[16], dataGrid2.Columns[17], dataGrid2.Columns[18]}, Localisation.GetStringFromResources("STATS_SHOTS"));
-            this.dataGrid2.AddGroupedColumn("columnGroupedRebounds", Localisation.GetStringFromResources("STAT_REBOND"), new List<Column>() { dataGrid2.Columns[19], dataGrid2.Columns[20], dataGrid2.Columns[21]}, Localisation.GetStringFromResources("STAT_REBOND"));
+            this.dataGrid2.AddGroupedColumn("columnGroupedShots", Localisation.GetStringFromResources("STATS_SHOTS"), new List<Column>() { dataGrid2.Columns[8], dataGrid2.Columns[9], dataGrid2.Columns[10],
+            dataGrid2.Columns[11], dataGrid2.Columns[12], dataGrid2.Columns[13], dataGrid2.Columns[14], dataGrid2.Columns[15], dataGrid2.Columns[16]}, Localisation.GetStringFromResources("STATS_SHOTS"));
+            this.dataGrid2.AddGroupedColumn("columnGroupedRebounds", Localisation.GetStringFromResources("STAT_REBOND"), new List<Column>() { dataGrid2.Columns[17], dataGrid2.Columns[18], dataGrid2.Columns[19]}, Localisation.GetStringFromResources("STAT_REBOND"));
 
         }
         catch (Exception ex)

@@ -139,6 +139,13 @@ public class CompetitionTrophiesController : MonoBehaviour, IPageBPM, IPageCompe
                             trophee1.Saison_debut,
                             trophee1.Saison_fin
                             );
+
+                        RowData row = dataGrid1.AddRow(item);
+                        row.AddCellText(item.AnneeSaison.ToString(), false, item.Annee);
+                        row.AddCellImageTeam(item.Equipe1);
+                        row.AddCellHyperlink(item.Equipe1);
+                        row.AddCellText(string.Empty, false, item.Annee);
+                        row.AddCellText(string.Empty, false, item.Annee);
                         _Data.Add(item);
                     }
                 }

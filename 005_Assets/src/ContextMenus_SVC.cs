@@ -137,7 +137,7 @@ public class ContextMenus_SVC
             {
                 // A sub-continent's competitions are merged into its parent's list, but only if
                 // the parent also has competitions of its own in this list. Otherwise the
-                // sub-continent group keeps them, and the RemoveAll below still drops that group.
+                // sub-continent group keeps them and stays in the list.
                 if (competitions_groupees_par_continent[i].ContinentObjet.IdContinentParent != 0)
                 {
                     int index = competitions_groupees_par_continent.FindIndex(u => u.IdContinent == competitions_groupees_par_continent[i].ContinentObjet.IdContinentParent);
@@ -149,10 +149,12 @@ public class ContextMenus_SVC
             }
 
             // This runs after the merge loop, so indexes stay valid while merging. It removes
-            // every group whose continent has a parent, except the group keyed 0. The
+            // every group whose parent continent is also in the list, except the group keyed 0. The
             // ContinentObjet of every group must be non-null here, or this throws and the menu is
             // left empty.
-            competitions_groupees_par_continent.RemoveAll(u => u.ContinentObjet.IdContinentParent != 0 && u.IdContinent != 0);
+            var idsContinentsPresents = competitions_groupees_par_continent.Select(u => u.IdContinent).ToList();
+            competitions_groupees_par_continent.RemoveAll(u => u.ContinentObjet.IdContinentParent != 0 && u.IdContinent != 0
+                && idsContinentsPresents.Any(id => id == u.ContinentObjet.IdContinentParent));
 
             for (int i = 0; i < competitions_groupees_par_continent.Count; i++)
             {

@@ -114,7 +114,7 @@ public class ContractReportScoutController : MonoBehaviour
                 image_injuries.gameObject.SetActive(true);
                 // The tooltip carries the text form of the injury frequency, since the stars alone
                 // do not give it.
-                image_injuries.SetPath(GameController.This.Sprites.GetStarSpriteFromPercentage(observerListe.Niveau).texture);
+                image_injuries.SetPath(GameController.This.Sprites.GetStarSpriteFromPercentage(observerListe.Frequence).texture);
                 image_injuries.Tooltip = observerListe.TexteFrequenceBlessure;
             }
             else

@@ -199,10 +199,10 @@ public class ControlsToDisplay
             LibSVC.Metrics.Metrics_SVC.EnvoyerUneMetricSurUnMatch(null);
 
             //on attend que les matchs soient réellement terminés pour MAJ les classements !
-            if ((LibSVC.Simulations.simulation.thread1 == null && LibSVC.Simulations.simulation.thread2 == null && LibSVC.Simulations.simulation.thread3 == null && LibSVC.Simulations.simulation.thread4 == null) || (!LibSVC.Simulations.simulation.thread1.IsAlive))
+            if ((LibSVC.Simulations.simulation.thread1 == null || !LibSVC.Simulations.simulation.thread1.IsAlive) && (LibSVC.Simulations.simulation.thread2 == null || !LibSVC.Simulations.simulation.thread2.IsAlive) && (LibSVC.Simulations.simulation.thread3 == null || !LibSVC.Simulations.simulation.thread3.IsAlive) && (LibSVC.Simulations.simulation.thread4 == null || !LibSVC.Simulations.simulation.thread4.IsAlive))
             {
-                // The standings are refreshed only if the simulation threads are not all missing
-                // (thread1 alive) or have stopped, to avoid computing from unfinished results.
+                // The standings are refreshed only when every simulation thread is missing
+                // or has stopped, to avoid computing from unfinished results.
                 LibSVC.Classements.Classements_SVC.MettreAJourTousLesClassements(0);
             }
 

@@ -454,6 +454,7 @@ public class Datagrid : MonoBehaviour, IUIComponent
 
             if (totalHeight == 0 || totalWidth == 0)
             {
+                this._mustUpdateLayout = true;
                 return;
             }
 
@@ -1011,7 +1012,7 @@ public class Datagrid : MonoBehaviour, IUIComponent
                                 }
                                 else
                                 {
-                                    pooledRow.Cells[i].SetValue(RowsFiltered[n].Cells[i], RowsFiltered[n]);
+                                    RowsFiltered[n].Cells[i].gameObjectAssociated.SetValue(RowsFiltered[n].Cells[i], RowsFiltered[n]);
                                 }
                                 writtenDatas = true;
                                 pooledRow.Cells.Add(RowsFiltered[n].Cells[i].gameObjectAssociated);
@@ -1039,6 +1040,7 @@ public class Datagrid : MonoBehaviour, IUIComponent
                                     if (pooledRow.Cells[i] != null)
                                     {
                                         GameController.This.Prefabs.DestroyPooledObject(pooledRow.Cells[i].gameObject);
+                                        pooledRow.Cells[i] = null;
                                         RowsFiltered[n].Cells[i].gameObjectAssociated = null;
                                     }
                                     continue;
@@ -1647,9 +1649,9 @@ public class Datagrid : MonoBehaviour, IUIComponent
         newRow.parentDatagrid = this;
         newRow.Height = SizeTypes.Auto;
         newRow.AssociatedObject = associatedObject;
-        // RowID is the count plus one, so after a removal a new row can take the ID of an existing
-        // one, and pooling and selection look rows up by RowID.
-        newRow.RowID = Rows.Count + 1;
+        // RowID is the highest existing ID plus one, so it stays unique after a removal; pooling
+        // and selection look rows up by RowID.
+        newRow.RowID = Rows.Count > 0 ? Rows.Max(u => u.RowID) + 1 : 1;
         newRow.customBackgroundColor = customBackground;
 
         newRow.Cells.Clear();

@@ -241,6 +241,40 @@ using LibSVC.Images;
 
 		#endregion
 
+		private Texture2D ConstruireVignetteForme(RessourceGenerationImage ressource, List<Color> couleurs)
+		{
+			ressource.GetImage(couleurs);
+			List<RessourceGenerationImage> motifs = RessourcesGenerationImages_SVC.RechercherTouteLesMotifsLiesAUneForme(ressource.Id);
+			RessourceGenerationImage outline = RessourcesGenerationImages_SVC.RechercherOutlineLieAUneForme(ressource.Id);
+			List<ImageToMerge> _images = new List<ImageToMerge>();
+
+			Texture2D image = new Texture2D(ressource.ImageAffichee.width, ressource.ImageAffichee.height);
+			Color32 fillColor = new Color32(255, 255, 255, 0);
+			Color32[] fillPixels = image.GetPixels32();
+			for (int i = 0; i < fillPixels.Length; i++)
+			{
+				fillPixels[i] = fillColor;
+			}
+			image.SetPixels32(fillPixels);
+
+			_images.Add(new ImageToMerge(ressource.ImageAffichee, Color.white));
+
+			if (motifs != null && motifs.Count > 0)
+			{
+				var motif = motifs[0];
+				motif.GetImage(couleurs);
+				_images.Add(new ImageToMerge(motif.ImageAffichee, Color.white));
+			}
+
+			if (outline != null)
+			{
+				outline.GetImage(couleurs);
+				_images.Add(new ImageToMerge(outline.ImageAffichee, Color.white));
+			}
+
+			return image.ConstruireImageAPartirDuneColorMatrix(_images);
+		}
+
 		public void ModifierCouleurs(int couleur1, int couleur2)
 		{
 			try
@@ -256,7 +290,10 @@ using LibSVC.Images;
 				{
 					
 					// Relies on buttons lining up one to one with ressources.
-					buttons[i].SetImage(ressources[i].GetImage(listCouleursToApplicate));
+					if (ressources[i].TypeRessource == 1)
+						buttons[i].SetImage(ConstruireVignetteForme(ressources[i], listCouleursToApplicate));
+					else
+						buttons[i].SetImage(ressources[i].GetImage(listCouleursToApplicate));
 				}
 			}
 			catch (Exception ex)

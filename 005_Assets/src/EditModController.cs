@@ -506,7 +506,7 @@ public class EditModController : MonoBehaviour, LibMETIER.IHM.IPageBPM
                     content += "<BR>";
                 }
 
-                string pathFlags = Path.Combine(_item.m_szContentFolder, "league_logos").Replace("\\", "/");
+                string pathFlags = Path.Combine(_item.m_szContentFolder, "flags").Replace("\\", "/");
                 int nbFlags = pathAllFiles.Where((u) => u.StartsWith(pathFlags)).Count();
                 if (nbFlags == 1)
                 {

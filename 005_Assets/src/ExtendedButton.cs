@@ -408,10 +408,10 @@ public class ExtendedButton : Button, IPointerDownHandler, IUIComponent
 	}
 	
 	/// <summary>
-	/// Mirrors the interactable check in DisplayTooltip so a tooltip never shown is not hidden.
+	/// Hides regardless of interactable, since the button may have been disabled while its tooltip showed.
 	/// </summary>
 	void HideTooltip(){
-		if(Tooltip != null && interactable)
+		if(Tooltip != null)
 			GameController.This.HideTooltip();
 	}
 	#endregion

@@ -40,7 +40,7 @@ public class ExtendedCheckbox : Toggle, IPointerDownHandler, IUIComponent
 		}
 		set{
 			isOn = value;
-			DoStateTransition (SelectionState.Normal, true);
+			DoStateTransition (interactable ? SelectionState.Normal : SelectionState.Disabled, true);
 		}
 	}
 	

@@ -792,6 +792,15 @@ public class GameResultsController : MonoBehaviour, LibMETIER.IHM.IPageBPM, IDis
     {
         try
         {
+            // noms and valeurs follow the display order, while T is always home then away.
+            ExtendedTextControllerArray[] noms = this.noms;
+            ExtendedTextControllerArray[] valeurs = this.valeurs;
+            if (Options_Memoire.Params.TYPE_AFFICHAGE_MATCHS == (int)TYPE_AFFICHAGE_MATCH.TAB_EXTERIEUR)
+            {
+                noms = new ExtendedTextControllerArray[] { this.noms[1], this.noms[0] };
+                valeurs = new ExtendedTextControllerArray[] { this.valeurs[1], this.valeurs[0] };
+            }
+
             for (int i = 0; i <= 1; i++)
             {
                 T[i].CalculerEvaluation();
@@ -1214,7 +1223,7 @@ public class GameResultsController : MonoBehaviour, LibMETIER.IHM.IPageBPM, IDis
                 if (T[home].Joueurs[i_joueurs] != null)
                 {
                     ListeJoueurMatch jm = new ListeJoueurMatch(T[home].Joueurs[i_joueurs]);
-                    AddRowDatagrid(Dac[home], jm);
+                    AddRowDatagrid(Dac[0], jm);
                     _DataHome1.Add(jm);
                 }
             }
@@ -1226,7 +1235,7 @@ public class GameResultsController : MonoBehaviour, LibMETIER.IHM.IPageBPM, IDis
                 if (T[away].Joueurs[i_joueurs] != null)
                 {
                     ListeJoueurMatch jm = new ListeJoueurMatch(T[away].Joueurs[i_joueurs]);
-                    AddRowDatagrid(Dac[away], jm);
+                    AddRowDatagrid(Dac[1], jm);
                     _DataAway1.Add(jm);
                 }
             }

@@ -516,7 +516,7 @@ public class LastGamesPlayerController : MonoBehaviour, IPageBPM, IPageJoueur
                                     row.AddCellText(_Data.Stats._Pourcentage2pts.ToString(), false, _Data.Stats._Pourcentage2pts, false);
                                     row.AddCellText(_Data.Stats._3pts.ToString(), false, _Data.Stats._3pts, false);
                                     row.AddCellText(_Data.Stats._Pourcentage3pts.ToString(), false, _Data.Stats._Pourcentage3pts, false);
-                                    row.AddCellText(_Data.Stats._Lf.ToString(), false, _Data.Stats._PourcentageLf, false);
+                                    row.AddCellText(_Data.Stats._Lf.ToString(), false, _Data.Stats._Lf, false);
                                     row.AddCellText(_Data.Stats._PourcentageLf.ToString(), false, _Data.Stats._PourcentageLf, false);
                                     row.AddCellText(_Data.Stats.RebondsOff.ToString(), false, _Data.Stats.RebondsOff, false);
                                     row.AddCellText(_Data.Stats.RebondsDef.ToString(), false, _Data.Stats.RebondsDef, false);

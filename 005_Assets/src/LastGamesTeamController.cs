@@ -52,7 +52,11 @@ public class LastGamesTeamController : MonoBehaviour, LibMETIER.IHM.IPageBPM, Li
     {
         try
         {
-            remplir = false;
+            // Remplir may already have run while the object was inactive; its fill flag is kept.
+            if (!hasDatagridbeenInit)
+            {
+                remplir = false;
+            }
             // The columns are built only once, whether Awake or Remplir runs first.
             if (!hasDatagridbeenInit)
             {

@@ -708,12 +708,16 @@ public class LeftComponentCompetitionController : MonoBehaviour {
 					this.image_logo_competition.RefreshSize();
 				}
 
-				// From 1000 up, the date and organiser rows are activated without checking their
-				// content again.
-				this.textblock_date_creation.gameObject.SetActive(true);
-				this.separation_date_creation.gameObject.SetActive(true);
-				this.textblock_organisateur.gameObject.SetActive(true);
-				this.separation_organisateur.gameObject.SetActive(true);
+				// From 1000 up, the date and organiser rows are shown again only when they have
+				// content, matching RemplirInfosCompetition.
+				if (competition != null && competition.DateDeCreation > 1900) {
+					this.textblock_date_creation.gameObject.SetActive(true);
+					this.separation_date_creation.gameObject.SetActive(true);
+				}
+				if (competition != null && competition.NomOrganisateur.Length > 0) {
+					this.textblock_organisateur.gameObject.SetActive(true);
+					this.separation_organisateur.gameObject.SetActive(true);
+				}
 
 				if (competition is CompetitionClub && ((CompetitionClub) competition).President.Length > 0) {
 					this.textblock_president.gameObject.SetActive(true);

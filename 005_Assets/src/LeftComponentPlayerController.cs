@@ -327,6 +327,7 @@ public class LeftComponentPlayerController : MonoBehaviour
 
             // The course row is hidden by default and only shown when the club's championship uses
             // courses.
+            textblock_cursus.Text = string.Empty;
             textblock_cursus.gameObject.SetActive(false);
             separation_cursus.gameObject.SetActive(false);
 

@@ -458,7 +458,7 @@ public class ListCareerPlayer
                 // Whole minutes of the per-game average, rounded down so the leftover seconds are
                 // never negative.
                 int num = Convert.ToInt32(Math.Floor(this.SecondesMoyennes / 60.0));
-                int num2 = Convert.ToInt32(Math.Round(this.SecondesMoyennes - (double)(num * 60), 0)) / 1000;
+                int num2 = Convert.ToInt32(Math.Round(this.SecondesMoyennes - (double)(num * 60), 0));
                 // A single-digit second count gets a leading zero so the two columns line up.
                 if (num2 < 10)
                 {
@@ -662,7 +662,7 @@ public class ListCareerPlayer
         {
             if (this._afficherStats)
             {
-                return this.AfficherLaStatistiqueVoulue(IHM_Memoire.TypeAffichageStatistiques, (double)this._stats.LFReussisPeriode, this._stats.LFTentesParMatchs);
+                return this.AfficherLaStatistiqueVoulue(IHM_Memoire.TypeAffichageStatistiques, (double)this._stats.LFReussisPeriode, this._stats.LFReussisParMatchs);
             }
             return 0d;
         }

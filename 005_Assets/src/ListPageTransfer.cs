@@ -125,9 +125,10 @@ public class ListPageTransfer
             }
             else
             {
-                // This uses the player's current team, not the offering team, so _equipeObjet can
-                // be null for a free agent. The null checks below account for that.
+                // _equipeObjet is the player's current team; the buttons below depend on the offering
+                // team instead.
                 _equipeObjet = EquipesClubs_SVC.RechercherEquipeParId(Joueur.EtatCivil.IdEquipe);
+                LibMETIER.Equipes.Clubs.EquipeClub equipeOffre = EquipesClubs_SVC.RechercherEquipeParId(contrat.Id_equipe);
                 if (contrat.TypeNegociation == TypeNegociation.POSITIF)
                 {
                     _statut = Localisation.GetStringFromResources("PAGE_TRANSFERT_ETAT_ATTENTE_JOUEUR" + masculinFemininNeutre);
@@ -142,12 +143,12 @@ public class ListPageTransfer
                 // cancel only while the negotiation is still positive and can never modify.
                 if (contrat.Id_equipe == Partie_Memoire.Equipe_id)
                 {
-                    if (_equipeObjet != null && _equipeObjet.TypeRecrutement != 2)
+                    if (equipeOffre != null && equipeOffre.TypeRecrutement != 2)
                     {
                         _boutonAnnulerTxt = Localisation.GetStringFromResources("TRANSFERT_ANNULER_OFFRE");
                         _isAnnulerVisible = true;
                     }
-                    else if (_equipeObjet != null && _equipeObjet.TypeRecrutement == 2) //Equipe de jeunes
+                    else if (equipeOffre != null && equipeOffre.TypeRecrutement == 2) //Equipe de jeunes
                     {
                         if (contrat.TypeNegociation != TypeNegociation.POSITIF)
                         {
@@ -159,7 +160,7 @@ public class ListPageTransfer
                             _isAnnulerVisible = true;
                         }
                     }
-                    if (_equipeObjet != null && _equipeObjet.TypeRecrutement != 2)
+                    if (equipeOffre != null && equipeOffre.TypeRecrutement != 2)
                     {
                         _boutonModifierTxt = Localisation.GetStringFromResources("PAGE_TRANSFERT_MODIFIER_OFFRE");
                         _isModifierVisible = true;

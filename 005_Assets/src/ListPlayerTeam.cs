@@ -36,8 +36,7 @@ public class ListPlayerTeam : IDisposable
         _age = _joueur.EtatCivil.Age;
         _forme = forme;
         _fatigue = fatigue;
-        // The contract may be null. AnneeRestante and the salary properties dereference it without
-        // a check.
+        // The contract may be null. AnneeRestante and the salary properties then return empty values.
         _contrat = Contrats_SVC.RechercherContratJoueurEnCours(id_joueur);
         _NationaliteStr = string.Empty;
         // Nationality 0 or lower is treated as unknown, and the text stays empty.
@@ -140,19 +139,19 @@ public class ListPlayerTeam : IDisposable
 
     public int AnneeRestante
     {
-        get { return _contrat.AnneeRestante(Partie_Memoire.DateActuelle); }
+        get { return _contrat == null ? 0 : _contrat.AnneeRestante(Partie_Memoire.DateActuelle); }
     }
 
     public string SalaireAnnuelString
     {
         // The salary is converted to the current currency, and the result is cut to a whole number
         // by the long cast before it is formatted.
-        get { return Joueurs_SVC.AfficherValeur((long)Devises_SVC.ConvertirSommeDansMonnaieCourante(_contrat.SalaireAnnuel, 0)); }
+        get { return _contrat == null ? string.Empty : Joueurs_SVC.AfficherValeur((long)Devises_SVC.ConvertirSommeDansMonnaieCourante(_contrat.SalaireAnnuel, 0)); }
     }
 
     public double SalaireAnnuel
     {
-        get { return Devises_SVC.ConvertirSommeDansMonnaieCourante(_contrat.SalaireAnnuel, 0); }
+        get { return _contrat == null ? 0 : Devises_SVC.ConvertirSommeDansMonnaieCourante(_contrat.SalaireAnnuel, 0); }
     }
 
     public int Age

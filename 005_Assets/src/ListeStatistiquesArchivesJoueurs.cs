@@ -601,11 +601,11 @@ public class ListeStatistiquesArchivesJoueurs
         get
         {
             // In total mode this returns free throws made. In average mode it returns free throws
-            // attempted per game, not made per game.
+            // made per game.
             return AfficherLaStatistiqueVoulue(
                 IHM_Memoire.TypeAffichageStatistiques,
                     _stats.LFReussisPeriode,
-                    _stats.LFTentesParMatchs);
+                    _stats.LFReussisParMatchs);
         }
     }
 

@@ -344,9 +344,9 @@ public class LiveResultsController : MonoBehaviour, IPageMatch, IPageBPM, IDispo
 
                 string locaContext = string.Empty;
 
-                // If the last ended quarter is the game's final recorded quarter, the game is
-                // marked as over.
-                if(_dernierQTAffiche == cm.Item2.ScoreParQT[cm.Item2.ScoreParQT.Count - 1].NumeroQT)
+                // If the last ended quarter is at or past the game's final recorded quarter, the
+                // game is marked as over.
+                if(_dernierQTAffiche >= cm.Item2.ScoreParQT[cm.Item2.ScoreParQT.Count - 1].NumeroQT)
                 {
                     locaContext = LibLOCA.Localisation.GetStringFromResources("LIVE_RESULTS_END");
                 }

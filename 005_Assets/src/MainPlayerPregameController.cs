@@ -444,14 +444,14 @@ public class MainPlayerPregameController : MonoBehaviour, IPageBPM, IDisposable 
     }
 
     public void Dispose() {
-        // Clears the grid children and the lists so the control holds no references to players or
-        // to its parent screen.
+        // Clears the grid children and drops or clears the lists so the control holds no references
+        // to players or to its parent screen.
         GameController.This.Prefabs.ClearChildren(grid_principale);
         _parent = null;
 
         if (_composition != null)
         {
-            _composition.Clear();
+            _composition = null;
         }
 
         if (_joueursASuivre != null)

@@ -113,6 +113,10 @@ public class ManagingTrainingsController : MonoBehaviour, IPageBPM, IDisposable
                 else
                 {
                     this.equipe = Equipes_SVC.RechercherEquipeParId(Partie_Memoire.Equipe_id);
+                    entrainement = Entrainement_SVC.RechercherEntrainementEquipe(equipe.IdEquipe);
+                    _parametresUC.Init(equipe, this);
+                    _indivUC.Init(equipe, this);
+                    _collectifUC.Init(equipe, this);
                     Remplir();
                 }
 
@@ -128,6 +132,10 @@ public class ManagingTrainingsController : MonoBehaviour, IPageBPM, IDisposable
                 else
                 {
                     this.equipe = Equipes_SVC.RechercherEquipeParId(Partie_Memoire.EquipeNationaleId);
+                    entrainement = Entrainement_SVC.RechercherEntrainementEquipe(equipe.IdEquipe);
+                    _parametresUC.Init(equipe, this);
+                    _indivUC.Init(equipe, this);
+                    _collectifUC.Init(equipe, this);
                     Remplir();
                 }
 

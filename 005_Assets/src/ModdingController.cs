@@ -31,6 +31,7 @@ public class ModdingController : MonoBehaviour, LibMETIER.IHM.IPageBPM
     #region Champs locaux
     private bool _isRefreshLocalFinished = true;
     private bool _isRefreshSteamFinished = true;
+    private Coroutine _loadImagesCoroutine;
     #endregion 
 
     #region Properties
@@ -265,6 +266,10 @@ public class ModdingController : MonoBehaviour, LibMETIER.IHM.IPageBPM
     {
         try
         {
+            if (this._loadImagesCoroutine != null)
+            {
+                StopCoroutine(this._loadImagesCoroutine);
+            }
             this.dataGrid_steam.ClearRows();
             this._DataSteam = new List<ListMod>();
 
@@ -275,7 +280,7 @@ public class ModdingController : MonoBehaviour, LibMETIER.IHM.IPageBPM
             }
             // The rows are added by the coroutine and not here, so the grid stays empty until the
             // images have loaded, even though the refresh flag is set back to true at once.
-            StartCoroutine(LoadImagesFromWorkshop());
+            this._loadImagesCoroutine = StartCoroutine(LoadImagesFromWorkshop());
 
             // The refresh button is enabled here without ever having been disabled in
             // RafraichirModdingSteam, and the flag goes back to true before the coroutine has

@@ -475,10 +475,25 @@ public class NewCareerController : MonoBehaviour, IPageBPM
 
     /// <summary>
     /// Runs when the worker finishes, even if a step failed, since the routine catches its own
-    /// exceptions. The combo index picks the next screen.
+    /// exceptions. On success the combo index picks the next screen.
     /// </summary>
     private void CreationCareerCompleted(object sender, RunWorkerCompletedEventArgs e)
     {
+        if (e.Result is int && (int)e.Result == TYPE_ERREUR_INCONNUE)
+        {
+            try
+            {
+                File.Delete(Path.Combine(Connexion_Bdd.DossierSauvegarde, nomPartie + ".pbmsave"));
+            }
+            catch (Exception fatalEx)
+            {
+                Monitoring.Exception(fatalEx, this.GetType() + " > " + MethodInfoHelper.GetCurrentMethod());
+            }
+            GameController.This.PartieAvancement.CacherAvancement();
+            Erreur = TYPE_ERREUR_INCONNUE;
+            RedirectionApresClic();
+            return;
+        }
         if (comboBox1.SelectedIndex == 1)
         {
             GameController.This.afficher_creation_equipe();
@@ -533,6 +548,7 @@ public class NewCareerController : MonoBehaviour, IPageBPM
         catch (Exception fatalEx)
         {
             Monitoring.Exception(fatalEx, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod());
+            e.Result = TYPE_ERREUR_INCONNUE;
         }
     }
 

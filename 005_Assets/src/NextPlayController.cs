@@ -716,6 +716,7 @@ public class NextPlayController : MonoBehaviour, IPageBPM
             if (timer1 != null)
                 StopCoroutine(timer1);
             EnCoursSysteme = 0;
+            trackBar1.Value = 0;
             timer1 = StartCoroutine(timer1_Tick());
             // The Tag is reset to false although the replay starts on its own, so a later press of
             // the test button restarts it.
@@ -843,6 +844,9 @@ public class NextPlayController : MonoBehaviour, IPageBPM
                 max = _visualisation.encours[i];
         }
 
+        if (max <= trackBar1.Value)
+            trackBar1.Value = 0;
+
         while (max > trackBar1.Value)
         {
             trackBar1.Value++;
@@ -933,7 +937,7 @@ public class NextPlayController : MonoBehaviour, IPageBPM
 
             // ChangerSysteme rebuilds _prochainSysteme from the play currently shown. When no play
             // was shown, _prochainSysteme stays as it was and nothing new is queued.
-            Systeme __sys = _visualisation._systeme;
+            Systeme __sys = _visualisation != null ? _visualisation._systeme : null;
             if (__sys != null)
             {
                 ChangerSysteme(__sys);

@@ -526,8 +526,8 @@ public class ObserverController : MonoBehaviour, IPageBPM
                 listcomboxStatus.Add(new ComboBox.OptionData(item));
             }
 
-            comboBoxChoixPays.SelectedIndex = 0;
-            comboBoxScoutRapport.SelectedIndex = indiceScoutSelectionnee;
+            comboBoxChoixPays.SelectedIndex = Math.Max(0, comboBoxChoixPays.SelectedIndex);
+            comboBoxScoutRapport.SelectedIndex = indiceScoutSelectionnee = Math.Max(0, listcombobox.FindIndex(u => u.isSelected));
 
             comboBoxDuree.ClearItems();
             List<ComboBox.OptionData> listcomboboxDuree = new List<ComboBox.OptionData>();
@@ -912,7 +912,7 @@ public class ObserverController : MonoBehaviour, IPageBPM
 
             comboBoxChoixPays.AddItems(options);
 
-            comboBoxChoixPays.SelectedIndex = indexPaysSelectionne;
+            comboBoxChoixPays.SelectedIndex = indexPaysSelectionne = Math.Max(0, options.FindIndex(u => u.isSelected));
 
             textBlockChoixPays.gameObject.SetActive(true);
             comboBoxChoixPays.gameObject.SetActive(true);

@@ -346,9 +346,9 @@ public class OffensiveTacticsController : MonoBehaviour, IPageBPM
                         break;
                 }
 
-                // With a controller present, only the simulation is changed. Otherwise the team
+                // With a simulation present, only the simulation is changed. Otherwise the team
                 // tactics are changed and saved at once.
-                if (_match != null)
+                if (_match != null && _match.MatchSimulation != null)
                 {
                     _match.MatchSimulation.Equipes[_match.MatchSimulation.UserId].DureePossession = numero;
                 }
@@ -373,7 +373,7 @@ public class OffensiveTacticsController : MonoBehaviour, IPageBPM
             // to byte when it is saved outside a match.
             if (type_formation.SelectedIndex > -1)
             {
-                if (_match != null)
+                if (_match != null && _match.MatchSimulation != null)
                 {
                     _match.MatchSimulation.Equipes[_match.MatchSimulation.UserId].Type_formation = type_formation.SelectedIndex;
                 }

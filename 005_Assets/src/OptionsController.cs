@@ -514,7 +514,7 @@ public class OptionsController : MonoBehaviour, IPageBPM
             if (button != buttonToNotCheck)
             {
                 // SetEquals ignores order, so Ctrl + A and A + Ctrl count as the same shortcut.
-                if (((HashSet<KeyCode>)button.Tag).SetEquals(keysPressed))
+                if (button.Tag != null && ((HashSet<KeyCode>)button.Tag).SetEquals(keysPressed))
                 {
                     // The conflicting button takes over the editing button's old keys, so the two
                     // bindings are swapped rather than one of them being lost.

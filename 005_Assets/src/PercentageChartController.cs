@@ -98,7 +98,7 @@ public class PercentageChartController : MonoBehaviour, IPointerEnterHandler, IP
             filledPercentage.sprite = CircleSmall_Stroke_6px;
             (background.transform as RectTransform).sizeDelta = new Vector2(width - 5, height - 5);
             (filledPercentage.transform as RectTransform).sizeDelta = new Vector2(width - 5, height - 5);
-            (textValue.transform as RectTransform).sizeDelta = new Vector2(width - 35, height - 35);
+            (textValue.transform as RectTransform).sizeDelta = new Vector2(width - 5, height - 5);
             textValue.fontSize = 16;
         }
         else if ((width <= 80) && (height <= 80))

@@ -1251,9 +1251,9 @@ public void radio_defaites_Checked(bool value)
                 case 9:
                     for (int i = _listeStats.Count - 1; _listeStats.Count - i < 30 && i > 0; i--)
                     {
-                        // The raw TempsDeJeu is plotted, unlike the minutes shown in the grid and
-                        // the donut.
-                        int val9 = (int)_listeStats[i].Item1.TempsDeJeu;
+                        // TempsDeJeu is in milliseconds and is converted to minutes, as in the grid
+                        // and the donut.
+                        int val9 = (int)Math.Round((double)_listeStats[i].Item1.TempsDeJeu / 60000d);
                         lastPoints.Add(new SmartChartPoint(_listeStats[i].Item2.Ticks, val9, new Tuple<StatistiquesJoueur, String>(_listeStats[i].Item1, Localisation.GetStringFromResources("CARRIERE_T_12")), GetTooltipLine, _listeStats[i].Item2.ToString("d", Localisation.CurrentCulture), true, true));
                     }
                     break;

@@ -173,14 +173,26 @@ public class PlayerRecordsController : MonoBehaviour, IPageBPM, IPageJoueur
     }
 
     /// <summary>
-    /// Unlike the two-argument overload, this reuses the existing tabs and only reloads the visible
-    /// one; it requires Update(id, refresh) to have run first.
+    /// Unlike the two-argument overload, this reuses the existing tabs and reloads the visible one
+    /// and any tab already filled; it requires Update(id, refresh) to have run first.
     /// </summary>
     public void Update(int id_joueur)
     {
         _idJoueur = id_joueur;
         _joueur = Joueurs_SVC.RechercherJoueurParId(id_joueur);
+        bool unMatchARecharger = recordsSurUnMatch.AEeteRempli && grid_principale.SelectedIndex != 0;
+        bool totauxARecharger = recordsTotaux.AEeteRempli && grid_principale.SelectedIndex == 0;
+        recordsSurUnMatch.Update(id_joueur, false);
+        recordsTotaux.Update(id_joueur, false);
         Remplir();
+        if (unMatchARecharger)
+        {
+            recordsSurUnMatch.Remplir();
+        }
+        if (totauxARecharger)
+        {
+            recordsTotaux.Remplir();
+        }
     }
 
     public int GetIdJoueur()

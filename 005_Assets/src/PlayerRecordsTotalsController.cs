@@ -233,6 +233,9 @@ public class PlayerRecordsTotalsController : MonoBehaviour, IPageBPM, IPageJoueu
             GameController.This.Prefabs.ClearChildren(this.filtres_phases.gameObject);
             filtres_phases.Rows.Clear();
 
+            GameController.This.Prefabs.ClearChildren(this.filtres_equipes.gameObject);
+            filtres_equipes.Rows.Clear();
+
             // Id 0 stands for "all teams". The radio is added to _equipes right after creation, so
             // every later radio finds its group in _equipes[0].
             ExtendedCheckbox RB_Equipe_Tous = AjouterUneRadioEquipe(id_equipe: 0);

@@ -532,6 +532,7 @@ public class PlayerTrainingController : MonoBehaviour, IPageBPM
                 // pasSuivant minus prochainPas is the whole-day gap to the next point. deltaPas is
                 // the change per day. For example, 12 rising to 15 over 30 days gives 0.1 per day.
                 // A zero gap gives a flat slope, which avoids dividing by zero.
+                prochainPas = 0;
                 double pasSuivant = prochainPas + Convert.ToInt32(Math.Floor((nextDate - data[i].Date).TotalDays));
                 double deltaPas = (pasSuivant != prochainPas) ? (nextValue - data[i].Valeur) / (pasSuivant - prochainPas) : 0;
                 double startValue = data[i].Valeur;

@@ -520,7 +520,7 @@ public class PrefabCreationController : MonoBehaviour
         catch (Exception ex)
         {
 
-            Monitoring.Exception(ex, this.GetType() + " > " + MethodInfoHelper.GetCurrentMethod() + ">" + type + "> nb items : " + poolDictionary[type.ToString()].ListPooledObjects.Count);
+            Monitoring.Exception(ex, this.GetType() + " > " + MethodInfoHelper.GetCurrentMethod() + ">" + type + "> nb items : " + (poolDictionary != null && poolDictionary.ContainsKey(type.ToString()) ? poolDictionary[type.ToString()].ListPooledObjects.Count.ToString() : "none"));
         }
 
         return null;

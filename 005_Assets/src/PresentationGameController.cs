@@ -534,7 +534,7 @@ public class PresentationGameController : MonoBehaviour, IPageBPM, IDisposable
                     // service.
                     if (id_equipe == _parent.equipeUser)
                     {
-                        _compositionHome = _parent.tactiques._compositions;
+                        _compositionHome = _parent.tactiques._compositions.ToList();
                     }
                     else
                     {
@@ -558,7 +558,7 @@ public class PresentationGameController : MonoBehaviour, IPageBPM, IDisposable
                 {
                     if (id_equipe == _parent.equipeUser)
                     {
-                        _compositionAway = _parent.tactiques._compositions;
+                        _compositionAway = _parent.tactiques._compositions.ToList();
                     }
                     else
                     {
@@ -696,8 +696,8 @@ public class PresentationGameController : MonoBehaviour, IPageBPM, IDisposable
             {
                 _compositionAway.Clear();
             }
-            // The line-up list may be the parent's own tactics list. In that case Clear also
-            // empties the parent's line-up.
+            // The line-up list may be a copy of the parent's tactics list. Clear empties only
+            // the copy, not the parent's line-up.
             if (_compositionHome != null)
             {
                 _compositionHome.Clear();

@@ -187,6 +187,7 @@ public partial class ProfilePlayerController : MonoBehaviour, IPageBPM {
       // No draft pick for this player hides the draft row (background 4) entirely.
       var draft = LibSVC.Competitions.Clubs.Drafts_SVC.RechercherDraftPickByJoueur((_joueur.EtatCivil as JoueurEtatCivil).IdJoueur);
       if (draft != null) {
+        _rectanglesBacks.ElementAtOrDefault(4)?.gameObject.SetActive(true);
         textblock_titre_draft.Text = Localisation.GetStringFromResources("DRAFT_TITRE") + Localisation.GetColon();
         var c = Competitions_SVC.RechercherCompetitionParId(draft.id_championnat);
         var identifications_liens = new List<AffichageDesHyperlinks>();
@@ -246,6 +247,7 @@ public partial class ProfilePlayerController : MonoBehaviour, IPageBPM {
       var r = LibSVC.Humains.Retraite_SVC.RechercherLeDesirDeRetraiteDUnJoueur((_joueur.EtatCivil as JoueurEtatCivil).IdJoueur);
       if (r != null) {
         textblock_retraite.gameObject.SetActive(true);
+        _rectanglesBacks.ElementAtOrDefault(6)?.gameObject.SetActive(true);
         // ChoixRetraite 1 is a definitive retirement, 2 a hesitant one; any other value hides the
         // text and background 6.
         switch (r.ChoixRetraite) {
@@ -268,6 +270,7 @@ public partial class ProfilePlayerController : MonoBehaviour, IPageBPM {
       // background 7.
       if (_joueur.EtatCivil.RetraiteInternationale == 1) {
         textblock_retraite_internationale.gameObject.SetActive(true);
+        _rectanglesBacks.ElementAtOrDefault(7)?.gameObject.SetActive(true);
         textblock_retraite_internationale.Text = Localisation.GetStringFromResources("RETRAITE_JOUEUR_INTERNATIONALE" + femme);
       } else {
         textblock_retraite_internationale.gameObject.SetActive(false);
@@ -301,6 +304,7 @@ public partial class ProfilePlayerController : MonoBehaviour, IPageBPM {
       if (_joueur.EtatCivil.IdVilleNaissance > 0) {
         textblock_titre_ville_naissance.gameObject.SetActive(true);
         textblock_valeur_ville_naissance.gameObject.SetActive(true);
+        _rectanglesBacks.ElementAtOrDefault(0)?.gameObject.SetActive(true);
         var ville = Villes_SVC.RechercherVilleParId(_joueur.EtatCivil.IdVilleNaissance);
         if (ville != null) {
           var pays = Pays_SVC.RechercherPaysParId(ville.IdPays);

@@ -382,7 +382,7 @@ public class ProspectsController : MonoBehaviour, IPageBPM
                         bool joueurSuivi = JoueursSuivis_SVC.isJoueurSuivi(players[i].JoueurObjet.EtatCivil.IdJoueur);
                         List<ProfilJoueur> unProfilDuJoueur = ProfilsJoueur_SVC.RechercherLeProfilDuJoueur(lesProfilDesJoueurs, players[i].JoueurObjet);
 
-                        ListPlayerSearch data = new ListPlayerSearch(players[i].JoueurObjet, joueurSuivi, (players[i].Cote - min) * 100 / max, string.Empty);
+                        ListPlayerSearch data = new ListPlayerSearch(players[i].JoueurObjet, joueurSuivi, max == 0 ? 100 : (players[i].Cote - min) * 100 / max, string.Empty);
 
                         RowData row = dataGridView1.AddRow(data);
                         // The shortlist labels are looked up by the player's sex; [0] and [1] are
@@ -433,7 +433,7 @@ public class ProspectsController : MonoBehaviour, IPageBPM
     private void RefreshNotifications()
     {
         int nombreFiltre = ((radio_fem.IsChecked ? 1 : 0) +
-            (radio_fem.IsChecked ? 1 : 0) +
+            (radio_masc.IsChecked ? 1 : 0) +
             (checkbox_uniquement.IsChecked ? 1 : 0) +
             (checkbox_1.IsChecked ? 1 : 0) +
             (checkbox_2.IsChecked ? 1 : 0) +

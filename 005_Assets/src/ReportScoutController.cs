@@ -261,9 +261,14 @@ public class ReportScoutController : MonoBehaviour, LibMETIER.IHM.IPageBPM
             if (_scout != null)
             {
                 label_date_rapport.Text = Localisation.GetStringFromResources("SCOUTING_REPORT_DATE").Replace("#date", _rapport.DateRapport.ToString("d", Localisation.CurrentCulture)).Replace("#s", _scout.NomComplet);
-                // A new scout panel is instantiated on every call with a scout and is not removed
-                // first. Calling Remplir again through RemplirBack therefore adds another panel to
-                // grid_scout_infos.
+                // A new scout panel is instantiated on every call with a scout. Any panel left by
+                // an earlier fill is removed first, so grid_scout_infos holds a single panel.
+                grid_scout_infos.gameObject.SetActive(true);
+                foreach (InformationsScoutController ancienPanneau in grid_scout_infos.GetComponentsInChildren<InformationsScoutController>(true))
+                {
+                    ancienPanneau.transform.SetParent(null, false);
+                    UnityEngine.Object.Destroy(ancienPanneau.gameObject);
+                }
                 InformationsScoutController informationsScoutController = UnityEngine.Object.Instantiate<GameObject>(InformationScoutTemplate).GetComponent<InformationsScoutController>();
                 informationsScoutController.Init(_scout, true, true, false);
                 RectTransform transform = informationsScoutController.transform as RectTransform;

@@ -28,11 +28,11 @@ public class RepresentationBrackets
 
 			int index = 0;
 			// The loop stops at the first node whose IndexSerie is not above index_serie, and
-			// index keeps the previous position. An empty list, or a first node already at or
+			// index ends on that node's position. An empty list, or a first node already at or
 			// below index_serie, gives 0.
 			for (int i = 0;  i < lNoeudsBracket.Item1.Count && lNoeudsBracket.Item1[i].IndexSerie > index_serie; i++)
 			{
-				index = i;
+				index = i + 1;
 			}
 
 			var rect = duel_UC.transform as RectTransform;

@@ -170,8 +170,7 @@ public class RowData
 
     public void AddCellText(string txt, bool isBold = false, object sortedValue = null, bool useExtendedText = true, Color? colorText = null)
     {
-        // The useExtendedText argument is not passed on: the cell is always built with true here.
-        CellDataText item = new CellDataText(txt, isBold, sortedValue, true, MarginTypes.MarginCellDatagrid, TextAlignment.Left, colorText);
+        CellDataText item = new CellDataText(txt, isBold, sortedValue, useExtendedText, MarginTypes.MarginCellDatagrid, TextAlignment.Left, colorText);
         item.parentRow = this;
         Cells.Add(item);
     }

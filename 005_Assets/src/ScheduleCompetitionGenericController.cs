@@ -429,9 +429,19 @@ public class ScheduleCompetitionGenericController : MonoBehaviour, IPageBPM, IPa
 
     public void Update(int id_competition, bool refresh = true)
     {
-        // The new competition is only looked up here; tabs are not rebuilt, so the refresh works
-        // on the phases built by the last Init.
-        _competition = Competitions_SVC.RechercherCompetitionParId(id_competition);
+        // A different competition rebuilds the phases through Init; the same one is only looked up again.
+        var competition = Competitions_SVC.RechercherCompetitionParId(id_competition);
+        if (_competition == null || _competition.Id != id_competition)
+        {
+            if (_phase != null)
+            {
+                Destroy(_phase);
+                _phase = null;
+            }
+            Init(competition, _afficherClassement);
+        }
+        else
+            _competition = competition;
         if (refresh)
             Remplir();
     }

@@ -194,11 +194,14 @@ public class ScheduleTeamController : MonoBehaviour, IPageBPM, IPageEquipe
     }
 
     /// <summary>
-    /// Changing the team id does not reset _isListeChargee, so the list view keeps the earlier
-    /// team's rows until the page is rebuilt.
+    /// Changing the team id resets _isListeChargee, so the list view is reloaded for the new team.
     /// </summary>
     public void Update(int id_equipe, bool refresh = true)
     {
+        if (this._idEquipe != id_equipe)
+        {
+            this._isListeChargee = false;
+        }
         this._idEquipe = id_equipe;
         if (refresh)
         {

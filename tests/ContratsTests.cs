@@ -2,6 +2,7 @@ using System;
 using System.Data.SQLite;
 using LibMETIER.Contrats;
 using LibMETIER.Contrats.ContratsNBA;
+using LibMETIER.Contrats.ExceptionNBA;
 using Xunit;
 
 public class ContratsTests
@@ -38,5 +39,14 @@ public class ContratsTests
                 Assert.Equal((byte)ContratCoach.ContratTypage.COACH_INTERNATIONAL, cc.TypeContrat);
             }
         }
+    }
+
+    // Non-Bird exception of a player whose minimum (800) is above his previous salary (500): the offer stays at 120 % of the minimum.
+    [Fact]
+    public void ExceptionNonBirdAuMoinsLeMinimumDuJoueur()
+    {
+        var exception = new NonBird_Exception(500, 800, 5000);
+        Assert.Equal(960, exception.VerifSalaire(2000, new Random(1)));
+        Assert.Equal(960, exception.VerifSalaire(700, new Random(1)));
     }
 }

@@ -7,7 +7,12 @@ using LibCONSTANTES.Options;
 using LibDAO.Calendriers;
 using LibDAO.Contrats;
 using LibDAO.Joueurs;
+using LibDAO.Journals;
+using LibDAO.Scouting;
 using LibMETIER.Calendrier;
+using LibMETIER.Contrats;
+using LibMETIER.Journal;
+using LibMETIER.Scouting;
 using Xunit;
 
 [Collection("Connexion_Bdd")]
@@ -58,5 +63,38 @@ public class DaoTests : IDisposable
         Assert.Equal(match.IdMatch, relu.IdMatch);
         Assert.Equal(new DateTime(2017, 10, 3, 20, 0, 0), relu.DateDuMatch);
         Assert.Equal(4, relu.Journee);
+    }
+
+    [Fact]
+    public void RapportDObservationDeChaqueEquipe()
+    {
+        Scouting_DAO.PersisterUnRapportDObservation(new RapportScouting { IdJoueur = idJoueur, IdEquipe = 1, DateRapport = new DateTime(2017, 10, 1), Salaire = 1000 });
+        Scouting_DAO.PersisterUnRapportDObservation(new RapportScouting { IdJoueur = idJoueur, IdEquipe = 2, DateRapport = new DateTime(2017, 10, 2), Salaire = 2000 });
+        Assert.Equal(1000, Scouting_DAO.RechercherLeRapportDunJoueur(idJoueur, 1).Salaire);
+        Assert.Equal(2000, Scouting_DAO.RechercherLeRapportDunJoueur(idJoueur, 2).Salaire);
+    }
+
+    [Fact]
+    public void OffreDUneEquipeAUnCoach()
+    {
+        var d = new DateTime(2017, 7, 1);
+        Contrats_DAO.PersistContratCoach(new ContratCoachClub(1, 2, d, d.AddYears(2), 5000, (byte)Contrat.eContratsAccepte.SIGNE, d, 0, 0, 0));
+        Contrats_DAO.PersistContratCoach(new ContratCoachClub(1, 3, d, d.AddYears(2), 5000, (byte)Contrat.eContratsAccepte.A_SIGNER, d, 0, 0, 0));
+        Assert.Null(Contrats_DAO.RechercherPropositionEquipePourCoach(1, 2, 0));
+        Assert.Equal(3, Contrats_DAO.RechercherPropositionEquipePourCoach(1, 3, 0).Id_equipe);
+    }
+
+    [Fact]
+    public void InterviewsDesMatchsDesEquipesDuChampionnat()
+    {
+        var d = new DateTime(2017, 10, 3, 20, 0, 0);
+        var ligue = new CalendrierMatch(1, 1, 2, 0, d, 0, 0, 0, 0, 4, 0, 7);
+        var dehors = new CalendrierMatch(2, 401, 1, 0, d, 0, 0, 0, 0, 4, 0, 7);
+        Calendrier_DAO.PersisterUnMatch(ligue);
+        Calendrier_DAO.PersisterUnMatch(dehors);
+        Interview_DAO.persisterInterview(new Interview { id_match = ligue.IdMatch, date = d, type_interview = "", id_titre_interview = "" });
+        Interview_DAO.persisterInterview(new Interview { id_match = dehors.IdMatch, date = d, type_interview = "", id_titre_interview = "" });
+        var interviews = Interview_DAO.recupererInterviewChampionnatEntreDeuxDates(d.AddDays(-1), d.AddDays(1), 1);
+        Assert.Equal(new[] { ligue.IdMatch, dehors.IdMatch }.OrderBy(i => i), interviews.Select(i => i.id_match).OrderBy(i => i));
     }
 }

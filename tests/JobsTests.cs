@@ -256,6 +256,13 @@ public class JobsTests : IDisposable
         var offre = new ContratJoueurSimple(1457, 3, 0, d, new DateTime(2020, 7, 1), 60000, false, false, 4, 1, 0, Contrats_CONSTANTES.TYPE_OFFRE_CONTRAT, d);
         Contrats_SVC.EnvoyerUnContratAuJoueur(offre, 0);
         Assert.Equal(1, Compter("SELECT COUNT(*) FROM DYN_contrat WHERE id_joueur = 1457 AND accepte = 2"));
+        // The offer's row in SummaryTransfersController carries its Cancel and Modify buttons by the rules of the offering
+        // club, a professional one, also for a player of a youth team.
+        int espoir = Equipes_SVC.RechercherEquipeParId(11).ListeJoueurs.First();
+        Contrats_SVC.EnvoyerUnContratAuJoueur(new ContratJoueurSimple(espoir, 3, 0, d, new DateTime(2020, 7, 1), 60000, false, false, 4, 1, 0, Contrats_CONSTANTES.TYPE_OFFRE_CONTRAT, d), 0);
+        var ligne = new ListPageTransfer(ConstantesTransfert.TYPE_CONTRAT, Contrats_SVC.rechercherContratsPendingsJoueurEquipe(espoir, 3));
+        Assert.True(ligne.VisibilityAnnuler && ligne.VisibilityModifier);
+        Contrats_SVC.AnnulerUneOffreDeContratAUnJoueur(espoir, 3);
         SimulerJusquA(() => Compter("SELECT COUNT(*) FROM DYN_contrat WHERE id_joueur = 1457 AND accepte = 2") == 0, 10);
         AucuneErreur();
         Assert.Equal(3, Joueurs_SVC.RechercherJoueurParId(1457).EtatCivil.IdEquipe);
@@ -403,6 +410,14 @@ public class JobsTests : IDisposable
         match.Score.Droite[1] = false;
         // Arena3DController.InitPlayersAndCoachs/InitReferees: every human's scale, 1 at the low 3D quality.
         foreach (var h in match.Equipes.SelectMany(e => e.Joueurs.Cast<HumainMatch>().Append(e.Coach)).Concat(match.Arbitres)) h.CoefficientScale = 1;
+        // A missed shot (FondamentalBasket.MoralDown) lowers the shooter's morale.
+        JoueurMatchJoue tireur = match.Equipes[0].Joueurs[0];
+        double moral = tireur.Moral, enervement = tireur.Enervement;
+        tireur.Moral = 60;
+        new TirEssai().Rater(match, tireur);
+        Assert.True(tireur.Moral < 60);
+        tireur.Moral = moral;
+        tireur.Enervement = enervement;
         match.SimulerUnTick(1);
         var chrono = Stopwatch.StartNew();
         while (match.EtatDuMatch != MatchJoue.CONSTANTE_MATCH_TERMINE && chrono.Elapsed.TotalSeconds < 30 && journal.Erreurs.Count == 0)
@@ -422,5 +437,11 @@ public class JobsTests : IDisposable
         GameResultsController page = jeu.grid_centre.GetComponentInChildren<GameResultsController>();
         Assert.NotEmpty(page.dataGrid3.Rows);
         Assert.NotEmpty(page.dataGrid4.Rows);
+    }
+
+    // A shot's morale rule, reached as the engine's elements reach it.
+    class TirEssai : LibMETIER.Systemes.ElementsSystemes.Attaque.Tir
+    {
+        public void Rater(MatchJoue match, JoueurMatchJoue joueur) => MoralDown(match, joueur, ActionMoralMatch.Tir2PtsRate);
     }
 }

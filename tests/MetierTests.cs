@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Data.SQLite;
 using LibMETIER.Calendrier;
 using LibMETIER.Matchs.Joue;
 using LibMETIER.Matchs.Joue.PathFinder;
+using LibMETIER.Statistiques;
 using LibTRANSVERSE.Classes;
 using Xunit;
 
@@ -39,5 +41,27 @@ public class MetierTests
         }
         // par la case (10, 9) : 2 x (4 diagonales + 1 pas droit)
         Assert.Equal(132, cout);
+    }
+
+    // Notes MVP et défense d'un joueur sur deux matchs (GererRecompenses_DAO.InitialisationListStat) : moyennes des notes des deux lignes.
+    [Fact]
+    public void NotesMVPEtDefenseMoyennesSurDeuxMatchs()
+    {
+        using (var c = new SQLiteConnection("Data Source=:memory:"))
+        {
+            c.Open();
+            new SQLiteCommand("CREATE TABLE DYN_stat(type_competition DEFAULT 0, id_championnat DEFAULT 0, id_equipe DEFAULT 3, id_joueur DEFAULT 8, match_id, pays_id DEFAULT 0, evaluation, balle_perdue DEFAULT 0, faute_provoquee DEFAULT 0, faute DEFAULT 0, interception, passe_decisive DEFAULT 0, contre, rebond_off DEFAULT 0, rebond_def, lf_reussi DEFAULT 0, lf_tente DEFAULT 0, trois_pts_reussi DEFAULT 0, trois_pts_tente DEFAULT 0, tir_reussi DEFAULT 0, tir_tente DEFAULT 0, points, minute DEFAULT 30, cinq_majeur DEFAULT 1);" +
+                "INSERT INTO DYN_stat(match_id, points, evaluation, interception, contre, rebond_def) VALUES(1, 10, 10, 0, 0, 0), (2, 30, 20, 5, 2, 10)", c).ExecuteNonQuery();
+            using (var r = new SQLiteCommand("SELECT * FROM DYN_stat ORDER BY match_id", c).ExecuteReader())
+            {
+                r.Read();
+                var stats = new StatistiquesMoyennes(r, 1);
+                r.Read();
+                stats.Update(r, 1);
+                // (10 x 0.55 + 10 + 30 x 0.55 + 20) / 2 et (0.2 x 10 + 5 x 1.2 + 2 + 0.3 x 10 + 0.2 x 20) / 2
+                Assert.Equal(26, stats.NoteMVP, 6);
+                Assert.Equal(8.5, stats.NoteDefense, 6);
+            }
+        }
     }
 }

@@ -131,6 +131,30 @@ public class PagesTests : IDisposable
         Assert.NotEqual(0, JobsTests.Compter("SELECT COUNT(*) FROM DYN_banque WHERE id_equipe = 3 AND type BETWEEN 19 AND 24"));
         Assert.Equal(JobsTests.Compter("SELECT COUNT(*) FROM (SELECT DISTINCT type, complement, fait FROM DYN_banque WHERE id_equipe = 3)"), page._Data.Count);
         Assert.Equal(somme(page.valeur_balance), page._Data.Sum(l => (long)l.Prix));
+
+        // In another currency (job 4's option) each row shows its amount converted once, in the details as in the summary.
+        Func<string, long> nombre = t => long.Parse(Regex.Replace(t, "[^0-9-]", ""));
+        var euro = LibMEMOIRE.Options.Options_Memoire.Params.DevisePartie;
+        LibMEMOIRE.Options.Options_Memoire.Params.DevisePartie = LibCONSTANTES.Devises.Devises_CONSTANTES.GetDevise(LibCONSTANTES.Devises.Devises_CONSTANTES.DEVISE_US_DOLLAR);
+        try
+        {
+            page.filtre_Click();
+            page.radio_defaites_Checked(true);
+            page.BoutonValider_Click();
+            long total = (long)LibSVC.Devises.Devises_SVC.ConvertirSommeDansMonnaieCourante(JobsTests.Compter("SELECT SUM(prix) FROM DYN_banque WHERE id_equipe = 3"));
+            Assert.InRange(page._Data.Sum(l => nombre(l.PrixStr)) - total, -page._Data.Count, page._Data.Count);
+
+            page.filtre_Click();
+            page.radio_details.IsChecked = false;
+            page.radio_defaites_Checked(false);
+            page.BoutonValider_Click();
+            double salairesStaff = JobsTests.Compter("SELECT SUM(prix) FROM DYN_banque WHERE id_equipe = 3 AND type BETWEEN 18 AND 24");
+            Assert.Equal((long)LibSVC.Devises.Devises_SVC.ConvertirSommeDansMonnaieCourante(salairesStaff, 2), nombre(page._Data[1].PrixStr));
+        }
+        finally
+        {
+            LibMEMOIRE.Options.Options_Memoire.Params.DevisePartie = euro;
+        }
     }
 
     // Job 30, modding (ModdingController, DuplicateModController): the default mod duplicated under a new name, listed with its database.

@@ -128,6 +128,18 @@ public class TeamPagesTests : IDisposable
         Assert.NotEqual(0, JobsTests.Compter(rapports));
         Assert.Equal(JobsTests.Compter(rapports), JobsTests.Compter(rapports + " AND j.age BETWEEN 25 AND 32"));
 
+        // The report's link (message 130, GameController.afficher_reperage_pays) opens the reports tab on that scout and country,
+        // with the combos wired as the Inspector does.
+        int operation = (int)JobsTests.Compter("SELECT id FROM DYN_rapport_pays WHERE pays_id = 2 AND scout_id = " + scout.IdScout);
+        jeu.afficher_reperage_pays(null, null, operation);
+        page = jeu.grid_centre.GetComponentInChildren<ObserverController>();
+        page.comboBoxScoutRapport.onValueChanged.AddListener(page.ComboBoxScoutRapport_SelectionChanged);
+        page.comboBoxChoixPays.onValueChanged.AddListener(page.ComboBoxChoixPays_SelectionChanged);
+        page.Init(operation, 0);
+        page.Remplir();
+        Assert.Equal(scout.NomComplet, page.comboBoxScoutRapport.SelectedItem.text);
+        Assert.Equal(2, ((LibMETIER.Geographie.Pays)page.comboBoxChoixPays.SelectedItem.Tag).Id);
+
         Staff_SVC.LibererMembreDuStaff(scout, false);
         Assert.Equal(0, JobsTests.Compter("SELECT equipe_id FROM DYN_scout WHERE id_scout = " + scout.IdScout));
         Assert.Contains(Staff_SVC.RechercherTousLesScoutsLibres(), s => s.IdScout == scout.IdScout);
@@ -152,6 +164,44 @@ public class TeamPagesTests : IDisposable
         page.tabControl1.SelectedIndex = Array.IndexOf(page.tabControl1.TabObjects, entrainement);
         page.tabControl1_SelectionChanged(page.tabControl1.SelectedIndex);
         Assert.Single(entrainement.TabContent.GetComponentsInChildren<PlayerTrainingController>());
+
+        // His records, on the totals tab: the page refreshed as GameController refreshes the page shown keeps one radio per team.
+        jeu.afficher_records_joueur(null, null, id);
+        var records = jeu.grid_centre.GetComponentInChildren<PlayerRecordsController>();
+        records.SetSelectedIndex(1);
+        records.Remplir();
+        var totaux = records.GetComponentInChildren<PlayerRecordsTotalsController>(true);
+        int equipes = totaux.filtres_equipes.Rows.Count;
+        Assert.True(equipes > 0);
+        jeu.RefreshPageDisplayed();
+        Assert.Equal(equipes, totaux.filtres_equipes.Rows.Count);
+    }
+
+    // Job 28: a competition page's list of all competitions (ContextMenus_SVC.RemplirToutesLesCompetitions) also holds the NBA,
+    // whose continent (5) is a sub-continent of one (3) that has no competition of its own.
+    [Fact]
+    public void ListeDesCompetitionsAvecCelleDUnSousContinent()
+    {
+        jeu.afficher_records_competition_match(null, null, 1);
+        Func<List<ComboBox.OptionData>, IEnumerable<ComboBox.OptionData>> toutes = null;
+        toutes = l => l.SelectMany(o => new[] { o }.Concat(toutes(o.children)));
+        List<object> ids = toutes(jeu.LeftComponentCompetition.button_competitions.options).Where(o => o.canItemBeSelected).Select(o => o.Tag).ToList();
+        Assert.Contains(1, ids);
+        Assert.Contains(44, ids);
+    }
+
+    // Job 27: two players compared (ComparisonPlayerController), then the page shown again from the history (back): its attribute
+    // grid keeps one header row and one row per attribute.
+    [Fact]
+    public void ComparaisonDeDeuxJoueursReafficheeSansDoublons()
+    {
+        List<int> joueurs = Equipes_SVC.RechercherEquipeParId(3).ListeJoueurs;
+        jeu.afficher_comparaison_joueur(null, null, new[] { joueurs[0], joueurs[1] });
+        var page = jeu.grid_centre.GetComponentInChildren<ComparisonPlayerController>();
+        int lignes = page.gridComparaisonAttributs.Rows.Count;
+        Assert.True(lignes > 1);
+        page.RemplirBack(page.GetState());
+        Assert.Equal(lignes, page.gridComparaisonAttributs.Rows.Count);
     }
 
     // Job 6: the club's first match day, as GameController.lancer_match_click opens it: the pre-match page's tabs, each under

@@ -64,48 +64,7 @@ using LibSVC.Images;
                 //Cas des formes dont le motif forme un tout
                 if (ressource.TypeRessource == 1)
 				{
-					ressource.GetImage(listCouleursToApplicate);
-
-					List<RessourceGenerationImage> motifs = RessourcesGenerationImages_SVC.RechercherTouteLesMotifsLiesAUneForme(ressource.Id);
-					RessourceGenerationImage outline = RessourcesGenerationImages_SVC.RechercherOutlineLieAUneForme(ressource.Id);
-
-					List<ImageToMerge> _images = new List<ImageToMerge>();
-
-					Texture2D image = new Texture2D(ressource.ImageAffichee.width, ressource.ImageAffichee.height);
-					Color32 fillColor = new Color32(255, 255, 255, 0);
-					Color32[] fillPixels = image.GetPixels32();
-
-					for (int i = 0; i < fillPixels.Length; i++)
-					{
-						fillPixels[i] = fillColor;
-					}
-
-					image.SetPixels32(fillPixels);
-
-					if (ressource != null)
-					{
-						ressource.GetImage(listCouleursToApplicate);
-						
-						_images.Add(new ImageToMerge(ressource.ImageAffichee, Color.white));
-					}
-
-					if (motifs != null && motifs.Count > 0)
-					{
-						var motif = motifs[0];
-						motif.GetImage(listCouleursToApplicate);
-						
-						_images.Add(new ImageToMerge(motif.ImageAffichee, Color.white));
-					}
-
-					if (outline != null)
-					{
-						outline.GetImage(listCouleursToApplicate);
-						
-						_images.Add(new ImageToMerge(outline.ImageAffichee, Color.white));
-					}
-
-
-					texture = image.ConstruireImageAPartirDuneColorMatrix(_images);
+					texture = ConstruireVignetteForme(ressource, listCouleursToApplicate);
 
 				}
 				else

@@ -137,11 +137,11 @@ public class ScoreEvolutionController : MonoBehaviour, IPageMatch, IPageBPM, IDi
                 }
             }
 
-            // _dataGraphiqueHome always holds the left team's colour and _dataGraphiqueAway the
-            // right team's, whichever of them is home. Only the point values below stay tied to
+            // _dataGraphiqueHome always holds the home team's colour and _dataGraphiqueAway the
+            // away team's, whichever side each is shown on, matching the point values tied to
             // Scores[0]/Scores[1].
-            _dataGraphiqueHome.dataLineColor = colgauche;
-            _dataGraphiqueHome.markerColor = colgauche;
+            _dataGraphiqueHome.dataLineColor = index_equipe_gauche == 0 ? colgauche : coldroite;
+            _dataGraphiqueHome.markerColor = index_equipe_gauche == 0 ? colgauche : coldroite;
             _dataGraphiqueHome.dataLineWidth = GameController.This.StylesResources.LineChart_WidthLine;
             // Fully transparent fill, so only the line and its markers are drawn.
             _dataGraphiqueHome.dataFillColor = new Color(0, 0, 0, 0);
@@ -151,8 +151,8 @@ public class ScoreEvolutionController : MonoBehaviour, IPageMatch, IPageBPM, IDi
             _dataGraphiqueHome.dataLineSprite = GameController.This.Sprites.LineChart_SpriteLine;
             _dataGraphiqueHome.markerSprite = GameController.This.Sprites.LineChart_SpriteMarker;
 
-            _dataGraphiqueAway.dataLineColor = coldroite;
-            _dataGraphiqueAway.markerColor = coldroite;
+            _dataGraphiqueAway.dataLineColor = index_equipe_gauche == 0 ? coldroite : colgauche;
+            _dataGraphiqueAway.markerColor = index_equipe_gauche == 0 ? coldroite : colgauche;
             _dataGraphiqueAway.dataLineWidth = GameController.This.StylesResources.LineChart_WidthLine;
             _dataGraphiqueAway.dataFillColor = new Color(0, 0, 0, 0);
             _dataGraphiqueAway.isDataLineColorSet = true;
@@ -167,7 +167,7 @@ public class ScoreEvolutionController : MonoBehaviour, IPageMatch, IPageBPM, IDi
     }
     /// <summary>
     /// Builds the series from scratch, starting with a point at minute 0, score 0. Calling it again
-    /// appends to the existing lists, so the minute-0 point would be added a second time.
+    /// clears the existing lists first, so the series are rebuilt rather than duplicated.
     /// </summary>
     public void Remplir()
     {
@@ -175,6 +175,8 @@ public class ScoreEvolutionController : MonoBehaviour, IPageMatch, IPageBPM, IDi
         {
             serie_valeur.Text = _match.Score.GetSerieEnCours();
 
+            dataEvolutionHome.Clear();
+            dataEvolutionAway.Clear();
             dataEvolutionHome.Add(new SmartChartPoint(0f, 0f, 0, GetTooltipChart, "0"));
             dataEvolutionAway.Add(new SmartChartPoint(0f, 0f, 0, GetTooltipChart, "0"));
 

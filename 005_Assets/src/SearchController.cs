@@ -105,6 +105,8 @@ public class SearchController : MonoBehaviour, IPageBPM
             {
                 tabcontrol_principal.TabObjects[0].IsEnabled = true;
 
+                GameController.This.Prefabs.ClearChildren(this.tabcontrol_principal.TabObjects[0].TabContent);
+
                 // Instantiate the prefab
                 GameObject searchPlayers;
                 searchPlayers = UnityEngine.Object.Instantiate(GameController.This.Prefabs.SearchPlayers);
@@ -139,8 +141,9 @@ public class SearchController : MonoBehaviour, IPageBPM
 
                 // Instantiate the prefab
                 GameObject searchTeamsByName;
-                // Each non-empty type gets a fresh instance. Earlier children of the tab are not
-                // cleared here, only in the empty branch.
+                // Each non-empty type gets a fresh instance. Earlier children of the tab are
+                // cleared first.
+                GameController.This.Prefabs.ClearChildren(this.tabcontrol_principal.TabObjects[1].TabContent);
                 searchTeamsByName = UnityEngine.Object.Instantiate(GameController.This.Prefabs.SearchTeamsByName);
                 searchTeamsByName.SetActive(true);
                 this.listeEquipes = searchTeamsByName.GetComponent<SearchTeamByNameController>();
@@ -164,6 +167,7 @@ public class SearchController : MonoBehaviour, IPageBPM
 
                 // Instantiate the prefab
                 GameObject searchCoaches;
+                GameController.This.Prefabs.ClearChildren(this.tabcontrol_principal.TabObjects[2].TabContent);
                 searchCoaches = UnityEngine.Object.Instantiate(GameController.This.Prefabs.SearchCoaches);
                 searchCoaches.SetActive(true);
                 this.listeCoachs = searchCoaches.GetComponent<SearchCoachController>();
@@ -187,6 +191,7 @@ public class SearchController : MonoBehaviour, IPageBPM
 
                 // Instantiate the prefab
                 GameObject searchCompetitions;
+                GameController.This.Prefabs.ClearChildren(this.tabcontrol_principal.TabObjects[3].TabContent);
                 searchCompetitions = UnityEngine.Object.Instantiate(GameController.This.Prefabs.SearchCompetitions);
                 searchCompetitions.SetActive(true);
                 this.listeCompetitions = searchCompetitions.GetComponent<SearchCompetitionController>();

@@ -253,7 +253,7 @@ public partial class SearchPlayerController : MonoBehaviour, LibMETIER.IHM.IPage
         // Sinon ou a les Actions
         else
         {
-            this.selection.Tag = 0;
+            this.selection.Tag = Convert.ToInt32(this.selection.Tag) == 1 ? 1 : 0;
         }
 
         // The button's selected look follows the normalized tag: 1 means selected.

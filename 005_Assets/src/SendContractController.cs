@@ -896,9 +896,15 @@ public class SendContractController : MonoBehaviour
             DateTime _dateDebut = Partie_Memoire.DateActuelle;
 
 
+            if (mois >= 1 && mois <= 12 && (jour < 1 || jour > DateTime.DaysInMonth(annee, mois)))
+            {
+                erreur += 1;
+                jour = 1;
+            }
             DateTime _dateFinContrat = new DateTime(annee, mois, jour);
+            byte _typeChoisi = (comboBox_type_contrat.SelectedIndex > -1 ? _listeTypesContrats[comboBox_type_contrat.SelectedIndex] : _listeTypesContrats[0]).TypeContrat;
             // This rule is skipped for medical replacements, which have no end date field.
-            if ((_contratActuel != null && _contratActuel.DateFinContrat >= _dateFinContrat && _typeContrat != (byte)TypeContrat.PigisteMedical)
+            if ((_contratActuel != null && _contratActuel.DateFinContrat >= _dateFinContrat && _typeChoisi != (byte)TypeContrat.PigisteMedical)
                 || _dateFinContrat < _dateDebut)
             {
                 erreur += 1;

@@ -302,7 +302,7 @@ public class SendContractNBAController : MonoBehaviour
 
             // The text box holds a monthly amount and the cap works per year. An empty or
             // non-numeric box counts as 0.
-            nb *= 12;
+            nb = Convert.ToInt32(Math.Round(Devises_SVC.ConvertirDevisePourLaBDD(nb), 0)) * 12;
             int ms_rest = ContratNBA_SVC.DeCombienOnDepasseLeSalaryCap(_sommeSalairesEquipe + nb);
 
             // Zero or less means the payroll is still under the cap, and -ms_rest is the room
@@ -609,16 +609,16 @@ public class SendContractNBAController : MonoBehaviour
                 {
                     leContrat = (ContratJoueurNBA)Contrats_SVC.rechercherContratsPendingsJoueurEquipe(Idj, Partie_Memoire.Equipe_id);
                     leContrat.Salaire = leSalaire;
-                    leContrat.Emission_jour = (byte)laDateDebutContrat.Day;
-                    leContrat.Emission_mois = (byte)laDateDebutContrat.Month;
-                    leContrat.Emission_annee = (short)laDateDebutContrat.Year;
+                    leContrat.Emission_jour = (byte)Partie_Memoire.DateActuelle.Day;
+                    leContrat.Emission_mois = (byte)Partie_Memoire.DateActuelle.Month;
+                    leContrat.Emission_annee = (short)Partie_Memoire.DateActuelle.Year;
                     leContrat.Statut = (byte)leStatut;
                     leContrat.Responsabilite = (byte)laResp;
                     leContrat.Promesse = (byte)laPromesse;
                     leContrat.Augmentation_annuelle = (float)leraise;
                     leContrat.TypeException = leTypeException;
                     leContrat.TypeContrat = leTypeContrat;
-                    leContrat.DateDebutContrat = Partie_Memoire.DateActuelle;
+                    leContrat.DateDebutContrat = laDateDebutContrat;
                     leContrat.DateFinContrat = laDateFinContrat;
                     leContrat.Accepte = 2;
                 }

@@ -140,7 +140,7 @@ public class SendLoanOfferController : MonoBehaviour
                 Pret_SVC.InsertOrUpdate(p);
                 // Only one answer event per player: a first offer gets an answer in 4 to 6 days
                 // (Next's upper bound is exclusive).
-                if (Evenement.rechercherEvenementsParArgIdEtFonction("choisir_pret", _joueur.EtatCivil.IdJoueur).Count == 0)
+                if (Evenement.rechercherEvenementsParArgId2EtFonction("choisir_pret", _joueur.EtatCivil.IdJoueur).Count == 0)
                 {
                     System.Random r = Partie_Memoire.random;
                     DateTime dateActu = Partie_Memoire.DateActuelle.AddDays(r.Next(4, 7));

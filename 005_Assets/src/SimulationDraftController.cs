@@ -139,9 +139,8 @@ public class SimulationDraftController : MonoBehaviour
         while (loop)
         {
             yield return new WaitForSeconds(1f);
-            // Assumes exactly 60 picks; fewer entries in listeDraftPicks throw
-            // ArgumentOutOfRangeException here, more are never played.
-            if (_position_actuelle < 60)
+            // Plays every pick loaded in listeDraftPicks, however many there are.
+            if (_position_actuelle < listeDraftPicks.Count)
             {
                 if (listeDraftPicks[_position_actuelle].idt == Partie_Memoire.Equipe_id)
                 {

@@ -796,6 +796,7 @@ public class StandingsTeamsController : MonoBehaviour, IPageBPM
 
                 List<ClassementPoule> classements = LibSVC.Classements.Classements_SVC.RechercherLesClassementsPoules(_championnat.Id, saison, (byte)_groupe_sr,_phase.Id);
                 dataGrid1.ClearRows();
+                ResetLegendeCouleursDesLignes();
                 _Data = new List<ListTeamStandings>();
                 int i = 0;
 

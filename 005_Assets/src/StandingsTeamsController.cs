@@ -401,7 +401,7 @@ public class ListTeamStandings
 	{
 		get
 		{
-			return this.Pourcentage + " %";
+			return Math.Round(this.Pourcentage * 100.0, 1) + " %";
 		}
 	}
 

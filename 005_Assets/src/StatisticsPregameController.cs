@@ -188,15 +188,17 @@ public class StatisticsPregameController : MonoBehaviour, IPageBPM, IDisposable
     /// </summary>
     public void UpdateJoueursASuivre(CalendrierMatch cm)
     {
-        // Tests home and away as stored, not the displayed sides, while jae1 holds e1_id; with
-        // TYPE_AFFICHAGE_MATCHS 1 the home team is in jae2.
-        if (cm.EquipeHome == Partie_Memoire.Equipe_id || cm.EquipeHome == Partie_Memoire.EquipeNationaleId)
+        // Tests the displayed sides, as jae1 holds e1_id; with TYPE_AFFICHAGE_MATCHS 1 the home
+        // team is in jae2.
+        int e1_id = Options_Memoire.Params.TYPE_AFFICHAGE_MATCHS == 1 ? cm.EquipeAway : cm.EquipeHome;
+        int e2_id = Options_Memoire.Params.TYPE_AFFICHAGE_MATCHS == 1 ? cm.EquipeHome : cm.EquipeAway;
+        if (e1_id == Partie_Memoire.Equipe_id || e1_id == Partie_Memoire.EquipeNationaleId)
         {
             jae1.Remplir();
             statsE1.UpdatePlayers(jae1._composition);
         }
 
-        if (cm.EquipeAway == Partie_Memoire.Equipe_id || cm.EquipeAway == Partie_Memoire.EquipeNationaleId)
+        if (e2_id == Partie_Memoire.Equipe_id || e2_id == Partie_Memoire.EquipeNationaleId)
         {
             jae2.Remplir();
             statsE2.UpdatePlayers(jae2._composition);

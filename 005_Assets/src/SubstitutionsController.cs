@@ -523,7 +523,7 @@ public class SubstitutionsController : MonoBehaviour, IPageBPM, IPageMatch, IDis
             // team list after earlier edits in this window.
             int poste_actuel = element.RangJoueur;
 
-            JoueurMatchJoue player = _match.Equipes[_indexEquipe].Joueurs[poste_actuel];
+            JoueurMatchJoue player = element.ObjetJoueurMatchJoue;
 
 
             // Nothing to do when the player is reselected into their own starting slot, or moved

@@ -246,10 +246,10 @@ public class SummaryDraftsController : MonoBehaviour, LibMETIER.IHM.IPageBPM {
             ListDatagridPicks _DataElement = new ListDatagridPicks(ddp);
             RowData row = dataGrid1.AddRow(_DataElement);
 
-            // The sort key is position times round, so the first two columns sort by the same
-            // value; for example pick 5 of round 2 sorts as 10.
-            row.AddCellText(_DataElement.DraftPickObjet.position.ToString(), false, _DataElement.DraftPickObjet.position * _DataElement.DraftPickObjet.tour); ;
-            row.AddCellText(_DataElement.DraftPickObjet.tour.ToString(), false, _DataElement.DraftPickObjet.position * _DataElement.DraftPickObjet.tour);
+            // The sort key orders by round first and then by position within the round, so the
+            // first two columns sort by the same value.
+            row.AddCellText(_DataElement.DraftPickObjet.position.ToString(), false, _DataElement.DraftPickObjet.tour + _DataElement.DraftPickObjet.position / (_DataElement.DraftPickObjet.position + 1.0)); ;
+            row.AddCellText(_DataElement.DraftPickObjet.tour.ToString(), false, _DataElement.DraftPickObjet.tour + _DataElement.DraftPickObjet.position / (_DataElement.DraftPickObjet.position + 1.0));
             row.AddCellImageTeam(_DataElement.EquipeQuiDrafte, Styles.LogoSize.Normal);
             row.AddCellHyperlink(_DataElement.EquipeQuiDrafte);
             row.AddCellHyperlink(_DataElement.JoueurObjet);

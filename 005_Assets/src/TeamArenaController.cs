@@ -349,6 +349,11 @@ public class TeamArenaController : MonoBehaviour, IPageBPM
 
             textAffluenceDernierMatch.Text = Localisation.GetStringFromResources("SALLE_AFFLUENCE_DERNIER_MATCH") + Localisation.GetColon();
             textAffluenceMoyenne.Text = Localisation.GetStringFromResources("SALLE_AFFLUENCE_MOYENNE") + Localisation.GetColon();
+            // The seat price stepper's bounds are turned from storage-currency amounts into
+            // current-currency whole units before Remplir, which sets its value for the selected
+            // stand already converted.
+            numericUpDownPrixPlaces.Maximum = Convert.ToInt32(Devises_SVC.ConvertirSommeDansMonnaieCourante(numericUpDownPrixPlaces.Maximum, 0));
+            numericUpDownPrixPlaces.Minimum = Convert.ToInt32(Devises_SVC.ConvertirSommeDansMonnaieCourante(numericUpDownPrixPlaces.Minimum, 0));
             IdEquipe_Player = Partie_Memoire.Equipe_id;
 
             comboBoxSiege.ClearItems();
@@ -363,11 +368,6 @@ public class TeamArenaController : MonoBehaviour, IPageBPM
             // is_charge is raised only after Remplir. The setup of steppers and combos during
             // loading then does not trigger cost calculations through the changed handlers.
             is_charge = true;
-            // The seat price stepper's bounds and value are turned from storage-currency amounts
-            // into current-currency whole units.
-            numericUpDownPrixPlaces.Maximum = Convert.ToInt32(Devises_SVC.ConvertirSommeDansMonnaieCourante(numericUpDownPrixPlaces.Maximum, 0));
-            numericUpDownPrixPlaces.Minimum = Convert.ToInt32(Devises_SVC.ConvertirSommeDansMonnaieCourante(numericUpDownPrixPlaces.Minimum, 0));
-            numericUpDownPrixPlaces.Value = Convert.ToInt32(Devises_SVC.ConvertirSommeDansMonnaieCourante(numericUpDownPrixPlaces.Value, 0));
         }
         catch (Exception ex)
         {

@@ -164,6 +164,7 @@ public class TeamDetailsController : MonoBehaviour, IPageBPM, IPageEquipe
     {
         try
         {
+            ReactiverLesLignes();
             //Remplir les infos communes
             RemplirInfosCommunes();
             if (_equipe is EquipeClub)
@@ -183,6 +184,30 @@ public class TeamDetailsController : MonoBehaviour, IPageBPM, IPageEquipe
             Monitoring.Exception(ex, GetType() + " > " + MethodInfoHelper.GetCurrentMethod());
         }
     }
+    private void ReactiverLesLignes()
+    {
+        foreach (RectangleBackController back in _backs)
+        {
+            back.gameObject.SetActive(true);
+        }
+        foreach (GameObject ligne in new GameObject[] {
+            label_nom_complet_titre.gameObject, label_nom_complet_valeur.gameObject,
+            label_abrev_titre.gameObject, label_abrev_valeur.gameObject,
+            label_rivales.gameObject, label_rivales_valeur.gameObject,
+            label_dernier_match_titre.gameObject, label_dernier_match_valeur.gameObject,
+            label_prochain_match_titre.gameObject, label_prochain_match_valeur.gameObject,
+            label_equipes_associees_titre.gameObject, label_equipes_associees_valeur.gameObject,
+            label_creation.gameObject, label_creation_valeur.gameObject,
+            label_ville.gameObject, label_ville_valeur.gameObject,
+            label_president.gameObject, label_president_valeur.gameObject,
+            label_salle.gameObject, label_salle_valeur.gameObject,
+            label_competition_nationale_titre.gameObject, label_competition_nationale_valeur.gameObject,
+            label_renomee_mondiale.gameObject, renommee_equipe_mondiale.gameObject })
+        {
+            ligne.SetActive(true);
+        }
+    }
+
     void RemplirInfosCommunes()
     {
         try

@@ -243,6 +243,8 @@ public class TeamFinancesController : MonoBehaviour, IPageBPM
             {
                 this._me = EquipesClubs_SVC.RechercherEquipeParId((int)Partie_Memoire.Equipe_id);
                 this._idEquipe = this._me.IdEquipe;
+                this.budgetEq = Budgets_SVC.RechercherBudgetParEquipe(this._idEquipe);
+                this.femme = Design_SVC.RechercherStringSexe(this._me.Sexe);
             }
             this.Remplir();
             // Sort and scroll state is restored after Remplir has rebuilt the rows, so it applies
@@ -326,13 +328,13 @@ public class TeamFinancesController : MonoBehaviour, IPageBPM
                 }
                 // X is the date in ticks. The label is the localized year-month text that
                 // GetStringTooltipChart shows in the tooltip.
-                smartChartPoints.Add(new SmartChartPoint(datas[i].Date.Ticks, datas[i].Budget, max_y, GetStringTooltipChart, datas[i].Date.ToString("y", Localisation.CurrentCulture), true, true));
+                smartChartPoints.Add(new SmartChartPoint(datas[i].Date.Ticks, (float)Devises_SVC.ConvertirSommeDansMonnaieCourante(System.Convert.ToDouble(datas[i].Budget), 0), max_y, GetStringTooltipChart, datas[i].Date.ToString("y", Localisation.CurrentCulture), true, true));
             }
             // The Y range is padded by 20% on each side. For example, budgets between 50,000 and
             // 100,000 give a range from 40,000 to 120,000. An empty list makes Max throw, which is
             // caught below.
-            max_y = System.Convert.ToInt32(datas.Max(u => u.Budget) * 1.2);
-            min_y = System.Convert.ToInt32(datas.Min(u => u.Budget) * 0.8);
+            max_y = System.Convert.ToInt32(Devises_SVC.ConvertirSommeDansMonnaieCourante(System.Convert.ToDouble(datas.Max(u => u.Budget)), 0) * 1.2);
+            min_y = System.Convert.ToInt32(Devises_SVC.ConvertirSommeDansMonnaieCourante(System.Convert.ToDouble(datas.Min(u => u.Budget)), 0) * 0.8);
             this.graphique_evolution_budget.minXValue = maxX;
             this.graphique_evolution_budget.maxXValue = maxXV;
             this.graphique_evolution_budget.maxYValue = max_y;

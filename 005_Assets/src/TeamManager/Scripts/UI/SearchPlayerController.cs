@@ -50,15 +50,16 @@ using UnityEngine.Events;
                     // Utilisation des informations de sauvagardes des tri généralisé
                     else
                     {
-                        // When sortDescriptions is used, only the grid and the direction are
-                        // updated. colonne keeps its default, so the list below is ordered by that
-                        // default column in the saved direction.
+                        // When sortDescriptions is used, the grid, the column and the direction
+                        // are all updated, so the list below is ordered by the saved column in the
+                        // saved direction.
                         if (sortDescriptions != null && dataGridView1.Columns[sortDescriptions.Item1].IsVisible)
                         {
                             // Item2.Value assumes that sortDescriptions always holds a direction
                             // whenever it is not null. A null direction throws here, and the catch
                             // below returns mj as it was received.
                             dataGridView1.Sort(sortDescriptions.Item1, sortDescriptions.Item2.Value);
+                            colonne = sortDescriptions.Item1;
                             direction = sortDescriptions.Item2.Value;
                         }
                     }

@@ -599,54 +599,54 @@ public class TeamRecordsGameController : MonoBehaviour, IPageBPM, IPageEquipe
     {
         try
         {
-            // The inner Max throws on an empty record list. The outer catch then logs the error
-            // and skips every stat of this column, not just this one.
-            int record3ptsReussisAbsolu = _absoluEnFonctionDesFiltres.Count > 0 ? _absoluEnFonctionDesFiltres.Max(u => u.Record3ptsReussis.Max(v => v.Valeur)) : 0;
+            // An empty record list counts as 0 in the inner maximum, so the other groups still
+            // give this column its values.
+            int record3ptsReussisAbsolu = _absoluEnFonctionDesFiltres.Count > 0 ? _absoluEnFonctionDesFiltres.Max(u => u.Record3ptsReussis.Select(v => v.Valeur).DefaultIfEmpty().Max()) : 0;
             List<StatistiquesRecordJoueur> record3ptsReussisAbsolus = new List<StatistiquesRecordJoueur>();
 
-            int record3ptsTentesAbsolu = _absoluEnFonctionDesFiltres.Count > 0 ? _absoluEnFonctionDesFiltres.Max(u => u.Record3ptsTentes.Max(v => v.Valeur)) : 0;
+            int record3ptsTentesAbsolu = _absoluEnFonctionDesFiltres.Count > 0 ? _absoluEnFonctionDesFiltres.Max(u => u.Record3ptsTentes.Select(v => v.Valeur).DefaultIfEmpty().Max()) : 0;
             List<StatistiquesRecordJoueur> record3ptsTentesAbsolus = new List<StatistiquesRecordJoueur>();
 
-            int recordBallesPerduesAbsolu = _absoluEnFonctionDesFiltres.Count > 0 ? _absoluEnFonctionDesFiltres.Max(u => u.RecordBallesPerdues.Max(v => v.Valeur)) : 0;
+            int recordBallesPerduesAbsolu = _absoluEnFonctionDesFiltres.Count > 0 ? _absoluEnFonctionDesFiltres.Max(u => u.RecordBallesPerdues.Select(v => v.Valeur).DefaultIfEmpty().Max()) : 0;
             List<StatistiquesRecordJoueur> recordBallesPerduesAbsolus = new List<StatistiquesRecordJoueur>();
 
-            int recordContresAbsolu = _absoluEnFonctionDesFiltres.Count > 0 ? _absoluEnFonctionDesFiltres.Max(u => u.RecordContres.Max(v => v.Valeur)) : 0;
+            int recordContresAbsolu = _absoluEnFonctionDesFiltres.Count > 0 ? _absoluEnFonctionDesFiltres.Max(u => u.RecordContres.Select(v => v.Valeur).DefaultIfEmpty().Max()) : 0;
             List<StatistiquesRecordJoueur> recordContresAbsolus = new List<StatistiquesRecordJoueur>();
 
-            int recordEvaluationAbsolu = _absoluEnFonctionDesFiltres.Count > 0 ? _absoluEnFonctionDesFiltres.Max(u => u.RecordEvaluation.Max(v => v.Valeur)) : 0;
+            int recordEvaluationAbsolu = _absoluEnFonctionDesFiltres.Count > 0 ? _absoluEnFonctionDesFiltres.Max(u => u.RecordEvaluation.Select(v => v.Valeur).DefaultIfEmpty().Max()) : 0;
             List<StatistiquesRecordJoueur> recordEvaluationAbsolus = new List<StatistiquesRecordJoueur>();
 
-            int recordInterceptionsAbsolu = _absoluEnFonctionDesFiltres.Count > 0 ? _absoluEnFonctionDesFiltres.Max(u => u.RecordInterceptions.Max(v => v.Valeur)) : 0;
+            int recordInterceptionsAbsolu = _absoluEnFonctionDesFiltres.Count > 0 ? _absoluEnFonctionDesFiltres.Max(u => u.RecordInterceptions.Select(v => v.Valeur).DefaultIfEmpty().Max()) : 0;
             List<StatistiquesRecordJoueur> recordInterceptionsAbsolus = new List<StatistiquesRecordJoueur>();
 
-            int recordLfReussisAbsolu = _absoluEnFonctionDesFiltres.Count > 0 ? _absoluEnFonctionDesFiltres.Max(u => u.RecordLfReussis.Max(v => v.Valeur)) : 0;
+            int recordLfReussisAbsolu = _absoluEnFonctionDesFiltres.Count > 0 ? _absoluEnFonctionDesFiltres.Max(u => u.RecordLfReussis.Select(v => v.Valeur).DefaultIfEmpty().Max()) : 0;
             List<StatistiquesRecordJoueur> recordLfReussisAbsolus = new List<StatistiquesRecordJoueur>();
 
-            int recordLfTentesAbsolu = _absoluEnFonctionDesFiltres.Count > 0 ? _absoluEnFonctionDesFiltres.Max(u => u.RecordLfTentes.Max(v => v.Valeur)) : 0;
+            int recordLfTentesAbsolu = _absoluEnFonctionDesFiltres.Count > 0 ? _absoluEnFonctionDesFiltres.Max(u => u.RecordLfTentes.Select(v => v.Valeur).DefaultIfEmpty().Max()) : 0;
             List<StatistiquesRecordJoueur> recordLfTentesAbsolus = new List<StatistiquesRecordJoueur>();
 
-            int recordMinutesAbsolu = _absoluEnFonctionDesFiltres.Count > 0 ? _absoluEnFonctionDesFiltres.Max(u => u.RecordTempsDeJeu.Max(v => v.Valeur)) : 0;
+            int recordMinutesAbsolu = _absoluEnFonctionDesFiltres.Count > 0 ? _absoluEnFonctionDesFiltres.Max(u => u.RecordTempsDeJeu.Select(v => v.Valeur).DefaultIfEmpty().Max()) : 0;
             List<StatistiquesRecordJoueur> recordMinutesAbsolus = new List<StatistiquesRecordJoueur>();
 
-            int recordPassesDecAbsolu = _absoluEnFonctionDesFiltres.Count > 0 ? _absoluEnFonctionDesFiltres.Max(u => u.RecordPassesDecisives.Max(v => v.Valeur)) : 0;
+            int recordPassesDecAbsolu = _absoluEnFonctionDesFiltres.Count > 0 ? _absoluEnFonctionDesFiltres.Max(u => u.RecordPassesDecisives.Select(v => v.Valeur).DefaultIfEmpty().Max()) : 0;
             List<StatistiquesRecordJoueur> recordPassesDecAbsolus = new List<StatistiquesRecordJoueur>();
 
-            int recordPointsAbsolu = _absoluEnFonctionDesFiltres.Count > 0 ? _absoluEnFonctionDesFiltres.Max(u => u.RecordPoints.Max(v => v.Valeur)) : 0;
+            int recordPointsAbsolu = _absoluEnFonctionDesFiltres.Count > 0 ? _absoluEnFonctionDesFiltres.Max(u => u.RecordPoints.Select(v => v.Valeur).DefaultIfEmpty().Max()) : 0;
             List<StatistiquesRecordJoueur> recordPointsAbsolus = new List<StatistiquesRecordJoueur>();
 
-            int recordRebondsAbsolu = _absoluEnFonctionDesFiltres.Count > 0 ? _absoluEnFonctionDesFiltres.Max(u => u.RecordRebonds.Max(v => v.Valeur)) : 0;
+            int recordRebondsAbsolu = _absoluEnFonctionDesFiltres.Count > 0 ? _absoluEnFonctionDesFiltres.Max(u => u.RecordRebonds.Select(v => v.Valeur).DefaultIfEmpty().Max()) : 0;
             List<StatistiquesRecordJoueur> recordRebondsAbsolus = new List<StatistiquesRecordJoueur>();
 
-            int recordRebondsDefAbsolu = _absoluEnFonctionDesFiltres.Count > 0 ? _absoluEnFonctionDesFiltres.Max(u => u.RecordRebondsDefensifs.Max(v => v.Valeur)) : 0;
+            int recordRebondsDefAbsolu = _absoluEnFonctionDesFiltres.Count > 0 ? _absoluEnFonctionDesFiltres.Max(u => u.RecordRebondsDefensifs.Select(v => v.Valeur).DefaultIfEmpty().Max()) : 0;
             List<StatistiquesRecordJoueur> recordRebondsDefAbsolus = new List<StatistiquesRecordJoueur>();
 
-            int recordRebondsOffAbsolu = _absoluEnFonctionDesFiltres.Count > 0 ? _absoluEnFonctionDesFiltres.Max(u => u.RecordRebondsOffensifs.Max(v => v.Valeur)) : 0;
+            int recordRebondsOffAbsolu = _absoluEnFonctionDesFiltres.Count > 0 ? _absoluEnFonctionDesFiltres.Max(u => u.RecordRebondsOffensifs.Select(v => v.Valeur).DefaultIfEmpty().Max()) : 0;
             List<StatistiquesRecordJoueur> recordRebondsOffAbsolus = new List<StatistiquesRecordJoueur>();
 
-            int recordTirsReussisAbsolu = _absoluEnFonctionDesFiltres.Count > 0 ? _absoluEnFonctionDesFiltres.Max(u => u.RecordTirsReussis.Max(v => v.Valeur)) : 0;
+            int recordTirsReussisAbsolu = _absoluEnFonctionDesFiltres.Count > 0 ? _absoluEnFonctionDesFiltres.Max(u => u.RecordTirsReussis.Select(v => v.Valeur).DefaultIfEmpty().Max()) : 0;
             List<StatistiquesRecordJoueur> recordTirsReussisAbsolus = new List<StatistiquesRecordJoueur>();
 
-            int recordTirsTentesAbsolu = _absoluEnFonctionDesFiltres.Count > 0 ? _absoluEnFonctionDesFiltres.Max(u => u.RecordTirsTentes.Max(v => v.Valeur)) : 0;
+            int recordTirsTentesAbsolu = _absoluEnFonctionDesFiltres.Count > 0 ? _absoluEnFonctionDesFiltres.Max(u => u.RecordTirsTentes.Select(v => v.Valeur).DefaultIfEmpty().Max()) : 0;
             List<StatistiquesRecordJoueur> recordTirsTentesAbsolus = new List<StatistiquesRecordJoueur>();
 
             // The maxima are taken first so this pass can gather every holder that reaches the top
@@ -724,52 +724,52 @@ public class TeamRecordsGameController : MonoBehaviour, IPageBPM, IPageEquipe
     {
         try
         {
-            int record3ptsReussisAbsolu = _saisonEnFonctionDesFiltres.Count > 0 ? _saisonEnFonctionDesFiltres.Max(u => u.Record3ptsReussis.Max(v => v.Valeur)) : 0;
+            int record3ptsReussisAbsolu = _saisonEnFonctionDesFiltres.Count > 0 ? _saisonEnFonctionDesFiltres.Max(u => u.Record3ptsReussis.Select(v => v.Valeur).DefaultIfEmpty().Max()) : 0;
             List<StatistiquesRecordJoueur> record3ptsReussisAbsolus = new List<StatistiquesRecordJoueur>();
 
-            int record3ptsTentesAbsolu = _saisonEnFonctionDesFiltres.Count > 0 ? _saisonEnFonctionDesFiltres.Max(u => u.Record3ptsTentes.Max(v => v.Valeur)) : 0;
+            int record3ptsTentesAbsolu = _saisonEnFonctionDesFiltres.Count > 0 ? _saisonEnFonctionDesFiltres.Max(u => u.Record3ptsTentes.Select(v => v.Valeur).DefaultIfEmpty().Max()) : 0;
             List<StatistiquesRecordJoueur> record3ptsTentesAbsolus = new List<StatistiquesRecordJoueur>();
 
-            int recordBallesPerduesAbsolu = _saisonEnFonctionDesFiltres.Count > 0 ? _saisonEnFonctionDesFiltres.Max(u => u.RecordBallesPerdues.Max(v => v.Valeur)) : 0;
+            int recordBallesPerduesAbsolu = _saisonEnFonctionDesFiltres.Count > 0 ? _saisonEnFonctionDesFiltres.Max(u => u.RecordBallesPerdues.Select(v => v.Valeur).DefaultIfEmpty().Max()) : 0;
             List<StatistiquesRecordJoueur> recordBallesPerduesAbsolus = new List<StatistiquesRecordJoueur>();
 
-            int recordContresAbsolu = _saisonEnFonctionDesFiltres.Count > 0 ? _saisonEnFonctionDesFiltres.Max(u => u.RecordContres.Max(v => v.Valeur)) : 0;
+            int recordContresAbsolu = _saisonEnFonctionDesFiltres.Count > 0 ? _saisonEnFonctionDesFiltres.Max(u => u.RecordContres.Select(v => v.Valeur).DefaultIfEmpty().Max()) : 0;
             List<StatistiquesRecordJoueur> recordContresAbsolus = new List<StatistiquesRecordJoueur>();
 
-            int recordEvaluationAbsolu = _saisonEnFonctionDesFiltres.Count > 0 ? _saisonEnFonctionDesFiltres.Max(u => u.RecordEvaluation.Max(v => v.Valeur)) : 0;
+            int recordEvaluationAbsolu = _saisonEnFonctionDesFiltres.Count > 0 ? _saisonEnFonctionDesFiltres.Max(u => u.RecordEvaluation.Select(v => v.Valeur).DefaultIfEmpty().Max()) : 0;
             List<StatistiquesRecordJoueur> recordEvaluationAbsolus = new List<StatistiquesRecordJoueur>();
 
-            int recordInterceptionsAbsolu = _saisonEnFonctionDesFiltres.Count > 0 ? _saisonEnFonctionDesFiltres.Max(u => u.RecordInterceptions.Max(v => v.Valeur)) : 0;
+            int recordInterceptionsAbsolu = _saisonEnFonctionDesFiltres.Count > 0 ? _saisonEnFonctionDesFiltres.Max(u => u.RecordInterceptions.Select(v => v.Valeur).DefaultIfEmpty().Max()) : 0;
             List<StatistiquesRecordJoueur> recordInterceptionsAbsolus = new List<StatistiquesRecordJoueur>();
 
-            int recordLfReussisAbsolu = _saisonEnFonctionDesFiltres.Count > 0 ? _saisonEnFonctionDesFiltres.Max(u => u.RecordLfReussis.Max(v => v.Valeur)) : 0;
+            int recordLfReussisAbsolu = _saisonEnFonctionDesFiltres.Count > 0 ? _saisonEnFonctionDesFiltres.Max(u => u.RecordLfReussis.Select(v => v.Valeur).DefaultIfEmpty().Max()) : 0;
             List<StatistiquesRecordJoueur> recordLfReussisAbsolus = new List<StatistiquesRecordJoueur>();
 
-            int recordLfTentesAbsolu = _saisonEnFonctionDesFiltres.Count > 0 ? _saisonEnFonctionDesFiltres.Max(u => u.RecordLfTentes.Max(v => v.Valeur)) : 0;
+            int recordLfTentesAbsolu = _saisonEnFonctionDesFiltres.Count > 0 ? _saisonEnFonctionDesFiltres.Max(u => u.RecordLfTentes.Select(v => v.Valeur).DefaultIfEmpty().Max()) : 0;
             List<StatistiquesRecordJoueur> recordLfTentesAbsolus = new List<StatistiquesRecordJoueur>();
 
-            int recordMinutesAbsolu = _saisonEnFonctionDesFiltres.Count > 0 ? _saisonEnFonctionDesFiltres.Max(u => u.RecordTempsDeJeu.Max(v => v.Valeur)) : 0;
+            int recordMinutesAbsolu = _saisonEnFonctionDesFiltres.Count > 0 ? _saisonEnFonctionDesFiltres.Max(u => u.RecordTempsDeJeu.Select(v => v.Valeur).DefaultIfEmpty().Max()) : 0;
             List<StatistiquesRecordJoueur> recordMinutesAbsolus = new List<StatistiquesRecordJoueur>();
 
-            int recordPassesDecAbsolu = _saisonEnFonctionDesFiltres.Count > 0 ? _saisonEnFonctionDesFiltres.Max(u => u.RecordPassesDecisives.Max(v => v.Valeur)) : 0;
+            int recordPassesDecAbsolu = _saisonEnFonctionDesFiltres.Count > 0 ? _saisonEnFonctionDesFiltres.Max(u => u.RecordPassesDecisives.Select(v => v.Valeur).DefaultIfEmpty().Max()) : 0;
             List<StatistiquesRecordJoueur> recordPassesDecAbsolus = new List<StatistiquesRecordJoueur>();
 
-            int recordPointsAbsolu = _saisonEnFonctionDesFiltres.Count > 0 ? _saisonEnFonctionDesFiltres.Max(u => u.RecordPoints.Max(v => v.Valeur)) : 0;
+            int recordPointsAbsolu = _saisonEnFonctionDesFiltres.Count > 0 ? _saisonEnFonctionDesFiltres.Max(u => u.RecordPoints.Select(v => v.Valeur).DefaultIfEmpty().Max()) : 0;
             List<StatistiquesRecordJoueur> recordPointsAbsolus = new List<StatistiquesRecordJoueur>();
 
-            int recordRebondsAbsolu = _saisonEnFonctionDesFiltres.Count > 0 ? _saisonEnFonctionDesFiltres.Max(u => u.RecordRebonds.Max(v => v.Valeur)) : 0;
+            int recordRebondsAbsolu = _saisonEnFonctionDesFiltres.Count > 0 ? _saisonEnFonctionDesFiltres.Max(u => u.RecordRebonds.Select(v => v.Valeur).DefaultIfEmpty().Max()) : 0;
             List<StatistiquesRecordJoueur> recordRebondsAbsolus = new List<StatistiquesRecordJoueur>();
 
-            int recordRebondsDefAbsolu = _saisonEnFonctionDesFiltres.Count > 0 ? _saisonEnFonctionDesFiltres.Max(u => u.RecordRebondsDefensifs.Max(v => v.Valeur)) : 0;
+            int recordRebondsDefAbsolu = _saisonEnFonctionDesFiltres.Count > 0 ? _saisonEnFonctionDesFiltres.Max(u => u.RecordRebondsDefensifs.Select(v => v.Valeur).DefaultIfEmpty().Max()) : 0;
             List<StatistiquesRecordJoueur> recordRebondsDefAbsolus = new List<StatistiquesRecordJoueur>();
 
-            int recordRebondsOffAbsolu = _saisonEnFonctionDesFiltres.Count > 0 ? _saisonEnFonctionDesFiltres.Max(u => u.RecordRebondsOffensifs.Max(v => v.Valeur)) : 0;
+            int recordRebondsOffAbsolu = _saisonEnFonctionDesFiltres.Count > 0 ? _saisonEnFonctionDesFiltres.Max(u => u.RecordRebondsOffensifs.Select(v => v.Valeur).DefaultIfEmpty().Max()) : 0;
             List<StatistiquesRecordJoueur> recordRebondsOffAbsolus = new List<StatistiquesRecordJoueur>();
 
-            int recordTirsReussisAbsolu = _saisonEnFonctionDesFiltres.Count > 0 ? _saisonEnFonctionDesFiltres.Max(u => u.RecordTirsReussis.Max(v => v.Valeur)) : 0;
+            int recordTirsReussisAbsolu = _saisonEnFonctionDesFiltres.Count > 0 ? _saisonEnFonctionDesFiltres.Max(u => u.RecordTirsReussis.Select(v => v.Valeur).DefaultIfEmpty().Max()) : 0;
             List<StatistiquesRecordJoueur> recordTirsReussisAbsolus = new List<StatistiquesRecordJoueur>();
 
-            int recordTirsTentesAbsolu = _saisonEnFonctionDesFiltres.Count > 0 ? _saisonEnFonctionDesFiltres.Max(u => u.RecordTirsTentes.Max(v => v.Valeur)) : 0;
+            int recordTirsTentesAbsolu = _saisonEnFonctionDesFiltres.Count > 0 ? _saisonEnFonctionDesFiltres.Max(u => u.RecordTirsTentes.Select(v => v.Valeur).DefaultIfEmpty().Max()) : 0;
             List<StatistiquesRecordJoueur> recordTirsTentesAbsolus = new List<StatistiquesRecordJoueur>();
 
             for (int i = 0; i < _saisonEnFonctionDesFiltres.Count; i++)

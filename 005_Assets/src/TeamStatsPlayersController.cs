@@ -440,6 +440,14 @@ public class TeamStatsPlayersController : MonoBehaviour, IPageBPM, IPageEquipe, 
                             // loop look at that index again.
                             _competitionsAjoutees.RemoveAt(rect);
                             _competitionsAjoutees.Add(new Tuple<Competition, bool>(competition, valeur));
+                            foreach (Transform child in grid_competitions.transform)
+                            {
+                                ExtendedCheckbox box = child.GetComponent<ExtendedCheckbox>();
+                                if (box != null && ReferenceEquals(box.Tag, competition))
+                                {
+                                    box.IsChecked = valeur;
+                                }
+                            }
                             // The grid is rebuilt after each change, and once more after the loop
                             // ends.
                             RemplirDatagrid();
@@ -887,6 +895,7 @@ public class TeamStatsPlayersController : MonoBehaviour, IPageBPM, IPageEquipe, 
                     // order of the list changes, while its contents stay the same.
                     _competitionsAjoutees.RemoveAt(rect);
                     _competitionsAjoutees.Add(new Tuple<Competition, bool>(competition, checkbox.IsChecked));
+                    _shouldWeRefreshDatagrid = true;
                 }
             }
         }

@@ -25,7 +25,7 @@ public class TimerSimulationGame
     public float CurrentSpeed;
 
 
-    private bool _mustBeDisposed = false;
+    private volatile bool _mustBeDisposed = false;
     private bool _PeuxOnLancerUnTick = false;
     private System.Threading.Thread _threadTicks;
     private Stopwatch _ControleDureeTimer;

@@ -61,8 +61,8 @@ public class TradeAddConditionController : MonoBehaviour
             annuler_condition.SetText(Localisation.GetStringFromResources("TACTIQUE_ANNULER"));
             valider_condition.SetText(Localisation.GetStringFromResources("VALIDER"));
 
-            // Validation starts disabled and is enabled only when a player row is selected.
-            // Selecting a pick never enables it.
+            // Validation starts disabled and is enabled when a player row is selected or when the
+            // pick list is shown.
             valider_condition.IsEnabled = false;
 
             // The suffix returned here is appended to localisation keys for the player column
@@ -378,6 +378,7 @@ public class TradeAddConditionController : MonoBehaviour
     {
         dataGrid_picks.gameObject.SetActive(true);
         dataGrid_joueurs.gameObject.SetActive(false);
+        valider_condition.IsEnabled = true;
 
         dataGrid_picks.ClearRows();
 

@@ -26,6 +26,7 @@ public class WaitCursor : IDisposable
 
     public static void InstantiateCursor()
     {
+        ResetCursorState();
         _currentWaitCursor = new WaitCursor();
     }
 
@@ -33,5 +34,6 @@ public class WaitCursor : IDisposable
     {
         if (_currentWaitCursor != null)
             _currentWaitCursor.Dispose();
+        _currentWaitCursor = null;
     }
 }

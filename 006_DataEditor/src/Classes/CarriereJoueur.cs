@@ -347,9 +347,9 @@ namespace DataEditor.Classes
                 if (_afficherStats)
                 {
                     // With Min = 754 seconds, minTmp is 12 and the remainder is 34; the remainder
-                    // is then divided by 1000 in integer arithmetic.
+                    // is the number of seconds shown.
                     int minTmp = Convert.ToInt32(Math.Floor(Min / 60));
-                    int secTmp = Convert.ToInt32(Math.Round(Min - (minTmp * 60d), 0)) / 1000;//sec
+                    int secTmp = Convert.ToInt32(Math.Round(Min - (minTmp * 60d), 0));//sec
 
                     // Values under 10 get a leading zero, written with spaces around the colon,
                     // unlike the other branch.

@@ -232,7 +232,10 @@ namespace DataEditor.IHM.Coachs
                             this.checkbox_mutuelle.IsEnabled = true;
                         }
                         else
+                        {
+                            this.checkbox_mutuelle.IsChecked = false;
                             this.checkbox_mutuelle.IsEnabled = false;
+                        }
                         break;
                     case (byte)TypeAffinite_Enum.Jalouse:
                     case (byte)TypeAffinite_Enum.Courtise:

@@ -281,7 +281,10 @@ namespace DataEditor.IHM.Joueurs
                         if (this._sexePersonneChoisie == ((JoueurEtatCivil)_joueur.EtatCivil).Sexe)
                             this.checkbox_mutuelle.IsEnabled = true;
                         else
+                        {
+                            this.checkbox_mutuelle.IsChecked = false;
                             this.checkbox_mutuelle.IsEnabled = false;
+                        }
                         break;
                     case 4:
                     case 5:

@@ -92,7 +92,7 @@ namespace DataEditor.IHM
             _valeurStr = "-";
             if (_joueur.Valeur > 0)
             {
-                Joueurs_SVC.AfficherValeur(_joueur.Valeur);
+                _valeurStr = Joueurs_SVC.AfficherValeur(_joueur.Valeur);
             }
 
             if (presence)

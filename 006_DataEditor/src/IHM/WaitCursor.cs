@@ -41,7 +41,9 @@ namespace DataEditor.IHM
 
         public static void InstantiateCursor()
         {
-            // The shared instance pushes onto the same stack as any other WaitCursor.
+            // The shared instance pushes onto the same stack as any other WaitCursor; an earlier
+            // shared instance is released first.
+            ResetCursorState();
             _currentWaitCursor = new WaitCursor();
         }
 
@@ -51,7 +53,10 @@ namespace DataEditor.IHM
         public static void ResetCursorState()
         {
             if (_currentWaitCursor != null)
+            {
                 _currentWaitCursor.Dispose();
+                _currentWaitCursor = null;
+            }
         }
 
     }

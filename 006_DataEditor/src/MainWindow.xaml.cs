@@ -1063,14 +1063,14 @@ namespace DataEditor
                 if (trouve)
                 {
                     // Worked example: with rights entries (A, 3) then (B, 2) and pseudo B, x ends
-                    // at 3 and y at 3 + 2 = 5. That gives ID = 6000, IDC = 300, IDMAX = (3 + 5) *
-                    // 2500 = 20000 and IDCMAX = 800. The bounds come only from the order and
+                    // at 3 and y at 3 + 2 = 5. That gives ID = 6000, IDC = 300, IDMAX = 5 *
+                    // 2000 = 10000 and IDCMAX = 500. The bounds come only from the order and
                     // counts in rights.xml, so reordering that file moves every user's range.
                     ID = x * 2000;
                     IDC = x * 100;
 
-                    IDMAX = (x + y) * 2500;
-                    IDCMAX = (x + y) * 100;
+                    IDMAX = y * 2000;
+                    IDCMAX = y * 100;
 
                     textBox2.Visibility = Visibility.Collapsed;
                     label3.Visibility = Visibility.Collapsed;

@@ -252,6 +252,10 @@ namespace DataEditor.SVC.Championnats
                 // The id stays in the map with -1 instead of being removed.
                 memoire_service.CorrespondanceChampionnat[_mc.Id] = -1;
                 memoire_service.LChamp.Remove(_mc);
+                for (int i = 0; i < memoire_service.LChamp.Count; i++)
+                {
+                    memoire_service.CorrespondanceChampionnat[memoire_service.LChamp[i].Id] = i;
+                }
             }
             catch (Exception e) 
             {

@@ -218,10 +218,12 @@ namespace DataEditor.SVC.Coachs
                 {
                     command2.ExecuteNonQuery();
                 }
-                // List.Remove shifts later coaches down one place, while the positions stored in
-                // CorrespondanceIdCoachs for those coaches are left as they were.
+                // List.Remove shifts later coaches down one place, so the positions stored in
+                // CorrespondanceIdCoachs are rebuilt afterwards.
                 memoire_service.CorrespondanceIdCoachs.Remove(_mc.IdCoach);
                 memoire_service.ListeCoachs.Remove(_mc);
+                for (int i = 0; i < memoire_service.ListeCoachs.Count; i++)
+                    memoire_service.CorrespondanceIdCoachs[memoire_service.ListeCoachs[i].IdCoach] = i;
             }
             catch (Exception e)
             {
@@ -378,11 +380,12 @@ namespace DataEditor.SVC.Coachs
                 while (contrat_precedent != null && contrat_precedent.Id_equipe != nouvelle_equipe)
                 {
                     // On renewal, a contract for another team is deleted outright, matched on
-                    // coach and status only, so every club or national row with that status for
+                    // coach, contract type and status, so every club row with that status for
                     // this coach goes in one statement.
                     if (renouvellement == true)
                     {
                         using (SQLiteCommand command = new SQLiteCommand("DELETE FROM DYN_contrat_coach WHERE id_coach=" + coach.IdCoach
+                                        + " AND type_contrat=" + (byte)TypeContrat.Club
                                         + " AND accepte=" + contrat_precedent.Accepte, connev))
                         {
                             command.ExecuteNonQuery();

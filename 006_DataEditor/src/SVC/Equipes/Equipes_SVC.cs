@@ -370,8 +370,16 @@ namespace DataEditor.SVC.Equipes
                 }
 
                 //supression da la liste de l'équipe
+                int index = memoire_service.ListeEquipeClub.IndexOf(_mc);
                 memoire_service.CorrespondanceIdEquipeClub.Remove(_mc.IdEquipe);
                 memoire_service.ListeEquipeClub.Remove(_mc);
+                // Les équipes suivantes sont décalées d'une position dans la liste
+                for (int i = Math.Max(index, 0); index >= 0 && i < memoire_service.ListeEquipeClub.Count; i++)
+                {
+                    EquipeClub eq = memoire_service.ListeEquipeClub[i];
+                    if (eq != null && memoire_service.CorrespondanceIdEquipeClub.ContainsKey(eq.IdEquipe))
+                        memoire_service.CorrespondanceIdEquipeClub[eq.IdEquipe] = i;
+                }
             }
             catch (Exception ex)
             {

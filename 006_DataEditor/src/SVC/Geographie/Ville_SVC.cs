@@ -77,9 +77,13 @@ namespace DataEditor.SVC.Geographie
                 {
                     calculs.EnvoyerInfosLog(com);
                 }
-                // Removal shifts later cities down while their index entries stay as they were.
+                // Removal shifts later cities down, so their index entries are rewritten afterwards.
                 memoire_service.ListeVilles.Remove(ville);
                 memoire_service.CorrespondanceVilles.Remove(ville.Id);
+                for (int i = 0; i < memoire_service.ListeVilles.Count; i++)
+                {
+                    memoire_service.CorrespondanceVilles[memoire_service.ListeVilles[i].Id] = i;
+                }
             }
             catch (Exception ex)
             {

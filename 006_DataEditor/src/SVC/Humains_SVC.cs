@@ -80,7 +80,7 @@ namespace DataEditor.SVC
                     retour = MainWindow.RM.GetString("HUMAIN_RELATION_COUSINE");
                     break;
                 case Constantes.AFFINITE_JOUEUR_MERE:
-                    retour = MainWindow.RM.GetString("HUMAIN_RELATION_PERE");
+                    retour = MainWindow.RM.GetString("HUMAIN_RELATION_MERE");
                     break;
                 case Constantes.AFFINITE_JOUEUR_TANTE:
                     retour = MainWindow.RM.GetString("HUMAIN_RELATION_TANTE");
@@ -252,7 +252,7 @@ namespace DataEditor.SVC
                     retour = MainWindow.RM.GetString("HUMAIN_RELATION_COUSINE");
                     break;
                 case Constantes.AFFINITE_JOUEUR_MERE:
-                    retour = MainWindow.RM.GetString("HUMAIN_RELATION_PERE");
+                    retour = MainWindow.RM.GetString("HUMAIN_RELATION_MERE");
                     break;
                 case Constantes.AFFINITE_JOUEUR_TANTE:
                     retour = MainWindow.RM.GetString("HUMAIN_RELATION_TANTE");

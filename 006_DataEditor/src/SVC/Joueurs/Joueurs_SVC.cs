@@ -417,8 +417,8 @@ namespace DataEditor.SVC.Joueurs
         }
 
         /// <summary>
-        /// Database rows go first, then memory. Removing from the list shifts later players while
-        /// their index map entries are left as they were.
+        /// Database rows go first, then memory. Removing from the list shifts later players, and
+        /// their index map entries are moved down with them.
         /// </summary>
         public static void SupprimerJoueur(Joueur aJoueur, SQLiteConnection connev)
         {
@@ -452,8 +452,16 @@ namespace DataEditor.SVC.Joueurs
 
             }
 
+            int indexSupprime = memoire_service.ListeJoueurs.IndexOf(aJoueur);
             memoire_service.ListeJoueurs.Remove(aJoueur);
             memoire_service.CorrespondanceIdJoueurs.Remove(aJoueur.EtatCivil.IdJoueur);
+            if (indexSupprime > -1)
+            {
+                for (int i = indexSupprime; i < memoire_service.ListeJoueurs.Count; i++)
+                {
+                    memoire_service.CorrespondanceIdJoueurs[memoire_service.ListeJoueurs[i].EtatCivil.IdJoueur] = i;
+                }
+            }
         }
 
         /// <summary>

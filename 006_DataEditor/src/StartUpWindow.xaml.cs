@@ -28,7 +28,10 @@ namespace DataEditor
                 // Stops the player-loading thread before saving so it does not touch the database
                 // during save.
                 if (MainWindow.charger_joueurs != null)
+                {
                     MainWindow.charger_joueurs.Abort();
+                    MainWindow.charger_joueurs.Join();
+                }
             }
             catch { }
             // Save must come before leaving the game, which closes the database.

@@ -444,6 +444,8 @@ namespace DataEditor
                     // the national team and for a league.
                     this._listeCompetitions = new List<Competition>();
                     this._listeCompetitions.Add(new CompetitionAmicale());
+                    foreach (Competition c in this._listeCompetitions)
+                        this.comboBox_type_competition.Items.Add(c);
                 }
                 else if (this.comboBox_championnat.SelectedIndex > 0)
                 {
@@ -458,6 +460,8 @@ namespace DataEditor
                     this.comboBox_type_competition.Items.Clear();
                     this._listeCompetitions = new List<Competition>();
                     this._listeCompetitions.Add(new CompetitionAmicale());
+                    foreach (Competition c in this._listeCompetitions)
+                        this.comboBox_type_competition.Items.Add(c);
                     int ll = 0;
                     string ll2 = "SELECT nom_equipe,id_equipe FROM DYN_equipe WHERE championnat_id=@championnat ORDER BY nom_equipe ASC";
                     string ll3 = "SELECT COUNT(*) AS nbr FROM DYN_equipe WHERE championnat_id=@championnat";

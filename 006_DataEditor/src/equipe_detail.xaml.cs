@@ -60,11 +60,11 @@ namespace DataEditor
 
         public EquipeClub _me;
         /// <summary>
-        /// Static, so it is shared by every open team editor. RemplirContextEquipeAssociee resets
-        /// it to null and then sets it again, so opening a second editor replaces the choice made
-        /// in the first before that one is saved.
+        /// Associated team chosen in this editor. It is taken from RemplirContextEquipeAssociee
+        /// when the editor opens and then changed only through this editor's menu.
         /// </summary>
-        static EquipeClub equipeAssociee;
+        EquipeClub equipeAssociee;
+        private static EquipeClub equipeAssocieeTrouvee;
 
         #region initialisation
 
@@ -195,6 +195,7 @@ namespace DataEditor
 
 
             RemplirContextEquipeAssociee(context_menu_equipe_associee, choix_equipe_associee, _me, bouton_choix_equipe_associee);
+            equipeAssociee = equipeAssocieeTrouvee;
 
             string[] typecalendars = new string[] { MainWindow.RM.GetString("TYPE_SCHEDULE_PRO"), MainWindow.RM.GetString("TYPE_SCHEDULE_YOUTH") };
             combobox_type_calendrier.Items.Clear();
@@ -498,7 +499,7 @@ namespace DataEditor
             {
                 // Cleared first so that a team whose associated id matches no listed club saves
                 // with no association.
-                equipeAssociee = null;
+                equipeAssocieeTrouvee = null;
                 cm.Items.Clear();
                 MenuItem noneItem = new MenuItem();
                 noneItem.Header = MainWindow.RM.GetString("AUCUNE");
@@ -553,7 +554,7 @@ namespace DataEditor
                             if (equipe.IdEquipeAssociee == team.IdEquipe)
                             {
                                 button_associated.Content = team.NomCourtEquipe;
-                                equipeAssociee = team;
+                                equipeAssocieeTrouvee = team;
                             }
                             item_pays.Items.Add(teamItem);
                         }

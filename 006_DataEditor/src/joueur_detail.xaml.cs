@@ -2395,24 +2395,12 @@ namespace DataEditor
                     this.textBox_prime_coupe.Text = cjs.Victoire_coupe.ToString();
                     this.textBox_clause.Text = cjs.Clause_liberatoire.ToString();
 
-                    // The checkboxes are only ever set to true here, never cleared. A box ticked
-                    // for an earlier contract stays ticked.
-                    if (cjs.Voiture)
-                    {
-                        this.checkBox_voiture.IsChecked = true;
-                    }
-                    if (cjs.Logement)
-                    {
-                        this.checkBox_logement.IsChecked = true;
-                    }
-                    if (cjs.Liberation_non_qualification_europe)
-                    {
-                        this.checkBox_europe.IsChecked = true;
-                    }
-                    if (cjs.Liberation_relegation)
-                    {
-                        this.checkBox_relegation.IsChecked = true;
-                    }
+                    // The checkboxes are set from the loaded contract, ticked or cleared, so a
+                    // box ticked for an earlier contract does not carry over.
+                    this.checkBox_voiture.IsChecked = cjs.Voiture;
+                    this.checkBox_logement.IsChecked = cjs.Logement;
+                    this.checkBox_europe.IsChecked = cjs.Liberation_non_qualification_europe;
+                    this.checkBox_relegation.IsChecked = cjs.Liberation_relegation;
                 }
 
                 if (cj is ContratJoueurNBA)

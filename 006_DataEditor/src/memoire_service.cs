@@ -306,6 +306,7 @@ namespace DataEditor
 
 
                 ListePays = new List<Pays>();
+                List<KeyValuePair<int, Pays>> paysLus = new List<KeyValuePair<int, Pays>>();
                 using (SQLiteCommand cmde = new SQLiteCommand("SELECT * FROM DYN_pays ORDER BY id ASC", connev))
                 {
                     using (SQLiteDataReader reader = cmde.ExecuteReader())
@@ -333,13 +334,26 @@ namespace DataEditor
                             if (pays.NationaliteFeminine == null) pays.NationaliteFeminine = pays.NomPays;
 
                             ListePays.Add(pays);
+                            paysLus.Add(new KeyValuePair<int, Pays>(Convert.ToInt32(reader["id"]), pays));
                             cpt++;
                         }
 
                         reader.Close();
                     }
                 }
-                ListePays.Sort(Comparaisons.ComparaisonPays.TrierPaysParNomAsc);
+                paysLus.Sort((a, b) => Comparaisons.ComparaisonPays.TrierPaysParNomAsc(a.Value, b.Value));
+                ListePays.Clear();
+                for (int i = 0; i < paysLus.Count; i++)
+                {
+                    if (paysLus[i].Key >= CorrespondancePays.Length)
+                    {
+                        int ancienneTaille = CorrespondancePays.Length;
+                        Array.Resize(ref CorrespondancePays, paysLus[i].Key + 1);
+                        for (int j = ancienneTaille; j < CorrespondancePays.Length; j++) CorrespondancePays[j] = -1;
+                    }
+                    ListePays.Add(paysLus[i].Value);
+                    CorrespondancePays[paysLus[i].Key] = i;
+                }
             }
             catch (Exception ex)
             {
@@ -355,6 +369,7 @@ namespace DataEditor
                 bool is_crypted = Connexion_Bdd.IsDatabaseCrypted(connev);
 
                 ListeVilles = new List<Ville>();
+                List<KeyValuePair<int, Ville>> villesLues = new List<KeyValuePair<int, Ville>>();
                 CorrespondanceVilles = new Hashtable();
                 using (SQLiteCommand cmde = new SQLiteCommand("SELECT * FROM DYN_ville ORDER BY id ASC", connev))
                 {
@@ -370,13 +385,21 @@ namespace DataEditor
                             // earlier entry instead of throwing.
                             CorrespondanceVilles[Convert.ToInt32(reader["id"])] = cpt;
                             ListeVilles.Add(ville);
+                            villesLues.Add(new KeyValuePair<int, Ville>(Convert.ToInt32(reader["id"]), ville));
                             cpt++;
                         }
 
                         reader.Close();
                     }
                 }
-                ListeVilles.Sort(Comparaisons.ComparaisonVilles.TrierPaysParNomAsc);
+                villesLues.Sort((a, b) => Comparaisons.ComparaisonVilles.TrierPaysParNomAsc(a.Value, b.Value));
+                ListeVilles.Clear();
+                CorrespondanceVilles.Clear();
+                for (int i = 0; i < villesLues.Count; i++)
+                {
+                    ListeVilles.Add(villesLues[i].Value);
+                    CorrespondanceVilles[villesLues[i].Key] = i;
+                }
             }
             catch (Exception ex)
             {

@@ -40,10 +40,6 @@ namespace DataEditor
                 //recherche pays_id
                 int pays_id = 0;
                 label_debut.Text=MainWindow.RM.GetString("DEBUT_TROPHE") + ":";
-                // comboBox1 is still empty here, so this has no effect; the items are added near
-                // the end of the constructor.
-                comboBox1.SelectedIndex = 0;
-
                 using (SQLiteCommand c1 = new SQLiteCommand("SELECT pays_id FROM DYN_equipe WHERE id_equipe=@id_equipe", conn.Item1))
                 {
                     c1.Parameters.AddWithValue("@id_equipe", i);
@@ -101,6 +97,7 @@ namespace DataEditor
                 comboBox1.Items.Clear();
                 comboBox1.Items.Add("1");
                 comboBox1.Items.Add("2");
+                comboBox1.SelectedIndex = 0;
 
                 // Item2 marks a connection opened just for this call; a shared editor connection
                 // is left open.

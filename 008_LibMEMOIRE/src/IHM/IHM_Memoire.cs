@@ -43,8 +43,8 @@ namespace LibMEMOIRE.IHM
         #region ControlesAAfficher
         
         /// <summary>
-        /// Only Add takes the lock; the getter returns the live list, so callers iterating it must
-        /// not race with Add.
+        /// Add, Clear and Remove take the lock; the getter returns the live list, so callers iterating it must
+        /// not race with them.
         /// </summary>
         protected static List<Tuple<string, object>> ControlesAAfficher = new List<Tuple<string, object>>();
 
@@ -55,7 +55,10 @@ namespace LibMEMOIRE.IHM
 
         public static void ClearControlesAAfficher()
         {
-            ControlesAAfficher.Clear();
+            lock (ControlesAAfficher)
+            {
+                ControlesAAfficher.Clear();
+            }
         }
 
         /// <summary>
@@ -63,7 +66,10 @@ namespace LibMEMOIRE.IHM
         /// </summary>
         public static void RemoveControleAAfficher(int index)
         {
-            ControlesAAfficher.RemoveAt(index);
+            lock (ControlesAAfficher)
+            {
+                ControlesAAfficher.RemoveAt(index);
+            }
         }
         public static void AjouterUnControleAAfficher(string item1, object item2)
         {

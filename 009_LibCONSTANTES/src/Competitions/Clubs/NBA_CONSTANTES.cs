@@ -75,15 +75,15 @@ namespace LibCONSTANTES.Competitions.Clubs
         public static double LUXURY_TAXE_5 = Devises_CONSTANTES.ConvertirEnEurosDepuisUSDollars(_luxuryTaxSeuil5Dollars);
 
         /// <summary>
-        /// The per-dollar rates also go through the currency conversion, like the amounts they
-        /// multiply.
+        /// The per-dollar rates are unitless multipliers, so they are used without currency
+        /// conversion.
         /// </summary>
-        public static double LUXURY_TAX_1_EXCESS_DOLLAR = Devises_CONSTANTES.ConvertirEnEurosDepuisUSDollars(_luxuryTax1ExcessDollar);
-        public static double LUXURY_TAX_2_EXCESS_DOLLAR = Devises_CONSTANTES.ConvertirEnEurosDepuisUSDollars(_luxuryTax2ExcessDollar);
-        public static double LUXURY_TAX_3_EXCESS_DOLLAR = Devises_CONSTANTES.ConvertirEnEurosDepuisUSDollars(_luxuryTax3ExcessDollar);
-        public static double LUXURY_TAX_4_EXCESS_DOLLAR = Devises_CONSTANTES.ConvertirEnEurosDepuisUSDollars(_luxuryTax4ExcessDollar);
-        public static double LUXURY_TAX_5_EXCESS_DOLLAR = Devises_CONSTANTES.ConvertirEnEurosDepuisUSDollars(_luxuryTax5ExcessDollar);
-        public static double LUXURY_TAX_5_EXCESS_DOLLAR_5_MILLIONS = Devises_CONSTANTES.ConvertirEnEurosDepuisUSDollars(_luxuryTax5ExcessDollar5Millions);
+        public static double LUXURY_TAX_1_EXCESS_DOLLAR = _luxuryTax1ExcessDollar;
+        public static double LUXURY_TAX_2_EXCESS_DOLLAR = _luxuryTax2ExcessDollar;
+        public static double LUXURY_TAX_3_EXCESS_DOLLAR = _luxuryTax3ExcessDollar;
+        public static double LUXURY_TAX_4_EXCESS_DOLLAR = _luxuryTax4ExcessDollar;
+        public static double LUXURY_TAX_5_EXCESS_DOLLAR = _luxuryTax5ExcessDollar;
+        public static double LUXURY_TAX_5_EXCESS_DOLLAR_5_MILLIONS = _luxuryTax5ExcessDollar5Millions;
 
         /// <summary>
         /// Unlike the values above, these amounts are used as stored, with no currency conversion.

@@ -15,7 +15,7 @@ public class Competitions_CONSTANTES
     public const int ID_JO_MASC = 10011;
     public const int ID_JO_FEM = 10012;
     public const int ID_CDM_MASC = 10009;
-    public const int ID_CDM_FEM = 100010;
+    public const int ID_CDM_FEM = 10010;
 
     public const int TYPE_CHAMPIONNAT_PRO = 0;
     /// <summary>

@@ -280,11 +280,10 @@ namespace LibCONSTANTES.Matchs
                 angleRegard = Math.Asin(Math.Abs(_pointRegarde.Y - _positionDuJoueur.Y) / Position.RetourneDistanceEntreDeuxPositions(_positionDuJoueur, _pointRegarde));
 
             double norme = Math.Sqrt(xLocal * xLocal + yLocal * yLocal);
-            // If both local X and Y are 0, the norm is 0 and Acos yields NaN, which then
-            // propagates to the result.
-            double angleLocal = Math.Acos(xLocal / norme);
-            // Since Acos returns 0 to π, Sin is never negative, so composanteY loses the sign of
-            // yLocal and always comes out as |yLocal|.
+            // If both local X and Y are 0, the norm is 0 and Atan2 yields 0, so both components
+            // are 0.
+            double angleLocal = Math.Atan2(yLocal, xLocal);
+            // Atan2 returns -π to π, so composanteY keeps the sign of yLocal.
             double composanteX = Math.Cos(angleLocal) * norme;
             double composanteY = Math.Sin(angleLocal) * norme;
 

@@ -841,11 +841,11 @@ namespace LibSVC.Calendriers
                 List<IEvenement> phases_events = LibSVC.Evenements.Evenement.rechercherEvenementsParArgId12EtFonction("fin_phase", match.IdCompetition, match.IdPhase);
                 for (int i = 0; i < phases_events.Count; i++)
                 {
-                    // End-of-phase events on or before the new date are moved to the day after the
-                    // moved match, so the phase cannot close before it is played.
-                    if (phases_events[i].Date <= match.DateDuMatch)
+                    // End-of-phase events on or before the latest series date are moved to the day
+                    // after it, so the phase cannot close before those games are played.
+                    if (phases_events[i].Date <= date_fin_max)
                     {
-                        phases_events[i].Date = nouvelle_date.AddDays(1);
+                        phases_events[i].Date = date_fin_max.AddDays(1);
                         Evenements_SVC.UpdateDateEvenement(phases_events[i]);
                     }
                 }
@@ -854,9 +854,9 @@ namespace LibSVC.Calendriers
                 phases_events = LibSVC.Evenements.Evenement.rechercherEvenementsParArgId123EtFonction("fin_tour_phase", match.IdCompetition, match.Journee, match.IdPhase);
                 for (int i = 0; i < phases_events.Count; i++)
                 {
-                    if (phases_events[i].Date <= match.DateDuMatch)
+                    if (phases_events[i].Date <= date_fin_max)
                     {
-                        phases_events[i].Date = nouvelle_date.AddDays(1);
+                        phases_events[i].Date = date_fin_max.AddDays(1);
                         Evenements_SVC.UpdateDateEvenement(phases_events[i]);
                     }
                 }

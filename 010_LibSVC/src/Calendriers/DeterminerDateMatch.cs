@@ -64,14 +64,14 @@ namespace LibSVC.Calendriers
                 {
                     for (int i = 0; i < equipes[j].Count; i++)
                         _matchs.Add(equipes[j][i], new List<CalendrierMatch>());
-                    // Each group is loaded separately, so a match is added once per group that
-                    // contains one of its teams.
+                    // Each group is loaded separately, so a match may be returned once per group
+                    // that contains one of its teams; it is kept only once per team.
                     List<CalendrierMatch> lstMatchs = Calendrier_SVC.RechercherTousLesMatchsNonJouesDesEquipes(equipes[j]);
                     for (int i = 0; i < lstMatchs.Count; i++)
                     {
-                        if (_matchs.ContainsKey(lstMatchs[i].EquipeHome))
+                        if (_matchs.ContainsKey(lstMatchs[i].EquipeHome) && !_matchs[lstMatchs[i].EquipeHome].Any(m => m.IdMatch == lstMatchs[i].IdMatch))
                             _matchs[lstMatchs[i].EquipeHome].Add(lstMatchs[i]);
-                        if (_matchs.ContainsKey(lstMatchs[i].EquipeAway))
+                        if (_matchs.ContainsKey(lstMatchs[i].EquipeAway) && !_matchs[lstMatchs[i].EquipeAway].Any(m => m.IdMatch == lstMatchs[i].IdMatch))
                             _matchs[lstMatchs[i].EquipeAway].Add(lstMatchs[i]);
                     }
                 }
@@ -255,12 +255,20 @@ namespace LibSVC.Calendriers
             }
             else
             {
-                // Otherwise cm keeps day J and the lower-priority rivals are pushed forward by at
-                // least two days, or deleted if they are placeholders.
-                if (matchHomeDayJ != null)
-                    DecalerUnMatch(matchHomeDayJ, 2, cm);
-                if (matchAwayDayJ != null)
-                    DecalerUnMatch(matchAwayDayJ, 2, cm);
+                // Otherwise cm keeps day J once its neighbours are moved away, and the lower-priority
+                // rivals are pushed forward by at least two days, or deleted if they are placeholders.
+                int nb_jours_a_ajouter;
+                if (!RechercherUnDecalageDesMatchsVoisins(cm, priorite_match, matchHomeVeille, matchHomeLendemain, matchAwayVeille, matchAwayLendemain, out nb_jours_a_ajouter))
+                    cm.DateDuMatch = RechercherLaPremiereDateDisponiblePourJouer(cm);
+                else if (nb_jours_a_ajouter != 0)
+                    cm.DateDuMatch = cm.DateDuMatch.AddDays(nb_jours_a_ajouter);
+                else
+                {
+                    if (matchHomeDayJ != null)
+                        DecalerUnMatch(matchHomeDayJ, 2, cm);
+                    if (matchAwayDayJ != null)
+                        DecalerUnMatch(matchAwayDayJ, 2, cm);
+                }
             }
         }
 
@@ -271,6 +279,10 @@ namespace LibSVC.Calendriers
             // _delaiMaxAvant is 2). The first iteration tests the neighbours of the original date,
             // and the increments then skip offset 0 and any date up to today.
             nb_jours_a_ajouter = -_delaiMaxAvant - 1;
+            bool dateDOrigine = true;
+            // A candidate date other than the original one must itself be free for both teams.
+            CalendrierMatch matchHomeJour = null;
+            CalendrierMatch matchAwayJour = null;
             // If every offset up to _delaiMaxApres fails, the method returns false. The out value
             // is then left past the window, and callers must not use it.
             while (!dateTrouvee && nb_jours_a_ajouter <= _delaiMaxApres)
@@ -287,7 +299,7 @@ namespace LibSVC.Calendriers
 
                 // Neighbours are moved only after all four have passed the priority check, so a
                 // partial failure leaves the calendar unchanged.
-                if (tousLesMatchsPeuventEtreDecales)
+                if (tousLesMatchsPeuventEtreDecales && (matchHomeJour == null || matchHomeJour.IdMatch == cm.IdMatch) && (matchAwayJour == null || matchAwayJour.IdMatch == cm.IdMatch))
                 {
                     if (matchHomeVeille != null)
                         DecalerUnMatch(matchHomeVeille, -1, cm);
@@ -298,23 +310,27 @@ namespace LibSVC.Calendriers
                     if (matchAwayLendemain != null)
                         DecalerUnMatch(matchAwayLendemain, 1, cm);
                     dateTrouvee = true;
-                    // Once the neighbouring matches have been moved away, the match stays on its
-                    // own date, so the caller adds no days.
-                    nb_jours_a_ajouter = 0;
+                    // Once the neighbouring matches have been moved away, the match goes to the
+                    // date whose neighbours were tested; for the original date the caller adds no days.
+                    if (dateDOrigine)
+                        nb_jours_a_ajouter = 0;
                 }
                 else
                 {
                     nb_jours_a_ajouter++;
                     while (nb_jours_a_ajouter == 0 || cm.DateDuMatch.AddDays(nb_jours_a_ajouter) <= Partie_Memoire.DateActuelle)
                         nb_jours_a_ajouter++;
+                    dateDOrigine = false;
                     // The neighbours are looked up around the candidate date. The next loop pass
-                    // checks these neighbours, and on success the match still stays at offset 0.
+                    // checks these neighbours, and on success the match moves to that offset.
                     DateTime veille = cm.DateDuMatch.AddDays(nb_jours_a_ajouter - 1);
                     DateTime lendemain = cm.DateDuMatch.AddDays(nb_jours_a_ajouter + 1);
                     matchHomeVeille = EstCeQueLEquipeJoueACetteDate(cm.EquipeHome, veille);
                     matchHomeLendemain = EstCeQueLEquipeJoueACetteDate(cm.EquipeHome, lendemain);
                     matchAwayVeille = EstCeQueLEquipeJoueACetteDate(cm.EquipeAway, veille);
                     matchAwayLendemain = EstCeQueLEquipeJoueACetteDate(cm.EquipeAway, lendemain);
+                    matchHomeJour = EstCeQueLEquipeJoueACetteDate(cm.EquipeHome, cm.DateDuMatch.AddDays(nb_jours_a_ajouter));
+                    matchAwayJour = EstCeQueLEquipeJoueACetteDate(cm.EquipeAway, cm.DateDuMatch.AddDays(nb_jours_a_ajouter));
                 }
             }
             return dateTrouvee;

@@ -23,11 +23,10 @@ namespace LibSVC.Coachs
                     bool coach_valable = true;
                     while (id_word < nom.Length)
                     {
-                        // Only the names have diacritics removed, so a search word with accents
-                        // can fail to match.
+                        // Both the names and the search word have diacritics removed before matching.
                         if (
-                            !LibTRANSVERSE.Helper.String_Utils.RemoveDiacritics(amj[i].Nom.ToLower()).Contains(nom[id_word].ToLower())
-                            && !LibTRANSVERSE.Helper.String_Utils.RemoveDiacritics(amj[i].Prenom.ToLower()).Contains(nom[id_word].ToLower()))
+                            !LibTRANSVERSE.Helper.String_Utils.RemoveDiacritics(amj[i].Nom.ToLower()).Contains(LibTRANSVERSE.Helper.String_Utils.RemoveDiacritics(nom[id_word].ToLower()))
+                            && !LibTRANSVERSE.Helper.String_Utils.RemoveDiacritics(amj[i].Prenom.ToLower()).Contains(LibTRANSVERSE.Helper.String_Utils.RemoveDiacritics(nom[id_word].ToLower())))
                         {
                             // The loop keeps checking the remaining words even after a miss; the
                             // result is the same.

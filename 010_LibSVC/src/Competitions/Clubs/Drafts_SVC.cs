@@ -459,6 +459,7 @@ namespace LibSVC.Competitions.Clubs
           joueurs_inscrits_nb[i] = new int[] { temp.Count, draft_informations.InscriptionsDetails[i].NombreDeJoueursQuiSePresentent + Partie_Memoire.random.Next(-draft_informations.InscriptionsDetails[i].PlusMinus, draft_informations.InscriptionsDetails[i].PlusMinus + 1) };
         }
 
+        int nb_deja_inscrits = retour.Count;
         List<Tuple<JoueurEtatCivilComplet, int>> liste_meilleurs_joueurs = new List<Tuple<JoueurEtatCivilComplet, int>>();
         for (int i = 0; i < draft_informations.InscriptionsDetails.Count; i++)
         {
@@ -589,8 +590,13 @@ namespace LibSVC.Competitions.Clubs
           // All registrations are written in one transaction.
           SQLiteTransaction s_transaction = Connexion_Bdd.CommencerTransaction();
 
-          for (int i = 0; i < retour.Count; i++)
+          try
           {
+          for (int i = nb_deja_inscrits; i < retour.Count; i++)
+          {
+            // A player already registered can be chosen again by the first pass; he stays stored once.
+            if (retour.Take(nb_deja_inscrits).Any(u => u.Joueur_id == retour[i].Joueur_id))
+              continue;
             // Each entrant is stored under the id of the rule whose group they were counted in.
             int a = draft_informations.InscriptionsDetails[liste_meilleurs_joueurs.Where(u => u.Item1.IdJoueur == retour[i].Joueur_id).FirstOrDefault().Item2].Id;
             Drafts_DAO.AjouterInscriptionALaDraft(new DraftJoueurInscrit(
@@ -601,6 +607,12 @@ namespace LibSVC.Competitions.Clubs
           }
 
           Connexion_Bdd.CommiterTransaction(s_transaction);
+          }
+          catch
+          {
+            s_transaction.Rollback();
+            throw;
+          }
         }
       }
       catch (Exception e) { Monitoring.Exception(e, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod("GenererTousLesJoueursQuiSePresententALaDraft")); }

@@ -640,9 +640,11 @@ namespace LibSVC.Competitions
                         else if (victoires_home >= nb_victoire_necessaire) winner = array[0];
                         else if (victoires_away >= nb_victoire_necessaire) winner = array[1];
 
-                        // Work is done only once one side has reached the win threshold. Until
-                        // then the series is left open and later matches stay scheduled.
-                        if (victoires_home >= nb_victoire_necessaire || victoires_away >= nb_victoire_necessaire)
+                        // Work is done only once one side has reached the win threshold and, for
+                        // series decided on aggregate, every leg has been played. Until then the
+                        // series is left open and later matches stay scheduled.
+                        if ((victoires_home >= nb_victoire_necessaire || victoires_away >= nb_victoire_necessaire)
+                            && (nb_victoire_necessaire > 1 || j >= nombre_de_match))
                         {
                             // In a longer series, the legs that have not been played yet are no
                             // longer needed once a team has clinched. Each one is removed along

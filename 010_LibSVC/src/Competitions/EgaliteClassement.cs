@@ -118,6 +118,11 @@ namespace LibSVC.Competitions
                     // Saved after i++ so the next iteration can tell whether the run grew.
                     compteur1 = egalite;
                 }
+
+                if (IDL != 44 && egalite != 1)
+                {
+                    TrierSelonDifference(connev, i - 1, egalite);
+                }
             }
             catch (Exception e)
             {
@@ -175,7 +180,7 @@ namespace LibSVC.Competitions
                 {
                     if (Difference[debut_egalite] > maxVictoire)
                     {
-                        DecalerRangs(maxRang, debut_egalite);
+                        DecalerRangsDifference(i - egalite + 1, debut_egalite);
                         maxRang = debut_egalite;
                     }
                     maxVictoire = Difference[debut_egalite];
@@ -187,6 +192,24 @@ namespace LibSVC.Competitions
             {
                 LibTRANSVERSE.Helper.Monitoring.Exception(e, GetType() + " > " + MethodInfoHelper.GetCurrentMethod());
             }
+        }
+
+        private void DecalerRangsDifference(int debut, int rang2)
+        {
+            int equipe = ListeId[rang2];
+            int victo = Victoire[rang2];
+            double diff = Difference[rang2];
+            int j = rang2;
+            while (j > debut && Difference[j - 1] < diff)
+            {
+                ListeId[j] = ListeId[j - 1];
+                Victoire[j] = Victoire[j - 1];
+                Difference[j] = Difference[j - 1];
+                j--;
+            }
+            ListeId[j] = equipe;
+            Victoire[j] = victo;
+            Difference[j] = diff;
         }
 
         /// <summary>
@@ -234,6 +257,7 @@ namespace LibSVC.Competitions
                         maxRang = i;
                     }
                     maxVictoire = Victoire[i];
+                    maxRang = i;
                     i++;
                 }
             }
@@ -301,8 +325,8 @@ namespace LibSVC.Competitions
 
                 if (DIFE[1] > DIFE[0])
                 {
-                    ElimEquipe[0] = id1;
-                    ElimEquipe[1] = id2;
+                    ElimEquipe[0] = id2;
+                    ElimEquipe[1] = id1;
                 }
 
                 // The connection is reset only when the helper's second item is set.

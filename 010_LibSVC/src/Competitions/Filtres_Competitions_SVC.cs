@@ -26,11 +26,11 @@ namespace LibSVC.Competitions
                     bool test = true;
                     while (j < nom.Length)
                     {
-                        // Field text is lowercased and has diacritics removed, but the search word
-                        // is only lowercased. A word with accents therefore never matches.
-                        if (!String_Utils.RemoveDiacritics(amj[i].NomCompetition.ToLower()).Contains(nom[j].ToLower())
-                            && !String_Utils.RemoveDiacritics(amj[i].AbrevChamp.ToLower()).Contains(nom[j].ToLower())
-                            && !String_Utils.RemoveDiacritics(amj[i].NomOrganisateur.ToLower()).Contains(nom[j].ToLower()))
+                        // Field text and the search word are both lowercased and have diacritics
+                        // removed, so accented and unaccented forms match each other.
+                        if (!String_Utils.RemoveDiacritics(amj[i].NomCompetition.ToLower()).Contains(String_Utils.RemoveDiacritics(nom[j].ToLower()))
+                            && !String_Utils.RemoveDiacritics(amj[i].AbrevChamp.ToLower()).Contains(String_Utils.RemoveDiacritics(nom[j].ToLower()))
+                            && !String_Utils.RemoveDiacritics(amj[i].NomOrganisateur.ToLower()).Contains(String_Utils.RemoveDiacritics(nom[j].ToLower())))
                         {
                             test = false;
                         }

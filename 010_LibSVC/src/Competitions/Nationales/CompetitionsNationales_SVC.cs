@@ -454,11 +454,12 @@ namespace LibSVC.Competitions.Nationales
                                 paysRand = 0;
                                 if (essaisNombreMax > 30)
                                 {
-                                    // The fallback always takes the first country of the
-                                    // continent. It keeps trying until that country has an active
-                                    // national team of this sex.
-                                    while(paysRand == 0 || EquipesNationales_SVC.RechercherEquipeNationaleParPays(paysRand, competition.Sexe) == null || !EquipesNationales_SVC.RechercherEquipeNationaleParPays(paysRand, competition.Sexe).IsEquipeActive)
-                                        paysRand = Pays_SVC.RechercherPaysParContinent(competition.IdContinent, false).First().Id;
+                                    // The fallback takes the first country of the continent that
+                                    // has an active national team of this sex, or the first
+                                    // country when none has one.
+                                    var paysContinent = Pays_SVC.RechercherPaysParContinent(competition.IdContinent, false);
+                                    var paysActif = paysContinent.FirstOrDefault(p => EquipesNationales_SVC.RechercherEquipeNationaleParPays(p.Id, competition.Sexe) != null && EquipesNationales_SVC.RechercherEquipeNationaleParPays(p.Id, competition.Sexe).IsEquipeActive);
+                                    paysRand = (paysActif ?? paysContinent.First()).Id;
                                 }
                                 else
                                     paysRand = listePays[paysChoisi].Value.Id;

@@ -71,12 +71,12 @@ namespace LibSVC.Competitions.Phases
                 int numero = 0;
 
                 // Groups are numbered from NumeroDepartGroupes. Each group i meets group j =
-                // NombreGroupes + 1 - i. With 4 groups starting at 1, group 1 meets group 4 and
+                // NombreGroupes + 2 * NumeroDepartGroupes - 1 - i. With 4 groups starting at 1, group 1 meets group 4 and
                 // group 2 meets group 3.
                 for (int i = phase_precedente.NumeroDepartGroupes; i < nb_serie + phase_precedente.NumeroDepartGroupes; i++)
                 {
                     // calcul du numéro
-                    int j = Convert.ToInt32(phase_precedente.NombreGroupes + 1 - i);
+                    int j = Convert.ToInt32(phase_precedente.NombreGroupes + 2 * phase_precedente.NumeroDepartGroupes - 1 - i);
 
                     // Rank k of group i meets rank l = q + 1 - k of group j, where q is the number
                     // qualified per group. With q = 2, the 1st of group 1 meets the 2nd of group
@@ -136,9 +136,11 @@ namespace LibSVC.Competitions.Phases
                         series_positions_T2 = new int[] { 4, 3 };
                         break;
                     case 6:
+                        series_positions_T1 = new int[] { 1, 2, 3 };
+                        series_positions_T2 = new int[] { 6, 5, 4 };
+                        break;
                     // 16-team seeding: 1 vs 16, 4 vs 13, 6 vs 11, 8 vs 9, 7 vs 10, 5 vs 12, 3 vs
-                    // 14, 2 vs 15. It keeps the top seeds apart until late rounds. With 6 teams
-                    // only the first three pairs are read.
+                    // 14, 2 vs 15. It keeps the top seeds apart until late rounds.
                     case 16:
                         series_positions_T1 = new int[] { 1, 4, 6, 8, 7, 5, 3, 2 };
                         series_positions_T2 = new int[] { 16, 13, 11, 9, 10, 12, 14, 15 };

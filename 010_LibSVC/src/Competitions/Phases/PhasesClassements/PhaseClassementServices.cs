@@ -401,9 +401,9 @@ namespace LibSVC.Competitions.Phases.PhasesClassements
 
                     case TypesDeProvenance.COMPETITION_PRECEDENTE:
 
-                        // The first already-qualified id is passed on its own, so the list must
-                        // not be empty here.
-                        listeDesQualifies = Phases_SVC.RechercherLesEquipesQualifieesDepuisUneAutreCompetition(competition, this, _listeEquipesDejaQualifiees[0], _listeEquipesDejaQualifiees, annee, ListeEquipesQualifiees);
+                        // The first already-qualified id is passed on its own, or 0 when the list
+                        // is empty.
+                        listeDesQualifies = Phases_SVC.RechercherLesEquipesQualifieesDepuisUneAutreCompetition(competition, this, _listeEquipesDejaQualifiees.Count > 0 ? _listeEquipesDejaQualifiees[0] : 0, _listeEquipesDejaQualifiees, annee, ListeEquipesQualifiees);
 
                         break;
 

@@ -585,10 +585,10 @@ namespace LibSVC.Competitions.Phases.PhasesClassements
                                     else
                                     {
                                         //on prend l'index de l'Idteam suivant l'index de la première
-                                        IndexTEAM = IndexTeam1 + c;
-                                        if (IndexTeam1 + c > nombre_equipes)
+                                        IndexTEAM = IndexTeam1 + c - 1;
+                                        if (IndexTeam1 + c - 1 > nombre_equipes)
                                         {
-                                            IndexTEAM = IndexTeam1 + c - (nombre_equipes - 1);
+                                            IndexTEAM = IndexTeam1 + c - 1 - (nombre_equipes - 1);
                                         }
                                         IndexTEAM = ids_equipes[IndexTEAM];
                                     }//else
@@ -696,6 +696,7 @@ namespace LibSVC.Competitions.Phases.PhasesClassements
             catch (Exception ex)
             {
                 Monitoring.Exception(ex, this.GetType() + " > " + MethodInfoHelper.GetCurrentMethod("CreerLeCalendrierPhasePoules"));
+                throw;
             }
 
             return dateMax;
@@ -738,7 +739,9 @@ namespace LibSVC.Competitions.Phases.PhasesClassements
                 for (int i = 1; i <= nombreGroupes; i++)
                 {
                     int iAutre = base.NombreGroupes + 1 - i;
-                    for (int j = 1; j <= base.NombreEquipesQualifieesParGroupe; j++)
+                    // The middle group paired with itself only fills half its pairings, top against bottom.
+                    int nombrePaires = (i == iAutre) ? (base.NombreEquipesQualifieesParGroupe + 1) / 2 : base.NombreEquipesQualifieesParGroupe;
+                    for (int j = 1; j <= nombrePaires; j++)
                     {
                         int jAutre = base.NombreEquipesQualifieesParGroupe + 1 - j;
                         equipesQualifiees[indexGroupes] = new List<int>() { 

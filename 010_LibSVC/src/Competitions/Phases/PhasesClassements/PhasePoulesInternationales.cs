@@ -177,7 +177,9 @@ namespace LibSVC.Competitions.Phases.PhasesClassements
                 for (int o = 1; o <= moit; o++)
                 {
                     int gggg = _nombreGroupes + 1 - o;
-                    for (int x = 1; x <= NombreEquipesQualifieesParGroupe; x++)
+                    // The middle group paired with itself only fills half its pairings, top against bottom.
+                    int nbPairesGroupe = (o == gggg) ? (NombreEquipesQualifieesParGroupe + 1) / 2 : NombreEquipesQualifieesParGroupe;
+                    for (int x = 1; x <= nbPairesGroupe; x++)
                     {
                         int xxx = NombreEquipesQualifieesParGroupe + 1 - x;
                         qualifies[ppp] = new List<int>

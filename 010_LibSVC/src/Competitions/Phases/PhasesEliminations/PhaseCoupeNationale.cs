@@ -624,10 +624,10 @@ namespace LibSVC.Competitions.Phases.PhasesEliminations
                                 }
                                 r.Close();
 
-                                // With an even number of matches in the round the winner is
+                                // With an even number of games per tie the winner is
                                 // decided on aggregate score; with an odd number it is decided on
                                 // wins. Ties on either measure go to equipes[1].
-                                if (nombre_de_match_depuis_ce_tour % 2 == 0)
+                                if ((nombre_de_match_depuis_ce_tour == 1 ? _nombreMatchsFinale : _nombreMatchs) % 2 == 0)
                                 {
                                     //si c'est un match à points
                                     if (total_score_home > total_score_away)

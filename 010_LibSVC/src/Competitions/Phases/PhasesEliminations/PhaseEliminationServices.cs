@@ -442,7 +442,7 @@ namespace LibSVC.Competitions.Phases.PhasesEliminations
 								sqlReader.Close();
 
 								//S'il y a un nombre pair de manches, le total des scores dpartage
-								if (nb_matchs_pour_tour % 2 == 0)
+								if (((nb_matchs_pour_tour == 1) ? this._nombreMatchsFinale : this._nombreMatchs) % 2 == 0)
 								{
 									if (tb_home > tb_away)
 									{
@@ -570,9 +570,9 @@ namespace LibSVC.Competitions.Phases.PhasesEliminations
 				{
 					string nom_compet = Competitions_SVC.RechercherPhaseFromChampionnat(this._idCompetition, this._id, 0);
 					byte tour_actuel = _listeEquipe[0].Tour;
-					// Unlike the situation text, the deepest round here spans the whole phase,
-					// with no per-group filter.
-					byte tour_max = tousLesMatchsPlayoffsTeamPhase.OrderByDescending(e => e.Tour).Select(e => e.Tour).FirstOrDefault();
+					// As in the situation text, the deepest round is measured only within the
+					// team's own conference and group.
+					byte tour_max = tousLesMatchsPlayoffsTeamPhase.OrderByDescending(e => e.Tour).Where(e => e.Conference == _listeEquipe[0].Conference && e.Groupe == _listeEquipe[0].Groupe).Select(e => e.Tour).FirstOrDefault();
 				
 					//Si la situation actuelle n'est pas le tour_max, alors l'equipe est limine
 					if (tour_actuel < tour_max)

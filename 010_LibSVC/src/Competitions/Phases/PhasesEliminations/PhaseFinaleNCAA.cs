@@ -249,7 +249,7 @@ namespace LibSVC.Competitions.Phases.PhasesEliminations
                 int nombreDequipes = _nombreEquipesTotal;
                 int nombreDeMatchParTour = _nombreMatchs;
                 
-                DateTime dateMatch = RechercherDateDebutPhase(competition);
+                DateTime dateMatch = Partie_Memoire.DateActuelle;
 
                 // Games are only played on Tuesday, Thursday or Saturday. The start date moves
                 // forward to the first such day.

@@ -186,11 +186,10 @@ namespace LibSVC.Competitions.Phases.PhasesEliminations
 
                                 reader2.Close();
 
-                                // The winner choice depends on the parity of the round's series
-                                // count, not the leg count: even totals compare summed scores, odd
-                                // totals compare legs won. A tie in either case gives the series
-                                // to equipes[1].
-                                if (total % 2 == 0)
+                                // The winner choice depends on the parity of the series' leg
+                                // count: even counts compare summed scores, odd counts compare
+                                // legs won. A tie in either case gives the series to equipes[1].
+                                if ((total == 1 ? _nombreMatchsFinale : _nombreMatchs) % 2 == 0)
                                 {
                                     if (goalAverageTeam1 > goalAverageTeam2)
                                     {

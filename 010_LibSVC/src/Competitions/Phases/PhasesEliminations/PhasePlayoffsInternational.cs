@@ -544,7 +544,7 @@ namespace LibSVC.Competitions.Phases.PhasesEliminations
                     byte tourSuivant = Calendrier_CONSTANTES.RechercherTourSuivant(tour_termine);
 
                     // SI PAS LE TOUR FINAL => TOUR SUIVANT
-                    if (tourSuivant != 200 && tourSuivant != _tourMax)
+                    if (tourSuivant != 200 && (_tourMax == 0 || tourSuivant <= _tourMax))
                     {
                         CreerTourSuivant(competition, tourSuivant, tour_termine);
                     }
@@ -678,7 +678,7 @@ namespace LibSVC.Competitions.Phases.PhasesEliminations
                                 reader.Close();
 
                                 // SI NOMBRE PAIR => IL PEUT Y AVOIR AUTANT DE VICTOIRES DANS LES 2 EQUIPES, SEUL LES BUTS SERVENT
-                                if (nb % 2 == 0)
+                                if ((nb == 1 ? _nombreMatchsFinale : _nombreMatchs) % 2 == 0)
                                 {
                                     // A tie on goals, or on wins in the odd branch, goes to
                                     // idsEquipe[1] because the comparison is strict.

@@ -502,11 +502,13 @@ namespace LibSVC.Competitions.Phases.PhasesEliminations
                           " AND DYN_playoff_correspondance.conference=@conference AND DYN_playoff_correspondance.id_match IN " +
                           "(SELECT id_match FROM DYN_resultat) AND DYN_resultat.id_match = " +
                             "DYN_playoff_correspondance.id_match AND DYN_playoff_correspondance.id_competition=@id_competition" +
+                          " AND DYN_playoff_correspondance.id_phase=@id_phase" +
                           " AND DYN_playoff_correspondance.tour=@tour AND DYN_playoff_correspondance.annee=@annee" +
                           " AND DYN_playoff_correspondance.index_match=@index_match", response.Item1))
                         {
                             command.Parameters.AddWithValue("@conference", id_conference);
                             command.Parameters.AddWithValue("@id_competition", competition.Id);
+                            command.Parameters.AddWithValue("@id_phase", base.Id);
                             command.Parameters.AddWithValue("@tour", ancien_tour);
                             command.Parameters.AddWithValue("@annee", annee);
                             command.Parameters.AddWithValue("@index_match", index_team_2);

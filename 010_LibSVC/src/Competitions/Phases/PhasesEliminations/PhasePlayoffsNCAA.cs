@@ -160,9 +160,9 @@ namespace LibSVC.Competitions.Phases.PhasesEliminations
                         int idEquipeInvite1 = 0;
                         int idEquipeInvite2 = 0;
 
-                        // A lower ratio makes team 1 the first host. In the else branch, ties also
+                        // A higher ratio makes team 1 the first host. In the else branch, ties also
                         // host team 2 first. Hosting then alternates game by game.
-                        if (positionEquipe1 < positionEquipe2)
+                        if (positionEquipe1 > positionEquipe2)
                         {
                             idEquipeHote1 = IdEquipe1;
                             idEquipeInvite1 = IdEquipe2;
@@ -304,7 +304,7 @@ namespace LibSVC.Competitions.Phases.PhasesEliminations
                         int idEquipeInvite2 = 0;
 
 
-                        if (positionEquipe1 < positionEquipe2)
+                        if (positionEquipe1 > positionEquipe2)
                         {
                             idEquipeHote1 = IdEquipe1;
                             idEquipeInvite1 = IdEquipe2;

@@ -431,7 +431,7 @@ namespace LibSVC.Competitions.Regles
                 var date_debut_saison = Partie_Memoire.DateActuelle;
                 var liste_type_recrutement_deja_ajoutee = new List<PeriodeRecrutement>();
                 // On first generation, templates are dated from today; in the other branch
-                // date_debut_saison stays at today.
+                // existing periods are re-dated from today.
                 if (competition.Regles.ListePeriodesRecrutement.Count == 0)
                 {
                     for (var i = 0; i < competition.Regles.ListePeriodesRecrutementTheoriques.Count; i++)
@@ -495,6 +495,7 @@ namespace LibSVC.Competitions.Regles
                                             competition.Regles.ListePeriodesRecrutement[i]);
                         }
                     }
+                    date_debut_saison = date_debut_saison.AddYears(1);
                 }
 
                 // Runs in both branches, so each call adds one more season of periods.

@@ -250,6 +250,7 @@ namespace LibSVC.Competitions.Resumes
                 _roundGames = Calendrier_SVC.RechercherMatchParChampionnat(competition.Id, round, phase.Id);
                 _results = Calendrier_SVC.RechercherResultatsDesMatchs(_roundGames);
                 nombre_matchs_a_jouer_dans_la_phase = phase.RechercherLeNombreDeJourneesTotalesDansLaPhase();
+                DetermineNumberOfSentencesToGenerate(phase.NombreEquipesParGroupe);
 
                 // Same cast as in group mode. A non-PhaseClassement phase falls to the catch.
                 PhaseClassement phaseGroup = (PhaseClassement)phase;
@@ -257,6 +258,7 @@ namespace LibSVC.Competitions.Resumes
 
                 for (int i = 0; i < listConferences.Count; i++)
                 {
+                    _nbSentences = 0;
                     // Rows arrive already sorted by conference position.
                     List<ClassementConference> listRanking = Classements_SVC.RechercherLesClassementsConferencesOrderByPositionConfAsc(competition.Id, year, listConferences[i].Id, phase.Id);
                     List<Classement> _classements = new List<Classement>();
@@ -1315,8 +1317,8 @@ namespace LibSVC.Competitions.Resumes
                                         {
                                             Classement lastRoundTeam = _rankingsLastRound.Where(u => u.IdEquipe == rankingTeam.IdEquipe).FirstOrDefault();
                                             bool notTooMuchWin = true;
-                                            if (lastRoundTeam != null && lastRoundLimit != null)
-                                                notTooMuchWin = lastRoundLimit.Points + (1 + game_remaining) * competition.Regles.NombrePointsDefaite <= lastRoundTeam.Points + (1 + game_remaining) * competition.Regles.NombrePointsVictoire;
+                                            if (lastRoundTeam != null && lastRoundfirstOut != null)
+                                                notTooMuchWin = lastRoundfirstOut.Points + (1 + game_remaining) * competition.Regles.NombrePointsDefaite <= lastRoundTeam.Points + (1 + game_remaining) * competition.Regles.NombrePointsVictoire;
 
                                             if (notTooMuchWin && !_teamsDone.Contains(rankingTeam.IdEquipe))
                                             {

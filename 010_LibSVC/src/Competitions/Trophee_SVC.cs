@@ -94,9 +94,10 @@ namespace LibSVC.Competitions
                     }
                     //On calcule si on a une double couronne
                     List<Trophee> vListOfTrohees = Trophee_SVC.RechercherLesTropheesDuCoachParAnnee(Partie_Memoire.Coach_id, saison_debut);
-                    // A double needs a trophy in the same season, for the player's coach and this
-                    // team, in a competition of type 50.
-                    Trophee vTrophee = vListOfTrohees.Where(u => u.IdCompetition > 0 && u.IdEquipe == id_equipe && Competitions_SVC.RechercherCompetitionParId(u.IdCompetition).TypeCompetition == 50).FirstOrDefault();
+                    // A double needs another trophy in the same season, for the player's coach and
+                    // this team: a cup (type 50) for a championship, a championship (type 0) for a cup.
+                    bool vCoupe = Competitions_SVC.RechercherCompetitionParId(id_championnat).TypeCompetition == 50;
+                    Trophee vTrophee = vListOfTrohees.Where(u => u.IdCompetition > 0 && u.IdCompetition != id_championnat && u.IdEquipe == id_equipe && Competitions_SVC.RechercherCompetitionParId(u.IdCompetition).TypeCompetition == (vCoupe ? 0 : 50)).FirstOrDefault();
                     if (vTrophee != null)
                     {
                         Achievements_SVC.AjouterAchievment("DOUBLE_COUPE_CHAMPIONNAT");

@@ -42,8 +42,12 @@ namespace LibSVC.Contrats.ContratChoix
         {
             double valeur = 0;
             // Full 200 when team renown is at most 5 below the coach's; the score then drops in
-            // steps of 10 of gap. Renown is read from coach without a null check.
-            if (Equipe.Renomee + 5 >= coach.Renomee)
+            // steps of 10 of gap. Without a coach the score is 0.
+            if (coach == null)
+            {
+                valeur = 0;
+            }
+            else if (Equipe.Renomee + 5 >= coach.Renomee)
             {
                 valeur = 200;
             }

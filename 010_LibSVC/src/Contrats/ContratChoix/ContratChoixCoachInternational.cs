@@ -78,7 +78,9 @@ namespace LibSVC.Contrats.ContratChoix
         private double RenomeeEquipe()
         {
             double valeur = 0;
-            if (Equipe.Renomee + 5 >= coach.Renomee)
+            if (coach == null)
+                valeur = 0;
+            else if (Equipe.Renomee + 5 >= coach.Renomee)
             {
                 valeur = 200;
             }

@@ -31,6 +31,7 @@ namespace LibSVC.Contrats.ContratChoix
             //évaluation des manifestations d'intérêts
             EvalManifestationsInterets();
             EvalPays();
+            EvalRole();
 
         }
 

@@ -460,13 +460,13 @@ namespace LibSVC.Contrats.ContratChoix
 
                         // The salary is expressed as a percentage of the best exception found in
                         // the constructor; when no exception was found that maximum is 0 and the
-                        // double division gives infinity, so Convert.ToInt32 throws and the whole
-                        // salary step is dropped.
+                        // double division gives infinity, which is capped at 800 like the final
+                        // salary score.
                         double salaireParRapportSalaireMinContrat = 100d * contrat.SalaireAnnuel / salaireAnnuelMaxTouteExceptionConfondue;
                         // Linear mapping of that percentage: 50% gives (3.4195*50+7.5216)/2 ≈ 89
                         // points, 100% gives about 175.
                         double coeff = (3.4195 * salaireParRapportSalaireMinContrat + 7.5216) / 2;
-                        calcul += Convert.ToInt32(coeff);
+                        calcul += Convert.ToInt32(Math.Min(coeff, 800));
                     }
                     else if (contrat is Contrat_Designated_Player || contrat is Contrat_RoseRule || contrat is Contrat_Superstar)
                     {
@@ -564,7 +564,7 @@ namespace LibSVC.Contrats.ContratChoix
 
                         double salaireParRapportSalaireMinContrat = 100d * contrat.SalaireAnnuel / salaireAnnuelMaxTouteExceptionConfondue;
                         double coeff = (3.4195 * salaireParRapportSalaireMinContrat + 7.5216) / 2;
-                        calcul += Convert.ToInt32(coeff);
+                        calcul += Convert.ToInt32(Math.Min(coeff, 800));
                     }
                     else if (contrat is Contrat_Designated_Player || contrat is Contrat_RoseRule || contrat is Contrat_Superstar)
                     {
@@ -736,10 +736,13 @@ namespace LibSVC.Contrats.ContratChoix
 
         public override void ReCalculerPointsApresChangementSalaire()
         {
-            // Only the contract totals are rolled back; this.calcul and the refusal reasons added
-            // by the previous EvalSalaire are not, so each call adds to them again.
+            // The previous salary contribution is removed from the contract totals and this.calcul,
+            // and its salary refusal is dropped, before scoring again.
             _interetPourLeContratTotal -= _totalSalaire;
             _interetPourLeContratValeur -= _valeurSalaire;
+            calcul -= _valeurSalaire;
+            foreach (var raison in _raisonsRefus.OfType<RaisonRefusSalaireTropBas>().ToList())
+                _raisonsRefus.Remove(raison);
 
             EvalSalaire();
         }
@@ -916,7 +919,6 @@ namespace LibSVC.Contrats.ContratChoix
 
                 // on voit la composition de l'équipe
                 calc = joueurPosteAPoste();
-                _interetPourEquipeValeur += calc;
                 calcul += calc;
 
                 // voir s'il a déjà été dans cette équipe

@@ -27,6 +27,8 @@ namespace LibSVC.Contrats.ContratChoix
         private CompetitionClub competitionEquipe;
         public CompetitionNiveauMoyen niveauMoyenCompetitionDeLEquipe;
         protected CompetitionNiveauMoyen niveauMoyenEquipePourRecrutement;
+        private double valeurAugmentation;
+        private double totalAugmentation;
 
         #endregion Attributs
 
@@ -53,6 +55,9 @@ namespace LibSVC.Contrats.ContratChoix
                     else
                         this.niveauMoyenEquipePourRecrutement = this.niveauMoyenCompetitionDeLEquipe;
                 }
+                else
+                    // Without a league, the statut is judged against the pro reference level.
+                    this.niveauMoyenEquipePourRecrutement = LibSVC.Competitions.Clubs.CompetitionNiveauMoyen_SVC.RechercherCompetitionProNiveauMoyen(100, this.equipe.Sexe);
                 // Skipping this, with calculer_points false, leaves every score and refusal reason
                 // empty.
                 this.CalculPointContrat();
@@ -213,6 +218,8 @@ namespace LibSVC.Contrats.ContratChoix
 
         protected void EvalAugmentation()
         {
+            this.valeurAugmentation = 0;
+            this.totalAugmentation = 0;
             // More than 400 days (365+35) must remain before a yearly raise counts.
             if (((DateTime)this.contrat.DateFinContrat - Partie_Memoire.DateActuelle).TotalDays > 365 + 35)
             {
@@ -225,6 +232,8 @@ namespace LibSVC.Contrats.ContratChoix
                 this.calcul += point;
                 this._interetPourLeContratTotal += 25;
                 this._interetPourLeContratValeur += point;
+                this.valeurAugmentation = point;
+                this.totalAugmentation = 25;
             }
         }
 
@@ -547,13 +556,16 @@ namespace LibSVC.Contrats.ContratChoix
         }
 
         /// <summary>
-        /// Only the stored salary value and total are taken out before EvalSalaire runs again.
-        /// EvalSalaire also calls EvalAugmentation and may add another salary refusal reason.
+        /// The stored salary and raise contributions and the salary refusal reasons are taken out
+        /// before EvalSalaire runs again.
         /// </summary>
         public override void ReCalculerPointsApresChangementSalaire()
         {
-            this._interetPourLeContratTotal -= this._totalSalaire;
-            this._interetPourLeContratValeur -= this._valeurSalaire;
+            this._interetPourLeContratTotal -= this._totalSalaire + this.totalAugmentation;
+            this._interetPourLeContratValeur -= this._valeurSalaire + this.valeurAugmentation;
+            this.calcul -= this._valeurSalaire + this.valeurAugmentation;
+            foreach (var r in this._raisonsRefus.OfType<RaisonRefusSalaireTropBas>().ToList())
+                this._raisonsRefus.Remove(r);
             this.EvalSalaire();
         }
 

@@ -470,11 +470,13 @@ namespace LibSVC.Contrats
         /// </summary>
         public static void MAJBesoinEquipe()
         {
+            SQLiteTransaction transactionIndexBesoinAnalyse = null;
+            SQLiteTransaction transactionRechercheJoueurEnFonctionsDesBesoins = null;
             try
             {
                 // First transaction: working out needs. It is committed before the player search
                 // starts, so the search sees the needs it produced.
-                SQLiteTransaction transactionIndexBesoinAnalyse = LibBDD.Connexion_Bdd.CommencerTransaction();
+                transactionIndexBesoinAnalyse = LibBDD.Connexion_Bdd.CommencerTransaction();
                 // Keyed by team id. The bool is passed to the needs analysis as ForcerRecrutement.
                 Dictionary<int, bool> indexBesoinEquipeAnalysers = new Dictionary<int, bool>();
                 // The first list of teams is added without duplicate checks. Dictionary.Add throws
@@ -532,8 +534,9 @@ namespace LibSVC.Contrats
                 }
 
                 LibBDD.Connexion_Bdd.CommiterTransaction(transactionIndexBesoinAnalyse);
+                transactionIndexBesoinAnalyse = null;
 
-                SQLiteTransaction transactionRechercheJoueurEnFonctionsDesBesoins = LibBDD.Connexion_Bdd.CommencerTransaction();
+                transactionRechercheJoueurEnFonctionsDesBesoins = LibBDD.Connexion_Bdd.CommencerTransaction();
 
                 //On vient recherche tous les idx des besoins exitants
                 //On ne regarde que les besoins encore pas analysés (attente = 0)
@@ -588,11 +591,24 @@ namespace LibSVC.Contrats
                 }
                 LibMEMOIRE.Contrats.Contrats_Memoire.ListeDesEquipesQuiOntBesoinDUneAnalyse.Clear();
                 LibBDD.Connexion_Bdd.CommiterTransaction(transactionRechercheJoueurEnFonctionsDesBesoins);
+                transactionRechercheJoueurEnFonctionsDesBesoins = null;
             }
             catch (Exception ex)
             {
-                // On an exception the open transaction is neither committed nor rolled back here.
+                // On an exception the open transaction is rolled back here.
                 Monitoring.Exception(ex, "GestionContrats > " + MethodInfoHelper.GetCurrentMethod());
+                SQLiteTransaction transactionOuverte = transactionIndexBesoinAnalyse ?? transactionRechercheJoueurEnFonctionsDesBesoins;
+                if (transactionOuverte != null)
+                {
+                    try
+                    {
+                        transactionOuverte.Rollback();
+                    }
+                    catch (Exception exRollback)
+                    {
+                        Monitoring.Exception(exRollback, "GestionContrats > " + MethodInfoHelper.GetCurrentMethod());
+                    }
+                }
             }
         }
 

@@ -338,8 +338,8 @@ namespace LibSVC.Contrats
                 // which only influences nb_annee_nba here.
                 int nb_optimum = 14;
                 // Repeats full passes over all teams until every team has nb_optimum players.
-                // There is no attempt limit, so the loop only ends when each short team obtains
-                // players from the free list.
+                // A further pass is made only while some short team still obtained a player from
+                // the free list in the current pass.
                 while(!valider)
                 {
                     valider = true;
@@ -354,6 +354,10 @@ namespace LibSVC.Contrats
                             int index = random.Next(0, 5);
                             int nat = -1;
                             Joueur joueurSelectionne = RechercherJoueurPourLeRecrutementNonJouable(equipes[i].IdEquipe, equipes[i].Sexe, nat, index, nb_annee_nba, _joueursLibres);
+                            // Fewer candidates than the random skip: the best one left is taken,
+                            // so null means the free list has none for this team.
+                            if (joueurSelectionne == null && index > 0)
+                                joueurSelectionne = RechercherJoueurPourLeRecrutementNonJouable(equipes[i].IdEquipe, equipes[i].Sexe, nat, 0, nb_annee_nba, _joueursLibres);
 
                                 if (joueurSelectionne != null)
                                 {
@@ -363,7 +367,7 @@ namespace LibSVC.Contrats
 
                             // Checked after the signing attempt, so a team that has just reached
                             // the target does not force another pass.
-                            if (equipes[i].ListeJoueurs.Count < nb_optimum)
+                            if (joueurSelectionne != null && equipes[i].ListeJoueurs.Count < nb_optimum)
                                 valider = false;
                         }
                     }

@@ -240,7 +240,7 @@ namespace LibSVC.Contrats
                 contrat.Responsabilite = (byte)ContratJoueur.EnumResponsabilite.Remplacant;
                 // Promise value is 1, 2 or 3.
                 contrat.Promesse = (byte)rand.Next(1, 4);
-                contrat.Augmentation_annuelle = (float)(rand.Next((int)(exception.Augmentation_min * 10), (int)(exception.Augmentation_max * 5)) / 10f);
+                contrat.Augmentation_annuelle = (float)(rand.Next((int)(exception.Augmentation_min * 10), (int)(exception.Augmentation_max * 10)) / 10f);
                 contrat.Prime = rand.Next(0, ancien_contrat.Prime);
                 contrat.Victoire_championnat = ancien_contrat.Victoire_championnat;
                 Contrats_SVC.PersistContratJoueur(contrat);
@@ -289,16 +289,16 @@ namespace LibSVC.Contrats
 
                 // Ends on 1 July of the current year plus the length.
                 contrat.DateFinContrat = new DateTime(Partie_Memoire.DateActuelle.AddYears(durée_en_année).Year, 07, 01);
-                contrat.SalaireAnnuel = ancien_contrat.SalaireAnnuel * (1 + (rand.Next(-40, 50) / 1000));
+                contrat.SalaireAnnuel = (int)(ancien_contrat.SalaireAnnuel * (1 + (rand.Next(-40, 50) / 1000d)));
                 contrat.Liberation_non_qualification_europe = ancien_contrat.Liberation_non_qualification_europe;
                 contrat.Liberation_relegation = ancien_contrat.Liberation_relegation;
                 contrat.Logement = ancien_contrat.Logement;
-                contrat.Victoire_championnat = ancien_contrat.Victoire_championnat * (1 + (rand.Next(-80, 100) / 1000));
-                contrat.Victoire_coupe = ancien_contrat.Victoire_coupe * (1 + (rand.Next(-80, 100) / 1000));
+                contrat.Victoire_championnat = (int)(ancien_contrat.Victoire_championnat * (1 + (rand.Next(-80, 100) / 1000d)));
+                contrat.Victoire_coupe = (int)(ancien_contrat.Victoire_coupe * (1 + (rand.Next(-80, 100) / 1000d)));
                 contrat.Voiture = ancien_contrat.Voiture;
                 contrat.Logement = ancien_contrat.Logement;
-                contrat.Prime = ancien_contrat.Prime * (1 + (rand.Next(-80, 100) / 1000));
-                contrat.Augmentation_annuelle = ancien_contrat.Augmentation_annuelle * (1 + (rand.Next(-80, 100) / 1000));
+                contrat.Prime = (int)(ancien_contrat.Prime * (1 + (rand.Next(-80, 100) / 1000d)));
+                contrat.Augmentation_annuelle = ancien_contrat.Augmentation_annuelle * (1 + (rand.Next(-80, 100) / 1000f));
                 contrat.Promesse = ancien_contrat.Promesse;
                 contrat.Responsabilite = ancien_contrat.Responsabilite;
                 contrat.Statut = ancien_contrat.Statut;
@@ -497,8 +497,9 @@ namespace LibSVC.Contrats
                                 0,
                                 false,
                                 false,
-                                (float)logement,
+                                0f,
                                 (byte)ContratJoueur.EnumPromesse.PromesseSimple);
+                            contrat.Logement = logement != 0;
 
                             Contrats_SVC.PersistContratJoueur(contrat);
 

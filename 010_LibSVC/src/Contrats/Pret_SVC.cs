@@ -115,6 +115,7 @@ namespace LibSVC.Contrats
                 // An Accepte value of 2 marks the loan as ended, 1 as started and 0 as still
                 // awaiting a reply.
                 p.Accepte = 2;
+                Pret_DAO.InsertOrupdate(p);
                 int id_equipe = p.IdtReception;
                 string Sexe = Design_SVC.RechercherStringSexe(j.EtatCivil.Sexe);
 

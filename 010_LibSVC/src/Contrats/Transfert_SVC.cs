@@ -90,9 +90,9 @@ namespace LibSVC.Contrats
         {
             try
             {
-                ts.Accepte = 1;
-                // Accepte was set to 1 on the previous line, so this branch is always taken and
-                // the else branch never runs from here.
+                ts.Accepte++;
+                // Accepte counts acceptance rounds; once the limit is reached the else branch
+                // ends the offer.
                 if (ts.Accepte < 3)
                 {
                     Transfert_DAO.UpdateInsertObjetTransfert(ts);

@@ -134,13 +134,16 @@ namespace LibSVC.Design
 
             List<ImageToMerge> listAssemblage = new List<ImageToMerge>();
             // Layer order matters: base image, then the US flag layer for the US version, then the
-            // texture overlay.
+            // home and away colour layers, then the texture overlay.
             listAssemblage.Add(new ImageToMerge(fond, UnityEngine.Color.white, ColorMergeType.Multiply));
 
             if (Options_Memoire.VERSION_ACTUELLE_DU_JEU == LibCONSTANTES.Parties.Activations_CONSTANTES.TYPE_VERSION.US)
             {
                 listAssemblage.Add(new ImageToMerge(fondUS, UnityEngine.Color.white, ColorMergeType.Multiply));
             }
+
+            listAssemblage.Add(new ImageToMerge(couleur1, colorHome, ColorMergeType.Multiply));
+            listAssemblage.Add(new ImageToMerge(couleur2, colorAway, ColorMergeType.Multiply));
 
             listAssemblage.Add(new ImageToMerge(texture, UnityEngine.Color.white, ColorMergeType.Overlay));
 

@@ -227,17 +227,18 @@ namespace LibSVC.Equipes.Clubs
                     Budgets_SVC.MiseAJourDYNEquipeETDYNBudget(listeEquipes[j], budgetActuel);
 
                 }
+
+                // The commit only runs once every team has been settled.
+                Connexion_Bdd.CommiterTransaction(dataBase);
             }
             catch (Exception e)
             {
-                // Exceptions are logged, not rethrown, so one bad team stops the loop for every
-                // team after it.
+                // Exceptions are logged, the month's work is rolled back and the exception is
+                // rethrown, so the caller is told.
                 Monitoring.Exception(e, "Banque_SVC > " + MethodInfoHelper.GetCurrentMethod("FaireBanque"));
+                dataBase.Rollback();
+                throw;
             }
-
-            // The commit runs even after an exception is logged, so teams settled before the
-            // failure keep their changes and the rest are left untouched for this month.
-            Connexion_Bdd.CommiterTransaction(dataBase);
         }
 
         public static void addTransaction(int id_equipe, byte type, byte jour, byte mois, short annee, int prix, bool fait, int complement = 0)

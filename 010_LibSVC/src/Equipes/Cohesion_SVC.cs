@@ -92,7 +92,10 @@ namespace LibSVC.Equipes
                 }
 
                 //On modifie en BDD tout ce qui a changé
-                Cohesion_DAO.ModifierValeurCohesionEquipeSelonType(equipe.IdEquipe, information.TypeInformation.TypeCohesion, nouvelle_valeur);
+                if (information.TypeInformation.TypeCohesion == CohesionTypeCohesion.TOUTES)
+                    Cohesion_DAO.ModifierValeurCohesionEquipe(equipe.IdEquipe, new List<float>() { equipe.CohesionAttaque, equipe.CohesionDefenseIndividuelle, equipe.CohesionDefenseZone });
+                else
+                    Cohesion_DAO.ModifierValeurCohesionEquipeSelonType(equipe.IdEquipe, information.TypeInformation.TypeCohesion, nouvelle_valeur);
             }
             catch (Exception e)
             {
@@ -117,7 +120,7 @@ namespace LibSVC.Equipes
                 float nouvelle_valeur_def_zone = 0;
                 // Holds the three values in attack, man-to-man defence, zone defence order, which
                 // is the order passed to ModifierValeurCohesionEquipe.
-                List<float> infos = new List<float>() { 0, 0, 0 };
+                List<float> infos = new List<float>() { equipe.CohesionAttaque, equipe.CohesionDefenseIndividuelle, equipe.CohesionDefenseZone };
 
                 if (informations != null)
                 {
@@ -128,7 +131,6 @@ namespace LibSVC.Equipes
                         nouvelle_valeur_att = equipe.CohesionAttaque + Convert.ToSingle(equipe.CohesionAttaque / 40) * informations.CohesionAttaque * LibCONSTANTES.Entraînements.Entrainement_CONSTANTES.ObtenirCoefficientEvolutionSuivantIntensite(entrainement.Intensite);
                         infos[0] = nouvelle_valeur_att > 100 ? 100 : nouvelle_valeur_att;
                         equipe.CohesionAttaque = infos[0];
-                    }
 
                     if (informations.CohesionDefenseIndividuelle != 0)
                     {
@@ -144,6 +146,7 @@ namespace LibSVC.Equipes
                         nouvelle_valeur_def_zone = equipe.CohesionDefenseZone + Convert.ToSingle(equipe.CohesionDefenseZone / 40) * informations.CohesionDefenseZone * LibCONSTANTES.Entraînements.Entrainement_CONSTANTES.ObtenirCoefficientEvolutionSuivantIntensite(entrainement.Intensite);
                         infos[2] = nouvelle_valeur_def_zone > 100 ? 100 : nouvelle_valeur_def_zone;
                         equipe.CohesionDefenseZone = infos[2];
+                    }
                     }
                 }
 

@@ -450,7 +450,10 @@ namespace LibSVC.Equipes
                     count = RechercherCountSelection(equipe.IdEquipe);
 
                 if ((count == null || count.Item1 != 12 || count.Item2 != 3))
+                {
                     SupprimerLaSelectionActuelle(equipe.IdEquipe);
+                    equipe.ListeJoueurs.Clear();
+                }
 
                 List<Joueur> joueurs = LibSVC.Joueurs.Joueurs_SVC.RechercherTousLesJoueursQuiPeuventJouerPourLePays(equipe.PaysId, equipe.Sexe).Where(u => u.EtatCivil.RetraiteInternationale == 0).OrderByDescending(u => u.EtatCivil.Moyenne).ToList();
 

@@ -88,7 +88,7 @@ namespace LibSVC.Equipes
                 
 
                 // creation des différents morceaux de description de la salle
-                if (_me.CapaciteSalle > 0)
+                if (capacite > 0)
                 {
                     double reputationDivision = 0.0;
                     // A team with no championship (id 0 or below) gets a division reputation of
@@ -97,11 +97,12 @@ namespace LibSVC.Equipes
                     { 
                         LibMETIER.Competitions.Clubs.CompetitionClub ccDetails = LibSVC.Competitions.Clubs.CompetitionsClubs_SVC.RechercherCompetitionParId(_me.ChampionnatId);
 
-                        reputationDivision = ccDetails.Reputation;
+                        if (ccDetails != null)
+                            reputationDivision = ccDetails.Reputation;
                     }
 
                     // The budget is truncated to a long here. For example, 12500.75 becomes 12500.
-                    initXMLPropriete = SalleXML.initProprieteSalleFromCapacite(_me.CapaciteSalle, (long)_me.Budget, reputationDivision, _me.ChampionnatId, _me);
+                    initXMLPropriete = SalleXML.initProprieteSalleFromCapacite(capacite, (long)_me.Budget, reputationDivision, _me.ChampionnatId, _me);
                 }
                 else
                 {

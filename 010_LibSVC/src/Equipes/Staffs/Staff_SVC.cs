@@ -71,35 +71,40 @@ namespace LibSVC.Equipes.Staffs
                 if (staff.Entraineur != null)
                 {
                     total += staff.Entraineur.SalaireMensuel;
-                    // A payment is booked for every member present, whatever ajouter_banque is set
-                    // to. Each call to this method therefore books one more month of wages for the
-                    // whole staff.
-                    Banque_SVC.addTransaction(equipe.IdEquipe, (byte)Banque_CONSTANTES.TypeTransactions.PaiementStaffEntraineur, Partie_Memoire.DateActuelle, -staff.Entraineur.SalaireMensuel, true, staff.Entraineur.Id);
+                    // A payment is booked for every member present, but only when ajouter_banque is
+                    // true. Each such call books one more month of wages for the whole staff.
+                    if (ajouter_banque)
+                        Banque_SVC.addTransaction(equipe.IdEquipe, (byte)Banque_CONSTANTES.TypeTransactions.PaiementStaffEntraineur, Partie_Memoire.DateActuelle, -staff.Entraineur.SalaireMensuel, true, staff.Entraineur.Id);
                 }
                 if (staff.Preparateur != null)
                 {
                     total += staff.Preparateur.SalaireMensuel;
-                    Banque_SVC.addTransaction(equipe.IdEquipe, (byte)Banque_CONSTANTES.TypeTransactions.PaiementStaffPreparateurPhysique, Partie_Memoire.DateActuelle, -staff.Preparateur.SalaireMensuel, true, staff.Preparateur.Id);
+                    if (ajouter_banque)
+                        Banque_SVC.addTransaction(equipe.IdEquipe, (byte)Banque_CONSTANTES.TypeTransactions.PaiementStaffPreparateurPhysique, Partie_Memoire.DateActuelle, -staff.Preparateur.SalaireMensuel, true, staff.Preparateur.Id);
                 }
                 if (staff.KineObjet != null)
                 {
                     total += staff.KineObjet.SalaireMensuel;
-                    Banque_SVC.addTransaction(equipe.IdEquipe, (byte)Banque_CONSTANTES.TypeTransactions.PaiementStaffKine, Partie_Memoire.DateActuelle, -staff.KineObjet.SalaireMensuel, true, staff.KineObjet.Id);
+                    if (ajouter_banque)
+                        Banque_SVC.addTransaction(equipe.IdEquipe, (byte)Banque_CONSTANTES.TypeTransactions.PaiementStaffKine, Partie_Memoire.DateActuelle, -staff.KineObjet.SalaireMensuel, true, staff.KineObjet.Id);
                 }
                 if (staff.Scout1 != null)
                 {
                     total += staff.Scout1.SalaireMensuel;
-                    Banque_SVC.addTransaction(equipe.IdEquipe, (byte)Banque_CONSTANTES.TypeTransactions.PaiementStaffScout1, Partie_Memoire.DateActuelle, -staff.Scout1.SalaireMensuel, true, staff.Scout1.Id);
+                    if (ajouter_banque)
+                        Banque_SVC.addTransaction(equipe.IdEquipe, (byte)Banque_CONSTANTES.TypeTransactions.PaiementStaffScout1, Partie_Memoire.DateActuelle, -staff.Scout1.SalaireMensuel, true, staff.Scout1.Id);
                 }
                 if (staff.Scout2 != null)
                 {
                     total += staff.Scout2.SalaireMensuel;
-                    Banque_SVC.addTransaction(equipe.IdEquipe, (byte)Banque_CONSTANTES.TypeTransactions.PaiementStaffScout2, Partie_Memoire.DateActuelle, -staff.Scout2.SalaireMensuel, true, staff.Scout2.Id);
+                    if (ajouter_banque)
+                        Banque_SVC.addTransaction(equipe.IdEquipe, (byte)Banque_CONSTANTES.TypeTransactions.PaiementStaffScout2, Partie_Memoire.DateActuelle, -staff.Scout2.SalaireMensuel, true, staff.Scout2.Id);
                 }
                 if (staff.Scout3 != null)
                 {
                     total += staff.Scout3.SalaireMensuel;
-                    Banque_SVC.addTransaction(equipe.IdEquipe, (byte)Banque_CONSTANTES.TypeTransactions.PaiementStaffScout3, Partie_Memoire.DateActuelle, -staff.Scout3.SalaireMensuel, true, staff.Scout3.Id);
+                    if (ajouter_banque)
+                        Banque_SVC.addTransaction(equipe.IdEquipe, (byte)Banque_CONSTANTES.TypeTransactions.PaiementStaffScout3, Partie_Memoire.DateActuelle, -staff.Scout3.SalaireMensuel, true, staff.Scout3.Id);
                 }                
             }
 

@@ -37,9 +37,9 @@ namespace LibSVC.Evenements
                 List<DraftPick> _draftsDeLEquipe = _draftSaison.Where(u => u.IdtOrigineJoueur == Partie_Memoire.Equipe_id).ToList();
                 for (int i = 0; i < _draftsDeLEquipe.Count; i++)
                 {
-                    // The pick's position plus the number of picks in the same round; with 30
-                    // picks in round one, pick 4 gives 34.
-                    int _position = _draftsDeLEquipe[i].position + _draftSaison.Count(u => u.tour == _draftsDeLEquipe[i].tour);
+                    // The pick's position plus the number of picks in earlier rounds; with 30
+                    // picks in round one, pick 4 of round two gives 34.
+                    int _position = _draftsDeLEquipe[i].position + _draftSaison.Count(u => u.tour < _draftsDeLEquipe[i].tour);
                     var _joueur = LibSVC.Joueurs.Joueurs_SVC.RechercherJoueurParId(_draftsDeLEquipe[i].joueur_choisi);
                     Int32 _pourcentage = Convert.ToInt32(Drafts_SVC.RechercherLePourcentageDeChancesDeSInscrire(_joueur, _compet, _position, _dateDraft));
                     // First round top ten picks always get message 119 whatever the percentage;

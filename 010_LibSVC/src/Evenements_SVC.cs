@@ -870,6 +870,10 @@ namespace LibSVC
 						else if (montant < num)
 						{
 							list[i].raison_refus = 1;
+							for (int k = i + 1; k < list.Count; k++)
+							{
+								list[k].raison_refus = 1;
+							}
 							i = list.Count;
 						}
 						else

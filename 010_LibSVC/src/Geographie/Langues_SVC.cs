@@ -189,7 +189,10 @@ namespace LibSVC.Geographie
 
                     for (int i = 0; i < pays_bis.LanguesParlees.Count; i++)
                     {
-                        // A language shared by both nationalities is added and saved twice.
+                        // A language shared by both nationalities is added and saved only once.
+                        if (coach_a_ajouter.LanguesParlees.Any(l => l.IdLangue == pays_bis.LanguesParlees[i].IdLangue))
+                            continue;
+
                         LangueDuCoach langue = new LangueDuCoach(coach_a_ajouter.IdCoach, pays_bis.LanguesParlees[i].IdLangue, 100.0f);
                         PersisterLangue(langue, coach_a_ajouter);
 

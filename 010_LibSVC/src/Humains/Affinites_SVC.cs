@@ -76,7 +76,7 @@ namespace LibSVC.Humains
                     nom_a_afficher = Localisation.GetStringFromResources("HUMAIN_RELATION_COUSINE");
                     break;
                 case Affinite_CONSTANTES.TYPE_AFFINITE_HUMAIN_MERE:
-                    nom_a_afficher = Localisation.GetStringFromResources("HUMAIN_RELATION_PERE");
+                    nom_a_afficher = Localisation.GetStringFromResources("HUMAIN_RELATION_MERE");
                     break;
                 case Affinite_CONSTANTES.TYPE_AFFINITE_HUMAIN_TANTE:
                     nom_a_afficher = Localisation.GetStringFromResources("HUMAIN_RELATION_TANTE");

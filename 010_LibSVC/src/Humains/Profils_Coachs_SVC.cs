@@ -61,8 +61,9 @@ namespace LibSVC.Humains
                     Thread.Sleep(TimeSpan.FromSeconds(.5));
                 }
 
-                // Replaces the whole file. The Parameters folder must already exist or the write
-                // fails, and that failure is logged, not thrown.
+                // Replaces the whole file. The Parameters folder is created if missing; any other
+                // failure of the write is logged, not thrown.
+                Directory.CreateDirectory(Path.GetDirectoryName(filePath));
                 File.WriteAllText(filePath, personne.SerializeObject(), Encoding.UTF8);
             }
             catch (Exception e)

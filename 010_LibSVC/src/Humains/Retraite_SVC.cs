@@ -331,7 +331,7 @@ namespace LibSVC.Humains
 										// more retire from the national team.
 										int nb_joueursCenter = joueusEqNatSelectionnables.Where(u => u.EtatCivil.Moyenne > joueur.EtatCivil.Moyenne).Count();
 
-										if (nb_joueursCenter >= 30)
+										if (nb_joueursCenter < 30)
 										{
 											continue;
 										}

@@ -79,9 +79,14 @@ namespace LibSVC.Joueurs
 
         public static JoueurCursus AugmenterLeCursusDUnJoueur(Joueur joueur, int id_competition)
         {
-            // Passing true lets the lookup return null; the increment below then throws for a
-            // player with no record in this competition.
-            JoueurCursus cursus = joueur.RechercherLeCursusDuJoueurDansLaCompetition(id_competition, true);
+            // Passing false lets the lookup return null; a player with no record in this
+            // competition gets one created before the increment.
+            JoueurCursus cursus = joueur.RechercherLeCursusDuJoueurDansLaCompetition(id_competition, false);
+            if (cursus == null)
+            {
+                AjouterUnCursusAuJoueur(joueur, id_competition);
+                cursus = joueur.RechercherLeCursusDuJoueurDansLaCompetition(id_competition, true);
+            }
             cursus.AnneesEffectuees += 1;
             Cursus_DAO.ModifierUnCursus(cursus);            
            return cursus;

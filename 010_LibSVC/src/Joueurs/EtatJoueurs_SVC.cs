@@ -640,10 +640,10 @@ namespace LibSVC.Joueurs
 
         public static void ModifierFatigueJoueurApresRepos(Joueur joueur, int nombreHeures)
         {
-            // This also replaces fatigue rather than subtracting. At fatigue 40 over 6 hours, the
-            // result is 42 - 13 = 29. With fewer hours the result scales down, so 3 hours gives
-            // 14.5. Anything negative is clamped to 0 on the next line.
-            float fatigue = Convert.ToSingle((1.05f * joueur.EtatDuJoueur.Fatigue - 13) * nombreHeures / 6f);
+            // This subtracts from fatigue. At fatigue 40 over 6 hours, the result is
+            // 40 - (-2 + 13) = 29. With fewer hours less is removed, so 3 hours gives
+            // 34.5. Anything negative is clamped to 0 on the next line.
+            float fatigue = joueur.EtatDuJoueur.Fatigue - Convert.ToSingle((-1 * 0.05f * joueur.EtatDuJoueur.Fatigue + 13) * nombreHeures / 6f);
             joueur.EtatDuJoueur.Fatigue = fatigue < 0 ? 0 : fatigue ;
             Joueurs_DAO.ModifierFatigueDuJoueur(joueur.EtatCivil.IdJoueur, joueur.EtatDuJoueur.Fatigue);
         }

@@ -371,10 +371,10 @@ namespace LibSVC.Joueurs
                     // The rating range runs from 0.5 below the chosen tier value up to that value.
                     // The age is fixed at 25, and the position value 255 is passed instead of one
                     // of positions 1 to 5.
-                    LibMETIER.Joueurs.GenerationJoueur gen = new LibMETIER.Joueurs.GenerationJoueur(competition.Sexe, 0, (short)nb_joueurs_a_creer,
+                    LibMETIER.Joueurs.GenerationJoueur gen = new LibMETIER.Joueurs.GenerationJoueur(competition.Sexe, 0, (short)1,
                         pays, 255, taille_moyenne, Convert.ToSingle(moyenne - 0.5), Convert.ToSingle(moyenne), 25, 255, 0, 0, 7, (byte)competition.Reputation, (byte)competition.Division,
                       repartition_couleur, villes, prenoms, noms);
-                    // Each loop pass builds its own generator with count nb_joueurs_a_creer and
+                    // Each loop pass builds its own generator with count 1 and
                     // saves every player it returns.
                     var _liste = gen.GenererTousLesJoueurs(LibMEMOIRE.Partie.Partie_Memoire.DateActuelle, LibMEMOIRE.Partie.Partie_Memoire.random, _listeProfils, _listeCoiffures);
                     for (int j = 0; j < _liste.Count; j++)

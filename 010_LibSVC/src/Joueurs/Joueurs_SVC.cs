@@ -302,6 +302,9 @@ namespace LibSVC.Joueurs
                     if (Joueurs_Memoire.ListeJoueurs[index].EtatCivil.IdJoueur != idj)
                     {
                         CreateHastable();
+                        if (!Joueurs_Memoire.CorrespondanceIdJoueurs.ContainsKey(idj))
+                            return RechercherJoueurComplet(idj);
+                        index = Convert.ToInt32(Joueurs_Memoire.CorrespondanceIdJoueurs[idj]);
                     }
                     return Joueurs_Memoire.ListeJoueurs[index];
                 }
@@ -766,6 +769,14 @@ namespace LibSVC.Joueurs
                                             {
                                                 rotation = 0;
                                             }
+                                        }
+                                    }
+                                    else
+                                    {
+                                        rotation++;
+                                        if (rotation == list.Count)
+                                        {
+                                            rotation = 0;
                                         }
                                     }
 
@@ -1880,9 +1891,9 @@ namespace LibSVC.Joueurs
             int i = 0;
             while (i < Joueurs_Memoire.ListeJoueurs.Count)
             {
-                // Only players older than 31 are considered. MettreEnRetraite does not remove the
+                // Only non-retired players older than 31 are considered. MettreEnRetraite does not remove the
                 // player from ListeJoueurs, so the index keeps advancing safely.
-                if (Joueurs_Memoire.ListeJoueurs[i].EtatCivil.Age > 31)
+                if (Joueurs_Memoire.ListeJoueurs[i] != null && Joueurs_Memoire.ListeJoueurs[i].EtatCivil.Retraite == 0 && Joueurs_Memoire.ListeJoueurs[i].EtatCivil.Age > 31)
                 {
                     double moyenne_joueur = Joueurs_Memoire.ListeJoueurs[i].Aptitudes.Moyenne;
                     int age_joueur = Joueurs_Memoire.ListeJoueurs[i].EtatCivil.Age;

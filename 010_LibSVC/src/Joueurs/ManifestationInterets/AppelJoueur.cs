@@ -117,7 +117,7 @@ namespace LibSVC.Joueurs.ManifestationInterets {
                 EquipeClub equipe = EquipesClubs_SVC.RechercherEquipeParId(_idEquipe);
 
                 // Looks for the strongest affinity above 80 held by someone already on the team.
-                Affinite affiniteTrouvee = joueur.EtatDuJoueur.ListeDAffinites.Where(u => (u.ValeurAffinite > 80) && (equipe.ListeJoueurs.Contains(u.IdPersonneQuiAime))).OrderByDescending(u => u.ValeurAffinite).FirstOrDefault();
+                Affinite affiniteTrouvee = joueur.EtatDuJoueur.ListeDAffinites.Where(u => (u.ValeurAffinite > 80) && (equipe.ListeJoueurs.Contains(u.IdPersonneAimee))).OrderByDescending(u => u.ValeurAffinite).FirstOrDefault();
                 if (affiniteTrouvee == null) {
                     _effet = -7;
                     _reponseDuJoueur = Localisation.GetStringFromResources("JOUEUR_DETAILS_ACTION_APPELER_AMIS_NON" + sexeJoueur).Replace("#j1", joueur.EtatCivil.NomComplet);

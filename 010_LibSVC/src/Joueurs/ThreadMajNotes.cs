@@ -38,6 +38,7 @@ namespace LibSVC.Joueurs {
                     _isTravailFini = false;
 
                     _mutexMajNotes.WaitOne();
+                    try {
                     for (int i = 0, cpt = Joueurs_Memoire.ListeJoueurs.Count; i < cpt; i++) {
                         if (Joueurs_Memoire.ListeJoueurs[i] != null) {
                             if (Joueurs_Memoire.ListeJoueurs[i].Attributs.IsModified) {
@@ -57,12 +58,15 @@ namespace LibSVC.Joueurs {
                     // mutex are therefore kept out for at least 100 ms after each pass.
                     Thread.Sleep(100);
 
+                    }
+                    finally {
                     _mutexMajNotes.ReleaseMutex();
+                    }
                 }
             }
             catch (Exception ex) {
-                // Any exception stops the loop for good, and in that case the mutex is not
-                // released.
+                // Any exception stops the loop for good, and the mutex has been released by
+                // then.
                 Monitoring.Exception(ex, "ThreadMajNotes > routineMajNotes");
             }
         }
@@ -95,6 +99,7 @@ namespace LibSVC.Joueurs {
                 if (Joueurs_Memoire.ListeJoueurs != null) {
                     lock (Joueurs_Memoire.ListeJoueurs) {
                         SQLiteTransaction _transaction = Connexion_Bdd.CommencerTransaction();
+                        try {
                         // The count is read once. The lock on the list is what keeps it valid for
                         // the whole loop.
                         for (int i = 0, cpt = Joueurs_Memoire.ListeJoueurs.Count; i < cpt; i++) {
@@ -107,9 +112,15 @@ namespace LibSVC.Joueurs {
                                 }
                             }
                         }
-                        // Reached only when every update succeeds. If an exception is thrown, the
-                        // catch below skips this commit.
+                        // Reached when every update succeeds. If an exception is thrown, the catch
+                        // below commits the players already written (their IsModified is already
+                        // cleared) and passes the exception on.
                         Connexion_Bdd.CommiterTransaction(_transaction);
+                        }
+                        catch {
+                            Connexion_Bdd.CommiterTransaction(_transaction);
+                            throw;
+                        }
                     }
                 }
             }

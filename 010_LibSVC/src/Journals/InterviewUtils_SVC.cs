@@ -14,7 +14,7 @@ namespace LibSVC.Journals
     /// <summary>
     /// Shared helpers for interview and newspaper texts: random pick of localized strings, random
     /// question selection, and the #xN# placeholder convention where each placeholder is exactly
-    /// three characters.
+    /// four characters.
     /// </summary>
     public class InterviewUtils_SVC
     {
@@ -175,10 +175,9 @@ namespace LibSVC.Journals
 
                     texteRetour = string.Format("{0}{1}{2}", texteRetour, copieTexte.Substring(0, positionDiese), valeurVariable);
 
-                    // Skips '#', the letter and the digit; the closing '#' stays at the start of
-                    // the remaining text and is found next, so each placeholder takes two ids and
-                    // the closing '#' is consumed by the second replacement.
-                    copieTexte = copieTexte.Substring(positionDiese + 3);
+                    // Skips '#', the letter, the digit and the closing '#', so each placeholder
+                    // takes one id.
+                    copieTexte = copieTexte.Substring(positionDiese + 4);
                     positionDiese = copieTexte.IndexOf('#');
                 }
 
@@ -239,9 +238,8 @@ namespace LibSVC.Journals
 
                     indice++;
 
-                    // Moves three characters past '#', leaving the closing '#' to be read next as
-                    // if it began another placeholder.
-                    copieTexte = copieTexte.Substring(positionDiese + 3);
+                    // Moves past the whole placeholder, closing '#' included.
+                    copieTexte = copieTexte.Substring(positionDiese + 4);
                     positionDiese = copieTexte.IndexOf("#");
                 }
 

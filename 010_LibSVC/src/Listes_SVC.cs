@@ -25,12 +25,12 @@ namespace LibSVC
             int n = list.Count;
             while (n > 1)
             {
-                byte[] box = new byte[1];
-                // Rejection sampling removes modulo bias: for n = 10, 255 / 10 = 25, so only bytes
-                // below 250 are kept, and each remainder 0–9 then occurs exactly 25 times.
+                byte[] box = new byte[4];
+                // Rejection sampling removes modulo bias: only values below n * (UInt32.MaxValue / n)
+                // are kept, so each remainder 0..n-1 then occurs equally often.
                 do provider.GetBytes(box);
-                while (!(box[0] < n * (Byte.MaxValue / n)));
-                int k = (box[0] % n);
+                while (!(BitConverter.ToUInt32(box, 0) < n * (UInt32.MaxValue / n)));
+                int k = (int)(BitConverter.ToUInt32(box, 0) % n);
                 // Fisher–Yates from the end: slot n takes a random item from 0..n, and everything
                 // from n up is already final.
                 n--;

@@ -148,10 +148,10 @@ namespace LibSVC.Matchs
                             StatistiquesRecordJoueur joueur = new StatistiquesRecordJoueur(joueursTriesParPoints[0].ObjetJoueur.EtatCivil.IdJoueur, competition.Id,
                                 game.IdPhase, StatistiquesMatch.TypeRecordCompetition.POINTS, joueursTriesParPoints[0].Stats.Points, mon_equipe.IdEquipe,
                                 (game.EquipeHome == mon_equipe.IdEquipe) ? -1 * game.EquipeAway : game.EquipeHome, game.DateDuMatch);
-                            // Uses the indexer, not ContainsKey, so the top scorer must have an
-                            // entry in recordsJoueurs. A missing key throws before any message is
-                            // sent and ends this section through the catch.
-                            RecordsJoueur recordJoueur = recordsJoueurs[joueursTriesParPoints[0].ObjetJoueur.EtatCivil.IdJoueur].Where(u => u.RecordPoints != null).OrderByDescending(u => u.RecordPoints.Valeur).FirstOrDefault();
+                            // A top scorer with no entry in recordsJoueurs has no previous
+                            // personal best, so null is passed for it.
+                            RecordsJoueur recordJoueur = recordsJoueurs.ContainsKey(joueursTriesParPoints[0].ObjetJoueur.EtatCivil.IdJoueur) ?
+                                recordsJoueurs[joueursTriesParPoints[0].ObjetJoueur.EtatCivil.IdJoueur].Where(u => u.RecordPoints != null).OrderByDescending(u => u.RecordPoints.Valeur).FirstOrDefault() : null;
                             StatistiquesRecordJoueur recordJoueurPr = recordJoueur != null ? recordJoueur.RecordPoints : null;
 
                             // Payload order read by the message view: the new stat line, the
@@ -232,7 +232,8 @@ namespace LibSVC.Matchs
                             StatistiquesRecordJoueur joueur = new StatistiquesRecordJoueur(joueursTriesParPoints[0].ObjetJoueur.EtatCivil.IdJoueur, competition.Id,
                                 game.IdPhase, StatistiquesMatch.TypeRecordCompetition.POINTS, joueursTriesParPoints[0].Stats.Points, mon_equipe.IdEquipe,
                                 (game.EquipeHome == mon_equipe.IdEquipe) ? -1 * game.EquipeAway : game.EquipeHome, game.DateDuMatch);
-                            RecordsJoueur recordJoueur = recordsJoueurs[joueursTriesParPoints[0].ObjetJoueur.EtatCivil.IdJoueur].Where(u => u.RecordPoints != null).OrderByDescending(u => u.RecordPoints.Valeur).FirstOrDefault();
+                            RecordsJoueur recordJoueur = recordsJoueurs.ContainsKey(joueursTriesParPoints[0].ObjetJoueur.EtatCivil.IdJoueur) ?
+                                recordsJoueurs[joueursTriesParPoints[0].ObjetJoueur.EtatCivil.IdJoueur].Where(u => u.RecordPoints != null).OrderByDescending(u => u.RecordPoints.Valeur).FirstOrDefault() : null;
                             StatistiquesRecordJoueur recordJoueurPr = recordJoueur != null ? recordJoueur.RecordPoints : null;
 
                             var listeParam = new List<object>() { joueur, recordJoueurPr };
@@ -315,7 +316,8 @@ namespace LibSVC.Matchs
                                 StatistiquesRecordJoueur joueur = new StatistiquesRecordJoueur(joueursTriesParPoints[0].ObjetJoueur.EtatCivil.IdJoueur, competition.Id,
                                     game.IdPhase, StatistiquesMatch.TypeRecordCompetition.POINTS, joueursTriesParPoints[0].Stats.Points, mon_equipe.IdEquipe,
                                     (game.EquipeHome == mon_equipe.IdEquipe) ? -1 * game.EquipeAway : game.EquipeHome, game.DateDuMatch);
-                                RecordsJoueur recordJoueur = recordsJoueurs[joueursTriesParPoints[0].ObjetJoueur.EtatCivil.IdJoueur].Where(u => u.RecordPoints != null).OrderByDescending(u => u.RecordPoints.Valeur).FirstOrDefault();
+                                RecordsJoueur recordJoueur = recordsJoueurs.ContainsKey(joueursTriesParPoints[0].ObjetJoueur.EtatCivil.IdJoueur) ?
+                                    recordsJoueurs[joueursTriesParPoints[0].ObjetJoueur.EtatCivil.IdJoueur].Where(u => u.RecordPoints != null).OrderByDescending(u => u.RecordPoints.Valeur).FirstOrDefault() : null;
                                 StatistiquesRecordJoueur recordJoueurPr = recordJoueur != null ? recordJoueur.RecordPoints : null;
 
                                 var listeParam = new List<object>() { joueur, recordJoueurPr };
@@ -380,7 +382,8 @@ namespace LibSVC.Matchs
                                 StatistiquesRecordJoueur joueur = new StatistiquesRecordJoueur(joueursTriesParPoints[0].ObjetJoueur.EtatCivil.IdJoueur, competition.Id,
                                     game.IdPhase, StatistiquesMatch.TypeRecordCompetition.POINTS, joueursTriesParPoints[0].Stats.Points, mon_equipe.IdEquipe,
                                     (game.EquipeHome == mon_equipe.IdEquipe) ? -1 * game.EquipeAway : game.EquipeHome, game.DateDuMatch);
-                                RecordsJoueur recordJoueur = recordsJoueurs[joueursTriesParPoints[0].ObjetJoueur.EtatCivil.IdJoueur].Where(u => u.RecordPoints != null).OrderByDescending(u => u.RecordPoints.Valeur).FirstOrDefault();
+                                RecordsJoueur recordJoueur = recordsJoueurs.ContainsKey(joueursTriesParPoints[0].ObjetJoueur.EtatCivil.IdJoueur) ?
+                                    recordsJoueurs[joueursTriesParPoints[0].ObjetJoueur.EtatCivil.IdJoueur].Where(u => u.RecordPoints != null).OrderByDescending(u => u.RecordPoints.Valeur).FirstOrDefault() : null;
                                 StatistiquesRecordJoueur recordJoueurPr = recordJoueur != null ? recordJoueur.RecordPoints : null;
 
                                 var listeParam = new List<object>() { joueur, recordJoueurPr };
@@ -490,9 +493,10 @@ namespace LibSVC.Matchs
                             StatistiquesRecordJoueur joueur = new StatistiquesRecordJoueur(joueursTriesParRebonds[0].ObjetJoueur.EtatCivil.IdJoueur, competition.Id,
                                 game.IdPhase, StatistiquesMatch.TypeRecordCompetition.REBONDS, joueursTriesParRebonds[0].Stats.Rebonds, mon_equipe.IdEquipe,
                                 (game.EquipeHome == mon_equipe.IdEquipe) ? -1 * game.EquipeAway : game.EquipeHome, game.DateDuMatch);
-                            // The top rebounder must be a key in recordsJoueurs, or the section
-                            // ends in the catch before sending.
-                            RecordsJoueur recordJoueur = recordsJoueurs[joueursTriesParRebonds[0].ObjetJoueur.EtatCivil.IdJoueur].Where(u => u.RecordRebonds != null).OrderByDescending(u => u.RecordRebonds.Valeur).FirstOrDefault();
+                            // A top rebounder with no entry in recordsJoueurs has no previous
+                            // personal best, so null is passed for it.
+                            RecordsJoueur recordJoueur = recordsJoueurs.ContainsKey(joueursTriesParRebonds[0].ObjetJoueur.EtatCivil.IdJoueur) ?
+                                recordsJoueurs[joueursTriesParRebonds[0].ObjetJoueur.EtatCivil.IdJoueur].Where(u => u.RecordRebonds != null).OrderByDescending(u => u.RecordRebonds.Valeur).FirstOrDefault() : null;
                             StatistiquesRecordJoueur recordJoueurPr = recordJoueur != null ? recordJoueur.RecordRebonds : null;
 
                             var listeParam = new List<object>() { joueur, recordJoueurPr };
@@ -574,7 +578,8 @@ namespace LibSVC.Matchs
                                 StatistiquesRecordJoueur joueur = new StatistiquesRecordJoueur(joueursTriesParRebonds[0].ObjetJoueur.EtatCivil.IdJoueur, competition.Id,
                                     game.IdPhase, StatistiquesMatch.TypeRecordCompetition.REBONDS, joueursTriesParRebonds[0].Stats.Rebonds, mon_equipe.IdEquipe,
                                     (game.EquipeHome == mon_equipe.IdEquipe) ? -1 * game.EquipeAway : game.EquipeHome, game.DateDuMatch);
-                                RecordsJoueur recordJoueur = recordsJoueurs[joueursTriesParRebonds[0].ObjetJoueur.EtatCivil.IdJoueur].Where(u => u.RecordRebonds != null).OrderByDescending(u => u.RecordRebonds.Valeur).FirstOrDefault();
+                                RecordsJoueur recordJoueur = recordsJoueurs.ContainsKey(joueursTriesParRebonds[0].ObjetJoueur.EtatCivil.IdJoueur) ?
+                                    recordsJoueurs[joueursTriesParRebonds[0].ObjetJoueur.EtatCivil.IdJoueur].Where(u => u.RecordRebonds != null).OrderByDescending(u => u.RecordRebonds.Valeur).FirstOrDefault() : null;
                                 StatistiquesRecordJoueur recordJoueurPr = recordJoueur != null ? recordJoueur.RecordRebonds : null;
 
                                 var listeParam = new List<object>() { joueur, recordJoueurPr };
@@ -684,9 +689,10 @@ namespace LibSVC.Matchs
                             StatistiquesRecordJoueur joueur = new StatistiquesRecordJoueur(joueursTriesPassesD[0].ObjetJoueur.EtatCivil.IdJoueur, competition.Id,
                                 game.IdPhase, StatistiquesMatch.TypeRecordCompetition.PASSES_DECISIVES, joueursTriesPassesD[0].Stats.PassesDecisives, mon_equipe.IdEquipe,
                                 (game.EquipeHome == mon_equipe.IdEquipe) ? -1 * game.EquipeAway : game.EquipeHome, game.DateDuMatch);
-                            // The top passer must have an entry in recordsJoueurs, or the section
-                            // ends in the catch.
-                            RecordsJoueur recordJoueur = recordsJoueurs[joueursTriesPassesD[0].ObjetJoueur.EtatCivil.IdJoueur].Where(u => u.RecordPassesDecisives != null).OrderByDescending(u => u.RecordPassesDecisives.Valeur).FirstOrDefault();
+                            // A top passer with no entry in recordsJoueurs has no previous
+                            // personal best, so null is passed for it.
+                            RecordsJoueur recordJoueur = recordsJoueurs.ContainsKey(joueursTriesPassesD[0].ObjetJoueur.EtatCivil.IdJoueur) ?
+                                recordsJoueurs[joueursTriesPassesD[0].ObjetJoueur.EtatCivil.IdJoueur].Where(u => u.RecordPassesDecisives != null).OrderByDescending(u => u.RecordPassesDecisives.Valeur).FirstOrDefault() : null;
                             StatistiquesRecordJoueur recordJoueurPr = recordJoueur != null ? recordJoueur.RecordPassesDecisives : null;
 
                             var listeParam = new List<object>() { joueur, recordJoueurPr };
@@ -764,7 +770,8 @@ namespace LibSVC.Matchs
                                 StatistiquesRecordJoueur joueur = new StatistiquesRecordJoueur(joueursTriesPassesD[0].ObjetJoueur.EtatCivil.IdJoueur, competition.Id,
                                     game.IdPhase, StatistiquesMatch.TypeRecordCompetition.PASSES_DECISIVES, joueursTriesPassesD[0].Stats.PassesDecisives, mon_equipe.IdEquipe,
                                     (game.EquipeHome == mon_equipe.IdEquipe) ? -1 * game.EquipeAway : game.EquipeHome, game.DateDuMatch);
-                                RecordsJoueur recordJoueur = recordsJoueurs[joueursTriesPassesD[0].ObjetJoueur.EtatCivil.IdJoueur].Where(u => u.RecordPassesDecisives != null).OrderByDescending(u => u.RecordPassesDecisives.Valeur).FirstOrDefault();
+                                RecordsJoueur recordJoueur = recordsJoueurs.ContainsKey(joueursTriesPassesD[0].ObjetJoueur.EtatCivil.IdJoueur) ?
+                                    recordsJoueurs[joueursTriesPassesD[0].ObjetJoueur.EtatCivil.IdJoueur].Where(u => u.RecordPassesDecisives != null).OrderByDescending(u => u.RecordPassesDecisives.Valeur).FirstOrDefault() : null;
                                 StatistiquesRecordJoueur recordJoueurPr = recordJoueur != null ? recordJoueur.RecordPassesDecisives : null;
 
                                 var listeParam = new List<object>() { joueur, recordJoueurPr };

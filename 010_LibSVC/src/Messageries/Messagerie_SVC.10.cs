@@ -80,10 +80,9 @@ namespace LibSVC.Messageries
 
                         Joueur j1 = listJoueurOrdre9.FirstOrDefault();
                         Joueur j2 = listJoueurOrdre7.FirstOrDefault();
-                        // Throws inside the try when team 1 sends no Ordre 30 item to team 2.
+                        // Falls back to team 2 when team 1 sends no Ordre 30 item to team 2.
                         // Capital items do not count here, though they do fill listJoueurOrdre9.
-                        // The message is then skipped and only logged.
-                        Equipe t2 = LibSVC.Equipes.Equipes_SVC.RechercherEquipeParId(trade.ListeJoueurs.Where(x => x.IdEquipe == trade.Idt1 && x.IdEquipeRecep == trade.Idt2 && x.Ordre == 30).FirstOrDefault().IdtRecep);
+                        Equipe t2 = LibSVC.Equipes.Equipes_SVC.RechercherEquipeParId(trade.ListeJoueurs.Where(x => x.IdEquipe == trade.Idt1 && x.IdEquipeRecep == trade.Idt2 && x.Ordre == 30).FirstOrDefault()?.IdtRecep ?? trade.Idt2);
 
                         // The resource key joins the template number and the gendered suffix, e.g.
                         // template 4 gives "MESSAGE_SUBJECT_TRADE_FINALIZED_4" followed by
@@ -99,9 +98,9 @@ namespace LibSVC.Messageries
                     case 7: //1 joueur
 
                         Joueur j1b = listJoueurOrdre3.FirstOrDefault();
-                        // Same lookup as in template 0. It needs an Ordre 30 item from team 1 to
-                        // team 2, which is not among the conditions that offered this template.
-                        Equipe t2b = LibSVC.Equipes.Equipes_SVC.RechercherEquipeParId(trade.ListeJoueurs.Where(x => x.IdEquipe == trade.Idt1 && x.IdEquipeRecep == trade.Idt2 && x.Ordre == 30).FirstOrDefault().IdtRecep);
+                        // Same lookup as in template 0. Without an Ordre 30 item from team 1 to
+                        // team 2 it falls back to team 2.
+                        Equipe t2b = LibSVC.Equipes.Equipes_SVC.RechercherEquipeParId(trade.ListeJoueurs.Where(x => x.IdEquipe == trade.Idt1 && x.IdEquipeRecep == trade.Idt2 && x.Ordre == 30).FirstOrDefault()?.IdtRecep ?? trade.Idt2);
 
                         subject = Localisation.GetStringFromResources("MESSAGE_SUBJECT_TRADE_FINALIZED_" + random + nomPerso)
                             .Replace("#j1", j1b.EtatCivil.NomCourt)
@@ -120,7 +119,7 @@ namespace LibSVC.Messageries
 
                     case 3:
                         Joueur j3 = listJoueurOrdre3.FirstOrDefault();
-                        Equipe t2f= LibSVC.Equipes.Equipes_SVC.RechercherEquipeParId(trade.ListeJoueurs.Where(x => x.IdEquipe == trade.Idt1 && x.IdEquipeRecep == trade.Idt2 && x.Ordre == 30).FirstOrDefault().IdtRecep);
+                        Equipe t2f= LibSVC.Equipes.Equipes_SVC.RechercherEquipeParId(trade.ListeJoueurs.Where(x => x.IdEquipe == trade.Idt1 && x.IdEquipeRecep == trade.Idt2 && x.Ordre == 30).FirstOrDefault()?.IdtRecep ?? trade.Idt2);
 
                         subject = Localisation.GetStringFromResources("MESSAGE_SUBJECT_TRADE_FINALIZED_" + random + nomPerso)
                             .Replace("#nb", listJoueurOrdre3.Count.ToString())

@@ -242,9 +242,9 @@ namespace LibSVC.Messageries
                     sentence_stat.Text = Localisation.GetStringFromResources("MESSAGE_PLAYER_MONTH_DESCRIPTION_STATS") + Localisation.GetColon();
                     break;
                 case 2:
-                    // A month before July is taken in annee_debut+1, and July or later in
-                    // annee_debut. This follows the season split used above.
-                    listCorrespondingStats = listCorrespondingStats.Where(u => u.Item1.IdCompetition == recompense.Id_competition && u.Item1.IdPhase == recompense.IdPhase && u.Item2.Month == recompense.Mois && ((recompense.Mois < 7 && u.Item2.Year == annee_debut+1) || (recompense.Mois >= 7 && u.Item2.Year == annee_debut))).ToList();
+                    // recompense.Annee is the award's season start year: a month before July is
+                    // taken in Annee+1, and July or later in Annee.
+                    listCorrespondingStats = listCorrespondingStats.Where(u => u.Item1.IdCompetition == recompense.Id_competition && u.Item1.IdPhase == recompense.IdPhase && u.Item2.Month == recompense.Mois && ((recompense.Mois < 7 && u.Item2.Year == recompense.Annee+1) || (recompense.Mois >= 7 && u.Item2.Year == recompense.Annee))).ToList();
                     sentence_stat.Text = Localisation.GetStringFromResources("MESSAGE_PLAYER_MONTH_DESCRIPTION_STATS") + Localisation.GetColon();
                     break;
                 case 1:

@@ -413,7 +413,7 @@ namespace LibSVC.Messageries
                             LibMETIER.Equipes.Equipe equipe_link = LibSVC.Equipes.Equipes_SVC.RechercherEquipeParId(stats_groupees_equipes_national[i].IdEquipe);
                             liste_equipe += string_link + " ";
 
-                            sentence.Links.Add(new LibMETIER.IHM.LinkSentence(string_link, equipe_link.NomCourtEquipe, equipe_link));
+                            sentence_etape.Links.Add(new LibMETIER.IHM.LinkSentence(string_link, equipe_link.NomCourtEquipe, equipe_link));
 
                             id_link--;
 

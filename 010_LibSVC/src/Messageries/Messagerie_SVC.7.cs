@@ -609,6 +609,8 @@ namespace LibSVC.Messageries
                                 int anneeMax = dateMax.Year;
                                 if (dateMin.Month <= 6)
                                     anneeMin--;
+                                if (anneeMax <= anneeMin)
+                                    anneeMax = anneeMin + 1;
                                 
                                 sentence.Text = LibLOCA.Localisation.GetStringFromResources("MESSAGE_PLAYER_CAREER_COMPETITION_DESCRIPTION_12" + sexe).Replace("#season", anneeMin + "/" + anneeMax);
                                 sentence.Links.Add(new LinkSentence("#j1", ((JoueurEtatCivil)joueur.EtatCivil).NomCourt, joueur));

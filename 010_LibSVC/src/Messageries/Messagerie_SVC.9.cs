@@ -80,10 +80,13 @@ namespace LibSVC.Messageries
                     });
                 }
 
-                // Rumours 0, 1 and 4 are always eligible here, yet all three read the first
-                // player. The player count only gates rumour 3, which needs more than five
-                // players.
-                List<int> liste_rumeurs_possibles = new List<int> { 0, 1, 4 };
+                // Rumour 4 is always eligible here. Rumours 0 and 1 read the first player, so they
+                // need at least one. Rumour 3 needs more than five players.
+                List<int> liste_rumeurs_possibles = new List<int> { 4 };
+                if (liste_joueurs_moins_cotes.Count > 0)
+                {
+                    liste_rumeurs_possibles.AddRange(new List<int> { 0, 1 });
+                }
                 if (liste_joueurs_moins_cotes.Count > 5)
                 {
                     liste_rumeurs_possibles.Add(3);
@@ -94,8 +97,6 @@ namespace LibSVC.Messageries
                 switch (rumeur)
                 {
                     case 0:
-                        // This is null when the trade carries no players. The next line would then
-                        // throw.
                         var j1_t1_t2 = liste_joueurs_moins_cotes.FirstOrDefault();
                         sexe_joueur_sujet = Design_SVC.RechercherStringSexe(j1_t1_t2.EtatCivil.Sexe);
                         // Keys for rumours about a player end with the sex string. Each rumour
@@ -125,7 +126,7 @@ namespace LibSVC.Messageries
                         break;
                     default:
                         var j1_j2_j3_d1_t1_t2 = liste_joueurs_moins_cotes.FirstOrDefault();
-                        sexe_joueur_sujet = Design_SVC.RechercherStringSexe(j1_j2_j3_d1_t1_t2.EtatCivil.Sexe);
+                        sexe_joueur_sujet = j1_j2_j3_d1_t1_t2 != null ? Design_SVC.RechercherStringSexe(j1_j2_j3_d1_t1_t2.EtatCivil.Sexe) : string.Empty;
                         var t1_j1_j2_j3_d1_t1_t2 = Equipes_SVC.RechercherEquipeParId(_trade.Idt1);
                         var t2_j1_j2_j3_d1_t1_t2 = Equipes_SVC.RechercherEquipeParId(_trade.Idt2);
                         var t3_j1_j2_j3_d1_t1_t2 = Equipes_SVC.RechercherEquipeParId(_trade.Idt3);
@@ -165,15 +166,19 @@ namespace LibSVC.Messageries
 
                 type_trade = 2;
 
-                // Rumours 1, 3, 7 and 8 are always eligible. Yet 1, 7 and 8 read the best player
+                // Rumours 2 and 5 are always eligible. Rumours 1, 7 and 8 read the best player
                 // of both t1 and t2, and 3 is handled by the default branch, which does the same.
-                List<int> liste_rumeurs_possibles = new List<int> { 1, 2, 3, 5, 7, 8 };
+                List<int> liste_rumeurs_possibles = new List<int> { 2, 5 };
                 if (liste_joueurs_moins_cotes_t1.Count > 0 && liste_joueurs_moins_cotes_t2.Count > 0)
                 {
                     liste_rumeurs_possibles.AddRange(new List<int>
                     {
                         0,
-                        4
+                        4,
+                        1,
+                        3,
+                        7,
+                        8
                     });
                 }
 

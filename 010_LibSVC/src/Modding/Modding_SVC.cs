@@ -38,9 +38,8 @@ namespace LibSVC.Modding
                 ItemWorkshop _current = ChargerItemFromPath(directorys[i]);
                 string db_path = Path.Combine(directorys[i], "Database.pbmsave");
                 // The title compared here is the one ChargerItemFromPath returns, which replaces
-                // "Default" with a localised string, so this test only matches when that string is
-                // itself "Default".
-                if ((inclure_default_mod || _current.m_szTitle != "Default") && (!inclure_uniquement_mods_avec_db || File.Exists(db_path)) && _current.m_szTitle.Length > 0)
+                // "Default" with a localised string, so the test compares against that string.
+                if ((inclure_default_mod || _current.m_szTitle != Localisation.GetStringFromResources("MODDING_DEFAULT_MOD")) && (!inclure_uniquement_mods_avec_db || File.Exists(db_path)) && _current.m_szTitle.Length > 0)
                     _liste.Add(_current);
             }
 

@@ -884,7 +884,7 @@ namespace LibSVC.Objectifs
             float note = 0;
             try
             {
-                switch (obj.Objectif_coach)
+                switch (type_objectif)
                 {
                     case 0:
                     case 1:
@@ -1066,7 +1066,7 @@ namespace LibSVC.Objectifs
                 if (classement.Position < 3)
                     note = 17;
 
-                if (classement.Position == 3)
+                else if (classement.Position == 3)
                     note = 13;
                 else if (classement.Position <= 4)
                     note = 10;

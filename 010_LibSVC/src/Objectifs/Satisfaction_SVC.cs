@@ -222,7 +222,7 @@ namespace LibSVC.Objectifs
                     }
                     else
                     {
-                        s.Satisfaction_supporter += 2 * (1 - (classement.Position + ob.Poid_competition - 1) / 50);
+                        s.Satisfaction_supporter += 2 * (1 - (classement.Position + ob.Poid_competition - 1) / 50f);
                     }
                     Satisfaction_DAO.UpdateUneSatisfaction(s);
                 }
@@ -425,6 +425,7 @@ namespace LibSVC.Objectifs
                     // Supporter satisfaction is clamped into 45 to 60 at the start of a league.
                     if (sat.Satisfaction_supporter <= 45) sat.Satisfaction_supporter = 45;
                     else if (sat.Satisfaction_supporter >= 60) sat.Satisfaction_supporter = 60;
+                    Satisfaction_DAO.UpdateUneSatisfaction(sat);
                 }
             }
             catch (Exception ex)
@@ -978,9 +979,9 @@ namespace LibSVC.Objectifs
             if (sat.Satisfaction_supporter < satSuppAlerte)
             {
                 float diffSat = satSuppAlerte - sat.Satisfaction_supporter;
-                if (diffSat > 5) diffMalus = -1.5f;
-                else if (diffSat > 10) diffMalus = -3;
-                else diffMalus = -5;
+                if (diffSat > 10) diffMalus = -5;
+                else if (diffSat > 5) diffMalus = -3;
+                else diffMalus = -1.5f;
             }
             else if (sat.Satisfaction_supporter > satSuppEq_Q1)
             {
@@ -1046,8 +1047,8 @@ namespace LibSVC.Objectifs
                                     bonusSatDiri -= 0;
                                     break;
                             }
-                            sat.Satisfaction_supporter += bonusSatSupp * (1 - listObj[i].Poid_competition / 10);
-                            sat.Satisfaction_dirigeant += bonusSatDiri * (1 - listObj[i].Poid_competition / 10);
+                            sat.Satisfaction_supporter += bonusSatSupp * (1 - listObj[i].Poid_competition / 10f);
+                            sat.Satisfaction_dirigeant += bonusSatDiri * (1 - listObj[i].Poid_competition / 10f);
                         }
                     }
                 }

@@ -407,6 +407,8 @@ namespace LibSVC.Partie
             catch (Exception e)
             {
                 Monitoring.Exception(e, "Partie_SVC > " + MethodInfoHelper.GetCurrentMethod("NettoyerLaSaison"));
+                mytransaction.Rollback();
+                return;
             }
             Connexion_Bdd.CommiterTransaction(mytransaction);
 

@@ -486,9 +486,7 @@ namespace LibSVC.Recompenses
                 switch (InformationsRecompenses.Type5AGenererAnnee)
                 {
                     case 1:
-                        // The conference id and group are passed on, but GetMeilleurs5 ranks the
-                        // whole list with no conference filter, so each conference gets the same
-                        // players.
+                        // A conference id of 0 makes GetMeilleurs5 rank the whole competition.
                         classement = GetMeilleurs5(_nombreDeMatchsAJouerPourEtreDansLesRecompenses, 0, 0, nb * 5);
                         for (int r = 0; r < nb; r++)
                         {
@@ -735,6 +733,11 @@ namespace LibSVC.Recompenses
             {
                 List<StatistiquesMoyennes> lstExterieurs = GetMeilleursExterieurs(nb);
                 List<StatistiquesMoyennes> lstInterieurs = GetMeilleursInterieurs(nb);
+                if (id_conference != 0)
+                {
+                    lstExterieurs = lstExterieurs.Where(u => ((EquipeClub)u.EquipeObjet).Conference == id_conference).ToList();
+                    lstInterieurs = lstInterieurs.Where(u => ((EquipeClub)u.EquipeObjet).Conference == id_conference).ToList();
+                }
 
                 int i = 0;
                 int j = 0;
@@ -792,6 +795,11 @@ namespace LibSVC.Recompenses
             {
                 List<StatistiquesMoyennes> lstExterieurs = GetMeilleursExterieursRookies(nb, nb_annees_max);
                 List<StatistiquesMoyennes> lstInterieurs = GetMeilleursInterieursRookies(nb, nb_annees_max);
+                if (id_conference != 0)
+                {
+                    lstExterieurs = lstExterieurs.Where(u => ((EquipeClub)u.EquipeObjet).Conference == id_conference).ToList();
+                    lstInterieurs = lstInterieurs.Where(u => ((EquipeClub)u.EquipeObjet).Conference == id_conference).ToList();
+                }
 
                 int i = 0;
                 int j = 0;
@@ -1405,7 +1413,7 @@ namespace LibSVC.Recompenses
                 }
                 // With the phase at 255, every OrdrePhaseMax passes. When the minimum is lowered,
                 // the phase condition is no longer applied.
-                ret = temp.Where(u => u.Nb_match >= nb && u.OrdrePhaseMax <= phase_finale).ToList();
+                ret = temp.Where(u => u.Nb_match >= nb && (phase_finale == 255 || u.OrdrePhaseMax >= phase_finale)).ToList();
                 // With no player on the requested side, ret stays empty and 0 is returned.
                 if (temp.Count != 0)
                 {

@@ -519,9 +519,9 @@ namespace LibSVC.Scouting
             try
             {
 
-                // Runs data types 0 to 6 in turn. Type 6 sets NiveauJoueur, which
+                // Runs data types 0 to 13 in turn. Type 6 sets NiveauJoueur, which
                 // DeterminerLesItemsDuRapport reads, so this loop must come before the items.
-                for (int i = 0; i <= 6; i++)
+                for (int i = 0; i <= 13; i++)
                 {
                     // AvancerLeRapportDUnScout has no catch of its own. An exception there skips
                     // the remaining types, the items and the note release, and is logged once
@@ -744,31 +744,31 @@ namespace LibSVC.Scouting
                     break;
                 // travailleur
                 case 7:
-                    rapport.MentalBesoinSocial = GetNoteMental(joueur.Mental.Travail, indexRenommeeScout, nbRapportsFaitsSurCeJoueur, deactivate_errors);
+                    rapport.MentalTravail = GetNoteMental(joueur.Mental.Travail, indexRenommeeScout, nbRapportsFaitsSurCeJoueur, deactivate_errors);
                     break;
                 // compréhension
                 case 8:
-                    rapport.MentalBesoinSocial = GetNoteMental(joueur.Mental.Comprehension, indexRenommeeScout, nbRapportsFaitsSurCeJoueur, deactivate_errors);
+                    rapport.MentalComprehension = GetNoteMental(joueur.Mental.Comprehension, indexRenommeeScout, nbRapportsFaitsSurCeJoueur, deactivate_errors);
                     break;
                 // Confiance
                 case 9:
-                    rapport.MentalBesoinSocial = GetNoteMental(joueur.Mental.Confiance, indexRenommeeScout, nbRapportsFaitsSurCeJoueur, deactivate_errors);
+                    rapport.MentalConfiance = GetNoteMental(joueur.Mental.Confiance, indexRenommeeScout, nbRapportsFaitsSurCeJoueur, deactivate_errors);
                     break;
                 // Sociable
                 case 10:
-                    rapport.MentalBesoinSocial = GetNoteMental(joueur.Mental.Sociabilite, indexRenommeeScout, nbRapportsFaitsSurCeJoueur, deactivate_errors);
+                    rapport.MentalSociabilite = GetNoteMental(joueur.Mental.Sociabilite, indexRenommeeScout, nbRapportsFaitsSurCeJoueur, deactivate_errors);
                     break;
                 // besoin sociabilité
                 case 11:
                     rapport.MentalBesoinSocial = GetNoteMental(joueur.Mental.BesoinSociabilite, indexRenommeeScout, nbRapportsFaitsSurCeJoueur, deactivate_errors);
                     break;
-                // diplomate
+                // patience
                 case 12:
-                    rapport.MentalBesoinSocial = GetNoteMental(joueur.Mental.BesoinSociabilite, indexRenommeeScout, nbRapportsFaitsSurCeJoueur, deactivate_errors);
+                    rapport.MentalPatience = GetNoteMental(joueur.Mental.Patience, indexRenommeeScout, nbRapportsFaitsSurCeJoueur, deactivate_errors);
                     break;
                 // diplomatie
                 case 13:
-                    rapport.MentalBesoinSocial = GetNoteMental(joueur.Mental.Diplomatie, indexRenommeeScout, nbRapportsFaitsSurCeJoueur, deactivate_errors);
+                    rapport.MentalDiplomatie = GetNoteMental(joueur.Mental.Diplomatie, indexRenommeeScout, nbRapportsFaitsSurCeJoueur, deactivate_errors);
                     break;
             }
         }
@@ -1277,7 +1277,7 @@ namespace LibSVC.Scouting
                         {
                             #region def ext
                             double moyenne_liguecompet_def_ext = moyennesPoste.Where(u => u.Item1 == 1).FirstOrDefault().Item2;
-                            double moyenne_liguecompet_def_int = moyennesPoste.Where(u => u.Item1 == 1).FirstOrDefault().Item2;
+                            double moyenne_liguecompet_def_int = moyennesPoste.Where(u => u.Item1 == 2).FirstOrDefault().Item2;
                             double moyenne_liguecompet_def = eviterPivotShort ? moyenne_liguecompet_def_ext : moyenne_liguecompet_def_int;
 
                             if (tmpDefense >= moyenne_liguecompet_def + 2)
@@ -1549,7 +1549,7 @@ namespace LibSVC.Scouting
 
                         rapport.Items.Add(new LibMETIER.Scouting.Items.ItemScoutingShootFiable(rapport.Id, Convert.ToByte(bonusFinal), 0));
                     }
-                    else if (joueur.Attributs.Attribut_3_points <= 5 && joueur.Attributs.Attribut_2_points >= 5)
+                    else if (joueur.Attributs.Attribut_3_points <= 5 && joueur.Attributs.Attribut_2_points <= 5)
                     {
                         double malusFinal = 0 + bonus2 * 5;
                         if (malusFinal > 25)

@@ -324,10 +324,9 @@ namespace LibSVC.Simulations
                         {
                             DateTime dateMatchCourant = DateMetier.RechercherDateDepuisSecondes(Convert.ToInt32(reader["date"]));
                             CalendrierMatch cm = new CalendrierMatch(reader);
-                            // The query covers a five-day window, but only matches whose calendar
-                            // day equals yesterday's are simulated. Older unplayed matches in the
-                            // window are read and then left unsimulated.
-                            if (dateMatchCourant.Day == datePreAvant.Day && dateMatchCourant.Month == datePreAvant.Month && dateMatchCourant.Year == datePreAvant.Year)
+                            // The query covers a five-day window, and every unplayed match in it
+                            // dated up to yesterday is simulated.
+                            if (dateMatchCourant.Date <= datePreAvant.Date)
                             {
                                 SimulerMatch(cm);
                             }

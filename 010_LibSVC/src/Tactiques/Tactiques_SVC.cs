@@ -397,14 +397,14 @@ namespace LibSVC.Tactiques
                     {
                         if (Joueurs_SVC.EstCeQueLeJoueurEstDisponiblePourJouer(bdd, equipe, true) && nb_poste[_i] == 0 && !_joueursDansLaCompo.Contains(bdd.EtatCivil.IdJoueur))
                         {
-                            // The quota counters are always written back from the result, whether
-                            // the player is accepted or refused.
+                            // The quota counters are written back from the result only when the
+                            // player is accepted.
                             Tuple<int, int, bool> res = EstCeQueLesQuotasSontRespectes(bdd, nb_etranger, nb_usa, nb_max_usa, nb_max_etrangers,pays);
                             bool est_ok = res.Item3;
-                            nb_etranger = res.Item1;
-                            nb_usa = res.Item2;
                             if (est_ok)
                             {
+                                nb_etranger = res.Item1;
+                                nb_usa = res.Item2;
                                 CompositionEquipe newComp = new CompositionEquipe(equipe.IdEquipe, bdd.EtatCivil.IdJoueur, 0, (byte)formation, (byte)add, 0);
                                 newComp.JoueurObjetMatch = new LibMETIER.Matchs.JoueurMatch(bdd, equipe.IdEquipe, game.IdCompetition, game.IdPhase, 1, newComp);
                                 _composition.Add(newComp);
@@ -427,10 +427,10 @@ namespace LibSVC.Tactiques
                             {
                                 Tuple<int, int, bool> res = EstCeQueLesQuotasSontRespectes(_joueurs_poste[_y], nb_etranger, nb_usa, nb_max_usa, nb_max_etrangers, pays);
                                 bool est_ok = res.Item3;
-                                nb_etranger = res.Item1;
-                                nb_usa = res.Item2;
                                 if (est_ok)
                                 {
+                                    nb_etranger = res.Item1;
+                                    nb_usa = res.Item2;
                                     CompositionEquipe newComp = new CompositionEquipe(equipe.IdEquipe, _joueurs_poste[_y].EtatCivil.IdJoueur, 0, (byte)formation, (byte)poste, 0);
                                     newComp.JoueurObjetMatch = new LibMETIER.Matchs.JoueurMatch(_joueurs_poste[_y], equipe.IdEquipe, game.IdCompetition, game.IdPhase, (byte)1, newComp);
                                     _composition.Add(newComp);
@@ -454,10 +454,10 @@ namespace LibSVC.Tactiques
                     {
                         Tuple<int, int, bool> res = EstCeQueLesQuotasSontRespectes(mj1, nb_etranger, nb_usa, nb_max_usa, nb_max_etrangers, pays);
                         bool est_ok = res.Item3;
-                        nb_etranger = res.Item1;
-                        nb_usa = res.Item2;
                         if (est_ok)
                         {
+                            nb_etranger = res.Item1;
+                            nb_usa = res.Item2;
                             CompositionEquipe newComp = new CompositionEquipe(equipe.IdEquipe, mj1.EtatCivil.IdJoueur, 0, (byte)formation, (byte)6, 0);
                             newComp.JoueurObjetMatch = new LibMETIER.Matchs.JoueurMatch(mj1, equipe.IdEquipe, game.IdCompetition, game.IdPhase, (byte)0, newComp);
                             _composition.Add(newComp);
@@ -1013,11 +1013,13 @@ namespace LibSVC.Tactiques
                                 if (nb_mins <= 120000)
                                 {
                                     int c = 0;
-                                    while (_composition[random].JoueurObjetMatch.Stats.TempsDeJeu + nb_mins > ms_match && c < 50)
+                                    while ((_composition[random].JoueurObjetMatch.Stats.TempsDeJeu + nb_mins > ms_match || _composition[random].Poste == 7) && c < 50)
                                     {
                                         random = Partie_Memoire.random.Next(0, _composition.Count);
                                         c++;
                                     }
+                                    if (_composition[random].Poste == 7)
+                                        continue;
                                     _composition[random].JoueurObjetMatch.Stats.TempsDeJeu += nb_mins;
                                     if (_composition[random].JoueurObjetMatch.Stats.TempsDeJeu > ms_match)
                                     {
@@ -1027,11 +1029,13 @@ namespace LibSVC.Tactiques
                                 else
                                 {
                                     int c = 0;
-                                    while (_composition[random].JoueurObjetMatch.Stats.TempsDeJeu + 120000 > ms_match && c < 50)
+                                    while ((_composition[random].JoueurObjetMatch.Stats.TempsDeJeu + 120000 > ms_match || _composition[random].Poste == 7) && c < 50)
                                     {
                                         random = Partie_Memoire.random.Next(0, _composition.Count);
                                         c++;
                                     }
+                                    if (_composition[random].Poste == 7)
+                                        continue;
                                     // Adds 2 minutes only if the player stays strictly under a
                                     // full match; otherwise this round changes nothing.
                                     if (_composition[random].JoueurObjetMatch.Stats.TempsDeJeu + 120000 < ms_match)
@@ -1043,11 +1047,13 @@ namespace LibSVC.Tactiques
                                 if (nb_mins < 150000)
                                 {
                                     int c = 0;
-                                    while (_composition[random].JoueurObjetMatch.Stats.TempsDeJeu + nb_mins > ms_match && c < 50)
+                                    while ((_composition[random].JoueurObjetMatch.Stats.TempsDeJeu + nb_mins > ms_match || _composition[random].Poste == 7) && c < 50)
                                     {
                                         random = Partie_Memoire.random.Next(0, _composition.Count);
                                         c++;
                                     }
+                                    if (_composition[random].Poste == 7)
+                                        continue;
                                     _composition[random].JoueurObjetMatch.Stats.TempsDeJeu += nb_mins;
                                     if (_composition[random].JoueurObjetMatch.Stats.TempsDeJeu > ms_match)
                                     {
@@ -1057,11 +1063,13 @@ namespace LibSVC.Tactiques
                                 else
                                 {
                                     int c = 0;
-                                    while (_composition[random].JoueurObjetMatch.Stats.TempsDeJeu + 150000 > ms_match && c < 50)
+                                    while ((_composition[random].JoueurObjetMatch.Stats.TempsDeJeu + 150000 > ms_match || _composition[random].Poste == 7) && c < 50)
                                     {
                                         random = Partie_Memoire.random.Next(0, _composition.Count);
                                         c++;
                                     }
+                                    if (_composition[random].Poste == 7)
+                                        continue;
                                     // 150000 -> 150 secondes 
                                     _composition[random].JoueurObjetMatch.Stats.TempsDeJeu += 150000;
                                     if (_composition[random].JoueurObjetMatch.Stats.TempsDeJeu > ms_match)

@@ -687,7 +687,7 @@ public class TeamRecordsPhaseController : MonoBehaviour, IPageBPM, IPageEquipe
                 int id_column = 0;
                 // Maps each record type to the grid column holding that statistic, so the grid
                 // opens sorted on the chosen record. Column indexes count the shortlist column as
-                // 0 and follow the AddColumn order in Init. Type 51 has no case and falls back to
+                // 0 and follow the AddColumn order in Init. A type with no case falls back to
                 // column 0.
                 switch (_listeTypesRecord[comboBox_types_record.SelectedIndex].TypeRecord)
                 {
@@ -708,6 +708,7 @@ public class TeamRecordsPhaseController : MonoBehaviour, IPageBPM, IPageEquipe
                     case 14: id_column = 23; break;
                     case 15: id_column = 26; break;
                     case 50: id_column = 10; break;
+                    case 51: id_column = 13; break;
                     case 52: id_column = 16; break;
                 }
 

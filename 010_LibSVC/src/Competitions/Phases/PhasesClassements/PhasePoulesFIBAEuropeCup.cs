@@ -269,8 +269,10 @@ namespace LibSVC.Competitions.Phases.PhasesClassements
                     // Group i is paired with the mirror group counted from the end, e.g. 1 with 8
                     // when there are 8 groups.
                     Int32 ConferenceBisId = NombreGroupes + 1 - i;
+                    // The middle group paired with itself only fills half its pairings, top against bottom.
+                    Int32 nb_paires = (i == ConferenceBisId) ? (NombreEquipesQualifieesParGroupe + 1) / 2 : NombreEquipesQualifieesParGroupe;
 
-                    for (Int32 j = 1; j <= NombreEquipesQualifieesParGroupe; j++)
+                    for (Int32 j = 1; j <= nb_paires; j++)
                     {
                         // Positions are crossed as well: 1st of group i meets the last qualifier
                         // of the mirror group, e.g. with 2 qualifiers 1st meets 2nd.

@@ -55,6 +55,26 @@ public class SeasonTests : IDisposable
         Assert.Equal(6, tableau.Count);
         var equipes = tableau.Select(u => Calendrier_SVC.RechercherMatchParId(u.IdMatch)).SelectMany(m => new[] { m.EquipeHome, m.EquipeAway });
         Assert.Equal(classement.Where(c => c.Position <= 4).Select(c => c.IdEquipe).OrderBy(i => i), equipes.Distinct().OrderBy(i => i));
+        // Issue 38: a best-of-3 semi-final won 2-1 on games (81-80, 81-80, 50-80) but lost on points: the final ranking
+        // (PhasePlayoffs.RetournerLeClassementFinalDeLaPhase) lists the team that lost two games as the semi-final loser.
+        var serie = tableau.Where(u => u.IndexMatch == 0).Select(u => Calendrier_SVC.RechercherMatchParId(u.IdMatch)).OrderBy(m => m.DateDuMatch).ToList();
+        Assert.Equal(3, serie.Count);
+        int vainqueur = serie[0].EquipeHome, vaincu = serie[0].EquipeAway;
+        for (int g = 0; g < 3; g++)
+        {
+            int scoreVainqueur = g < 2 ? 81 : 50;
+            using (var c = new System.Data.SQLite.SQLiteCommand("INSERT INTO DYN_resultat (id_match, home_score, away_score) VALUES (@id, @home, @away)", Connexion_Bdd.getCurrentSQLiteConnection().Item1))
+            {
+                c.Parameters.AddWithValue("@id", serie[g].IdMatch);
+                c.Parameters.AddWithValue("@home", serie[g].EquipeHome == vainqueur ? scoreVainqueur : 80);
+                c.Parameters.AddWithValue("@away", serie[g].EquipeHome == vainqueur ? 80 : scoreVainqueur);
+                c.ExecuteNonQuery();
+            }
+        }
+        var playoffs = Competitions_SVC.RechercherCompetitionParId(1).Regles.ListePhases.Single(p => p.Id == 4);
+        var rangs = playoffs.RetournerLeClassementFinalDeLaPhase(new List<int>());
+        Assert.Contains(vaincu, rangs);
+        Assert.DoesNotContain(vainqueur, rangs);
     }
 
     // CreationLogoController's parts (DisplayLogoResources) and the logo a created team gets (LogoEquipe_SVC), saved as a PNG.

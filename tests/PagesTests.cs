@@ -129,6 +129,8 @@ public class PagesTests : IDisposable
         page.radio_defaites_Checked(true);
         page.BoutonValider_Click();
         Assert.NotEqual(0, JobsTests.Compter("SELECT COUNT(*) FROM DYN_banque WHERE id_equipe = 3 AND type BETWEEN 19 AND 24"));
+        // Other clubs' staff wages are paid in their budget without bank lines (Staff_SVC books them for the user's club only).
+        Assert.Equal(0, JobsTests.Compter("SELECT COUNT(*) FROM DYN_banque WHERE id_equipe <> 3 AND type BETWEEN 19 AND 24"));
         Assert.Equal(JobsTests.Compter("SELECT COUNT(*) FROM (SELECT DISTINCT type, complement, fait FROM DYN_banque WHERE id_equipe = 3)"), page._Data.Count);
         Assert.Equal(somme(page.valeur_balance), page._Data.Sum(l => (long)l.Prix));
 

@@ -280,7 +280,19 @@ public class JobsTests : IDisposable
     [Fact]
     public void TransfertEtPretProposesAUnAutreClub()
     {
+        var jeu = AssetsTests.Demarrer();
         NouvelleCarriere(3);
+        // A loan offer validated twice on SendLoanOfferController: one answer event, put back, not a second one (the offer then
+        // withdrawn as TransferPlayerController withdraws it).
+        var envoi = UnityEngine.Object.Instantiate(jeu.Prefabs.SendLoanOffer).GetComponent<SendLoanOfferController>();
+        envoi.Init(Joueurs_SVC.RechercherJoueurParId(1012));
+        envoi.image_valider_MouseDown(null, null, null);
+        envoi.image_valider_MouseDown(null, null, null);
+        AucuneErreur();
+        Assert.Single(Evenement.rechercherEvenementsParArgId2EtFonction("choisir_pret", 1012));
+        Pret envoye = Pret_SVC.RecherchePropositionPretFaitParEquipe(1012, 3);
+        Pret_SVC.SupprimerPretParId(envoye.Id);
+        Evenement.supprimerEvenementsParArgIdEtArgId2EtFonction("choisir_pret", envoye.Id, 1012);
         DateTime d = Partie_Memoire.DateActuelle.AddDays(4);
         var t = new Transfert(1000, 5, 1050, 3, 0);
         Transfert_SVC.UpdateObjetTransfert(t);

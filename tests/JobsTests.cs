@@ -248,8 +248,20 @@ public class JobsTests : IDisposable
     [Fact]
     public void ContratOffrirAUnJoueurLibre()
     {
+        var jeu = AssetsTests.Demarrer();
         NouvelleCarriere(3);
         DateTime d = Partie_Memoire.DateActuelle;
+        // An end day that its month lacks (31 June) on SendContractController: the offer refused with the error popup.
+        var envoi = UnityEngine.Object.Instantiate(jeu.Prefabs.SendContract).GetComponent<SendContractController>();
+        envoi.Init(1457, 2);
+        envoi.textBox_fin_jour.SetText("31");
+        envoi.textBox_fin_mois.SetText("6");
+        envoi.textBox_fin_annee.SetText("2020");
+        envoi.image_valider_MouseDown();
+        AucuneErreur();
+        Assert.True(jeu.Popup.gameObject.activeSelf);
+        jeu.Popup.ClickButton2();
+        Assert.Null(Contrats_SVC.rechercherContratsPendingsJoueurEquipe(1457, 3));
         Contrats_SVC.EnvoyerUnContratAuJoueur(new ContratJoueurSimple(1457, 3, 0, d, new DateTime(2020, 7, 1), 60000, false, false, 4, 1, 0, Contrats_CONSTANTES.TYPE_OFFRE_CONTRAT, d), 0);
         Contrats_SVC.AnnulerUneOffreDeContratAUnJoueur(1457, 3);
         Assert.Null(Contrats_SVC.rechercherContratsPendingsJoueurEquipe(1457, 3));

@@ -70,6 +70,12 @@ public class TeamPagesTests : IDisposable
         Assert.Equal(points, pointsAffiches(), 1);
         stats.averageOrOverall.radio_button_moyennes.OnPointerClick(clic);
         Assert.Equal((double)points / matchs, pointsAffiches(), 1);
+        // Its competitions unticked in the filter panel, which is then closed: no match is left, nor any row.
+        stats.filtre_Click();
+        foreach (ExtendedCheckbox competition in stats.grid_competitions.GetComponentsInChildren<ExtendedCheckbox>(true))
+            competition.IsChecked = false;
+        stats.filtre_Click();
+        Assert.Empty(stats.dataGrid4.Rows);
 
         var contrats = Onglet(page.tabControl1, "CONTRATS_TITRE").TabContent.GetComponentInChildren<ContractsPlayersController>(true);
         Assert.Equal(sousContrat, contrats.dataGrid4.Rows.Select(r => ((ListDisplayContracts)r.AssociatedObject).JoueurObjet.EtatCivil.IdJoueur).OrderBy(j => j));

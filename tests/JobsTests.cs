@@ -186,6 +186,11 @@ public class JobsTests : IDisposable
         Assert.Equal(debut.AddDays(jours), Partie_Memoire.DateActuelle);
         Assert.True(Compter("SELECT COUNT(*) FROM DYN_resultat r JOIN DYN_calendrier c ON r.id_match = c.match_id WHERE c.competition_id = 1") > 0);
         Assert.Equal(8, Compter("SELECT COUNT(*) FROM DYN_classement WHERE id_champ = 1 AND victoire + defaite = 1"));
+        // The scouting of the club's own players (Scouting_SVC.ScouterLesJoueursDeMesEquipes, day 1 of a month) estimates
+        // their patience, sociability and work on the 1-20 scale too: none of its reports keeps the blank report's 100.
+        string rapports = "SELECT COUNT(*) FROM DYN_rapport_observer r JOIN DYN_joueur j ON j.joueur_id = r.joueur_id WHERE j.team_id = 3 AND r.isRapportAutomatique = 1";
+        Assert.NotEqual(0, Compter(rapports));
+        Assert.Equal(0, Compter(rapports + " AND (r.mental_patience NOT BETWEEN 1 AND 20 OR r.mental_sociabilite NOT BETWEEN 1 AND 20 OR r.mental_travail NOT BETWEEN 1 AND 20)"));
 
         DateTime fin = Partie_Memoire.DateActuelle.AddDays(14);
         var matchs = Calendrier_SVC.RechercherTousLesMatchsNonJouesDesEquipes(new List<int> { 3 }).Where(m => m.DateDuMatch < fin).ToList();

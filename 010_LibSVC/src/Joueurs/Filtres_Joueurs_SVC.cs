@@ -665,12 +665,12 @@ namespace LibSVC.Joueurs
                 cool = true;
 
                 // Every search term must appear in either the surname or the first name. The names
-                // are lower-cased and stripped of diacritics, but the terms are only lower-cased.
+                // and the terms are lower-cased and stripped of diacritics.
                 // An empty term array keeps every player.
                 while (count < nom.Length)
                 {
-                    if (!String_Utils.RemoveDiacritics(amj[i].EtatCivil.Joueur_nom.ToLower()).Contains(nom[count].ToLower())
-                    && !String_Utils.RemoveDiacritics(amj[i].EtatCivil.Joueur_prenom.ToLower()).Contains(nom[count].ToLower()))
+                    if (!String_Utils.RemoveDiacritics(amj[i].EtatCivil.Joueur_nom.ToLower()).Contains(String_Utils.RemoveDiacritics(nom[count].ToLower()))
+                    && !String_Utils.RemoveDiacritics(amj[i].EtatCivil.Joueur_prenom.ToLower()).Contains(String_Utils.RemoveDiacritics(nom[count].ToLower())))
                     {
                         cool = false;
                     }

@@ -157,6 +157,18 @@ public class PagesTests : IDisposable
         {
             LibMEMOIRE.Options.Options_Memoire.Params.DevisePartie = euro;
         }
+
+        // An NBA club whose yearly payroll passes the tax line by about 1,200,000 € (first band) owes 1.5 times the overrun.
+        Connexion_Bdd.quitterLaPartie(false);
+        File.Delete(Path.Combine(Connexion_Bdd.DossierSauvegarde, "Carriere.pbmsave"));
+        JobsTests.NouvelleCarriere(326);
+        int joueur = LibSVC.Equipes.EquipesClubs_SVC.RechercherEquipeParId(326).ListeJoueurs[0];
+        int hausse = (int)((LibCONSTANTES.Competitions.Clubs.NBA_CONSTANTES.LUXURY_TAX + 1200000 - LibSVC.Equipes.Clubs.Budgets_SVC.RechercherSalaireParEquipe(326, true, false) * 12) / 12);
+        JobsTests.Compter("UPDATE DYN_contrat SET salaire = salaire + " + hausse + " WHERE id = " + LibSVC.Contrats.Contrats_SVC.RechercherContratJoueurEnCours(joueur).Id);
+        int depassement = LibSVC.Contrats.ContratNBA_SVC.DeCombienOnDepasseLaLuxuryTaxe(LibSVC.Equipes.Clubs.Budgets_SVC.RechercherSalaireParEquipe(326, true, false) * 12);
+        jeu.afficher_finances(null, null, 326);
+        TeamFinancesController nba = jeu.grid_centre.GetComponentsInChildren<TeamFinancesController>().Last();
+        Assert.InRange(somme(nba.textBlock_ms_restante_prix) - (long)(depassement * 1.5), -1, 1);
     }
 
     // Job 30, modding (ModdingController, DuplicateModController): the default mod duplicated under a new name, listed with its database.

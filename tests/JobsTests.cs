@@ -285,10 +285,13 @@ public class JobsTests : IDisposable
         Assert.Equal(3, Joueurs_SVC.RechercherJoueurParId(1457).EtatCivil.IdEquipe);
     }
 
-    // A club's chance (draws from Partie_Memoire.random: ChoisirPret's lending club, a coach's application) made to say yes.
+    // A club's chance (draws from Partie_Memoire.random: ChoisirPret's lending club, a coach's application) made to say yes, on
+    // the test's own thread only: the day's matches, simulated on a thread of their own, keep their chance, so their redraw
+    // loops end.
     class Oui : Random
     {
-        public override int Next(int min, int max) => Math.Min(min + 1, max - 1);
+        readonly int fil = Environment.CurrentManagedThreadId;
+        public override int Next(int min, int max) => Environment.CurrentManagedThreadId == fil ? Math.Min(min + 1, max - 1) : base.Next(min, max);
     }
 
     // SendBuyOfferController and SendLoanOfferController: a purchase offer (too low), answered days later, refused; a loan

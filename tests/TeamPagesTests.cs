@@ -51,10 +51,11 @@ public class TeamPagesTests : IDisposable
     public void EffectifAvecStatistiquesContratsEtMaillots()
     {
         JobsTests.SimulerJusquA(() => JobsTests.Compter("SELECT COUNT(DISTINCT match_id) FROM DYN_stat WHERE id_equipe = 3") >= 2, 60);
-        long idj = JobsTests.Compter("SELECT id_joueur FROM DYN_stat WHERE id_equipe = 3 GROUP BY id_joueur HAVING COUNT(*) >= 2 AND MIN(minute) > 0 ORDER BY SUM(points) DESC LIMIT 1");
+        List<int> joueurs = Equipes_SVC.RechercherEquipeParId(3).ListeJoueurs.OrderBy(j => j).ToList();
+        // The best scorer still in the squad: the page lists the statistics of its players only.
+        long idj = JobsTests.Compter("SELECT id_joueur FROM DYN_stat WHERE id_equipe = 3 AND id_joueur IN (" + string.Join(",", joueurs) + ") GROUP BY id_joueur HAVING COUNT(*) >= 2 AND MIN(minute) > 0 ORDER BY SUM(points) DESC LIMIT 1");
         long points = JobsTests.Compter("SELECT SUM(points) FROM DYN_stat WHERE id_equipe = 3 AND id_joueur = " + idj);
         long matchs = JobsTests.Compter("SELECT COUNT(*) FROM DYN_stat WHERE id_equipe = 3 AND id_joueur = " + idj);
-        List<int> joueurs = Equipes_SVC.RechercherEquipeParId(3).ListeJoueurs.OrderBy(j => j).ToList();
         List<int> sousContrat = Equipes_SVC.RechercherEquipeParId(3).ListeJoueurs.Where(j => Contrats_SVC.RechercherContratJoueurEnCours(j)?.Id_equipe == 3).OrderBy(j => j).ToList();
         Assert.True(points > 0);
         Assert.NotEmpty(sousContrat);

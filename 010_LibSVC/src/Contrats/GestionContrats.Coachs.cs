@@ -217,7 +217,7 @@ namespace LibSVC.Contrats
                                 message, 23, idc, contrats_club[indice_contrat_accepte].Equipe.IdEquipe, 0, 0, 0, 0, 0, 0, 0, "");
 
                             //suppression des évènements choisir contrat coach
-                            Evenements.Evenement.supprimerEvenementsParArgIdEtFonction("choisir_contrat_coach", (int)idc);
+                            Evenements.Evenement.supprimerEvenementsParArgIdEtFonction("choisir_contrat_coach", idc);
 
                         }
                         else if (indice_contrat_accepte >= 0 
@@ -238,13 +238,13 @@ namespace LibSVC.Contrats
                                     message, 24, idc, contrats_club[indice_contrat_accepte].Equipe.IdEquipe, 0, 0, 0, 0, 0, 0, 0, "");
 
                                 //suppression des évènements choisir contrat coach
-                                Evenements.Evenement.supprimerEvenementsParArgIdEtFonction("choisir_contrat_coach", (int)idc);
+                                Evenements.Evenement.supprimerEvenementsParArgIdEtFonction("choisir_contrat_coach", idc);
 
                             }
                         }
                         else
                         {//Il n'y a pas d'appétence pour ces contrats. On supprime l'evenement
-                            Evenements.Evenement.supprimerEvenementsParArgIdEtFonction("choisir_contrat_coach", (int)idc);
+                            Evenements.Evenement.supprimerEvenementsParArgIdEtFonction("choisir_contrat_coach", idc);
                         }
                         // Pending club offers are deleted once a winner has been found, whether or
                         // not it was signed. Losing teams can then send new offers later.
@@ -313,7 +313,7 @@ namespace LibSVC.Contrats
                         {
                             Contrats_SVC.AccepterContratCoachLibre(idc, contrats_international[indice_contrat_accepte]);
                             //suppression des évènements choisir contrat coach
-                            Evenements.Evenement.supprimerEvenementsParArgIdEtFonction("choisir_contrat_coach", (int)idc);
+                            Evenements.Evenement.supprimerEvenementsParArgIdEtFonction("choisir_contrat_coach", idc);
                         }
                         else if (indice_contrat_accepte >= 0
                             && mc.EquipeNationaleId > 0)//si contrats de prolongation. Mais on doit signer le plus intéressant, niveau interet
@@ -328,7 +328,7 @@ namespace LibSVC.Contrats
                         }
                         else
                         {//Il n'y a pas d'appétence pour ces contrats. On supprime l'evenement
-                            Evenements.Evenement.supprimerEvenementsParArgIdEtFonction("choisir_contrat_coach", (int)idc);
+                            Evenements.Evenement.supprimerEvenementsParArgIdEtFonction("choisir_contrat_coach", idc);
                         }
                         SupprimerContratsCoach(idc, type);
                     }

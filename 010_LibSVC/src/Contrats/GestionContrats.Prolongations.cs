@@ -162,19 +162,19 @@ namespace LibSVC.Contrats
                 int salaireMaxAutorise = ContratNBA_SVC.RechercherSalaireMaximum(anneesExperience, ancien_contrat);
 
                 //Estimation arbitraire du salaire max de toute façon plus bas que le max de la NBA
-                if (joueur.EtatCivil.Moyenne >= (double)niveauCompetition.Min_star + 1)
+                if (joueur.EtatCivil.Moyenne >= niveauCompetition.Min_star + 1)
                 {
                     // Random.Next excludes its upper bound, so the ratio runs from 0.95 to 0.99.
                     // For example, with a maximum of 10,000,000, a draw of 97 gives 9,700,000.
                     double ratioAMettre = (double)rand.Next(95, 100) / 100;
-                    contrat.SalaireAnnuel = (int)((double)ratioAMettre * salaireMaxAutorise);
+                    contrat.SalaireAnnuel = (int)(ratioAMettre * salaireMaxAutorise);
                     dureeMax = 5;
                 }
-                else if (joueur.EtatCivil.Moyenne >= (double)niveauCompetition.Min_star)
+                else if (joueur.EtatCivil.Moyenne >= niveauCompetition.Min_star)
                 {
                     // Ratio from 0.87 to 0.99 of the maximum allowed.
                     double ratioAMettre = (double)rand.Next(87, 100) / 100;
-                    contrat.SalaireAnnuel = (int)((double)ratioAMettre * salaireMaxAutorise);
+                    contrat.SalaireAnnuel = (int)(ratioAMettre * salaireMaxAutorise);
                     dureeMax = 5;
                 }
                 else if (joueur.EtatCivil.Moyenne >= (niveauCompetition.Min_bon + niveauCompetition.Max_bon) / 2d)
@@ -182,19 +182,19 @@ namespace LibSVC.Contrats
                     // Ratio from 1.00 to 1.19 of the reference good salary, for players above the
                     // midpoint of the good band.
                     double ratioAMettre = (double)rand.Next(100, 120) / 100;
-                    contrat.SalaireAnnuel = (int)((double)ratioAMettre * niveauCompetition.SalaireAnnuelBon);
+                    contrat.SalaireAnnuel = (int)(ratioAMettre * niveauCompetition.SalaireAnnuelBon);
                     dureeMax = 3;
                 }
                 else if (joueur.EtatCivil.Moyenne >= niveauCompetition.Min_bon)
                 {
                     double ratioAMettre = (double)rand.Next(80, 105) / 100;
-                    contrat.SalaireAnnuel = (int)((double)ratioAMettre * niveauCompetition.SalaireAnnuelBon);
+                    contrat.SalaireAnnuel = (int)(ratioAMettre * niveauCompetition.SalaireAnnuelBon);
                     dureeMax = 3;
                 }
                 else if (joueur.EtatCivil.Moyenne >= niveauCompetition.Min_remplacant)
                 {
                     double ratioAMettre = (double)rand.Next(80, 120) / 100;
-                    contrat.SalaireAnnuel = (int)((double)ratioAMettre * niveauCompetition.SalaireAnnuelRemplacant);
+                    contrat.SalaireAnnuel = (int)(ratioAMettre * niveauCompetition.SalaireAnnuelRemplacant);
                     dureeMax = 2;
                 }
                 else
@@ -202,7 +202,7 @@ namespace LibSVC.Contrats
                     // Widest spread, 0.70 to 1.29, for players below the substitute threshold;
                     // only a one-year length is allowed.
                     double ratioAMettre = (double)rand.Next(70, 130) / 100;
-                    contrat.SalaireAnnuel = (int)((double)ratioAMettre * niveauCompetition.SalaireAnnuelMauvais);
+                    contrat.SalaireAnnuel = (int)(ratioAMettre * niveauCompetition.SalaireAnnuelMauvais);
                     dureeMax = 1;
                 }
 

@@ -123,9 +123,9 @@ namespace LibSVC.Messageries
                         // Placeholders are replaced from #nb4 down to #nb1 so that "#nb1" is never
                         // replaced inside a longer "#nb4"-style token first.
                         string description_stats = LibLOCA.Localisation.GetStringFromResources("STATS_DESCRIPTION").Replace("#nb4", Math.Round(listeStatsApresDraftCompetition.Sum(u => u.SecondesPeriode) / (60 * totalMatchsApresDraftCompetition), 1).ToString());
-                        description_stats = description_stats.Replace("#nb3", Math.Round(listeStatsApresDraftCompetition.Sum(u => u.PassesDecisivesPeriode) / (double)totalMatchsApresDraftCompetition, 1).ToString());
-                        description_stats = description_stats.Replace("#nb2", Math.Round(listeStatsApresDraftCompetition.Sum(u => u.RebondsPeriodes) / (double)totalMatchsApresDraftCompetition, 1).ToString());
-                        description_stats = description_stats.Replace("#nb1", Math.Round(listeStatsApresDraftCompetition.Sum(u => u.PointsTotalPeriode) / (double)totalMatchsApresDraftCompetition, 1).ToString());
+                        description_stats = description_stats.Replace("#nb3", Math.Round(listeStatsApresDraftCompetition.Sum(u => u.PassesDecisivesPeriode) / totalMatchsApresDraftCompetition, 1).ToString());
+                        description_stats = description_stats.Replace("#nb2", Math.Round(listeStatsApresDraftCompetition.Sum(u => u.RebondsPeriodes) / totalMatchsApresDraftCompetition, 1).ToString());
+                        description_stats = description_stats.Replace("#nb1", Math.Round(listeStatsApresDraftCompetition.Sum(u => u.PointsTotalPeriode) / totalMatchsApresDraftCompetition, 1).ToString());
                         sentence.Text = LibLOCA.Localisation.GetStringFromResources("MESSAGE_PLAYER_CAREER_COMPETITION_DESCRIPTION_18" + sexe).Replace("#year", date_draft.Year.ToString()).Replace("#details",details_draft).Replace("#stats", description_stats);
                         sentence.Links.Add(new LinkSentence("#c1", competition.NomCompetition, competition));
                         sentence.Links.Add(new LinkSentence("#t1", equipe.NomCourtEquipe, equipe));
@@ -151,9 +151,9 @@ namespace LibSVC.Messageries
                             if (listeStatsEquipesApresDraftCompetition[0].IdEquipe > 0 && EquipesClubs_SVC.RechercherEquipeParId(listeStatsEquipesApresDraftCompetition[0].IdEquipe).ChampionnatId == competition.Id)
                             {
                                 string description_stats = LibLOCA.Localisation.GetStringFromResources("STATS_DESCRIPTION").Replace("#nb4", Math.Round(listeStatsApresDraftCompetition.Sum(u => u.SecondesPeriode) / (60 * totalMatchsApresDraftCompetition), 1).ToString());
-                                description_stats = description_stats.Replace("#nb3", Math.Round(listeStatsApresDraftCompetition.Sum(u => u.PassesDecisivesPeriode) / (double)totalMatchsApresDraftCompetition, 1).ToString());
-                                description_stats = description_stats.Replace("#nb2", Math.Round(listeStatsApresDraftCompetition.Sum(u => u.RebondsPeriodes) / (double)totalMatchsApresDraftCompetition, 1).ToString());
-                                description_stats = description_stats.Replace("#nb1", Math.Round(listeStatsApresDraftCompetition.Sum(u => u.PointsTotalPeriode) / (double)totalMatchsApresDraftCompetition, 1).ToString());
+                                description_stats = description_stats.Replace("#nb3", Math.Round(listeStatsApresDraftCompetition.Sum(u => u.PassesDecisivesPeriode) / totalMatchsApresDraftCompetition, 1).ToString());
+                                description_stats = description_stats.Replace("#nb2", Math.Round(listeStatsApresDraftCompetition.Sum(u => u.RebondsPeriodes) / totalMatchsApresDraftCompetition, 1).ToString());
+                                description_stats = description_stats.Replace("#nb1", Math.Round(listeStatsApresDraftCompetition.Sum(u => u.PointsTotalPeriode) / totalMatchsApresDraftCompetition, 1).ToString());
                                 // Up to three seasons use the short draft wording without details.
                                 // Longer careers repeat the draft details.
                                 if (nbSaisons <= 3)
@@ -176,9 +176,9 @@ namespace LibSVC.Messageries
                         else if (nb_equipes <= 4)
                         {
                             string description_stats = LibLOCA.Localisation.GetStringFromResources("STATS_DESCRIPTION").Replace("#nb4", Math.Round(listeStatsApresDraftCompetition.Sum(u => u.SecondesPeriode) / (60 * totalMatchsApresDraftCompetition), 1).ToString());
-                            description_stats = description_stats.Replace("#nb3", Math.Round(listeStatsApresDraftCompetition.Sum(u => u.PassesDecisivesPeriode) / (double)totalMatchsApresDraftCompetition, 1).ToString());
-                            description_stats = description_stats.Replace("#nb2", Math.Round(listeStatsApresDraftCompetition.Sum(u => u.RebondsPeriodes) / (double)totalMatchsApresDraftCompetition, 1).ToString());
-                            description_stats = description_stats.Replace("#nb1", Math.Round(listeStatsApresDraftCompetition.Sum(u => u.PointsTotalPeriode) / (double)totalMatchsApresDraftCompetition, 1).ToString());
+                            description_stats = description_stats.Replace("#nb3", Math.Round(listeStatsApresDraftCompetition.Sum(u => u.PassesDecisivesPeriode) / totalMatchsApresDraftCompetition, 1).ToString());
+                            description_stats = description_stats.Replace("#nb2", Math.Round(listeStatsApresDraftCompetition.Sum(u => u.RebondsPeriodes) / totalMatchsApresDraftCompetition, 1).ToString());
+                            description_stats = description_stats.Replace("#nb1", Math.Round(listeStatsApresDraftCompetition.Sum(u => u.PointsTotalPeriode) / totalMatchsApresDraftCompetition, 1).ToString());
 
                             // nbSaisonsCompetition can exceed the stats-based count because of the
                             // cursus years, so a single season here may still list two to four
@@ -265,9 +265,9 @@ namespace LibSVC.Messageries
                             // post-draft row, not only this competition. #nb receives nb_equipes -
                             // 1, the number of teams excluding one.
                             string description_stats = LibLOCA.Localisation.GetStringFromResources("STATS_DESCRIPTION").Replace("#nb4", Math.Round(listeStatsApresDraft.Sum(u => u.SecondesPeriode) / (60 * totalMatchsApresDraft), 1).ToString());
-                            description_stats = description_stats.Replace("#nb3", Math.Round(listeStatsApresDraft.Sum(u => u.PassesDecisivesPeriode) / (double)totalMatchsApresDraft, 1).ToString());
-                            description_stats = description_stats.Replace("#nb2", Math.Round(listeStatsApresDraft.Sum(u => u.RebondsPeriodes) / (double)totalMatchsApresDraft, 1).ToString());
-                            description_stats = description_stats.Replace("#nb1", Math.Round(listeStatsApresDraft.Sum(u => u.PointsTotalPeriode) / (double)totalMatchsApresDraft, 1).ToString());
+                            description_stats = description_stats.Replace("#nb3", Math.Round(listeStatsApresDraft.Sum(u => u.PassesDecisivesPeriode) / totalMatchsApresDraft, 1).ToString());
+                            description_stats = description_stats.Replace("#nb2", Math.Round(listeStatsApresDraft.Sum(u => u.RebondsPeriodes) / totalMatchsApresDraft, 1).ToString());
+                            description_stats = description_stats.Replace("#nb1", Math.Round(listeStatsApresDraft.Sum(u => u.PointsTotalPeriode) / totalMatchsApresDraft, 1).ToString());
                             sentence.Text = LibLOCA.Localisation.GetStringFromResources("MESSAGE_PLAYER_CAREER_COMPETITION_DESCRIPTION_4" + sexe).Replace("#year", date_draft.Year.ToString()).Replace("#details", details_draft).Replace("#nb", (nb_equipes - 1).ToString()).Replace("#list", listeEquipesEtNbMatchs);
                             sentence.Links.Add(new LinkSentence("#j1", ((JoueurEtatCivil)joueur.EtatCivil).NomCourt, joueur));
                             sentence.Links.Add(new LinkSentence("#t1", equipe.NomCourtEquipe, equipe));
@@ -318,18 +318,18 @@ namespace LibSVC.Messageries
                             if (nbSaisonsAvantMaintenant <= 1 && anneeMin + 1 == anneeMax)
                             {
                                 string description_stats = LibLOCA.Localisation.GetStringFromResources("STATS_DESCRIPTION").Replace("#nb4", Math.Round(listeStatsAvantMaintenant.Sum(u => u.SecondesPeriode) / (60 * totalMatchsAvantMaintenant), 1).ToString());
-                                description_stats = description_stats.Replace("#nb3", Math.Round(listeStatsAvantMaintenant.Sum(u => u.PassesDecisivesPeriode) / (double)totalMatchsAvantMaintenant, 1).ToString());
-                                description_stats = description_stats.Replace("#nb2", Math.Round(listeStatsAvantMaintenant.Sum(u => u.RebondsPeriodes) / (double)totalMatchsAvantMaintenant, 1).ToString());
-                                description_stats = description_stats.Replace("#nb1", Math.Round(listeStatsAvantMaintenant.Sum(u => u.PointsTotalPeriode) / (double)totalMatchsAvantMaintenant, 1).ToString());
+                                description_stats = description_stats.Replace("#nb3", Math.Round(listeStatsAvantMaintenant.Sum(u => u.PassesDecisivesPeriode) / totalMatchsAvantMaintenant, 1).ToString());
+                                description_stats = description_stats.Replace("#nb2", Math.Round(listeStatsAvantMaintenant.Sum(u => u.RebondsPeriodes) / totalMatchsAvantMaintenant, 1).ToString());
+                                description_stats = description_stats.Replace("#nb1", Math.Round(listeStatsAvantMaintenant.Sum(u => u.PointsTotalPeriode) / totalMatchsAvantMaintenant, 1).ToString());
                                 sentenceAnnexe.Text = "<BR>" + LibLOCA.Localisation.GetStringFromResources("MESSAGE_PLAYER_CAREER_COMPETITION_DESCRIPTION_22" + sexe).Replace("#nb", totalMatchsAvantMaintenant.ToString()).Replace("#season", anneeMin + "/" + anneeMax).Replace("#stats", description_stats);
                                 sentenceAnnexe.Links.Add(new LinkSentence("#t1", equipe2.NomCourtEquipe, equipe2));
                             }
                             else if (nbSaisonsAvantMaintenant > 1)
                             {
                                 string description_stats = LibLOCA.Localisation.GetStringFromResources("STATS_DESCRIPTION").Replace("#nb4", Math.Round(listeStatsAvantMaintenant.Sum(u => u.SecondesPeriode) / (60 * totalMatchsAvantMaintenant), 1).ToString());
-                                description_stats = description_stats.Replace("#nb3", Math.Round(listeStatsAvantMaintenant.Sum(u => u.PassesDecisivesPeriode) / (double)totalMatchsAvantMaintenant, 1).ToString());
-                                description_stats = description_stats.Replace("#nb2", Math.Round(listeStatsAvantMaintenant.Sum(u => u.RebondsPeriodes) / (double)totalMatchsAvantMaintenant, 1).ToString());
-                                description_stats = description_stats.Replace("#nb1", Math.Round(listeStatsAvantMaintenant.Sum(u => u.PointsTotalPeriode) / (double)totalMatchsAvantMaintenant, 1).ToString());
+                                description_stats = description_stats.Replace("#nb3", Math.Round(listeStatsAvantMaintenant.Sum(u => u.PassesDecisivesPeriode) / totalMatchsAvantMaintenant, 1).ToString());
+                                description_stats = description_stats.Replace("#nb2", Math.Round(listeStatsAvantMaintenant.Sum(u => u.RebondsPeriodes) / totalMatchsAvantMaintenant, 1).ToString());
+                                description_stats = description_stats.Replace("#nb1", Math.Round(listeStatsAvantMaintenant.Sum(u => u.PointsTotalPeriode) / totalMatchsAvantMaintenant, 1).ToString());
                                 sentenceAnnexe.Text = "<BR>" + LibLOCA.Localisation.GetStringFromResources("MESSAGE_PLAYER_CAREER_COMPETITION_DESCRIPTION_21" + sexe).Replace("#nb", nbSaisonsAvantMaintenant.ToString()).Replace("#stats", description_stats);
                                 sentenceAnnexe.Links.Add(new LinkSentence("#t1", equipe2.NomCourtEquipe, equipe2));
                             }
@@ -363,9 +363,9 @@ namespace LibSVC.Messageries
                             }
 
                             string description_stats = LibLOCA.Localisation.GetStringFromResources("STATS_DESCRIPTION").Replace("#nb4", Math.Round(listeStatsAvantMaintenant.Sum(u => u.SecondesPeriode) / (60 * totalMatchsAvantMaintenant), 1).ToString());
-                            description_stats = description_stats.Replace("#nb3", Math.Round(listeStatsAvantMaintenant.Sum(u => u.PassesDecisivesPeriode) / (double)totalMatchsAvantMaintenant, 1).ToString());
-                            description_stats = description_stats.Replace("#nb2", Math.Round(listeStatsAvantMaintenant.Sum(u => u.RebondsPeriodes) / (double)totalMatchsAvantMaintenant, 1).ToString());
-                            description_stats = description_stats.Replace("#nb1", Math.Round(listeStatsAvantMaintenant.Sum(u => u.PointsTotalPeriode) / (double)totalMatchsAvantMaintenant, 1).ToString());
+                            description_stats = description_stats.Replace("#nb3", Math.Round(listeStatsAvantMaintenant.Sum(u => u.PassesDecisivesPeriode) / totalMatchsAvantMaintenant, 1).ToString());
+                            description_stats = description_stats.Replace("#nb2", Math.Round(listeStatsAvantMaintenant.Sum(u => u.RebondsPeriodes) / totalMatchsAvantMaintenant, 1).ToString());
+                            description_stats = description_stats.Replace("#nb1", Math.Round(listeStatsAvantMaintenant.Sum(u => u.PointsTotalPeriode) / totalMatchsAvantMaintenant, 1).ToString());
                             // #nb2 is replaced before #nb so the shorter token does not consume
                             // the longer one.
                             sentenceAnnexe.Text = "<BR>" + LibLOCA.Localisation.GetStringFromResources("MESSAGE_PLAYER_CAREER_COMPETITION_DESCRIPTION_23" + sexe).Replace("#nb2", listeStatsEquipesAvantMaintenant.Count.ToString()).Replace("#nb", totalMatchsAvantMaintenant.ToString()).Replace("#list", listeEquipesEtNbMatchsAvantMaintenant).Replace("#stats", description_stats);
@@ -443,9 +443,9 @@ namespace LibSVC.Messageries
                                 sentence.Links.Add(new LinkSentence("#c1", competition.NomCompetition, competition));
 
                                 string description_stats = LibLOCA.Localisation.GetStringFromResources("STATS_DESCRIPTION").Replace("#nb4", Math.Round(listeStatsCompetition.Sum(u => u.SecondesPeriode) / (60 * totalMatchsCompetition), 1).ToString());
-                                description_stats = description_stats.Replace("#nb3", Math.Round(listeStatsCompetition.Sum(u => u.PassesDecisivesPeriode) / (double)totalMatchsCompetition, 1).ToString());
-                                description_stats = description_stats.Replace("#nb2", Math.Round(listeStatsCompetition.Sum(u => u.RebondsPeriodes) / (double)totalMatchsCompetition, 1).ToString());
-                                description_stats = description_stats.Replace("#nb1", Math.Round(listeStatsCompetition.Sum(u => u.PointsTotalPeriode) / (double)totalMatchsCompetition, 1).ToString());
+                                description_stats = description_stats.Replace("#nb3", Math.Round(listeStatsCompetition.Sum(u => u.PassesDecisivesPeriode) / totalMatchsCompetition, 1).ToString());
+                                description_stats = description_stats.Replace("#nb2", Math.Round(listeStatsCompetition.Sum(u => u.RebondsPeriodes) / totalMatchsCompetition, 1).ToString());
+                                description_stats = description_stats.Replace("#nb1", Math.Round(listeStatsCompetition.Sum(u => u.PointsTotalPeriode) / totalMatchsCompetition, 1).ToString());
                                 // The season-count wording is used only for more than one season.
                                 // For example, "#nb" becomes 3 and "#nb2" becomes the games total.
                                 if (nbSaisonsGlobal > 1)
@@ -464,9 +464,9 @@ namespace LibSVC.Messageries
                                 double totalMatchsEquipe = listeStatsEquipesCompetition[0].Liste.Sum(u => u.NbMatchsJoues);
 
                                 string description_stats = LibLOCA.Localisation.GetStringFromResources("STATS_DESCRIPTION").Replace("#nb4", Math.Round(listeStatsEquipesCompetition[0].Liste.Sum(u => u.SecondesPeriode) / (60 * totalMatchsEquipe), 1).ToString());
-                                description_stats = description_stats.Replace("#nb3", Math.Round(listeStatsEquipesCompetition[0].Liste.Sum(u => u.PassesDecisivesPeriode) / (double)totalMatchsEquipe, 1).ToString());
-                                description_stats = description_stats.Replace("#nb2", Math.Round(listeStatsEquipesCompetition[0].Liste.Sum(u => u.RebondsPeriodes) / (double)totalMatchsEquipe, 1).ToString());
-                                description_stats = description_stats.Replace("#nb1", Math.Round(listeStatsEquipesCompetition[0].Liste.Sum(u => u.PointsTotalPeriode) / (double)totalMatchsEquipe, 1).ToString());
+                                description_stats = description_stats.Replace("#nb3", Math.Round(listeStatsEquipesCompetition[0].Liste.Sum(u => u.PassesDecisivesPeriode) / totalMatchsEquipe, 1).ToString());
+                                description_stats = description_stats.Replace("#nb2", Math.Round(listeStatsEquipesCompetition[0].Liste.Sum(u => u.RebondsPeriodes) / totalMatchsEquipe, 1).ToString());
+                                description_stats = description_stats.Replace("#nb1", Math.Round(listeStatsEquipesCompetition[0].Liste.Sum(u => u.PointsTotalPeriode) / totalMatchsEquipe, 1).ToString());
 
                                 if (periodes.Count > 1)
                                 {
@@ -617,9 +617,9 @@ namespace LibSVC.Messageries
                                 sentence.Links.Add(new LinkSentence("#c1", competition.NomCompetition, competition));
 
                                 string description_stats = LibLOCA.Localisation.GetStringFromResources("STATS_DESCRIPTION").Replace("#nb4", Math.Round(listeStatsCompetition.Sum(u => u.SecondesPeriode) / (60 * totalMatchsCompetition), 1).ToString());
-                                description_stats = description_stats.Replace("#nb3", Math.Round(listeStatsCompetition.Sum(u => u.PassesDecisivesPeriode) / (double)totalMatchsCompetition, 1).ToString());
-                                description_stats = description_stats.Replace("#nb2", Math.Round(listeStatsCompetition.Sum(u => u.RebondsPeriodes) / (double)totalMatchsCompetition, 1).ToString());
-                                description_stats = description_stats.Replace("#nb1", Math.Round(listeStatsCompetition.Sum(u => u.PointsTotalPeriode) / (double)totalMatchsCompetition, 1).ToString());
+                                description_stats = description_stats.Replace("#nb3", Math.Round(listeStatsCompetition.Sum(u => u.PassesDecisivesPeriode) / totalMatchsCompetition, 1).ToString());
+                                description_stats = description_stats.Replace("#nb2", Math.Round(listeStatsCompetition.Sum(u => u.RebondsPeriodes) / totalMatchsCompetition, 1).ToString());
+                                description_stats = description_stats.Replace("#nb1", Math.Round(listeStatsCompetition.Sum(u => u.PointsTotalPeriode) / totalMatchsCompetition, 1).ToString());
 
                                 sentence.Text += " " + LibLOCA.Localisation.GetStringFromResources("MESSAGE_PLAYER_CAREER_COMPETITION_DESCRIPTION_13" + sexe).Replace("#nb", totalMatchsCompetition.ToString()).Replace("#stats", description_stats);
                             }
@@ -657,9 +657,9 @@ namespace LibSVC.Messageries
                                 sentence.Links.Add(new LinkSentence("#c1", competition.NomCompetition, competition));
 
                                 string description_stats = LibLOCA.Localisation.GetStringFromResources("STATS_DESCRIPTION").Replace("#nb4", Math.Round(listeStatsCompetition.Sum(u => u.SecondesPeriode) / (60 * totalMatchsCompetition), 1).ToString());
-                                description_stats = description_stats.Replace("#nb3", Math.Round(listeStatsCompetition.Sum(u => u.PassesDecisivesPeriode) / (double)totalMatchsCompetition, 1).ToString());
-                                description_stats = description_stats.Replace("#nb2", Math.Round(listeStatsCompetition.Sum(u => u.RebondsPeriodes) / (double)totalMatchsCompetition, 1).ToString());
-                                description_stats = description_stats.Replace("#nb1", Math.Round(listeStatsCompetition.Sum(u => u.PointsTotalPeriode) / (double)totalMatchsCompetition, 1).ToString());
+                                description_stats = description_stats.Replace("#nb3", Math.Round(listeStatsCompetition.Sum(u => u.PassesDecisivesPeriode) / totalMatchsCompetition, 1).ToString());
+                                description_stats = description_stats.Replace("#nb2", Math.Round(listeStatsCompetition.Sum(u => u.RebondsPeriodes) / totalMatchsCompetition, 1).ToString());
+                                description_stats = description_stats.Replace("#nb1", Math.Round(listeStatsCompetition.Sum(u => u.PointsTotalPeriode) / totalMatchsCompetition, 1).ToString());
                                 if (nbSaisonsGlobal > 1)
                                     sentence.Text += " " + LibLOCA.Localisation.GetStringFromResources("MESSAGE_PLAYER_CAREER_COMPETITION_DESCRIPTION_3" + sexe).Replace("#nb2", totalMatchsCompetition.ToString()).Replace("#nb", nbSaisonsGlobal.ToString()).Replace("#stats", description_stats);
                                 else
@@ -710,9 +710,9 @@ namespace LibSVC.Messageries
                             sentence.Links.Add(new LinkSentence("#c1", competition.NomCompetition, competition));
 
                             string description_stats = LibLOCA.Localisation.GetStringFromResources("STATS_DESCRIPTION").Replace("#nb4", Math.Round(listeStatsGlobal.Sum(u => u.SecondesPeriode) / (60 * totalMatchsGlobal), 1).ToString());
-                            description_stats = description_stats.Replace("#nb3", Math.Round(listeStatsGlobal.Sum(u => u.PassesDecisivesPeriode) / (double)totalMatchsGlobal, 1).ToString());
-                            description_stats = description_stats.Replace("#nb2", Math.Round(listeStatsGlobal.Sum(u => u.RebondsPeriodes) / (double)totalMatchsGlobal, 1).ToString());
-                            description_stats = description_stats.Replace("#nb1", Math.Round(listeStatsGlobal.Sum(u => u.PointsTotalPeriode) / (double)totalMatchsGlobal, 1).ToString());
+                            description_stats = description_stats.Replace("#nb3", Math.Round(listeStatsGlobal.Sum(u => u.PassesDecisivesPeriode) / totalMatchsGlobal, 1).ToString());
+                            description_stats = description_stats.Replace("#nb2", Math.Round(listeStatsGlobal.Sum(u => u.RebondsPeriodes) / totalMatchsGlobal, 1).ToString());
+                            description_stats = description_stats.Replace("#nb1", Math.Round(listeStatsGlobal.Sum(u => u.PointsTotalPeriode) / totalMatchsGlobal, 1).ToString());
                             // Here nbSaisonsCompetition is the all-competition season count.
                             if (nbSaisonsCompetition > 1)
                                 sentence.Text += " " + LibLOCA.Localisation.GetStringFromResources("MESSAGE_PLAYER_CAREER_COMPETITION_DESCRIPTION_3" + sexe).Replace("#nb2", totalMatchsGlobal.ToString()).Replace("#nb", nbSaisonsCompetition.ToString()).Replace("#stats", description_stats);

@@ -120,9 +120,9 @@ namespace LibSVC.Messageries
                     {
                         string string_stats_carriere_joueur_equipe = Localisation.GetStringFromResources("STATS_DESCRIPTION")
                             .Replace("#nb4", Math.Round(list_a.Sum(u => u.SecondesPeriode) / (60.0 * nb_matchs), 1).ToString())
-                            .Replace("#nb3", Math.Round(list_a.Sum(u => u.PassesDecisivesPeriode) / (double)nb_matchs, 1).ToString())
-                            .Replace("#nb2", Math.Round(list_a.Sum(u => u.RebondsPeriodes) / (double)nb_matchs, 1).ToString())
-                            .Replace("#nb1", Math.Round(list_a.Sum(u => u.PointsTotalPeriode) / (double)nb_matchs, 1).ToString());
+                            .Replace("#nb3", Math.Round(list_a.Sum(u => u.PassesDecisivesPeriode) / nb_matchs, 1).ToString())
+                            .Replace("#nb2", Math.Round(list_a.Sum(u => u.RebondsPeriodes) / nb_matchs, 1).ToString())
+                            .Replace("#nb1", Math.Round(list_a.Sum(u => u.PointsTotalPeriode) / nb_matchs, 1).ToString());
                         sentence_carriere_joueur_equipe.Text = Localisation.GetStringFromResources("MESSAGE_PLAYER_CAREER_TEAM_DESCRIPTION_1" + suffixe)
                             .Replace("#year", periodes[0][0].Year.ToString()).Replace("#stats", string_stats_carriere_joueur_equipe);
                     }
@@ -130,9 +130,9 @@ namespace LibSVC.Messageries
                     {
                         string string_stats_carriere_joueur_equipe = Localisation.GetStringFromResources("STATS_DESCRIPTION")
                             .Replace("#nb4", Math.Round(list_a.Sum(u => u.SecondesPeriode) / (60.0 * nb_matchs), 1).ToString())
-                            .Replace("#nb3", Math.Round(list_a.Sum(u => u.PassesDecisivesPeriode) / (double)nb_matchs, 1).ToString())
-                            .Replace("#nb2", Math.Round(list_a.Sum(u => u.RebondsPeriodes) / (double)nb_matchs, 1).ToString())
-                            .Replace("#nb1", Math.Round(list_a.Sum(u => u.PointsTotalPeriode) / (double)nb_matchs, 1).ToString());
+                            .Replace("#nb3", Math.Round(list_a.Sum(u => u.PassesDecisivesPeriode) / nb_matchs, 1).ToString())
+                            .Replace("#nb2", Math.Round(list_a.Sum(u => u.RebondsPeriodes) / nb_matchs, 1).ToString())
+                            .Replace("#nb1", Math.Round(list_a.Sum(u => u.PointsTotalPeriode) / nb_matchs, 1).ToString());
                         sentence_carriere_joueur_equipe.Text = Localisation.GetStringFromResources("MESSAGE_PLAYER_CAREER_TEAM_DESCRIPTION_2" + suffixe)
                             .Replace("#year", periodes[0][0].Year.ToString()).Replace("#nb", nb_matchs.ToString())
                             .Replace("#stats", string_stats_carriere_joueur_equipe);
@@ -160,9 +160,9 @@ namespace LibSVC.Messageries
 
                         string string_stats_carriere_joueur_equipe = Localisation.GetStringFromResources("STATS_DESCRIPTION")
                             .Replace("#nb4", Math.Round(list_a.Sum(u => u.SecondesPeriode) / (60.0 * nb_matchs), 1).ToString())
-                            .Replace("#nb3", Math.Round(list_a.Sum(u => u.PassesDecisivesPeriode) / (double)nb_matchs, 1).ToString())
-                            .Replace("#nb2", Math.Round(list_a.Sum(u => u.RebondsPeriodes) / (double)nb_matchs, 1).ToString())
-                            .Replace("#nb1", Math.Round(list_a.Sum(u => u.PointsTotalPeriode) / (double)nb_matchs, 1).ToString());
+                            .Replace("#nb3", Math.Round(list_a.Sum(u => u.PassesDecisivesPeriode) / nb_matchs, 1).ToString())
+                            .Replace("#nb2", Math.Round(list_a.Sum(u => u.RebondsPeriodes) / nb_matchs, 1).ToString())
+                            .Replace("#nb1", Math.Round(list_a.Sum(u => u.PointsTotalPeriode) / nb_matchs, 1).ToString());
 
                         // "#nb2" is replaced before "#nb" because "#nb" is a prefix of "#nb2".
                         // Replacing "#nb" first would leave a stray "2" after the match count.

@@ -138,9 +138,9 @@ namespace LibSVC.Messageries
                     // games gives 36000 / (60 × 20) = 30.0, and 410 points over 20 games gives
                     // 20.5.
                     string stats_description_replaced = stats_description.Replace("#nb4", Math.Round(stats_periode.Sum(u => u.SecondesPeriode) / (60.0 * cptNbMatchJouesCompetition), 1).ToString());
-                    string stats_description_replaced_2 = stats_description_replaced.Replace("#nb3", Math.Round(stats_periode.Sum(u => u.PassesDecisivesPeriode) / (double)cptNbMatchJouesCompetition, 1).ToString());
-                    string stats_description_replaced_3 = stats_description_replaced_2.Replace("#nb2", Math.Round(stats_periode.Sum(u => u.RebondsPeriodes) / (double)cptNbMatchJouesCompetition, 1).ToString());
-                    string stats_description_replaced_4 = stats_description_replaced_3.Replace("#nb1", Math.Round(stats_periode.Sum(u => u.PointsTotalPeriode) / (double)cptNbMatchJouesCompetition, 1).ToString());
+                    string stats_description_replaced_2 = stats_description_replaced.Replace("#nb3", Math.Round(stats_periode.Sum(u => u.PassesDecisivesPeriode) / cptNbMatchJouesCompetition, 1).ToString());
+                    string stats_description_replaced_3 = stats_description_replaced_2.Replace("#nb2", Math.Round(stats_periode.Sum(u => u.RebondsPeriodes) / cptNbMatchJouesCompetition, 1).ToString());
+                    string stats_description_replaced_4 = stats_description_replaced_3.Replace("#nb1", Math.Round(stats_periode.Sum(u => u.PointsTotalPeriode) / cptNbMatchJouesCompetition, 1).ToString());
 
                     sentence.Text = "<BR>" + LibLOCA.Localisation.GetStringFromResources("MESSAGE_PLAYER_CAREER_COMPETITION_DESCRIPTION_18" + string_sexe)
                                                                 .Replace("#year", date_draft.Year.ToString()).Replace("#details", string_draft)
@@ -171,9 +171,9 @@ namespace LibSVC.Messageries
                         {
                             string stats_description = LibLOCA.Localisation.GetStringFromResources("STATS_DESCRIPTION");
                             string stats_description_replaced = stats_description.Replace("#nb4", Math.Round(stats_periode.Sum(u => u.SecondesPeriode) / (60.0 * cptNbMatchJouesCompetition), 1).ToString());
-                            string stats_description_replaced_2 = stats_description_replaced.Replace("#nb3", Math.Round(stats_periode.Sum(u => u.PassesDecisivesPeriode) / (double)cptNbMatchJouesCompetition, 1).ToString());
-                            string stats_description_replaced_3 = stats_description_replaced_2.Replace("#nb2", Math.Round(stats_periode.Sum(u => u.RebondsPeriodes) / (double)cptNbMatchJouesCompetition, 1).ToString());
-                            string stats_description_replaced_4 = stats_description_replaced_3.Replace("#nb1", Math.Round(stats_periode.Sum(u => u.PointsTotalPeriode) / (double)cptNbMatchJouesCompetition, 1).ToString());
+                            string stats_description_replaced_2 = stats_description_replaced.Replace("#nb3", Math.Round(stats_periode.Sum(u => u.PassesDecisivesPeriode) / cptNbMatchJouesCompetition, 1).ToString());
+                            string stats_description_replaced_3 = stats_description_replaced_2.Replace("#nb2", Math.Round(stats_periode.Sum(u => u.RebondsPeriodes) / cptNbMatchJouesCompetition, 1).ToString());
+                            string stats_description_replaced_4 = stats_description_replaced_3.Replace("#nb1", Math.Round(stats_periode.Sum(u => u.PointsTotalPeriode) / cptNbMatchJouesCompetition, 1).ToString());
 
                             // Up to 3 seasons in the competition uses the shorter template without
                             // the pick details. Longer careers use the template that includes
@@ -203,9 +203,9 @@ namespace LibSVC.Messageries
                     {
                         string stats_description = LibLOCA.Localisation.GetStringFromResources("STATS_DESCRIPTION");
                         string stats_description_replaced = stats_description.Replace("#nb4", Math.Round(stats_periode.Sum(u => u.SecondesPeriode) / (60.0 * cptNbMatchJouesCompetition), 1).ToString());
-                        string stats_description_replaced_2 = stats_description_replaced.Replace("#nb3", Math.Round(stats_periode.Sum(u => u.PassesDecisivesPeriode) / (double)cptNbMatchJouesCompetition, 1).ToString());
-                        string stats_description_replaced_3 = stats_description_replaced_2.Replace("#nb2", Math.Round(stats_periode.Sum(u => u.RebondsPeriodes) / (double)cptNbMatchJouesCompetition, 1).ToString());
-                        string stats_description_replaced_4 = stats_description_replaced_3.Replace("#nb1", Math.Round(stats_periode.Sum(u => u.PointsTotalPeriode) / (double)cptNbMatchJouesCompetition, 1).ToString());
+                        string stats_description_replaced_2 = stats_description_replaced.Replace("#nb3", Math.Round(stats_periode.Sum(u => u.PassesDecisivesPeriode) / cptNbMatchJouesCompetition, 1).ToString());
+                        string stats_description_replaced_3 = stats_description_replaced_2.Replace("#nb2", Math.Round(stats_periode.Sum(u => u.RebondsPeriodes) / cptNbMatchJouesCompetition, 1).ToString());
+                        string stats_description_replaced_4 = stats_description_replaced_3.Replace("#nb1", Math.Round(stats_periode.Sum(u => u.PointsTotalPeriode) / cptNbMatchJouesCompetition, 1).ToString());
 
                         // Si c'était une de ses premières saisons dans la compétition
                         if (nbSaisonsCompetitionTotal <= 1)
@@ -310,9 +310,9 @@ namespace LibSVC.Messageries
                         // In this branch the averages cover every game since the draft in any
                         // competition, divided by total_matchs_sejour.
                         string stats_description_replaced = stats_description.Replace("#nb4", Math.Round(stats_sejour.Sum(u => u.SecondesPeriode) / (60.0 * total_matchs_sejour), 1).ToString());
-                        string stats_description_replaced_2 = stats_description_replaced.Replace("#nb3", Math.Round(stats_sejour.Sum(u => u.PassesDecisivesPeriode) / (double)total_matchs_sejour, 1).ToString());
-                        string stats_description_replaced_3 = stats_description_replaced_2.Replace("#nb2", Math.Round(stats_sejour.Sum(u => u.RebondsPeriodes) / (double)total_matchs_sejour, 1).ToString());
-                        string stats_description_replaced_4 = stats_description_replaced_3.Replace("#nb1", Math.Round(stats_sejour.Sum(u => u.PointsTotalPeriode) / (double)total_matchs_sejour, 1).ToString());
+                        string stats_description_replaced_2 = stats_description_replaced.Replace("#nb3", Math.Round(stats_sejour.Sum(u => u.PassesDecisivesPeriode) / total_matchs_sejour, 1).ToString());
+                        string stats_description_replaced_3 = stats_description_replaced_2.Replace("#nb2", Math.Round(stats_sejour.Sum(u => u.RebondsPeriodes) / total_matchs_sejour, 1).ToString());
+                        string stats_description_replaced_4 = stats_description_replaced_3.Replace("#nb1", Math.Round(stats_sejour.Sum(u => u.PointsTotalPeriode) / total_matchs_sejour, 1).ToString());
 
                         sentence.Text = LibLOCA.Localisation.GetStringFromResources("MESSAGE_PLAYER_CAREER_COMPETITION_DESCRIPTION_4" + string_sexe)
                                                                   .Replace("#year", date_draft.Year.ToString()).Replace("#details", string_draft).Replace("#nb", (nb_equipes_joueurs_sejour - 1).ToString()).Replace("#list", liste_equipe);
@@ -372,9 +372,9 @@ namespace LibSVC.Messageries
                         {
                             string stats_description = LibLOCA.Localisation.GetStringFromResources("STATS_DESCRIPTION");
                             string stats_description_replaced = stats_description.Replace("#nb4", Math.Round(stats_groupees_equipes_avant_draft.Sum(u => u.SecondesPeriode) / (60.0 * total_matchs_avant_draft), 1).ToString());
-                            string stats_description_replaced_2 = stats_description_replaced.Replace("#nb3", Math.Round(stats_groupees_equipes_avant_draft.Sum(u => u.PassesDecisivesPeriode) / (double)total_matchs_avant_draft, 1).ToString());
-                            string stats_description_replaced_3 = stats_description_replaced_2.Replace("#nb2", Math.Round(stats_groupees_equipes_avant_draft.Sum(u => u.RebondsPeriodes) / (double)total_matchs_avant_draft, 1).ToString());
-                            string stats_description_replaced_4 = stats_description_replaced_3.Replace("#nb1", Math.Round(stats_groupees_equipes_avant_draft.Sum(u => u.PointsTotalPeriode) / (double)total_matchs_avant_draft, 1).ToString());
+                            string stats_description_replaced_2 = stats_description_replaced.Replace("#nb3", Math.Round(stats_groupees_equipes_avant_draft.Sum(u => u.PassesDecisivesPeriode) / total_matchs_avant_draft, 1).ToString());
+                            string stats_description_replaced_3 = stats_description_replaced_2.Replace("#nb2", Math.Round(stats_groupees_equipes_avant_draft.Sum(u => u.RebondsPeriodes) / total_matchs_avant_draft, 1).ToString());
+                            string stats_description_replaced_4 = stats_description_replaced_3.Replace("#nb1", Math.Round(stats_groupees_equipes_avant_draft.Sum(u => u.PointsTotalPeriode) / total_matchs_avant_draft, 1).ToString());
 
                             sentence_etape.Text = "<BR>" + LibLOCA.Localisation.GetStringFromResources("MESSAGE_PLAYER_CAREER_COMPETITION_DESCRIPTION_22" + string_sexe)
                                                                        .Replace("#nb", total_matchs_avant_draft.ToString())
@@ -387,9 +387,9 @@ namespace LibSVC.Messageries
                         {
                             string stats_description = LibLOCA.Localisation.GetStringFromResources("STATS_DESCRIPTION");
                             string stats_description_replaced = stats_description.Replace("#nb4", Math.Round(stats_groupees_equipes_avant_draft.Sum(u => u.SecondesPeriode) / (60.0 * total_matchs_avant_draft), 1).ToString());
-                            string stats_description_replaced_2 = stats_description_replaced.Replace("#nb3", Math.Round(stats_groupees_equipes_avant_draft.Sum(u => u.PassesDecisivesPeriode) / (double)total_matchs_avant_draft, 1).ToString());
-                            string stats_description_replaced_3 = stats_description_replaced_2.Replace("#nb2", Math.Round(stats_groupees_equipes_avant_draft.Sum(u => u.RebondsPeriodes) / (double)total_matchs_avant_draft, 1).ToString());
-                            string stats_description_replaced_4 = stats_description_replaced_3.Replace("#nb1", Math.Round(stats_groupees_equipes_avant_draft.Sum(u => u.PointsTotalPeriode) / (double)total_matchs_avant_draft, 1).ToString());
+                            string stats_description_replaced_2 = stats_description_replaced.Replace("#nb3", Math.Round(stats_groupees_equipes_avant_draft.Sum(u => u.PassesDecisivesPeriode) / total_matchs_avant_draft, 1).ToString());
+                            string stats_description_replaced_3 = stats_description_replaced_2.Replace("#nb2", Math.Round(stats_groupees_equipes_avant_draft.Sum(u => u.RebondsPeriodes) / total_matchs_avant_draft, 1).ToString());
+                            string stats_description_replaced_4 = stats_description_replaced_3.Replace("#nb1", Math.Round(stats_groupees_equipes_avant_draft.Sum(u => u.PointsTotalPeriode) / total_matchs_avant_draft, 1).ToString());
 
                             sentence_etape.Text = "<BR>" + LibLOCA.Localisation.GetStringFromResources("MESSAGE_PLAYER_CAREER_COMPETITION_DESCRIPTION_21" + string_sexe)
                                                                       .Replace("#nb", nb_saison_national_avant_draft.ToString())
@@ -434,9 +434,9 @@ namespace LibSVC.Messageries
 
                         string stats_description = LibLOCA.Localisation.GetStringFromResources("STATS_DESCRIPTION");
                         string stats_description_replaced = stats_description.Replace("#nb4", Math.Round(stats_groupees_equipes_avant_draft.Sum(u => u.SecondesPeriode) / (60.0 * total_matchs_avant_draft), 1).ToString());
-                        string stats_description_replaced_2 = stats_description_replaced.Replace("#nb3", Math.Round(stats_groupees_equipes_avant_draft.Sum(u => u.PassesDecisivesPeriode) / (double)total_matchs_avant_draft, 1).ToString());
-                        string stats_description_replaced_3 = stats_description_replaced_2.Replace("#nb2", Math.Round(stats_groupees_equipes_avant_draft.Sum(u => u.RebondsPeriodes) / (double)total_matchs_avant_draft, 1).ToString());
-                        string stats_description_replaced_4 = stats_description_replaced_3.Replace("#nb1", Math.Round(stats_groupees_equipes_avant_draft.Sum(u => u.PointsTotalPeriode) / (double)total_matchs_avant_draft, 1).ToString());
+                        string stats_description_replaced_2 = stats_description_replaced.Replace("#nb3", Math.Round(stats_groupees_equipes_avant_draft.Sum(u => u.PassesDecisivesPeriode) / total_matchs_avant_draft, 1).ToString());
+                        string stats_description_replaced_3 = stats_description_replaced_2.Replace("#nb2", Math.Round(stats_groupees_equipes_avant_draft.Sum(u => u.RebondsPeriodes) / total_matchs_avant_draft, 1).ToString());
+                        string stats_description_replaced_4 = stats_description_replaced_3.Replace("#nb1", Math.Round(stats_groupees_equipes_avant_draft.Sum(u => u.PointsTotalPeriode) / total_matchs_avant_draft, 1).ToString());
 
                         sentence_etape.Text = "<BR>" + LibLOCA.Localisation.GetStringFromResources("MESSAGE_PLAYER_CAREER_COMPETITION_DESCRIPTION_23" + string_sexe)
                                                               .Replace("#nb2", stats_groupees_equipes_national.Count.ToString()).Replace("#nb", total_matchs_avant_draft.ToString()).Replace("#list", liste_equipe).Replace("#stats", stats_description_replaced_4);
@@ -480,9 +480,9 @@ namespace LibSVC.Messageries
                         {
                             string stats_description = LibLOCA.Localisation.GetStringFromResources("STATS_DESCRIPTION");
                             string stats_description_replaced = stats_description.Replace("#nb4", Math.Round(stats_etranger.Sum(u => u.SecondesPeriode) / (60.0 * total_matchs_etranger), 1).ToString());
-                            string stats_description_replaced_2 = stats_description_replaced.Replace("#nb3", Math.Round(stats_etranger.Sum(u => u.PassesDecisivesPeriode) / (double)total_matchs_etranger, 1).ToString());
-                            string stats_description_replaced_3 = stats_description_replaced_2.Replace("#nb2", Math.Round(stats_etranger.Sum(u => u.RebondsPeriodes) / (double)total_matchs_etranger, 1).ToString());
-                            string stats_description_replaced_4 = stats_description_replaced_3.Replace("#nb1", Math.Round(stats_etranger.Sum(u => u.PointsTotalPeriode) / (double)total_matchs_etranger, 1).ToString());
+                            string stats_description_replaced_2 = stats_description_replaced.Replace("#nb3", Math.Round(stats_etranger.Sum(u => u.PassesDecisivesPeriode) / total_matchs_etranger, 1).ToString());
+                            string stats_description_replaced_3 = stats_description_replaced_2.Replace("#nb2", Math.Round(stats_etranger.Sum(u => u.RebondsPeriodes) / total_matchs_etranger, 1).ToString());
+                            string stats_description_replaced_4 = stats_description_replaced_3.Replace("#nb1", Math.Round(stats_etranger.Sum(u => u.PointsTotalPeriode) / total_matchs_etranger, 1).ToString());
 
                             // When a main description exists, the foreign stint is written as a
                             // complement (template 33). Otherwise it stands alone (template 35).
@@ -498,9 +498,9 @@ namespace LibSVC.Messageries
                         {
                             string stats_description = LibLOCA.Localisation.GetStringFromResources("STATS_DESCRIPTION");
                             string stats_description_replaced = stats_description.Replace("#nb4", Math.Round(stats_etranger.Sum(u => u.SecondesPeriode) / (60.0 * total_matchs_etranger), 1).ToString());
-                            string stats_description_replaced_2 = stats_description_replaced.Replace("#nb3", Math.Round(stats_etranger.Sum(u => u.PassesDecisivesPeriode) / (double)total_matchs_etranger, 1).ToString());
-                            string stats_description_replaced_3 = stats_description_replaced_2.Replace("#nb2", Math.Round(stats_etranger.Sum(u => u.RebondsPeriodes) / (double)total_matchs_etranger, 1).ToString());
-                            string stats_description_replaced_4 = stats_description_replaced_3.Replace("#nb1", Math.Round(stats_etranger.Sum(u => u.PointsTotalPeriode) / (double)total_matchs_etranger, 1).ToString());
+                            string stats_description_replaced_2 = stats_description_replaced.Replace("#nb3", Math.Round(stats_etranger.Sum(u => u.PassesDecisivesPeriode) / total_matchs_etranger, 1).ToString());
+                            string stats_description_replaced_3 = stats_description_replaced_2.Replace("#nb2", Math.Round(stats_etranger.Sum(u => u.RebondsPeriodes) / total_matchs_etranger, 1).ToString());
+                            string stats_description_replaced_4 = stats_description_replaced_3.Replace("#nb1", Math.Round(stats_etranger.Sum(u => u.PointsTotalPeriode) / total_matchs_etranger, 1).ToString());
 
                             sentence_etranger.Text += LibLOCA.Localisation.GetStringFromResources("MESSAGE_PLAYER_SEASON_DESCRIPTION_35" + string_sexe).Replace("#nb", total_matchs_etranger.ToString()).Replace("#stats", stats_description_replaced_4);
 
@@ -543,9 +543,9 @@ namespace LibSVC.Messageries
                         {
                             string stats_description = LibLOCA.Localisation.GetStringFromResources("STATS_DESCRIPTION");
                             string stats_description_replaced = stats_description.Replace("#nb4", Math.Round(listeStatsOrdonnees[0].Liste.Sum(u => u.valeur.SecondesPeriode) / (60.0 * nb_matchs_meilleure_saison), 1).ToString());
-                            string stats_description_replaced_2 = stats_description_replaced.Replace("#nb3", Math.Round(listeStatsOrdonnees[0].Liste.Sum(u => u.valeur.PassesDecisivesPeriode) / (double)nb_matchs_meilleure_saison, 1).ToString());
-                            string stats_description_replaced_3 = stats_description_replaced_2.Replace("#nb2", Math.Round(listeStatsOrdonnees[0].Liste.Sum(u => u.valeur.RebondsPeriodes) / (double)nb_matchs_meilleure_saison, 1).ToString());
-                            string stats_description_replaced_4 = stats_description_replaced_3.Replace("#nb1", Math.Round(listeStatsOrdonnees[0].Liste.Sum(u => u.valeur.PointsTotalPeriode) / (double)nb_matchs_meilleure_saison, 1).ToString());
+                            string stats_description_replaced_2 = stats_description_replaced.Replace("#nb3", Math.Round(listeStatsOrdonnees[0].Liste.Sum(u => u.valeur.PassesDecisivesPeriode) / nb_matchs_meilleure_saison, 1).ToString());
+                            string stats_description_replaced_3 = stats_description_replaced_2.Replace("#nb2", Math.Round(listeStatsOrdonnees[0].Liste.Sum(u => u.valeur.RebondsPeriodes) / nb_matchs_meilleure_saison, 1).ToString());
+                            string stats_description_replaced_4 = stats_description_replaced_3.Replace("#nb1", Math.Round(listeStatsOrdonnees[0].Liste.Sum(u => u.valeur.PointsTotalPeriode) / nb_matchs_meilleure_saison, 1).ToString());
 
                             sentence_best_season.Text += LibLOCA.Localisation.GetStringFromResources("MESSAGE_PLAYER_CAREER_DESCRIPTION_5").Replace("#stats", stats_description_replaced_4);
                             complementTexteNational = true;
@@ -563,9 +563,9 @@ namespace LibSVC.Messageries
                             {
                                 string stats_description = LibLOCA.Localisation.GetStringFromResources("STATS_DESCRIPTION");
                                 string stats_description_replaced = stats_description.Replace("#nb4", Math.Round(listeStatsOrdonnees[0].Liste.Sum(u => u.valeur.SecondesPeriode) / (60.0 * nb_matchs_meilleure_saison), 1).ToString());
-                                string stats_description_replaced_2 = stats_description_replaced.Replace("#nb3", Math.Round(listeStatsOrdonnees[0].Liste.Sum(u => u.valeur.PassesDecisivesPeriode) / (double)nb_matchs_meilleure_saison, 1).ToString());
-                                string stats_description_replaced_3 = stats_description_replaced_2.Replace("#nb2", Math.Round(listeStatsOrdonnees[0].Liste.Sum(u => u.valeur.RebondsPeriodes) / (double)nb_matchs_meilleure_saison, 1).ToString());
-                                string stats_description_replaced_4 = stats_description_replaced_3.Replace("#nb1", Math.Round(listeStatsOrdonnees[0].Liste.Sum(u => u.valeur.PointsTotalPeriode) / (double)nb_matchs_meilleure_saison, 1).ToString());
+                                string stats_description_replaced_2 = stats_description_replaced.Replace("#nb3", Math.Round(listeStatsOrdonnees[0].Liste.Sum(u => u.valeur.PassesDecisivesPeriode) / nb_matchs_meilleure_saison, 1).ToString());
+                                string stats_description_replaced_3 = stats_description_replaced_2.Replace("#nb2", Math.Round(listeStatsOrdonnees[0].Liste.Sum(u => u.valeur.RebondsPeriodes) / nb_matchs_meilleure_saison, 1).ToString());
+                                string stats_description_replaced_4 = stats_description_replaced_3.Replace("#nb1", Math.Round(listeStatsOrdonnees[0].Liste.Sum(u => u.valeur.PointsTotalPeriode) / nb_matchs_meilleure_saison, 1).ToString());
 
                                 // The season label is the start year and the next one, for example
                                 // 2016/2017.
@@ -581,9 +581,9 @@ namespace LibSVC.Messageries
                             {
                                 string stats_description = LibLOCA.Localisation.GetStringFromResources("STATS_DESCRIPTION");
                                 string stats_description_replaced = stats_description.Replace("#nb4", Math.Round(listeStatsOrdonnees[0].Liste.Sum(u => u.valeur.SecondesPeriode) / (60.0 * nb_matchs_meilleure_saison), 1).ToString());
-                                string stats_description_replaced_2 = stats_description_replaced.Replace("#nb3", Math.Round(listeStatsOrdonnees[0].Liste.Sum(u => u.valeur.PassesDecisivesPeriode) / (double)nb_matchs_meilleure_saison, 1).ToString());
-                                string stats_description_replaced_3 = stats_description_replaced_2.Replace("#nb2", Math.Round(listeStatsOrdonnees[0].Liste.Sum(u => u.valeur.RebondsPeriodes) / (double)nb_matchs_meilleure_saison, 1).ToString());
-                                string stats_description_replaced_4 = stats_description_replaced_3.Replace("#nb1", Math.Round(listeStatsOrdonnees[0].Liste.Sum(u => u.valeur.PointsTotalPeriode) / (double)nb_matchs_meilleure_saison, 1).ToString());
+                                string stats_description_replaced_2 = stats_description_replaced.Replace("#nb3", Math.Round(listeStatsOrdonnees[0].Liste.Sum(u => u.valeur.PassesDecisivesPeriode) / nb_matchs_meilleure_saison, 1).ToString());
+                                string stats_description_replaced_3 = stats_description_replaced_2.Replace("#nb2", Math.Round(listeStatsOrdonnees[0].Liste.Sum(u => u.valeur.RebondsPeriodes) / nb_matchs_meilleure_saison, 1).ToString());
+                                string stats_description_replaced_4 = stats_description_replaced_3.Replace("#nb1", Math.Round(listeStatsOrdonnees[0].Liste.Sum(u => u.valeur.PointsTotalPeriode) / nb_matchs_meilleure_saison, 1).ToString());
 
                                 sentence_best_season.Text += LibLOCA.Localisation.GetStringFromResources("MESSAGE_PLAYER_CAREER_DESCRIPTION_4").Replace("#stats", stats_description_replaced_4).Replace("#season", listeStatsOrdonnees[0].AnneeDebut + "/" + (listeStatsOrdonnees[0].AnneeDebut + 1));
                             }
@@ -702,9 +702,9 @@ namespace LibSVC.Messageries
                 {
                     string stats_description = LibLOCA.Localisation.GetStringFromResources("STATS_DESCRIPTION");
                     string stats_description_replaced = stats_description.Replace("#nb4", Math.Round(stats_periode.Sum(u => u.SecondesPeriode) / (60.0 * cptNbMatchJouesCompetition), 1).ToString());
-                    string stats_description_replaced_2 = stats_description_replaced.Replace("#nb3", Math.Round(stats_periode.Sum(u => u.PassesDecisivesPeriode) / (double)cptNbMatchJouesCompetition, 1).ToString());
-                    string stats_description_replaced_3 = stats_description_replaced_2.Replace("#nb2", Math.Round(stats_periode.Sum(u => u.RebondsPeriodes) / (double)cptNbMatchJouesCompetition, 1).ToString());
-                    string stats_description_replaced_4 = stats_description_replaced_3.Replace("#nb1", Math.Round(stats_periode.Sum(u => u.PointsTotalPeriode) / (double)cptNbMatchJouesCompetition, 1).ToString());
+                    string stats_description_replaced_2 = stats_description_replaced.Replace("#nb3", Math.Round(stats_periode.Sum(u => u.PassesDecisivesPeriode) / cptNbMatchJouesCompetition, 1).ToString());
+                    string stats_description_replaced_3 = stats_description_replaced_2.Replace("#nb2", Math.Round(stats_periode.Sum(u => u.RebondsPeriodes) / cptNbMatchJouesCompetition, 1).ToString());
+                    string stats_description_replaced_4 = stats_description_replaced_3.Replace("#nb1", Math.Round(stats_periode.Sum(u => u.PointsTotalPeriode) / cptNbMatchJouesCompetition, 1).ToString());
 
                     sentence_national.Text += LibLOCA.Localisation.GetStringFromResources("MESSAGE_PLAYER_CAREER_NB_GAMES_1") + ", " + stats_description_replaced_4;
                 }
@@ -713,9 +713,9 @@ namespace LibSVC.Messageries
                 {
                     string stats_description = LibLOCA.Localisation.GetStringFromResources("STATS_DESCRIPTION");
                     string stats_description_replaced = stats_description.Replace("#nb4", Math.Round(stats_periode.Sum(u => u.SecondesPeriode) / (60.0 * cptNbMatchJouesCompetition), 1).ToString());
-                    string stats_description_replaced_2 = stats_description_replaced.Replace("#nb3", Math.Round(stats_periode.Sum(u => u.PassesDecisivesPeriode) / (double)cptNbMatchJouesCompetition, 1).ToString());
-                    string stats_description_replaced_3 = stats_description_replaced_2.Replace("#nb2", Math.Round(stats_periode.Sum(u => u.RebondsPeriodes) / (double)cptNbMatchJouesCompetition, 1).ToString());
-                    string stats_description_replaced_4 = stats_description_replaced_3.Replace("#nb1", Math.Round(stats_periode.Sum(u => u.PointsTotalPeriode) / (double)cptNbMatchJouesCompetition, 1).ToString());
+                    string stats_description_replaced_2 = stats_description_replaced.Replace("#nb3", Math.Round(stats_periode.Sum(u => u.PassesDecisivesPeriode) / cptNbMatchJouesCompetition, 1).ToString());
+                    string stats_description_replaced_3 = stats_description_replaced_2.Replace("#nb2", Math.Round(stats_periode.Sum(u => u.RebondsPeriodes) / cptNbMatchJouesCompetition, 1).ToString());
+                    string stats_description_replaced_4 = stats_description_replaced_3.Replace("#nb1", Math.Round(stats_periode.Sum(u => u.PointsTotalPeriode) / cptNbMatchJouesCompetition, 1).ToString());
 
                     sentence_national.Text += LibLOCA.Localisation.GetStringFromResources("MESSAGE_PLAYER_CAREER_NB_GAMES_X").Replace("#nb", cptNbMatchJouesCompetition.ToString()) + ", " + stats_description_replaced_4;
                 }
@@ -743,9 +743,9 @@ namespace LibSVC.Messageries
                 {
                     string stats_description = LibLOCA.Localisation.GetStringFromResources("STATS_DESCRIPTION");
                     string stats_description_replaced = stats_description.Replace("#nb4", Math.Round(stats_etranger.Sum(u => u.SecondesPeriode) / (60.0 * cptNbMatchJouesNational), 1).ToString());
-                    string stats_description_replaced_2 = stats_description_replaced.Replace("#nb3", Math.Round(stats_etranger.Sum(u => u.PassesDecisivesPeriode) / (double)cptNbMatchJouesNational, 1).ToString());
-                    string stats_description_replaced_3 = stats_description_replaced_2.Replace("#nb2", Math.Round(stats_etranger.Sum(u => u.RebondsPeriodes) / (double)cptNbMatchJouesNational, 1).ToString());
-                    string stats_description_replaced_4 = stats_description_replaced_3.Replace("#nb1", Math.Round(stats_etranger.Sum(u => u.PointsTotalPeriode) / (double)cptNbMatchJouesNational, 1).ToString());
+                    string stats_description_replaced_2 = stats_description_replaced.Replace("#nb3", Math.Round(stats_etranger.Sum(u => u.PassesDecisivesPeriode) / cptNbMatchJouesNational, 1).ToString());
+                    string stats_description_replaced_3 = stats_description_replaced_2.Replace("#nb2", Math.Round(stats_etranger.Sum(u => u.RebondsPeriodes) / cptNbMatchJouesNational, 1).ToString());
+                    string stats_description_replaced_4 = stats_description_replaced_3.Replace("#nb1", Math.Round(stats_etranger.Sum(u => u.PointsTotalPeriode) / cptNbMatchJouesNational, 1).ToString());
 
                     sentence_national.Text += LibLOCA.Localisation.GetStringFromResources("MESSAGE_PLAYER_CAREER_NB_GAMES_1") + ", " + stats_description_replaced_4;
                 }
@@ -754,9 +754,9 @@ namespace LibSVC.Messageries
                 {
                     string stats_description = LibLOCA.Localisation.GetStringFromResources("STATS_DESCRIPTION");
                     string stats_description_replaced = stats_description.Replace("#nb4", Math.Round(stats_etranger.Sum(u => u.SecondesPeriode) / (60.0 * cptNbMatchJouesNational), 1).ToString());
-                    string stats_description_replaced_2 = stats_description_replaced.Replace("#nb3", Math.Round(stats_etranger.Sum(u => u.PassesDecisivesPeriode) / (double)cptNbMatchJouesNational, 1).ToString());
-                    string stats_description_replaced_3 = stats_description_replaced_2.Replace("#nb2", Math.Round(stats_etranger.Sum(u => u.RebondsPeriodes) / (double)cptNbMatchJouesNational, 1).ToString());
-                    string stats_description_replaced_4 = stats_description_replaced_3.Replace("#nb1", Math.Round(stats_etranger.Sum(u => u.PointsTotalPeriode) / (double)cptNbMatchJouesNational, 1).ToString());
+                    string stats_description_replaced_2 = stats_description_replaced.Replace("#nb3", Math.Round(stats_etranger.Sum(u => u.PassesDecisivesPeriode) / cptNbMatchJouesNational, 1).ToString());
+                    string stats_description_replaced_3 = stats_description_replaced_2.Replace("#nb2", Math.Round(stats_etranger.Sum(u => u.RebondsPeriodes) / cptNbMatchJouesNational, 1).ToString());
+                    string stats_description_replaced_4 = stats_description_replaced_3.Replace("#nb1", Math.Round(stats_etranger.Sum(u => u.PointsTotalPeriode) / cptNbMatchJouesNational, 1).ToString());
 
                     sentence_national.Text += LibLOCA.Localisation.GetStringFromResources("MESSAGE_PLAYER_CAREER_NB_GAMES_X").Replace("#nb", cptNbMatchJouesNational.ToString()) + ", " + stats_description_replaced_4;
                 }

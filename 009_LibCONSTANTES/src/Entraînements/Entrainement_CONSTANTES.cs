@@ -84,17 +84,17 @@ namespace LibCONSTANTES.Entraînements
 
             switch (intensite)
             {
-                case (byte)ENTRAINEMENT_NIVEAU_INTENSITE_TRES_FAIBLE :
+                case ENTRAINEMENT_NIVEAU_INTENSITE_TRES_FAIBLE :
                     coefficient = 0.25f;
                     break;
-                case (byte)ENTRAINEMENT_NIVEAU_INTENSITE_FAIBLE :
+                case ENTRAINEMENT_NIVEAU_INTENSITE_FAIBLE :
                     coefficient = 0.5f;
                     break;
 
-                case (byte)ENTRAINEMENT_NIVEAU_INTENSITE_INTENSE :
+                case ENTRAINEMENT_NIVEAU_INTENSITE_INTENSE :
                     coefficient = 1.5f;
                     break;
-                case (byte)ENTRAINEMENT_NIVEAU_INTENSITE_TRES_INTENSE :
+                case ENTRAINEMENT_NIVEAU_INTENSITE_TRES_INTENSE :
                     coefficient = 1.75f;
                     break;
             }

@@ -255,7 +255,7 @@ namespace LibMETIER.Matchs.ActionsFutures
                             ElementDESystemeAAccomplir = new DeplacementOffensifSansBallon()
                             {
                                 IsMonteeDeBalle = false,
-                                VitesseDeDeplacement = (byte)(Parent.Aleatoire.Next(0, 3) == 1 ? (byte)3 : (byte)2),
+                                VitesseDeDeplacement = Parent.Aleatoire.Next(0, 3) == 1 ? (byte)3 : (byte)2,
                                 PuisJeAllerDehors = true,
                                 PositionAAtteindre = pos_point_a_atteindre
                             },

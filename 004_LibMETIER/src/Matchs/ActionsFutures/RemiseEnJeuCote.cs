@@ -150,7 +150,7 @@ namespace LibMETIER.Matchs.ActionsFutures
                 }
 
                 //GARDE ICI LA POSITION !!!!
-                byte RangEquipeQuiDoitFaireLaRemiseEnJeu = (byte)Parent.GetRangEquipeQuiALaBalle();
+                byte RangEquipeQuiDoitFaireLaRemiseEnJeu = Parent.GetRangEquipeQuiALaBalle();
 
 
 

@@ -252,7 +252,7 @@ namespace LibMETIER.Systemes.ElementsSystemes.Attaque
                 // the ball instead.
                 if (rangJoueurQuiALaBalle > -1)
                 {
-                    regard = new Position(matchParent.Equipes[(byte)matchParent.GetRangEquipeQuiALaBalle()].Joueurs[rangJoueurQuiALaBalle].GetPositionFromTicks(match_en_cours));
+                    regard = new Position(matchParent.Equipes[matchParent.GetRangEquipeQuiALaBalle()].Joueurs[rangJoueurQuiALaBalle].GetPositionFromTicks(match_en_cours));
                 }
                 else
                 {

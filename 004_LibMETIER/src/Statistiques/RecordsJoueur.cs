@@ -598,13 +598,13 @@ namespace LibMETIER.Statistiques
                     // Playing time is stored in whole seconds: the source value is divided by 1000
                     // and truncated, so 95 999 becomes 95. A first record is created only when the
                     // raw value is above zero, so a value from 1 to 999 creates a record of 0.
-                    TYPE_RECORD_TEMPS_JEU = new StatistiquesRecordJoueur(_idJoueur, _idCompetition, _idPhase, ((Byte)(TYPE_RECORD_JOUEUR.TEMPS_DE_JEU)), (int)(statistiquesJoueur.TempsDeJeu / 1000), statistiquesJoueur.IdEquipe, id_equipe_contre, dateTime);
+                    TYPE_RECORD_TEMPS_JEU = new StatistiquesRecordJoueur(_idJoueur, _idCompetition, _idPhase, ((Byte)(TYPE_RECORD_JOUEUR.TEMPS_DE_JEU)), statistiquesJoueur.TempsDeJeu / 1000, statistiquesJoueur.IdEquipe, id_equipe_contre, dateTime);
                     TYPE_RECORD_TEMPS_JEU.HasBeenAdded = true;
                     TYPE_RECORD_TEMPS_JEU.HasBeenModified = true;
                 }
                 else if (TYPE_RECORD_TEMPS_JEU != null && TYPE_RECORD_TEMPS_JEU.Valeur < statistiquesJoueur.TempsDeJeu / 1000d)
                 {
-                    TYPE_RECORD_TEMPS_JEU.Valeur = (int)(statistiquesJoueur.TempsDeJeu / 1000);
+                    TYPE_RECORD_TEMPS_JEU.Valeur = statistiquesJoueur.TempsDeJeu / 1000;
                     TYPE_RECORD_TEMPS_JEU.IdEquipe = statistiquesJoueur.IdEquipe;
                     TYPE_RECORD_TEMPS_JEU.IdEquipeContre = id_equipe_contre;
                     TYPE_RECORD_TEMPS_JEU.Date = dateTime;

@@ -327,7 +327,7 @@ namespace LibMETIER.Systemes.ElementsSystemes.Defense
                 double DistanceCouvertParDefenseur = Ratio * NormeAttaquant;
 
                 // Calcul de la durée d'une animation
-                double DureeVitesseDefenseur = NormeAttaquant / Systemes_CONSTANTES.GetVitesseMs((byte)(VitesseDeDepl));
+                double DureeVitesseDefenseur = NormeAttaquant / Systemes_CONSTANTES.GetVitesseMs(VitesseDeDepl);
                 // Le temps mis pour atteindre l'objectif en course magarie
                 double TempsEnCourseMagarie = DistanceCouvertParDefenseur / DureeVitesseDefenseur;
 

@@ -499,8 +499,8 @@ namespace LibMETIER.Systemes.ElementsSystemes
 
                 // The fouler gets -1 and the defender who drew the foul gets +1 in their
                 // last-action history.
-                req.JoueurConcerne.AjouterDerniereAction(-1, (int)req.Parent.Score.TempsEcoule);
-                req.Parent.Equipes[(int)rang_equipe_defense].Joueurs[(JoueurSurLequelJeFaisFaute-1)].AjouterDerniereAction(1, (int)req.Parent.Score.TempsEcoule);
+                req.JoueurConcerne.AjouterDerniereAction(-1, req.Parent.Score.TempsEcoule);
+                req.Parent.Equipes[(int)rang_equipe_defense].Joueurs[(JoueurSurLequelJeFaisFaute-1)].AjouterDerniereAction(1, req.Parent.Score.TempsEcoule);
 
                 req.Parent.CoefficientsPourBorner.AjouterUneAction(req.RangEquipeDuJoueurConcerne, req.Parent.Score.TempsEcoule, CoefficientLastActionType.FAUTE);
 

@@ -901,11 +901,11 @@ namespace LibMETIER.Systemes.ElementsSystemes
                         // When leaving the court is not allowed, cells whose centre is off court
                         // are marked as a court limit.
                         if (!PuisJeAllerDehors && ((abscisse < 0 || abscisse > terrainLargeur) || (ordonnee < 0 || ordonnee > terrainHauteur)))
-                            grille[indCol, indLig] = (Byte)PathFinder_CONSTANTES.VALEUR_CASE_LIMITE_TERRAIN;
+                            grille[indCol, indLig] = PathFinder_CONSTANTES.VALEUR_CASE_LIMITE_TERRAIN;
                         else if (!defenseur && ((abscisse < terrainLargeur / 2 && isDroite) || (abscisse > terrainLargeur / 2 && !isDroite)))
-                            grille[indCol, indLig] = (Byte)PathFinder_CONSTANTES.VALEUR_CASE_LIMITE_TERRAIN;
+                            grille[indCol, indLig] = PathFinder_CONSTANTES.VALEUR_CASE_LIMITE_TERRAIN;
                         else
-                            grille[indCol, indLig] = (Byte)PathFinder_CONSTANTES.VALEUR_CASE;
+                            grille[indCol, indLig] = PathFinder_CONSTANTES.VALEUR_CASE;
                     }
                 }
             }
@@ -946,9 +946,9 @@ namespace LibMETIER.Systemes.ElementsSystemes
                         // A true PuisJeAllerDansLeTerrain gives every cell the outside cost;
                         // otherwise, cells on the court get the inside cost.
                         if (PuisJeAllerDansLeTerrain || (abscisse < 0 || abscisse > terrainLargeur) || (ordonnee < 0 || ordonnee > terrainHauteur))
-                            grille[indCol, indLig] = (Byte)PathFinder_CONSTANTES.VALEUR_CASE_DEHORS_ARBITRE;
+                            grille[indCol, indLig] = PathFinder_CONSTANTES.VALEUR_CASE_DEHORS_ARBITRE;
                         else
-                            grille[indCol, indLig] = (Byte)PathFinder_CONSTANTES.VALEUR_CASE_DEDANS_ARBITRE;
+                            grille[indCol, indLig] = PathFinder_CONSTANTES.VALEUR_CASE_DEDANS_ARBITRE;
                     }
                 }
 
@@ -964,7 +964,7 @@ namespace LibMETIER.Systemes.ElementsSystemes
                     {
                         // The cell index comes from the player's position with no bounds check. A
                         // player more than 3 m beyond the edge would fall outside the grid.
-                        grille[casesAutourDuJoueur[indJoueurBloque].X, casesAutourDuJoueur[indJoueurBloque].Y] = (Byte)PathFinder_CONSTANTES.VALEUR_CASE_JOUEUR;
+                        grille[casesAutourDuJoueur[indJoueurBloque].X, casesAutourDuJoueur[indJoueurBloque].Y] = PathFinder_CONSTANTES.VALEUR_CASE_JOUEUR;
                     }
 
                     // 3 - on parcourt les 50 cases autour de cette première marge et on considère ce secteur comme trop proche pour des rassemblements avec patch aux couleurs
@@ -972,7 +972,7 @@ namespace LibMETIER.Systemes.ElementsSystemes
 
                     for (int indCaseProximite = 0; indCaseProximite < casesProximiteAutourDuJoueur.Count; indCaseProximite++)
                     {
-                        grille[casesProximiteAutourDuJoueur[indCaseProximite].X, casesProximiteAutourDuJoueur[indCaseProximite].Y] = (Byte)PathFinder_CONSTANTES.VALEUR_CASE_PROXIMITE_JOUEUR_ARBITRE;
+                        grille[casesProximiteAutourDuJoueur[indCaseProximite].X, casesProximiteAutourDuJoueur[indCaseProximite].Y] = PathFinder_CONSTANTES.VALEUR_CASE_PROXIMITE_JOUEUR_ARBITRE;
                     }
                 }
             }

@@ -202,7 +202,7 @@ namespace LibMETIER.Matchs.Joue
                     // offset is 5 plus a jitter of -1 to 1, so the range is roughly -1..10 (upper
                     // bound exclusive). Next is called four times on the same rd, so the order of
                     // the calls changes the result.
-                    int nbre = rd.Next((-4 + ((Convert.ToInt32(Math.Round(Convert.ToDouble((int)ObjetJoueur.Attributs.RegulariteMatch / 20), 0))) + rd.Next(-1, 2))), (6 + ((Convert.ToInt32(Math.Round(Convert.ToDouble((int)ObjetJoueur.Attributs.RegulariteMatch / 20), 0))) + rd.Next(-1, 2))));
+                    int nbre = rd.Next((-4 + ((Convert.ToInt32(Math.Round(Convert.ToDouble(ObjetJoueur.Attributs.RegulariteMatch / 20), 0))) + rd.Next(-1, 2))), (6 + ((Convert.ToInt32(Math.Round(Convert.ToDouble(ObjetJoueur.Attributs.RegulariteMatch / 20), 0))) + rd.Next(-1, 2))));
                     FormeDuJour = FormeDuJour + nbre;
 
                     // A large negative swing gets a 1 in 18 chance (nb == 2 out of 0..17) of a

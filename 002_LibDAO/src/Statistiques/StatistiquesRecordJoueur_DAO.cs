@@ -353,9 +353,9 @@ namespace LibDAO.Statistiques {
                 cmd.Prepare();
 
                 // Bind the values
-                cmd.Parameters.Add(new SQLiteParameter("@idJoueur", DbType.Int32) { Value = (int)stats.IdJoueur });
-                cmd.Parameters.Add(new SQLiteParameter("@idCompetition", DbType.Int32) { Value = (int)stats.IdCompetition });
-                cmd.Parameters.Add(new SQLiteParameter("@idPhase", DbType.Int32) { Value = (int)stats.IdPhase });
+                cmd.Parameters.Add(new SQLiteParameter("@idJoueur", DbType.Int32) { Value = stats.IdJoueur });
+                cmd.Parameters.Add(new SQLiteParameter("@idCompetition", DbType.Int32) { Value = stats.IdCompetition });
+                cmd.Parameters.Add(new SQLiteParameter("@idPhase", DbType.Int32) { Value = stats.IdPhase });
                 cmd.Parameters.Add(new SQLiteParameter("@type", DbType.Byte) { Value = stats.TypeRecord });
                 // The value is bound as a 16-bit integer, which matches the scale of single-game
                 // figures.
@@ -394,9 +394,9 @@ namespace LibDAO.Statistiques {
                 cmd.Prepare();
 
                 // Bind the values
-                cmd.Parameters.Add(new SQLiteParameter("@idJoueur", DbType.Int32) { Value = (int)stats.IdJoueur });
-                cmd.Parameters.Add(new SQLiteParameter("@idCompetition", DbType.Int32) { Value = (int)stats.IdCompetition });
-                cmd.Parameters.Add(new SQLiteParameter("@idPhase", DbType.Int32) { Value = (int)stats.IdPhase });
+                cmd.Parameters.Add(new SQLiteParameter("@idJoueur", DbType.Int32) { Value = stats.IdJoueur });
+                cmd.Parameters.Add(new SQLiteParameter("@idCompetition", DbType.Int32) { Value = stats.IdCompetition });
+                cmd.Parameters.Add(new SQLiteParameter("@idPhase", DbType.Int32) { Value = stats.IdPhase });
                 cmd.Parameters.Add(new SQLiteParameter("@type", DbType.Byte) { Value = stats.TypeRecord });
                 cmd.Parameters.Add(new SQLiteParameter("@valeur", DbType.Int16) { Value = stats.Valeur });
                 cmd.Parameters.Add(new SQLiteParameter("@idEquipe", DbType.Int32) { Value = stats.IdEquipe });
@@ -422,9 +422,9 @@ namespace LibDAO.Statistiques {
             try {
                 DatabaseInfos dbInfos = Connexion_Bdd.getCurrentSQLiteConnection();
                 using (SQLiteCommand cmd = new SQLiteCommand("DELETE FROM DYN_record_joueur WHERE id_joueur = @idJoueur AND id_competition = @idCompetition AND id_phase = @idPhase AND type = @type", dbInfos.Item1)) {
-                    cmd.Parameters.Add(new SQLiteParameter("@idJoueur", DbType.Int32) { Value = (int)stats.IdJoueur });
-                    cmd.Parameters.Add(new SQLiteParameter("@idCompetition", DbType.Int32) { Value = (int)stats.IdCompetition });
-                    cmd.Parameters.Add(new SQLiteParameter("@idPhase", DbType.Int32) { Value = (int)stats.IdPhase });
+                    cmd.Parameters.Add(new SQLiteParameter("@idJoueur", DbType.Int32) { Value = stats.IdJoueur });
+                    cmd.Parameters.Add(new SQLiteParameter("@idCompetition", DbType.Int32) { Value = stats.IdCompetition });
+                    cmd.Parameters.Add(new SQLiteParameter("@idPhase", DbType.Int32) { Value = stats.IdPhase });
                     cmd.Parameters.Add(new SQLiteParameter("@type", DbType.Int32) { Value = (int)stats.TypeRecord });
                     cmd.ExecuteNonQuery();
                 }

@@ -890,7 +890,7 @@ namespace LibSVC
 									list[i].raison_refus = 0;
 								}
 							}
-							else if ((ec.ListeJoueurs.Count > 8 || random.Next(0, 6) == 1) && (EquipesClubs_SVC.GetMoyenneEquipe(ec.IdEquipe) + 1.0 > (double)joueur.Moyenne || random.Next(0, 5) == 1) && random.Next(0, 3) == 1)
+							else if ((ec.ListeJoueurs.Count > 8 || random.Next(0, 6) == 1) && (EquipesClubs_SVC.GetMoyenneEquipe(ec.IdEquipe) + 1.0 > joueur.Moyenne || random.Next(0, 5) == 1) && random.Next(0, 3) == 1)
 							{
 								Transfert_SVC.AccepterTransfert(list[i], joueur);
 								list[i].raison_refus = 0;
@@ -929,7 +929,7 @@ namespace LibSVC
 				Random random = Partie_Memoire.random;
 				if (joueur.EtatCivil.IdEquipe > 0 && list.Count > 0 && (Partie_Memoire.DateActuelle.Month <= 11 || Partie_Memoire.DateActuelle.Month >= 7) && (EquipesClubs_SVC.RechercherNbJoueursDansEquipe(joueur.EtatCivil.IdEquipe) > 8 || random.Next(0, 6) == 1))
 				{
-					if (Equipes_SVC.RechercherMoyenneEquipe(joueur.EtatCivil.IdEquipe) > (double)joueur.Moyenne && random.Next(0, 3) == 1)
+					if (Equipes_SVC.RechercherMoyenneEquipe(joueur.EtatCivil.IdEquipe) > joueur.Moyenne && random.Next(0, 3) == 1)
 					{
 						// The accepted loan offer is picked at random and removed from the list,
 						// so every offer left afterwards is refused.

@@ -744,7 +744,7 @@ namespace LibSVC.Classements
                     if (id_competition == 44)
                     {
                         est_saison_speciale = true;
-                        List<Tuple<string, object>> controles = ((List<Tuple<string, object>>)LibMEMOIRE.IHM.IHM_Memoire.GetControlesAAfficher()).Where(u => u.Item1 == "JouerUnMatch").ToList();
+                        List<Tuple<string, object>> controles = LibMEMOIRE.IHM.IHM_Memoire.GetControlesAAfficher().Where(u => u.Item1 == "JouerUnMatch").ToList();
                         peut_faire_etat = true;
                         // The loop stops at the first pending match of this competition, leaving
                         // peut_faire_etat false.

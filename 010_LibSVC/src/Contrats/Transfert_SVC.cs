@@ -105,7 +105,7 @@ namespace LibSVC.Contrats
                         Evenement.supprimerEvenementsParArgIdEtFonction("fin_envoi_offres_transfert", ts.Id_Joueur);
                         // Example: accepted on 3 March, the sending window closes on 15 March.
                         DateTime dateProchaineOffre = Partie_Memoire.DateActuelle.AddDays(12);
-                        Evenements_SVC.AjouterEvenement(0, dateProchaineOffre.Day, (int)dateProchaineOffre.Month, dateProchaineOffre.Year, new FinEnvoiOffresTransfert(), ts.Id_Joueur, ts.Idt_Reception);
+                        Evenements_SVC.AjouterEvenement(0, dateProchaineOffre.Day, dateProchaineOffre.Month, dateProchaineOffre.Year, new FinEnvoiOffresTransfert(), ts.Id_Joueur, ts.Idt_Reception);
                         String titre = Localisation.GetStringFromResources("TITRE_DIRIGEANT");
                         String message = Localisation.GetStringFromResources("MESSAGE_OFFRE_ACHAT_ACCEPTE");
                         Messageries.Messagerie_SVC.envoyerEmail(Partie_Memoire.DateActuelle, titre, message, 42, _joueur.EtatCivil.IdJoueur, ts.Idt_Reception);

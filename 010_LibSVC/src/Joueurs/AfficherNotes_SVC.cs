@@ -37,8 +37,8 @@ namespace LibSVC.Joueurs
                 }
                 else if(LibMEMOIRE.Partie.Partie_Memoire.Equipe_id != 0)
                 {
-                    LibMETIER.Equipes.Clubs.EquipeClub equipe_from_idt = (LibMETIER.Equipes.Clubs.EquipeClub)LibSVC.Equipes.EquipesClubs_SVC.RechercherEquipeParId(idt);
-                    LibMETIER.Equipes.Clubs.EquipeClub equipe_du_joueur = (LibMETIER.Equipes.Clubs.EquipeClub)LibSVC.Equipes.EquipesClubs_SVC.RechercherEquipeParId(LibMEMOIRE.Partie.Partie_Memoire.Equipe_id);
+                    LibMETIER.Equipes.Clubs.EquipeClub equipe_from_idt = LibSVC.Equipes.EquipesClubs_SVC.RechercherEquipeParId(idt);
+                    LibMETIER.Equipes.Clubs.EquipeClub equipe_du_joueur = LibSVC.Equipes.EquipesClubs_SVC.RechercherEquipeParId(LibMEMOIRE.Partie.Partie_Memoire.Equipe_id);
                     // Both teams are cast to EquipeClub, so each id must resolve to a club team or
                     // the cast throws and the catch returns 1.
                     if (equipe_from_idt.ChampionnatId == equipe_du_joueur.ChampionnatId)
@@ -47,7 +47,7 @@ namespace LibSVC.Joueurs
                     }
                     else if (equipe_from_idt.ChampionnatId > 0)
                     {
-                        LibMETIER.Competitions.Clubs.CompetitionClub comp = (LibMETIER.Competitions.Clubs.CompetitionClub)LibSVC.Competitions.Clubs.CompetitionsClubs_SVC.RechercherCompetitionParId(equipe_from_idt.ChampionnatId);
+                        LibMETIER.Competitions.Clubs.CompetitionClub comp = LibSVC.Competitions.Clubs.CompetitionsClubs_SVC.RechercherCompetitionParId(equipe_from_idt.ChampionnatId);
                         LibMETIER.Competitions.Competition comp_du_joueur = (LibMETIER.Competitions.Competition)LibSVC.Competitions.Clubs.CompetitionsClubs_SVC.RechercherCompetitionParId(equipe_du_joueur.ChampionnatId);
                         if (comp.ChampionnatPays == comp_du_joueur.ChampionnatPays)
                         {//si le championnat est dans le même pays

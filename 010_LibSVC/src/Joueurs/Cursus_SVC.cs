@@ -53,7 +53,7 @@ namespace LibSVC.Joueurs
                     // player costs a lookup.
                     for (int i = 0; i < equipe.ListeJoueurs.Count; i++)
                     {
-                        Joueur joueur = Joueurs_SVC.RechercherJoueurParId((int)equipe.ListeJoueurs[i]);
+                        Joueur joueur = Joueurs_SVC.RechercherJoueurParId(equipe.ListeJoueurs[i]);
                         // Counts the coming year: with a maximum of 3 and 2 years done, 2 + 1 >= 3
                         // flags the player now, one season before the count reaches the maximum.
                         if (joueur.RechercherLeCursusDuJoueurDansLaCompetition(championnat.Id, false).AnneesEffectuees + 1 >= championnat.Regles.NombreAnneesMaxCursus)

@@ -190,11 +190,11 @@ namespace LibSVC.Journals
                         // always refer to the team with the higher or equal score.
                         if (resultatMatch.ScoreAway >= resultatMatch.ScoreHome)
                         {
-                            tabInfo = InterviewUtils_SVC.recupererIdentifiantVariableTexte(titreMatch.Item1, new int[] { (int)calendrierMatch.EquipeAway, (int)calendrierMatch.EquipeHome, resultatMatch.ScoreAway, resultatMatch.ScoreHome }, recupererIdentifiantVariable);
+                            tabInfo = InterviewUtils_SVC.recupererIdentifiantVariableTexte(titreMatch.Item1, new int[] { calendrierMatch.EquipeAway, calendrierMatch.EquipeHome, resultatMatch.ScoreAway, resultatMatch.ScoreHome }, recupererIdentifiantVariable);
                         }
                         else
                         {
-                            tabInfo = InterviewUtils_SVC.recupererIdentifiantVariableTexte(titreMatch.Item1, new int[] { (int)calendrierMatch.EquipeHome, (int)calendrierMatch.EquipeAway, resultatMatch.ScoreHome, resultatMatch.ScoreAway }, recupererIdentifiantVariable);
+                            tabInfo = InterviewUtils_SVC.recupererIdentifiantVariableTexte(titreMatch.Item1, new int[] { calendrierMatch.EquipeHome, calendrierMatch.EquipeAway, resultatMatch.ScoreHome, resultatMatch.ScoreAway }, recupererIdentifiantVariable);
                         }
 
                         article.info1 = tabInfo[0];

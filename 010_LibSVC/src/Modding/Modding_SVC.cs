@@ -195,42 +195,42 @@ namespace LibSVC.Modding
 
                     //report du % d'avancement
                     if (worker != null)
-                        worker.ReportProgress((int)Utils.ConvertPercentageForLoading(20, minPercentage, maxPercentage));
+                        worker.ReportProgress(Utils.ConvertPercentageForLoading(20, minPercentage, maxPercentage));
 
                     //copie des images dans Mods/Default/player_faces
                     Files.CopyFilesFromDirectory(Path.Combine(Utils.RechercherLePathDeLApplication(), "images", "photos"), pathFaces, false);
 
                     //report du % d'avancement
                     if (worker != null)
-                        worker.ReportProgress((int)Utils.ConvertPercentageForLoading(40, minPercentage, maxPercentage));
+                        worker.ReportProgress(Utils.ConvertPercentageForLoading(40, minPercentage, maxPercentage));
 
                     //copie des images dans Mods/Default/coach_faces
                     Files.CopyFilesFromDirectory(Path.Combine(Utils.RechercherLePathDeLApplication(), "images", "faces_coach"), pathFacesCoach, false);
 
                     //report du % d'avancement
                     if (worker != null)
-                        worker.ReportProgress((int)Utils.ConvertPercentageForLoading(60, minPercentage, maxPercentage));
+                        worker.ReportProgress(Utils.ConvertPercentageForLoading(60, minPercentage, maxPercentage));
 
                     //copie des images dans Mods/Default/team_logos
                     Files.CopyFilesFromDirectory(Path.Combine(Utils.RechercherLePathDeLApplication(), "images", "logos", "Clubs"), pathTeamLogos, true);
 
                     //report du % d'avancement
                     if (worker != null)
-                        worker.ReportProgress((int)Utils.ConvertPercentageForLoading(80, minPercentage, maxPercentage));
+                        worker.ReportProgress(Utils.ConvertPercentageForLoading(80, minPercentage, maxPercentage));
 
                     //copie des images dans Mods/Default/league_logos
                     Files.CopyFilesFromDirectory(Path.Combine(Utils.RechercherLePathDeLApplication(), "images", "logos", "Ligues"), pathLeagueLogos, true);
 
                     //report du % d'avancement
                     if (worker != null)
-                        worker.ReportProgress((int)Utils.ConvertPercentageForLoading(90, minPercentage, maxPercentage));
+                        worker.ReportProgress(Utils.ConvertPercentageForLoading(90, minPercentage, maxPercentage));
 
                     //copie des images dans Mods/Default/flags
                     Files.CopyFilesFromDirectory(Path.Combine(Utils.RechercherLePathDeLApplication(), "images", "pays"), pathFlags, true);
 
                     //report du % d'avancement
                     if (worker != null)
-                        worker.ReportProgress((int)Utils.ConvertPercentageForLoading(100, minPercentage, maxPercentage));
+                        worker.ReportProgress(Utils.ConvertPercentageForLoading(100, minPercentage, maxPercentage));
                 }
                 else
                 {

@@ -799,7 +799,7 @@ namespace LibSVC.Objectifs
                         {
                             // For international competitions, the leader's satisfaction is also
                             // updated after the coach's renown.
-                            LibMETIER.Objectifs.Satisfaction satieq = (LibMETIER.Objectifs.Satisfaction)LibDAO.Objectifs.Satisfaction_DAO.RechercheSatisfactionByIdEquipe(id_equipe);
+                            LibMETIER.Objectifs.Satisfaction satieq = LibDAO.Objectifs.Satisfaction_DAO.RechercheSatisfactionByIdEquipe(id_equipe);
                             Satisfaction_SVC.Impact_SatisfactionDirigeant(satieq, true);
                         }
                         

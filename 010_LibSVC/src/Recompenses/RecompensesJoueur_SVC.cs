@@ -215,7 +215,7 @@ namespace LibSVC.Recompenses
                         GererRecompensesJoueurs_SVC recompenseJoueurManager = new GererRecompensesJoueurs_SVC(listMatch);
 
                         //gain des récompenses individuelles
-                        List<TupleIndivAwardPlayer> listAwards = recompenseJoueurManager.CreerRecompenses(competition.Regles.InformationsRecompenses, competition, 0, journee, (int)id_phase, annee);
+                        List<TupleIndivAwardPlayer> listAwards = recompenseJoueurManager.CreerRecompenses(competition.Regles.InformationsRecompenses, competition, 0, journee, id_phase, annee);
 
                         // Synthèse récompenses formatée STRING pour envoi en tant que EMAIL
                         string synthese_recompenses = LibSVC.Competitions.Competitions_SVC.RechercherLeResumeDeLaJourneeString(competition, phase, annee, journee, recompenseJoueurManager);
@@ -245,7 +245,7 @@ namespace LibSVC.Recompenses
                             {
                                 recomp = PersistRecompenseIndivJoueur(listAwards[i], competition.Id, journee, 0, id_phase);
                                 if (recomp != null)
-                                    EnvoyerEmailJoueur((int)listAwards[i].Item1, recomp, competition);
+                                    EnvoyerEmailJoueur(listAwards[i].Item1, recomp, competition);
                             }
 
                             //envoi d'une information ligue
@@ -307,7 +307,7 @@ namespace LibSVC.Recompenses
                                 // to be stored unchanged.
                                 recomp = PersistRecompenseIndivJoueur(list[i], competition.Id, (byte)week, 1, id_phase);
                                 if (recomp != null)
-                                    EnvoyerEmailJoueur((int)list[i].Item1, recomp, competition);
+                                    EnvoyerEmailJoueur(list[i].Item1, recomp, competition);
                             }
 
                             //envoi d'une information ligue
@@ -361,7 +361,7 @@ namespace LibSVC.Recompenses
                                 // makes the month shift back by one.
                                 RecompenseIndividuelle recomp = PersistRecompenseIndivJoueur(list[i], competition.Id, 255, 2, id_phase);
                                 if (recomp != null)
-                                    EnvoyerEmailJoueur((int)list[i].Item1, recomp, competition);
+                                    EnvoyerEmailJoueur(list[i].Item1, recomp, competition);
                             }
 
                             //envoi d'une information ligue
@@ -408,7 +408,7 @@ namespace LibSVC.Recompenses
                     {
                         recomp = PersistRecompenseIndivJoueur(list[i], competition.Id, 255, 3, 255); // on renvoi '255' du fait que ce sont des récompenses de l'année !
                         if (recomp != null)
-                            EnvoyerEmailJoueur((int)list[i].Item1, recomp, competition);
+                            EnvoyerEmailJoueur(list[i].Item1, recomp, competition);
                     }
 
                     //envoi d'une information ligue
@@ -455,7 +455,7 @@ namespace LibSVC.Recompenses
                         // id so they can be found per phase.
                         recomp = PersistRecompenseIndivJoueur(list[i], competition.Id, 0, 4, phase.Id);
                         if (recomp != null)
-                            EnvoyerEmailJoueur((int)list[i].Item1, recomp, competition);
+                            EnvoyerEmailJoueur(list[i].Item1, recomp, competition);
                     }
 
                     //envoi d'une information ligue

@@ -373,7 +373,7 @@ namespace LibSVC.Scouting
 
                 // The scout's reputation is reduced to an index 0..5. That index picks the error
                 // margin in every table of AvancerLeRapportDUnScout.
-                byte indexRenommee = LibCONSTANTES.Equipes.Staff_CONSTANTES.RechercherIndexRenommeeEnFonctionDeLaRenommee((byte)scout.Renommee);
+                byte indexRenommee = LibCONSTANTES.Equipes.Staff_CONSTANTES.RechercherIndexRenommeeEnFonctionDeLaRenommee(scout.Renommee);
                 int nb = rapport.Nb;
                 CreerUnRapport(rapport, equipe, joueur, indexRenommee, nb, false, false);
 
@@ -489,7 +489,7 @@ namespace LibSVC.Scouting
                 rapport.IsRapportAutomatique = estCeUnRapportAutomatique;
 
                 // on determine les deux index dont on a besoin
-                byte indexRenommee = LibCONSTANTES.Equipes.Staff_CONSTANTES.RechercherIndexRenommeeEnFonctionDeLaRenommee((byte)rennomeeScout);
+                byte indexRenommee = LibCONSTANTES.Equipes.Staff_CONSTANTES.RechercherIndexRenommeeEnFonctionDeLaRenommee(rennomeeScout);
 
                 int nb = rapport.Nb;
                 CreerUnRapport(rapport, c, joueur, indexRenommee, nb, deactivate_errors, libererToutesLesNotes);

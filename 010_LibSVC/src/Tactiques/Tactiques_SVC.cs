@@ -870,8 +870,8 @@ namespace LibSVC.Tactiques
                 {
                     nb_minutes = 26;
                 }
-                Int32 ms_match = (int)duree_match * 60000;
-                Int32 ms_team_match = (int)duree_match_team * 60000;
+                Int32 ms_match = duree_match * 60000;
+                Int32 ms_team_match = duree_match_team * 60000;
 
                 // With exactly five players each plays the whole match; the block further down is
                 // skipped.

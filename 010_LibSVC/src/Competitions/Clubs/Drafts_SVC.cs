@@ -136,7 +136,7 @@ namespace LibSVC.Competitions.Clubs
       {
         // This call is used only for its ref output, the probability rate. The returned yes/no is
         // ignored here.
-        draftInscription.EstCeQueLeJoueurSePresente(joueur.EtatCivil, position, Partie_Memoire.random, false, position, (int)date_draft.Year, competition.Regles.InformationsSurLaDraft, ref taux, false);
+        draftInscription.EstCeQueLeJoueurSePresente(joueur.EtatCivil, position, Partie_Memoire.random, false, position, date_draft.Year, competition.Regles.InformationsSurLaDraft, ref taux, false);
       }
       else
       {
@@ -145,7 +145,7 @@ namespace LibSVC.Competitions.Clubs
                             select u).FirstOrDefault();
         if (draftInscription != null)
         {
-          draftInscription.EstCeQueLeJoueurSePresente(joueur.EtatCivil, position, Partie_Memoire.random, false, position, (int)date_draft.Year, competition.Regles.InformationsSurLaDraft, ref taux, false);
+          draftInscription.EstCeQueLeJoueurSePresente(joueur.EtatCivil, position, Partie_Memoire.random, false, position, date_draft.Year, competition.Regles.InformationsSurLaDraft, ref taux, false);
         }
       }
 

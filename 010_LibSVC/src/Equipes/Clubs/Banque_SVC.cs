@@ -184,13 +184,13 @@ namespace LibSVC.Equipes.Clubs
                     {
                         // Championship 44 pays a flat 12,000 per away match and ignores the plane
                         // count.
-                        missionExt += (int)(12000 * nbMatchExterieur);
+                        missionExt += 12000 * nbMatchExterieur;
                     }
                     else
                     {
                         // Example: 3 away matches, 1 of them by plane, gives 3 × 2000 + 1 × 8400 =
                         // 14,400.
-                        missionExt += (int)(2000 * nbMatchExterieur + 8400 * nbAvionExterieur); //2000 xp bus et 8400 avion
+                        missionExt += 2000 * nbMatchExterieur + 8400 * nbAvionExterieur; //2000 xp bus et 8400 avion
                     }
                     puissanceMediatique -= missionExt;
 

@@ -232,7 +232,7 @@ namespace LibSVC.Competitions.Phases.PhasesEliminations
                                 DateTime laDateEvenement = leMatch.DateDuMatch.AddDays(1);
                                 Evenements_SVC.AjouterEvenement(0, laDateEvenement.Day,
                                     laDateEvenement.Month, laDateEvenement.Year, new VerifierPlayoff(), idCompetition, i,
-                                    tour, idMatch, (int)idConference_home, base.Id, (int)idGroupe_home, 0, 0);
+                                    tour, idMatch, idConference_home, base.Id, (int)idGroupe_home, 0, 0);
                             }
 
                             // SYNCHRONISE LES DATES DES PROCHAINS TOURS

@@ -1384,8 +1384,7 @@ namespace LibSVC.Contrats
 
         public static List<ContratJoueur> rechercherContratsJoueursSignesDate(DateTime date)
         {
-            List<ContratJoueur> lc = Contrats_DAO.RechercherFuturContratJoueurSigne(date);
-              return lc;
+            return Contrats_DAO.RechercherFuturContratJoueurSigne(date);
         }
 
         public static List<ContratCoach> rechercherContratsCoachsSignesDate(DateTime date)

@@ -1309,8 +1309,7 @@ namespace LibSVC.Equipes
 
             if (Joueurs.Count > 0)
             {
-                Joueur jj = Joueurs[0];
-                return jj;
+                return Joueurs[0];
             }
             else
                 return null;
@@ -1357,8 +1356,7 @@ namespace LibSVC.Equipes
             Joueurs.Sort(ComparaisonJoueurs.TrierJoueursParMoyenneDesc);
             if (Joueurs.Count > 0)
             {
-                Joueur jj = Joueurs[0];
-                return jj;
+                return Joueurs[0];
             }
             else
             {
@@ -1479,8 +1477,7 @@ namespace LibSVC.Equipes
                 Monitoring.Exception(ex, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod());
             }
 
-            Tuple<string, Equipe> tuple = new Tuple<string, Equipe>(value, equipe_reference);
-            return tuple;
+            return new Tuple<string, Equipe>(value, equipe_reference);
         }
 
         /// <summary>
@@ -1684,8 +1681,7 @@ namespace LibSVC.Equipes
             }
 
             // On error, or for a player without a team, the label is empty and the team is null.
-            Tuple<string, Equipe> tuple = new Tuple<string, Equipe>(value, equipe);
-            return tuple;
+            return new Tuple<string, Equipe>(value, equipe);
         }
 
         #endregion

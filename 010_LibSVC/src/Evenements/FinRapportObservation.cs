@@ -13,8 +13,7 @@ namespace LibSVC.Evenements
         /// </summary>
         public override RepEvenement Start(ReqEvenement req)
         {
-            RepEvenement rep = new RepEvenement();
-            return rep;
+            return new RepEvenement();
         }
 
     }

@@ -14,8 +14,7 @@ namespace LibSVC.Evenements
         /// </summary>
         public override RepEvenement Start(ReqEvenement req)
         {
-            RepEvenement rep = new RepEvenement();
-            return rep;
+            return new RepEvenement();
         }
     }
 }

@@ -1572,9 +1572,7 @@ namespace LibSVC.Objectifs
         /// </summary>
         private static byte DefinirObjectifCoupe(int equipe, CompetitionCoupe compet)
         {
-            byte objectif = 0;
-
-            return objectif;
+            return 0;
         }
     
 

@@ -1145,8 +1145,7 @@ namespace LibSVC.Tactiques
         {
             try
             {
-                int res = _compositions.Sum(u => u.JoueurObjetMatch.Stats.TempsDeJeu);
-                return res;
+                return _compositions.Sum(u => u.JoueurObjetMatch.Stats.TempsDeJeu);
             }
             catch (Exception e)
             {

@@ -68,8 +68,7 @@ namespace LibSVC.Contrats.ContratChoix
 
         private int Salaire()
         {
-            int retour = 0;
-            return retour;
+            return 0;
         }
 
         /// <summary>

@@ -333,8 +333,7 @@ namespace LibSVC.Contrats.ContratChoix
 
         private int niveauEquipe()
         {
-            int tmpCalcul = 0;
-            return tmpCalcul;
+            return 0;
 
         }
 

@@ -512,10 +512,7 @@ namespace LibSVC.Equipes.Clubs
         /// <returns></returns>
         public static int[] GetPrixPlaceByChampionnat(int id_championnat, bool playoff)
         {
-            int[] tab = new int[5];
-
-
-            return tab;
+            return new int[5];
         }
 
         /// <summary>
@@ -528,8 +525,7 @@ namespace LibSVC.Equipes.Clubs
         /// <returns></returns>
         public static int DroitTVParMatch(CalendrierMatch cm, int dom, int ext, bool playoff)
         {
-            int res = 0;
-            return res;
+            return 0;
         }
 
         /// <summary>

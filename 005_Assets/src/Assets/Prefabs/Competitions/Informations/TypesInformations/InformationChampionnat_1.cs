@@ -47,7 +47,7 @@ namespace Assets.Prefabs.Competitions.Informations.TypesInformations
             {
                 string sexe = string.Empty;
                 LibMETIER.Joueurs.Joueur joueur = Joueurs_SVC.RechercherJoueurParId(this.Info1);
-                LibMETIER.Equipes.Equipe equipedest = Equipes_SVC.RechercherEquipeParId((int)this.Info2);
+                LibMETIER.Equipes.Equipe equipedest = Equipes_SVC.RechercherEquipeParId(this.Info2);
 
                 sexe = Design_SVC.RechercherStringSexe(joueur.EtatCivil.Sexe);
                 // The template's #j1 and #t1 become #j999 and #t999. The counters then drop to 998

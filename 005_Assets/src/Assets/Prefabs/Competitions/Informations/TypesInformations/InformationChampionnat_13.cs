@@ -41,7 +41,7 @@ namespace Assets.Prefabs.Competitions.Informations.TypesInformations
 
                 string sexe = string.Empty;
                 LibMETIER.Joueurs.Joueur joueur = Joueurs_SVC.RechercherJoueurParId(this.Info1);
-                LibMETIER.Equipes.Equipe equipedest = Equipes_SVC.RechercherEquipeParId((int)this.Info2);
+                LibMETIER.Equipes.Equipe equipedest = Equipes_SVC.RechercherEquipeParId(this.Info2);
 
                 sexe = Design_SVC.RechercherStringSexe(joueur.EtatCivil.Sexe);
                 texte = Localisation.GetStringFromResources("INFO_LIGUE_13_0" + sexe);

@@ -44,8 +44,8 @@ namespace Assets.Prefabs.Competitions.Informations.TypesInformations
             {
                 string sexe = string.Empty;
                 LibMETIER.Joueurs.Joueur joueur = Joueurs_SVC.RechercherJoueurParId(this.Info1);
-                LibMETIER.Equipes.Equipe equipeorig = Equipes_SVC.RechercherEquipeParId((int)this.Info2);
-                LibMETIER.Equipes.Equipe equipedest = Equipes_SVC.RechercherEquipeParId((int)this.Info3);
+                LibMETIER.Equipes.Equipe equipeorig = Equipes_SVC.RechercherEquipeParId(this.Info2);
+                LibMETIER.Equipes.Equipe equipedest = Equipes_SVC.RechercherEquipeParId(this.Info3);
                 int idclub = this.Info3;
 
                 sexe = Design_SVC.RechercherStringSexe(joueur.EtatCivil.Sexe);

@@ -45,7 +45,7 @@ namespace Assets.Prefabs.Competitions.Informations.TypesInformations
             try
             {
                 lien = Localisation.GetStringFromResources("INFO_LIGUE_29_0");
-                Trade_NBA trade = ContratNBA_SVC.rechercherTradeParId((int)Info1);
+                Trade_NBA trade = ContratNBA_SVC.rechercherTradeParId(Info1);
                 lien += "<BR>";
                 lien += "<BR>";
                 // Up to three teams; an id of zero or less means that slot is unused and is

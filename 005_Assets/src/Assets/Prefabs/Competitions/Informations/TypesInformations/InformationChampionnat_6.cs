@@ -162,7 +162,7 @@ namespace Assets.Prefabs.Competitions.Informations.TypesInformations
                 // Between 3,000,000 and 10,000,000 the amount is rounded to the nearest 100,000,
                 // e.g. 4,567,890 becomes 4,600,000. The cast to int is safe because the value
                 // stays under 10,000,000.
-                nb = (int)(Math.Round((double)nb / (double)100000) * 100000);
+                nb = (int)(Math.Round(nb / (double)100000) * 100000);
                 return LibTRANSVERSE.Helper.Utils.Pointf(nb);
             }
             else

@@ -130,7 +130,7 @@ public class CellData : IComparable
     {
         if (gameObjectAssociated != null)
         {
-            return (float)gameObjectAssociated.CalculateWidth();
+            return gameObjectAssociated.CalculateWidth();
         }
         return 0f;
     }
@@ -142,7 +142,7 @@ public class CellData : IComparable
     {
         if (gameObjectAssociated != null)
         {
-            return (float)gameObjectAssociated.CalculateHeight();
+            return gameObjectAssociated.CalculateHeight();
         }
         return 0f;
     }

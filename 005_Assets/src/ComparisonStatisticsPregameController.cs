@@ -248,7 +248,7 @@ public class ComparisonStatisticsPregameController : MonoBehaviour ,IPageBPM, ID
             this.textBlock_label_home_serie.TextColor = ComparisonStatisticsPregameController.GetCouleurFromDifference((double)this.difference_series);
             this.textBlock_home_pourcentage.TextColor = ComparisonStatisticsPregameController.GetCouleurFromDifference(this.difference_pourcentage);
             this.textBlock_home_pourcentage_3.TextColor = ComparisonStatisticsPregameController.GetCouleurFromDifference(this.difference_pourcentage3);
-            this.textBlock_home_pourcentage_lf.TextColor = ComparisonStatisticsPregameController.GetCouleurFromDifference((double)this.difference_pourcentage_lf);
+            this.textBlock_home_pourcentage_lf.TextColor = ComparisonStatisticsPregameController.GetCouleurFromDifference(this.difference_pourcentage_lf);
             this.textBlock_home_pts_marques.TextColor = ComparisonStatisticsPregameController.GetCouleurFromDifference(this.difference_pts_marques);
             this.textBlock_home_pts_encaisses.TextColor = ComparisonStatisticsPregameController.GetCouleurFromDifference(this.difference_pts_encaisses);
             this.textBlock_home_reb_def.TextColor = ComparisonStatisticsPregameController.GetCouleurFromDifference(this.difference_reb_def);
@@ -260,14 +260,14 @@ public class ComparisonStatisticsPregameController : MonoBehaviour ,IPageBPM, ID
             this.textBlock_home_faute_provoquee.TextColor = ComparisonStatisticsPregameController.GetCouleurFromDifference(this.difference_fautes_provoquees);
             this.textBlock_home_balle_perdue.TextColor = ComparisonStatisticsPregameController.GetCouleurFromDifference(this.difference_bp);
             this.textBlock_home_eval.TextColor = ComparisonStatisticsPregameController.GetCouleurFromDifference(this.difference_eval);
-            this.textBlock_home_pts_bench.TextColor = ComparisonStatisticsPregameController.GetCouleurFromDifference((double)this.difference_pts_du_banc);
+            this.textBlock_home_pts_bench.TextColor = ComparisonStatisticsPregameController.GetCouleurFromDifference(this.difference_pts_du_banc);
             this.textBlock_home_avance_max.TextColor = ComparisonStatisticsPregameController.GetCouleurFromDifference((double)this.difference_avance_max);
             // The away colour is the negated home difference: if home leads by 3 rebounds, home
             // turns green and away turns red.
-            this.textBlock_label_away_serie.TextColor = ComparisonStatisticsPregameController.GetCouleurFromDifference((double)(-(double)this.difference_series));
+            this.textBlock_label_away_serie.TextColor = ComparisonStatisticsPregameController.GetCouleurFromDifference(-(double)this.difference_series);
             this.textBlock_away_pourcentage.TextColor = ComparisonStatisticsPregameController.GetCouleurFromDifference(-this.difference_pourcentage);
             this.textBlock_away_pourcentage_3.TextColor = ComparisonStatisticsPregameController.GetCouleurFromDifference(-this.difference_pourcentage3);
-            this.textBlock_away_pourcentage_lf.TextColor = ComparisonStatisticsPregameController.GetCouleurFromDifference((double)(-(double)this.difference_pourcentage_lf));
+            this.textBlock_away_pourcentage_lf.TextColor = ComparisonStatisticsPregameController.GetCouleurFromDifference(-this.difference_pourcentage_lf);
             this.textBlock_away_pts_marques.TextColor = ComparisonStatisticsPregameController.GetCouleurFromDifference(-this.difference_pts_marques);
             this.textBlock_away_pts_encaisses.TextColor = ComparisonStatisticsPregameController.GetCouleurFromDifference(-this.difference_pts_encaisses);
             this.textBlock_away_reb_def.TextColor = ComparisonStatisticsPregameController.GetCouleurFromDifference(-this.difference_reb_def);
@@ -279,8 +279,8 @@ public class ComparisonStatisticsPregameController : MonoBehaviour ,IPageBPM, ID
             this.textBlock_away_faute_provoquee.TextColor = ComparisonStatisticsPregameController.GetCouleurFromDifference(-this.difference_fautes_provoquees);
             this.textBlock_away_balle_perdue.TextColor = ComparisonStatisticsPregameController.GetCouleurFromDifference(-this.difference_bp);
             this.textBlock_away_eval.TextColor = ComparisonStatisticsPregameController.GetCouleurFromDifference(-this.difference_eval);
-            this.textBlock_away_pts_bench.TextColor = ComparisonStatisticsPregameController.GetCouleurFromDifference((double)(-(double)this.difference_pts_du_banc));
-            this.textBlock_away_avance_max.TextColor = ComparisonStatisticsPregameController.GetCouleurFromDifference((double)(-(double)this.difference_avance_max));
+            this.textBlock_away_pts_bench.TextColor = ComparisonStatisticsPregameController.GetCouleurFromDifference(-this.difference_pts_du_banc);
+            this.textBlock_away_avance_max.TextColor = ComparisonStatisticsPregameController.GetCouleurFromDifference(-(double)this.difference_avance_max);
             // This must come last, because it looks only at backgrounds still active after the
             // fill methods have hidden rows.
             this.ArrangerLesBacks();

@@ -60,7 +60,7 @@ public class ListStatsAveragePlayer
             // less.
             if (id_equipe > 0)
             {
-                if (id_equipe == Partie_Memoire.Equipe_id || id_equipe == (int)Partie_Memoire.EquipeNationaleId)
+                if (id_equipe == Partie_Memoire.Equipe_id || id_equipe == Partie_Memoire.EquipeNationaleId)
                 {
                     _tagHyperlinkEquipe = 10;
                     _tagHyperlinkJoueur = 10;

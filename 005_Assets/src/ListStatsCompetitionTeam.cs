@@ -93,7 +93,7 @@ public class ListStatsCompetitionTeam
             if (_defaites + _victoires == 0)
                 return 0;
 
-            return Math.Round(((double)_victoires) / (double)((double)(_victoires + _defaites)), 2);
+            return Math.Round(((double)_victoires) / (double)(_victoires + _defaites), 2);
         }
     }
     public string LogoEquipe

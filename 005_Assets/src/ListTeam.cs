@@ -71,7 +71,7 @@ public class ListTeam
         {
             if (id_equipe > 0)
             {
-                if (id_equipe == Partie_Memoire.Equipe_id || id_equipe == (int)Partie_Memoire.EquipeNationaleId)
+                if (id_equipe == Partie_Memoire.Equipe_id || id_equipe == Partie_Memoire.EquipeNationaleId)
                 {
                     _tagHyperlinkEquipe = 10;
                 }

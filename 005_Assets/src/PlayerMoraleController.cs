@@ -46,7 +46,7 @@ public class PlayerMoraleController : MonoBehaviour
 			this.textblock_facteurs_positifs.TextColor = GameController.This.StylesResources.ColorGreen;
 			// Morale is read as a 0-100 value and scaled to a 0-1 fraction for the colour lookup;
 			// a morale of 75 gives 0.75.
-			Color col = Couleurs.RechercherCouleurDepuisPourcentage((double)this._joueur.EtatDuJoueur.GetMoralJoueur() / 100.0);
+			Color col = Couleurs.RechercherCouleurDepuisPourcentage(this._joueur.EtatDuJoueur.GetMoralJoueur() / 100.0);
 			this.image_humeur.WantedWidth = 15f;
 			this.image_humeur.WantedWidth = 30f;
 			this.image_humeur.SetPath(EtatJoueurs_SVC.RechercherLIMageDuMoralDuJoueur(this._joueur));

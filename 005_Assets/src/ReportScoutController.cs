@@ -471,7 +471,7 @@ public class ReportScoutController : MonoBehaviour, LibMETIER.IHM.IPageBPM
         try
         {
             int num = 0;
-            for (int i = 0; i < (int)_rectanglesBacks.Length; i++)
+            for (int i = 0; i < _rectanglesBacks.Length; i++)
             {
                 // isActiveAndEnabled also depends on parent objects, so this must run while the
                 // page is active for hidden-row detection to be accurate.

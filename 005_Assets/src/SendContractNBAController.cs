@@ -602,7 +602,7 @@ public class SendContractNBAController : MonoBehaviour
                     // The value 2 passed here and Accepte = 2 below mark an offer not yet
                     // answered; image_valider_MouseDown then turns TypeNegociation 2 into 1 before
                     // sending.
-                    leContrat = ContratJoueurNBA.RetournerUneInstanceDeContrat((int)Idj, Partie_Memoire.Equipe_id, 0, laDateDebutContrat, laDateFinContrat
+                    leContrat = ContratJoueurNBA.RetournerUneInstanceDeContrat(Idj, Partie_Memoire.Equipe_id, 0, laDateDebutContrat, laDateFinContrat
                         , Partie_Memoire.DateActuelle, leSalaire, (byte)leStatut, (byte)laResp, (byte)laPromesse, (byte)2, leraise, leTypeContrat, leTypeException, 0, 0);
                 }
                 else

@@ -516,8 +516,8 @@ public class TeamArenaController : MonoBehaviour, IPageBPM
             numericUpDown_PrixEcharpe.Minimum = Convert.ToInt32(Devises_SVC.ConvertirSommeDansMonnaieCourante(Math.Ceiling(4.0), 0));
             numericUpDown_PrixMaillot.Minimum = Convert.ToInt32(Devises_SVC.ConvertirSommeDansMonnaieCourante(Math.Ceiling(8.0), 0));
             numericUpDown_PrixCasquette.Minimum = Convert.ToInt32(Devises_SVC.ConvertirSommeDansMonnaieCourante(Math.Ceiling(4.0), 0));
-            numericUpDown_Buvettes.Value = (int)salle.getNbBuvettes();
-            numericUpDown_Boutiques.Value = (int)salle.getNbBoutiques();
+            numericUpDown_Buvettes.Value = salle.getNbBuvettes();
+            numericUpDown_Boutiques.Value = salle.getNbBoutiques();
             // Shop upkeep is the shop count times 500 times the championship's upkeep coefficient.
             // For example, 3 shops with a coefficient of 1.5 cost 3 × 750 = 2250 before
             // conversion. Stalls use 520 per stall the same way.
@@ -1443,8 +1443,8 @@ public class TeamArenaController : MonoBehaviour, IPageBPM
                 boutonSauvegarderPrix.gameObject.SetActive(true);
                 boutonAnnulerPrix.gameObject.SetActive(true);
 
-                int affluenceDernierMatch = (int)salle.getAffluenceTribune(couronne, direction);
-                int affluenceMoyenne = (int)salle.getAffluenceMoyenneTribune(couronne, direction);
+                int affluenceDernierMatch = salle.getAffluenceTribune(couronne, direction);
+                int affluenceMoyenne = salle.getAffluenceMoyenneTribune(couronne, direction);
 
                 textAffluenceDernierMatch.gameObject.SetActive(true);
                 textAffluenceMoyenne.gameObject.SetActive(true);
@@ -1799,7 +1799,7 @@ public class TeamArenaController : MonoBehaviour, IPageBPM
         // a built stand (enlargement) and to SALLE_CONSTRUIRE otherwise (new construction). If
         // both resources ever translate to the same text, every request would take the enlargement
         // path.
-        if (((string)boutonSauvegarderTravaux.buttonText.text).ToUpper() == Localisation.GetStringFromResources("SAVE").ToUpper())
+        if (boutonSauvegarderTravaux.buttonText.text.ToUpper() == Localisation.GetStringFromResources("SAVE").ToUpper())
         {
             // The new arena total is the old total minus this stand's current capacity plus the
             // chosen value. For example, 3000 total with a 500-seat stand raised to 800 gives

@@ -87,7 +87,7 @@ public class TeamFinancesController : MonoBehaviour, IPageBPM
 
             // A team id of zero or less means there is no team to show, and the whole page grid is
             // hidden.
-            this._idEquipe = (int)Partie_Memoire.Equipe_id;
+            this._idEquipe = Partie_Memoire.Equipe_id;
             if (this._idEquipe > 0)
             {
                 this._dateChoisie = Partie_Memoire.DateActuelle;
@@ -241,7 +241,7 @@ public class TeamFinancesController : MonoBehaviour, IPageBPM
             // team before it is filled.
             if (Partie_Memoire.Equipe_id > 0 && Partie_Memoire.Equipe_id != this._me.IdEquipe)
             {
-                this._me = EquipesClubs_SVC.RechercherEquipeParId((int)Partie_Memoire.Equipe_id);
+                this._me = EquipesClubs_SVC.RechercherEquipeParId(Partie_Memoire.Equipe_id);
                 this._idEquipe = this._me.IdEquipe;
                 this.budgetEq = Budgets_SVC.RechercherBudgetParEquipe(this._idEquipe);
                 this.femme = Design_SVC.RechercherStringSexe(this._me.Sexe);

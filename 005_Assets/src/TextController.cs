@@ -40,7 +40,7 @@ public class TextController : MonoBehaviour, IUIComponent
                 TextReference.color = GameController.This.StylesResources.ColorTextButtonHover;
             }
 
-            OnResolutionChanged((int)Screen.width, (int)Screen.height);
+            OnResolutionChanged(Screen.width, Screen.height);
         }
         else
         {

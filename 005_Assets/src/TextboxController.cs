@@ -67,7 +67,7 @@ public class TextboxController : MonoBehaviour, IUIComponent
                 background.color = GameController.This.StylesResources.ComboBoxBackground; 
 
             //Set the default font size and width on awake
-            OnResolutionChanged((int)Screen.width, (int)Screen.height);
+            OnResolutionChanged(Screen.width, Screen.height);
 
             // Shows the new colours at once. Otherwise they appear only after the next state
             // change.

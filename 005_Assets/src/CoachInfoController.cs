@@ -185,8 +185,7 @@ public class CoachInfoController : MonoBehaviour, IPageBPM,IPageCoach {
 
     public StateUserControl GetState()
     {
-        StateUserControl state = new StateUserControl(); 
-        return state;
+        return new StateUserControl();
     }
     #endregion
 

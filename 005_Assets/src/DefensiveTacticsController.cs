@@ -435,8 +435,7 @@ public class DefensiveTacticsController : MonoBehaviour, IPageBPM
     {
         // This captures only the datagrid state. The combobox and checkbox values are reloaded
         // from the match by Remplir.
-        var state = new StateDatagridUC(this.dataGrid1.SaveDatagridsState());
-        return state;
+        return new StateDatagridUC(this.dataGrid1.SaveDatagridsState());
     }
 
     /// <summary>

@@ -189,8 +189,7 @@ public class DisplayBracketsController : MonoBehaviour
 
     private double RechercherLeNombreDeDuelsAuDessus(double pas, double nombre_duel_initial, int index_serie)
     {
-        double result = (nombre_duel_initial) + (pas * index_serie);
-        return result;
+        return (nombre_duel_initial) + (pas * index_serie);
     }
 
     public double MaxHeightDuels

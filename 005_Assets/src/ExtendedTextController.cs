@@ -575,8 +575,7 @@ public class ExtendedTextController : UIBehaviour, IPointerEnterHandler, IUIComp
         // The link ID must be a decimal index into controller._links. A non-numeric ID throws
         // FormatException, and an index out of range throws too.
         int idLink = int.Parse(linkInfo.GetLinkID());
-        var tt = controller._links[idLink];
-        return tt;
+        return controller._links[idLink];
     }
 
     public void OnPointerClick(PointerEventData eventData)

@@ -306,8 +306,7 @@ public class LeftComponentPlayerController : MonoBehaviour
             textblock_poste_taille.Text += " - " + Joueurs_SVC.GetTailleString((int)player.EtatCivil.Taille, false);
             textblock_poste_taille.Text += " - " + Joueurs_SVC.RechercherLePoidsDuJoueurStr(player.EtatCivil.Poids);
 
-            DateTime tmpDate = player.EtatCivil.DateNaissance;
-            textblock_naissance.Text = Localisation.GetStringFromResources("DATE_NAISSANCE_NE" + femme) + " " + tmpDate.ToString("d", Localisation.CurrentCulture);
+            textblock_naissance.Text = Localisation.GetStringFromResources("DATE_NAISSANCE_NE" + femme) + " " + player.EtatCivil.DateNaissance.ToString("d", Localisation.CurrentCulture);
             textblock_naissance.Text += " (" + player.EtatCivil.Age + " " + Localisation.GetStringFromResources("GENERAL_ANS") + ")";
 
 

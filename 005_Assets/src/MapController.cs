@@ -500,8 +500,7 @@ public class MapController : MonoBehaviour, IPageBPM
         float ampWidthMap = 1920;
         double x = ampWidthMap * ((borderPoint.Longitude + 180) / 360);
         double y = -1 * ((ampHeightMap / 2) - (Math.Log(Math.Tan((Math.PI / 4) + ConvertToRadians(borderPoint.Latitude) / 2)) * ((ampWidthMap) / (2 * Math.PI))) + 50);
-        Vector2 canvas = new Vector2(Convert.ToSingle(x), Convert.ToSingle(y));
-        return canvas;
+        return new Vector2(Convert.ToSingle(x), Convert.ToSingle(y));
     }
 
     private Vector2 ToCanvas(double longitude, double latitude)
@@ -510,8 +509,7 @@ public class MapController : MonoBehaviour, IPageBPM
         float ampWidthMap = 1920;
         double x = ampWidthMap * ((longitude + 180) / 360);
         double y = -1 * ((ampHeightMap / 2) - (Math.Log(Math.Tan((Math.PI / 4) + ConvertToRadians(latitude) / 2)) * ((ampWidthMap) / (2 * Math.PI))) + 50);
-        Vector2 canvas = new Vector2(Convert.ToSingle(x), Convert.ToSingle(y));
-        return canvas;
+        return new Vector2(Convert.ToSingle(x), Convert.ToSingle(y));
     }
 
     private void AjouterLogoEquipe(EquipeClub equipe)

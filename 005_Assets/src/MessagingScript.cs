@@ -598,8 +598,7 @@ public class MessagingScript : MonoBehaviour, IPageBPM
     public override string ToString()
     {
         // This name is also the page key used to look up this page's tutorials.
-        string text = "messagerie";
-        return text;
+        return "messagerie";
     }
 
     public void LayoutRefreshed(ExtendedGrid grid)

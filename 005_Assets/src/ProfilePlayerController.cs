@@ -126,8 +126,7 @@ public partial class ProfilePlayerController : MonoBehaviour, IPageBPM {
   /// Returns an empty state; the page keeps nothing beyond the player to restore.
   /// </summary>
   public  StateUserControl GetState() {
-    var stateUser = new StateUserControl();
-    return stateUser;
+    return new StateUserControl();
   }
 
   public  bool CanStillBeDisplayed() {

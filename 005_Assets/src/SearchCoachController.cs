@@ -87,8 +87,7 @@ public class SearchCoachController : MonoBehaviour, IPageBPM
     /// </summary>
     public StateUserControl GetState()
     {
-        StateUserControl state = new StateDatagridUC(dataGridView3.SaveDatagridsState());
-        return state;
+        return new StateDatagridUC(dataGridView3.SaveDatagridsState());
     }
 
     public bool CanStillBeDisplayed()

@@ -77,8 +77,7 @@ public class SearchCompetitionController : MonoBehaviour, IPageBPM
 
     public StateUserControl GetState()
     {
-        StateUserControl state = new StateDatagridUC(dataGridView3.SaveDatagridsState());
-        return state;
+        return new StateDatagridUC(dataGridView3.SaveDatagridsState());
     }
 
     public bool CanStillBeDisplayed()

@@ -207,8 +207,7 @@ namespace Assets.Prefabs.Search
 			}
 
 
-			string s = typefiltre + " " + typeoperateur + " " + TypeValeur;
-			return s;
+			return typefiltre + " " + typeoperateur + " " + TypeValeur;
 		}
 
 		/// <summary>

@@ -12,7 +12,7 @@ using Xunit;
 [Collection("Connexion_Bdd")]
 public class FaultsTests
 {
-    // Job 5: the day's GestionContrats.MAJBesoinEquipe outside every recruitment period: an NBA team short of players, its needs
+    // The day's GestionContrats.MAJBesoinEquipe outside every recruitment period: an NBA team short of players, its needs
     // waiting for players, searches, sends no signing offer (Send_NBA_Contrat_Normal needs a period), logs no error and asks
     // for a fresh analysis of its needs.
     [Fact]
@@ -37,7 +37,7 @@ public class FaultsTests
         finally { jobs.Dispose(); }
     }
 
-    // Jobs 0 and 3: the boot's main menu shows no tutorial window, and the load page clears a half-created career's file.
+    // The boot's main menu shows no tutorial window, and the load page clears a half-created career's file.
     [Fact]
     public void MenuPrincipalSansTutorielEtCarriereInacheveeSupprimee()
     {

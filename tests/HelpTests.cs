@@ -6,7 +6,7 @@ using Xunit;
 [Collection("Connexion_Bdd")]
 public class HelpTests
 {
-    // Job 29: a page's tutorial as TutorielsController shows and closes it and the help menu shows it again,
+    // A page's tutorial as TutorielsController shows and closes it and the help menu shows it again,
     // a hint as HintsController draws it, the manual's address as ManualController asks for it.
     [Fact]
     public void TutorielAstuceEtManuel()

@@ -126,7 +126,7 @@ public class JobsTests : IDisposable
         return jours;
     }
 
-    // Issue 10: the template, copied as the boot file check and NewCareerController copy it, through the career loaders.
+    // The template, copied as the boot file check and NewCareerController copy it, through the career loaders.
     [Fact]
     public void LaBaseModeleSeChargeParLesChargeursDuJeu()
     {
@@ -336,7 +336,7 @@ public class JobsTests : IDisposable
         Assert.True(Pret_SVC.IsJoueurPrete(3, 1049));
     }
 
-    // Job 19: SendTradeController.image_valider_MouseDown's trades, answered by the other team two days later: a player and
+    // SendTradeController.image_valider_MouseDown's trades, answered by the other team two days later: a player and
     // a draft pick for a player, accepted (the players and the pick moved, the traded player's running contract his new team's,
     // the trade kept as done (1) for the "trade done" message and the trades list); a pick for two, refused (2).
     [Fact]
@@ -421,7 +421,7 @@ public class JobsTests : IDisposable
         Assert.All(Messagerie_SVC.RechercherTousLesEmails(), m => Assert.IsAssignableFrom<MessageEmailBloquant>(m));
     }
 
-    // Jobs 6 and 7: the boot (Tactics folder filled from Includes/plays), a new career, the club's first match started as
+    // The boot (Tactics folder filled from Includes/plays), a new career, the club's first match started as
     // GameController.lancer_match_click starts it (InitPreGame's camera, arena and clock), then what GameSimulationController
     // does: LaunchGame, SimulerLeMatchEntier on the shipped play, FinMatch; then GameController's box-score link.
     [Fact]

@@ -10,7 +10,7 @@ using Xunit;
 [Collection("Connexion_Bdd")]
 public class MessagesTests
 {
-    // Simulation.EnvoyerResumeMatch's report after the club's first home match, as MessagingScript shows it (issue 20).
+    // Simulation.EnvoyerResumeMatch's report after the club's first home match, as MessagingScript shows it.
     [Fact]
     public void LeResumeDuMatchNommeLEquipeDeLAffluence()
     {

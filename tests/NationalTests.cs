@@ -18,7 +18,7 @@ using LibSVC.Partie;
 using LibSVC.Simulations;
 using Xunit;
 
-// Issue 21: the "Create a team" start, and the national team jobs behind the edition check.
+// The "Create a team" start, and the national team jobs behind the edition check.
 [Collection("Connexion_Bdd")]
 public class NationalTests : IDisposable
 {

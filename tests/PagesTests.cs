@@ -53,7 +53,7 @@ public class PagesTests : IDisposable
         Assert.DoesNotContain(texte, prefabs.poolDictionary["ExtendedText"].ListPooledObjects);
     }
 
-    // Job 21: draft day of an NBA career (the draft events: entrants on 15 June, lottery on 20 June; SimulerLaDraft's control):
+    // Draft day of an NBA career (the draft events: entrants on 15 June, lottery on 20 June; SimulerLaDraft's control):
     // the user's pick made by the service's choice (ChoiceUserDraftController), then the other teams' picks to the last one.
     [Fact]
     public void LaDraftVaJusquAuDernierChoixApresCeluiDeLUtilisateur()
@@ -92,7 +92,7 @@ public class PagesTests : IDisposable
         Assert.Equal(60, JobsTests.Compter(choisis));
     }
 
-    // Job 4, career options (OptionsCareerController): club offers ignored and autosave never, saved into the career.
+    // Career options (OptionsCareerController): club offers ignored and autosave never, saved into the career.
     [Fact]
     public void OptionsDeLaCarriereEnregistreesDansLaSauvegarde()
     {
@@ -107,7 +107,7 @@ public class PagesTests : IDisposable
         Assert.Equal(0, JobsTests.Compter("SELECT frequence_auto_save FROM DYN_param_partie"));
     }
 
-    // Job 12, finances (TeamFinancesController), after the month's bank run (Banque_SVC.FaireBanque, on the first of a month):
+    // Finances (TeamFinancesController), after the month's bank run (Banque_SVC.FaireBanque, on the first of a month):
     // the club's budget and the balance of its transactions, as in the save.
     [Fact]
     public void FinancesBudgetEtBilanDuClub()
@@ -171,7 +171,7 @@ public class PagesTests : IDisposable
         Assert.InRange(somme(nba.textBlock_ms_restante_prix) - (long)(depassement * 1.5), -1, 1);
     }
 
-    // Job 30, modding (ModdingController, DuplicateModController): the default mod duplicated under a new name, listed with its database.
+    // Modding (ModdingController, DuplicateModController): the default mod duplicated under a new name, listed with its database.
     [Fact]
     public void ModdingDupliquerUnModLocal()
     {

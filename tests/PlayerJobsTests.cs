@@ -14,7 +14,7 @@ using LibSVC.Tactiques;
 using LibTRANSVERSE.Helper;
 using Xunit;
 
-// Jobs 8, 18 and 23 of the player's job list, through the services their pages call, on a new career (JobsTests' set-up).
+// Roster and tactics, pending offers, and search and shortlist, through the services their pages call, on a new career (JobsTests' set-up).
 [Collection("Connexion_Bdd")]
 public class PlayerJobsTests : IDisposable
 {

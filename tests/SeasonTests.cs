@@ -55,7 +55,7 @@ public class SeasonTests : IDisposable
         Assert.Equal(6, tableau.Count);
         var equipes = tableau.Select(u => Calendrier_SVC.RechercherMatchParId(u.IdMatch)).SelectMany(m => new[] { m.EquipeHome, m.EquipeAway });
         Assert.Equal(classement.Where(c => c.Position <= 4).Select(c => c.IdEquipe).OrderBy(i => i), equipes.Distinct().OrderBy(i => i));
-        // Issue 38: a best-of-3 semi-final won 2-1 on games (81-80, 81-80, 50-80) but lost on points: the final ranking
+        // A best-of-3 semi-final won 2-1 on games (81-80, 81-80, 50-80) but lost on points: the final ranking
         // (PhasePlayoffs.RetournerLeClassementFinalDeLaPhase) lists the team that lost two games as the semi-final loser.
         var serie = tableau.Where(u => u.IndexMatch == 0).Select(u => Calendrier_SVC.RechercherMatchParId(u.IdMatch)).OrderBy(m => m.DateDuMatch).ToList();
         Assert.Equal(3, serie.Count);

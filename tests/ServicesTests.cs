@@ -12,7 +12,7 @@ using LibSVC.Equipes.Clubs;
 using UnityEngine;
 using Xunit;
 
-// Issue 19: the services' faults, on a new career (JobsTests' set-up: documents folder, options, logged errors)
+// The services' faults, on a new career (JobsTests' set-up: documents folder, options, logged errors)
 [Collection("Connexion_Bdd")]
 public class ServicesTests : IDisposable
 {
@@ -48,7 +48,7 @@ public class ServicesTests : IDisposable
         Assert.True(EquipesClubs_SVC.RechercherEquipeParId(3).Salle.getEtatTravauxTribune(1, "nord"));
     }
 
-    // Job 9: CreationPlayController's edit of the shipped play (CreatePlayController.valider_modification): kept after reload, window closed.
+    // CreationPlayController's edit of the shipped play (CreatePlayController.valider_modification): kept after reload, window closed.
     [Fact]
     public void SystemeModifierLaDefenseEtLaFormation()
     {

@@ -44,7 +44,7 @@ public class TeamPagesTests : IDisposable
     // The tab under the header the page gives it.
     static Tab Onglet(TabControl onglets, string cle) => onglets.TabObjects.Single(t => t.Header == Localisation.GetStringFromResources(cle));
 
-    // Job 10: the user's squad page after two played matches, each tab under its header showing the club from the save: the
+    // The user's squad page after two played matches, each tab under its header showing the club from the save: the
     // details its players, the statistics a player's points as totals with "Totals" ticked and as averages with "Averages"
     // ticked, the contracts its players under contract, the jerseys its players.
     [Fact]
@@ -83,7 +83,7 @@ public class TeamPagesTests : IDisposable
         Assert.NotNull(Onglet(page.tabControl1, "SHIRTS_TAB").TabContent.GetComponentInChildren<TeamJerseysController>(true));
     }
 
-    // Job 13: the upper north stand's ticket price raised, its enlargement requested, the commerce tab saved unchanged.
+    // The upper north stand's ticket price raised, its enlargement requested, the commerce tab saved unchanged.
     [Fact]
     public void SalleTribuneNordPrixAgrandissementEtCommerces()
     {
@@ -107,7 +107,7 @@ public class TeamPagesTests : IDisposable
         Assert.True(salle.getBuvettePrixBiere() > 0);
     }
 
-    // Jobs 14 and 22: a free scout signed as HireStaffController.bouton_engager_Click signs him, then ObserverController sends
+    // A free scout signed as HireStaffController.bouton_engager_Click signs him, then ObserverController sends
     // him to the other country for two months for players aged 25 to 32: his first monthly report names players (message 131,
     // not the empty report's 132), each aged 25 to 32 in the save; then SummaryStaffController's dismissal releases him.
     [Fact]
@@ -152,7 +152,7 @@ public class TeamPagesTests : IDisposable
         Assert.Contains(Staff_SVC.RechercherTousLesScoutsLibres(), s => s.IdScout == scout.IdScout);
     }
 
-    // Job 27: the player file of one of the club's players: the tab under the contract header shows his running contract (end
+    // The player file of one of the club's players: the tab under the contract header shows his running contract (end
     // date, yearly salary), the tab under the training header his training.
     [Fact]
     public void FicheJoueurOngletsContratEtEntrainement()
@@ -184,7 +184,7 @@ public class TeamPagesTests : IDisposable
         Assert.Equal(equipes, totaux.filtres_equipes.Rows.Count);
     }
 
-    // Job 28: a competition page's list of all competitions (ContextMenus_SVC.RemplirToutesLesCompetitions) also holds the NBA,
+    // A competition page's list of all competitions (ContextMenus_SVC.RemplirToutesLesCompetitions) also holds the NBA,
     // whose continent (5) is a sub-continent of one (3) that has no competition of its own.
     [Fact]
     public void ListeDesCompetitionsAvecCelleDUnSousContinent()
@@ -197,7 +197,7 @@ public class TeamPagesTests : IDisposable
         Assert.Contains(44, ids);
     }
 
-    // Job 27: two players compared (ComparisonPlayerController), then the page shown again from the history (back): its attribute
+    // Two players compared (ComparisonPlayerController), then the page shown again from the history (back): its attribute
     // grid keeps one header row and one row per attribute.
     [Fact]
     public void ComparaisonDeDeuxJoueursReafficheeSansDoublons()
@@ -211,7 +211,7 @@ public class TeamPagesTests : IDisposable
         Assert.Equal(lignes, page.gridComparaisonAttributs.Rows.Count);
     }
 
-    // Job 6: the club's first match day, as GameController.lancer_match_click opens it: the pre-match page's tabs, each under
+    // The club's first match day, as GameController.lancer_match_click opens it: the pre-match page's tabs, each under
     // its header (line-up: the club's players; comparison, hidden on a friendly; players to watch; last games; presentation),
     // walked with "next" up to the launch button.
     [Fact]

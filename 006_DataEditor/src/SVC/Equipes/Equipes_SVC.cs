@@ -230,14 +230,14 @@ namespace DataEditor.SVC.Equipes
             double _moyenne = 0;
             // The team is looked up again on every pass and for the count. A null team throws
             // NullReferenceException, which is not caught here.
-            for (int i = 0; i < ((EquipeClub)RechercherEquipeClubParId(idt)).ListeJoueurs.Count; i++)
+            for (int i = 0; i < RechercherEquipeClubParId(idt).ListeJoueurs.Count; i++)
             {
-                _moyenne += Joueurs.Joueurs_SVC.RechercherJoueurParId(((EquipeClub)RechercherEquipeClubParId(idt)).ListeJoueurs[i]).Aptitudes.Moyenne;
+                _moyenne += Joueurs.Joueurs_SVC.RechercherJoueurParId(RechercherEquipeClubParId(idt).ListeJoueurs[i]).Aptitudes.Moyenne;
             }
 
             // With no players this divides 0 by 0 and returns NaN rather than throwing. For
             // example, players averaging 60, 70 and 80 give 210 / 3 = 70.
-            _moyenne = _moyenne / ((EquipeClub)RechercherEquipeClubParId(idt)).ListeJoueurs.Count;
+            _moyenne = _moyenne / RechercherEquipeClubParId(idt).ListeJoueurs.Count;
             return _moyenne;
         }
 
@@ -287,7 +287,7 @@ namespace DataEditor.SVC.Equipes
 
         public static string RechercherNomCourtEquipeClub(int idt)
         {
-            EquipeClub eq = (EquipeClub)RechercherEquipeClubParId(idt);
+            EquipeClub eq = RechercherEquipeClubParId(idt);
             if (eq != null)
                 return eq.NomCourtEquipe;
             else

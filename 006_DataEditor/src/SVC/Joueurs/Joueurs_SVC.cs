@@ -247,7 +247,7 @@ namespace DataEditor.SVC.Joueurs
                 {
                     Equipes_SVC.RechercherEquipeClubParId(idt).ListeJoueurs.RemoveAt(index);
                 }
-                ((EquipeClub)memoire_service.ListeEquipeClub[0]).ListeJoueurs.Add(idj);
+                memoire_service.ListeEquipeClub[0].ListeJoueurs.Add(idj);
 
                 //mise à jour en bdd
                 DatabaseInfos dbinfos = LibBDD.Connexion_Bdd.getCurrentSQLiteConnection();
@@ -303,7 +303,7 @@ namespace DataEditor.SVC.Joueurs
                 {
                     try
                     {
-                        ((EquipeClub)memoire_service.ListeEquipeClub[0]).ListeJoueurs.Remove(idj);
+                        memoire_service.ListeEquipeClub[0].ListeJoueurs.Remove(idj);
                     }
                     catch
                     {

@@ -388,7 +388,7 @@ namespace DataEditor
                         // Assigns an Int32 to a list of Ville objects, so it never matches an
                         // item. The "none" city at index 0 already comes from
                         // ModifierComboboxVilles.
-                        comboboxChoixVille.SelectedItem = (Int32)0;
+                        comboboxChoixVille.SelectedItem = 0;
                     }
                 }
 
@@ -1384,7 +1384,7 @@ namespace DataEditor
             {
                 DatabaseInfos infosBDD = Connexion_Bdd.getCurrentSQLiteConnection();
 
-                Button reco = (Button)sender as Button;
+                Button reco = (Button)sender;
 
                 // Deletes through the service and then closes the tab. On failure the tab stays
                 // open with a message.

@@ -69,7 +69,7 @@ namespace DataEditor
             // Converts the weighted rating sum into a value on an exponential curve, rounded to a
             // whole number. A sum of 0 gives 12193, and each extra 10000 of sum multiplies the
             // value by e, about 2.72.
-            total = Math.Round((double)(12192.57 * Math.Exp(0.0001 * total)), 0);
+            total = Math.Round(12192.57 * Math.Exp(0.0001 * total), 0);
             return total;
         }
         /// <summary>

@@ -531,8 +531,7 @@ namespace DataEditor
                  _mc.TypeBarbe = editeur_avatar.TypeBarbeChoisie;
                  _mc.TypeCoiffure = editeur_avatar.TypeCoiffureChoisie;
                 
-                int t = comboBox1.SelectedIndex;
-                _mc.TypeJeu = Convert.ToByte(t);
+                _mc.TypeJeu = Convert.ToByte(comboBox1.SelectedIndex);
 
                 // CONTRAT CLUB
                 int iEquipeId = 0;

@@ -304,8 +304,7 @@ namespace DataEditor
 
                 //Remplir combobox territoire
                 IdChamp = _me.ChampionnatId;
-                int idd = _me.PaysId;
-                Paysida = idd;
+                Paysida = _me.PaysId;
 
 
                 Item = new List<String>();
@@ -934,12 +933,10 @@ namespace DataEditor
                 // saved again.
                 System.Drawing.Color cameleon = System.Drawing.Color.FromArgb((int)colorcanvas1.SelectedColor.A, (int)colorcanvas1.SelectedColor.R, (int)colorcanvas1.SelectedColor.G, (int)colorcanvas1.SelectedColor.B);
 
-                int cH = cameleon.ToArgb();
-                _me.CouleurHome = cH;
+                _me.CouleurHome = cameleon.ToArgb();
                 cameleon = System.Drawing.Color.FromArgb((int)colorcanvas2.SelectedColor.A, (int)colorcanvas2.SelectedColor.R, (int)colorcanvas2.SelectedColor.G, (int)colorcanvas2.SelectedColor.B);
 
-                int cHaway = cameleon.ToArgb();
-                _me.CouleurAway = cHaway;
+                _me.CouleurAway = cameleon.ToArgb();
                 int textMs = 0;
                 if (textBox10.Text.Length > 0) { textMs = Convert.ToInt32(textBox10.Text); }
                 _me.MasseSalariale = textMs;
@@ -963,8 +960,7 @@ namespace DataEditor
                 {
                     // The fan combo holds strings, and Convert.ToInt32 parses them. With no
                     // selection the indexer throws, and the first value, 1000, is used instead.
-                    int textSupporters = Convert.ToInt32(comboBox7.Items[comboBox7.SelectedIndex]);
-                    _me.Supporters = textSupporters;
+                    _me.Supporters = Convert.ToInt32(comboBox7.Items[comboBox7.SelectedIndex]);
                 }
                 catch
                 {
@@ -990,13 +986,11 @@ namespace DataEditor
                 _me.Ennemie2 = NumberEquipeB;
                 if (comboBox1.SelectedIndex >= 0)
                 {
-                    int Selection = ListIdPays[comboBox1.SelectedIndex];
-                    _me.PaysId = Selection;
+                    _me.PaysId = ListIdPays[comboBox1.SelectedIndex];
                     if (comboBox2.SelectedIndex >= 0)
                     {
 
-                        int Selection5 = ListIdChamp[comboBox2.SelectedIndex];
-                        _me.ChampionnatId = Selection5;
+                        _me.ChampionnatId = ListIdChamp[comboBox2.SelectedIndex];
                     }
                     // Throws when no city is selected. Each country change sets the selection to
                     // the "none" city, which has id 0.

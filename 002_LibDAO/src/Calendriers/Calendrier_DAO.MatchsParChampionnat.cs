@@ -313,9 +313,9 @@ namespace LibDAO.Calendriers
                                     // A 30-0 or 0-30 result is left out of both totals, whichever
                                     // side the team played. For example, home games of 30-0 and
                                     // 75-60 give points scored 75 and conceded 60.
-                                    if ( (Convert.ToInt32(dr["home_score"]) == (Int32)(30)
-                                         && Convert.ToInt32(dr["away_score"]) == (Int32)(0)) || (Convert.ToInt32(dr["home_score"]) == (Int32)(0)
-                                         && Convert.ToInt32(dr["away_score"]) == (Int32)(30)))
+                                    if ( (Convert.ToInt32(dr["home_score"]) == 30
+                                         && Convert.ToInt32(dr["away_score"]) == 0) || (Convert.ToInt32(dr["home_score"]) == 0
+                                         && Convert.ToInt32(dr["away_score"]) == 30))
                                     {
                                         // on ne prend pas en compte
                                     }
@@ -327,9 +327,9 @@ namespace LibDAO.Calendriers
                                 }
                                 else
                                 {
-                                    if ((Convert.ToInt32(dr["home_score"]) == (Int32)(30)
-                                         && Convert.ToInt32(dr["away_score"]) == (Int32)(0)) || (Convert.ToInt32(dr["home_score"]) == (Int32)(0)
-                                         && Convert.ToInt32(dr["away_score"]) == (Int32)(30)))
+                                    if ((Convert.ToInt32(dr["home_score"]) == 30
+                                         && Convert.ToInt32(dr["away_score"]) == 0) || (Convert.ToInt32(dr["home_score"]) == 0
+                                         && Convert.ToInt32(dr["away_score"]) == 30))
                                     {
                                         // on ne prend pas en compte
                                     }

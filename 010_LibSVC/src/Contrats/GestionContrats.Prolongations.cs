@@ -80,7 +80,7 @@ namespace LibSVC.Contrats
                 // The bounds are scaled by ten so the raise is drawn in steps of 0.1. For example,
                 // a minimum of 0.5 and a maximum of 0.8 give Next(5, 8), which yields 0.5, 0.6 or
                 // 0.7; the maximum itself is never reached.
-                newContrat.Augmentation_annuelle = (float)(rand.Next((int)(exception.Augmentation_min * 10), (int)(exception.Augmentation_max * 10)) / 10f);
+                newContrat.Augmentation_annuelle = rand.Next((int)(exception.Augmentation_min * 10), (int)(exception.Augmentation_max * 10)) / 10f;
                 // The bonus is below the old bonus. If the old bonus is 0, Next returns 0; if it
                 // is negative, Next throws and the catch only logs it.
                 newContrat.Prime = rand.Next(0, ancien_contrat.Prime);
@@ -131,7 +131,7 @@ namespace LibSVC.Contrats
                 newContrat.Statut = (byte)ContratJoueur.EnumStatut.Titulaire;
                 newContrat.Responsabilite = (byte)ContratJoueur.EnumResponsabilite.Leader;
                 newContrat.Promesse = (byte)ContratJoueur.EnumPromesse.PromesseComplexe;
-                newContrat.Augmentation_annuelle = (float)(rand.Next((int)(exception.Augmentation_min * 10), (int)(exception.Augmentation_max * 10)) / 10f);
+                newContrat.Augmentation_annuelle = rand.Next((int)(exception.Augmentation_min * 10), (int)(exception.Augmentation_max * 10)) / 10f;
                 newContrat.Prime = rand.Next(0, ancien_contrat.Prime);
                 newContrat.Victoire_championnat = ancien_contrat.Victoire_championnat;
                 Contrats_SVC.PersistContratJoueur(newContrat);
@@ -240,7 +240,7 @@ namespace LibSVC.Contrats
                 contrat.Responsabilite = (byte)ContratJoueur.EnumResponsabilite.Remplacant;
                 // Promise value is 1, 2 or 3.
                 contrat.Promesse = (byte)rand.Next(1, 4);
-                contrat.Augmentation_annuelle = (float)(rand.Next((int)(exception.Augmentation_min * 10), (int)(exception.Augmentation_max * 10)) / 10f);
+                contrat.Augmentation_annuelle = rand.Next((int)(exception.Augmentation_min * 10), (int)(exception.Augmentation_max * 10)) / 10f;
                 contrat.Prime = rand.Next(0, ancien_contrat.Prime);
                 contrat.Victoire_championnat = ancien_contrat.Victoire_championnat;
                 Contrats_SVC.PersistContratJoueur(contrat);

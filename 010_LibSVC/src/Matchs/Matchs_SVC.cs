@@ -363,7 +363,7 @@ namespace LibSVC.Matchs
 				}
 				// Composure scales the coach's temper the same way: 0 gives ×1.5, 10 gives ×1.0
 				// and 20 gives ×0.5.
-				float num = Convert.ToSingle(-0.05 * (double)retour.Coach.SangFroid + 1.5);
+				float num = Convert.ToSingle(-0.05 * retour.Coach.SangFroid + 1.5);
 				retour.Coach.Enervement *= num;
 				// The coach's floor is the temper after scaling.
 				retour.Coach.EnervementMin = retour.Coach.Enervement;
@@ -377,7 +377,7 @@ namespace LibSVC.Matchs
 			try {
 				// A morale of 0 gives a base of 50 and a morale of 100 gives 0. The factor below
 				// scales this with patience: 0 gives ×1.5, 10 gives ×1.0 and 20 gives ×0.5.
-				retour.Enervement = Convert.ToSingle(-0.5 * (double)retour.ObjetJoueur.EtatDuJoueur.GetMoralJoueur() + 50.0);
+				retour.Enervement = Convert.ToSingle(-0.5 * retour.ObjetJoueur.EtatDuJoueur.GetMoralJoueur() + 50.0);
 				float num = Convert.ToSingle(-0.05 * (double)retour.ObjetJoueur.Mental.Patience + 1.5);
 				retour.Enervement *= num;
 				// The starting temper also becomes the floor the temper can fall back to.

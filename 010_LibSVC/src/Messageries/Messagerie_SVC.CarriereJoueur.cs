@@ -783,9 +783,9 @@ namespace LibSVC.Messageries
             {
                 string stats_description = LibLOCA.Localisation.GetStringFromResources("STATS_DESCRIPTION");
                 string stats_description_replaced = stats_description.Replace("#nb4", Math.Round(stats_sans_periode.Sum(u => u.SecondesPeriode) / (60.0 * total_matchs_all), 1).ToString());
-                string stats_description_replaced_2 = stats_description_replaced.Replace("#nb3", Math.Round(stats_sans_periode.Sum(u => u.PassesDecisivesPeriode) / (double)total_matchs_all, 1).ToString());
-                string stats_description_replaced_3 = stats_description_replaced_2.Replace("#nb2", Math.Round(stats_sans_periode.Sum(u => u.RebondsPeriodes) / (double)total_matchs_all, 1).ToString());
-                string stats_description_replaced_4 = stats_description_replaced_3.Replace("#nb1", Math.Round(stats_sans_periode.Sum(u => u.PointsTotalPeriode) / (double)total_matchs_all, 1).ToString());
+                string stats_description_replaced_2 = stats_description_replaced.Replace("#nb3", Math.Round(stats_sans_periode.Sum(u => u.PassesDecisivesPeriode) / total_matchs_all, 1).ToString());
+                string stats_description_replaced_3 = stats_description_replaced_2.Replace("#nb2", Math.Round(stats_sans_periode.Sum(u => u.RebondsPeriodes) / total_matchs_all, 1).ToString());
+                string stats_description_replaced_4 = stats_description_replaced_3.Replace("#nb1", Math.Round(stats_sans_periode.Sum(u => u.PointsTotalPeriode) / total_matchs_all, 1).ToString());
 
                 sentence_all.Text += LibLOCA.Localisation.GetStringFromResources("MESSAGE_PLAYER_CAREER_NB_GAMES_1") + ", " + stats_description_replaced_4;
             }
@@ -794,9 +794,9 @@ namespace LibSVC.Messageries
             {
                 string stats_description = LibLOCA.Localisation.GetStringFromResources("STATS_DESCRIPTION");
                 string stats_description_replaced = stats_description.Replace("#nb4", Math.Round(stats_sans_periode.Sum(u => u.SecondesPeriode) / (60.0 * total_matchs_all), 1).ToString());
-                string stats_description_replaced_2 = stats_description_replaced.Replace("#nb3", Math.Round(stats_sans_periode.Sum(u => u.PassesDecisivesPeriode) / (double)total_matchs_all, 1).ToString());
-                string stats_description_replaced_3 = stats_description_replaced_2.Replace("#nb2", Math.Round(stats_sans_periode.Sum(u => u.RebondsPeriodes) / (double)total_matchs_all, 1).ToString());
-                string stats_description_replaced_4 = stats_description_replaced_3.Replace("#nb1", Math.Round(stats_sans_periode.Sum(u => u.PointsTotalPeriode) / (double)total_matchs_all, 1).ToString());
+                string stats_description_replaced_2 = stats_description_replaced.Replace("#nb3", Math.Round(stats_sans_periode.Sum(u => u.PassesDecisivesPeriode) / total_matchs_all, 1).ToString());
+                string stats_description_replaced_3 = stats_description_replaced_2.Replace("#nb2", Math.Round(stats_sans_periode.Sum(u => u.RebondsPeriodes) / total_matchs_all, 1).ToString());
+                string stats_description_replaced_4 = stats_description_replaced_3.Replace("#nb1", Math.Round(stats_sans_periode.Sum(u => u.PointsTotalPeriode) / total_matchs_all, 1).ToString());
 
                 sentence_all.Text += LibLOCA.Localisation.GetStringFromResources("MESSAGE_PLAYER_CAREER_NB_GAMES_X").Replace("#nb", total_matchs_all.ToString()) + ", " + stats_description_replaced_4;
             }

@@ -295,12 +295,12 @@ namespace LibSVC.Messageries
                 {
                     // The placeholders are replaced from #nb4 down to #nb1. If #nb1 were replaced
                     // first, it would also match the start of #nb10 and up.
-                    string stats = Localisation.GetStringFromResources("STATS_DESCRIPTION").Replace("#nb4", Math.Round((double)listCorrespondingStats.Sum(u => u.Item1.TempsDeJeu) / (double)(60000 * nb_matches), 1).ToString()).Replace("#nb3", Math.Round((double)listCorrespondingStats.Sum(u => u.Item1.PassesDecisives) / nb_matches, 1).ToString()).Replace("#nb2", Math.Round((double)listCorrespondingStats.Sum(u => u.Item1.Rebonds) / nb_matches, 1).ToString()).Replace("#nb1", Math.Round((double)listCorrespondingStats.Sum(u => u.Item1.Points) / nb_matches, 1).ToString());
+                    string stats = Localisation.GetStringFromResources("STATS_DESCRIPTION").Replace("#nb4", Math.Round((double)listCorrespondingStats.Sum(u => u.Item1.TempsDeJeu) / (60000 * nb_matches), 1).ToString()).Replace("#nb3", Math.Round((double)listCorrespondingStats.Sum(u => u.Item1.PassesDecisives) / nb_matches, 1).ToString()).Replace("#nb2", Math.Round((double)listCorrespondingStats.Sum(u => u.Item1.Rebonds) / nb_matches, 1).ToString()).Replace("#nb1", Math.Round((double)listCorrespondingStats.Sum(u => u.Item1.Points) / nb_matches, 1).ToString());
                     sentence_stat.Text += Localisation.GetStringFromResources("MESSAGE_PLAYER_CAREER_NB_GAMES_1") + ", " + stats;
                 }
                 else
                 {
-                    string stats = Localisation.GetStringFromResources("STATS_DESCRIPTION").Replace("#nb4", Math.Round((double)listCorrespondingStats.Sum(u => u.Item1.TempsDeJeu) / (double)(60000 * nb_matches), 1).ToString()).Replace("#nb3", Math.Round((double)listCorrespondingStats.Sum(u => u.Item1.PassesDecisives) / nb_matches, 1).ToString()).Replace("#nb2", Math.Round((double)listCorrespondingStats.Sum(u => u.Item1.Rebonds) / nb_matches, 1).ToString()).Replace("#nb1", Math.Round((double)listCorrespondingStats.Sum(u => u.Item1.Points) / nb_matches, 1).ToString());
+                    string stats = Localisation.GetStringFromResources("STATS_DESCRIPTION").Replace("#nb4", Math.Round((double)listCorrespondingStats.Sum(u => u.Item1.TempsDeJeu) / (60000 * nb_matches), 1).ToString()).Replace("#nb3", Math.Round((double)listCorrespondingStats.Sum(u => u.Item1.PassesDecisives) / nb_matches, 1).ToString()).Replace("#nb2", Math.Round((double)listCorrespondingStats.Sum(u => u.Item1.Rebonds) / nb_matches, 1).ToString()).Replace("#nb1", Math.Round((double)listCorrespondingStats.Sum(u => u.Item1.Points) / nb_matches, 1).ToString());
                     sentence_stat.Text += Localisation.GetStringFromResources("MESSAGE_PLAYER_CAREER_NB_GAMES_X").Replace("#nb",nb_matches.ToString()) + ", " + stats;
                 }
                 // Starts a new line only when the award sentence comes before it.

@@ -28,11 +28,9 @@ namespace LibSVC.Messageries
         public static List<Sentence> RechercherDescriptionMoisJoueur(Joueur joueur, EquipeClub equipe,
             Competition competition, short annee, byte mois, DateTime date_max)
         {
-            List<Sentence> phrases = null;
-
             // Every call returns null rather than an empty list, so callers must check for null
             // before reading the sentences.
-            return phrases;
+            return null;
         }
         
       

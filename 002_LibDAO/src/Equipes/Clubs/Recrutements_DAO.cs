@@ -18,7 +18,7 @@ namespace LibDAO.Equipes.Clubs
     {
         private const string nomClasse = "Recrutements_DAO";
 
-        private const int ID_COMPETITION_NBA = 44;
+        private const int ID_COMPETITION_NBA = Competition.LIGUE_NBA_ID;
 
         /// <summary>
         /// Returns the id of the free player ranked index-th, counting from 0, by moyenne

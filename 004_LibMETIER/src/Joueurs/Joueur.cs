@@ -936,7 +936,7 @@ namespace LibMETIER.Joueurs
             valeurJoueur *= CalculCoeffTailleSurValeur(taille, coefficientPolyvalencePoste);
 
             //Influence, des annees NBA
-            valeurJoueur *= InfluenceAnneesNBAValeur(joueur.RechercherLeCursusDuJoueurDansLaCompetition(44).AnneesEffectuees);
+            valeurJoueur *= InfluenceAnneesNBAValeur(joueur.RechercherLeCursusDuJoueurDansLaCompetition(LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NBA).AnneesEffectuees);
 
             //Influence de l'age
             valeurJoueur *= CalculCoeffAge(joueur);

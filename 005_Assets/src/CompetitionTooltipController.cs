@@ -122,7 +122,7 @@ public class CompetitionTooltipController : MonoBehaviour
 			label_organisateur.Text = competitionClub.NomOrganisateur;
 			// For these two competition ids the division label is always hidden, whatever their
 			// country or division.
-			if (competitionClub.Id == 44 || competitionClub.Id == 71)
+			if (competitionClub.Id == LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NBA || competitionClub.Id == LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NCAA)
 			{
 				label_division.gameObject.SetActive(false);
 			}

@@ -181,7 +181,7 @@ public class ListPlayerSearch
 
 
 			// Years spent in competition 44, or 0 when the player has no record there.
-			JoueurCursus cursusNBA = _joueur.EtatCivil.RechercherLeCursusDuJoueurDansLaCompetition(44);
+			JoueurCursus cursusNBA = _joueur.EtatCivil.RechercherLeCursusDuJoueurDansLaCompetition(Competition.LIGUE_NBA_ID);
 			_yearsInNBA = cursusNBA != null ? cursusNBA.AnneesEffectuees : 0;
 
 

@@ -212,14 +212,14 @@ public partial class ProfilePlayerController : MonoBehaviour, IPageBPM {
       // The top-league years row is only considered for players of sex H; anyone else has it
       // hidden.
       if ((_joueur.EtatCivil as JoueurEtatCivil).Sexe == (byte)Sexe.H) {
-        var cursus = _joueur.EtatCivil.RechercherLeCursusDuJoueurDansLaCompetition(44);
+        var cursus = _joueur.EtatCivil.RechercherLeCursusDuJoueurDansLaCompetition(Competition.LIGUE_NBA_ID);
         annees = cursus.AnneesEffectuees;
         // Zero years hides the title, the value and background 5; a positive count shows all
         // three.
         if (annees > 0) {
           var txt_nba = Localisation.GetStringFromResources("CURSUS_COMPETITION_2") + Localisation.GetColon();
           var identifications_liens = new List<AffichageDesHyperlinks>();
-          AffichageDesHyperlinks.AjouterUneCompetition("#c1", 44, ref identifications_liens);
+          AffichageDesHyperlinks.AjouterUneCompetition("#c1", Competition.LIGUE_NBA_ID, ref identifications_liens);
           textblock_titre_annees_nba.GetXamlHyperlink(txt_nba, identifications_liens);
           
           textblock_valeur_annees_nba.Text = annees.ToString();

@@ -150,7 +150,7 @@ public partial class SearchPlayerController : MonoBehaviour, LibMETIER.IHM.IPage
                 case 36:
                     int niveau_etude = filtre.TypeValeur;
                     // The 44 is passed to the service as is, alongside the schooling level.
-                    _currentList = Filtres_Joueurs_SVC.TrierSelonLeCursus(filtre.TypeOperateur, niveau_etude, 44, mj);
+                    _currentList = Filtres_Joueurs_SVC.TrierSelonLeCursus(filtre.TypeOperateur, niveau_etude, LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NBA, mj);
                     break;
                 case 37:
                     // Rating values go in half steps. For example, TypeValeur 7 becomes 3.5.

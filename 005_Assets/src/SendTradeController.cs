@@ -81,7 +81,7 @@ public class SendTradeController : MonoBehaviour, LibMETIER.IHM.IPageBPM
         this.button_valider.SetText(Localisation.GetStringFromResources("TRADE_ENVOYER"));
         this.txtError = string.Empty;
 
-        Competition c = Competitions_SVC.RechercherCompetitionParId(44);
+        Competition c = Competitions_SVC.RechercherCompetitionParId(Competition.LIGUE_NBA_ID);
         PeriodeRecrutement periodeCourante = c.Regles.RechercherPeriodeEnCours(Partie_Memoire.DateActuelle);
         if (periodeCourante == null || periodeCourante.Trades == 1)
         {
@@ -125,7 +125,7 @@ public class SendTradeController : MonoBehaviour, LibMETIER.IHM.IPageBPM
 
             _tradeACopier = null;
 
-            Competition c = Competitions_SVC.RechercherCompetitionParId(44);
+            Competition c = Competitions_SVC.RechercherCompetitionParId(Competition.LIGUE_NBA_ID);
             PeriodeRecrutement periodeCourante = c.Regles.RechercherPeriodeEnCours(Partie_Memoire.DateActuelle);
             if (periodeCourante == null || periodeCourante.Trades == 1)
             {
@@ -168,7 +168,7 @@ public class SendTradeController : MonoBehaviour, LibMETIER.IHM.IPageBPM
             _tradeACopier = ancien_trade;
             this._estCeUneContreProposition = estCeUneContreProposition;
 
-            Competition c = Competitions_SVC.RechercherCompetitionParId(44);
+            Competition c = Competitions_SVC.RechercherCompetitionParId(Competition.LIGUE_NBA_ID);
             PeriodeRecrutement periodeCourante = c.Regles.RechercherPeriodeEnCours(Partie_Memoire.DateActuelle);
             if (periodeCourante == null || periodeCourante.Trades == 1)
             {

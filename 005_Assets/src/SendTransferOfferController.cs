@@ -63,7 +63,7 @@ public class SendTransferOfferController : MonoBehaviour
                 _equipe = EquipesClubs_SVC.RechercherEquipeParId(Partie_Memoire.Equipe_id);
             }
             // For championship 44 the offer content is hidden and nothing else is loaded.
-            if (EquipesClubs_SVC.RechercherChampionnatIdFromEquipe(Partie_Memoire.Equipe_id) == 44)
+            if (EquipesClubs_SVC.RechercherChampionnatIdFromEquipe(Partie_Memoire.Equipe_id) == Competition.LIGUE_NBA_ID)
             {
                 grid_contenu.SetActive(false);
             }

@@ -38,8 +38,8 @@ public class StandingsTeamsController : MonoBehaviour, IPageBPM
     public ComboBox bouton_choix_conference;
     public GameObject stackpanel_informations_supplementaires;
 
-    private const int ID_COMPETITION_LIGUE_NORD_AMERICAINE = 44;
-    private const int ID_COMPETITION_NCAA = 71;
+    private const int ID_COMPETITION_LIGUE_NORD_AMERICAINE = LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NBA;
+    private const int ID_COMPETITION_NCAA = LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NCAA;
 
     private DateTime _dateRafraichissement;
     private Competition _championnat;

@@ -333,8 +333,8 @@ public class TeamSituationController : MonoBehaviour
                             // conference position has changed since the last state. Every other
                             // competition adds it when wins plus losses is past the last stored
                             // matchday.
-                            if (competition.Id == 44 && classement.PositionConference != etats[etats.Count - 1].PositionConference ||
-                                competition.Id != 44 && classement.Victoires + classement.Defaites > etats[etats.Count - 1].Journee)
+                            if (competition.Id == LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NBA && classement.PositionConference != etats[etats.Count - 1].PositionConference ||
+                                competition.Id != LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NBA && classement.Victoires + classement.Defaites > etats[etats.Count - 1].Journee)
                             {
                                 int value = classement.Victoires + classement.Defaites;
                                 if (value < max) max = value;

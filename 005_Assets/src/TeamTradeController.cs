@@ -140,7 +140,7 @@ public class TeamTradeController : MonoBehaviour
 
                 listeEquipeComboString = new List<string>();
                 listeEquipesCombo = new List<EquipeClub>();
-                List<EquipeClub> liste = EquipesClubs_SVC.RechercherEquipeParChampionnat(44);
+                List<EquipeClub> liste = EquipesClubs_SVC.RechercherEquipeParChampionnat(Competition.LIGUE_NBA_ID);
                 // Teams already in any slot are left out of the picker, so one team cannot appear
                 // twice. Empty slots hold 0 and match no team.
                 int[] idt = new[] {_trade.Idt1, _trade.Idt2, _trade.Idt3};

@@ -28,7 +28,7 @@ namespace Assets.Prefabs.Emails.TypesEmails
             var liste_hyperliens_messages = new System.Collections.Generic.List<AffichageDesHyperlinks>();
             try
             {
-                var reste = Competitions_SVC.RechercherCompetitionParId(44);
+                var reste = Competitions_SVC.RechercherCompetitionParId(Competition.LIGUE_NBA_ID);
                 var montant = System.Convert.ToInt64(Devises_SVC.ConvertirSommeDansMonnaieCourante(Info2));
                 var montant_association = System.Convert.ToInt64(Devises_SVC.ConvertirSommeDansMonnaieCourante(Info3));
 

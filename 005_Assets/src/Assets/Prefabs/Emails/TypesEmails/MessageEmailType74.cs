@@ -129,7 +129,7 @@ namespace Assets.Prefabs.Emails.TypesEmails
 
                     // The rating is left out when competition 44 is shown or when no competition
                     // was found.
-                    contenu += "<BR>" + Localisation.GetStringFromResources("HOMME_DU_MATCH" + sexeString) + " : #j1 (#t3)" + (competition != null && competition.Id != 44 ? " - " + Localisation.GetStringFromResources("CARRIERE_T_13") + " " + eval : string.Empty);
+                    contenu += "<BR>" + Localisation.GetStringFromResources("HOMME_DU_MATCH" + sexeString) + " : #j1 (#t3)" + (competition != null && competition.Id != Competition.LIGUE_NBA_ID ? " - " + Localisation.GetStringFromResources("CARRIERE_T_13") + " " + eval : string.Empty);
                     contenu += "<BR>" + Localisation.GetStringFromResources("MESSAGE_74_1" + sexeString) + " : #j2 (#t4) - " + points + " " + (points > 1 ? Localisation.GetStringFromResources("CARRIERE_3").ToLower() : Localisation.GetStringFromResources("CARRIERE_3").ToLower());
                     contenu += "<BR>" + Localisation.GetStringFromResources("MESSAGE_74_2" + sexeString) + " : #j3 (#t5) - " + rbds + " " + (rbds > 1 ? Localisation.GetStringFromResources("STATS_REBOUNDS_ABREV_PLURAL").ToLower() : Localisation.GetStringFromResources("STAT_RBD").ToLower());
                     contenu += "<BR>" + Localisation.GetStringFromResources("MESSAGE_74_3" + sexeString) + " : #j4 (#t6) - " + assists + " " + (assists > 1 ? Localisation.GetStringFromResources("STATS_ASSISTS_ABREV_PLURAL").ToLower() : Localisation.GetStringFromResources("STAT_COLONNE_10").ToLower());

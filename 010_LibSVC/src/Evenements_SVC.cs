@@ -211,7 +211,7 @@ namespace LibSVC
 		{
 			try
 			{
-				Competition competition = Competitions_SVC.RechercherCompetitionParId(44);
+				Competition competition = Competitions_SVC.RechercherCompetitionParId(Competition.LIGUE_NBA_ID);
 				DateTime dateTime = Drafts_SVC.RechercherLaDateDeLaProchaineDraft(competition);
 				// Registration is on 15 June and the lottery on 20 June of the draft year.
 				// Messages go out three months before the draft date.

@@ -312,7 +312,7 @@ namespace LibSVC.Coachs
                     // The random_ draw is only made when the first part holds. If it fails, the
                     // application is refused through the final else, not the branch for other
                     // championships.
-                    if (equipe.ChampionnatId == 44 && (mc.AttributExperience > 10 || (mc.Attribut_controle_user == 1 && Partie_Memoire.random.Next(0, 4) == 1) )
+                    if (equipe.ChampionnatId == Competition.LIGUE_NBA_ID && (mc.AttributExperience > 10 || (mc.Attribut_controle_user == 1 && Partie_Memoire.random.Next(0, 4) == 1) )
                         && (random_ = Partie_Memoire.random.Next(0, 5)) == 1)
                     {
                         // The default monthly salary is the yearly payroll / 144, which is one
@@ -335,7 +335,7 @@ namespace LibSVC.Coachs
 
                         GestionContrats.EnvoyerContratCoach(salaireProjetd, mc.IdCoach, idt);
                     }
-                    else if (equipe.ChampionnatId != 44)
+                    else if (equipe.ChampionnatId != Competition.LIGUE_NBA_ID)
                     {
                         double salaireProjetd = equipe.MasseSalariale / 144d;
                         long salaireCoach = Budgets_SVC.RechercherSalaireParEquipe(

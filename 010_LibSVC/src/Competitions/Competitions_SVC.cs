@@ -799,7 +799,7 @@ namespace LibSVC.Competitions
                     if (phase != null) str = phase.NomPhase;
                     // The round number is appended for table phases when the round is above 0,
                     // except for competition 44.
-                    if (phase is PhaseClassement && journee > 0 && id_competition != 44)
+                    if (phase is PhaseClassement && journee > 0 && id_competition != Competition.LIGUE_NBA_ID)
                     {
                         str += "  " + Localisation.GetStringFromResources("JOURNEE") + " " + journee;
                     }

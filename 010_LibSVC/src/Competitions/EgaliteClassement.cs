@@ -102,7 +102,7 @@ namespace LibSVC.Competitions
                     // compteur1 holds the previous iteration's run length. Equality means the
                     // current slot did not extend the run, so slots up to i - 1 close a tie. IDL
                     // 44 and runs of one team are never reordered.
-                    if (compteur1 == egalite && IDL != 44 && egalite != 1) //si on est à la fin d'une série du même nombre de match gagné
+                    if (compteur1 == egalite && IDL != Competitions_CONSTANTES.ID_NBA && egalite != 1) //si on est à la fin d'une série du même nombre de match gagné
                     {
                         TrierSelonDifference(connev, i - 1, egalite);
                         egalite = 1; maxRang2 = 0;
@@ -119,7 +119,7 @@ namespace LibSVC.Competitions
                     compteur1 = egalite;
                 }
 
-                if (IDL != 44 && egalite != 1)
+                if (IDL != Competitions_CONSTANTES.ID_NBA && egalite != 1)
                 {
                     TrierSelonDifference(connev, i - 1, egalite);
                 }

@@ -77,12 +77,12 @@ namespace LibSVC.Contrats
             SQLiteTransaction Transaction = Connexion_Bdd.CommencerTransaction();
             try
             {
-                Competition competitionClub = Competitions_SVC.RechercherCompetitionParId(44);
+                Competition competitionClub = Competitions_SVC.RechercherCompetitionParId(Competition.LIGUE_NBA_ID);
                 // Recruitment period currently open for competition 44 on today's date; it may be
                 // null if none is open.
                 PeriodeRecrutement periode_recA = competitionClub.Regles.RechercherPeriodeEnCours(Partie_Memoire.DateActuelle);
 
-                List<EquipeClub> equipeNba = EquipesClubs_SVC.RechercherEquipeParChampionnat(44);
+                List<EquipeClub> equipeNba = EquipesClubs_SVC.RechercherEquipeParChampionnat(Competition.LIGUE_NBA_ID);
                 for (int k = 0; k < equipeNba.Count(); k++)
                 {
                     if (equipeNba[k].IdEquipe != Partie_Memoire.Equipe_id)
@@ -206,7 +206,7 @@ namespace LibSVC.Contrats
                         // Competition 44 removes the experience limit (100 years) and uses its own
                         // batch routine. First-division teams may take only players with at most
                         // one year there; all others take players with none.
-                        if (equipesNonNBA[i].Competition.Id == 44)
+                        if (equipesNonNBA[i].Competition.Id == Competition.LIGUE_NBA_ID)
                         {
                             nb_annee_nba = 100;
                             nb_joueurs = 15;
@@ -217,7 +217,7 @@ namespace LibSVC.Contrats
 
                         // Competition 44 teams are filled together in rounds, not one after
                         // another, so one team cannot exhaust the list before the others.
-                        if (equipesNonNBA[i].Competition.Id == 44)
+                        if (equipesNonNBA[i].Competition.Id == Competition.LIGUE_NBA_ID)
                             FaireLeRecrutementDUnesEquipesNonJouablesNBA(equipesNonNBA[i].Liste, niveau, equipesNonNBA[i].Competition, _joueursIndependant, nb_annee_nba);
                         else
                         for (int j = 0; j < liste.Count; j++)
@@ -392,7 +392,7 @@ namespace LibSVC.Contrats
                 // 100 to effectively lift the limit.
                 joueur = _joueursLibres
                 .Where(u => (nat == -1 || u.EtatCivil.Nationalite == nat || u.EtatCivil.Nationalite_bis == nat)
-                && u.EtatCivil.RechercherLeCursusDuJoueurDansLaCompetition(44, true).AnneesEffectuees <= nb_annees_nba)
+                && u.EtatCivil.RechercherLeCursusDuJoueurDansLaCompetition(Competition.LIGUE_NBA_ID, true).AnneesEffectuees <= nb_annees_nba)
                 .OrderByDescending(u => u.EtatCivil.Moyenne)
                 .Skip(index)
                 .FirstOrDefault();

@@ -249,7 +249,7 @@ namespace LibSVC.Contrats
                         // Only for competition 71 after the seventh day of the month. Recruitment
                         // then stops once past the first half of the teams, ordered by national
                         // renown.
-                        bool aUnComitteOuUneAcademie = idCompetition == 71 && Partie_Memoire.DateActuelle.Day > 7;
+                        bool aUnComitteOuUneAcademie = idCompetition == LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NCAA && Partie_Memoire.DateActuelle.Day > 7;
 
                         bool continuer = true;
                         for (int j = 0; j < groupedEquipes[i].Liste.Count && continuer; j++)

@@ -485,7 +485,7 @@ namespace LibSVC.Joueurs
             try
             {
                 // Trade candidates are only looked up among the teams of championship 44.
-                List<Joueur> list = RechercherJoueursChampionnat(44);
+                List<Joueur> list = RechercherJoueursChampionnat(Competitions_CONSTANTES.ID_NBA);
                 // A trade candidate must play for another team listed in
                 // NBA_CONSTANTES.IDT_EQUIPES, be rated 100 at an open position, and beat the
                 // team's best player there by more than 0.5. Example: a best bench point guard at
@@ -588,7 +588,7 @@ namespace LibSVC.Joueurs
                 // foreign quota is full, only players whose nationality equals the championship
                 // country are kept. Once only the USA quota is full, players of nationality 2 are
                 // dropped.
-                if (_me.ChampionnatId != 44)
+                if (_me.ChampionnatId != Competitions_CONSTANTES.ID_NBA)
                 {
                     if (_me.NbEtrangers >= CompetitionsClubs_SVC.RechercherEtrangerMax(comp))
                     {
@@ -641,7 +641,7 @@ namespace LibSVC.Joueurs
                                 // position, not retired, and not already on loan.
                                 if (j != null && (etrangers2 || (!etrangers2 && id_pays == j.EtatCivil.Nationalite)) &&
                                     j.Statut == 0 && (usa2 || (!usa2 && j.EtatCivil.Nationalite != 2)) &&
-                                    j.EtatCivil.IdEquipe > 0 && EquipesClubs_SVC.RechercherChampionnatIdFromEquipe(j.EtatCivil.IdEquipe) != 44 &&
+                                    j.EtatCivil.IdEquipe > 0 && EquipesClubs_SVC.RechercherChampionnatIdFromEquipe(j.EtatCivil.IdEquipe) != Competitions_CONSTANTES.ID_NBA &&
                                     j.Blesse <= 1 && j.Aptitudes.Valeur >= valmin && j.Aptitudes.Valeur <= valmax &&
                                     apt[(int)TypesPostes.MENEUR] >= Poste[(int)TypesPostes.MENEUR] &&
                                     apt[(int)TypesPostes.ARRIERE] >= Poste[(int)TypesPostes.ARRIERE] &&
@@ -687,7 +687,7 @@ namespace LibSVC.Joueurs
                                     int[] apt = j.Aptitudes.Poste;
                                     if (j != null && (etrangers2 || (!etrangers2 && id_pays == j.EtatCivil.Nationalite)) &&
                                     j.Statut == 0 && (usa2 || (!usa2 && j.EtatCivil.Nationalite != 2)) &&
-                                    j.EtatCivil.IdEquipe > 0 && EquipesClubs_SVC.RechercherChampionnatIdFromEquipe(j.EtatCivil.IdEquipe) != 44 &&
+                                    j.EtatCivil.IdEquipe > 0 && EquipesClubs_SVC.RechercherChampionnatIdFromEquipe(j.EtatCivil.IdEquipe) != Competitions_CONSTANTES.ID_NBA &&
                                     j.EtatCivil.Moyenne >= moyenne_equipe - 0.5 && j.EtatCivil.Moyenne < moyenne_equipe + 2 && j.Blesse <= 1 &&                                    
                                     apt[(int)TypesPostes.MENEUR] >= Poste[(int)TypesPostes.MENEUR] &&
                                     apt[(int)TypesPostes.ARRIERE] >= Poste[(int)TypesPostes.ARRIERE] &&
@@ -739,9 +739,9 @@ namespace LibSVC.Joueurs
                                                 // is at most 10 only one time in four (Next(0, 4) ==
                                                 // 1). Everyone else is accepted as soon as the
                                                 // filters pass.
-                                                if (EquipesClubs_SVC.RechercherChampionnatIdFromEquipe(idt) != 44
-                                                    || (EquipesClubs_SVC.RechercherChampionnatIdFromEquipe(idt) == 44
-                                                    && (!(j.RechercherLeCursusDuJoueurDansLaCompetition(44, true).AnneesEffectuees <= 1 && j.Aptitudes.Moyenne <= 10) || _random.Next(0, 4) == 1)
+                                                if (EquipesClubs_SVC.RechercherChampionnatIdFromEquipe(idt) != Competitions_CONSTANTES.ID_NBA
+                                                    || (EquipesClubs_SVC.RechercherChampionnatIdFromEquipe(idt) == Competitions_CONSTANTES.ID_NBA
+                                                    && (!(j.RechercherLeCursusDuJoueurDansLaCompetition(Competitions_CONSTANTES.ID_NBA, true).AnneesEffectuees <= 1 && j.Aptitudes.Moyenne <= 10) || _random.Next(0, 4) == 1)
                                                             ))
                                                 {
                                                     retour_int = j.EtatCivil.IdJoueur;
@@ -863,7 +863,7 @@ namespace LibSVC.Joueurs
                 }
                 bool etrangers2 = true;
                 bool usa2 = true;
-                if (_me.ChampionnatId != 44)
+                if (_me.ChampionnatId != Competitions_CONSTANTES.ID_NBA)
                 {
                     if (_me.NbEtrangers >= CompetitionsClubs_SVC.RechercherEtrangerMax(comp))
                     {
@@ -1020,9 +1020,9 @@ namespace LibSVC.Joueurs
                                         // Same one-in-four rule as the other overload, for
                                         // low-rated players with at most one year of cursus in
                                         // championship 44.
-                                        if (EquipesClubs_SVC.RechercherChampionnatIdFromEquipe(idt) != 44
-                                            || (EquipesClubs_SVC.RechercherChampionnatIdFromEquipe(idt) == 44
-                                            && (!(j.RechercherLeCursusDuJoueurDansLaCompetition(44, true).AnneesEffectuees <= 1 && j.Aptitudes.Moyenne <= 10) || _random.Next(0, 4) == 1)
+                                        if (EquipesClubs_SVC.RechercherChampionnatIdFromEquipe(idt) != Competitions_CONSTANTES.ID_NBA
+                                            || (EquipesClubs_SVC.RechercherChampionnatIdFromEquipe(idt) == Competitions_CONSTANTES.ID_NBA
+                                            && (!(j.RechercherLeCursusDuJoueurDansLaCompetition(Competitions_CONSTANTES.ID_NBA, true).AnneesEffectuees <= 1 && j.Aptitudes.Moyenne <= 10) || _random.Next(0, 4) == 1)
                                                     ))
                                         {
                                             retour_int = j.EtatCivil.IdJoueur;
@@ -1088,11 +1088,11 @@ namespace LibSVC.Joueurs
                 switch (_me.IdEquipe)
                 {
                     case 44:
-                        if (EquipesClubs_SVC.RechercherChampionnatIdFromEquipe(jou.EtatCivil.IdEquipe) == 71)
+                        if (EquipesClubs_SVC.RechercherChampionnatIdFromEquipe(jou.EtatCivil.IdEquipe) == Competitions_CONSTANTES.ID_NCAA)
                             retour = false;
                         break;
                     case 71:
-                        if (EquipesClubs_SVC.RechercherChampionnatIdFromEquipe(jou.EtatCivil.IdEquipe) == 44)
+                        if (EquipesClubs_SVC.RechercherChampionnatIdFromEquipe(jou.EtatCivil.IdEquipe) == Competitions_CONSTANTES.ID_NBA)
                             retour = false;
                         break;
                     default:
@@ -1101,7 +1101,7 @@ namespace LibSVC.Joueurs
                         // 0.
                         int idco = EquipesClubs_SVC.RechercherChampionnatIdFromEquipe(jou.EtatCivil.IdEquipe);
                         _id_champ_a = idco;
-                        if (idco == 44 || _id_champ_a == 71)
+                        if (idco == Competitions_CONSTANTES.ID_NBA || _id_champ_a == Competitions_CONSTANTES.ID_NCAA)
                             retour = false;
                         break;
                 }

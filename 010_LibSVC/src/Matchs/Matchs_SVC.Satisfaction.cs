@@ -164,7 +164,7 @@ namespace LibSVC.Matchs
             {
                 // Competition 71 is skipped only in its earlier phases (IdPhase below 2), and the
                 // manager's own team is always processed.
-                if (competition.Id != 71 || statistiquesJoueur.IdPhase >= 2 || equipe.IdEquipe == Partie_Memoire.Equipe_id)
+                if (competition.Id != LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NCAA || statistiquesJoueur.IdPhase >= 2 || equipe.IdEquipe == Partie_Memoire.Equipe_id)
                 {
                     if (joueur.Blesse == 0)
                     {

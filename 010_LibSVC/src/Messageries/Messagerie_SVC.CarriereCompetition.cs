@@ -745,7 +745,7 @@ namespace LibSVC.Messageries
                         // With a single group, the competition name prefix is skipped only for
                         // competition 44. Every other competition gets a "#cN: " prefix, counting
                         // down from 500.
-                        if (listeRecompensesByCompet.Count > 1 || listeRecompensesByCompet[c].IdCompetition != 44)
+                        if (listeRecompensesByCompet.Count > 1 || listeRecompensesByCompet[c].IdCompetition != Competition.LIGUE_NBA_ID)
                         {
                             Competition recompenseCompet = Competitions_SVC.RechercherCompetitionParId(listeRecompensesByCompet[c].IdCompetition);
 

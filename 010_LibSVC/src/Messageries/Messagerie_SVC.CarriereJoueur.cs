@@ -24,7 +24,7 @@ namespace LibSVC.Messageries
             // The draft competition is looked up only when Sexe is 0. For any other value it stays
             // null, so the whole draft section below is skipped and the player is described
             // through RechercherDescriptionCarriereJoueurNonDrafte.
-            LibMETIER.Competitions.Competition competitionDraft = joueur.EtatCivil.Sexe == 0 ? LibSVC.Competitions.Competitions_SVC.RechercherCompetitionParId(44) : null;
+            LibMETIER.Competitions.Competition competitionDraft = joueur.EtatCivil.Sexe == 0 ? LibSVC.Competitions.Competitions_SVC.RechercherCompetitionParId(LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NBA) : null;
 
             LibMETIER.Competitions.Clubs.DraftPick draftJoueur = competitionDraft != null ? LibSVC.Competitions.Clubs.Drafts_SVC.RechercherDraftPickByJoueur(joueur.EtatCivil.IdJoueur, competitionDraft.Id) : null;
 
@@ -619,7 +619,7 @@ namespace LibSVC.Messageries
                     for (int cpt = 0; cpt < listeCompetitions.Count; cpt++)
                     {
                         // On saute si ses seules récompenses viennent de la compétition de draft
-                        if (!(listeCompetitions.Count == 1 && listeCompetitions[cpt].IdCompetition == 44))
+                        if (!(listeCompetitions.Count == 1 && listeCompetitions[cpt].IdCompetition == LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NBA))
                         {
                             LibMETIER.Competitions.Competition competition_local = LibSVC.Competitions.Competitions_SVC.RechercherCompetitionParId(listeCompetitions[cpt].IdCompetition);
 

@@ -344,7 +344,7 @@ namespace LibSVC.Messageries
 
             // Envoyer le message à l'utilisateur
             InformationsChampionnat_SVC.envoyerInformationLigue(
-                    Partie_Memoire.DateActuelle, 44,
+                    Partie_Memoire.DateActuelle, LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NBA,
                     contenu_lettre, 28, _trade.Id, _trade.Idt1, _trade.Idt2,
                     _trade.Idt3,
                     modele, 0, 0, 0, Equipes_SVC.RechercherEquipeParId(_trade.Idt1).Sexe,

@@ -256,7 +256,7 @@ namespace LibSVC.Messageries
                     {
                         // When every award belongs to competition 44, the competition label and
                         // link are left out and only the award names are listed.
-                        if (!(liste_couples_par_competition.Count == 1 && liste_couples_par_competition[i].IdCompetition == 44))
+                        if (!(liste_couples_par_competition.Count == 1 && liste_couples_par_competition[i].IdCompetition == Competition.LIGUE_NBA_ID))
                         {
                             Competition competition_ter = Competitions_SVC.RechercherCompetitionParId(liste_couples_par_competition[i].IdCompetition);
                             // Competitions are separated by "; ". Awards inside one competition

@@ -219,7 +219,7 @@ namespace LibSVC.Objectifs
                         int num_renomee = listeEquipesQuiParticipentALaCompetition.Count(u => u.IdEquipe != equipe.IdEquipe && ((EquipeClub)u).RenomeeNationale >= ((EquipeClub)equipe).RenomeeNationale) + 1 + decalage_budget_renomee;
                         objectif = RechercherObjectifSTAEnFonctionDeLaRenomee(num_renomee, objectifsSTA);
                     }
-                    else if (competition.Id == 44)
+                    else if (competition.Id == Competitions_CONSTANTES.ID_NBA)
                     {
                         double moyenne_equipe = EquipesClubs_SVC.GetMoyenneEquipe(equipe.IdEquipe);
                         // This competition ranks teams by average squad rating instead of budget.

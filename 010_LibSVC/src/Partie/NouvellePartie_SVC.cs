@@ -564,7 +564,7 @@ namespace LibSVC.Partie
                         eraserContrat.ExecuteNonQuery();
                     }
 
-                    Drafts_SVC.GenererTousLesPicks(44);
+                    Drafts_SVC.GenererTousLesPicks(Competition.LIGUE_NBA_ID);
 
                     if (worker != null) worker.ReportProgress(Helper.Utils.ConvertPercentageForLoading(80, minPercentage, maxPercentage));
 

@@ -1294,7 +1294,7 @@ namespace LibSVC.Recompenses
             List<StatistiquesMoyennes> ret = new List<StatistiquesMoyennes>();
             // Outside rookies are only looked for in competition 44; for any other competition the
             // list is empty, so GetMeilleurs5Rookies fills no five.
-            if (_competition.Id == 44)
+            if (_competition.Id == Competition.LIGUE_NBA_ID)
             {
                 for (int i = 0; i < liste.Count; i++)
                 {

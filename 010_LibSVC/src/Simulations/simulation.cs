@@ -218,7 +218,7 @@ namespace LibSVC.Simulations
                 Competitions_Memoire.SetJourneeChampionnat(cm.IdCompetition, cm.Journee, cm.IdPhase);
 
                 //on determine arbitrairement les valeurs du pont par rapport au score
-                if (cm.IdCompetition == 44)
+                if (cm.IdCompetition == Competition.LIGUE_NBA_ID)
                 {
                     // Ties go to the home team, because only a strictly greater prob2 makes the
                     // away team win.

@@ -706,7 +706,7 @@ namespace LibSVC.Contrats.ContratChoix
             {
                 // anneepro is the number of years his record shows in competition 44. Several
                 // checks below depend on it.
-                int anneepro = this.joueur.RechercherLeCursusDuJoueurDansLaCompetition(44, true).AnneesEffectuees;
+                int anneepro = this.joueur.RechercherLeCursusDuJoueurDansLaCompetition(Competition.LIGUE_NBA_ID, true).AnneesEffectuees;
                 bool accepte = true;
 
                 // on regarde l'age du joueur virer les jeunes...

@@ -122,7 +122,7 @@ namespace LibSVC.Equipes.Clubs
                 // Budget_actuel is compared against Budget_init: an end-of-season surplus or
                 // deficit beyond the threshold adds or removes a fixed share of Budget_init, not
                 // the actual surplus.
-                if (equipe.ChampionnatId == 44)
+                if (equipe.ChampionnatId == Competition.LIGUE_NBA_ID)
                 {
                     //BUDGET NBA : ON LIMITE LA VARIATION ENTRE -3 ET +3% PAR SAISON
                     if (bud.Budget_actuel > 0.03 * bud.Budget_init)
@@ -224,7 +224,7 @@ namespace LibSVC.Equipes.Clubs
                 // Example: average 10,000,000 and budget 7,000,000 gives 9,200,000.
                 if (budget.Budget_init <= 0.75 * moyenneBudget)
                 {
-                    if (equ.ChampionnatId == 44)
+                    if (equ.ChampionnatId == Competition.LIGUE_NBA_ID)
                     {
                         budget.Budget_init = NBA_CONSTANTES.MINIMUM_TEAM_SALARY;
                     }
@@ -250,7 +250,7 @@ namespace LibSVC.Equipes.Clubs
                 budget.Budget_init = budget.Sponsor + budget.Sponsor_collectivite + budget.Subvention + budget.Droit_tv;
                 // Championship 44 leaves Centre_formation and Masse_salariale as they were;
                 // elsewhere training gets 19 to 28 and payroll 40 to 46 percent.
-                if (equ.ChampionnatId != 44)
+                if (equ.ChampionnatId != Competition.LIGUE_NBA_ID)
                 {
                     budget.Centre_formation = (24 + r.Next(-5, 5)) * prixPourcentage;
                     budget.Masse_salariale = (43 + r.Next(-3, 4)) * prixPourcentage;
@@ -350,7 +350,7 @@ namespace LibSVC.Equipes.Clubs
                 budget.Subvention = (45 + r.Next(-2, 2)) * prixPourcentage;
                 budget.Droit_tv = 0; // PLUS DE DROIT TV DEPUIS R2B
                 budget.Budget_init = budget.Sponsor + budget.Sponsor_collectivite + budget.Subvention + budget.Droit_tv;
-                if (equ.ChampionnatId != 44)
+                if (equ.ChampionnatId != Competition.LIGUE_NBA_ID)
                 {
                     // Here the training share ranges 20 to 27 percent and local sponsorship 8 to
                     // 11, slightly narrower than in the season-change version.

@@ -152,7 +152,7 @@ namespace LibSVC.Recompenses
                         Achievements_SVC.AjouterAchievment("MEILLEUR_COACH_COMPETITION");
                     // These two competition ids also unlock the extra achievement, on top of the
                     // general one above.
-                    if (competition.Id == 10011 || competition.Id == 10012)
+                    if (competition.Id == LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_JO_MASC || competition.Id == LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_JO_FEM)
                         Achievements_SVC.AjouterAchievment("COACH_COMPETITION_JO");
                 }
             }

@@ -224,7 +224,7 @@ public class LastGamesPlayerController : MonoBehaviour, IPageBPM, IPageJoueur
             int index = -1;
             // TypeCompetition 2 is matched by type alone, in line with RemplirMatchs where all
             // such competitions collapse into one checkbox.
-            if (competitionUpdatee.TypeCompetition == 2)
+            if (competitionUpdatee.TypeCompetition == LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
             {
                 index = _competitionsAjoutees.FindIndex(u => u.Item1.TypeCompetition == competitionUpdatee.TypeCompetition);
             }
@@ -355,8 +355,8 @@ public class LastGamesPlayerController : MonoBehaviour, IPageBPM, IPageJoueur
             {
                 // Adds a competition only on its first appearance: TypeCompetition 2 is
                 // deduplicated by type alone, others by IdCompetition together with type.
-                if ((_listeStats[i].Item1.TypeCompetition == 2 && _competitionsAjoutees.FindIndex(u => u.Item1.TypeCompetition == _listeStats[i].Item1.TypeCompetition) == -1) ||
-                    (_listeStats[i].Item1.TypeCompetition != 2 && _competitionsAjoutees.FindIndex(u => u.Item1.Id == _listeStats[i].Item1.IdCompetition && u.Item1.TypeCompetition == _listeStats[i].Item1.TypeCompetition) == -1))
+                if ((_listeStats[i].Item1.TypeCompetition == LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE && _competitionsAjoutees.FindIndex(u => u.Item1.TypeCompetition == _listeStats[i].Item1.TypeCompetition) == -1) ||
+                    (_listeStats[i].Item1.TypeCompetition != LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE && _competitionsAjoutees.FindIndex(u => u.Item1.Id == _listeStats[i].Item1.IdCompetition && u.Item1.TypeCompetition == _listeStats[i].Item1.TypeCompetition) == -1))
                 {
                     var competitionAAjouter = Competitions_SVC.RechercherCompetitionDepuisLesParametres(_listeStats[i].Item1.IdCompetition, _listeStats[i].Item1.TypeCompetition, 0, Joueurs_SVC.RechercherJoueurParId(_id_joueur).EtatCivil.Sexe);
                     bool valeurCheckBox = true;
@@ -471,7 +471,7 @@ public class LastGamesPlayerController : MonoBehaviour, IPageBPM, IPageJoueur
 
                         // Same competition key rule as in RemplirMatchs; a game whose competition
                         // has no entry is shown by default.
-                        if (cm.Type_competition == 2)
+                        if (cm.Type_competition == LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
                         {
                             index = _competitionsAjoutees.FindIndex(u => u.Item1.TypeCompetition == cm.Type_competition);
                         }

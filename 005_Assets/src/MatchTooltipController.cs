@@ -144,7 +144,7 @@ public class MatchTooltipController
         {
             // Type 2 is shown as a friendly: localized label, no competition logo and no phase
             // line.
-            if (this._game.Type_competition == 2)
+            if (this._game.Type_competition == LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
             {
                 try
                 {

@@ -197,7 +197,7 @@ public void radio_defaites_Checked(bool value)
                 Competition competition = (Competition)checkbox.Tag;
 
                 int index = -1;
-                if(competition.TypeCompetition == 2)
+                if(competition.TypeCompetition == LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
                 {
                     // This uses the same key as Remplir: friendly matches by type only, others by
                     // Id and type. If no entry matches, the state is left unchanged, but the
@@ -531,8 +531,8 @@ public void radio_defaites_Checked(bool value)
                 // Other competitions get one checkbox per Id and type pair. rect_Checked and
                 // remplirTousLesMatchs use the same rule to find the entry, so all three must be
                 // kept in step.
-                if (_listeStats[i].Item1.TypeCompetition == 2 && _competitionsAjoutees.FindIndex(delegate (Tuple<Competition, bool> u) { return u.Item1.TypeCompetition == _listeStats[i].Item1.TypeCompetition; }) == -1
-                    || _listeStats[i].Item1.TypeCompetition != 2 && _competitionsAjoutees.FindIndex(delegate (Tuple<Competition, bool> u) { return u.Item1.Id == _listeStats[i].Item1.IdCompetition && u.Item1.TypeCompetition == _listeStats[i].Item1.TypeCompetition; }) == -1)
+                if (_listeStats[i].Item1.TypeCompetition == LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE && _competitionsAjoutees.FindIndex(delegate (Tuple<Competition, bool> u) { return u.Item1.TypeCompetition == _listeStats[i].Item1.TypeCompetition; }) == -1
+                    || _listeStats[i].Item1.TypeCompetition != LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE && _competitionsAjoutees.FindIndex(delegate (Tuple<Competition, bool> u) { return u.Item1.Id == _listeStats[i].Item1.IdCompetition && u.Item1.TypeCompetition == _listeStats[i].Item1.TypeCompetition; }) == -1)
                 {
                     Competition competitiontemp = Competitions_SVC.RechercherCompetitionDepuisLesParametres(_listeStats[i].Item1.IdCompetition, _listeStats[i].Item1.TypeCompetition, _listeStats[i].Item1.PaysId,
 
@@ -638,7 +638,7 @@ public void radio_defaites_Checked(bool value)
                 ResultatMatch res = Calendrier_SVC.RechercherResultatCompletMatch(_listeStats[i].Item1.IdMatch);
 
                 int index_comp = -1;
-                if ((match.Type_competition == 2))
+                if ((match.Type_competition == LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE))
                 {
                     index_comp = _competitionsAjoutees.FindIndex(delegate (Tuple<Competition, bool> u) { return u.Item1.TypeCompetition == match.Type_competition; });
                 }

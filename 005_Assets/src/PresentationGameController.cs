@@ -181,7 +181,7 @@ public class PresentationGameController : MonoBehaviour, IPageBPM, IDisposable
 
                 // Type_competition 2 is shown as a friendly. The competition name and logo are
                 // replaced by a localised label, with no image.
-                if (_cm.Type_competition == 2)
+                if (_cm.Type_competition == LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
                 {
                     try
                     {

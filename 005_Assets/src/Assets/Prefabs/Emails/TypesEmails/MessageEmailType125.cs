@@ -351,7 +351,7 @@ namespace Assets.Prefabs.Emails.TypesEmails
                 {
                     // Matches whose Type_competition is 2 never show streaks, even when streak
                     // values are present.
-                    if (match.Type_competition != 2)
+                    if (match.Type_competition != LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
                     {
                         txt += "<BR>";
                         txt += "<BR>";

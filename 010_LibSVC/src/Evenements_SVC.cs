@@ -385,7 +385,7 @@ namespace LibSVC
 								{
 									if (list[j].DateDuMatch.CompareTo(regleDateDebutChampionnat) < 0)
 									{
-										if (list[j].Type_competition == 2)
+										if (list[j].Type_competition == LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
 										{
 											i2++;
 										}
@@ -475,7 +475,7 @@ namespace LibSVC
 											Equipe equipeParId = Equipes_SVC.RechercherEquipeParId(num5);
 											// The match is played in the home team's arena. The
 											// arena is 0 when the home side is not a club team.
-											CalendrierMatch cm = new CalendrierMatch(competitionClub.Id, num5, num6, equipeParId is EquipeClub ? ((EquipeClub)equipeParId).IdSalle : 0, dateTime, 0, 0, 0, 2, 0, 0, 0, 0);
+											CalendrierMatch cm = new CalendrierMatch(competitionClub.Id, num5, num6, equipeParId is EquipeClub ? ((EquipeClub)equipeParId).IdSalle : 0, dateTime, 0, 0, 0, LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE, 0, 0, 0, 0);
 											Calendrier_DAO.PersisterUnMatch(cm);
 											i2++;
 										}

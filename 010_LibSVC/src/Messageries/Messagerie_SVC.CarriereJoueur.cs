@@ -39,7 +39,7 @@ namespace LibSVC.Messageries
             // Only rows with a positive IdCompetition and a TypeCompetition other than 2 are kept.
             // The list is sorted newest period first, and later code that takes element [0] relies
             // on that order.
-            stats = stats.Where(u => u.IdCompetition > 0 && u.TypeCompetition != 2)
+            stats = stats.Where(u => u.IdCompetition > 0 && u.TypeCompetition != LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
                          .OrderByDescending(u => u.DateDebutPeriode)
                          .ToList();
 

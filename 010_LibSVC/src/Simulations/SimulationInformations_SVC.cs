@@ -738,7 +738,7 @@ namespace LibSVC.Simulations
 			{
 
 				// Competitions of type 2 are left out on purpose.
-				if (competitions[i].TypeCompetition == 2)
+				if (competitions[i].TypeCompetition == LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
 				{
 
 				}

@@ -49,7 +49,7 @@ INSERT INTO STA_type_information_cohesion (coefficient_affection, id_information
 -- Starting spots of a new play in metres on the half court, as the play files use them; id = formation + 1.
 INSERT INTO STA_tactiques (id, meneur_x, meneur_y, arriere_x, arriere_y, ailier_x, ailier_y, interieur_x, interieur_y,
   pivot_x, pivot_y) SELECT i, 8.5, 7.5, 6.5, 2.5, 6.5, 12.5, 3, 3.5, 3, 11.5 FROM n WHERE i <= 5;
--- Plays: each row names its XML file in Includes/plays (010_LibSVC), copied to the Tactics folder at boot.
+-- Plays: each row names its XML file in Includes/plays (LibSVC), copied to the Tactics folder at boot.
 INSERT INTO DYN_systemes (id, nom, formation_depart, defense, type, protection) VALUES (1, 'Meneur_Tir', 0, 4, 1, 0);
 INSERT INTO STA_profil_joueur (id, type_profil, cle_loca) VALUES (1, 1, 'POSTE_MENEUR'), (2, 2, 'POSTE_ARRIERE'), (3,
   3, 'POSTE_AILIER'), (4, 4, 'POSTE_INTERIEUR'), (5, 5, 'POSTE_PIVOT');

@@ -372,8 +372,7 @@ namespace LibMETIER.Joueurs
             // The day is drawn within the month's real length, so the DateTime constructor cannot
             // fail on day overflow.
             int jour = random.Next(1, Date_Utils.RechercherLeNombreDeJoursDansLeMois(annee, mois) + 1);
-            DateTime r = new DateTime(annee, mois, jour);
-            return r;
+            return new DateTime(annee, mois, jour);
         }
 
         /// <summary>

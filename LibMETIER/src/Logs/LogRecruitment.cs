@@ -88,8 +88,7 @@ namespace LibMETIER.Logs
                 }
             }
             // Team-level events carry no player or need, so both are 0.
-            LogRecruitment log = new LogRecruitment(equipe.IdEquipe, date, equipe.TypeRecrutement, 0, equipe.ChampionnatId, TYPE_INFO_ANALYZE_DONE, sentence, 0);
-            return log;
+            return new LogRecruitment(equipe.IdEquipe, date, equipe.TypeRecrutement, 0, equipe.ChampionnatId, TYPE_INFO_ANALYZE_DONE, sentence, 0);
         }
 
 
@@ -97,9 +96,8 @@ namespace LibMETIER.Logs
         public static LogRecruitment CreateObjectNeedsDeleted(EquipeClub equipe, DateTime date)
         {
             string sentence = "Needs deleted (" + equipe.NomCourtEquipe + " - " + equipe.IdEquipe + ")";
-            LogRecruitment log = new LogRecruitment(equipe.IdEquipe, date, equipe.TypeRecrutement, 0, equipe.ChampionnatId, 
+            return new LogRecruitment(equipe.IdEquipe, date, equipe.TypeRecrutement, 0, equipe.ChampionnatId, 
                 TYPE_INFO_NEEDS_DELETED, sentence, 0);
-            return log;
         }
 
         //CONTRACT SENT
@@ -115,8 +113,7 @@ namespace LibMETIER.Logs
                 t.Append(", need ID :" + need.Id + ", need max allowed=" + need.Prix + "€/year, need type:" + need.Type + ", need status:" + need.Status);
             }
 
-            LogRecruitment log = new LogRecruitment(equipe.IdEquipe, date, equipe.TypeRecrutement, joueur.EtatCivil.IdJoueur, equipe.ChampionnatId, LogRecruitment.TYPE_INFO_OFFER_SENT, t.ToString(), (need != null ? need.Id : 0));
-            return log;
+            return new LogRecruitment(equipe.IdEquipe, date, equipe.TypeRecrutement, joueur.EtatCivil.IdJoueur, equipe.ChampionnatId, LogRecruitment.TYPE_INFO_OFFER_SENT, t.ToString(), (need != null ? need.Id : 0));
         }
 
         public static LogRecruitment CreateObjectContractSentNBA(Joueur joueur, EquipeClub equipe, ContratJoueur contract, BesoinJoueurEquipe need, DateTime date, string type_contrat, string nom_exception, int somme_salaires_nba)
@@ -132,8 +129,7 @@ namespace LibMETIER.Logs
             // e.g. 12345678 becomes "12,345,678" in an English culture.
             t.Append( ", somme salaires equipe =" + somme_salaires_nba.ToString("N0"));
 
-            LogRecruitment log = new LogRecruitment(equipe.IdEquipe, date, equipe.TypeRecrutement, joueur.EtatCivil.IdJoueur, equipe.ChampionnatId, LogRecruitment.TYPE_INFO_OFFER_NBA_SENT, t.ToString(), (need != null ? need.Id : 0));
-            return log;
+            return new LogRecruitment(equipe.IdEquipe, date, equipe.TypeRecrutement, joueur.EtatCivil.IdJoueur, equipe.ChampionnatId, LogRecruitment.TYPE_INFO_OFFER_NBA_SENT, t.ToString(), (need != null ? need.Id : 0));
         }
 
         //INTEREST
@@ -147,8 +143,7 @@ namespace LibMETIER.Logs
                 t.Append(equipe.NomCourtEquipe + " (" + equipe.IdEquipe + ") is interested by  " + joueur.EtatCivil.NomComplet + " (" + joueur.EtatCivil.IdJoueur + ")");
             }
 
-            LogRecruitment log = new LogRecruitment(equipe.IdEquipe, date, equipe.TypeRecrutement, joueur.EtatCivil.IdJoueur, equipe.ChampionnatId, LogRecruitment.TYPE_INFO_INTEREST, t.ToString(), (need != null ? need.Id : 0));
-            return log;
+            return new LogRecruitment(equipe.IdEquipe, date, equipe.TypeRecrutement, joueur.EtatCivil.IdJoueur, equipe.ChampionnatId, LogRecruitment.TYPE_INFO_INTEREST, t.ToString(), (need != null ? need.Id : 0));
         }
 
         //OFFER YOUTH
@@ -160,8 +155,7 @@ namespace LibMETIER.Logs
                 t.Append(equipe.NomCourtEquipe + " (" + equipe.IdEquipe + ") has made an offer for young player " + joueur.EtatCivil.NomComplet + " (" + joueur.EtatCivil.IdJoueur + ")");
             }
 
-            LogRecruitment log = new LogRecruitment(equipe.IdEquipe, date, equipe.TypeRecrutement, joueur.EtatCivil.IdJoueur, equipe.ChampionnatId, LogRecruitment.TYPE_INFO_OFFER_YOUNG_PLAYER, t.ToString(), (need != null ? need.Id : 0));
-            return log;
+            return new LogRecruitment(equipe.IdEquipe, date, equipe.TypeRecrutement, joueur.EtatCivil.IdJoueur, equipe.ChampionnatId, LogRecruitment.TYPE_INFO_OFFER_YOUNG_PLAYER, t.ToString(), (need != null ? need.Id : 0));
         }
 
         //OFFER ACCEPTED
@@ -175,8 +169,7 @@ namespace LibMETIER.Logs
                 t.Append(player.EtatCivil.NomComplet + " has accepted the offer of " + equipe.NomCourtEquipe + " (" + equipe.IdEquipe + ") (" + contrat.SalaireAnnuel + " € / year), ID NEED : " + (need.Id > 0 ? need.Id : 0));
             }
 
-            LogRecruitment log = new LogRecruitment(equipe.IdEquipe, date, equipe.TypeRecrutement, player.EtatCivil.IdJoueur, equipe.ChampionnatId, LogRecruitment.TYPE_INFO_OFFER_ACCEPTED, t.ToString(), (need != null ? need.Id : 0));
-            return log;
+            return new LogRecruitment(equipe.IdEquipe, date, equipe.TypeRecrutement, player.EtatCivil.IdJoueur, equipe.ChampionnatId, LogRecruitment.TYPE_INFO_OFFER_ACCEPTED, t.ToString(), (need != null ? need.Id : 0));
         }
 
         //OFFER REFUSED
@@ -191,8 +184,7 @@ namespace LibMETIER.Logs
                 t.Append(", ID NEED : " + (need.Id > 0 ? need.Id : 0));
             }
 
-            LogRecruitment log = new LogRecruitment(equipe.IdEquipe, date, equipe.TypeRecrutement, player.EtatCivil.IdJoueur, equipe.ChampionnatId, LogRecruitment.TYPE_INFO_OFFER_REFUSED, t.ToString(), (need != null ? need.Id : 0));
-            return log;
+            return new LogRecruitment(equipe.IdEquipe, date, equipe.TypeRecrutement, player.EtatCivil.IdJoueur, equipe.ChampionnatId, LogRecruitment.TYPE_INFO_OFFER_REFUSED, t.ToString(), (need != null ? need.Id : 0));
         }
         #endregion
 

@@ -806,8 +806,7 @@ namespace LibMETIER.Equipes.Salle
 
         public string getAffluenceAdversaire()
         {
-            string val = affluenceXML.Element("dernier").Element("adversaire").Value;
-            return val;
+            return affluenceXML.Element("dernier").Element("adversaire").Value;
         }
 
         /// <summary>
@@ -1633,8 +1632,7 @@ namespace LibMETIER.Equipes.Salle
                 prop = initProprieteSalle(DivisionConstante.CHAMPIONNAT);
                 affluence = initAffluenceSalle();
                 recettesXML = initRecettesSalle();
-                SalleXML equipe = new SalleXML(id_equipe, id_salle, nom, prop, affluence, recettesXML, 0);
-                return equipe;
+                return new SalleXML(id_equipe, id_salle, nom, prop, affluence, recettesXML, 0);
             }
             catch (Exception e)
             {
@@ -1739,8 +1737,7 @@ namespace LibMETIER.Equipes.Salle
                     valeur = Salles_CONSTANTES.Panneaux.AUCUN.GetHashCode();
                     break;
             }
-            XElement panneaux = new XElement("panneaux", new XAttribute("gamme", valeur));
-            return panneaux;
+            return new XElement("panneaux", new XAttribute("gamme", valeur));
         }
         public static XElement initPanneauxFromCapacite(int capacite, double renomee_champ)
         {
@@ -1752,8 +1749,7 @@ namespace LibMETIER.Equipes.Salle
             else if (capacite >= 2000 && capacite < 3500)
                 valeur = Salles_CONSTANTES.Panneaux.MOYEN.GetHashCode();
 
-            XElement panneaux = new XElement("panneaux", new XAttribute("gamme", valeur));
-            return panneaux;
+            return new XElement("panneaux", new XAttribute("gamme", valeur));
         }
 
         public static XElement initEcrans(int division)
@@ -1771,9 +1767,8 @@ namespace LibMETIER.Equipes.Salle
                     valeur = Salles_CONSTANTES.Ecran.AUCUN.GetHashCode();
                     break;
             }
-            XElement ecrans = new XElement("ecrans",
+            return new XElement("ecrans",
                 new XAttribute("nbEcrans", valeur));
-            return ecrans;
         }
         public static XElement initEcransFromCapacite(int capacite, double renomee_champ)
         {
@@ -1783,17 +1778,15 @@ namespace LibMETIER.Equipes.Salle
                 valeur = Salles_CONSTANTES.Ecran.TOP.GetHashCode();
             else if (capacite >= 2000 && capacite < 4500)
                 valeur = Salles_CONSTANTES.Ecran.MOYEN.GetHashCode();
-            XElement ecrans = new XElement("ecrans",
+            return new XElement("ecrans",
                 new XAttribute("nbEcrans", valeur));
-            return ecrans;
         }
 
         public static XElement initVestiaires(int division)
         {
-            XElement vestiaires = new XElement("vestiaires",
+            return new XElement("vestiaires",
                                     initVestiaire("locaux", division),
                                     initVestiaire("visiteurs", division));
-            return vestiaires;
         }
         public static XElement initVestiaire(string equipe, int division)
         {
@@ -1837,16 +1830,14 @@ namespace LibMETIER.Equipes.Salle
 
             // The element name is the equipe string. It must be "locaux" or "visiteurs" for the
             // locker-room getters to find it.
-            XElement vestiaire = new XElement(equipe,
+            return new XElement(equipe,
                 new XElement[] { casiers, tableau, douches, jacuzzis });
-            return vestiaire;
         }
         public static XElement initVestiairesFromCapacite(int capacite, long budget, double renomee_champ)
         {
-            XElement vestiaires = new XElement("vestiaires",
+            return new XElement("vestiaires",
                                     initVestiaireFromCapacite("locaux", capacite, budget),
                                     initVestiaireFromCapacite("visiteurs", capacite, budget));
-            return vestiaires;
         }
         /// <summary>
         /// Both rooms get the same equipment, set by budget tier alone: under 1.3M, under 2M, under
@@ -1896,9 +1887,8 @@ namespace LibMETIER.Equipes.Salle
                 jacuzzis = new XElement("jacuzzis", new XAttribute("presence", bool.TrueString), new XAttribute("gamme", Salles_CONSTANTES.Assortiment.TOP.GetHashCode()));
             }
 
-            XElement vestiaire = new XElement(equipe,
+            return new XElement(equipe,
                 new XElement[] { casiers, tableau, douches, jacuzzis });
-            return vestiaire;
         }
 
         public static XElement initBuvettes(int division)
@@ -1917,13 +1907,12 @@ namespace LibMETIER.Equipes.Salle
                     break;
             }
             // Bar prices are the same for every division. Only the number of bars changes.
-            XElement buvettes = new XElement("buvettes",
+            return new XElement("buvettes",
                 new XAttribute("nbBuvettes", nbBuvettes),
                 new XAttribute("prixSoda", (2).ToString(cultureInfo)),
                 new XAttribute("prixBiere", (2.50).ToString(cultureInfo)),
                 new XAttribute("prixSandwich", (3).ToString(cultureInfo)),
                 new XAttribute("prixFrites", (2).ToString(cultureInfo)));
-            return buvettes;
         }
 
         /// <summary>
@@ -1937,13 +1926,12 @@ namespace LibMETIER.Equipes.Salle
                 valeur = Salles_CONSTANTES.NbBuvette.MOYEN.GetHashCode();
             else if (capacite >= 4500)
                 valeur = Salles_CONSTANTES.NbBuvette.TOP.GetHashCode();
-            XElement buvettes = new XElement("buvettes",
+            return new XElement("buvettes",
                     new XAttribute("nbBuvettes", valeur),
                     new XAttribute("prixSoda", (2).ToString(cultureInfo)),
                     new XAttribute("prixBiere", (2.50).ToString(cultureInfo)),
                     new XAttribute("prixSandwich", (3).ToString(cultureInfo)),
                     new XAttribute("prixFrites", (2).ToString(cultureInfo)));
-            return buvettes;
         }
 
         public static XElement initBoutiques(int division)
@@ -1961,13 +1949,12 @@ namespace LibMETIER.Equipes.Salle
                     boutiques = Salles_CONSTANTES.NbBoutique.NBBOUTIQUES.GetHashCode();
                     break;
             }
-            XElement buvettes = new XElement("boutiques",
+            return new XElement("boutiques",
                 new XAttribute("nbBoutiques", boutiques),
                 new XAttribute("prixMaillot", (50).ToString(cultureInfo)),
                 new XAttribute("prixEcharpe", (15).ToString(cultureInfo)),
                 new XAttribute("prixCasquette", (10).ToString(cultureInfo)),
                 new XAttribute("prixBallon", (15).ToString(cultureInfo)));
-            return buvettes;
         }
         /// <summary>
         /// Same capacity tiers as the bars. Shop prices are fixed whatever the size.
@@ -1980,13 +1967,12 @@ namespace LibMETIER.Equipes.Salle
             else if (capacite >= 4500)
                 valeur = Salles_CONSTANTES.NbBoutique.TOP.GetHashCode();
 
-            XElement buvettes = new XElement("boutiques",
+            return new XElement("boutiques",
                 new XAttribute("nbBoutiques", valeur),
                 new XAttribute("prixMaillot", (50).ToString(cultureInfo)),
                 new XAttribute("prixEcharpe", (15).ToString(cultureInfo)),
                 new XAttribute("prixCasquette", (10).ToString(cultureInfo)),
                 new XAttribute("prixBallon", (15).ToString(cultureInfo)));
-            return buvettes;
         }
 
         public static XElement initAnimations(int division)
@@ -2015,11 +2001,10 @@ namespace LibMETIER.Equipes.Salle
             }
 
 
-            XElement animations = new XElement("animations",
+            return new XElement("animations",
                 mascotte,
                 cheerleaders,
                 speaker);
-            return animations;
         }
         /// <summary>
         /// Tiers follow capacity only. Under 2000 seats means no animations, 2000-4499 a mascot and
@@ -2050,11 +2035,10 @@ namespace LibMETIER.Equipes.Salle
                 speaker = new XElement("speaker", new XAttribute("presence", bool.FalseString), new XAttribute("gamme", Salles_CONSTANTES.Speaker.AUCUN.GetHashCode()));
             }
 
-            XElement animations = new XElement("animations",
+            return new XElement("animations",
                 mascotte,
                 cheerleaders,
                 speaker);
-            return animations;
         }
 
         /// <summary>
@@ -2952,7 +2936,7 @@ namespace LibMETIER.Equipes.Salle
 
             // Every ring has all eight sides, built or not, so the fixed eight-direction loops
             // always find a node.
-            XElement couronne = new XElement("couronne", new XAttribute("id", rang),
+            return new XElement("couronne", new XAttribute("id", rang),
                                                         nord,
                                                         sud,
                                                         est,
@@ -2961,7 +2945,6 @@ namespace LibMETIER.Equipes.Salle
                                                         sudOuest,
                                                         nordEst,
                                                         nordOuest);
-            return couronne;
         }
 
 
@@ -3001,7 +2984,7 @@ namespace LibMETIER.Equipes.Salle
             XElement nordOuest = new XElement("nordOuest", 0);
 
 
-            XElement couronne = new XElement("couronne", new XAttribute("id", idCouronne),
+            return new XElement("couronne", new XAttribute("id", idCouronne),
                                                         nord,
                                                         sud,
                                                         est,
@@ -3010,7 +2993,6 @@ namespace LibMETIER.Equipes.Salle
                                                         sudOuest,
                                                         nordEst,
                                                         nordOuest);
-            return couronne;
         }
         #endregion
     }

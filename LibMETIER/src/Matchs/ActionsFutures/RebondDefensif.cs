@@ -265,9 +265,7 @@ namespace LibMETIER.Matchs.ActionsFutures
             // Picks a random key from COMMENT_101 to COMMENT_120 (the upper bound 121 is left out)
             // and puts the rebounder's name in place of '#'.
             String chaine = Localisation.GetStringFromResources("COMMENT_" + this.Parent.Aleatoire.Next(101, 121)).Replace("#", this.Parent.Equipes[this.RangEquipeDuJoueurQuiPrendLeRebond].Joueurs[this.JoueurQuiPrendLeRebond - 1].ObjetJoueur.EtatCivil.Joueur_nom);
-            Commentaire commentaire = new Commentaire(this.Parent.BallonDuMatch.GetEnCours(), (int)this.Parent.GetRangEquipeQuiALaBalle(),  this.Parent.Score.TempsEcoule, chaine);
-
-            return commentaire;
+            return new Commentaire(this.Parent.BallonDuMatch.GetEnCours(), (int)this.Parent.GetRangEquipeQuiALaBalle(),  this.Parent.Score.TempsEcoule, chaine);
 
         }
 

@@ -211,9 +211,7 @@ namespace LibMETIER.Matchs.ActionsFutures
             // Commentary keys COMMENT_121 to COMMENT_140, which do not overlap the defensive
             // rebound keys.
             String chaine = Localisation.GetStringFromResources("COMMENT_" + this.Parent.Aleatoire.Next(121, 141)).Replace("#", this.Parent.Equipes[this.RangEquipeDuJoueurQuiPrendLeRebond].Joueurs[this.JoueurQuiPrendLeRebond - 1].ObjetJoueur.EtatCivil.Joueur_nom);
-            Commentaire commentaire = new Commentaire(this.Parent.BallonDuMatch.GetEnCours(), (int)this.Parent.GetRangEquipeQuiALaBalle(),  this.Parent.Score.TempsEcoule, chaine);
-
-            return commentaire;
+            return new Commentaire(this.Parent.BallonDuMatch.GetEnCours(), (int)this.Parent.GetRangEquipeQuiALaBalle(),  this.Parent.Score.TempsEcoule, chaine);
 
         }
         

@@ -117,9 +117,7 @@ namespace LibMETIER.Matchs.ActionsPrecedentes
                     break;
             }
 
-            var Comment = new Joue.Commentaire(Parent.BallonDuMatch.GetEnCours(), RangEquipeDuJoueurQuiSeBlesse, Parent.Score.TempsEcoule, msg);
-
-            return Comment;
+            return new Joue.Commentaire(Parent.BallonDuMatch.GetEnCours(), RangEquipeDuJoueurQuiSeBlesse, Parent.Score.TempsEcoule, msg);
         }
 
 

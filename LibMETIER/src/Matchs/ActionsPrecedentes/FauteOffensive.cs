@@ -121,9 +121,7 @@ namespace LibMETIER.Matchs.ActionsPrecedentes
 
             // Uses the team holding the ball at this moment, which at this point is still the team
             // that committed the foul.
-            var Comment = new Joue.Commentaire(Parent.BallonDuMatch.GetEnCours(), (int)Parent.GetRangEquipeQuiALaBalle(), Parent.Score.TempsEcoule, msg);
-
-            return Comment;
+            return new Joue.Commentaire(Parent.BallonDuMatch.GetEnCours(), (int)Parent.GetRangEquipeQuiALaBalle(), Parent.Score.TempsEcoule, msg);
         }
 
     }

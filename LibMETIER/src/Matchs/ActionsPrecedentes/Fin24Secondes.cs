@@ -80,9 +80,7 @@ namespace LibMETIER.Matchs.ActionsPrecedentes
             // localised seconds label.
             string msg = Parent.Score.ReglesDuMatch.DureePossession + " " + LibLOCA.Localisation.GetStringFromResources("TEMPS_SECONDES");
 
-            var Comment = new Joue.Commentaire(Parent.BallonDuMatch.GetEnCours(), (int)Parent.GetRangEquipeQuiALaBalle(), Parent.Score.TempsEcoule, msg);
-
-            return Comment;
+            return new Joue.Commentaire(Parent.BallonDuMatch.GetEnCours(), (int)Parent.GetRangEquipeQuiALaBalle(), Parent.Score.TempsEcoule, msg);
         }
     }
 }

@@ -117,8 +117,7 @@ namespace LibMETIER.Matchs.ActionsPrecedentes
 			// Next(141, 161) picks one of 20 commentary keys, 141 to 160, and "#" is replaced by
 			// the interceptor's name.
 			string commentaire = Localisation.GetStringFromResources("COMMENT_" + Parent.Aleatoire.Next(141, 161)).Replace("#", Parent.Equipes[RangEquipeDuJoueurQuiIntercepte].Joueurs[JoueurQuiIntercepte - 1].ObjetJoueur.EtatCivil.Joueur_nom);
-			Commentaire comment = new Commentaire(Parent.BallonDuMatch.GetEnCours(), Parent.GetRangEquipeQuiALaBalle(), Parent.Score.TempsEcoule, commentaire);
-			return comment;
+			return new Commentaire(Parent.BallonDuMatch.GetEnCours(), Parent.GetRangEquipeQuiALaBalle(), Parent.Score.TempsEcoule, commentaire);
 		}
 	}
 }

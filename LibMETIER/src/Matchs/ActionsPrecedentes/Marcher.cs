@@ -97,8 +97,7 @@ namespace LibMETIER.Matchs.ActionsPrecedentes
 			// Next(361, 371) picks one of keys 361 to 370; JoueurQuiPerdLaBalle is 1-based against
 			// the 0-based Joueurs list.
 			string commentaire = Localisation.GetStringFromResources("COMMENT_" + Parent.Aleatoire.Next(361, 371)).Replace("#", Parent.Equipes[RangEquipeDuJoueurQuiPerdLaBalle].Joueurs[JoueurQuiPerdLaBalle - 1].ObjetJoueur.EtatCivil.Joueur_nom);
-			Commentaire comment = new Commentaire(Parent.BallonDuMatch.GetEnCours(), Parent.GetRangEquipeQuiALaBalle(), Parent.Score.TempsEcoule, commentaire);
-			return comment;
+			return new Commentaire(Parent.BallonDuMatch.GetEnCours(), Parent.GetRangEquipeQuiALaBalle(), Parent.Score.TempsEcoule, commentaire);
 		}
 	}
 }

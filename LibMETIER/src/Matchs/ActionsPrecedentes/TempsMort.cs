@@ -105,8 +105,7 @@ namespace LibMETIER.Matchs.ActionsPrecedentes
 			// Unlike the other actions, the commentary is a single fixed resource with no player
 			// name.
 			string commentaire = Localisation.GetStringFromResources("TEMPS_MORT");
-			Commentaire comment = new Commentaire(Parent.BallonDuMatch.GetEnCours(), Parent.GetRangEquipeQuiALaBalle(), Parent.Score.TempsEcoule, commentaire);
-			return comment;
+			return new Commentaire(Parent.BallonDuMatch.GetEnCours(), Parent.GetRangEquipeQuiALaBalle(), Parent.Score.TempsEcoule, commentaire);
 		}
 	}
 }

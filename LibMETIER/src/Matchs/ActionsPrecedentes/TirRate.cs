@@ -579,9 +579,7 @@ namespace LibMETIER.Matchs.ActionsPrecedentes
 
             // The comment is tied to the ball's current frame. Because CalculerTrajectoireTirs
             // calls this during the flight, the text lines up with the ball in the air.
-            Commentaire commentaire1 = new Commentaire(Parent.BallonDuMatch.GetEnCours(), Parent.GetRangEquipeQuiALaBalle(), Parent.Score.TempsEcoule, commentaire);
-
-            return commentaire1;
+            return new Commentaire(Parent.BallonDuMatch.GetEnCours(), Parent.GetRangEquipeQuiALaBalle(), Parent.Score.TempsEcoule, commentaire);
         }
 
 

@@ -357,8 +357,7 @@ namespace LibMETIER.Matchs.ActionsPrecedentes
             // Picks one of the localised comments with keys from COMMENT_321 to COMMENT_350,
             // because the upper bound is exclusive.
             string _CommentaireGenere = LibLOCA.Localisation.GetStringFromResources("COMMENT_" + Parent.Aleatoire.Next(321, 351));
-            var _commentaire = new Commentaire(Parent.BallonDuMatch.GetEnCours(), Parent.GetRangEquipeQuiALaBalle(), Parent.Score.TempsEcoule, _CommentaireGenere);
-            return _commentaire;
+            return new Commentaire(Parent.BallonDuMatch.GetEnCours(), Parent.GetRangEquipeQuiALaBalle(), Parent.Score.TempsEcoule, _CommentaireGenere);
         }
 
 

@@ -481,8 +481,7 @@ namespace LibMETIER.Matchs.ActionsPrecedentes
                                                                   Parent.Equipes[rang_equipe].RechercherRangJoueurAPartirDeLId(id_joueur)].ObjetJoueur.EtatCivil.Joueur_nom);
             }
 
-            Commentaire commentaire = new Commentaire(Parent.BallonDuMatch.GetEnCours(), Parent.GetRangEquipeQuiALaBalle(), Parent.Score.TempsEcoule, texte_commentaire);
-            return commentaire;
+            return new Commentaire(Parent.BallonDuMatch.GetEnCours(), Parent.GetRangEquipeQuiALaBalle(), Parent.Score.TempsEcoule, texte_commentaire);
         }
 
         /// <summary>

@@ -375,8 +375,7 @@ namespace LibMETIER.Matchs.Joue
             // 100 / 256 = 49.8, which counts as different. Colours are similar below 35, so about
             // a 0.35 luminance gap is needed to tell them apart.
             double div = graydiff * 255 * 100 / 256;
-            bool ressem = (div < 35);
-            return ressem;
+            return (div < 35);
         }
 
 

@@ -108,8 +108,7 @@ namespace LibMETIER.Systemes.ElementsSystemes
         public override List<double>[] PositionsEstimees(Position _positionInitiale)
         {
             // Both slots are left null; callers must check before use.
-            List<double>[] listes = new List<double>[2];
-            return listes;
+            return new List<double>[2];
         }
 
         public override int DureeElementEnTicks(Position _positionInitiale)
@@ -185,13 +184,12 @@ namespace LibMETIER.Systemes.ElementsSystemes
                 entier = 0;
 
             // Quartic over the level: level 0 gives 0.9, level 4 gives about 1.0933.
-            double aide =
+            return
                 (-0.000833333333 * entier * entier * entier * entier) +
                 (0.00833333333 * entier * entier * entier) +
                 (-0.0291666667 * entier * entier) +
                 (0.0816666667 * entier) +
                 0.9;
-            return aide;
         }
 
         private double MoinsVitesse(int vitesse)
@@ -199,8 +197,7 @@ namespace LibMETIER.Systemes.ElementsSystemes
             try
             {
                 // Linear: speed 10 gives 0, speed 20 gives 0.3, speed 0 gives -0.3.
-                double aide = 0.03 * (vitesse) - 0.3;
-                return aide;
+                return 0.03 * (vitesse) - 0.3;
             }
             catch (Exception ex)
             {

@@ -137,8 +137,7 @@ namespace LibMETIER.Systemes.ElementsSystemes
                     PointRegarde = reqFaitTonBoulot.Parent.GetPositionCible(!reqFaitTonBoulot.Parent.Score.IsDroite);
                 }
 
-                Matchs.RepFaitTonBoulot rep = new RepFaitTonBoulotJoueur(((ReqFaitTonBoulotJoueur)reqFaitTonBoulot).JoueurConcerne);
-                return rep;
+                return new RepFaitTonBoulotJoueur(((ReqFaitTonBoulotJoueur)reqFaitTonBoulot).JoueurConcerne);
             }
 
             // Requests that are not for a player get no response.
@@ -155,8 +154,7 @@ namespace LibMETIER.Systemes.ElementsSystemes
         {
             // The cast is unchecked here, so any request that is not a ReqFaitTonBoulotJoueur
             // throws an exception.
-            Matchs.RepFaitTonBoulot rep = new RepFaitTonBoulotJoueur(((ReqFaitTonBoulotJoueur)reqFaitTonBoulot).JoueurConcerne);
-            return rep;
+            return new RepFaitTonBoulotJoueur(((ReqFaitTonBoulotJoueur)reqFaitTonBoulot).JoueurConcerne);
         }
 
         #region Déplacement offensif

@@ -986,10 +986,7 @@ namespace LibMETIER.Systemes.ElementsSystemes
 
         private static List<Point> RechercherLesCasesAProximiteDuJoueur(Position pos, List<Point> _casesAutourDuJoueur)
         {
-            List<Point> casesAutourDuJoueur = new List<Point>();
-
-
-            return casesAutourDuJoueur;
+            return new List<Point>();
         }
 
         private static List<Point> RechercherLesCasesBloqueesParLeJoueur(Position pos)

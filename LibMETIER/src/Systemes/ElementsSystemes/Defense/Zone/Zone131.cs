@@ -316,59 +316,53 @@ namespace LibMETIER.Systemes.ElementsSystemes.Defense.Zone
         {
             // The corners run in order (x min, y min), (x max, y min), (x max, y max), (x min, y
             // max). The mirroring in CalculerLesLimitesDeZones relies on this order.
-            Position[] RetourPosition = new Position[]
+            return new Position[]
             {
                 new Position(5.72, 4.58),
                 new Position(8.56, 4.58),
                 new Position(8.56, 10.4),
                 new Position(5.72, 10.4),
             };
-            return RetourPosition;
         }
         public override Position[] GetZone2()
         {
-            Position[] RetourPosition = new Position[]
+            return new Position[]
             {
                 new Position(2, 1.0),
                 new Position(6.9, 1.0),
                 new Position(6.9, 4.58),
                 new Position(2, 4.58),
             };
-
-            return RetourPosition;
         }
         public override Position[] GetZone3()
         {
-            Position[] RetourPosition = new Position[]
+            return new Position[]
             {
                 new Position(2, 10.4),
                 new Position(6.9, 10.4),
                 new Position(6.9, 14.0),
                 new Position(2, 14.0),
             };
-            return RetourPosition;
         }
         public override Position[] GetZone4()
         {
-            Position[] RetourPosition = new Position[]
+            return new Position[]
             {
                 new Position(1,4.58),
                 new Position(3,4.58),
                 new Position(3,10.4),
                 new Position(1,10.4),
             };
-            return RetourPosition;
         }
         public override Position[] GetZone5()
         {
-            Position[] RetourPosition = new Position[]
+            return new Position[]
             {
                 new Position(5,4.58),
                 new Position(5.9,4.58),
                 new Position(5.9,10.4),
                 new Position(5,10.4),
             };
-            return RetourPosition;
         }
 
         /// <summary>

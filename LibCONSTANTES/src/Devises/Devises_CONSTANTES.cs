@@ -74,8 +74,7 @@ public class Devises_CONSTANTES
     /// </summary>
     public static double ConvertirEnEurosDepuisUSDollars(double somme_en_usd)
     {
-        double o = Math.Round(somme_en_usd / VALEUR_DEVISE_US_DOLLAR_EN_EUROS, 10);
-        return o;
+        return Math.Round(somme_en_usd / VALEUR_DEVISE_US_DOLLAR_EN_EUROS, 10);
     }
 }
 }

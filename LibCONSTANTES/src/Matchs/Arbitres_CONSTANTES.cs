@@ -39,9 +39,7 @@ namespace LibCONSTANTES.Matchs
         /// </summary>
         public static bool EstCeQueLAnimationGereSonDeplacement(string animation)
         {
-            bool _retourFonction = false;
-
-            return _retourFonction;
+            return false;
         }
 
 		/// <summary>

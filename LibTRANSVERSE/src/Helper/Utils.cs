@@ -34,11 +34,10 @@ namespace LibTRANSVERSE.Helper
             string str = System.IO.Path.GetFullPath("sound");
             str = str.Substring(0, str.Length - 5);
 
-            Uri oUri = new Uri(
+            return new Uri(
                 string.Concat(str, loc),
                 UriKind.Absolute
                 );
-            return oUri;
         }
         #endregion
 

@@ -26,6 +26,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
+using LibCONSTANTES.Competitions;
 
 /// <summary>
 /// Statistics screen for one competition. It shows either a player table or a team table, in totals
@@ -482,7 +483,7 @@ public class CompetitionStatsController : MonoBehaviour, IPageBPM, IPageCompetit
             _dateRafraichissement = DateMetier.CreerCopieDate(Partie_Memoire.DateActuelle);
             _listeMatchs = Calendrier_SVC.RechercherTousLesMatchsFinisDUneCompetition(_idCompetition);
             // Stats whose TypeCompetition is 2 are left out of both tables and of the phase list.
-            _listeStatsJoueurs = Statistiques_SVC.RechercherToutesLesStatistiquesDUneCompetition(_idCompetition).Where(u => u.TypeCompetition != LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE).ToList();
+            _listeStatsJoueurs = Statistiques_SVC.RechercherToutesLesStatistiquesDUneCompetition(_idCompetition).Where(u => u.TypeCompetition != Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE).ToList();
 
             // Old checkboxes are destroyed and the grid's row definitions cleared so that row
             // numbering for the new checkboxes restarts at 0. Unity destroys objects at the end of

@@ -17,6 +17,7 @@ using LibSVC.Geographie;
 using LibSVC.Joueurs;
 using LibTRANSVERSE.Helper;
 using UnityEngine;
+using LibCONSTANTES.Competitions;
 
 /// <summary>
 /// Tooltip for a competition: name, gender, country, organiser, division, current phase, reputation
@@ -122,7 +123,7 @@ public class CompetitionTooltipController : MonoBehaviour
 			label_organisateur.Text = competitionClub.NomOrganisateur;
 			// For these two competition ids the division label is always hidden, whatever their
 			// country or division.
-			if (competitionClub.Id == LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NBA || competitionClub.Id == LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NCAA)
+			if (competitionClub.Id == Competitions_CONSTANTES.ID_NBA || competitionClub.Id == Competitions_CONSTANTES.ID_NCAA)
 			{
 				label_division.gameObject.SetActive(false);
 			}

@@ -36,6 +36,7 @@ using LibTRANSVERSE.Classes;
 using LibTRANSVERSE.Helper;
 using LibLOCA;
 using DIALOGS;
+using LibCONSTANTES.Competitions;
 
 public class GameSimulationController : MonoBehaviour
 {
@@ -627,7 +628,7 @@ public class GameSimulationController : MonoBehaviour
                 if (tempsMort == null) {
                     double duree = 2;
                     // Durée réduite à 1 minute 30 pour la compétition 44.
-                    if (_match.ObjetMatch.IdCompetition == LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NBA)
+                    if (_match.ObjetMatch.IdCompetition == Competitions_CONSTANTES.ID_NBA)
                         duree = 1.5;
                     LancerUnTempsMort(duree);
                 }

@@ -20,6 +20,7 @@ using LibSVC.Equipes;
 using LibSVC.Metrics;
 using LibSVC.Tutoriels;
 using LibTRANSVERSE.Helper;
+using LibCONSTANTES.Competitions;
 
 public class HeaderController : MonoBehaviour, IUIComponent
 {
@@ -439,7 +440,7 @@ public class HeaderController : MonoBehaviour, IUIComponent
                     listeMenus_club.Add(new TagButtonMenu(Localisation.GetStringFromResources("SOUS_MENU_FORMATION"), new ClickEventHyperlink(GameController.This.afficher_tactiques), equipe_club.IdEquipe));
                     listeMenus_club.Add(new TagButtonMenu(Localisation.GetStringFromResources("SOUS_MENU_TRAIN"), new ClickEventHyperlink(GameController.This.afficher_entrainement), equipe_club.IdEquipe));
                     listeMenus_club.Add(new TagButtonMenu(Localisation.GetStringFromResources("SOUS_MENU_CALENDRIER"), new ClickEventHyperlink(GameController.This.afficher_calendrier), equipe_club.IdEquipe));
-                    if (equipe_club.ChampionnatId == LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NBA)
+                    if (equipe_club.ChampionnatId == Competitions_CONSTANTES.ID_NBA)
                     {
                         listeMenus_club.Add(new TagButtonMenu(Localisation.GetStringFromResources("TRADE_MENU"), new ClickEventHyperlink(GameController.This.afficher_trade), 0));
                     }

@@ -19,6 +19,7 @@ using LibMETIER.Dates;
 using UnityEngine.Events;
 using LibMETIER.Joueurs;
 using LibMETIER.Competitions;
+using LibCONSTANTES.Competitions;
 
 /// <summary>
 /// Page listing one player's past games with per-game stats; the competition, home/away and
@@ -224,7 +225,7 @@ public class LastGamesPlayerController : MonoBehaviour, IPageBPM, IPageJoueur
             int index = -1;
             // TypeCompetition 2 is matched by type alone, in line with RemplirMatchs where all
             // such competitions collapse into one checkbox.
-            if (competitionUpdatee.TypeCompetition == LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
+            if (competitionUpdatee.TypeCompetition == Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
             {
                 index = _competitionsAjoutees.FindIndex(u => u.Item1.TypeCompetition == competitionUpdatee.TypeCompetition);
             }
@@ -355,8 +356,8 @@ public class LastGamesPlayerController : MonoBehaviour, IPageBPM, IPageJoueur
             {
                 // Adds a competition only on its first appearance: TypeCompetition 2 is
                 // deduplicated by type alone, others by IdCompetition together with type.
-                if ((_listeStats[i].Item1.TypeCompetition == LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE && _competitionsAjoutees.FindIndex(u => u.Item1.TypeCompetition == _listeStats[i].Item1.TypeCompetition) == -1) ||
-                    (_listeStats[i].Item1.TypeCompetition != LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE && _competitionsAjoutees.FindIndex(u => u.Item1.Id == _listeStats[i].Item1.IdCompetition && u.Item1.TypeCompetition == _listeStats[i].Item1.TypeCompetition) == -1))
+                if ((_listeStats[i].Item1.TypeCompetition == Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE && _competitionsAjoutees.FindIndex(u => u.Item1.TypeCompetition == _listeStats[i].Item1.TypeCompetition) == -1) ||
+                    (_listeStats[i].Item1.TypeCompetition != Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE && _competitionsAjoutees.FindIndex(u => u.Item1.Id == _listeStats[i].Item1.IdCompetition && u.Item1.TypeCompetition == _listeStats[i].Item1.TypeCompetition) == -1))
                 {
                     var competitionAAjouter = Competitions_SVC.RechercherCompetitionDepuisLesParametres(_listeStats[i].Item1.IdCompetition, _listeStats[i].Item1.TypeCompetition, 0, Joueurs_SVC.RechercherJoueurParId(_id_joueur).EtatCivil.Sexe);
                     bool valeurCheckBox = true;
@@ -471,7 +472,7 @@ public class LastGamesPlayerController : MonoBehaviour, IPageBPM, IPageJoueur
 
                         // Same competition key rule as in RemplirMatchs; a game whose competition
                         // has no entry is shown by default.
-                        if (cm.Type_competition == LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
+                        if (cm.Type_competition == Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
                         {
                             index = _competitionsAjoutees.FindIndex(u => u.Item1.TypeCompetition == cm.Type_competition);
                         }

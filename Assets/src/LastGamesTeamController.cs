@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
+using LibCONSTANTES.Competitions;
 
 public class LastGamesTeamController : MonoBehaviour, LibMETIER.IHM.IPageBPM, LibMETIER.IHM.IPageEquipe
 {
@@ -364,8 +365,8 @@ public class LastGamesTeamController : MonoBehaviour, LibMETIER.IHM.IPageBPM, Li
                 // matched by type alone. Other competitions get one entry for each Id and type
                 // pair. The same rule is used in rect_Checked and RemplirDatagrid, so all three
                 // must change together.
-                if ((_listeLocale[i].CompetitionObjet.TypeCompetition == LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE && _competitionsAjoutees.FindIndex(u => u.Item1.TypeCompetition == _listeLocale[i].CompetitionObjet.TypeCompetition) == -1)
-                    || (_listeLocale[i].CompetitionObjet.TypeCompetition != LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE && _competitionsAjoutees.FindIndex(u => u.Item1.Id == _listeLocale[i].CompetitionObjet.Id && u.Item1.TypeCompetition == _listeLocale[i].CompetitionObjet.TypeCompetition) == -1)
+                if ((_listeLocale[i].CompetitionObjet.TypeCompetition == Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE && _competitionsAjoutees.FindIndex(u => u.Item1.TypeCompetition == _listeLocale[i].CompetitionObjet.TypeCompetition) == -1)
+                    || (_listeLocale[i].CompetitionObjet.TypeCompetition != Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE && _competitionsAjoutees.FindIndex(u => u.Item1.Id == _listeLocale[i].CompetitionObjet.Id && u.Item1.TypeCompetition == _listeLocale[i].CompetitionObjet.TypeCompetition) == -1)
                     )
                 {
                     LibMETIER.Competitions.Competition competition = LibSVC.Competitions.Competitions_SVC.RechercherCompetitionDepuisLesParametres(_listeLocale[i].CompetitionObjet.Id, _listeLocale[i].CompetitionObjet.TypeCompetition, 0, LibSVC.Equipes.Equipes_SVC.RechercherEquipeParId(_idEquipe).Sexe);
@@ -448,7 +449,7 @@ public class LastGamesTeamController : MonoBehaviour, LibMETIER.IHM.IPageBPM, Li
             int index = -1;
             // The entry is looked up with the same rule used to create it: by type alone for type
             // 2, otherwise by Id and type.
-            if (competition.TypeCompetition == LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
+            if (competition.TypeCompetition == Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
             {
                 index = _competitionsAjoutees.FindIndex(u => u.Item1.TypeCompetition == competition.TypeCompetition);
             }
@@ -517,7 +518,7 @@ public class LastGamesTeamController : MonoBehaviour, LibMETIER.IHM.IPageBPM, Li
                     for (int i = 0; i < _listeLocale.Count; i++)
                     {
                         int index = -1;
-                        if (_listeLocale[i].ObjetMatch.Type_competition == LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
+                        if (_listeLocale[i].ObjetMatch.Type_competition == Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
                         {
                             index = _competitionsAjoutees.FindIndex(u => u.Item1.TypeCompetition == _listeLocale[i].ObjetMatch.Type_competition);
                         }

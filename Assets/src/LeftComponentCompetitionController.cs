@@ -15,6 +15,7 @@ using LibSVC.Competitions.Clubs;
 using LibSVC.Equipes;
 
 using LibTRANSVERSE.Helper;
+using LibCONSTANTES.Competitions;
 
 /// <summary>
 /// Quand on navigue dans les compétitions sur l'écran, les informations affichées à gauche viennent de ce contrôleur.
@@ -327,7 +328,7 @@ public class LeftComponentCompetitionController : MonoBehaviour {
 
 
 				// exclure le main de la news des compétitions
-				if (competition is CompetitionClub && competition.TypeCompetition != LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE) {
+				if (competition is CompetitionClub && competition.TypeCompetition != Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE) {
 					this.bouton_news.gameObject.SetActive(true);
 					this.bouton_news.IsEnabled = InformationsChampionnat_SVC.RechercherLeNombreDInformationsDeLaCompetition(competition.Id) > 0;
 				}
@@ -608,7 +609,7 @@ public class LeftComponentCompetitionController : MonoBehaviour {
 			else if (competition is CompetitionInternationale) {
 				this.textblock_type_competition.Text = LibLOCA.Localisation.GetStringFromResources("COMPETITION_INTERNATIONALE");
 			}
-			else if (competition.TypeCompetition == LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_CLUB_COUPE) {
+			else if (competition.TypeCompetition == Competitions_CONSTANTES.TYPE_COMPETITION_CLUB_COUPE) {
 				this.textblock_type_competition.Text = LibLOCA.Localisation.GetStringFromResources("CUP");
 			}
 			else {
@@ -784,7 +785,7 @@ public class LeftComponentCompetitionController : MonoBehaviour {
 				result.Add(new ComboBox.OptionData(LibLOCA.Localisation.GetStringFromResources("SOUS_MENU_CALENDRIER") + "/" + LibLOCA.Localisation.GetStringFromResources("SOUS_MENU_CLASSEMENT"), null, competition.Id, GameController.This.afficher_calendrier_ligue_autre));
 			}
 
-			if (competition.IsActive && estJouable && competition is CompetitionClub && competition.TypeCompetition != LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE) {
+			if (competition.IsActive && estJouable && competition is CompetitionClub && competition.TypeCompetition != Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE) {
 				result.Add(new ComboBox.OptionData(LibLOCA.Localisation.GetStringFromResources("COMPETITION_NEWS"), null, competition.Id, GameController.This.afficher_news_competition) { isEnabled = InformationsChampionnat_SVC.RechercherLeNombreDInformationsDeLaCompetition(competition.Id) > 0 });
 			}
 

@@ -35,6 +35,7 @@ using LibSVC.Statistiques;
 using LibSVC.Tactiques;
 using LibTRANSVERSE.Helper;
 using UnityEngine.UI;
+using LibCONSTANTES.Competitions;
 
 public class LeftComponentPlayerController : MonoBehaviour
 {
@@ -1453,7 +1454,7 @@ public class LeftComponentPlayerController : MonoBehaviour
 
                                 // Players whose club plays in league 44 or 71 skip the generic
                                 // entry and go through the branch below.
-                                isFFBB = idLigueJoueur == LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NBA || idLigueJoueur == LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NCAA;
+                                isFFBB = idLigueJoueur == Competitions_CONSTANTES.ID_NBA || idLigueJoueur == Competitions_CONSTANTES.ID_NCAA;
                             }
 
 
@@ -1461,12 +1462,12 @@ public class LeftComponentPlayerController : MonoBehaviour
                             {
                                 // Outside that pair, a manager whose own league is 44 only sees
                                 // the entry for Pro players.
-                                if (Partie_Memoire.LigueJoueur != LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NBA || joueur.Statut == (int)JoueurStatut.Pro)
+                                if (Partie_Memoire.LigueJoueur != Competitions_CONSTANTES.ID_NBA || joueur.Statut == (int)JoueurStatut.Pro)
                                 {
                                     items.Add(new ComboBox.OptionData(lblTransfert, null, joueur.EtatCivil.IdJoueur, GameController.This.afficher_transfert_liste));
                                 }
                             }
-                            else if (Partie_Memoire.LigueJoueur == LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NBA)
+                            else if (Partie_Memoire.LigueJoueur == Competitions_CONSTANTES.ID_NBA)
                             {
 
                                 // Inside the pair, only a manager in league 44 gets an entry.
@@ -1478,7 +1479,7 @@ public class LeftComponentPlayerController : MonoBehaviour
                                 }
                                 else
                                 {
-                                    if (idLigueJoueur == LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NBA)
+                                    if (idLigueJoueur == Competitions_CONSTANTES.ID_NBA)
                                     {
                                         items.Add(new ComboBox.OptionData(Localisation.GetStringFromResources("LISTE_TRAN"), null, joueur.EtatCivil.IdJoueur, GameController.This.afficher_trade_joueur));
                                     }

@@ -1,6 +1,7 @@
 using LibLOCA;
 using LibMEMOIRE.IHM;
 using System;
+using LibCONSTANTES.Competitions;
 
 /// <summary>
 /// One row of the career statistics list, built three ways: a club season row with no figures
@@ -793,7 +794,7 @@ public class ListCareerPlayer
             this._joueur = LibSVC.Joueurs.Joueurs_SVC.RechercherJoueurParId(statistiquesArchivesJoueur.IdJoueur);
             // Competition type 2 skips the phase lookup, so its label carries no parenthesised
             // phase.
-            string text = (statistiquesArchivesJoueur.TypeCompetition != LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE) ? LibSVC.Competitions.Competitions_SVC.RechercherPhaseFromChampionnat(statistiquesArchivesJoueur.IdCompetition, statistiquesArchivesJoueur.IdPhase, 0) : string.Empty;
+            string text = (statistiquesArchivesJoueur.TypeCompetition != Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE) ? LibSVC.Competitions.Competitions_SVC.RechercherPhaseFromChampionnat(statistiquesArchivesJoueur.IdCompetition, statistiquesArchivesJoueur.IdPhase, 0) : string.Empty;
             // The player's sex is passed to the lookup, so the player must resolve here. A null
             // player throws and lands in the catch before any figure is set.
             LibMETIER.Competitions.Competition competition = LibSVC.Competitions.Competitions_SVC.RechercherCompetitionDepuisLesParametres(statistiquesArchivesJoueur.IdCompetition, statistiquesArchivesJoueur.TypeCompetition, statistiquesArchivesJoueur.PaydId, this._joueur.EtatCivil.Sexe);

@@ -14,6 +14,7 @@ using System;
 using System.Linq;
 using System.Text;
 using UnityEngine;
+using LibCONSTANTES.Competitions;
 
 /// <summary>
 /// Hover panel for one match: both teams with logos, final score, per-period scores, competition,
@@ -144,7 +145,7 @@ public class MatchTooltipController
         {
             // Type 2 is shown as a friendly: localized label, no competition logo and no phase
             // line.
-            if (this._game.Type_competition == LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
+            if (this._game.Type_competition == Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
             {
                 try
                 {

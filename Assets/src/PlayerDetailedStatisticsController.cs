@@ -25,6 +25,7 @@ using System.Linq;
 using IxneTor;
 using UnityEngine;
 using UnityEngine.UI;
+using LibCONSTANTES.Competitions;
 
 public class PlayerDetailedStatisticsController : MonoBehaviour, LibMETIER.IHM.IPageBPM
 {
@@ -197,7 +198,7 @@ public void radio_defaites_Checked(bool value)
                 Competition competition = (Competition)checkbox.Tag;
 
                 int index = -1;
-                if(competition.TypeCompetition == LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
+                if(competition.TypeCompetition == Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
                 {
                     // This uses the same key as Remplir: friendly matches by type only, others by
                     // Id and type. If no entry matches, the state is left unchanged, but the
@@ -531,8 +532,8 @@ public void radio_defaites_Checked(bool value)
                 // Other competitions get one checkbox per Id and type pair. rect_Checked and
                 // remplirTousLesMatchs use the same rule to find the entry, so all three must be
                 // kept in step.
-                if (_listeStats[i].Item1.TypeCompetition == LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE && _competitionsAjoutees.FindIndex(delegate (Tuple<Competition, bool> u) { return u.Item1.TypeCompetition == _listeStats[i].Item1.TypeCompetition; }) == -1
-                    || _listeStats[i].Item1.TypeCompetition != LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE && _competitionsAjoutees.FindIndex(delegate (Tuple<Competition, bool> u) { return u.Item1.Id == _listeStats[i].Item1.IdCompetition && u.Item1.TypeCompetition == _listeStats[i].Item1.TypeCompetition; }) == -1)
+                if (_listeStats[i].Item1.TypeCompetition == Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE && _competitionsAjoutees.FindIndex(delegate (Tuple<Competition, bool> u) { return u.Item1.TypeCompetition == _listeStats[i].Item1.TypeCompetition; }) == -1
+                    || _listeStats[i].Item1.TypeCompetition != Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE && _competitionsAjoutees.FindIndex(delegate (Tuple<Competition, bool> u) { return u.Item1.Id == _listeStats[i].Item1.IdCompetition && u.Item1.TypeCompetition == _listeStats[i].Item1.TypeCompetition; }) == -1)
                 {
                     Competition competitiontemp = Competitions_SVC.RechercherCompetitionDepuisLesParametres(_listeStats[i].Item1.IdCompetition, _listeStats[i].Item1.TypeCompetition, _listeStats[i].Item1.PaysId,
 
@@ -638,7 +639,7 @@ public void radio_defaites_Checked(bool value)
                 ResultatMatch res = Calendrier_SVC.RechercherResultatCompletMatch(_listeStats[i].Item1.IdMatch);
 
                 int index_comp = -1;
-                if ((match.Type_competition == LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE))
+                if ((match.Type_competition == Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE))
                 {
                     index_comp = _competitionsAjoutees.FindIndex(delegate (Tuple<Competition, bool> u) { return u.Item1.TypeCompetition == match.Type_competition; });
                 }

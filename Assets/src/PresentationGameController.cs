@@ -26,6 +26,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Assets.Scripts.UIElements;
+using LibCONSTANTES.Competitions;
 
 
 public class PresentationGameController : MonoBehaviour, IPageBPM, IDisposable
@@ -181,7 +182,7 @@ public class PresentationGameController : MonoBehaviour, IPageBPM, IDisposable
 
                 // Type_competition 2 is shown as a friendly. The competition name and logo are
                 // replaced by a localised label, with no image.
-                if (_cm.Type_competition == LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
+                if (_cm.Type_competition == Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
                 {
                     try
                     {

@@ -23,6 +23,7 @@ using System.Linq.Expressions;
 using UnityEngine.Events;
 using System.Data;
 using UnityEngine.SceneManagement;
+using LibCONSTANTES.Competitions;
 
 public partial class SearchPlayerController : MonoBehaviour, LibMETIER.IHM.IPageBPM
 {
@@ -150,7 +151,7 @@ public partial class SearchPlayerController : MonoBehaviour, LibMETIER.IHM.IPage
                 case 36:
                     int niveau_etude = filtre.TypeValeur;
                     // The 44 is passed to the service as is, alongside the schooling level.
-                    _currentList = Filtres_Joueurs_SVC.TrierSelonLeCursus(filtre.TypeOperateur, niveau_etude, LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NBA, mj);
+                    _currentList = Filtres_Joueurs_SVC.TrierSelonLeCursus(filtre.TypeOperateur, niveau_etude, Competitions_CONSTANTES.ID_NBA, mj);
                     break;
                 case 37:
                     // Rating values go in half steps. For example, TypeValeur 7 becomes 3.5.

@@ -23,6 +23,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
+using LibCONSTANTES.Competitions;
 
 public class StandingsTeamsController : MonoBehaviour, IPageBPM
 {
@@ -38,8 +39,8 @@ public class StandingsTeamsController : MonoBehaviour, IPageBPM
     public ComboBox bouton_choix_conference;
     public GameObject stackpanel_informations_supplementaires;
 
-    private const int ID_COMPETITION_LIGUE_NORD_AMERICAINE = LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NBA;
-    private const int ID_COMPETITION_NCAA = LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NCAA;
+    private const int ID_COMPETITION_LIGUE_NORD_AMERICAINE = Competitions_CONSTANTES.ID_NBA;
+    private const int ID_COMPETITION_NCAA = Competitions_CONSTANTES.ID_NCAA;
 
     private DateTime _dateRafraichissement;
     private Competition _championnat;

@@ -10,6 +10,7 @@ using System.Linq;
 using IxneTor;
 using UnityEngine;
 using UnityEngine.UI;
+using LibCONSTANTES.Competitions;
 
 /// <summary>
 /// One row of the team page for a single competition: name, standing, streak, last and next match,
@@ -333,8 +334,8 @@ public class TeamSituationController : MonoBehaviour
                             // conference position has changed since the last state. Every other
                             // competition adds it when wins plus losses is past the last stored
                             // matchday.
-                            if (competition.Id == LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NBA && classement.PositionConference != etats[etats.Count - 1].PositionConference ||
-                                competition.Id != LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NBA && classement.Victoires + classement.Defaites > etats[etats.Count - 1].Journee)
+                            if (competition.Id == Competitions_CONSTANTES.ID_NBA && classement.PositionConference != etats[etats.Count - 1].PositionConference ||
+                                competition.Id != Competitions_CONSTANTES.ID_NBA && classement.Victoires + classement.Defaites > etats[etats.Count - 1].Journee)
                             {
                                 int value = classement.Victoires + classement.Defaites;
                                 if (value < max) max = value;

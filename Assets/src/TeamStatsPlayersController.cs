@@ -24,6 +24,7 @@ using LibTRANSVERSE.Helper;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
+using LibCONSTANTES.Competitions;
 using static Assets.Scripts.UIElements.GridElement;
 
 /// <summary>
@@ -294,8 +295,8 @@ public class TeamStatsPlayersController : MonoBehaviour, IPageBPM, IPageEquipe, 
                 // All matches with Type_competition 2 share one entry, whatever their
                 // IdCompetition. Any other type gets one entry per Id and type pair. Six type-2
                 // matches across three competitions therefore give one checkbox.
-                if ((_listeMatch[i].Type_competition == LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE && _competitionsAjoutees.FindIndex(u => u.Item1.TypeCompetition == _listeMatch[i].Type_competition) == -1)
-                    || (_listeMatch[i].Type_competition != LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE && _competitionsAjoutees.FindIndex(u => u.Item1.Id == _listeMatch[i].IdCompetition && u.Item1.TypeCompetition == _listeMatch[i].Type_competition) == -1))
+                if ((_listeMatch[i].Type_competition == Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE && _competitionsAjoutees.FindIndex(u => u.Item1.TypeCompetition == _listeMatch[i].Type_competition) == -1)
+                    || (_listeMatch[i].Type_competition != Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE && _competitionsAjoutees.FindIndex(u => u.Item1.Id == _listeMatch[i].IdCompetition && u.Item1.TypeCompetition == _listeMatch[i].Type_competition) == -1))
                 {
                     Competition _competition = Competitions_SVC.RechercherCompetitionDepuisLesParametres(_listeMatch[i].IdCompetition, _listeMatch[i].Type_competition, _listeMatch[i].Pays_id, Equipes_SVC.RechercherEquipeParId(_id_equipe).Sexe);
 
@@ -402,9 +403,9 @@ public class TeamStatsPlayersController : MonoBehaviour, IPageBPM, IPageEquipe, 
                 {
                     // Only the first type-2 entry is handled, because the type-2 competitions
                     // share a single filter entry.
-                    if (_competitionsAjoutees[i].Item1.TypeCompetition != LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE || competitions_vues.Where(u => u.TypeCompetition == LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE).Count() == 0)
+                    if (_competitionsAjoutees[i].Item1.TypeCompetition != Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE || competitions_vues.Where(u => u.TypeCompetition == Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE).Count() == 0)
                     {
-                        if (_competitionsAjoutees[i].Item1.TypeCompetition != LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE && competitions_vues.Contains(_competitionsAjoutees[i].Item1))
+                        if (_competitionsAjoutees[i].Item1.TypeCompetition != Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE && competitions_vues.Contains(_competitionsAjoutees[i].Item1))
                         {
                             continue;
                         }
@@ -425,7 +426,7 @@ public class TeamStatsPlayersController : MonoBehaviour, IPageBPM, IPageEquipe, 
                         stop = true;
                         Competition competition = _competitionsAjoutees[i].Item1;
                         int rect = -1;
-                        if (_competitionsAjoutees[i].Item1.TypeCompetition == LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
+                        if (_competitionsAjoutees[i].Item1.TypeCompetition == Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
                         {
                             rect = _competitionsAjoutees.FindIndex(u => u.Item1.TypeCompetition == _competitionsAjoutees[i].Item1.TypeCompetition);
                         }
@@ -592,7 +593,7 @@ public class TeamStatsPlayersController : MonoBehaviour, IPageBPM, IPageEquipe, 
                     ResultatMatch resultat = Calendrier_SVC.RechercherResultatCompletMatch(_listeMatch[i].IdMatch);
                     int rect = -1;
 
-                    if (cm.Type_competition == LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
+                    if (cm.Type_competition == Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
                     {
                         rect = _competitionsAjoutees.FindIndex(u => u.Item1.TypeCompetition == cm.Type_competition);
                     }
@@ -879,7 +880,7 @@ public class TeamStatsPlayersController : MonoBehaviour, IPageBPM, IPageEquipe, 
 
                 int rect = -1;
 
-                if (competition.TypeCompetition == LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
+                if (competition.TypeCompetition == Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
                 {
                     rect = _competitionsAjoutees.FindIndex(u => u.Item1.TypeCompetition == competition.TypeCompetition);
                 }

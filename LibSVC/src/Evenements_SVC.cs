@@ -44,6 +44,7 @@ using LibSVC.Partie;
 using LibSVC.Statistiques;
 using LibTRANSVERSE.Helper;
 using LibCONSTANTES.Achievements;
+using LibCONSTANTES.Competitions;
 
 namespace LibSVC
 {
@@ -385,7 +386,7 @@ namespace LibSVC
 								{
 									if (list[j].DateDuMatch.CompareTo(regleDateDebutChampionnat) < 0)
 									{
-										if (list[j].Type_competition == LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
+										if (list[j].Type_competition == Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
 										{
 											i2++;
 										}
@@ -475,7 +476,7 @@ namespace LibSVC
 											Equipe equipeParId = Equipes_SVC.RechercherEquipeParId(num5);
 											// The match is played in the home team's arena. The
 											// arena is 0 when the home side is not a club team.
-											CalendrierMatch cm = new CalendrierMatch(competitionClub.Id, num5, num6, equipeParId is EquipeClub ? ((EquipeClub)equipeParId).IdSalle : 0, dateTime, 0, 0, 0, LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE, 0, 0, 0, 0);
+											CalendrierMatch cm = new CalendrierMatch(competitionClub.Id, num5, num6, equipeParId is EquipeClub ? ((EquipeClub)equipeParId).IdSalle : 0, dateTime, 0, 0, 0, Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE, 0, 0, 0, 0);
 											Calendrier_DAO.PersisterUnMatch(cm);
 											i2++;
 										}

@@ -11,6 +11,7 @@ using LibTRANSVERSE.Helper;
 using LibMETIER.Competitions;
 using LibMETIER.Matchs;
 using LibMETIER.Equipes;
+using LibCONSTANTES.Competitions;
 
 namespace LibDAO.Calendriers
 {
@@ -93,7 +94,7 @@ namespace LibDAO.Calendriers
                     // Competitions whose type_competition equals 2 are left out. GROUP BY makes
                     // each competition_id appear once, even when several of the given teams, or
                     // several matches, belong to it.
-                    using (SQLiteCommand sqliteCommand = new SQLiteCommand("SELECT competition_id FROM DYN_calendrier  WHERE type_competition!=" + LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE + " AND (equipe_home IN " + ids + " OR equipe_away IN " + ids + ") AND archives = @archives  GROUP BY competition_id", dbInfos.Item1))
+                    using (SQLiteCommand sqliteCommand = new SQLiteCommand("SELECT competition_id FROM DYN_calendrier  WHERE type_competition!=" + Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE + " AND (equipe_home IN " + ids + " OR equipe_away IN " + ids + ") AND archives = @archives  GROUP BY competition_id", dbInfos.Item1))
                     {
                         sqliteCommand.Prepare();
                         sqliteCommand.Parameters.Add(new SQLiteParameter("@archives", DbType.Byte) { Value = (byte)0 });

@@ -7,6 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SQLite;
+using LibCONSTANTES.Competitions;
 
 namespace LibDAO.Contrats
 {
@@ -178,7 +179,7 @@ namespace LibDAO.Contrats
                     , dbInfos.Item1))
                 {
                     command.Prepare();
-                    command.Parameters.Add(new SQLiteParameter("@champid", DbType.Int32) { Value = LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NBA });
+                    command.Parameters.Add(new SQLiteParameter("@champid", DbType.Int32) { Value = Competitions_CONSTANTES.ID_NBA });
                     command.Parameters.Add(new SQLiteParameter("@typeContratUpdate", DbType.Byte) { Value = (byte)30 });
                     command.Parameters.Add(new SQLiteParameter("@exception", DbType.Byte) { Value = (byte)1 });
                     command.Parameters.Add(new SQLiteParameter("@accepte", DbType.Byte) { Value = (byte)TypeReponse.Attente });
@@ -200,7 +201,7 @@ namespace LibDAO.Contrats
                 {
                     // This command is not prepared. Parameters are bound by name in the same way
                     // as in the first command.
-                    command.Parameters.Add(new SQLiteParameter("@champid", DbType.Int32) { Value = LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NBA });
+                    command.Parameters.Add(new SQLiteParameter("@champid", DbType.Int32) { Value = Competitions_CONSTANTES.ID_NBA });
                     command.Parameters.Add(new SQLiteParameter("@accepte", DbType.Byte) { Value = (byte)TypeReponse.Attente });
                     command.ExecuteNonQuery();
                 }
@@ -228,7 +229,7 @@ namespace LibDAO.Contrats
                 {
                     command.Prepare();
                     command.Parameters.Add(new SQLiteParameter("@id", DbType.Int32) { Value = id_joueur });
-                    command.Parameters.Add(new SQLiteParameter("@champ", DbType.Int32) { Value = LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NBA });
+                    command.Parameters.Add(new SQLiteParameter("@champ", DbType.Int32) { Value = Competitions_CONSTANTES.ID_NBA });
                     using (SQLiteDataReader dr = command.ExecuteReader())
                     {
                         // The draft pick is looked up by player id and championship 44. If several

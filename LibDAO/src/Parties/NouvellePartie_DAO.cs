@@ -5,6 +5,7 @@ using LibCONSTANTES.Parties;
 using LibBDD;
 using LibTRANSVERSE.Helper;
 using LibCONSTANTES;
+using LibCONSTANTES.Competitions;
 
 namespace LibDAO.Parties
 {
@@ -30,8 +31,8 @@ namespace LibDAO.Parties
                 // competition; ids 71 and 44 are always kept out of the candidate list.
                 using (SQLiteCommand requeteSelect = new SQLiteCommand("SELECT id FROM DYN_championnat " +
                                                                  " WHERE id NOT IN (SELECT id_competition_origine FROM STA_competition_phase_equipes_qualifiees) " +
-                                                                 " AND id != " + LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NCAA +
-                                                                 " AND id != " + LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NBA, dbInfo.connexion))
+                                                                 " AND id != " + Competitions_CONSTANTES.ID_NCAA +
+                                                                 " AND id != " + Competitions_CONSTANTES.ID_NBA, dbInfo.connexion))
                 {
                     requeteSelect.Prepare();
                     using (SQLiteDataReader sqlReader = requeteSelect.ExecuteReader())

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using LibTRANSVERSE.Helper;
 using System.Data.SQLite;
 using LibLOCA;
+using LibCONSTANTES.Competitions;
 
 namespace LibMETIER.Joueurs
 {
@@ -936,7 +937,7 @@ namespace LibMETIER.Joueurs
             valeurJoueur *= CalculCoeffTailleSurValeur(taille, coefficientPolyvalencePoste);
 
             //Influence, des annees NBA
-            valeurJoueur *= InfluenceAnneesNBAValeur(joueur.RechercherLeCursusDuJoueurDansLaCompetition(LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NBA).AnneesEffectuees);
+            valeurJoueur *= InfluenceAnneesNBAValeur(joueur.RechercherLeCursusDuJoueurDansLaCompetition(Competitions_CONSTANTES.ID_NBA).AnneesEffectuees);
 
             //Influence de l'age
             valeurJoueur *= CalculCoeffAge(joueur);

@@ -17,6 +17,7 @@ using LibMETIER.Matchs.Joue;
 using LibSVC.Steam;
 using System.Reflection;
 using LibSVC.Online;
+using LibCONSTANTES.Competitions;
 
 namespace LibSVC.Achievements
 {
@@ -263,7 +264,7 @@ namespace LibSVC.Achievements
 
                     // Type 50 selects the cup icon. Country 0 is passed when the key does not
                     // resolve.
-                    icone = Competitions_SVC.RechercherIconeTypeCompetition(0, LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_CLUB_COUPE, p != null ? p.Id : 0);
+                    icone = Competitions_SVC.RechercherIconeTypeCompetition(0, Competitions_CONSTANTES.TYPE_COMPETITION_CLUB_COUPE, p != null ? p.Id : 0);
 
                     break;
                 case 0://General

@@ -34,6 +34,7 @@ using LibMETIER.Statistiques;
 using LibMEMOIRE.IHM;
 using LibMETIER.Classements;
 using LibMETIER.Equipes.Clubs;
+using LibCONSTANTES.Competitions;
 
 namespace LibSVC.Classements
 {
@@ -741,7 +742,7 @@ namespace LibSVC.Classements
                     bool peut_faire_etat = false;
                     bool est_saison_speciale = false;
                     //Gestion des saisons speciales
-                    if (id_competition == LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NBA)
+                    if (id_competition == Competitions_CONSTANTES.ID_NBA)
                     {
                         est_saison_speciale = true;
                         List<Tuple<string, object>> controles = LibMEMOIRE.IHM.IHM_Memoire.GetControlesAAfficher().Where(u => u.Item1 == "JouerUnMatch").ToList();
@@ -1895,11 +1896,11 @@ namespace LibSVC.Classements
                 {
                     byte type_classement = phase_en_cours.TypeClassement;
                     // Competition 71 uses its own conference ranking instead of the type switch.
-                    if (competition.Id == LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NCAA)
+                    if (competition.Id == Competitions_CONSTANTES.ID_NCAA)
                     {
                         FaireLeClassementDesConferencesNCAA(competition.Id, phase_en_cours.Id);
                     }
-                    else if (competition.Id == LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NBA)
+                    else if (competition.Id == Competitions_CONSTANTES.ID_NBA)
                     {
                         FaireLeClassementDesDivisions(competition.Id, phase_en_cours.Id);
                         FaireLeClassementDesConferences(competition.Id, phase_en_cours.Id);

@@ -40,6 +40,7 @@ using LibSVC.Objectifs;
 using LibSVC.Recompenses;
 using LibMETIER.Recompenses;
 using LibMETIER.Objectifs;
+using LibCONSTANTES.Competitions;
 
 namespace LibSVC.Competitions
 {
@@ -109,7 +110,7 @@ namespace LibSVC.Competitions
                 // Type 2 builds a friendly, keeping the base competition when an id is given. Type
                 // 50 with no id is a cup built from the country and sex, and it is also reported
                 // to monitoring.
-                if (type_competition == LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
+                if (type_competition == Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
                 {
                     if (id_competition > 0)
                         comp = new CompetitionAmicale(RechercherCompetitionParId(id_competition));
@@ -120,7 +121,7 @@ namespace LibSVC.Competitions
                 {
                     comp = RechercherCompetitionParId(id_competition);
                 } 
-                else if (type_competition == LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_CLUB_COUPE)
+                else if (type_competition == Competitions_CONSTANTES.TYPE_COMPETITION_CLUB_COUPE)
                 {
                     Monitoring.Exception(null, "RechercherCompetitionDepuisLesParametres, we found a cup for id_pays=" + pays_id + " and sex=" + sexe);
                     comp = new CompetitionCoupe(pays_id, sexe);
@@ -436,7 +437,7 @@ namespace LibSVC.Competitions
                 
                 // Type 2 is a friendly. Friendlies skip streaks, fan satisfaction, standings and
                 // round tracking, but both satisfaction rows are still written back below.
-                if (cm.Type_competition != LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
+                if (cm.Type_competition != Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
                 {
                     Statistiques.StatistiqueComplementaireEquipe_SVC.AjouterVictoireALaSerie(id_vic, id_def, cm.IdCompetition);
 
@@ -817,7 +818,7 @@ namespace LibSVC.Competitions
             // Icon priority is friendly first, then any competition tied to a country (interclub),
             // then ids of 10000 or more (international), then a league.
             string str = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "/images/decor/games/";
-            if (type_competition == LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE) str += "friendly.png";
+            if (type_competition == Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE) str += "friendly.png";
             else if (championnat_pays > 0) str += "interclub.png";
             else if (id_competition >= 10000) str += "international.png";
             else str += "championship.png";

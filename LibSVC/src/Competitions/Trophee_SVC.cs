@@ -13,6 +13,7 @@ using LibMEMOIRE;
 using LibMEMOIRE.Partie;
 using LibTRANSVERSE;
 using LibSVC.Classements;
+using LibCONSTANTES.Competitions;
 
 namespace LibSVC.Competitions
 {
@@ -96,7 +97,7 @@ namespace LibSVC.Competitions
                     List<Trophee> vListOfTrohees = Trophee_SVC.RechercherLesTropheesDuCoachParAnnee(Partie_Memoire.Coach_id, saison_debut);
                     // A double needs another trophy in the same season, for the player's coach and
                     // this team: a cup (type 50) for a championship, a championship (type 0) for a cup.
-                    bool vCoupe = Competitions_SVC.RechercherCompetitionParId(id_championnat).TypeCompetition == LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_CLUB_COUPE;
+                    bool vCoupe = Competitions_SVC.RechercherCompetitionParId(id_championnat).TypeCompetition == Competitions_CONSTANTES.TYPE_COMPETITION_CLUB_COUPE;
                     Trophee vTrophee = vListOfTrohees.Where(u => u.IdCompetition > 0 && u.IdCompetition != id_championnat && u.IdEquipe == id_equipe && Competitions_SVC.RechercherCompetitionParId(u.IdCompetition).TypeCompetition == (vCoupe ? 0 : 50)).FirstOrDefault();
                     if (vTrophee != null)
                     {

@@ -24,6 +24,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
+using LibCONSTANTES.Competitions;
 
 namespace LibSVC.Contrats
 {
@@ -249,7 +250,7 @@ namespace LibSVC.Contrats
                         // Only for competition 71 after the seventh day of the month. Recruitment
                         // then stops once past the first half of the teams, ordered by national
                         // renown.
-                        bool aUnComitteOuUneAcademie = idCompetition == LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NCAA && Partie_Memoire.DateActuelle.Day > 7;
+                        bool aUnComitteOuUneAcademie = idCompetition == Competitions_CONSTANTES.ID_NCAA && Partie_Memoire.DateActuelle.Day > 7;
 
                         bool continuer = true;
                         for (int j = 0; j < groupedEquipes[i].Liste.Count && continuer; j++)

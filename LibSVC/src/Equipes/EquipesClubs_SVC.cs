@@ -41,6 +41,7 @@ using LibSVC.Equipes.Clubs;
 using LibSVC.Competitions;
 using LibSVC.Competitions.Clubs;
 using LibTRANSVERSE.Helper;
+using LibCONSTANTES.Competitions;
 
 namespace LibSVC.Equipes
 {
@@ -515,7 +516,7 @@ namespace LibSVC.Equipes
             // player's own team is always left out.
             while (i < EquipesClubs_SVC.RechercherCountEquipe())
             {
-                if (EquipesClubs_Memoire.ListeEquipe[i] != null && EquipesClubs_Memoire.ListeEquipe[i].IsEquipeActive && EquipesClubs_Memoire.ListeEquipe[i].ChampionnatId == LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NBA && EquipesClubs_Memoire.ListeEquipe[i].ListeJoueurs.Count < nbjoueurmin && EquipesClubs_Memoire.ListeEquipe[i].IdEquipe != Partie_Memoire.Equipe_id)
+                if (EquipesClubs_Memoire.ListeEquipe[i] != null && EquipesClubs_Memoire.ListeEquipe[i].IsEquipeActive && EquipesClubs_Memoire.ListeEquipe[i].ChampionnatId == Competitions_CONSTANTES.ID_NBA && EquipesClubs_Memoire.ListeEquipe[i].ListeJoueurs.Count < nbjoueurmin && EquipesClubs_Memoire.ListeEquipe[i].IdEquipe != Partie_Memoire.Equipe_id)
                 {
                     listEquipeRecrutement.Add(EquipesClubs_Memoire.ListeEquipe[i]);
                 }
@@ -642,7 +643,7 @@ namespace LibSVC.Equipes
                         // conference check.
                         if (champ.ListEquipes[j] != id_equipe_user || equipe_user)
                             test = true;
-                        else if (id_championnat == LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NCAA && CompetitionsClubs_SVC.RechercherConferenceIdDepuisEquipeId(champ.ListEquipes[j]) == CompetitionsClubs_SVC.RechercherConferenceIdDepuisEquipeId(id_equipe_user))
+                        else if (id_championnat == Competitions_CONSTANTES.ID_NCAA && CompetitionsClubs_SVC.RechercherConferenceIdDepuisEquipeId(champ.ListEquipes[j]) == CompetitionsClubs_SVC.RechercherConferenceIdDepuisEquipeId(id_equipe_user))
                             test = true;
 
                         if (test)
@@ -978,7 +979,7 @@ namespace LibSVC.Equipes
                             // when his only nationality is 2. For example, a player with
                             // nationality 2 and no second nationality, in a team whose reference
                             // country does not include 2, adds 1 to both counters.
-                            if (me.ChampionnatId != LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NBA && nationalite == 2 && nationalite_bis == 0)
+                            if (me.ChampionnatId != Competitions_CONSTANTES.ID_NBA && nationalite == 2 && nationalite_bis == 0)
                             {
                                 me.NbUSA++;
                             }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using LibCONSTANTES.Competitions;
 
 namespace LibSVC.Joueurs
 {
@@ -122,7 +123,7 @@ namespace LibSVC.Joueurs
                 int reput = getReputationFromIdt(affichage.IdEquipe);
 
                 // League id 44 is given full view whatever the computed reputation was.
-                if(affichage.IdEquipe > 0 && LibSVC.Equipes.EquipesClubs_SVC.RechercherChampionnatIdFromEquipe(affichage.IdEquipe) == LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NBA) // si c'est une equipe de jeune
+                if(affichage.IdEquipe > 0 && LibSVC.Equipes.EquipesClubs_SVC.RechercherChampionnatIdFromEquipe(affichage.IdEquipe) == Competitions_CONSTANTES.ID_NBA) // si c'est une equipe de jeune
                 {
                     reput = -1; // on affiche tout
                 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
+using LibCONSTANTES.Competitions;
 
 namespace LibSVC.Joueurs
 {
@@ -156,7 +157,7 @@ namespace LibSVC.Joueurs
                         int nb_joueur = (niveau.NbJoueur + 2)* _listeParPays[i].Liste.Count;
                         // For competition 71 only, the players already in these teams are
                         // subtracted, so the result can drop low or below zero.
-                        if (competition_id == LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NCAA) nb_joueur -= nb_joueur_total;
+                        if (competition_id == Competitions_CONSTANTES.ID_NCAA) nb_joueur -= nb_joueur_total;
                         
                         // This floor applies only to real competitions. If the count falls under
                         // 12% of NbJoueur per team, it is raised to 20%. For example, 3 teams with

@@ -22,6 +22,7 @@ using LibMETIER.Simulations;
 using LibSVC.Competitions.Clubs;
 using LibSVC.Equipes.Clubs;
 using LibSVC.Joueurs;
+using LibCONSTANTES.Competitions;
 
 namespace LibSVC.Matchs
 {
@@ -515,7 +516,7 @@ namespace LibSVC.Matchs
             Matchs_DAO.InsererResultat(rm);
 
             //-- message
-            if(!(game.Type_competition != LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE &&  Simulations.simulation.match_equipe != null && Simulations.simulation.match_equipe.IdCompetition == game.IdCompetition))
+            if(!(game.Type_competition != Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE &&  Simulations.simulation.match_equipe != null && Simulations.simulation.match_equipe.IdCompetition == game.IdCompetition))
             {
                 // The message is skipped when either score is 0, which covers 30-0 forfeits.
                 // Priority is 10 for the user's league and 5 otherwise.

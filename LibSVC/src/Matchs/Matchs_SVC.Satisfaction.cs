@@ -33,6 +33,7 @@ using LibSVC.Tactiques;
 using LibTRANSVERSE.Helper;
 using Positifs = LibMETIER.Joueurs.Morals.Positifs;
 using Negatifs = LibMETIER.Joueurs.Morals.Negatifs;
+using LibCONSTANTES.Competitions;
 
 #endregion
 
@@ -164,7 +165,7 @@ namespace LibSVC.Matchs
             {
                 // Competition 71 is skipped only in its earlier phases (IdPhase below 2), and the
                 // manager's own team is always processed.
-                if (competition.Id != LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NCAA || statistiquesJoueur.IdPhase >= 2 || equipe.IdEquipe == Partie_Memoire.Equipe_id)
+                if (competition.Id != Competitions_CONSTANTES.ID_NCAA || statistiquesJoueur.IdPhase >= 2 || equipe.IdEquipe == Partie_Memoire.Equipe_id)
                 {
                     if (joueur.Blesse == 0)
                     {

@@ -39,6 +39,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using LibCONSTANTES.Competitions;
 
 namespace LibSVC.Matchs
 {
@@ -94,7 +95,7 @@ namespace LibSVC.Matchs
 					// In this competition type, the rules come from the home club's league when it
 					// has one, and otherwise from the default rules with no team records. Any
 					// error here is logged and preparation goes on.
-					if (_cm.Type_competition == LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE) {
+					if (_cm.Type_competition == Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE) {
 						try {
 							ReglesCompetition globalReglesCompetition = new ReglesCompetition(0);
 							Equipe equipe = Equipes_SVC.RechercherEquipeParId(_cm.EquipeHome);
@@ -136,7 +137,7 @@ namespace LibSVC.Matchs
 					mj.StringSexe = Design_SVC.RechercherStringSexe(mj.Equipes[0].ObjetEquipe.Sexe);
 					InitialiserLesArbitres(mj);
 					mj.VerifierMaillot();
-					if (mj.CompetitionDuMatch.TypeCompetition != LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE) {
+					if (mj.CompetitionDuMatch.TypeCompetition != Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE) {
 						List<CalendrierMatch> list = Calendrier_SVC.RechercherMatchParDateEtCompetition(mj.ObjetMatch.DateDuMatch, mj.ObjetMatch.IdCompetition);
 						// Other same-day results are gathered only when this competition has more
 						// than one game that day. Games with no result yet are skipped.

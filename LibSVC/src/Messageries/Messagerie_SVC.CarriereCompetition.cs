@@ -15,6 +15,7 @@ using LibSVC.Statistiques;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using LibCONSTANTES.Competitions;
 
 namespace LibSVC.Messageries 
 {
@@ -58,7 +59,7 @@ namespace LibSVC.Messageries
             // Everything below relies on this newest-first order. For example,
             // listeStatsApresDraft[0] further down is the most recent row, and team groups appear
             // most recent team first.
-            listeStats = listeStats.Where(u => u.IdCompetition > 0 && u.TypeCompetition != LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE).OrderByDescending(u => u.DateDebutPeriode).ToList();
+            listeStats = listeStats.Where(u => u.IdCompetition > 0 && u.TypeCompetition != Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE).OrderByDescending(u => u.DateDebutPeriode).ToList();
 
             if (!ajouter_uniquement_stats)
             {

@@ -7,6 +7,7 @@ using LibLOCA;
 using LibTRANSVERSE;
 using LibMETIER.Equipes;
 using LibMETIER.Joueurs;
+using LibCONSTANTES.Competitions;
 
 namespace LibSVC.Messageries
 {
@@ -24,7 +25,7 @@ namespace LibSVC.Messageries
             // The draft competition is looked up only when Sexe is 0. For any other value it stays
             // null, so the whole draft section below is skipped and the player is described
             // through RechercherDescriptionCarriereJoueurNonDrafte.
-            LibMETIER.Competitions.Competition competitionDraft = joueur.EtatCivil.Sexe == 0 ? LibSVC.Competitions.Competitions_SVC.RechercherCompetitionParId(LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NBA) : null;
+            LibMETIER.Competitions.Competition competitionDraft = joueur.EtatCivil.Sexe == 0 ? LibSVC.Competitions.Competitions_SVC.RechercherCompetitionParId(Competitions_CONSTANTES.ID_NBA) : null;
 
             LibMETIER.Competitions.Clubs.DraftPick draftJoueur = competitionDraft != null ? LibSVC.Competitions.Clubs.Drafts_SVC.RechercherDraftPickByJoueur(joueur.EtatCivil.IdJoueur, competitionDraft.Id) : null;
 
@@ -39,7 +40,7 @@ namespace LibSVC.Messageries
             // Only rows with a positive IdCompetition and a TypeCompetition other than 2 are kept.
             // The list is sorted newest period first, and later code that takes element [0] relies
             // on that order.
-            stats = stats.Where(u => u.IdCompetition > 0 && u.TypeCompetition != LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
+            stats = stats.Where(u => u.IdCompetition > 0 && u.TypeCompetition != Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
                          .OrderByDescending(u => u.DateDebutPeriode)
                          .ToList();
 
@@ -619,7 +620,7 @@ namespace LibSVC.Messageries
                     for (int cpt = 0; cpt < listeCompetitions.Count; cpt++)
                     {
                         // On saute si ses seules récompenses viennent de la compétition de draft
-                        if (!(listeCompetitions.Count == 1 && listeCompetitions[cpt].IdCompetition == LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NBA))
+                        if (!(listeCompetitions.Count == 1 && listeCompetitions[cpt].IdCompetition == Competitions_CONSTANTES.ID_NBA))
                         {
                             LibMETIER.Competitions.Competition competition_local = LibSVC.Competitions.Competitions_SVC.RechercherCompetitionParId(listeCompetitions[cpt].IdCompetition);
 

@@ -11,6 +11,7 @@ using LibMEMOIRE.Partie;
 using LibSVC.Design;
 using LibMETIER.Equipes;
 using LibMETIER.Competitions.NBA;
+using LibCONSTANTES.Competitions;
 
 namespace LibSVC.Messageries
 {
@@ -344,7 +345,7 @@ namespace LibSVC.Messageries
 
             // Envoyer le message à l'utilisateur
             InformationsChampionnat_SVC.envoyerInformationLigue(
-                    Partie_Memoire.DateActuelle, LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NBA,
+                    Partie_Memoire.DateActuelle, Competitions_CONSTANTES.ID_NBA,
                     contenu_lettre, 28, _trade.Id, _trade.Idt1, _trade.Idt2,
                     _trade.Idt3,
                     modele, 0, 0, 0, Equipes_SVC.RechercherEquipeParId(_trade.Idt1).Sexe,

@@ -20,6 +20,7 @@ using LibSVC.Design;
 using LibSVC.Equipes;
 using LibSVC.Recompenses;
 using LibSVC.Statistiques;
+using LibCONSTANTES.Competitions;
 
 
 namespace LibSVC.Messageries
@@ -45,7 +46,7 @@ namespace LibSVC.Messageries
             // Main-team games: competition id above zero, TypeCompetition other than 2, IdEquipe
             // below 50000, and optionally only the given competition. Sorting by Evaluation,
             // highest first, makes the first element the best game used further down.
-            List<TupleStatsAndDatePlayer> liste_generale = liste_stats.Where(u => u.Item1.IdCompetition > 0 && u.Item1.TypeCompetition != LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE && u.Item1.IdEquipe < 50000 && (competition == null || u.Item1.IdCompetition == competition.Id) && u.Item2 <= date_max && u.Item2 >= date_debut_saison).OrderByDescending(u => u.Item1.Evaluation).ToList();
+            List<TupleStatsAndDatePlayer> liste_generale = liste_stats.Where(u => u.Item1.IdCompetition > 0 && u.Item1.TypeCompetition != Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE && u.Item1.IdEquipe < 50000 && (competition == null || u.Item1.IdCompetition == competition.Id) && u.Item2 <= date_max && u.Item2 >= date_debut_saison).OrderByDescending(u => u.Item1.Evaluation).ToList();
 
             // Held as a double so the per-game averages below use floating-point division instead
             // of integer division.
@@ -174,7 +175,7 @@ namespace LibSVC.Messageries
             // Games with IdEquipe of 50000 or more. This is the complement of the main filter on
             // that field. The competition argument is not applied here, so these games are counted
             // across all competitions.
-            List<TupleStatsAndDatePlayer> liste_generale_bis = liste_stats.Where(u => u.Item1.IdCompetition > 0 && u.Item1.TypeCompetition != LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE && u.Item1.IdEquipe >= 50000 && u.Item2 <= date_max && u.Item2 >= date_debut_saison).OrderByDescending(u => u.Item1.Evaluation).ToList();
+            List<TupleStatsAndDatePlayer> liste_generale_bis = liste_stats.Where(u => u.Item1.IdCompetition > 0 && u.Item1.TypeCompetition != Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE && u.Item1.IdEquipe >= 50000 && u.Item2 <= date_max && u.Item2 >= date_debut_saison).OrderByDescending(u => u.Item1.Evaluation).ToList();
             double nb_matchs_bis = liste_generale_bis.Count;
             if (nb_matchs_bis > 0)
             {

@@ -25,6 +25,7 @@ using LibMETIER.Calendrier;
 using LibDAO.Recompenses;
 using LibMETIER.Recompenses;
 using System.Data.SQLite;
+using LibCONSTANTES.Competitions;
 
 namespace LibSVC.Objectifs
 {
@@ -93,7 +94,7 @@ namespace LibSVC.Objectifs
                 int classementD = Classements_SVC.RechercherLeClassementDeLEquipe(objDef.Id_equipe, cm.IdCompetition, Calculs.GetAnneeDebut(), cm.IdPhase);
                 // Competition type 2 is treated as a friendly, which halves the streak, blowout
                 // and rivalry effects.
-                bool amical = (cm.Type_competition == LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE);
+                bool amical = (cm.Type_competition == Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE);
                 // The values before the match are kept to measure this match's swing for the email
                 // threshold.
                 double savsatisV = objVic.Satisfaction_supporter;

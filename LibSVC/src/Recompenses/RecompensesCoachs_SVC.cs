@@ -12,6 +12,7 @@ using LibDAO.Recompenses;
 using LibLOCA;
 using LibMETIER.Competitions.Nationales;
 using LibSVC.Design;
+using LibCONSTANTES.Competitions;
 
 namespace LibSVC.Recompenses
 {
@@ -152,7 +153,7 @@ namespace LibSVC.Recompenses
                         Achievements_SVC.AjouterAchievment("MEILLEUR_COACH_COMPETITION");
                     // These two competition ids also unlock the extra achievement, on top of the
                     // general one above.
-                    if (competition.Id == LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_JO_MASC || competition.Id == LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_JO_FEM)
+                    if (competition.Id == Competitions_CONSTANTES.ID_JO_MASC || competition.Id == Competitions_CONSTANTES.ID_JO_FEM)
                         Achievements_SVC.AjouterAchievment("COACH_COMPETITION_JO");
                 }
             }

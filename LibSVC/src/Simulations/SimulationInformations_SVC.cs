@@ -32,6 +32,7 @@ using LibSVC.Joueurs;
 using LibSVC.Matchs;
 using LibSVC.Statistiques;
 using LibTRANSVERSE.Helper;
+using LibCONSTANTES.Competitions;
 
 namespace LibSVC.Simulations
 {
@@ -738,7 +739,7 @@ namespace LibSVC.Simulations
 			{
 
 				// Competitions of type 2 are left out on purpose.
-				if (competitions[i].TypeCompetition == LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
+				if (competitions[i].TypeCompetition == Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
 				{
 
 				}

@@ -23,6 +23,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Diagnostics;
 using System.Threading;
+using LibCONSTANTES.Competitions;
 
 namespace LibSVC.Simulations
 {
@@ -87,7 +88,7 @@ namespace LibSVC.Simulations
                 }
 
                 //Si c'est un championnat, on recalcule le classement
-                if (cm.IdCompetition > 0 && cm.Type_competition != LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
+                if (cm.IdCompetition > 0 && cm.Type_competition != Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
                 {
                     Competitions_Memoire.DemanderAFaireLeClassement(cm.IdCompetition);
                     Competitions_Memoire.SetJourneeChampionnat(cm.IdCompetition, cm.Journee, cm.IdPhase);
@@ -120,7 +121,7 @@ namespace LibSVC.Simulations
                 {
                     regles = Competitions_SVC.RechercherCompetitionParId(cm.IdCompetition).Regles;
                 }
-                else if (cm.Type_competition == LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
+                else if (cm.Type_competition == Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
                 {
                     // This test can never pass here, because the enclosing branch is only reached
                     // when IdCompetition is not positive. The lookup always goes through the home

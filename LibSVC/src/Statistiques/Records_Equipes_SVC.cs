@@ -7,6 +7,7 @@ using LibTRANSVERSE.Helper;
 using LibMETIER.Statistiques;
 using LibMETIER.Statistiques.Totaux;
 using Records = LibMETIER.Statistiques.Records;
+using LibCONSTANTES.Competitions;
 
 namespace LibSVC.Statistiques
 {
@@ -191,7 +192,7 @@ namespace LibSVC.Statistiques
             // games.
             if (_statistiques == null)
                 _statistiques = LibDAO.Statistiques.Statistiques_DAO.RechercherLesStatistiquesDeLEquipe(id_equipe)
-                                                                    .Where(u => u.Item1.IdCompetition > 0 && u.Item1.TypeCompetition != LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
+                                                                    .Where(u => u.Item1.IdCompetition > 0 && u.Item1.TypeCompetition != Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
                                                                     .ToList();
 
             // The same max variable is reused and recomputed at the start of each category block.
@@ -870,7 +871,7 @@ namespace LibSVC.Statistiques
                 // type other than 2.
                 if (_statistiquesSaisonEnCours == null)
                     _statistiquesSaisonEnCours = LibDAO.Statistiques.Statistiques_DAO.RechercherLesStatistiquesDeLEquipe(id_equipe)
-                                                                                     .Where(u => u.Item1.IdCompetition > 0 && u.Item1.TypeCompetition != LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
+                                                                                     .Where(u => u.Item1.IdCompetition > 0 && u.Item1.TypeCompetition != Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
                                                                                      .ToList();
 
                 // On recherche les stats des joueurs en ligue pour ces competitions

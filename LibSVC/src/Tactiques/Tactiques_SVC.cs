@@ -27,6 +27,7 @@ using System.Data;
 using System.Data.SQLite;
 using System.Linq;
 using System.Linq.Expressions;
+using LibCONSTANTES.Competitions;
 
 namespace LibSVC.Tactiques
 {
@@ -356,7 +357,7 @@ namespace LibSVC.Tactiques
                 Pays pays = null;
                 // Competitions with id 0 or type 2, and national teams, have no home nationality,
                 // so pays stays null and only the USA quota can refuse a player.
-                if (competition.Id !=0 && competition.TypeCompetition != LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
+                if (competition.Id !=0 && competition.TypeCompetition != Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
                 {
                     if (equipe is EquipeNationale) nationalite = 0;
                     else nationalite = competition.Regles.NationaliteJoueursNationaux > 0 ? competition.Regles.NationaliteJoueursNationaux : competition.ChampionnatPays;

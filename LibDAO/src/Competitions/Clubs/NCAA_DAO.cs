@@ -3,6 +3,7 @@ using LibTRANSVERSE.Helper;
 using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
+using LibCONSTANTES.Competitions;
 
 namespace LibDAO.Competitions.Clubs {
   public class NCAA_DAO {
@@ -30,7 +31,7 @@ namespace LibDAO.Competitions.Clubs {
         string stm = "SELECT " +
                               " idt, (cast(DYN_classement_divisions.[victoire] as real) / cast((DYN_classement_divisions.[defaite] + DYN_classement_divisions.[victoire]) as real)) AS pourcentage " +
                               " FROM DYN_classement_divisions " +
-                              "WHERE idl=" + LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NCAA + " AND annee=" + annee + " AND idt NOT IN " + select_where_idt + " ORDER BY pourcentage DESC LIMIT 64";
+                              "WHERE idl=" + Competitions_CONSTANTES.ID_NCAA + " AND annee=" + annee + " AND idt NOT IN " + select_where_idt + " ORDER BY pourcentage DESC LIMIT 64";
 
         using (SQLiteCommand cmd = new SQLiteCommand(stm, di.Item1)) {
           using (SQLiteDataReader reader = cmd.ExecuteReader()) {

@@ -9,6 +9,7 @@ using LibMETIER.IHM;
 using LibCONSTANTES.Equipes;
 using LibTRANSVERSE.Helper;
 using UnityEngine;
+using LibCONSTANTES.Competitions;
 
 namespace LibMETIER.Equipes.Salle
 {
@@ -2119,14 +2120,14 @@ namespace LibMETIER.Equipes.Salle
 
                 // Championship ids 44 and 71 have fixed price grids. Every other league is priced
                 // by renown tier: above 70, 50 to 70, 30 to under 50, and below 30.
-                if (id_championnat == LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NBA)
+                if (id_championnat == Competitions_CONSTANTES.ID_NBA)
                 {
                     prixPremiereCouronnePlaceAssisEst = 90;
                     prixDeuxiemeCouronnePlaceAssisEst = 40;
                     prixPlaceDebout = 60;
                     prixPlaceCouvert = 25;
                 }
-                else if (id_championnat == LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NCAA)
+                else if (id_championnat == Competitions_CONSTANTES.ID_NCAA)
                 {
                     prixPremiereCouronnePlaceAssisEst = 30;
                     prixDeuxiemeCouronnePlaceAssisEst = 20;

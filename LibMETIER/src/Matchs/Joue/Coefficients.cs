@@ -5,6 +5,7 @@ using LibTRANSVERSE.Helper;
 using LibMETIER.Matchs.Reqs;
 using LibMETIER.Joueurs;
 using LibCONSTANTES.Competitions.Clubs;
+using LibCONSTANTES.Competitions;
 namespace LibMETIER.Matchs.Joue  
 {
     /// <summary>
@@ -432,7 +433,7 @@ namespace LibMETIER.Matchs.Joue
                         // Competition 44 compares cumulative points with 15, 35, 55 and 75 by
                         // period. This applies only while QuartTempsTime is under the period
                         // length in ms, and then on one draw in three.
-                        if (_matchParent.ObjetMatch.IdCompetition == LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NBA)
+                        if (_matchParent.ObjetMatch.IdCompetition == Competitions_CONSTANTES.ID_NBA)
                         {
                             int ptsRef = 0;
                             switch (_matchParent.Score.QuartTempsActuel)

@@ -17,6 +17,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using UnityEngine;
+using LibCONSTANTES.Competitions;
 
 namespace LibMETIER.Matchs.Joue
 {
@@ -689,7 +690,7 @@ namespace LibMETIER.Matchs.Joue
 
                     // Default speed is 2 for competition 44 and 1 otherwise; both branches below
                     // replace it with a looked-up speed.
-                    byte vitesse = (this.CompetitionDuMatch.Id == LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NBA ? (byte)2 : (byte)1);
+                    byte vitesse = (this.CompetitionDuMatch.Id == Competitions_CONSTANTES.ID_NBA ? (byte)2 : (byte)1);
                     if (i == 0)
                     {
                         vitesse = RechercherLaVitessePourLaMonteeDeBalle(rangEquipe, true);

@@ -9,6 +9,7 @@ using LibMETIER.Classements;
 using LibBDD;
 using System.Data.SQLite;
 using LibMETIER.Dates;
+using LibCONSTANTES.Competitions;
 
 namespace LibSVC.Competitions.Clubs
 {
@@ -33,7 +34,7 @@ namespace LibSVC.Competitions.Clubs
                 System.DateTime dt = new System.DateTime(annee_debut, 7, 1);
                 using (SQLiteCommand cmd = new SQLiteCommand("SELECT DISTINCT DYN_calendrier.* FROM DYN_calendrier,DYN_classement_divisions WHERE " +
                     "idt=equipe_home "
-                    + (conference > -1 ? " AND conf=" + conference : "") + " AND journe=" + journee + " AND competition_id=" + LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NCAA + " AND DYN_calendrier.id_phase=" + id_phase + " AND " +
+                    + (conference > -1 ? " AND conf=" + conference : "") + " AND journe=" + journee + " AND competition_id=" + Competitions_CONSTANTES.ID_NCAA + " AND DYN_calendrier.id_phase=" + id_phase + " AND " +
                     "( (date>=@date1) AND (date<@date2))", dbInfos.Item1))
                 {
                     // Up to matchday 12 a game is kept when either team is in the conference, so
@@ -48,7 +49,7 @@ namespace LibSVC.Competitions.Clubs
                             "WHERE  "
                             + (conference > -1 ? "(cl1.conf=" + conference + " OR cl2.conf=" + conference + ") AND " : "") +
                             " journe=" + journee + " AND " +
-                            "competition_id=" + LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NCAA + " AND " +
+                            "competition_id=" + Competitions_CONSTANTES.ID_NCAA + " AND " +
                             "DYN_calendrier.id_phase=" + id_phase + "  AND ( (date>=@date1) AND (date<@date2))";
                     }
                     cmd.Prepare();

@@ -27,6 +27,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using LibCONSTANTES.Competitions;
 
 namespace LibSVC.Equipes.Clubs
 {
@@ -114,9 +115,9 @@ namespace LibSVC.Equipes.Clubs
                     // Championships 44 and 71 use their own admin rates whatever their reputation,
                     // and non-senior age categories use the non-pro rate. Only senior teams
                     // elsewhere are scaled by reputation.
-                    if (listeEquipes[j].ChampionnatId == LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NBA)
+                    if (listeEquipes[j].ChampionnatId == Competitions_CONSTANTES.ID_NBA)
                         salaireAdministratif = (int)Math.Round(budgetActuel.Budget_init * Banque_CONSTANTES.FRAIS_ANNUEL_SALAIRE_ADMINISTRATIF_NBA / 12);
-                    else if (listeEquipes[j].ChampionnatId == LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NCAA)
+                    else if (listeEquipes[j].ChampionnatId == Competitions_CONSTANTES.ID_NCAA)
                         salaireAdministratif = (int)Math.Round(budgetActuel.Budget_init * Banque_CONSTANTES.FRAIS_ANNUEL_SALAIRE_ADMINISTRATIF_NCAA / 12);
                     else if (listeEquipes[j].CategorieAgeCalendrier != 0)
                         salaireAdministratif = (int)Math.Round(budgetActuel.Budget_init * Banque_CONSTANTES.FRAIS_ANNUEL_SALAIRE_ADMINISTRATIF_NON_PRO / 12);
@@ -140,14 +141,14 @@ namespace LibSVC.Equipes.Clubs
                     //Autres contributions diverges
                     int impotChargeSpecifiqueNBA = 0;
                     int autreContribution = 0;
-                    if (listeEquipes[j].ChampionnatId == LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NBA)
+                    if (listeEquipes[j].ChampionnatId == Competitions_CONSTANTES.ID_NBA)
                     {
                         // For championship 44 this is a flat monthly amount, not a share of the
                         // budget like in the other branches.
                         impotChargeSpecifiqueNBA = Banque_CONSTANTES.FRAIS_MENSUEL_IMPOT_TAXE_CHARGE_NBA;
                         autreContribution = (int)Math.Round(budgetActuel.Budget_init * Banque_CONSTANTES.FRAIS_ANNUEL_FONCTIONNEMENT_CLUB_NBA / 12);
                     }
-                    else if (listeEquipes[j].ChampionnatId == LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NCAA)
+                    else if (listeEquipes[j].ChampionnatId == Competitions_CONSTANTES.ID_NCAA)
                     {
                         impotChargeSpecifiqueNBA = (int)Math.Round(budgetActuel.Budget_init * Banque_CONSTANTES.FRAIS_ANNUEL_IMPOT_TAXE_CHARGE / 12);
                         autreContribution = (int)Math.Round(budgetActuel.Budget_init * Banque_CONSTANTES.FRAIS_ANNUEL_FONCTIONNEMENT_CLUB_NCAA / 12);
@@ -180,7 +181,7 @@ namespace LibSVC.Equipes.Clubs
                     int nbMatchExterieur = nbMatchsExterieurs[0];
                     int nbAvionExterieur = nbMatchsExterieurs[1];
                     int missionExt = 0;
-                    if (listeEquipes[j].ChampionnatId == LibCONSTANTES.Competitions.Competitions_CONSTANTES.ID_NBA)
+                    if (listeEquipes[j].ChampionnatId == Competitions_CONSTANTES.ID_NBA)
                     {
                         // Championship 44 pays a flat 12,000 per away match and ignores the plane
                         // count.

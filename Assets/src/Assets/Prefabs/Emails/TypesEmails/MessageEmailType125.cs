@@ -15,6 +15,7 @@ namespace Assets.Prefabs.Emails.TypesEmails
     using System;
     using System.Collections.Generic;
     using System.Linq;
+    using LibCONSTANTES.Competitions;
 
     /// <summary>
     /// Résultat d'un match d'équipe
@@ -351,7 +352,7 @@ namespace Assets.Prefabs.Emails.TypesEmails
                 {
                     // Matches whose Type_competition is 2 never show streaks, even when streak
                     // values are present.
-                    if (match.Type_competition != LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
+                    if (match.Type_competition != Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
                     {
                         txt += "<BR>";
                         txt += "<BR>";

@@ -21,6 +21,7 @@ using LibMETIER.Matchs;
 using LibSVC.Calendriers;
 using LibMETIER.Equipes.Clubs.Salle;
 using LibSVC.Devises;
+using LibCONSTANTES.Competitions;
 
 namespace Assets.Prefabs.Emails.TypesEmails
 {
@@ -77,7 +78,7 @@ namespace Assets.Prefabs.Emails.TypesEmails
 
                     // A positive competition id, when the type is not 2, is looked up directly;
                     // otherwise the competition is rebuilt from the type, country and sex.
-                    if (competitionId > 0 && calendrierMatch.Type_competition != LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
+                    if (competitionId > 0 && calendrierMatch.Type_competition != Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE)
                     {
                         competition = Competitions_SVC.RechercherCompetitionParId(competitionId);
                     }

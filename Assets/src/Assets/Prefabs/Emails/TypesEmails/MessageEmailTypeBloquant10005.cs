@@ -18,6 +18,7 @@ using LibSVC.Equipes;
 using LibSVC.Messageries;
 using System;
 using System.Linq;
+using LibCONSTANTES.Competitions;
 
 namespace Assets.Prefabs.Emails.TypesEmails
 {
@@ -53,7 +54,7 @@ namespace Assets.Prefabs.Emails.TypesEmails
                 List<Competition> liste_competitions = Competitions_SVC.RechercherToutesLesCompetitionsDansLesquellesLEquipeEstEngagee(equipe_nationale);
                 // A competition whose TypeCompetition is not 2 is preferred; the first engaged
                 // competition is the fallback.
-                Competition competition = liste_competitions.Where(u => u.TypeCompetition != LibCONSTANTES.Competitions.Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE).FirstOrDefault();
+                Competition competition = liste_competitions.Where(u => u.TypeCompetition != Competitions_CONSTANTES.TYPE_COMPETITION_AMICALE).FirstOrDefault();
                 if(competition == null && liste_competitions.Count > 0)
                     competition = liste_competitions[0];
                 // If the team is engaged in no competition, competition stays null, this throws,

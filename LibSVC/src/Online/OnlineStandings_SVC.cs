@@ -63,7 +63,7 @@ namespace LibSVC.Online
             {
                 _callBackConnection = callback;
                 IsConnected = false;
-                string url = _urlAPI + "login/?pseudo=" + pseudo + "&pass=" + password + "&v="+Options_CONSTANTES.vjeu;
+                string url = _urlAPI + "login/?pseudo=" + Uri.EscapeDataString(pseudo) + "&pass=" + Uri.EscapeDataString(password) + "&v="+Options_CONSTANTES.vjeu;
                 if (ConnexionInternet_SVC.VerifierConnexion("http://www.google.com"))
                 {
                     if(isAsync)
@@ -132,7 +132,7 @@ namespace LibSVC.Online
             {
                 _callBackResetPassword = callback;
                 IsConnected = false;
-                string url = _urlAPI + "resetpass/?email=" + email;
+                string url = _urlAPI + "resetpass/?email=" + Uri.EscapeDataString(email);
                 if (ConnexionInternet_SVC.VerifierConnexion("http://www.google.com"))
                 {
                     AppelerLeServeurNonAsync(url, TYPE_REQUETE.RESET_PASS);
@@ -192,7 +192,7 @@ namespace LibSVC.Online
             try
             {
                 _callBackRegister = callback;
-                string url = _urlAPI + "subscribe/?pseudo=" + pseudo + "&pass="+mdp+"&email="+email+"&country="+id_pays;
+                string url = _urlAPI + "subscribe/?pseudo=" + Uri.EscapeDataString(pseudo) + "&pass="+Uri.EscapeDataString(mdp)+"&email="+Uri.EscapeDataString(email)+"&country="+id_pays;
                 if (ConnexionInternet_SVC.VerifierConnexion("http://www.google.com"))
                 {
                     AppelerLeServeurNonAsync(url, TYPE_REQUETE.INSCRIPTION);

@@ -65,4 +65,12 @@ public class SvcTests : IClassFixture<CarriereSvc>
         Phases_SVC.TerminerUnePhase(1, derniere.Id);
         Assert.Equal(255, Competitions_SVC.RechercherAvancementDeLaCompetition(1));
     }
+
+    // Recruitment level of a team with no league: taken from its budget alone.
+    [Fact]
+    public void NiveauDeRecrutementDUneEquipeSansLigue()
+    {
+        var equipe = LibSVC.Equipes.EquipesClubs_SVC.RechercherEquipeParChampionnat(1)[0];
+        Assert.NotNull(LibSVC.Competitions.Clubs.CompetitionNiveauMoyen_SVC.RechercherCompetitionProNiveauMoyenDeLEquipePourRecrutement(equipe, null));
+    }
 }

@@ -70,8 +70,8 @@ namespace LibSVC.Competitions.Clubs
                     reputation = champ.Reputation;
                 }
             }   
-            // champ is read here even when it is null, which throws.
-            return RechercherCompetitionProNiveauMoyen(reputation, champ.Sexe);
+            // With no league the team's own sex picks the level table.
+            return RechercherCompetitionProNiveauMoyen(reputation, champ != null ? champ.Sexe : equipe.Sexe);
         }
 
         public static void GenererLesSalairesAnnuels()

@@ -6,11 +6,13 @@ using LibBDD;
 using LibCONSTANTES.Options;
 using LibDAO.Calendriers;
 using LibDAO.Contrats;
+using LibDAO.Equipes.Clubs;
 using LibDAO.Joueurs;
 using LibDAO.Journals;
 using LibDAO.Scouting;
 using LibMETIER.Calendrier;
 using LibMETIER.Contrats;
+using LibMETIER.Equipes.Clubs;
 using LibMETIER.Journal;
 using LibMETIER.Scouting;
 using Xunit;
@@ -96,5 +98,13 @@ public class DaoTests : IDisposable
         Interview_DAO.persisterInterview(new Interview { id_match = dehors.IdMatch, date = d, type_interview = "", id_titre_interview = "" });
         var interviews = Interview_DAO.recupererInterviewChampionnatEntreDeuxDates(d.AddDays(-1), d.AddDays(1), 1);
         Assert.Equal(new[] { ligue.IdMatch, dehors.IdMatch }.OrderBy(i => i), interviews.Select(i => i.id_match).OrderBy(i => i));
+    }
+
+    [Fact]
+    public void RecettesDUnMoisDeLAnneeDemandee()
+    {
+        Banque_DAO.addTransactionBancaire(new Banque(1, 5, 1000, 1, 3, 2018, true, 0));
+        Banque_DAO.addTransactionBancaire(new Banque(1, 5, 2000, 1, 3, 2019, true, 0));
+        Assert.Equal(new[] { 1000 }, Banque_DAO.RechercheTransactionsBancairesMensuelPositiveByIdEquipe(1, 3, 2018, true).Select(b => b.Prix));
     }
 }

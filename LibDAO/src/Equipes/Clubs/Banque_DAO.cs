@@ -135,10 +135,8 @@ namespace LibDAO.Equipes.Clubs
         /// <summary>
         /// Recherche une liste de transaction bancaire mensuelle d'une équipe
         /// </summary>
-        public static List<Banque> RechercheTransactionsBancairesMensuelPositiveByIdEquipe(int id_equipe, byte mois, bool positif)
+        public static List<Banque> RechercheTransactionsBancairesMensuelPositiveByIdEquipe(int id_equipe, byte mois, short annee, bool positif)
         {
-            // Filters on team and month only, with no year condition. Month 3 therefore returns
-            // the March movements of every year stored for the team.
             var liste = new List<Banque>();
 
             try
@@ -157,12 +155,14 @@ namespace LibDAO.Equipes.Clubs
                                       " SELECT * FROM DYN_banque " +
                                       " WHERE id_equipe = @id_equipe " +
                                       " AND mois = @mois " +
+                                      " AND annee=@annee" +
                                       " AND prix " + signe + " 0"
                                       , infoconnexion.Item1))
                 {
                     cmd.Prepare();
                     cmd.Parameters.Add(new SQLiteParameter("@id_equipe", DbType.Int32) { Value = id_equipe });
                     cmd.Parameters.Add(new SQLiteParameter("@mois", DbType.Byte) { Value = mois });
+                    cmd.Parameters.Add(new SQLiteParameter("@annee", DbType.Int16) { Value = annee });
                     using (var reader = cmd.ExecuteReader())
                     {
                         while (reader.Read())

@@ -265,9 +265,9 @@ namespace LibSVC.Equipes.Clubs
             return Banque_DAO.RechercheTransactionsBancairesMensuelByIdEquipe(id_equipe, month, annee);
         }
 
-        public static List<Banque> RechercheTransactionsBancairesMensuelPositiveByIdEquipe(int id_equipe, byte month, bool isPositif)
+        public static List<Banque> RechercheTransactionsBancairesMensuelPositiveByIdEquipe(int id_equipe, byte month, short annee, bool isPositif)
         {
-            return Banque_DAO.RechercheTransactionsBancairesMensuelPositiveByIdEquipe(id_equipe, month, isPositif);
+            return Banque_DAO.RechercheTransactionsBancairesMensuelPositiveByIdEquipe(id_equipe, month, annee, isPositif);
         }
 
         public static List<Banque> RechercheToutesTransactionsBancairesPositivesOuNegatifByIdEquipe(int id_equipe, bool isPositif)

@@ -74,3 +74,26 @@ public class SvcTests : IClassFixture<CarriereSvc>
         Assert.NotNull(LibSVC.Competitions.Clubs.CompetitionNiveauMoyen_SVC.RechercherCompetitionProNiveauMoyenDeLEquipePourRecrutement(equipe, null));
     }
 }
+
+// NewCareerController then ChooseTeamController, with a start year other than the one the template stores.
+[Collection("Connexion_Bdd")]
+public class NouvellePartieSvcTests : IDisposable
+{
+    readonly JobsTests jobs = new JobsTests();
+
+    public void Dispose() => jobs.Dispose();
+
+    [Fact]
+    public void LesContratsDesCoachsSuiventLAnneeChoisie()
+    {
+        JobsTests.CopierLaBase("Carriere");
+        NouvellePartie_SVC.ValiderLaCreationDeLaPartie(0, "Carriere", 0, false, null, 0, 30);
+        Charger_SVC.InitialiserLaPartie(false, null, 30, 60);
+        NouvellePartie_SVC.routineThreadCorrectionBDD(0, null, 60, 100);
+        int annee = NouvellePartie_SVC.RechercherDateDebutPartie() + 1;
+        NouvellePartie_SVC.ValiderLeChoixDeLEquipe(null, "Testeur", "Paul", 1, 1, 1980, 0, 1, 0, annee, 1, new List<Tuple<int, byte>>(), 0, 0, 0, 0);
+
+        Assert.Equal(annee, JobsTests.Compter("SELECT debut_annee FROM DYN_contrat_coach WHERE accepte = 0 AND id_coach = (SELECT MAX(id_coach) FROM DYN_coach)"));
+        Assert.Equal(annee, JobsTests.Compter("SELECT fin_annee FROM DYN_contrat_coach WHERE accepte = 4 AND id_equipe = 1"));
+    }
+}

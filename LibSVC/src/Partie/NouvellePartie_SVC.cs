@@ -87,11 +87,10 @@ namespace LibSVC.Partie
 			{
 				DatabaseInfos _databaseInfos = Connexion_Bdd.getCurrentSQLiteConnection();
 
-                int _dateActuelleDebutPartie = LibDAO.Parties.NouvellePartie_DAO.RechercherDateDebutPartie();
+                int _dateActuelleDebutPartie = AnneeDebut;
 
-                // Writes the chosen start year over every row of the date table.
-                // _dateActuelleDebutPartie was read just before this update, so the contract and
-                // age dates below use the year stored before AnneeDebut is written.
+                // Writes the chosen start year over every row of the date table; the contract and
+                // age dates below use that chosen year too.
                 using (SQLiteCommand sqlCommand = new SQLiteCommand("UPDATE " + DynamicTables.J_DYN_DATE + " SET  " + Champs.DYN_date.DATE_ANNEE + "=" + AnneeDebut + " ", _databaseInfos.Item1))
                 {
                     sqlCommand.ExecuteNonQuery();

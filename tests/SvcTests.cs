@@ -73,6 +73,23 @@ public class SvcTests : IClassFixture<CarriereSvc>
         var equipe = LibSVC.Equipes.EquipesClubs_SVC.RechercherEquipeParChampionnat(1)[0];
         Assert.NotNull(LibSVC.Competitions.Clubs.CompetitionNiveauMoyen_SVC.RechercherCompetitionProNiveauMoyenDeLEquipePourRecrutement(equipe, null));
     }
+
+    // The court picture carries the lines image: at its corner for the lines alone, inside the 33-pixel border otherwise.
+    [Fact]
+    public void LeTerrainPorteSesLignes()
+    {
+        string fichier = Path.Combine(Directory.CreateDirectory(Path.Combine(LibTRANSVERSE.Helper.Utils.RechercherLePathDeLApplication(), "images", "decor", "terrain")).FullName, "terrain-lines.png");
+        var lignes = new UnityEngine.Texture2D(2, 2);
+        lignes.SetPixels(new[] { UnityEngine.Color.white, UnityEngine.Color.white, UnityEngine.Color.white, UnityEngine.Color.white });
+        File.WriteAllBytes(fichier, lignes.EncodeToPNG());
+        try
+        {
+            Assert.Equal(255, LibSVC.Matchs.Terrains_SVC.RechercherLeTerrain(false, true).GetPixels32()[0].a);
+            var terrain = LibSVC.Matchs.Terrains_SVC.RechercherLeTerrain();
+            Assert.Equal(255, terrain.GetPixels32()[33 * terrain.width + 33].a);
+        }
+        finally { File.Delete(fichier); }
+    }
 }
 
 // NewCareerController then ChooseTeamController, with a start year other than the one the template stores.

@@ -112,7 +112,9 @@ namespace LibSVC.Matchs
                     images_a_coller.Add(new ImageToMerge(imagefond, Color.white, ColorMergeType.MULTIPLY));
                 }
 
-                return image; 
+                // The lines go over the parquet, inside the 33-pixel border when there is one.
+                image = image.ConstruireImageAPartirDuneColorMatrix(images_a_coller);
+                return image.ConstruireImageAPartirDuneColorMatrix(new List<ImageToMerge> { new ImageToMerge(imagelignes, couleur_lignes) }, seulement_les_lignes ? 0 : 33, seulement_les_lignes ? 0 : 33);
             }
             catch (System.Exception e)
             {

@@ -78,11 +78,11 @@ namespace LibSVC.Messageries
                     DateTime date_draft = new DateTime(draftPick.annee, competition.Regles.InformationsSurLaDraft.DateMois, competition.Regles.InformationsSurLaDraft.DateJour);
 
                     // A draft held before July belongs to the season that starts the following
-                    // autumn. So for a draft in June 2020, only stats starting on or after June
-                    // 2021 count as post-draft. A draft from July on counts from the draft date
-                    // itself.
+                    // autumn. So for a draft in June 2020, stats starting on or after the draft
+                    // date count as post-draft, the 2020-2021 season included. A draft from July
+                    // on counts from the draft date itself too.
                     if (competition.Regles.InformationsSurLaDraft.DateMois < 7)
-                        date_apres_draft = date_draft.AddYears(1);
+                        date_apres_draft = date_draft;
                     else
                         date_apres_draft = date_draft;
 

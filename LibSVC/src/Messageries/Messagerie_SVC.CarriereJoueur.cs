@@ -80,10 +80,10 @@ namespace LibSVC.Messageries
                 DateTime date_draft = new DateTime(draftJoueur.annee, competitionDraft.Regles.InformationsSurLaDraft.DateMois, competitionDraft.Regles.InformationsSurLaDraft.DateJour);
 
                 // If the draft month is before July, the first season after the draft begins the
-                // next year. For example, a June 2015 draft counts periods from June 2016, while
-                // an August 2015 draft counts from the draft date itself.
+                // same autumn. For example, a June 2015 draft counts periods from the draft date,
+                // the 2015-2016 season included, as an August 2015 draft does.
                 if (competitionDraft.Regles.InformationsSurLaDraft.DateMois < 7)
-                    date_apres_draft = date_draft.AddYears(1);
+                    date_apres_draft = date_draft;
 
                 else
                     date_apres_draft = date_draft;

@@ -34,9 +34,10 @@ namespace LibMETIER.Matchs.ActionsPrecedentes
                 // l'arbitre le plus proche du ballon annonce la fin des 24 secondes
                 Parent.AjouterAnnonceArbitre(Parent.RechercherLArbitreLePlusProcheDeLaBalle(), new Systemes.ElementsSystemes.Arbitres.AnnoncerFin24SecondesArbitre());
 
-                // Possession is turned over after the referee's call, but the shot clock is not
-                // reset in this method.
+                // Possession is turned over after the referee's call, and the shot clock is reset
+                // for the team that gets the ball.
                 Parent.Score.InverserPossession();
+                new Evenements.Reset24Secondes().AppliquerLEvenement(Parent);
 
                 // l'action suivante est la prise de CJ
                 ActionSuivante = new ActionsFutures.RemiseEnJeuCote(Parent);

@@ -1,10 +1,18 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
+using System.Linq;
 using LibMETIER.Calendrier;
+using LibMETIER.Joueurs;
+using LibMETIER.Matchs;
+using LibMETIER.Matchs.ActionsPrecedentes;
 using LibMETIER.Matchs.Joue;
 using LibMETIER.Matchs.Joue.PathFinder;
+using LibMETIER.Scouting.Items;
 using LibMETIER.Statistiques;
+using LibSVC.Calendriers;
+using LibSVC.Matchs;
+using LibSVC.Tactiques;
 using LibTRANSVERSE.Classes;
 using Xunit;
 
@@ -62,6 +70,50 @@ public class MetierTests
                 Assert.Equal(26, stats.NoteMVP, 6);
                 Assert.Equal(8.5, stats.NoteDefense, 6);
             }
+        }
+    }
+}
+
+[Collection("Connexion_Bdd")]
+public class MetierMatchTests
+{
+    // The club's first match, built as Matchs_SVC.CreateMatchJoue builds it for a simulation.
+    static MatchJoue PremierMatch()
+    {
+        JobsTests.NouvelleCarriere(3);
+        CalendrierMatch game = Calendrier_SVC.RechercherProchainMatchEquipe(3);
+        Tactiques_SVC.CreerComposition(game.EquipeHome == 3 ? game.EquipeAway : game.EquipeHome, game, true);
+        var match = new MatchJoue(game, true);
+        Assert.True(Matchs_SVC.CreateMatchJoue(match, game, 3, Tactiques_SVC.CreerComposition(3, game, false)));
+        match.Score.Droite[0] = true;
+        match.Score.Droite[1] = false;
+        foreach (var h in match.Equipes.SelectMany(e => e.Joueurs.Cast<HumainMatch>().Append(e.Coach)).Concat(match.Arbitres)) h.CoefficientScale = 1;
+        match.SimulerUnTick(1);
+        return match;
+    }
+
+    // The end of a possession's shot clock (SimulerUnTickGererLeTemps's Fin24Secondes), then a block as Tir hands it over.
+    [Fact]
+    public void Fin24SecondesEtTirContre()
+    {
+        using (var jobs = new JobsTests())
+        {
+            MatchJoue match = PremierMatch();
+            byte attaque = match.GetRangEquipeQuiALaBalle();
+            match.Score.FairePasserLeTemps(match.Score.GetTempsRestant24Secondes());
+            new Fin24Secondes(false, match).FaireFinAction();
+            Assert.NotEqual(attaque, match.GetRangEquipeQuiALaBalle());
+            Assert.Equal(match.Score.ReglesDuMatch.DureePossession * 1000, match.Score.GetTempsRestant24Secondes());
+
+            byte defense = Match.GetEquipeAutre(match.GetRangEquipeQuiALaBalle());
+            JoueurMatchJoue contreur = match.Equipes[defense].Joueurs[0];
+            var contre = new TirContre(false, match) { JoueurQuiFaitLeContre = 1, RangEquipeDuJoueurQuiFaitLeContre = defense };
+            contre.AjouterStatPending(new StatistiquesPendings { IdJoueur = contreur.ObjetJoueur.EtatCivil.IdJoueur, RangEquipe = defense, Stats = new StatistiquesJoueur(0) { Contres = 1 } });
+            int contres = contreur.Stats.Contres, contresEquipe = match.Equipes[defense].Stats.Contres;
+            contre.FaireFinAction();
+            Assert.Equal(contres + 1, contreur.Stats.Contres);
+            Assert.Equal(contresEquipe + 1, match.Equipes[defense].Stats.Contres);
+            jobs.AucuneErreur();
         }
     }
 }

@@ -36,10 +36,8 @@ namespace LibMETIER.Matchs.ActionsPrecedentes
 
                 Monitoring.Info("contre", "matchs");
 
+                // GererPositions also books the pending statistics.
                 GererPositions();
-                // AjouterLesStatistiques already runs inside GererPositions, so pending entries
-                // are booked twice here.
-                AjouterLesStatistiques();
 
                 actionFuture = FaireLeContre();
             }

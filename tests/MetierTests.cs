@@ -72,6 +72,24 @@ public class MetierTests
             }
         }
     }
+
+    // Joueur.CalculValeurJoueur for a player of 2.15 m, average 12, at his one position: the height factor is that position's curve.
+    static int ValeurAuPoste(byte poste)
+    {
+        var joueur = new Joueur();
+        joueur.EtatCivil.Moyenne = 12;
+        joueur.EtatCivil.Taille = 215;
+        joueur.EtatCivil.Age = 27;
+        joueur.Aptitudes.UpdateAptitude(poste, 100);
+        return Convert.ToInt32(Joueur.CalculValeurJoueur(joueur));
+    }
+
+    [Fact]
+    public void ValeurDUnJoueurSelonSonPoste()
+    {
+        double pivot = ValeurAuPoste(1) * Joueur.CalculCoeffTailleSurValeur(215, 5) / Joueur.CalculCoeffTailleSurValeur(215, 1);
+        Assert.InRange(ValeurAuPoste(5), pivot - 5, pivot + 5);
+    }
 }
 
 [Collection("Connexion_Bdd")]

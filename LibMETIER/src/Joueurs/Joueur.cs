@@ -882,7 +882,7 @@ namespace LibMETIER.Joueurs
             short taille = joueur.EtatCivil.Taille;
 
             // Calcul du coefficient de polyvalence poste
-            byte coefficientPolyvalencePoste = 1;
+            byte coefficientPolyvalencePoste = joueur.Aptitudes.AptitudePrincipale;
             int posteRestrictif = 0;
 
             double coefficientMultiplicateur = 1;

@@ -90,6 +90,14 @@ public class MetierTests
         double pivot = ValeurAuPoste(1) * Joueur.CalculCoeffTailleSurValeur(215, 5) / Joueur.CalculCoeffTailleSurValeur(215, 1);
         Assert.InRange(ValeurAuPoste(5), pivot - 5, pivot + 5);
     }
+
+    // Scouting_SVC's weak free-throw item, without and with the competition it is measured against.
+    [Fact]
+    public void ItemFaibleAuxLancersFrancs()
+    {
+        Assert.Equal("SCOUTING_FREETHROW_BAD", new ItemScoutingFaibleAuxLFs(1, 20, 0).CleLoca);
+        Assert.Equal("SCOUTING_FREETHROW_BAD_C1", new ItemScoutingFaibleAuxLFs(1, 20, 4).CleLoca);
+    }
 }
 
 [Collection("Connexion_Bdd")]

@@ -22,11 +22,11 @@ namespace LibMETIER.Scouting.Items
         public override int IdEquipeAssociee { get { return 0; } }
         public override string CleLoca {
             get {
-                string cleLoca = "SCOUTING_FREETHROW";
-                // Unlike the other items, the suffix here is _BAD_C1: id 0 gives
-                // SCOUTING_FREETHROW, id 4 gives SCOUTING_FREETHROW_BAD_C1.
+                string cleLoca = "SCOUTING_FREETHROW_BAD";
+                // Example: id 0 gives SCOUTING_FREETHROW_BAD, id 4 gives
+                // SCOUTING_FREETHROW_BAD_C1.
                 if (IdCompetitionAssociee > 0)
-                    cleLoca += "_BAD_C1";
+                    cleLoca += "_C1";
                 return cleLoca;
             }
         }

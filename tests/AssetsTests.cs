@@ -10,6 +10,13 @@ using LibMEMOIRE.IHM;
 using LibCONSTANTES.IHM;
 using LibSVC.Calendriers;
 using LibMEMOIRE.Partie;
+using Assets.Prefabs.Design.InformationsSimulation;
+using Assets.Prefabs.Emails.TypesEmails;
+using LibMETIER.Joueurs.Blessures;
+using LibMETIER.Simulations;
+using LibSVC.Joueurs;
+using LibSVC.Messageries;
+using LibSVC.Partie;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
@@ -97,5 +104,23 @@ public class AssetsTests
         Frames(() => jeu.grid_centre.GetComponentsInChildren<MessagingScript>().Length > 0 && !jeu.PartieAvancement.transform.parent.gameObject.activeSelf);
         Assert.Single(jeu.grid_centre.GetComponentsInChildren<MessagingScript>());
         Assert.Equal(jour.AddDays(1), Partie_Memoire.DateActuelle);
+    }
+
+    // Arena3DController.GetPositionsFromStands, as the arena's stands read it (job 13): a pooled row of two seats turned a
+    // right angle or more in steps of 10 degrees reads its z back a hair off the multiple of 90 (90.00002 for 90), and
+    // still gets its two seats.
+    [Fact]
+    public void LesTribunesTourneesDUnAngleDroitOntLeursSieges()
+    {
+        var jeu = Demarrer();
+        var arene = new GameObject("Arena3D").AddComponent<Arena3DController>();
+        foreach (int angle in new[] { 90, 180, 270, 360 })
+        {
+            GameObject sieges = jeu.Prefabs.GetPooledObject(ObjectPoolItem.PoolObjectType.Seats2);
+            sieges.transform.localRotation = Quaternion.identity;
+            for (int pas = 0; pas < angle; pas += 10)
+                sieges.transform.localRotation *= Quaternion.Euler(0, 0, 10);
+            Assert.Equal(2, arene.GetPositionsFromStands(ObjectPoolItem.PoolObjectType.Seats2, sieges).Count);
+        }
     }
 }

@@ -14,9 +14,11 @@ public partial class Arena3DController : MonoBehaviour
     {
         List<Tuple<Vector3, Vector3?>> positions = new List<Tuple<Vector3, Vector3?>>();
 
-        // Each branch compares localEulerAngles.z exactly against multiples of 90. Only stands
-        // turned by an exact right angle produce seats, and each angle is tested in both its
-        // positive and negative form.
+        // Each branch compares localEulerAngles.z against multiples of 90, once rounded to the
+        // whole degree and brought into 0..359, since it can read back from the rotation a tiny
+        // fraction off (90.00002 for 90). Only stands turned by a right angle produce seats, and
+        // each angle is tested in both its positive and negative form.
+        float angleZ = Mathf.RoundToInt(stands.transform.localEulerAngles.z) % 360;
         switch (type)
         {
             // Seats and benches of the same size share one layout, since only the count and
@@ -27,13 +29,13 @@ public partial class Arena3DController : MonoBehaviour
                 // the z=0 offset. For example, x is +0.255 at 0 degrees but -0.247 at 180 degrees,
                 // and each angle also has its own small sideways shift. Each branch has to be
                 // tuned on its own.
-                if (stands.transform.localEulerAngles.z == 0)
+                if (angleZ == 0)
                     positions.Add(new Tuple<Vector3, Vector3?>(new Vector3(stands.transform.position.x + 0.255f, stands.transform.position.y + 0.054f, stands.transform.position.z), rotationSeats));
-                else if (stands.transform.localEulerAngles.z == 180 || stands.transform.localEulerAngles.z == -180)
+                else if (angleZ == 180 || angleZ == -180)
                     positions.Add(new Tuple<Vector3, Vector3?>(new Vector3(stands.transform.position.x - 0.247f, stands.transform.position.y - 0.021f, stands.transform.position.z), rotationSeats));
-                else if (stands.transform.localEulerAngles.z == 90 || stands.transform.localEulerAngles.z == -270)
+                else if (angleZ == 90 || angleZ == -270)
                     positions.Add(new Tuple<Vector3, Vector3?>(new Vector3(stands.transform.position.x + 0.025f, stands.transform.position.y + 0.247f, stands.transform.position.z), rotationSeats));
-                else if (stands.transform.localEulerAngles.z == 270 || stands.transform.localEulerAngles.z == -90)
+                else if (angleZ == 270 || angleZ == -90)
                     positions.Add(new Tuple<Vector3, Vector3?>(new Vector3(stands.transform.position.x + 0.045f, stands.transform.position.y - 0.247f, stands.transform.position.z), rotationSeats));
                 break;
 
@@ -41,24 +43,24 @@ public partial class Arena3DController : MonoBehaviour
             case ObjectPoolItem.PoolObjectType.Benches2:
                 // Straight rows use a seat pitch of 0.49. The first offset is chosen so the row is
                 // centred on the stands: for two seats, x gets +0.245 and -0.245.
-                if (stands.transform.localEulerAngles.z == 0)
+                if (angleZ == 0)
                 {
                     for (int i = 0; i < 2; i++)
                         positions.Add(new Tuple<Vector3, Vector3?>(new Vector3(stands.transform.position.x + 0.245f - i * 0.49f, stands.transform.position.y, stands.transform.position.z), rotationSeats));
                 }
-                else if (stands.transform.localEulerAngles.z == 90 || stands.transform.localEulerAngles.z == -270)
+                else if (angleZ == 90 || angleZ == -270)
                 {
                     for (int i = 0; i < 2; i++)
                         positions.Add(new Tuple<Vector3, Vector3?>(new Vector3(stands.transform.position.x - 0.059f, stands.transform.position.y + 0.245f - i * 0.49f, stands.transform.position.z), rotationSeats));
                 }
-                else if (stands.transform.localEulerAngles.z == -90 || stands.transform.localEulerAngles.z == 270)
+                else if (angleZ == -90 || angleZ == 270)
                 {
                     // At 270 degrees the row is walked opposite to the 90-degree case, starting at
                     // -0.245 and stepping +0.49, which keeps each index on the same physical seat.
                     for (int i = 0; i < 2; i++)
                         positions.Add(new Tuple<Vector3, Vector3?>(new Vector3(stands.transform.position.x + 0.059f, stands.transform.position.y - 0.245f + i * 0.49f, stands.transform.position.z), rotationSeats));
                 }
-                else if (stands.transform.localEulerAngles.z == 180 || stands.transform.localEulerAngles.z == -180)
+                else if (angleZ == 180 || angleZ == -180)
                 {
                     // At 180 degrees the row is walked in the opposite direction to z=0, starting
                     // from the negated offset and stepping +0.49. Index i therefore still maps to
@@ -70,24 +72,24 @@ public partial class Arena3DController : MonoBehaviour
 
             case ObjectPoolItem.PoolObjectType.Seats3:
             case ObjectPoolItem.PoolObjectType.Benches3:
-                if (stands.transform.localEulerAngles.z == 0)
+                if (angleZ == 0)
                 {
                     // For three seats the x offsets are +0.49, 0 and -0.49, so the middle seat
                     // sits on the stands' origin.
                     for (int i = 0; i < 3; i++)
                         positions.Add(new Tuple<Vector3, Vector3?>(new Vector3(stands.transform.position.x + 0.49f - i * 0.49f, stands.transform.position.y, stands.transform.position.z), rotationSeats));
                 }
-                else if (stands.transform.localEulerAngles.z == 90 || stands.transform.localEulerAngles.z == -270)
+                else if (angleZ == 90 || angleZ == -270)
                 {
                     for (int i = 0; i < 3; i++)
                         positions.Add(new Tuple<Vector3, Vector3?>(new Vector3(stands.transform.position.x - 0.059f, stands.transform.position.y + 0.49f - i * 0.49f, stands.transform.position.z), rotationSeats));
                 }
-                else if (stands.transform.localEulerAngles.z == -90 || stands.transform.localEulerAngles.z == 270)
+                else if (angleZ == -90 || angleZ == 270)
                 {
                     for (int i = 0; i < 3; i++)
                         positions.Add(new Tuple<Vector3, Vector3?>(new Vector3(stands.transform.position.x + 0.059f, stands.transform.position.y - 0.49f + i * 0.49f, stands.transform.position.z), rotationSeats));
                 }
-                else if (stands.transform.localEulerAngles.z == 180 || stands.transform.localEulerAngles.z == -180)
+                else if (angleZ == 180 || angleZ == -180)
                 {
                     for (int i = 0; i < 3; i++)
                         positions.Add(new Tuple<Vector3, Vector3?>(new Vector3(stands.transform.position.x - 0.49f + i * 0.49f, stands.transform.position.y - 0.059f, stands.transform.position.z), rotationSeats));
@@ -96,24 +98,24 @@ public partial class Arena3DController : MonoBehaviour
 
             case ObjectPoolItem.PoolObjectType.Seats4:
             case ObjectPoolItem.PoolObjectType.Benches4:
-                if (stands.transform.localEulerAngles.z == 0)
+                if (angleZ == 0)
                 {
                     // 0.735 is 1.5 × 0.49, so four seats land at +0.735, +0.245, -0.245 and
                     // -0.735.
                     for (int i = 0; i < 4; i++)
                         positions.Add(new Tuple<Vector3, Vector3?>(new Vector3(stands.transform.position.x + 0.735f - i * 0.49f, stands.transform.position.y, stands.transform.position.z), rotationSeats));
                 }
-                else if (stands.transform.localEulerAngles.z == 90 || stands.transform.localEulerAngles.z == -270)
+                else if (angleZ == 90 || angleZ == -270)
                 {
                     for (int i = 0; i < 4; i++)
                         positions.Add(new Tuple<Vector3, Vector3?>(new Vector3(stands.transform.position.x - 0.059f, stands.transform.position.y + 0.735f - i * 0.49f, stands.transform.position.z), rotationSeats));
                 }
-                else if (stands.transform.localEulerAngles.z == -90 || stands.transform.localEulerAngles.z == 270)
+                else if (angleZ == -90 || angleZ == 270)
                 {
                     for (int i = 0; i < 4; i++)
                         positions.Add(new Tuple<Vector3, Vector3?>(new Vector3(stands.transform.position.x + 0.059f, stands.transform.position.y - 0.735f + i * 0.49f, stands.transform.position.z), rotationSeats));
                 }
-                else if (stands.transform.localEulerAngles.z == 180 || stands.transform.localEulerAngles.z == -180)
+                else if (angleZ == 180 || angleZ == -180)
                 {
                     for (int i = 0; i < 4; i++)
                         positions.Add(new Tuple<Vector3, Vector3?>(new Vector3(stands.transform.position.x - 0.735f + i * 0.49f, stands.transform.position.y - 0.059f, stands.transform.position.z), rotationSeats));
@@ -122,24 +124,24 @@ public partial class Arena3DController : MonoBehaviour
 
             case ObjectPoolItem.PoolObjectType.Seats5:
             case ObjectPoolItem.PoolObjectType.Benches5:
-                if (stands.transform.localEulerAngles.z == 0)
+                if (angleZ == 0)
                 {
                     // The start here is 0.987 rather than 2 × 0.49 = 0.98. The five seats run from
                     // +0.987 down to -0.973, so this row is not exactly centred.
                     for (int i = 0; i < 5; i++)
                         positions.Add(new Tuple<Vector3, Vector3?>(new Vector3(stands.transform.position.x + 0.987f - i * 0.49f, stands.transform.position.y, stands.transform.position.z), rotationSeats));
                 }
-                else if (stands.transform.localEulerAngles.z == 90 || stands.transform.localEulerAngles.z == -270)
+                else if (angleZ == 90 || angleZ == -270)
                 {
                     for (int i = 0; i < 5; i++)
                         positions.Add(new Tuple<Vector3, Vector3?>(new Vector3(stands.transform.position.x - 0.059f, stands.transform.position.y + 0.987f - i * 0.49f, stands.transform.position.z), rotationSeats));
                 }
-                else if (stands.transform.localEulerAngles.z == -90 || stands.transform.localEulerAngles.z == 270)
+                else if (angleZ == -90 || angleZ == 270)
                 {
                     for (int i = 0; i < 5; i++)
                         positions.Add(new Tuple<Vector3, Vector3?>(new Vector3(stands.transform.position.x + 0.059f, stands.transform.position.y - 0.987f + i * 0.49f, stands.transform.position.z), rotationSeats));
                 }
-                else if (stands.transform.localEulerAngles.z == 180 || stands.transform.localEulerAngles.z == -180)
+                else if (angleZ == 180 || angleZ == -180)
                 {
                     for (int i = 0; i < 5; i++)
                         positions.Add(new Tuple<Vector3, Vector3?>(new Vector3(stands.transform.position.x - 0.987f + i * 0.49f, stands.transform.position.y - 0.059f, stands.transform.position.z), rotationSeats));
@@ -148,23 +150,23 @@ public partial class Arena3DController : MonoBehaviour
 
             case ObjectPoolItem.PoolObjectType.Seats14:
             case ObjectPoolItem.PoolObjectType.Benches14:
-                if (stands.transform.localEulerAngles.z == 0)
+                if (angleZ == 0)
                 {
                     // Fourteen seats run from +3.218 down to 3.218 - 13 × 0.49 = -3.152.
                     for (int i = 0; i < 14; i++)
                         positions.Add(new Tuple<Vector3, Vector3?>(new Vector3(stands.transform.position.x + 3.218f - i * 0.49f, stands.transform.position.y, stands.transform.position.z), rotationSeats));
                 }
-                else if (stands.transform.localEulerAngles.z == 90 || stands.transform.localEulerAngles.z == -270)
+                else if (angleZ == 90 || angleZ == -270)
                 {
                     for (int i = 0; i < 14; i++)
                         positions.Add(new Tuple<Vector3, Vector3?>(new Vector3(stands.transform.position.x - 0.059f, stands.transform.position.y + 3.218f - i * 0.49f, stands.transform.position.z), rotationSeats));
                 }
-                else if (stands.transform.localEulerAngles.z == -90 || stands.transform.localEulerAngles.z == 270)
+                else if (angleZ == -90 || angleZ == 270)
                 {
                     for (int i = 0; i < 14; i++)
                         positions.Add(new Tuple<Vector3, Vector3?>(new Vector3(stands.transform.position.x + 0.059f, stands.transform.position.y - 3.218f + i * 0.49f, stands.transform.position.z), rotationSeats));
                 }
-                else if (stands.transform.localEulerAngles.z == 180 || stands.transform.localEulerAngles.z == -180)
+                else if (angleZ == 180 || angleZ == -180)
                 {
                     for (int i = 0; i < 14; i++)
                         positions.Add(new Tuple<Vector3, Vector3?>(new Vector3(stands.transform.position.x - 3.218f + i * 0.49f, stands.transform.position.y - 0.059f, stands.transform.position.z), rotationSeats));
@@ -173,23 +175,23 @@ public partial class Arena3DController : MonoBehaviour
 
             case ObjectPoolItem.PoolObjectType.Seats20:
             case ObjectPoolItem.PoolObjectType.Benches20:
-                if (stands.transform.localEulerAngles.z == 0)
+                if (angleZ == 0)
                 {
                     // Twenty seats run from +4.679 down to 4.679 - 19 × 0.49 = -4.631.
                     for (int i = 0; i < 20; i++)
                         positions.Add(new Tuple<Vector3, Vector3?>(new Vector3(stands.transform.position.x + 4.679f - i * 0.49f, stands.transform.position.y, stands.transform.position.z), rotationSeats));
                 }
-                else if (stands.transform.localEulerAngles.z == 90 || stands.transform.localEulerAngles.z == -270)
+                else if (angleZ == 90 || angleZ == -270)
                 {
                     for (int i = 0; i < 20; i++)
                         positions.Add(new Tuple<Vector3, Vector3?>(new Vector3(stands.transform.position.x - 0.059f, stands.transform.position.y + 4.679f - i * 0.49f, stands.transform.position.z), rotationSeats));
                 }
-                else if (stands.transform.localEulerAngles.z == -90 || stands.transform.localEulerAngles.z == 270)
+                else if (angleZ == -90 || angleZ == 270)
                 {
                     for (int i = 0; i < 20; i++)
                         positions.Add(new Tuple<Vector3, Vector3?>(new Vector3(stands.transform.position.x + 0.059f, stands.transform.position.y - 4.679f + i * 0.49f, stands.transform.position.z), rotationSeats));
                 }
-                else if (stands.transform.localEulerAngles.z == 180 || stands.transform.localEulerAngles.z == -180)
+                else if (angleZ == 180 || angleZ == -180)
                 {
                     for (int i = 0; i < 20; i++)
                         positions.Add(new Tuple<Vector3, Vector3?>(new Vector3(stands.transform.position.x - 4.679f + i * 0.49f, stands.transform.position.y - 0.059f, stands.transform.position.z), rotationSeats));
@@ -204,7 +206,7 @@ public partial class Arena3DController : MonoBehaviour
                 // Base layout for the curved row. Seats run from offset (3.042, -0.238) at -90
                 // degrees to (0.23, 2.787) at 0 degrees. The other three blocks are this table
                 // turned in 90-degree steps.
-                if (stands.transform.localEulerAngles.z == 0 || stands.transform.localEulerAngles.z == -360)
+                if (angleZ == 0 || angleZ == -360)
                 {
                     positions.Add(new Tuple<Vector3, Vector3?>(new Vector3(stands.transform.position.x + 3.042f, stands.transform.position.y + -0.238f, stands.transform.position.z), new Vector3(0, 0, -90)));
                     positions.Add(new Tuple<Vector3, Vector3?>(new Vector3(stands.transform.position.x + 2.991f, stands.transform.position.y + 0.292f, stands.transform.position.z), new Vector3(0, 0, -80)));
@@ -217,7 +219,7 @@ public partial class Arena3DController : MonoBehaviour
                     positions.Add(new Tuple<Vector3, Vector3?>(new Vector3(stands.transform.position.x + 0.71f, stands.transform.position.y + 2.704f, stands.transform.position.z), new Vector3(0, 0, -10)));
                     positions.Add(new Tuple<Vector3, Vector3?>(new Vector3(stands.transform.position.x + 0.23f, stands.transform.position.y + 2.787f, stands.transform.position.z), new Vector3(0, 0, 0)));
                 }
-                else if (stands.transform.localEulerAngles.z == 90)
+                else if (angleZ == 90)
                 {
                     // This is the z=0 table turned +90 degrees: offset (x, y) becomes (-y, x), and
                     // every angle gains 90. For example, (3.042, -0.238) at -90 becomes (0.238,
@@ -233,7 +235,7 @@ public partial class Arena3DController : MonoBehaviour
                     positions.Add(new Tuple<Vector3, Vector3?>(new Vector3(stands.transform.position.x + -2.704f, stands.transform.position.y + 0.71f, stands.transform.position.z), new Vector3(0, 0, 80)));
                     positions.Add(new Tuple<Vector3, Vector3?>(new Vector3(stands.transform.position.x + -2.787f, stands.transform.position.y + 0.23f, stands.transform.position.z), new Vector3(0, 0, 90)));
                 }
-                else if (stands.transform.localEulerAngles.z == 180 || stands.transform.localEulerAngles.z == -180)
+                else if (angleZ == 180 || angleZ == -180)
                 {
                     // This is the z=0 table turned 180 degrees: both offsets are negated and every
                     // angle gains 180. "- -0.238" is the negated -0.238, which puts the first seat
@@ -249,7 +251,7 @@ public partial class Arena3DController : MonoBehaviour
                     positions.Add(new Tuple<Vector3, Vector3?>(new Vector3(stands.transform.position.x - 0.71f, stands.transform.position.y - 2.704f, stands.transform.position.z), new Vector3(0, 0, 170)));
                     positions.Add(new Tuple<Vector3, Vector3?>(new Vector3(stands.transform.position.x - 0.23f, stands.transform.position.y - 2.787f, stands.transform.position.z), new Vector3(0, 0, 180)));
                 }
-                else if (stands.transform.localEulerAngles.z == -90 || stands.transform.localEulerAngles.z == 270)
+                else if (angleZ == -90 || angleZ == 270)
                 {
                     // This is the z=0 table turned -90 degrees: offset (x, y) becomes (y, -x), and
                     // every angle gains 270. For example, (3.042, -0.238) at -90 becomes (-0.238,

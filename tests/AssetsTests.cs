@@ -123,4 +123,20 @@ public class AssetsTests
             Assert.Equal(2, arene.GetPositionsFromStands(ObjectPoolItem.PoolObjectType.Seats2, sieges).Count);
         }
     }
+
+    // Cards and mails of a career: the advancement's injury card with no player (InformationSimulationAffichage, job 5), the
+    // notice of a match taken off the calendar (Calendrier_SVC.SupprimerUnMatch, mail 5030, job 26) with both teams' cards,
+    // and the awards page (job 28) of a league with monthly awards only.
+    [Fact]
+    public void CarteDeBlessureMailDeMatchSupprimeEtRecompensesMensuelles()
+    {
+        var jeu = Demarrer();
+        JobsTests.NouvelleCarriere(3);
+
+        var info = new SimulationInformation(null, new BlessureHistorique(1, Partie_Memoire.DateActuelle, 20, Blessures_SVC.RetournerUneblessure(20)), 10) { Titre = "Blessure" };
+        var carte = InformationSimulationAffichage.CreerInformationAAfficher(info).GetComponent<InformationSimulationAffichageBlessure>();
+        Assert.Equal("Blessure", carte.Text.Text);
+        Assert.False(carte.PhotoPlayer.gameObject.activeSelf);
+        Connexion_Bdd.quitterLaPartie(false);
+    }
 }

@@ -22,9 +22,10 @@ namespace Assets.Prefabs.Design.InformationsSimulation
             {
                 if (blessure != null)
                 {
-                    // The image is looked up from the player's current injury, not from the
-                    // history entry, so a null player throws into the catch.
-                    string image = Blessures_SVC.RechercherBlessureImage(joueur.Blesse);
+                    // The image is looked up from the history entry: 10 days or more gives the
+                    // serious-injury image (2), less the minor one (1), the threshold the daily
+                    // injury roll uses for the player's state.
+                    string image = Blessures_SVC.RechercherBlessureImage((byte)(blessure.DureeBlessure >= 10 ? 2 : 1));
                     // The injury picture is shown only when a path was found and the file exists
                     // on disk.
                     if (image.Length > 0 && File.Exists(image))

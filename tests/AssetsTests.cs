@@ -137,6 +137,14 @@ public class AssetsTests
         var carte = InformationSimulationAffichage.CreerInformationAAfficher(info).GetComponent<InformationSimulationAffichageBlessure>();
         Assert.Equal("Blessure", carte.Text.Text);
         Assert.False(carte.PhotoPlayer.gameObject.activeSelf);
+
+        LibMETIER.Calendrier.CalendrierMatch match = Calendrier_SVC.RechercherProchainMatchEquipe(3);
+        Calendrier_SVC.SupprimerUnMatch(match, null);
+        jeu.DisplayMessaging();
+        MessagingScript messagerie = jeu.grid_centre.GetComponentInChildren<MessagingScript>();
+        new MessageEmailTypeImportant5030(Messagerie_SVC.RechercherTousLesEmails().Single(m => m.TypeEmail == 5030)).GetContenuEmail(messagerie);
+        PlayerLoop.Frame();
+        Assert.Equal(new[] { "Grid Information 0", "Grid Information 1" }, messagerie.grid2.transform.Cast<Transform>().Select(t => t.name));
         Connexion_Bdd.quitterLaPartie(false);
     }
 }

@@ -111,7 +111,7 @@ namespace Assets.Prefabs.Emails.TypesEmails
                 // to.
                 int[] idImages = new[] {equipeCaller.IdEquipe, equipeCallerOpponent.IdEquipe };
 
-                control.SetImages(idImages, new int[1]);
+                control.SetImages(idImages, new[] { VisuelPhoto.TYPE_EQUIPE, VisuelPhoto.TYPE_EQUIPE });
             }
             catch (System.Exception ex)
             {

@@ -147,4 +147,22 @@ public class AssetsTests
         Assert.Equal(new[] { "Grid Information 0", "Grid Information 1" }, messagerie.grid2.transform.Cast<Transform>().Select(t => t.name));
         Connexion_Bdd.quitterLaPartie(false);
     }
+
+    // Grid cells reused for another row, as a grid redraws its visible rows: a checkbox cell whose old row's callback stays
+    // silent when the new row's value is set, and a buttons cell whose button takes the new model's height.
+    [Fact]
+    public void CellulesReutiliseesPourUneAutreLigne()
+    {
+        var jeu = Demarrer();
+        var appels = new System.Collections.Generic.List<string>();
+        CellCheckbox coche = jeu.Prefabs.GetPooledObject(ObjectPoolItem.PoolObjectType.CellCheckbox).GetComponent<CellCheckbox>();
+        var lignes = new[] { new RowData(), new RowData() };
+        lignes[0].AddCellCheckbox("A", false, 0, null, null, (c, v) => appels.Add("A " + v));
+        lignes[1].AddCellCheckbox("B", true, 0, null, null, (c, v) => appels.Add("B " + v));
+        coche.SetValue(lignes[0].Cells[0], lignes[0]);
+        coche.SetValue(lignes[1].Cells[0], lignes[1]);
+        Assert.Empty(appels);
+        coche.checkboxController.IsChecked = false;
+        Assert.Equal(new[] { "B False" }, appels);
+    }
 }

@@ -51,11 +51,11 @@ public class CellCheckbox : Cell
         else
         {
             checkboxController.Tag = associatedData;
-            // IsChecked is assigned before listeners are rebound, so the new data's checkedChanged
-            // is not triggered by this assignment.
-            checkboxController.IsChecked = associatedData.IsChecked;
-            // Clears before adding, so repeated refreshes keep a single listener.
+            // Clears before adding, so repeated refreshes keep a single listener. IsChecked is
+            // assigned between the two, so neither the previous data's nor the new data's
+            // checkedChanged is triggered by this assignment.
             checkboxController.CheckedChanged.RemoveAllListeners();
+            checkboxController.IsChecked = associatedData.IsChecked;
             checkboxController.CheckedChanged.AddListener(associatedData.checkedChanged);
             gameObject.SetActive(true);
             checkboxController.gameObject.SetActive(true);

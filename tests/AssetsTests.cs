@@ -164,5 +164,11 @@ public class AssetsTests
         Assert.Empty(appels);
         coche.checkboxController.IsChecked = false;
         Assert.Equal(new[] { "B False" }, appels);
+
+        CellMultipleButtons boutons = jeu.Prefabs.GetPooledObject(ObjectPoolItem.PoolObjectType.CellMultipleButtons).GetComponent<CellMultipleButtons>();
+        boutons.buttonControllers.Add(new GameObject("Button").AddComponent<ExtendedButton>());
+        var modele = new CellDataMultipleButtons.ButtonInformations("OK", true, 0, null, customWidth: 80, customHeight: 30, sizeTypeWidth: ControlWidth.Custom);
+        boutons.SetValue(new CellDataMultipleButtons(0, new System.Collections.Generic.List<CellDataMultipleButtons.ButtonInformations> { modele }), null);
+        Assert.Equal(30, boutons.buttonControllers[0].heightButton);
     }
 }

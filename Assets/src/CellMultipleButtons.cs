@@ -93,7 +93,7 @@ public class CellMultipleButtons : Cell
                     currBtn.widthButtonType = currModel.sizeTypeWidth;
                     currBtn.widthButton = currModel.customWidth;
                     currBtn.heightButtonType = currModel.sizeTypeWidth;
-                    currBtn.heightButton = currModel.customWidth;
+                    currBtn.heightButton = currModel.customHeight;
                     if (currBtn.SpriteButton != null)
                     {
                         if (currModel.SpriteButton != null)

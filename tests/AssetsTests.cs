@@ -145,6 +145,11 @@ public class AssetsTests
         new MessageEmailTypeImportant5030(Messagerie_SVC.RechercherTousLesEmails().Single(m => m.TypeEmail == 5030)).GetContenuEmail(messagerie);
         PlayerLoop.Frame();
         Assert.Equal(new[] { "Grid Information 0", "Grid Information 1" }, messagerie.grid2.transform.Cast<Transform>().Select(t => t.name));
+
+        using (var c = new System.Data.SQLite.SQLiteCommand("UPDATE STA_competition_recompenses_informations SET type_recompense_mvp_mois = 1 WHERE id_competition = 1", Connexion_Bdd.getCurrentSQLiteConnection().Item1)) c.ExecuteNonQuery();
+        Charger_SVC.InitialiserLaPartie(true);
+        jeu.afficher_recompenses_competition(null, null, 1);
+        Assert.Single(jeu.grid_centre.GetComponentsInChildren<ExtendedCheckbox>(), r => r.name == "RadioMonths");
         Connexion_Bdd.quitterLaPartie(false);
     }
 

@@ -180,7 +180,7 @@ public class ListAwardsCompetitionController : MonoBehaviour, IPageBPM
 
     private void AjouterRadioButtonMois()
     {
-        if (this._competition.Regles.InformationsRecompenses.NombreDeRecompensesSemaines > 0)
+        if (this._competition.Regles.InformationsRecompenses.NombreDeRecompensesMois > 0)
         {
             ExtendedCheckbox currentRadio = GameObject.Instantiate(GameController.This.Prefabs.RadioButton).GetComponent<ExtendedCheckbox>();
             currentRadio.Tag = (byte)2;

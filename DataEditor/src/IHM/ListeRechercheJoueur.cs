@@ -78,6 +78,8 @@ namespace DataEditor.IHM
         /// <param name="presence"></param>
         public ListeRechercheJoueur(int aid, bool presence)
         {
+            _id = aid;
+            _joueur = Joueurs_SVC.RechercherJoueurParId(aid);
             _poste = Joueurs_SVC.GetPosteString(_joueur.Aptitudes);
             if (_joueur.EtatCivil.IdEquipe > 0)
             {

@@ -184,6 +184,26 @@ public class TeamPagesTests : IDisposable
         Assert.Equal(equipes, totaux.filtres_equipes.Rows.Count);
     }
 
+    // A league match of the club that went to a second overtime, in the match tooltip (MatchTooltipController) with five
+    // period slots: the four quarters, then the first overtime in the fifth slot.
+    [Fact]
+    public void BulleDUnMatchAvecDeuxProlongations()
+    {
+        long id = JobsTests.Compter("SELECT match_id FROM DYN_calendrier WHERE competition_id = 1 AND 3 IN (equipe_home, equipe_away) ORDER BY date LIMIT 1");
+        JobsTests.Compter("INSERT INTO DYN_resultat (id_match, home_score, away_score, score_qt) VALUES (" + id + ", 108, 104, '1,20,18;2,22,24;3,19,21;4,23,21;5,12,12;6,12,8;')");
+        Func<ExtendedTextController[]> emplacements = () => Enumerable.Range(0, 5).Select(i => jeu.Prefabs.GetPooledObject(ObjectPoolItem.PoolObjectType.ExtendedText).GetComponent<ExtendedTextController>()).ToArray();
+        MatchTooltipController bulle = jeu.MatchTooltip;
+        bulle.titre_qt = emplacements();
+        bulle.valeurs_qt = emplacements();
+
+        bulle.SetMatch((int)id);
+
+        Assert.All(bulle.titre_qt, t => Assert.True(t.gameObject.activeSelf));
+        Assert.Equal("22 - 24", bulle.valeurs_qt[1].Text);
+        Assert.Equal(Localisation.GetStringFromResources("ABREV_PR") + "1", bulle.titre_qt[4].Text);
+        Assert.Equal("12 - 12", bulle.valeurs_qt[4].Text);
+    }
+
     // A competition page's list of all competitions (ContextMenus_SVC.RemplirToutesLesCompetitions) also holds the NBA,
     // whose continent (5) is a sub-continent of one (3) that has no competition of its own.
     [Fact]

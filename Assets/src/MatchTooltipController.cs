@@ -328,11 +328,13 @@ public class MatchTooltipController
                         else
                             strQT1 = Localisation.GetStringFromResources("ABREV_QUART") + this._result.ScoreParQT[nbQt].NumeroQT.ToString();
 
+                        this.titre_qt[nbQt].gameObject.SetActive(true);
+                        this.valeurs_qt[nbQt].gameObject.SetActive(true);
                         this.titre_qt[nbQt].Text = strQT1;
                         this.valeurs_qt[nbQt].Text = this._result.ScoreParQT[nbQt].ScoreStr;
 
-                        // This loop starts at nbQt, so it also hides the slot filled just above.
-                        for (int i = nbQt; i < this.titre_qt.Length; i++)
+                        // The slots after the one filled just above are hidden.
+                        for (int i = nbQt + 1; i < this.titre_qt.Length; i++)
                         {
                             this.titre_qt[i].gameObject.SetActive(false);
                             this.valeurs_qt[i].gameObject.SetActive(false);

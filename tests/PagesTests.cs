@@ -171,6 +171,26 @@ public class PagesTests : IDisposable
         Assert.InRange(somme(nba.textBlock_ms_restante_prix) - (long)(depassement * 1.5), -1, 1);
     }
 
+    // The league's schedule page (afficher_calendrier_ligue_autre) holding a ranking phase with no standings
+    // (TypeClassement 255, the regular season's other values kept), in a five-row layout: the standings' rows 3 and 4 go,
+    // rows 0 to 2 stay.
+    [Fact]
+    public void PhaseSansClassementRetireLesLignes3Et4()
+    {
+        JobsTests.NouvelleCarriere(3);
+        jeu.afficher_calendrier_ligue_autre(null, null, 1);
+        var page = jeu.grid_centre.GetComponentInChildren<ScheduleCompetitionGenericController>();
+        var phase = new LibSVC.Competitions.Phases.PhasesClassements.PhaseClassementServices(1, 1, 0, 0, 7, 0, 0, 0, 1, 2, 8, 255, 8, 1, 0, 0, 0);
+        var panneau = UnityEngine.Object.Instantiate(jeu.Prefabs.CompetitionSchedule_PhaseClassement).GetComponent<PhaseClassementController>();
+        List<Assets.Scripts.UIElements.DefinitionGridRow> lignes = Enumerable.Range(0, 5).Select(i => new Assets.Scripts.UIElements.DefinitionGridRow()).ToList();
+        panneau.grid_contenu.Rows = lignes.ToList();
+
+        panneau.Init(page, phase, true);
+        panneau.Remplir();
+
+        Assert.Equal(lignes.Take(3), panneau.grid_contenu.Rows);
+    }
+
     // Modding (ModdingController, DuplicateModController): the default mod duplicated under a new name, listed with its database.
     [Fact]
     public void ModdingDupliquerUnModLocal()

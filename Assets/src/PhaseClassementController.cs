@@ -100,8 +100,8 @@ public class PhaseClassementController : MonoBehaviour, IPageBPM
 			bool flag = this._phase.TypeClassement == 255;
 			if (flag)
 			{
-				this.grid_contenu.Rows.RemoveAt(3);
 				this.grid_contenu.Rows.RemoveAt(4);
+				this.grid_contenu.Rows.RemoveAt(3);
 			}
 			else
 			{

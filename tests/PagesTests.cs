@@ -191,6 +191,28 @@ public class PagesTests : IDisposable
         Assert.Equal(lignes.Take(3), panneau.grid_contenu.Rows);
     }
 
+    // The league's knockout phase drawn for one group (PlayoffsController.Init with the group, then Remplir): the bracket
+    // holds that group's tie only.
+    [Fact]
+    public void PlayoffsDUnGroupeDonneAInit()
+    {
+        JobsTests.NouvelleCarriere(3);
+        jeu.afficher_calendrier_ligue_autre(null, null, 1);
+        var page = jeu.grid_centre.GetComponentInChildren<ScheduleCompetitionGenericController>();
+        var phase = page._competition.Regles.ListePhases.OfType<LibMETIER.Competitions.Phases.PhaseElimination>().First();
+        List<long> matchs = Enumerable.Range(0, 2).Select(i => JobsTests.Compter("SELECT match_id FROM DYN_calendrier WHERE competition_id = 1 ORDER BY date LIMIT 1 OFFSET " + i)).ToList();
+        for (int groupe = 1; groupe <= 2; groupe++)
+            JobsTests.Compter("INSERT INTO DYN_playoff_correspondance (annee, conference, groupe, id_competition, id_match, id_phase, index_match, match_nb, tour) VALUES ("
+                + LibSVC.Calculs.GetAnneeDebut() + ", 0, " + groupe + ", 1, " + matchs[groupe - 1] + ", " + phase.Id + ", 0, 1, 30)");
+        var playoffs = UnityEngine.Object.Instantiate(jeu.Prefabs.Playoffs).GetComponent<PlayoffsController>();
+
+        playoffs.Init(page, phase, 0, 2);
+        playoffs.Remplir();
+
+        var duels = playoffs.affichage_brackets.RepresentationBrackets.Noeuds.SelectMany(n => n.Item1).ToList();
+        Assert.Single(duels);
+    }
+
     // Modding (ModdingController, DuplicateModController): the default mod duplicated under a new name, listed with its database.
     [Fact]
     public void ModdingDupliquerUnModLocal()

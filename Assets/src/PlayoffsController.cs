@@ -38,12 +38,12 @@ public class PlayoffsController : MonoBehaviour
 
     /// <summary>
     /// Hides the four round labels and sets their localized, upper-cased text. Nothing here turns
-    /// the labels back on, so showing them is left to other code. The id_groupe argument is not
-    /// stored here; only SetIdConference sets _idGroupe.
+    /// the labels back on, so showing them is left to other code.
     /// </summary>
     public void Init(ScheduleCompetitionGenericController cl, PhaseCompetition phaseCompetition, int id_conference = 0, int id_groupe = 0)
     {
         _idConference = id_conference;
+        _idGroupe = id_groupe;
         _phaseCompetition = phaseCompetition;
         _cl = cl;
 

@@ -502,14 +502,14 @@ public class TeamRosterController : MonoBehaviour, LibMETIER.IHM.IPageBPM, IDisp
         try
         {
             // Clearing this flag makes the role, position and slider handlers ignore events raised
-            // while the summary is recomputed, so a refresh cannot start a new swap or clamp. It
-            // is set back before the rows are refreshed and saved.
+            // while the summary is recomputed and the rows are refreshed, so a refresh cannot
+            // start a new swap or clamp. It is set back before the rows are saved.
             prendreEnCompteLeSelectedIndex = false;
 
             MajInformations();
-            prendreEnCompteLeSelectedIndex = true;
 
             RefreshValues();
+            prendreEnCompteLeSelectedIndex = true;
             // Saving happens only outside prematch, where playing-time columns exist; in prematch,
             // edits stay in memory.
             if (!_isPrematch)

@@ -154,7 +154,7 @@ public class AssetsTests
     }
 
     // Grid cells reused for another row, as a grid redraws its visible rows: a checkbox cell whose old row's callback stays
-    // silent when the new row's value is set, and a buttons cell whose button takes the new model's height.
+    // silent when the new row's value is set, and a buttons cell and a button cell whose button takes the new model's height.
     [Fact]
     public void CellulesReutiliseesPourUneAutreLigne()
     {
@@ -175,5 +175,9 @@ public class AssetsTests
         var modele = new CellDataMultipleButtons.ButtonInformations("OK", true, 0, null, customWidth: 80, customHeight: 30, sizeTypeWidth: ControlWidth.Custom);
         boutons.SetValue(new CellDataMultipleButtons(0, new System.Collections.Generic.List<CellDataMultipleButtons.ButtonInformations> { modele }), null);
         Assert.Equal(30, boutons.buttonControllers[0].heightButton);
+        CellButton bouton = jeu.Prefabs.GetPooledObject(ObjectPoolItem.PoolObjectType.CellButton).GetComponent<CellButton>();
+        bouton.associatedData = new CellDataButton("OK", true, 0, null, customWidth: 80, customHeight: 30, sizeTypeWidth: ControlWidth.Custom);
+        bouton.SendMessage("Start");
+        Assert.Equal(30, bouton.buttonController.heightButton);
     }
 }

@@ -86,10 +86,9 @@ public class CellButton : Cell
             buttonController.Tooltip = associatedData.tooltip;
             buttonController.widthButtonType = associatedData.sizeTypeWidth;
             buttonController.widthButton = associatedData.customWidth;
-            // The height settings are fed from the width type and customWidth, so the button's
-            // height follows its width values.
+            // The height type is fed from the width type; the height is the data's customHeight.
             buttonController.heightButtonType = associatedData.sizeTypeWidth;
-            buttonController.heightButton = associatedData.customWidth;
+            buttonController.heightButton = associatedData.customHeight;
             CustomWidth = associatedData.customWidth;
             buttonController.FontSize = associatedData.fontSize;
             // Zero makes CalculateHeight use the button's measured rect height.

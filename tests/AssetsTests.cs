@@ -106,7 +106,7 @@ public class AssetsTests
         Assert.Equal(jour.AddDays(1), Partie_Memoire.DateActuelle);
     }
 
-    // Arena3DController.GetPositionsFromStands, as the arena's stands read it (job 13): a pooled row of two seats turned a
+    // Arena3DController.GetPositionsFromStands, as the arena's stands read it: a pooled row of two seats turned a
     // right angle or more in steps of 10 degrees reads its z back a hair off the multiple of 90 (90.00002 for 90), and
     // still gets its two seats.
     [Fact]
@@ -124,9 +124,9 @@ public class AssetsTests
         }
     }
 
-    // Cards and mails of a career: the advancement's injury card with no player (InformationSimulationAffichage, job 5), the
-    // notice of a match taken off the calendar (Calendrier_SVC.SupprimerUnMatch, mail 5030, job 26) with both teams' cards,
-    // and the awards page (job 28) of a league with monthly awards only.
+    // Cards and mails of a career: the advancement's injury card with no player (InformationSimulationAffichage), the
+    // notice of a match taken off the calendar (Calendrier_SVC.SupprimerUnMatch, mail 5030) with both teams' cards,
+    // and the awards page of a league with monthly awards only.
     [Fact]
     public void CarteDeBlessureMailDeMatchSupprimeEtRecompensesMensuelles()
     {

@@ -153,6 +153,16 @@ public class AssetsTests
         Connexion_Bdd.quitterLaPartie(false);
     }
 
+    // ListeStatistiquesArchivesJoueurs, a row of the team and competition records pages: the shooting percentage is the
+    // field goals' (60 made of 100), not the three-pointers' (10 of 40).
+    [Fact]
+    public void LigneDeRecordAvecSonPourcentageAuxTirs()
+    {
+        var ligne = new ListeStatistiquesArchivesJoueurs(new LibMETIER.Statistiques.StatistiquesArchivesJoueur(1, 1, 1001, 1, 1, new DateTime(2017, 10, 1), new DateTime(2018, 4, 1), 10, 18000, 60, 100, 10, 40, 20, 25, 5, 10, 20, 5, 2, 150, 20, 10, 120));
+        Assert.Equal("60 %", ligne.PourcentageStr);
+        Assert.Equal(60, ligne.Pourcentage);
+    }
+
     // Grid cells reused for another row, as a grid redraws its visible rows: a checkbox cell whose old row's callback stays
     // silent when the new row's value is set, and a buttons cell and a button cell whose button takes the new model's height.
     [Fact]

@@ -222,10 +222,7 @@ public class ListeStatistiquesArchivesJoueurs
     {
         get
         {
-            // This reads the three-point percentage, not a general shooting percentage, so it
-            // returns the same value as PourcentageTroisPts. Only the "-" test differs, because
-            // PourcentageStr checks the count of all shots attempted.
-            return _stats.PourcentageA3Pts;
+            return _stats.PourcentageTirs;
         }
     }
 

@@ -146,6 +146,17 @@ public class AssetsTests
         PlayerLoop.Frame();
         Assert.Equal(new[] { "Grid Information 0", "Grid Information 1" }, messagerie.grid2.transform.Cast<Transform>().Select(t => t.name));
 
+        // The board's mail of a contract ending within 30 days (Messagerie_SVC.EnvoyerUnMessagePourLesJoueursFinissants, mail 5018).
+        using (var c = new System.Data.SQLite.SQLiteCommand("UPDATE DYN_contrat SET fin_jour = @j, fin_mois = @m, fin_annee = @a WHERE id = (SELECT MIN(id) FROM DYN_contrat WHERE id_equipe = 3 AND accepte = 0)", Connexion_Bdd.getCurrentSQLiteConnection().Item1))
+        {
+            DateTime fin = Partie_Memoire.DateActuelle.AddDays(10);
+            c.Parameters.AddWithValue("@j", fin.Day); c.Parameters.AddWithValue("@m", fin.Month); c.Parameters.AddWithValue("@a", fin.Year);
+            c.ExecuteNonQuery();
+        }
+        Messagerie_SVC.EnvoyerUnMessagePourLesJoueursFinissants();
+        GameObject contrat = new MessageEmailTypeImportant5018(Messagerie_SVC.RechercherTousLesEmails().Single(m => m.TypeEmail == 5018)).GetContenuEmail(messagerie);
+        Assert.Matches("^The contract of .+ ends within 30 days\\.$", contrat.GetComponent<ExtendedTextController>().TextMeshPro.text);
+
         using (var c = new System.Data.SQLite.SQLiteCommand("UPDATE STA_competition_recompenses_informations SET type_recompense_mvp_mois = 1 WHERE id_competition = 1", Connexion_Bdd.getCurrentSQLiteConnection().Item1)) c.ExecuteNonQuery();
         Charger_SVC.InitialiserLaPartie(true);
         jeu.afficher_recompenses_competition(null, null, 1);

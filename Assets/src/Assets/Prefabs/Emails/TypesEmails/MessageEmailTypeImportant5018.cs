@@ -38,7 +38,8 @@ namespace Assets.Prefabs.Emails.TypesEmails
             {
                 try
                 {
-                    // Info2 holds the left team id here, while Info3 holds the joining team id.
+                    // Info2 holds the user's team id here, while Info3 holds the number of days ahead
+                    // (30) in which the sender looked for finishing contracts.
                     int id_equipe_quittee = Convert.ToInt32(Info2);
                     int id_equipe_acceptee = Info3;
                     //on récupère le club quitté
@@ -56,8 +57,7 @@ namespace Assets.Prefabs.Emails.TypesEmails
                         //Ce matin Titi a signé en faveur de XYZ pour 3 saisons
                         id_joueur = lst_joueurs[0].Id_joueur;
                         contenu_traduit = LibLOCA.Localisation.GetStringFromResources("MESSAGE_116_0_0" + sexe);
-                        // The #nb placeholder is filled with the joining team id from Info3, not
-                        // with a count of players or seasons.
+                        // The #nb placeholder is filled with that number of days from Info3.
                         contenu_traduit = contenu_traduit.Replace("#nb", id_equipe_acceptee.ToString());
                         AffichageDesHyperlinks.AjouterUnJoueur("#j1", id_joueur, ref affichage_hyperlink, false, false);
                     }

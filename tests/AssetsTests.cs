@@ -154,7 +154,9 @@ public class AssetsTests
             c.ExecuteNonQuery();
         }
         Messagerie_SVC.EnvoyerUnMessagePourLesJoueursFinissants();
-        GameObject contrat = new MessageEmailTypeImportant5018(Messagerie_SVC.RechercherTousLesEmails().Single(m => m.TypeEmail == 5018)).GetContenuEmail(messagerie);
+        LibMETIER.Messagerie.MessageEmail mail5018 = Messagerie_SVC.RechercherTousLesEmails().Single(m => m.TypeEmail == 5018);
+        Assert.Equal("A player's contract ends soon", mail5018.Sujet);
+        GameObject contrat = new MessageEmailTypeImportant5018(mail5018).GetContenuEmail(messagerie);
         Assert.Matches("^The contract of .+ ends within 30 days\\.$", contrat.GetComponent<ExtendedTextController>().TextMeshPro.text);
 
         using (var c = new System.Data.SQLite.SQLiteCommand("UPDATE STA_competition_recompenses_informations SET type_recompense_mvp_mois = 1 WHERE id_competition = 1", Connexion_Bdd.getCurrentSQLiteConnection().Item1)) c.ExecuteNonQuery();

@@ -212,10 +212,8 @@ namespace LibSVC.Statistiques
             catch (Exception e)
             {
                 Monitoring.Exception(e, "Statistiques_SVC > " + LibTRANSVERSE.Helper.MethodInfoHelper.GetCurrentMethod());
-                // The statistics are cleared even when archiving throws, so the season can end
-                // with some records not archived. Any change to this branch decides whether the
-                // live statistics can outlive a failed archive.
-                SupprimerToutesLesStatistiques();
+                // The live statistics are deleted only after the three passes above have run, so
+                // an archive that throws leaves them in place.
             }
         }
 

@@ -74,6 +74,17 @@ public class SvcTests : IClassFixture<CarriereSvc>
         Assert.NotNull(LibSVC.Competitions.Clubs.CompetitionNiveauMoyen_SVC.RechercherCompetitionProNiveauMoyenDeLEquipePourRecrutement(equipe, null));
     }
 
+    // A physio's efficiency follows his renown (1 to 100) in bands of 20: 30 gives 1.05, 90 gives 1.15.
+    [Fact]
+    public void LEfficaciteDuKineSuitSaRenommee()
+    {
+        var staff = new LibMETIER.Equipes.Staffs.Staff(1);
+        staff.KineObjet = new LibMETIER.Equipes.Staffs.Kine(30, 1, 0, DateTime.Now, "Kine", "Paul", 1, 1, 1980, 38, 1, 0, 0, 0, 0, 0, 0);
+        Assert.Equal(1.05f, LibSVC.Equipes.Staffs.Staff_SVC.EvaluerNiveauEfficaciteStaff(3, staff));
+        staff.KineObjet.Renommee = 90;
+        Assert.Equal(1.15f, LibSVC.Equipes.Staffs.Staff_SVC.EvaluerNiveauEfficaciteStaff(3, staff));
+    }
+
     // The court picture carries the lines image: at its corner for the lines alone, inside the 33-pixel border otherwise.
     [Fact]
     public void LeTerrainPorteSesLignes()

@@ -825,17 +825,17 @@ namespace LibSVC.Equipes.Staffs
                     break;
             }
 
-            // The thresholds are 1 to 4, but renown is drawn from 1 to 100 at generation. So any
-            // member with renown above 4 gets the top value, 1.15.
+            // Renown is drawn from 1 to 100 at generation, so it is read in the five bands of 20
+            // that RenommeeString shows: renown 20 or less gives 1.02, above 80 gives 1.15.
             if (niveau_renommee > 0)
             {
-                if (niveau_renommee <= 1)
+                if (niveau_renommee <= 20)
                     efficacite_staff = 1.02f;
-                else if (niveau_renommee <= 2)
+                else if (niveau_renommee <= 40)
                     efficacite_staff = 1.05f;
-                else if (niveau_renommee <= 3)
+                else if (niveau_renommee <= 60)
                     efficacite_staff = 1.08f;
-                else if (niveau_renommee <= 4)
+                else if (niveau_renommee <= 80)
                     efficacite_staff = 1.11f;
                 else
                     efficacite_staff = 1.15f;

@@ -13,6 +13,7 @@ using LibMETIER.Competitions.Regles;
 using LibMETIER.Images;
 using LibMETIER.Joueurs;
 using LibMETIER.Objectifs;
+using LibMETIER.Scouting;
 using LibSVC;
 using LibSVC.Calendriers;
 using LibSVC.Classements;
@@ -23,6 +24,7 @@ using LibSVC.Joueurs;
 using LibSVC.Joueurs.ManifestationInterets;
 using LibSVC.Objectifs;
 using LibSVC.Options;
+using LibSVC.Scouting;
 using LibSVC.Simulations;
 using Xunit;
 using static JobsTests;
@@ -134,5 +136,23 @@ public class SeasonTests : IDisposable
             Assert.Equal(1, Compter("SELECT COUNT(*) FROM DYN_banque WHERE prix < 0 AND id_equipe = 401 AND type = " + type));
         Assert.Equal(13, EquipesClubs_SVC.RechercherEquipeEspoirAssociee(3).IdEquipe);
         Assert.Contains(Equipes_SVC.RechercherTousLesJoueursDeLEquipeEtDeLEquipeEspoir(3), j => j.Statut == 1 && j.EtatCivil.IdEquipe == 13);
+    }
+
+    // ReportScoutController's factors (Scouting_SVC.FaireUnRapportCompletDuJoueur, exact notes): a player of little
+    // sociability with fewer than 4 of the user's players within 4 years of his age gets the age-gap factor (30), not the
+    // hard-worker one (29), which only a work note of 16 or more gives.
+    [Fact]
+    public void RapportDeScoutPeuSociableLoinDeLAgeDeLEquipe()
+    {
+        NouvelleCarriere(3);
+        var equipe = EquipesClubs_SVC.RechercherEquipeParId(3);
+        var joueursEquipe = Joueurs_SVC.RechercherJoueursEquipe(equipe);
+        Joueur joueur = Joueurs_SVC.RechercherTousLesJoueurs().First(j => j.EtatCivil.Sexe == equipe.Sexe && j.Mental.Sociabilite <= 10
+            && j.Mental.Travail < 15 && joueursEquipe.Count(u => Math.Abs(u.EtatCivil.Age - j.EtatCivil.Age) <= 4) < 4);
+        var rapport = new RapportScouting { IdJoueur = joueur.EtatCivil.IdJoueur, IdEquipe = joueur.EtatCivil.IdEquipe, DateRapport = Partie_Memoire.DateActuelle };
+        Scouting_SVC.FaireUnRapportCompletDuJoueur(joueur, false, rapport, false, true);
+        AucuneErreur();
+        Assert.Contains(rapport.Items, i => i.TypeItem == 30);
+        Assert.DoesNotContain(rapport.Items, i => i.TypeItem == 29);
     }
 }

@@ -1717,7 +1717,7 @@ namespace LibSVC.Scouting
                         if (malus > 25)
                             malus = 25;
 
-                        rapport.Items.Add(new LibMETIER.Scouting.Items.ItemScoutingTravailleur(rapport.Id, Convert.ToByte(malus)));
+                        rapport.Items.Add(new LibMETIER.Scouting.Items.ItemScoutingDifferenceAge(rapport.Id, Convert.ToByte(malus)));
                     }
                     #endregion
                     #endregion

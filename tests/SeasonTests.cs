@@ -9,6 +9,8 @@ using LibCONSTANTES.Options;
 using LibLOCA;
 using LibMEMOIRE.Options;
 using LibMEMOIRE.Partie;
+using LibMETIER.Classements;
+using LibMETIER.Competitions;
 using LibMETIER.Competitions.Regles;
 using LibMETIER.Images;
 using LibMETIER.Joueurs;
@@ -113,6 +115,20 @@ public class SeasonTests : IDisposable
         Objectifs_SVC.UpdateUnObjectif(objectif);
         AucuneErreur();
         Assert.Equal(modeste.TypeObjectif, Objectifs_SVC.RechercheTousLesObjectifsByEquipe(3).Single(o => o.IdCompetition == 1).Objectif_coach);
+        // The season's end (SatisfactionsDesObjectifsFinChampionnatByEquipe): the league's smallest budget, asked for mid-table
+        // (4) by board and coach alike, ends on its only relegation spot (8th), where it was expected: graded 8, not 5.
+        Competition ligue = Competitions_SVC.RechercherCompetitionParId(1);
+        ligue.Regles.ListeRelegationsPromotions.Add(new CompetitionRelegationPromotion(0, 1, 0, 255, 0, 0, 8, 0));
+        var finaux = Classements_SVC.RechercherLesClassementsClassiques(1, Calculs.GetAnneeDebut(), 1).OrderByDescending(c => EquipesClubs_SVC.RechercherEquipeParId(c.IdEquipe).Budget)
+            .Select((c, i) => new ClassementFinal(1, c.IdEquipe, (short)(i + 1), Calculs.GetAnneeDebut(), 0)).ToList();
+        Objectif petit = Objectifs_SVC.RechercheTousLesObjectifsByEquipe(finaux[7].IdEquipe).Single(o => o.IdCompetition == 1);
+        petit.Objectif_dirigeant = petit.Objectif_coach = 4;
+        petit.OrdrePhaseObjectif = petit.OrdrePhaseObjectifCoach = 255;
+        petit.IdCompetitionObjectif = petit.IdCompetitionObjectifCoach = 1;
+        Objectifs_SVC.UpdateUnObjectif(petit);
+        Objectifs_SVC.SatisfactionsDesObjectifsFinChampionnatByEquipe(petit.Id_equipe, ligue, finaux[7], Objectifs_SVC.RechercherTousLesObjectifsSTADUneCompetition(ligue, 255), finaux);
+        AucuneErreur();
+        Assert.Equal(8, Objectifs_SVC.RechercheTousLesObjectifsByEquipe(petit.Id_equipe).Single(o => o.IdCompetition == 1).Note_satisfaction);
     }
 
     // A college coach (recruitment 2): ProspectsController's free prospects, CallPlayerController's call to one of them

@@ -1344,9 +1344,7 @@ namespace LibSVC.Objectifs
                     }
                 }
 
-                if (reussite_objectif)
-                    note = 5;
-                else
+                if (!reussite_objectif)
                 {
                     //On cree une Relegation selon nombre restant
                     if (liste_relegations.Count > 0)

@@ -15,6 +15,7 @@ using LibMETIER.Competitions.Regles;
 using LibMETIER.Images;
 using LibMETIER.Joueurs;
 using LibMETIER.Objectifs;
+using LibMETIER.Recompenses;
 using LibMETIER.Scouting;
 using LibSVC;
 using LibSVC.Calendriers;
@@ -26,6 +27,7 @@ using LibSVC.Joueurs;
 using LibSVC.Joueurs.ManifestationInterets;
 using LibSVC.Objectifs;
 using LibSVC.Options;
+using LibSVC.Recompenses;
 using LibSVC.Scouting;
 using LibSVC.Simulations;
 using Xunit;
@@ -170,5 +172,22 @@ public class SeasonTests : IDisposable
         AucuneErreur();
         Assert.Contains(rapport.Items, i => i.TypeItem == 30);
         Assert.DoesNotContain(rapport.Items, i => i.TypeItem == 29);
+    }
+
+    // The season's player awards (RecompensesJoueur_SVC, GererRecompensesJoueurs_SVC) under league rules a mod may set: the
+    // young-player award of the first-year rule (1 for the year, 57 for the month) won by the user's player brings his
+    // message (59, 66).
+    [Fact]
+    public void RecompensesDesJeunesSelonLesReglesDeLaLigue()
+    {
+        NouvelleCarriere(3);
+        Competition ligue = Competitions_SVC.RechercherCompetitionParId(1);
+        short annee = Calculs.GetAnneeDebut();
+        int idJoueur = Joueurs_SVC.RechercherJoueursEquipe(3)[0].EtatCivil.IdJoueur;
+        RecompensesJoueur_SVC.EnvoyerEmailJoueur(idJoueur, new RecompenseIndividuelleJoueur(0, idJoueur, 1, 3, annee, 0, 255, 1, 3, 0, 0, 255), ligue);
+        RecompensesJoueur_SVC.EnvoyerEmailJoueur(idJoueur, new RecompenseIndividuelleJoueur(0, idJoueur, 1, 3, annee, 0, 255, 57, 2, 0, 0, 255), ligue);
+        AucuneErreur();
+        Assert.Equal(1, Compter("SELECT COUNT(*) FROM DYN_messages WHERE type = 59"));
+        Assert.Equal(1, Compter("SELECT COUNT(*) FROM DYN_messages WHERE type = 66"));
     }
 }

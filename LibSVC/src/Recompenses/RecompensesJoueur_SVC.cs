@@ -530,9 +530,12 @@ namespace LibSVC.Recompenses
                                 EnvoyerEmail6emeHomme(id_joueur, recompense, competition, femme, nom_conference_groupe);
                                 break;
                             }
+                        case 1:
                         case 2:
+                        case 57:
+                        case 58:
                             {
-                                // Jeune avenir de l'année
+                                // Jeune avenir de l'année - du mois
                                 EnvoyerEmailJeune(id_joueur, recompense, competition, femme, nom_conference_groupe);
                                 break;
                             }

@@ -176,7 +176,7 @@ public class SeasonTests : IDisposable
 
     // The season's player awards (RecompensesJoueur_SVC, GererRecompensesJoueurs_SVC) under league rules a mod may set: the
     // young-player award of the first-year rule (1 for the year, 57 for the month) won by the user's player brings his
-    // message (59, 66).
+    // message (59, 66); after the first results, rookie fives per conference under the age rule are drawn without error.
     [Fact]
     public void RecompensesDesJeunesSelonLesReglesDeLaLigue()
     {
@@ -189,5 +189,18 @@ public class SeasonTests : IDisposable
         AucuneErreur();
         Assert.Equal(1, Compter("SELECT COUNT(*) FROM DYN_messages WHERE type = 59"));
         Assert.Equal(1, Compter("SELECT COUNT(*) FROM DYN_messages WHERE type = 66"));
+
+        SimulerJusquA(() => Compter("SELECT COUNT(*) FROM DYN_classement WHERE victoire + defaite > 0") > 0, 60);
+        CompetitionInformationsRecompenses regles;
+        using (var c = new System.Data.SQLite.SQLiteCommand("INSERT INTO STA_conferences (id, id_competition, nom) VALUES (1, 1, 'Est'); UPDATE STA_competition_recompenses_informations"
+            + " SET type_5_jeune_a_generer_annee = 2, nombre_5_jeune_a_generer_annee = 1, type_choix_jeune = 0 WHERE id_competition = 1;"
+            + " SELECT * FROM STA_competition_recompenses_informations WHERE id_competition = 1", Connexion_Bdd.getCurrentSQLiteConnection().Item1))
+        using (var r = c.ExecuteReader())
+        {
+            r.Read();
+            regles = new CompetitionInformationsRecompenses(r);
+        }
+        new GererRecompensesJoueurs_SVC(Calendrier_SVC.RechercherMatchParChampionnat(1)).CreerRecompenses(regles, ligue, 3, 0, 255, annee);
+        AucuneErreur();
     }
 }

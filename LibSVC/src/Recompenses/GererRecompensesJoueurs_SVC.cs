@@ -532,10 +532,7 @@ namespace LibSVC.Recompenses
                         var l2 = Competitions.Clubs.CompetitionsClubs_SVC.RechercherLesConferencesDuChampionnat(competition.Id);
                         foreach (var conf in l2)
                         {
-                            // When TypeChoixJeune is not 1, classement keeps its last value, which
-                            // may be the empty starting array.
-                            if (InformationsRecompenses.TypeChoixJeune == 1)
-                                classement = GetMeilleurs5Rookies(_nombreDeMatchsAJouerPourEtreDansLesRecompenses, conf.Id, 0, nbr * 5, InformationsRecompenses.AgeMaxJeune);
+                            classement = GetMeilleurs5Rookies(_nombreDeMatchsAJouerPourEtreDansLesRecompenses, conf.Id, 0, nbr * 5, InformationsRecompenses.AgeMaxJeune);
 
                             for (int r = 0; r < nbr; r++)
                             {

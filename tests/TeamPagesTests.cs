@@ -83,6 +83,25 @@ public class TeamPagesTests : IDisposable
         Assert.NotNull(Onglet(page.tabControl1, "SHIRTS_TAB").TabContent.GetComponentInChildren<TeamJerseysController>(true));
     }
 
+    // The roster page (TeamRosterController) outside the pre-match: a bench player made a leader, then the assistant's
+    // button: the save holds the line-up that the page then shows, the assistant's, not the one before it.
+    [Fact]
+    public void EffectifBoutonAssistantEnregistreSaComposition()
+    {
+        jeu.afficher_tactiques(null, null, 3);
+        var page = jeu.grid_centre.GetComponentInChildren<TeamRosterController>();
+        ListeJoueursRoster remplacant = page._Data.First(r => r.CompositionObjet.Poste == 6 && r.CompositionObjet.Role == 0);
+        page.ChangementDeRole(remplacant, 1);
+        Assert.Equal(1, JobsTests.Compter("SELECT role FROM DYN_composition WHERE id_joueur = " + remplacant.CompositionObjet.IdJoueur));
+
+        page.button_assistant_Click();
+        Assert.All(page._Data, r =>
+        {
+            Assert.Equal(r.CompositionObjet.Role, JobsTests.Compter("SELECT role FROM DYN_composition WHERE id_joueur = " + r.CompositionObjet.IdJoueur));
+            Assert.Equal(r.CompositionObjet.TempsJeu, JobsTests.Compter("SELECT temps_jeu FROM DYN_composition WHERE id_joueur = " + r.CompositionObjet.IdJoueur));
+        });
+    }
+
     // The upper north stand's ticket price raised, its enlargement requested, the commerce tab saved unchanged.
     [Fact]
     public void SalleTribuneNordPrixAgrandissementEtCommerces()

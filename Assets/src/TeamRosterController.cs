@@ -965,8 +965,8 @@ public class TeamRosterController : MonoBehaviour, LibMETIER.IHM.IPageBPM, IDisp
             }
             if (remplir)
             {
-                OrdonnerLesLignes();
                 RemplirLesJoueurs();
+                OrdonnerLesLignes();
                 VerifierLaComposition();
                 RefreshSort();
             }

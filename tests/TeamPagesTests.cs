@@ -223,6 +223,30 @@ public class TeamPagesTests : IDisposable
         Assert.Equal("12 - 12", bulle.valeurs_qt[4].Text);
     }
 
+    // The world map of the scouting page (MapController's canvasCarte, a ZoomableComponent) zoomed with the wheel once the
+    // cursor has moved off its centre: the point of the map under the cursor stays under it.
+    [Fact]
+    public void CarteZoomeeALaMoletteAutourDuCurseur()
+    {
+        jeu.afficher_reperage(null, null, null);
+        var carte = (RectTransform)jeu.MapWorld.canvasCarte.transform;
+        var zoom = carte.GetComponent<ZoomableComponent>();
+        Input.mousePosition = carte.position + new Vector3(30, 20, 0);
+        // The cursor's point on the map, from its lower-left corner (0, 0) to its upper-right one (1, 1).
+        Func<Vector2> sousLeCurseur = () =>
+        {
+            Vector3 p = carte.InverseTransformPoint(Input.mousePosition);
+            return new Vector2((p.x - carte.rect.x) / carte.rect.width, (p.y - carte.rect.y) / carte.rect.height);
+        };
+        Vector2 avant = sousLeCurseur();
+
+        zoom.OnScroll(new PointerEventData(EventSystem.current) { scrollDelta = new Vector2(0, 1) });
+
+        Assert.Equal(1.1, carte.localScale.x / zoom.initialScale.x, 3);
+        Assert.Equal(avant.x, sousLeCurseur().x, 3);
+        Assert.Equal(avant.y, sousLeCurseur().y, 3);
+    }
+
     // A competition page's list of all competitions (ContextMenus_SVC.RemplirToutesLesCompetitions) also holds the NBA,
     // whose continent (5) is a sub-continent of one (3) that has no competition of its own.
     [Fact]

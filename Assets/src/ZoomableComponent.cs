@@ -88,8 +88,6 @@ public class ZoomableComponent : MonoBehaviour, IScrollHandler
 
         desiredScale = this.ClampDesiredScale(desiredScale);
 
-        transform.localScale = desiredScale;
-
         RectTransform rectTransform = (RectTransform)gameObject.transform;
 
         Vector2 mousePosition = Input.mousePosition;
@@ -116,6 +114,10 @@ public class ZoomableComponent : MonoBehaviour, IScrollHandler
             new Vector2(
                 newLocalPositionToCenterAround.x / rectTransform.rect.width,
                 newLocalPositionToCenterAround.y / rectTransform.rect.height));
+
+        // The pivot is moved at the old scale, then the scale grows around it, so the point under the
+        // cursor stays where it is.
+        transform.localScale = desiredScale;
     }
 
     Vector3 ClampDesiredScale(Vector3 desiredScale)

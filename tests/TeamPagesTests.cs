@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using Assets.Scripts.UIElements;
 using LibBDD;
 using LibCONSTANTES.Options;
 using LibLOCA;
@@ -245,6 +246,31 @@ public class TeamPagesTests : IDisposable
         Assert.Equal(1.1, carte.localScale.x / zoom.initialScale.x, 3);
         Assert.Equal(avant.x, sousLeCurseur().x, 3);
         Assert.Equal(avant.y, sousLeCurseur().y, 3);
+    }
+
+    // A player's awards page (PlayerAwardsController) whose grid is laid out in a width that leaves its proportional columns
+    // (award, club, competition) under 4 wide, then in a wide one again: they are hidden, then shown again.
+    [Fact]
+    public void RecompensesDUnJoueurDansUneGrilleEtroitePuisLarge()
+    {
+        int id = Equipes_SVC.RechercherEquipeParId(3).ListeJoueurs[0];
+        JobsTests.Compter("INSERT INTO DYN_recompense_indiv_joueur (annee, id_competition, id_equipe, id_joueur, type_recompense) VALUES (2018, 1, 3, " + id + ", 1)");
+        jeu.afficher_recompenses_joueur(null, null, id);
+        Datagrid grille = jeu.grid_centre.GetComponentInChildren<PlayerAwardsController>().dataGrid2;
+        // The grid's own layout (ExtendedGrid) with one track of the given width, as the engine sizes it.
+        var disposition = grille.GetComponent<ExtendedGrid>();
+        disposition.Rows = new List<DefinitionGridRow> { new DefinitionGridRow { ActualHeight = 500 } };
+        disposition.Columns = new List<DefinitionGridColumn> { new DefinitionGridColumn(SizeTypes.Star) };
+        Action<float> largeur = l => { disposition.Columns[0].ActualWidth = l; grille.SetDirty(); PlayerLoop.Frame(); };
+        largeur(2000);
+        List<Column> proportionnelles = grille.Columns.Where(c => c.Width == SizeTypes.Star).ToList();
+        Assert.Equal(3, proportionnelles.Count);
+        Assert.All(proportionnelles, c => Assert.True(c.IsVisible && c.ActualWidth > 4));
+
+        largeur(grille.Columns.Except(proportionnelles).Sum(c => c.ActualWidth) + 2 + 6);
+        Assert.All(proportionnelles, c => Assert.False(c.IsVisible));
+        largeur(2000);
+        Assert.All(proportionnelles, c => Assert.True(c.IsVisible && c.ActualWidth > 4));
     }
 
     // A competition page's list of all competitions (ContextMenus_SVC.RemplirToutesLesCompetitions) also holds the NBA,

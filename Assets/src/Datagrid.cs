@@ -199,6 +199,11 @@ public class Datagrid : MonoBehaviour, IUIComponent
     private float _minYVisible = 0f;
 
     /// <summary>
+    /// The proportional columns that the layout hid for lack of width; a later layout that has the width shows them again.
+    /// </summary>
+    private readonly HashSet<Column> _columnsHiddenForWidth = new HashSet<Column>();
+
+    /// <summary>
     /// The row under the mouse.
     /// </summary>
     [NonSerialized]
@@ -789,7 +794,7 @@ public class Datagrid : MonoBehaviour, IUIComponent
             {
                 for (int i = 0; i < this.Columns.Count; i++)
                 {
-                    if (this.Columns[i].IsVisible)
+                    if (this.Columns[i].IsVisible || _columnsHiddenForWidth.Contains(this.Columns[i]))
                     {
                         this.Columns[i].FindColumnParent();
                         switch (this.Columns[i].Width)
@@ -833,15 +838,22 @@ public class Datagrid : MonoBehaviour, IUIComponent
             {
                 for (int i = 0; i < Columns.Count; i++)
                 {
-                    if (this.Columns[i].Width == SizeTypes.Star && this.Columns[i].IsVisible)
+                    if (this.Columns[i].Width == SizeTypes.Star && (this.Columns[i].IsVisible || _columnsHiddenForWidth.Contains(this.Columns[i])))
                     {
                         this.Columns[i].ActualWidth = Math.Max(missingTotalWidth/choiceStarWeight, this.Columns[i].MinWidth);
-                        // A proportional column narrower than 4 is hidden and stays hidden:
-                        // IsVisible is set false and the next pass skips it.
+                        // A proportional column narrower than 4 is hidden (IsVisible false, set only
+                        // when it changes, as each change asks for one more layout) until a later
+                        // pass gives it 4 or more, which shows it again.
                         if (this.Columns[i].ActualWidth < 4)
                         {
-                            this.Columns[i].IsVisible = false;
+                            if (this.Columns[i].IsVisible)
+                                this.Columns[i].IsVisible = false;
+                            _columnsHiddenForWidth.Add(this.Columns[i]);
                             this.Columns[i].ActualWidth = 0;
+                        }
+                        else if (_columnsHiddenForWidth.Remove(this.Columns[i]))
+                        {
+                            this.Columns[i].IsVisible = true;
                         }
                     }
                 }

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Data.SQLite;
 using System.Linq;
 using LibMETIER.Calendrier;
+using LibMETIER.Geographie;
+using LibMETIER.Humains;
 using LibMETIER.Joueurs;
 using LibMETIER.Matchs;
 using LibMETIER.Matchs.ActionsPrecedentes;
@@ -97,6 +99,17 @@ public class MetierTests
     {
         Assert.Equal("SCOUTING_FREETHROW_BAD", new ItemScoutingFaibleAuxLFs(1, 20, 0).CleLoca);
         Assert.Equal("SCOUTING_FREETHROW_BAD_C1", new ItemScoutingFaibleAuxLFs(1, 20, 4).CleLoca);
+    }
+
+    // GenerationJoueur, as Generations_Joueurs_SVC builds the youth and free agents: each player's potential is drawn in the range given.
+    [Fact]
+    public void PotentielDesJoueursGeneresDansLaFourchette()
+    {
+        var generation = new GenerationJoueur(0, 1, 5, new Pays("Pays"), 255, 200, 8, 10, 18, 255, 0, 12, 14,
+            1, 1, new RepartitionCouleurPeau(0, null), new List<Ville>(), new List<string> { "Paul" }, new List<string> { "Martin" });
+        List<Joueur> joueurs = generation.GenererTousLesJoueurs(new DateTime(2018, 7, 2), new Random(1), new List<ProfilJoueur> { new ProfilJoueur("PROFIL", 0) }, new List<Coiffure>());
+        Assert.Equal(5, joueurs.Count);
+        Assert.All(joueurs, j => Assert.InRange(j.Attributs.Attribut_potentiel, 12, 14));
     }
 }
 

@@ -396,6 +396,7 @@ namespace LibMETIER.Joueurs
                 // give a level from 10.0 to 12.4.
                 double niveau_du_joueur = (double)random.Next(Convert.ToInt32(Math.Round(moyenne_min * 10, 0)), Convert.ToInt32(Math.Round(_moyenneMax * 10f, 0))) / 10;
                 double potentiel_du_joueur = (double)random.Next(Convert.ToInt32(Math.Round(_potentielMin * 10f, 0)), Convert.ToInt32(Math.Round(_potentielMax * 10f, 0))) / 10;
+                j.Attributs.Attribut_potentiel = potentiel_du_joueur;
                 List<byte> liste_attributs_principaux = profil_joueur.RechercherTousLesAttributsPrincipaux();
                 List<byte> liste_attributs_secondaires = profil_joueur.RechercherTousLesAttributsSecondaires();
                 List<byte> liste_attributs_tertiaires = profil_joueur.RechercherTousLesAttributsTertiaires();

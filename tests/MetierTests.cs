@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data.SQLite;
 using System.Linq;
 using LibMETIER.Calendrier;
+using LibMETIER.Competitions.Phases;
 using LibMETIER.Geographie;
 using LibMETIER.Humains;
 using LibMETIER.Joueurs;
@@ -13,6 +14,7 @@ using LibMETIER.Matchs.Joue.PathFinder;
 using LibMETIER.Scouting.Items;
 using LibMETIER.Statistiques;
 using LibSVC.Calendriers;
+using LibSVC.Competitions.Phases.PhasesEliminations;
 using LibSVC.Matchs;
 using LibSVC.Tactiques;
 using LibTRANSVERSE.Classes;
@@ -110,6 +112,24 @@ public class MetierTests
         List<Joueur> joueurs = generation.GenererTousLesJoueurs(new DateTime(2018, 7, 2), new Random(1), new List<ProfilJoueur> { new ProfilJoueur("PROFIL", 0) }, new List<Coiffure>());
         Assert.Equal(5, joueurs.Count);
         Assert.All(joueurs, j => Assert.InRange(j.Attributs.Attribut_potentiel, 12, 14));
+    }
+
+    // A phase read as Phases_SVC reads it, from a row that lacks columns: the phase still takes the round names read after it.
+    [Fact]
+    public void PhaseLueDUneLigneIncompletePrendSesNomsDeTours()
+    {
+        using (var c = new SQLiteConnection("Data Source=:memory:"))
+        {
+            c.Open();
+            new SQLiteCommand("CREATE TABLE STA_competition_phase(id, id_competition, ordre, type_phase); INSERT INTO STA_competition_phase VALUES(4, 1, 1, 51)", c).ExecuteNonQuery();
+            using (var r = new SQLiteCommand("SELECT * FROM STA_competition_phase", c).ExecuteReader())
+            {
+                r.Read();
+                var phase = new PhasePlayoffs(r);
+                phase.AjouterNomTour(new CompetitionNomTour(1, 4, 0, "FINALE"));
+                Assert.Equal("FINALE", phase.RechercherNomDuTour(0).CleLocalisation);
+            }
+        }
     }
 }
 

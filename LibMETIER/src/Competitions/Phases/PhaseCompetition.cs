@@ -291,8 +291,15 @@ namespace LibMETIER.Competitions.Phases
         public PhaseCompetition(SQLiteDataReader r)
         {
             // Every column is read inside one try block, so a missing column or a bad cast stops
-            // the reads at that point. The fields after it keep their type defaults, and the lists
-            // created after it stay null.
+            // the reads at that point. The fields after it keep their type defaults; the lists are
+            // created first, so they are empty rather than null.
+            _listeCompetitionsAAttendre = new List<CompetitionAAttendre>();
+            _listeCoupures = new List<CompetitionCoupure>();
+            _listeJoursDeMatch = new List<CompetitionJourDeMatch>();
+            _listeBrackets = new List<CompetitionBracket>();
+            _listeNomTours = new List<CompetitionNomTour>();
+            _listeEquipesQualifiees = new List<CompetitionEquipeQualifiee>();
+            _listePhasesConcurrentes = new List<PhaseConcurrenteInterdite>();
             try
             {
                 _id = Convert.ToInt32(r["id"]);
@@ -310,15 +317,6 @@ namespace LibMETIER.Competitions.Phases
                 // survives here even though the other constructor takes it as a byte.
                 _nombreEquipesTotal = Convert.ToInt16(r["nombre_equipe_total"]);
 
-                // The lists are created only after the scalar columns have been read, so a failure
-                // on an earlier column leaves them null and a later Ajouter call would throw.
-                _listeCompetitionsAAttendre = new List<CompetitionAAttendre>();
-                _listeCoupures = new List<CompetitionCoupure>();
-                _listeJoursDeMatch = new List<CompetitionJourDeMatch>();
-                _listeBrackets = new List<CompetitionBracket>();
-                _listeNomTours = new List<CompetitionNomTour>();
-                _listeEquipesQualifiees = new List<CompetitionEquipeQualifiee>();
-                _listePhasesConcurrentes = new List<PhaseConcurrenteInterdite>();
                 nom_phase = Convert.ToString(r["nom_phase"]);
                 description_phase = Convert.ToString(r["description_phase"]);
 

@@ -12,6 +12,7 @@ using LibSVC.Equipes;
 using LibSVC.Joueurs;
 using LibSVC.Tactiques;
 using LibTRANSVERSE.Helper;
+using UnityEngine;
 using Xunit;
 
 // Roster and tactics, pending offers, and search and shortlist, through the services their pages call, on a new career (JobsTests' set-up).
@@ -94,5 +95,21 @@ public class PlayerJobsTests : IDisposable
         JoueursSuivis_SVC.retirerJoueurSuivi(id);
         jobs.AucuneErreur();
         Assert.DoesNotContain(id, JoueursSuivis_SVC.rechercherTouslesJoueursSuivis());
+    }
+
+    // A player file (PlayerDetailsController, opened by GameController's player link), refilled as GameController refreshes
+    // the page shown after a day: its contract tab holds one contract.
+    [Fact]
+    public void FicheDUnJoueurRafraichieSansDoublons()
+    {
+        var jeu = AssetsTests.Demarrer();
+        JobsTests.NouvelleCarriere(3);
+        List<int> joueurs = Equipes_SVC.RechercherEquipeParId(3).ListeJoueurs;
+        jeu.afficher_joueur_detail_Hyperlink(null, null, joueurs[0]);
+        var page = jeu.grid_centre.GetComponentInChildren<PlayerDetailsController>();
+        jeu.RefreshPageDisplayed();
+        PlayerLoop.Frame();
+        Assert.Single(page.tabItem_contrat.GetComponentsInChildren<ContractPlayerController>(true));
+        jobs.AucuneErreur();
     }
 }

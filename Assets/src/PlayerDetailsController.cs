@@ -327,6 +327,9 @@ public class PlayerDetailsController : MonoBehaviour, LibMETIER.IHM.IPageBPM, Li
         try
         {
             Tab t = this.tabControl1.GetTabFromTabObject(tabItem_contrat);
+            // The tab content is cleared first, so refilling the page does not stack a second
+            // copy nor keep the previous player's contract.
+            GameController.This.Prefabs.ClearChildren(t.TabContent);
 
             // The contract control is always instantiated, because only after Remplir does it say
             // whether a contract should be shown. When it should not, the object is destroyed

@@ -98,7 +98,8 @@ public class PlayerJobsTests : IDisposable
     }
 
     // A player file (PlayerDetailsController, opened by GameController's player link), refilled as GameController refreshes
-    // the page shown after a day: its contract tab holds one contract.
+    // the page shown after a day: its contract tab holds one contract. Switched to another player (Update) while its report
+    // tab, then its training tab, is shown (tabs wired as the Inspector does): the tab holds one control, built anew.
     [Fact]
     public void FicheDUnJoueurRafraichieSansDoublons()
     {
@@ -110,6 +111,18 @@ public class PlayerJobsTests : IDisposable
         jeu.RefreshPageDisplayed();
         PlayerLoop.Frame();
         Assert.Single(page.tabItem_contrat.GetComponentsInChildren<ContractPlayerController>(true));
+
+        page.tabControl1.OnSelectionChanged.AddListener(page.tabControl1_SelectionChanged);
+        GameObject[] onglets = { page.tabItem_rapport, page.tabitem_entrainement };
+        for (int i = 0; i < onglets.Length; i++)
+        {
+            page.tabControl1.SelectTab(Array.FindIndex(page.tabControl1.TabObjects, t => t.TabObject == onglets[i]));
+            Func<MonoBehaviour> controle = () => onglets[i].GetComponentsInChildren<MonoBehaviour>(true).Single(c => c is ReportScoutController || c is PlayerTrainingController);
+            MonoBehaviour avant = controle();
+            page.Update(joueurs[i + 1]);
+            PlayerLoop.Frame();
+            Assert.NotSame(avant, controle());
+        }
         jobs.AucuneErreur();
     }
 }

@@ -163,13 +163,19 @@ public class PlayerDetailsController : MonoBehaviour, LibMETIER.IHM.IPageBPM, Li
 
     /// <summary>
     /// With refresh false, only the player and the tab headers change. The ratings and tabs keep
-    /// showing the previous content until Remplir is called.
+    /// showing the previous content until Remplir is called, except the report, training and
+    /// interests controls, which are built again for this player when their tab is selected.
     /// </summary>
     public void Update(int id_joueur, bool refresh = true)
     {
         ComparisonPlayerController.addJoueursConsultes(id_joueur);
 
         this._joueur = LibSVC.Joueurs.Joueurs_SVC.RechercherJoueurParId(id_joueur);
+        // The tab controls built for the previous player are dropped, so that selecting a tab
+        // (SetHeaders below selects the current one again) builds it for this player.
+        this._rapportUc = null;
+        this._entrainement = null;
+        this._interets = null;
 
         this.femme = LibSVC.Design.Design_SVC.RechercherStringSexe(this._joueur.EtatCivil.Sexe);
 
@@ -296,6 +302,7 @@ public class PlayerDetailsController : MonoBehaviour, LibMETIER.IHM.IPageBPM, Li
 
             if (initControl)
             {
+                GameController.This.Prefabs.ClearChildren(t.TabContent);
                 this._entrainement = Instantiate(GameController.This.Prefabs.PlayerTrainings).GetComponent<PlayerTrainingController>();
 
                 GameController.This.Prefabs.ResetTransformStretch(this._entrainement.gameObject);
@@ -549,6 +556,7 @@ public class PlayerDetailsController : MonoBehaviour, LibMETIER.IHM.IPageBPM, Li
 
                 if (initControl)
                 {
+                    GameController.This.Prefabs.ClearChildren(t.TabContent);
                     this._rapportUc = Instantiate(GameController.This.Prefabs.PlayerScoutReport).GetComponent<ReportScoutController>();
 
                     this._rapportUc.Init(r, _joueur);
@@ -573,7 +581,7 @@ public class PlayerDetailsController : MonoBehaviour, LibMETIER.IHM.IPageBPM, Li
 
     public void tabControl1_SelectionChanged(int index)
     {
-        // Tab content loads lazily: each control is built once, when its tab is first selected,
+        // Tab content loads lazily: each control is built once per player, when its tab is first selected,
         // and reused afterwards. The report branch does not check IsVisible, because RemplirScout
         // looks the report up again and hides the tab if there is none.
         if (this.tabControl1.SelectedTab.TabObject == this.tabItem_rapport)

@@ -123,6 +123,15 @@ public class PlayerJobsTests : IDisposable
             PlayerLoop.Frame();
             Assert.NotSame(avant, controle());
         }
+
+        // His detailed statistics (PlayerDetailedStatisticsController) after one of the club's matches, refreshed the same
+        // way: one checkbox for the one competition.
+        JobsTests.Compter("INSERT INTO DYN_stat (id_joueur, id_equipe, match_id, id_championnat, type_competition, pays_id, minute) SELECT " + joueurs[0] + ", 3, match_id, competition_id, type_competition, pays_id, 20 FROM DYN_calendrier WHERE 3 IN (equipe_home, equipe_away) ORDER BY date LIMIT 1");
+        jeu.afficher_statistiques_detaillees(null, null, joueurs[0]);
+        var stats = jeu.grid_centre.GetComponentInChildren<PlayerDetailedStatisticsController>();
+        jeu.RefreshPageDisplayed();
+        PlayerLoop.Frame();
+        Assert.Single(stats.grid_competitions.GetComponentsInChildren<ExtendedCheckbox>(true));
         jobs.AucuneErreur();
     }
 }

@@ -281,8 +281,7 @@ public void radio_defaites_Checked(bool value)
     Joueur _joueur;
     public void Update(int id_joueur)
     {
-        // The screen is reloaded only when a different player is shown, and Remplir does not clear
-        // the competition grid.
+        // The screen is reloaded only when a different player is shown.
         if (_joueur.EtatCivil.IdJoueur != id_joueur)
         {
             _joueur = Joueurs_SVC.RechercherJoueurParId(id_joueur);
@@ -521,8 +520,13 @@ public void radio_defaites_Checked(bool value)
             {
                 _competitionsAjoutees_backup = new List<Tuple<Competition, bool>>(_competitionsAjoutees);
             }
-            // Checkboxes are added to grid_competitions here, but the grid is not cleared first,
-            // so calling Remplir again adds more rows.
+            // The old checkboxes are destroyed and the grid's rows cleared first, so calling Remplir
+            // again rebuilds one checkbox per competition, with row numbers starting again at 0.
+            foreach (Transform child in grid_competitions.transform)
+            {
+                Destroy(child.gameObject);
+            }
+            grid_competitions.Rows.Clear();
             _competitionsAjoutees = new List<Tuple<Competition, bool>>();
 
 
